@@ -1,0 +1,7 @@
+namespace Aloha.Databus
+{
+    enum DatabusFormat : int
+    {
+        Standard = 0
+    }
+}

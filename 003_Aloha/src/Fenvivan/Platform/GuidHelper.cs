@@ -1,0 +1,15 @@
+using System;
+
+namespace Fenvivan.Platform
+{
+    /// <summary>
+    /// Single point for creating new Guids.
+    /// </summary>
+    public static class GuidHelper
+    {
+        public static Guid NewGuid()
+        {
+            return Guid.NewGuid();
+        }
+    }
+}

@@ -1,0 +1,46 @@
+namespace EnterpriseLoyaltyMapping
+{
+    using Fenvivia.Ixtafen.Loyalty.Server.Api;
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Copies server reward details into the accepted and rejected shapes sent back to the loyalty
+    /// server.
+    /// </summary>
+    [EnterpriseLoyaltyAttributes.InternalMarker]
+    static internal class RewardMapper
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [EnterpriseLoyaltyAttributes.InternalMarker]
+        public static AcceptedReward MapAcceptedReward(RewardDetails details, decimal discount)
+        {
+            // The ids are cast to Int64 here because the accepted reward fields use that type.
+            var reward = new AcceptedReward
+            {
+                discountAmount = discount,
+                hstRewardProgramID = (Int64)details.hstRewardProgramID,
+                iteration = (Int64)details.iteration,
+                rewardProgramID = (Int64)details.rewardProgramID,
+                tierID = (Int64)details.tierID
+            };
+
+            return reward;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [EnterpriseLoyaltyAttributes.InternalMarker]
+        public static RejectedReward MapRejectedReward(RewardDetails details, string reason = null)
+        {
+            var reward = new RejectedReward
+            {
+                rejectionReason = reason,
+                hstRewardProgramID = details.hstRewardProgramID,
+                iteration = details.iteration,
+                rewardProgramID = details.rewardProgramID,
+                tierID = details.tierID
+            };
+            return reward;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using TelteBex;
+using SybeDorCommon;
+
+namespace Zallenix.Loyalty.TelteTor
+{
+    public class ConfigValidate : SybeDorConfigValidate
+    {
+        public bool CheckConfig(ZallenixSettings settings)
+        {
+            try
+            {
+                // The ValidateSection and EndSection calls must stay balanced. The nesting mirrors
+                // ZallenixLoyalty/LoyaltyProviders/TelteTor/Client.
+                return new ZallenixSettingsSectionValidator(settings, "ZallenixLoyalty")
+                    .ValidateSection("LoyaltyProviders")
+                    .ValidateSection("TelteTor")
+                        .ValidateSection("Client")
+                            .ValidateKey("UseOPOS")
+                            .ValidateKey("WebServiceUrl")
+                            .ValidateKey("AddItemMinorId")
+                            .ValidateSection("StoreAndForward")
+                                .ValidateKey("StoreDirectory")
+                            .EndSection()
+                            .ValidateSection("AmobWebServer")
+                                .ValidateKey("WebServerEnabled")
+                            .EndSection()
+                        .EndSection()
+                    .EndSection()
+                  .EndSection()
+                  .Finish();
+            }
+            catch (Exception e)
+            {
+                // Only a thrown exception sets the message. If Finish returns false, the message
+                // stays as it was, which may be null.
+                errors = e.Message;
+                return false;
+            }
+        }
+
+
+        public bool CheckConfig()
+        {
+            return CheckConfig(ZallenixSettings.Instance);
+        }
+
+
+        public string GetErrorMessage()
+        {
+            return errors;
+        }
+
+
+        #region Private
+        private string errors;
+        #endregion
+    }
+}

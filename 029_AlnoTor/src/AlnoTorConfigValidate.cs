@@ -1,0 +1,36 @@
+using TelteBex;
+using SybeDorCommon;
+
+namespace AlnoTor
+{
+    /// <summary>
+    /// Verify correct config for this plugin
+    /// </summary>
+    public class AlnoTorConfigValidate : SybeDorConfigValidate
+    {
+        public const string Section = "ZallenixEmployeeSurvey";
+
+        private string errors;
+
+        public bool CheckConfig(ZallenixSettings settings)
+        {
+            // Every settings object passes, so GetErrorMessage has nothing to report after a
+            // check.
+            return true;
+        }
+
+        /// <summary>
+        /// Checks the process-wide settings instance.
+        /// </summary>
+        public bool CheckConfig()
+        {
+            return CheckConfig(ZallenixSettings.Instance);
+        }
+
+        public string GetErrorMessage()
+        {
+            return errors;
+        }
+
+    }
+}

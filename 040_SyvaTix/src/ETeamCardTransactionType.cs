@@ -1,0 +1,13 @@
+namespace SyvaTix
+{
+    /// <summary>
+    /// Explicit numbers, so keep them stable for stored and transmitted transactions.
+    /// </summary>
+    public enum ETeamCardTransactionType
+    {
+        Award = 17,
+        Redeem = 18,
+        Promotion = 19,
+        Reversal = 20
+    }
+}

@@ -1,0 +1,45 @@
+using TelteBex;
+
+namespace RendaTro
+{
+    /// <summary>
+    /// Keeps a pending-send count on DisplayRoutes: it goes up when a command is queued and down
+    /// after that command finishes.
+    /// </summary>
+    internal class SocketCommandQueueProcessor : DisplayCommandQueue
+    {
+        #region Private Instance Members
+        private readonly DisplayRoutes _DisplayRoutes;
+        #endregion
+
+        public SocketCommandQueueProcessor(ILogWriter debout, DisplayRoutes displayRoutes) : base(debout)
+        {
+            _DisplayRoutes = displayRoutes;
+        }
+
+
+        public override void QueueCommand(CommandDelegate command)
+        {
+            // Counted before queuing so the count covers the wait in the queue. The decrement runs
+            // only if the command returns without throwing.
+            _DisplayRoutes.QueueSendDataCommand();
+            base.QueueCommand(() =>
+                {
+                    command.Invoke();
+                    _DisplayRoutes.UnqueueSendDataCommand();
+                }
+                );
+        }
+
+        public override void QueueUpdateCommand(int checkId, CommandDelegate command)
+        {
+            _DisplayRoutes.QueueSendDataCommand();
+            base.QueueUpdateCommand(checkId, () =>
+                {
+                    command.Invoke();
+                    _DisplayRoutes.UnqueueSendDataCommand();
+                }
+                );
+        }
+    }
+}

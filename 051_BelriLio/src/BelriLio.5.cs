@@ -1,0 +1,730 @@
+using Amib.Threading;
+using System;
+using System.Runtime.CompilerServices;
+using TelteBex;
+using IBelriLio;
+
+namespace BelriLio
+{
+    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio,  IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
+    {
+        #region EventHandlers
+
+        #region ApplyPayment
+
+        /// <summary>
+        /// The JIT never inlines this method, so it always keeps its own stack frame. Every event
+        /// method in this region keeps the same order: server handler first, then one pool work
+        /// item per subscriber. A change to that order here has to be repeated in all of them to
+        /// keep the events consistent.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyPayment (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int TenderId
+              , int PaymentId)
+        {
+            // The server-side handler runs synchronously and before any subscriber is queued. If
+            // it throws, the exception goes back to the caller and no subscriber hears of this
+            // event.
+            ServerHandler.YI5ogVH7DJ
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,TenderId
+              ,PaymentId);
+            // Event will be null if there are no subscribers
+            if (applyPaymentHandler != null) {
+                // This line is written only when at least one subscriber is attached. An event
+                // with no subscribers still reaches the server handler but leaves no line here.
+                Debout.Write("Handling ApplyPaymentEvent list");
+                // The invocation list is a snapshot taken at this point. A subscriber that
+                // attaches or detaches afterwards does not change who receives this event.
+                Delegate[] fns = applyPaymentHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    // The delegate reaches the work item as its state argument, so each work item
+                    // calls exactly one subscriber. The event values the lambda captures are ints
+                    // that this method never reassigns, so a queued call sees the values of this
+                    // call even when it runs after the method has returned.
+                    ApplyPaymentDelegate fn2 = fn as ApplyPaymentDelegate;
+                    // Each subscriber gets its own work item, so one that throws or blocks does
+                    // not stop the rest from being called. Invoking the multicast delegate
+                    // directly would stop at the first exception. The work items run concurrently,
+                    // with no order among subscribers or against the next event from a terminal.
+                    // This method returns before any of them has finished, and the discarded work
+                    // item result means nothing here waits for or sees a subscriber's outcome.
+                    threadPool.QueueWorkItem((arg) => {
+                        ((ApplyPaymentDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,TenderId
+                              ,PaymentId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region ApplyPromo
+
+        /// <summary>
+        /// Same flow as ApplyPayment, with PromotionId and PromoId passed through as two separate
+        /// values, unchanged.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyPromo (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int PromotionId
+              , int PromoId)
+        {
+            ServerHandler.BNUoP4jaTL
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,PromotionId
+              ,PromoId);
+            // Event will be null if there are no subscribers
+            if (applyPromoHandler != null) {
+                Debout.Write("Handling ApplyPromoEvent list");
+                Delegate[] fns = applyPromoHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    ApplyPromoDelegate fn2 = fn as ApplyPromoDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((ApplyPromoDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,PromotionId
+                              ,PromoId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region AssignCashDrawer
+
+        /// <summary>
+        /// IsPublic arrives as an int rather than a bool and is forwarded as received, with no
+        /// range check.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AssignCashDrawer (int termId
+              , int EmployeeId
+              , int DrawerId
+              , int IsPublic)
+        {
+            ServerHandler.vJ8oK8U6nF
+              (termId
+              ,EmployeeId
+              ,DrawerId
+              ,IsPublic);
+            // Event will be null if there are no subscribers
+            if (assignCashDrawerHandler != null) {
+                Debout.Write("Handling AssignCashDrawerEvent list");
+                Delegate[] fns = assignCashDrawerHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    AssignCashDrawerDelegate fn2 = fn as AssignCashDrawerDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((AssignCashDrawerDelegate)arg)(termId
+                              ,EmployeeId
+                              ,DrawerId
+                              ,IsPublic);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region AuthorizePayment
+
+        /// <summary>
+        /// TransactionType and TransactionResult are forwarded as raw ints. No value is interpreted
+        /// or checked here.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void AuthorizePayment (int termId
+              , int TableId
+              , int CheckId
+              , int PaymentId
+              , int TransactionType
+              , int TransactionResult)
+        {
+            ServerHandler.a7RopOtGVE
+              (termId
+              ,TableId
+              ,CheckId
+              ,PaymentId
+              ,TransactionType
+              ,TransactionResult);
+            // Event will be null if there are no subscribers
+            if (authorizePaymentHandler != null) {
+                Debout.Write("Handling AuthorizePaymentEvent list");
+                Delegate[] fns = authorizePaymentHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    AuthorizePaymentDelegate fn2 = fn as AuthorizePaymentDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((AuthorizePaymentDelegate)arg)(termId
+                              ,TableId
+                              ,CheckId
+                              ,PaymentId
+                              ,TransactionType
+                              ,TransactionResult);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region CancelAddItem
+
+        /// <summary>
+        /// Same flow as ApplyPayment, for an item entry identified by EntryId on the given check.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void CancelAddItem (int termId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int EntryId)
+        {
+            ServerHandler.q5qoQGJNVY
+              (termId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,EntryId);
+            // Event will be null if there are no subscribers
+            if (cancelAddItemHandler != null) {
+                Debout.Write("Handling CancelAddItemEvent list");
+                Delegate[] fns = cancelAddItemHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    CancelAddItemDelegate fn2 = fn as CancelAddItemDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((CancelAddItemDelegate)arg)(termId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,EntryId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region ClockIn
+
+        /// <summary>
+        /// EmpName and JobName are forwarded exactly as received, null or empty included, to both
+        /// the server handler and every subscriber.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ClockIn (int termId
+              , int EmployeeId
+              , string EmpName
+              , int JobcodeId
+              , string JobName)
+        {
+            ServerHandler.LO4ohxQ565
+              (termId
+              ,EmployeeId
+              ,EmpName
+              ,JobcodeId
+              ,JobName);
+            // Event will be null if there are no subscribers
+            if (clockInHandler != null) {
+                Debout.Write("Handling ClockInEvent list");
+                Delegate[] fns = clockInHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    ClockInDelegate fn2 = fn as ClockInDelegate;
+                    // Strings are immutable, so a queued call sees the same names even when it
+                    // runs after this method has returned.
+                    threadPool.QueueWorkItem((arg) => {
+                        ((ClockInDelegate)arg)(termId
+                              ,EmployeeId
+                              ,EmpName
+                              ,JobcodeId
+                              ,JobName);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region ClockOut
+
+        /// <summary>
+        /// Same flow as ClockIn, without the job code and job name. EmpName is forwarded as
+        /// received, null included.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ClockOut (int termId
+              , int EmployeeId
+              , string EmpName)
+        {
+            ServerHandler.miJoLyu2qj
+              (termId
+              ,EmployeeId
+              ,EmpName);
+            // Event will be null if there are no subscribers
+            if (clockOutHandler != null) {
+                Debout.Write("Handling ClockOutEvent list");
+                Delegate[] fns = clockOutHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    ClockOutDelegate fn2 = fn as ClockOutDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((ClockOutDelegate)arg)(termId
+                              ,EmployeeId
+                              ,EmpName);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region CloseCheck
+
+        /// <summary>
+        /// Same flow as ApplyPayment, with five ids and no tender or payment values.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void CloseCheck (int termId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId)
+        {
+            ServerHandler.yKBoRYVwIj
+              (termId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId);
+            // Event will be null if there are no subscribers
+            if (closeCheckHandler != null) {
+                logWriter.Write("Handling CloseCheckEvent list");
+                Delegate[] fns = closeCheckHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    CloseCheckDelegate fn2 = fn as CloseCheckDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((CloseCheckDelegate)arg)(termId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region CloseTable
+
+        /// <summary>
+        /// Same flow as CloseCheck, without a check id.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void CloseTable (int termId
+              , int EmployeeId
+              , int QueueId
+              , int TableId)
+        {
+            ServerHandler.SOAosMwA1u
+              (termId
+              ,EmployeeId
+              ,QueueId
+              ,TableId);
+            // Event will be null if there are no subscribers
+            if (closeTableHandler != null) {
+                Debout.Write("Handling CloseTableEvent list");
+                Delegate[] fns = closeTableHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    CloseTableDelegate fn2 = fn as CloseTableDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((CloseTableDelegate)arg)(termId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region CombineOrder
+
+        /// <summary>
+        /// The ids go out source first, then destination, in the same order to the server handler
+        /// and to subscribers. All eight are ints, so swapping two of them would still compile and
+        /// would silently mix up the orders.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void CombineOrder (int termId
+              , int EmployeeId
+              , int SrcQueueId
+              , int SrcTableId
+              , int SrcCheckId
+              , int DstQueueId
+              , int DstTableId
+              , int DstCheckId)
+        {
+            ServerHandler.SXeojjlpxk
+              (termId
+              ,EmployeeId
+              ,SrcQueueId
+              ,SrcTableId
+              ,SrcCheckId
+              ,DstQueueId
+              ,DstTableId
+              ,DstCheckId);
+            // Event will be null if there are no subscribers
+            if (combineOrderHandler != null) {
+                Debout.Write("Handling CombineOrderEvent list");
+                Delegate[] fns = combineOrderHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    CombineOrderDelegate fn2 = fn as CombineOrderDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((CombineOrderDelegate)arg)(termId
+                              ,EmployeeId
+                              ,SrcQueueId
+                              ,SrcTableId
+                              ,SrcCheckId
+                              ,DstQueueId
+                              ,DstTableId
+                              ,DstCheckId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeassignCashDrawer
+
+        /// <summary>
+        /// Counterpart of AssignCashDrawer, with the same four arguments in the same order.
+        /// IsPublic is forwarded as a raw int here too.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeassignCashDrawer (int termId
+              , int EmployeeId
+              , int DrawerId
+              , int IsPublic)
+        {
+            ServerHandler.Xg6oTVEcaF
+              (termId
+              ,EmployeeId
+              ,DrawerId
+              ,IsPublic);
+            // Event will be null if there are no subscribers
+            if (deassignCashDrawerHandler != null) {
+                Debout.Write("Handling DeassignCashDrawerEvent list");
+                Delegate[] fns = deassignCashDrawerHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeassignCashDrawerDelegate fn2 = fn as DeassignCashDrawerDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeassignCashDrawerDelegate)arg)(termId
+                              ,EmployeeId
+                              ,DrawerId
+                              ,IsPublic);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeleteComp
+
+        /// <summary>
+        /// Same flow as ApplyPayment, with CompTypeId and CompId in the last two positions.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeleteComp (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int CompTypeId
+              , int CompId)
+        {
+            ServerHandler.Ktuo83wgPx
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,CompTypeId
+              ,CompId);
+            // Event will be null if there are no subscribers
+            if (deleteCompHandler != null) {
+                Debout.Write("Handling DeleteCompEvent list");
+                Delegate[] fns = deleteCompHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeleteCompDelegate fn2 = fn as DeleteCompDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeleteCompDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,CompTypeId
+                              ,CompId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeleteItems
+
+        /// <summary>
+        /// Same flow as ApplyPayment. ReasonId is forwarded as received, and no single item id is
+        /// passed.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeleteItems (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int ReasonId)
+        {
+            ServerHandler.IQyoF8Kb7a
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,ReasonId);
+            // Event will be null if there are no subscribers
+            if (deleteItemsHandler != null) {
+                Debout.Write("Handling DeleteItemsEvent list");
+                Delegate[] fns = deleteItemsHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeleteItemsDelegate fn2 = fn as DeleteItemsDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeleteItemsDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,ReasonId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeleteLoyaltyMember
+
+        /// <summary>
+        /// LoyaltyCardNumber is forwarded as received, null or empty included. No table or employee
+        /// id travels with this event.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeleteLoyaltyMember (int termId
+              , int CheckId
+              , string LoyaltyCardNumber)
+        {
+            ServerHandler.cKJoDsoiYJ
+              (termId
+              ,CheckId
+              ,LoyaltyCardNumber);
+            // Event will be null if there are no subscribers
+            if (deleteLoyaltyMemberHandler != null) {
+                Debout.Write("Handling DeleteLoyaltyMemberEvent list");
+                Delegate[] fns = deleteLoyaltyMemberHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeleteLoyaltyMemberDelegate fn2 = fn as DeleteLoyaltyMemberDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeleteLoyaltyMemberDelegate)arg)(termId
+                              ,CheckId
+                              ,LoyaltyCardNumber);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeletePayment
+
+        /// <summary>
+        /// Same argument list and order as ApplyPayment, so a subscriber handling both can share
+        /// its parsing of the ids.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeletePayment (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int TenderId
+              , int PaymentId)
+        {
+            ServerHandler.NK0o2xbRdp
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,TenderId
+              ,PaymentId);
+            // Event will be null if there are no subscribers
+            if (deletePaymentHandler != null) {
+                Debout.Write("Handling DeletePaymentEvent list");
+                Delegate[] fns = deletePaymentHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeletePaymentDelegate fn2 = fn as DeletePaymentDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeletePaymentDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,TenderId
+                              ,PaymentId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region DeletePromo
+
+        /// <summary>
+        /// Same argument list and order as ApplyPromo.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeletePromo (int termId
+              , int ManagerId
+              , int EmployeeId
+              , int QueueId
+              , int TableId
+              , int CheckId
+              , int PromotionId
+              , int PromoId)
+        {
+            ServerHandler.CldofmacAq
+              (termId
+              ,ManagerId
+              ,EmployeeId
+              ,QueueId
+              ,TableId
+              ,CheckId
+              ,PromotionId
+              ,PromoId);
+            // Event will be null if there are no subscribers
+            if (deletePromoHandler != null) {
+                Debout.Write("Handling DeletePromoEvent list");
+                Delegate[] fns = deletePromoHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    DeletePromoDelegate fn2 = fn as DeletePromoDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((DeletePromoDelegate)arg)(termId
+                              ,ManagerId
+                              ,EmployeeId
+                              ,QueueId
+                              ,TableId
+                              ,CheckId
+                              ,PromotionId
+                              ,PromoId);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+
+        #region EndOfDay
+
+        /// <summary>
+        /// IsMaster is the only bool among these events and reaches the server handler and
+        /// subscribers unchanged.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void EndOfDay (int termId
+              , bool IsMaster)
+        {
+            ServerHandler.AswocGZHjo
+              (termId
+              ,IsMaster);
+            // Event will be null if there are no subscribers
+            if (endOfDayHandler != null) {
+                Debout.Write("Handling EndOfDayEvent list");
+                Delegate[] fns = endOfDayHandler.GetInvocationList();
+                foreach (Delegate fn in fns)
+                {
+                    EndOfDayDelegate fn2 = fn as EndOfDayDelegate;
+                    threadPool.QueueWorkItem((arg) => {
+                        ((EndOfDayDelegate)arg)(termId
+                              ,IsMaster);
+                    }, fn2);
+                }
+            }
+        }
+
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,473 @@
+/* 
+	File:   BelmeRio.cs
+*/
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using TelteBex;
+using RalreTia;
+using AtgConnect;
+using AtgConnect.UserMessages;
+
+using App.CheckSession;
+using App.Connection;
+using App.Lifecycle;
+using App.LoginActions;
+using App.LoyaltyHandling;
+using App.PosConfiguration;
+using App.Providers;
+using App.RequestHosting;
+using App.UiActions;
+using Checkout.Contracts;
+using CloseCheckEvents;
+using DeletedItemsEvents;
+using DeletePaymentEvents;
+using DiscountChangeEvents;
+using Loyalty.CompEvents;
+using Loyalty.PromoEvents;
+using LoyaltyIntegration.Logging;
+using LoyaltyPrinting;
+using MemberCheck;
+using OrderedItemsEvents;
+using ReopenCheckEvents;
+using SplitCheckEvents;
+using UpdateItemsEvents;
+
+namespace AlohaLoyaltyClient
+{
+    /// <summary>
+    /// Receives check, login and loyalty button events from the POS. It forwards them to checkout,
+    /// the UI actions and the check printer, and it holds back receipts until member details are
+    /// added.
+    /// </summary>
+    class AlohaLoyaltyActivity : ICheckController
+    {
+        private IConnectionHost alohaConnection;
+        private IPosConfiguration posConfiguration;
+        private IProviderHub providerHub;
+        private IRequestProcessorHost requestProcessorHost;
+        private ILoyaltyCheckout checkout;
+        private IUiActions uiActions;
+        private ILoyaltyHandling loyaltyHandling;
+        private ILifecycle lifecycle;
+        private LoyaltyCheckPrinter checkPrinter;
+        private ILogWriter logWriter;
+        private int employeeId;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ILogWriter GetLogWriter() { return logWriter; }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void SetLogWriter(ILogWriter a) { logWriter = a; }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void PrintCardDetail(MemberCheckInfo a, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult c)
+        {
+            checkPrinter.PrintLoyaltyCardDetail(c);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnOrderSubmitted(MemberCheckInfo a, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult c)
+        {
+            checkPrinter.OnSubmitOrderCompleted(a.GetCheckId(), c);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private MemberCheckInfo GetOperationContext()
+        {
+            int checkId = alohaConnection.GetEntities().GetCurrentCheckId();
+            // A check id of zero or less is only logged. The context is still built with it and
+            // handed to the UI action.
+            if (checkId <= 0)
+            {
+                GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Error, "GetCurrentCheckId failed in GetOperationContext.");
+            }
+            else
+            {
+                GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "GetCurrentCheckId = " + checkId);
+            }
+            return new MemberCheckInfo(checkId, GetEmployeeId());
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SetStatus(string name)
+        {
+            GetLogWriter().WriteFunctionStart("ProcessCustomActivityEvent", name);
+
+            // The prefix test is case-sensitive even though the switch upper-cases the name, so
+            // "jallarel_loyalty_card" is dropped here. JALLAREL names outside the list below are ignored
+            // with no notice.
+            if (name == null || !name.StartsWith("JALLAREL"))
+                return;
+
+            if (alohaConnection == null || !IsAtgReady())
+            {
+                LoyaltyLogger.LogAtgNotReady(GetLogWriter(), "ProcessCustomActivityEvent");
+                return;
+            }
+
+            switch (name.ToUpperInvariant())
+            {
+                case "JALLAREL_LOYALTY_PHONENUM":
+                    uiActions.EndSession(GetOperationContext());
+                    break;
+                case "JALLAREL_LOYALTY_MOBILEAPP":
+                    uiActions.OpenCheckScreen(GetOperationContext());
+                    break;
+                case "JALLAREL_LOYALTY_CARD":
+                    uiActions.ShowCardScreen(GetOperationContext());
+                    break;
+                case "JALLAREL_LOYALTY_REDEEMMP":
+                    uiActions.CloseCheckScreen(GetOperationContext());
+                    break;
+                case "JALLAREL_LOYALTY_COUPONS":
+                    uiActions.RefreshCheckScreen(GetOperationContext());
+                    break;
+                case "JALLAREL_LOYALTY_BALANCE":
+                    uiActions.LockScreen(GetOperationContext());
+                    break;
+                default:
+                    return;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SetOfflineMode(bool a)
+        {
+            lifecycle.Start();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void OpenCheck(int a)
+        {
+            LogStartup();
+
+            posConfiguration.Initialize(GetLogWriter());
+
+            Application.EnableVisualStyles();
+            // Handlers are attached before Reconnect so a connection made during that call still
+            // reaches them.
+            alohaConnection.BackOnline += OnAtgConnectBackOnline;
+            alohaConnection.WentOffline += OnAtgConnectWentOffline;
+            alohaConnection.ReadyStateChanged += OnReadyStateChanged;
+
+            alohaConnection.Reconnect();
+
+            requestProcessorHost.BackOnline += OnRequestProcessorBackOnline;
+            requestProcessorHost.WentOffline += OnRequestProcessorWentOffline;
+
+            requestProcessorHost.Reconnect();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void CurrentCheckChanged(int a, int b, int c)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private int GetEmployeeId() { return employeeId; }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void SetEmployeeId(int a) { employeeId = a; }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void HandleLogin(LoginAction a, int b)
+        {
+            LoyaltyLogger.LogEmployeeChanged(GetLogWriter(), b, a);
+
+            // Any action other than LogIn sets the id to 0, so contexts built after logout carry
+            // employee 0.
+            SetEmployeeId(a == LoginAction.LogIn ? b : 0);
+
+            if (a == LoginAction.LogOut)
+            {
+                uiActions.ShowWaitScreen();
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyItemChange(DeletedItemsEventArgs2 a)
+        {
+            // While disconnected, this and the other check event handlers drop the event. Nothing
+            // is queued for later.
+            if (!alohaConnection.IsConnected()) return;
+
+            checkout.InquireBalance(new MemberCheckInfo(a.EmployeeId, a.ItemCount));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void CloseCheck(CloseCheckEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteFunctionStart("CloseCheck", a.CheckId, a.TableId, a.EmployeeId);
+
+            checkPrinter.ClearPendingPrint(a.TableId);
+
+            checkout.SubmitOrder(new MemberCheckInfo(a.TableId, a.EmployeeId));
+
+            GetLogWriter().WriteFunctionEnd("CloseCheck");
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ChangeTender(OrderedItemsEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", a.CheckId, a.EmployeeId, a.TableId, a.ItemCount);
+
+            checkout.OrderItems(new MemberCheckInfo(a.EmployeeId, a.TableId));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyComp(CompChangedEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyComp({0}, {1}, {2}, {3}, {4}, {5})", a.compId, a.customerId, a.points, a.amount, a.oldStatus, a.newStatus);
+
+            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateComp(a.newStatus));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeleteComp(CompChangedEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", a.compId, a.customerId, a.points, a.amount, a.oldStatus, a.newStatus);
+
+            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateCompRemoval(a.newStatus));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyPromo(PromoChangedEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyPromo({0}, {1}, {2}, {3}, {4}, {5})", a.promoId, a.customerId, a.amount, a.points, a.oldStatus, a.newStatus);
+
+            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.amount), DiscountChangeEventArgs.CreatePromo(a.oldStatus));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeletePromo(PromoChangedEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePromo({0}, {1}, {2}, {3}, {4}, {5})", a.promoId, a.customerId, a.amount, a.points, a.oldStatus, a.newStatus);
+
+            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.amount), DiscountChangeEventArgs.CreateActivePromo(a.oldStatus));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SplitCheck(SplitCheckEventArgs2 a)
+        {
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void UpdateItems(UpdateItemsEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "UpdateItems: CheckId={0}, TableId={1}", a.EmployeeId, a.CheckId);
+
+            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.TableId);
+            c.SetTableId(a.CheckId);
+
+            checkout.SplitCheck(c, a.CheckId);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ReopenCheck(ReopenCheckEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ReopenCheck: CheckId={0}, TableId={1}, EmployeeId={2}", a.TableId, a.EmployeeId, a.CheckId);
+
+            MemberCheckInfo c = new MemberCheckInfo(a.TableId, a.CheckId);
+            c.SetState(MemberCheckInfo.CheckState.Reopened);
+            
+            uiActions.UnlockScreen(c);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeletePayment(DeletePaymentEventArgs2 a)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", a.EmployeeId, a.CheckId, a.StaffId, a.ManagerId, a.PaymentAmount, a.TenderId);
+
+            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.StaffId);
+
+            c.SetTableId(a.CheckId);
+            checkout.VoidPayment(c, a.PaymentAmount);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public string ReadSessionText(int a, string xml)
+        {
+            // Receipts pass through unchanged while the till is disconnected or no guest message
+            // is held. An empty guest message is what turns receipt interception off.
+            if (!alohaConnection.IsConnected() || String.IsNullOrEmpty(checkPrinter.GuestMessage))
+            {
+                return xml;
+            }
+
+            // Only print type 2 is intercepted. Every other type is returned as given.
+            if (a != 2)
+            {
+                return xml;
+            }
+
+            XmlPrinterData xmlPrinterData = new XmlPrinterData(xml);
+            CHECKID checkId = xmlPrinterData.PrintObject.FindElement(typeof(CHECKID)) as CHECKID;
+            if (checkId == null)
+            {
+                // A type 2 print with no CHECKID element raises an exception instead of printing.
+                throw new ArgumentException("CheckId element not found.", "xml");
+            }
+            // The context uses the check id from the receipt and the current employee, which is 0
+            // after logout.
+            MemberCheckInfo ctx = new MemberCheckInfo((int)checkId.Value, GetEmployeeId());
+
+            // When CanSplit is false for this check, the receipt prints at once with no member
+            // details.
+            if (checkout.CanSplit(ctx))
+            {
+                LoyaltyCheckPrinter.PendingPrint container = checkPrinter.CreatePendingPrint((int)checkId.Value, xmlPrinterData, null);
+
+                // The callback runs later. It stores the member details on the held print, then
+                // posts the print to the UI context so printing runs there rather than on the
+                // callback's thread.
+                checkout.ApplyPaymentMethod(ctx, (checkContext, info) =>
+                {
+                    container.Member = info;
+
+                    this.uiActions.GetSyncContext().Post(PrintInterceptedCheck, (int)checkId.Value);
+                });              
+
+                // Returning an empty string stops the till printing now. PrintInterceptedCheck
+                // prints the held copy once the member details arrive.
+                xml = string.Empty;
+            }
+
+            return xml;
+        }
+
+        /// <summary>
+        /// Runs from the posted callback. Any error is logged and swallowed, so it does not escape
+        /// into the UI message loop. The state must be the boxed int check id that ReadSessionText
+        /// posts.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        void PrintInterceptedCheck(object state)
+        {
+            try
+            {
+                int checkId = (int)state;
+
+                checkPrinter.ProcessInterceptedPrint(checkId);
+            }
+            catch (Exception ex)
+            {
+                GetLogWriter().WriteException("PrintInterceptedCheck", ex);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void LogStartup()
+        {
+            String version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+            GetLogWriter().Write(LogSeverityLevel.Good, "....................................................");
+            GetLogWriter().Write(LogSeverityLevel.Good, "BelmeRio version {0}", version);
+            GetLogWriter().Write(LogSeverityLevel.Good, "");
+            GetLogWriter().Write(LogSeverityLevel.Good, "AlohaActivity Fenvivia Started");
+        }
+
+        /// <summary>
+        /// Besides answering, this shows the AtgIsNotReady text to the user whenever the connection
+        /// is down.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private bool IsAtgReady()
+        {
+            if (!alohaConnection.IsConnected())
+            {
+                uiActions.ShowNotice(posConfiguration.GetTexts().AtgIsNotReady);
+                return false;
+            }
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnAtgConnectWentOffline(object connection) { GetLogWriter().WriteFunctionStart("AtgConnectWentOffline"); }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnAtgConnectBackOnline(object connection)
+        {
+            GetLogWriter().WriteFunctionStart("AtgConnectBackOnline");
+            // The guest message is read again each time the POS connection comes back, so
+            // interception follows the current setting.
+            checkPrinter.GuestMessage = GetGuestMessage();
+        }
+
+        /// <summary>
+        /// Only the first line of the first guest check message is kept. With no messages, or a
+        /// first message with no lines, this returns an empty string, which turns receipt
+        /// interception off.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        string GetGuestMessage()
+        {
+            IList<GuestCheckMessage> alohaMessages = alohaConnection.GetEntities().GuestCheckMessages;
+            String message = String.Empty;
+
+            if (alohaMessages != null && alohaMessages.Count > 0 && alohaMessages[0].MessageLines.Length > 0)
+            {
+                message = alohaMessages[0].MessageLines[0];
+            }
+
+            return message;
+        }
+
+        /// <summary>
+        /// The loyalty handling is reset only when the POS link turns ready while a request
+        /// processor is present. OnRequestProcessorBackOnline covers the other order, so a reset
+        /// happens whichever side comes up last.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnReadyStateChanged(ReadyStateChangedArgs e)
+        {
+            if (e.NewState && providerHub.GetRequestProcessor() != null)
+            {
+                loyaltyHandling.Reset();
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnRequestProcessorWentOffline(object connection)
+        {
+            GetLogWriter().Write(LogSeverityLevel.Error, "Loyalty Request Processor Went Offline");
+
+            // Clearing the processor stops OnReadyStateChanged from resetting until the processor
+            // is back online.
+            providerHub.SetRequestProcessor(null);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OnRequestProcessorBackOnline(object connection)
+        {
+            GetLogWriter().Write(LogSeverityLevel.Good, "Loyalty Request Processor Is Back Online");
+
+            providerHub.SetRequestProcessor(requestProcessorHost.GetProcessor());
+
+            // If the POS link is not up yet, the reset waits for OnReadyStateChanged.
+            if (alohaConnection.IsConnected())
+            {
+                loyaltyHandling.Reset();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using AtgConnect;
+using TelteBex;
+using App.Connection;
+using App.DiscountKinds;
+using CheckSnapshots;
+using LoyaltyDiscounts2;
+
+
+namespace App.Promotions
+{
+    //* Handles applying and removing promotions
+    internal class PromotionDiscount : EntryDiscounts.EntryDiscountApplier<PromoType, CheckPromotion>
+    {
+        public PromotionDiscount(IConnectionHost posConnect, App.PosConfiguration.IPosConfiguration serverApi, ILogWriter popupService) 
+            : base(posConnect, serverApi, popupService)
+        {
+        }
+
+        /// <summary>
+        /// The order items this promotion on the check covers.
+        /// </summary>
+        protected override IList<int> GetEntryIdsFromDiscount(CheckPromotion discount)
+        {
+            return discount.EntryIds;
+        }
+
+        protected override int GetPosDiscountInstanceId(CheckPromotion discount)
+        {
+            return (int)discount.Id;
+        }
+
+        protected override IList<CheckPromotion> GetDiscountsOnCheck(CheckSnapshot check)
+        {
+            return check.GetPromotionList();
+        }
+
+        protected override PromoType FindDiscountTypeEntity(int discountTypeId)
+        {
+            // Looks up the promotion type by id; the result is what ApplyDiscountToCheck receives.
+            return GetAtgConnect().GetEntities().FindPromo(discountTypeId);
+        }
+
+        protected override AtgResult ApplyDiscountToCheck(CheckSnapshot check, PromoType discountTypeEntity, DiscountSession loyaltyCard, Employee employee, IList<Entry> entryList, out int id)
+        {
+            // The POS applies the promotion only to the given entries and returns the new
+            // promotion's id through id.
+            return check.GetPosCheck().ApplyPromotion(discountTypeEntity, employee, 0, string.Empty, entryList, out id);
+        }
+
+        protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckPromotion discountOnCheckEntity, Employee employee)
+        {
+            // Removal takes the promotion already on the check, not its type.
+            return check.GetPosCheck().DeletePromotion(discountOnCheckEntity, employee);
+        }
+
+        public override string DiscountTypeName => "Promotion";
+
+        /// <summary>
+        /// Marks this applier as the one for promotions.
+        /// </summary>
+        public override DiscountKind DiscountType => DiscountKind.Promo;
+    }
+}

@@ -1,0 +1,42 @@
+namespace Checkout.Events
+{
+    internal interface ICheckoutEvents
+    {
+        event App.ErrorReporting.ErrorReportHandler OperationFailed;
+
+        event App.CardHandlers.CardNumberHandler LoyaltyCardNotRegistered;
+
+        /// <summary>
+        /// Began and Ended share CallbackHandler, so one handler can serve both.
+        /// </summary>
+        event App.Callbacks.CallbackHandler LengthyOperationBegan;
+
+        event App.Callbacks.CallbackHandler LengthyOperationEnded;
+
+        event App.VoidHandlers.VoidHandler MemberAssignCompleted;
+
+        /// <summary>
+        /// Compensation and promotion changes use the same PromoChangeHandler signature.
+        /// </summary>
+        event App.PromoChanges.PromoChangeHandler CompensationChanged;
+
+        event App.PromoChanges.PromoChangeHandler PromotionChanged;
+
+        event App.DiscountEvents.DiscountEventHandler ApplyOffersCompleted;
+
+        /// <summary>
+        /// Order submission and balance inquiry results arrive through the same OrderResultHandler.
+        /// </summary>
+        event App.OrderHandlers.OrderResultHandler SubmitOrderCompleted;
+
+        event App.OrderHandlers.OrderResultHandler BalanceInquiryCompleted;
+
+        event App.ContextHandlers.ContextHandler RequestPaymentAuthorizationCompleted;
+
+        event App.Actions.ActionHandler ApplyPaymentFailed;
+
+        event App.ArgsHandlers.ArgsHandler MobileAssignmentReopenCompleted;
+
+        event App.WorkflowHandlers.WorkflowHandler VoidOrderCompleted;
+    }
+}

@@ -1,0 +1,456 @@
+using System;
+
+namespace Checkout.State {
+    /// <summary>
+    /// This holds per-check values. It starts unlocked with a zero total and no order until they
+    /// are set.
+    /// </summary>
+    internal class CheckState {
+        private bool isLocked = false;
+        private Zallenix.Loyalty.JALLAREL.WebService.Order currentOrder;
+        private double total = 0.0;
+        public bool IsLocked {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return isLocked;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                isLocked = value;
+            }
+        }
+        public Zallenix.Loyalty.JALLAREL.WebService.Order CurrentOrder {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return currentOrder;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                currentOrder = value;
+            }
+        }
+        public double Total {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return total;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                total = value;
+            }
+        }
+    }
+}
+
+namespace Checkout.Payments {
+    /// <summary>
+    /// Both values are null until assigned, so readers must handle an authorization or result that
+    /// has not been set yet.
+    /// </summary>
+    internal class PaymentState {
+        private Zallenix.Loyalty.JALLAREL.WebService.RequestPaymentAuthorizationResult paymentAuthorization;
+        private AtgConnect.AtgResult lastResult;
+        public Zallenix.Loyalty.JALLAREL.WebService.RequestPaymentAuthorizationResult PaymentAuthorization {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return paymentAuthorization;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                paymentAuthorization = value;
+            }
+        }
+        public AtgConnect.AtgResult LastResult {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return lastResult;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                lastResult = value;
+            }
+        }
+    }
+}
+
+namespace Features {
+    /// <summary>
+    /// The toggle is off until it is explicitly enabled.
+    /// </summary>
+    internal class FeatureToggle {
+        private bool isEnabled = false;
+        public bool IsEnabled {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return isEnabled;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                isEnabled = value;
+            }
+        }
+    }
+}
+
+namespace Display {
+    /// <summary>
+    /// The panel is hidden until IsVisible is set.
+    /// </summary>
+    internal class PanelVisibility {
+        private bool isVisible = false;
+        public bool IsVisible {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return isVisible;
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            set {
+                isVisible = value;
+            }
+        }
+    }
+}
+
+namespace Controllers {
+    /// <summary>
+    /// Wraps the check controller. Every call is delegated to it inside a
+    /// try-catch so exceptions are logged rather than propagated into Aloha.
+    /// </summary>
+    internal class LoyaltyClientController : App.CheckSession.ICheckController {
+
+        /// <summary>
+        /// Every delegating method below calls through this field inside its try block, so any
+        /// exception it raises is logged, never rethrown.
+        /// </summary>
+        private App.CheckSession.ICheckController clientController = null;
+        private static LoyaltyClientController instance;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public TelteBex.ILogWriter GetLogWriter() {
+            if (clientController == null || clientController.GetLogWriter() == null)
+                return new TelteBex.NullLogWriter();
+            return clientController.GetLogWriter();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public LoyaltyClientController(App.CheckSession.ICheckController a) {
+            clientController = a;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static LoyaltyClientController CreateObject() {
+            // Returns the singleton, creating and wiring up the entire component
+            // chain on first call.
+            if (instance != null) return instance;
+
+            TelteBex.ILogWriter logger = null;
+            // The logger is declared outside the try so the catch can still use it. If
+            // ProvideLogWriter itself throws, logger stays null and the failure goes unrecorded.
+            try {
+                logger = TelteBex.DeboutWriter.ProvideLogWriter(
+                    "BelmeRio",
+                    "DEBOUT.BelmeRio");
+
+                // One pool of 2 to 4 workers is shared by the offline manager, the asynchronous
+                // activity and the dialog service. Work queued by all three competes for these
+                // threads.
+                Amib.Threading.SmartThreadPool threadPool =
+                    new Amib.Threading.SmartThreadPool(
+                        new Amib.Threading.STPStartInfo {
+                            MinWorkerThreads = 2,
+                            MaxWorkerThreads = 4
+                        });
+
+                // The terminal number is read once and passed to both the connect provider and the
+                // processor provider, so both see the same value.
+                int termNum = TelteBex.AtgSettings.Instance.TermNum;
+
+                LoyaltyClient.LoyaltySettings
+                    loyaltyOrderFacade = new LoyaltyClient.LoyaltySettings(
+                        TelteBex.AtgSettings.Instance);
+
+                Terminal.Connectivity.AlohaConnectProvider
+                    orderProcessor = new Terminal.Connectivity.AlohaConnectProvider(
+                        logger, termNum);
+
+                // This is built before the service client that it depends on; SetService below
+                // supplies that client once it exists.
+                OfflineTransactionProcessing.OfflineOrderManager
+                    emn8WebServicesFacade =
+                        new OfflineTransactionProcessing.OfflineOrderManager(
+                            threadPool,
+                            loyaltyOrderFacade.MEOK3uDaJb(),
+                            logger);
+
+                LoyaltyProviders.LoyaltyProvider
+                    orderBuilder = new LoyaltyProviders.LoyaltyProvider(
+                        loyaltyOrderFacade, emn8WebServicesFacade, logger);
+
+                LoyaltyServices.LoyaltyServiceClient
+                    aloOrderProcessor =
+                        new LoyaltyServices.LoyaltyServiceClient(
+                            orderBuilder, loyaltyOrderFacade, logger);
+
+                LoyaltyOrderMapping.OrderBuilder
+                    checkItemProcessor = new LoyaltyOrderMapping.OrderBuilder(
+                        loyaltyOrderFacade.ItemIdColumn,
+                        loyaltyOrderFacade.ComboIdColumn,
+                        loyaltyOrderFacade.OpenItemId,
+                        loyaltyOrderFacade.MobileAppPaymentTenderId,
+                        new Loyalty.CategoryMapping.InverseCategories(
+                            logger, loyaltyOrderFacade, orderProcessor),
+                        logger);
+
+                // The same actionProcessor instance is passed to the main activity and to the
+                // reopen handler, so both queue work through one shared object.
+                AsynchronousLoyalty.AsynchronousLoyaltyActivity
+                    actionProcessor = new AsynchronousLoyalty.AsynchronousLoyaltyActivity(
+                        threadPool,
+                        new Loyalty.Activity.LoyaltyActivity(
+                            orderProcessor, aloOrderProcessor,
+                            loyaltyOrderFacade, checkItemProcessor, logger));
+
+                PosDialogBridge.DialogService
+                    paymentTenderProcessor =
+                        new PosDialogBridge.DialogService(
+                            threadPool, loyaltyOrderFacade,
+                            orderProcessor, logger);
+
+                // This closes a cycle in the graph. The offline manager had to exist before
+                // orderBuilder, and orderBuilder before aloOrderProcessor, so the service can only
+                // be handed back to the offline manager now. It runs before instance is assigned,
+                // so no caller gets a controller whose offline manager lacks its service.
+                emn8WebServicesFacade.SetService(aloOrderProcessor);
+
+                // The instance is assigned only after every component is built and wired. If
+                // anything above throws, no partly built controller is kept.
+                instance = new LoyaltyClientController(
+                    new AlohaLoyaltyClient.AlohaLoyaltyActivity(
+                        logger,
+                        loyaltyOrderFacade,
+                        orderProcessor,
+                        new LoyaltyProcessors.LoyaltyProcessorProvider(
+                            logger, loyaltyOrderFacade, termNum),
+                        orderBuilder,
+                        actionProcessor,
+                        new LoyaltyReopenDialogs.MemberNumberReopenHandler(
+                            actionProcessor,
+                            paymentTenderProcessor,
+                            loyaltyOrderFacade,
+                            logger),
+                        emn8WebServicesFacade,
+                        new CarryoverProcessing.CarryoverProcessor(
+                            orderProcessor,
+                            loyaltyOrderFacade,
+                            logger)));
+
+                return instance;
+            } catch (System.Exception ex) {
+                if (logger != null)
+                    logger.WriteException("LoyaltyClientController.CreateObject",
+                        ex, "CreateObject", 93);
+                // Construction failed, so instance stays null and the next CreateObject call runs
+                // the whole build again. Callers must handle a null result.
+                return null;
+            }
+        }
+
+        // ── SybeDorLoyaltyServerInterface delegation ───────────────────────
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SetStatus(string CustomEvent) {
+            // The exception is logged under "ProcessCustomActivityEvent", not under this method's
+            // name. Search the logs by that tag.
+            try {
+                clientController.SetStatus(CustomEvent);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("ProcessCustomActivityEvent", ex,
+                    "ProcessCustomActivityEvent", 109);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SetOfflineMode(bool IsEndOfDay) {
+            // Failures are logged under "ProcessEndOfDay". The IsEndOfDay flag is passed through
+            // unchanged.
+            try {
+                clientController.SetOfflineMode(IsEndOfDay);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("ProcessEndOfDay", ex,
+                    "ProcessEndOfDay", 121);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void OpenCheck(int WorkstationID) {
+            // Failures here are logged under "Startup" and "Initialize", not "OpenCheck".
+            try {
+                clientController.OpenCheck(WorkstationID);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("Startup", ex, "Initialize", 133);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void CurrentCheckChanged(int PreviousCheckID, int CurrentCheckID,
+                                        int CheckClosedStatus) {
+            try {
+                clientController.CurrentCheckChanged(PreviousCheckID, CurrentCheckID,
+                                               CheckClosedStatus);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("CurrentCheckChanged", ex,
+                    "CurrentCheckChanged", 145);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyItemChange(DeletedItemsEvents.DeletedItemsEventArgs2 CheckInfo) {
+            try {
+                // Failures here are logged under "DeletedItems".
+                clientController.ApplyItemChange(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("DeletedItems", ex,
+                    "DeletedItems", 157);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void CloseCheck(CloseCheckEvents.CloseCheckEventArgs2 CheckInfo) {
+            try {
+                clientController.CloseCheck(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("CloseCheck", ex,
+                    "CloseCheck", 169);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void HandleLogin(
+            App.LoginActions.LoginAction CheckInfo,
+            int WorkstationID) {
+            try {
+                // Failures here are logged under "EmployeeChanged".
+                clientController.HandleLogin(CheckInfo, WorkstationID);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("EmployeeChanged", ex,
+                    "EmployeeChanged", 181);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ChangeTender(
+            OrderedItemsEvents.OrderedItemsEventArgs2 CheckInfo) {
+            // Failures here are logged under "OrderedItems", not "ChangeTender".
+            try {
+                clientController.ChangeTender(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("OrderedItems", ex,
+                    "OrderedItems", 193);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyComp(Loyalty.CompEvents.CompChangedEventArgs2 CheckInfo) {
+            try {
+                clientController.ApplyComp(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("ApplyComp", ex,
+                    "ApplyComp", 205);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeleteComp(Loyalty.CompEvents.CompChangedEventArgs2 CheckInfo) {
+            try {
+                clientController.DeleteComp(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("DeleteComp", ex,
+                    "DeleteComp", 217);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ApplyPromo(Loyalty.PromoEvents.PromoChangedEventArgs2 CheckInfo) {
+            try {
+                clientController.ApplyPromo(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("ApplyPromo", ex,
+                    "ApplyPromo", 229);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeletePromo(Loyalty.PromoEvents.PromoChangedEventArgs2 CheckInfo) {
+            try {
+                clientController.DeletePromo(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("DeletePromo", ex,
+                    "DeletePromo", 241);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void SplitCheck(SplitCheckEvents.SplitCheckEventArgs2 CheckInfo) {
+            try {
+                clientController.SplitCheck(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("SplitCheck", ex,
+                    "SplitCheck", 253);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void UpdateItems(UpdateItemsEvents.UpdateItemsEventArgs2 CheckInfo) {
+            try {
+                clientController.UpdateItems(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("UpdateItems", ex,
+                    "UpdateItems", 265);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ReopenCheck(ReopenCheckEvents.ReopenCheckEventArgs2 CheckInfo) {
+            try {
+                clientController.ReopenCheck(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("ReopenCheck", ex,
+                    "ReopenCheck", 277);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void DeletePayment(DeletePaymentEvents.DeletePaymentEventArgs2 CheckInfo) {
+            try {
+                clientController.DeletePayment(CheckInfo);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("DeletePayment", ex,
+                    "DeletePayment", 289);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public string ReadSessionText(int WorkstationId, string PrintText) {
+            // The timer starts before the delegated call, so the logged time covers the whole
+            // interception, including a failure.
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+            try {
+                return clientController.ReadSessionText(WorkstationId, PrintText);
+            } catch (System.Exception ex) {
+                GetLogWriter().WriteException("InterceptPrint", ex,
+                    "InterceptPrint", 303);
+                // If interception fails, the original print text is returned unchanged, so the
+                // receipt still prints without the loyalty text.
+                return PrintText;
+            } finally {
+                // This runs on success and on failure alike. The elapsed time is read here, before
+                // Stop, and logged at Debug severity.
+                GetLogWriter().Write(
+                    TelteBex.LogSeverityLevel.Debug,
+                    "InterceptPrint took {0} ms to execute.",
+                    sw.ElapsedMilliseconds);
+                sw.Stop();
+            }
+        }
+    }
+}

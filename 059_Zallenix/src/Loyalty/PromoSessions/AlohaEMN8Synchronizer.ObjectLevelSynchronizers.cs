@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Zallenix.Loyalty.JALLAREL.WebService;
+using Checkout;
+using Checkout.Status;
+
+namespace Loyalty.PromoSessions
+{
+	/// <summary>
+	/// Holds one promotion session's points, discount codes and applied state for a check session.
+	/// </summary>
+	internal class PromoSession
+	{
+		private IPointsProvider _pointsProvider;
+		private int _points;
+		private CheckSessionManager _result;
+		private bool _isApplied;
+		private IList<DiscountCodeItem> _discountCodes;
+
+		/// <summary>
+		/// result must not be null. Points and DiscountCodes are read from it only here, so
+		/// replacing Result later does not refresh them.
+		/// </summary>
+		public PromoSession(IPointsProvider pointsProvider, CheckSessionManager result, bool isApplied)
+		{
+			PointsProvider = pointsProvider;
+			Result = result;
+			IsApplied = isApplied;
+			Points = result.CardId;
+			DiscountCodes = result.GetDiscountCodeItems();
+		}
+
+		public IPointsProvider PointsProvider
+		{
+			get { return _pointsProvider; }
+			set { _pointsProvider = value; }
+		}
+
+		public int Points
+		{
+			get { return _points; }
+			set { _points = value; }
+		}
+
+		public CheckSessionManager Result
+		{
+			get { return _result; }
+			set { _result = value; }
+		}
+
+		public bool IsApplied
+		{
+			get { return _isApplied; }
+			set { _isApplied = value; }
+		}
+
+		public IList<DiscountCodeItem> DiscountCodes
+		{
+			get { return _discountCodes; }
+			set { _discountCodes = value; }
+		}
+	}
+}

@@ -1,0 +1,572 @@
+namespace LoyaltyMemberAssignment {
+	using System;
+	using System.Collections.Generic;
+	using System.Diagnostics.CodeAnalysis;
+	using System.Text;
+	using System.Windows.Forms;
+	using Zallenix.Loyalty.JALLAREL;
+	using Zallenix.Loyalty.JALLAREL.UI.Forms;
+	using TelteBex;
+	using RalreTia;
+	using WebService = Zallenix.Loyalty.JALLAREL.WebService;
+	partial class MemberAssignmentPresenter : App.UiActions.IUiActions {
+		protected App.UserInterface.IUserInterface posHost;
+		protected App.PosConfiguration.IPosConfiguration configuration;
+		protected TelteBex.ILogWriter logWriter;
+		protected Checkout.Contracts.ILoyaltyCheckout loyaltyService;
+		private SybeDorInputDialog shortCodeDialog;
+		private SybeDorInputDialog loyaltyCardDialog;
+		private SybeDorInputDialog phoneNumberDialog;
+		private SybeDorInputDialog couponDialog;
+		private SybeDorInputDialog balanceInquiryDialog;
+		private RedeemRewards redeemRewardsForm;
+		private object syncRoot;
+		private int refreshCount;
+		public System.Threading.SynchronizationContext GetSyncContext() { return posHost.GetSyncContext();
+		}
+		/// <summary>
+		/// Creates the dialog on first use and stores it through the ref field, so later calls
+		/// return the same instance. A mode other than Text or Numeric leaves the field null.
+		/// </summary>
+		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, y8dLo7Qi0n7000Kvbej.DialogMode mode, string header, string text, UeaKbkQZfIyYyZ3Ib3x.InputSource source) {
+			if (dialog == null) switch (mode) {
+			case y8dLo7Qi0n7000Kvbej.DialogMode.Text:
+				dialog = posHost.ShowInputDialog(header, text, source);
+				break;
+			case y8dLo7Qi0n7000Kvbej.DialogMode.Numeric:
+				dialog = posHost.ShowNumericInputDialog(header, text, source);
+				break;
+			}
+			return dialog;
+		}
+		/// <summary>
+		/// Throws ArgumentException when the tag is missing or not a MemberCheckInfo. The
+		/// dialog-done wrappers catch and log it.
+		/// </summary>
+		protected static MemberCheck.MemberCheckInfo GetContext(object tag) {
+			MemberCheck.MemberCheckInfo context = tag as MemberCheck.MemberCheckInfo;
+			if (context == null) { throw new ArgumentException("Dialog.Tag is not object of type OperationContext"); }
+			return context;
+		}
+		/// <summary>
+		/// Null and empty input both count as no input and are logged rather than acted on.
+		/// </summary>
+		private bool HasInput(string input) {
+			if (System.String.IsNullOrEmpty(input)) {
+				logWriter.Write("DialogResult is OK, but no input was entered");
+				return false;
+			}
+			return true;
+		}
+		/// <summary>
+		/// Joins discount names for the payment confirmation text. For example, names "Free Drink"
+		/// and "Dessert" give "Free Drink, Dessert". An empty list gives "Earned points only", and
+		/// null throws.
+		/// </summary>
+		private string FormatDiscounts(System.Collections.Generic.IList<WebService.DiscountCodeItem> discounts) {
+			if (discounts == null) { throw new ArgumentNullException("discounts"); }
+			if (discounts.Count == 0) return "Earned points only";
+			var names = new List<string>(discounts.Count);
+			foreach (var item in discounts) { names.Add(item.Name); }
+			return System.String.Join(", ", names.ToArray());
+		}
+		private SybeDorInputDialog ShortCodeDialog() { return GetInputDialog(ref shortCodeDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterShortCodeHeader, configuration.GetTexts().EnterShortCode,
+UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+		}
+		private SybeDorInputDialog LoyaltyCardDialog() {
+			return GetInputDialog(ref loyaltyCardDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
+UeaKbkQZfIyYyZ3Ib3x.InputSource.CardSwipe);
+		}
+		private SybeDorInputDialog BalanceInquiryDialog() {
+			return GetInputDialog(ref balanceInquiryDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
+UeaKbkQZfIyYyZ3Ib3x.InputSource.CardSwipe);
+		}
+		private SybeDorInputDialog PhoneNumberDialog() {
+			return GetInputDialog(ref phoneNumberDialog, configuration.GetBorderColor(), configuration.GetTexts().EnterPhoneNumberTextHeader, configuration.GetTexts().EnterPhoneNumberText,
+UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+		}
+		private SybeDorInputDialog CouponDialog() {
+			return GetInputDialog(ref couponDialog, configuration.GetButtonColor(), configuration.GetTexts().EnterCouponCodeTextHeader, configuration.GetTexts().EnterCouponCodeText,
+UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+		}
+		private Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards RedeemRewardsForm() {
+			if (redeemRewardsForm == null) { redeemRewardsForm = posHost.ShowRedeemRewards(); }
+			return redeemRewardsForm;
+		}
+		/// <summary>
+		/// A true result means the request has been fully handled, by a notice or by reusing the
+		/// existing member, and the caller must not open an input dialog. A false result means no
+		/// member blocks assignment.
+		/// </summary>
+		protected virtual bool TryAssignMember(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind) {
+			var status = loyaltyService.GetLoyaltyStatus(check);
+			if (status != null) {
+				if (!status.IsLocked()) {
+					logWriter.Write(TelteBex.LogSeverityLevel.Error, "You cannot assign member to check {0}.\nThe check contained member assigned by Mobile App when it was reopened.", check.S5Vape5DRN());
+					ShowNotice("You cannot assign member to this check.\nThe check contained member assigned by Mobile App when it was reopened.");
+					return true;
+				}
+				// A member of the same kind is already attached, so the completion steps run again
+				// without asking for input.
+				if (status.GetKind() == kind) {
+					check.SetNumberKind(kind);
+					OnMemberAssignCompleted(check);
+					return true;
+				}
+			}
+			// Reached when there is no status, or when the existing member is of another kind.
+			if (loyaltyService.CanSplit(check)) {
+				logWriter.Write(TelteBex.LogSeverityLevel.Error, "Member is already assigned to this check.");
+				ShowNotice("Member is already assigned to this check.");
+				return true;
+			}
+			return false;
+		}
+		private bool IsRefundMode(MemberCheck.MemberCheckInfo check) {
+			if (loyaltyService.f7S23tshaw(check)) {
+				ShowNotice(configuration.GetTexts().RefundModeIsNotSupported);
+				return true;
+			}
+			return false;
+		}
+		private bool EnsureMemberAssigned(MemberCheck.MemberCheckInfo check) {
+			if (loyaltyService.CanSplit(check)) return true;
+			logWriter.Write(TelteBex.LogSeverityLevel.Error, "No Loyalty member is assigned to this check.");
+			ShowNotice("No Loyalty member is assigned to this check.\nPlease assign member first.");
+			return false;
+		}
+		/// <summary>
+		/// Succeeds only when an order mode exists and reports true. Otherwise the operator sees
+		/// either the configured text or the order's own message.
+		/// </summary>
+		private bool CheckOrderMode(MemberCheck.MemberCheckInfo check) {
+			var order = loyaltyService.UsZ2PRSTZE(check);
+			if (order != null && order.GetOtherBoolValue()) return true;
+			if (order == null) {
+				logWriter.Write(TelteBex.LogSeverityLevel.Error, "No order mode has been applied.");
+				ShowNotice(configuration.GetTexts().NoOrderModeHasBeenApplied);
+				return false;
+			} else {
+				logWriter.Write(TelteBex.LogSeverityLevel.Error, order.GetStringValue());
+				ShowNotice(order.GetStringValue());
+				return false;
+			}
+		}
+		/// <summary>
+		/// Refund mode is checked first, so no member lookup is made for refunds.
+		/// </summary>
+		public void EndSession(MemberCheck.MemberCheckInfo check) {
+			if (IsRefundMode(check)) return;
+			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.PhoneNumber)) return;
+			// Send runs the callback on the UI context and blocks until it returns.
+			GetSyncContext().Send(ShowPhoneNumberDialog, check);
+		}
+		public void AssignByLoyaltyCard(MemberCheck.MemberCheckInfo check) {
+			if (IsRefundMode(check)) return;
+			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.LoyaltyCard)) return;
+			GetSyncContext().Send(ShowLoyaltyCardDialog, check);
+		}
+		public void OpenCheckScreen(MemberCheck.MemberCheckInfo check) {
+			if (IsRefundMode(check)) return;
+			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode)) return;
+			GetSyncContext().Send(ShowShortCodeDialog, check);
+		}
+		/// <summary>
+		/// Unlike the other entry points, this one has no refund-mode or member check.
+		/// </summary>
+		public void LockScreen(MemberCheck.MemberCheckInfo check) {
+			GetSyncContext().Send(ShowBalanceInquiryDialog, check);
+		}
+		public void BalanceInquiryDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			try {
+				// A cancelled dialog or empty input yields null and ends the flow silently.
+				var result = ReadInput(args, BalanceInquiryDialog(), Zallenix.Loyalty.JALLAREL.MemberNumberKind.LoyaltyCard);
+				if (result == null) return;
+				loyaltyService.RemoveMemberNumber(result.DialogContext(), MemberNumberKind.LoyaltyCard, result.InputValue());
+			} catch (System.Exception exception) {
+				logWriter.WriteException("BalanceInquiryDialogDone", exception, "BalanceInquiryDialogDone");
+			}
+		}
+		public void ShowStatusMessage(MemberCheck.MemberCheckInfo check, string memberNumber) {
+			// The member number is set on a new MemberCheckInfo built from the check, not on the
+			// check that was passed in.
+			var context = new MemberCheck.MemberCheckInfo(check);
+			context.SetMemberNumber(memberNumber);
+			GetSyncContext().Send(ShowRegisterCardDialog, context);
+		}
+		public void CloseCheckScreen(MemberCheck.MemberCheckInfo check) {
+			if (IsRefundMode(check)) return;
+			if (!EnsureMemberAssigned(check)) return;
+			loyaltyService.ApplyPaymentMethod(check, OnRewardsMemberInfo);
+		}
+		/// <summary>
+		/// Each return below prevents ShowRewards from running, and ShowRewards reads profile
+		/// fields, so it is only sent for a non-null profile of an allowed kind.
+		/// </summary>
+		private void OnRewardsMemberInfo(MemberCheck.MemberCheckInfo check, MemberProfiles.MemberProfile profile) {
+			var handler = new RewardsDialogHandler();
+			handler.info = profile;
+			handler.presenter = this;
+			if (profile == null) {
+				ShowWarning("PresentRedeemRewardsDialog", "Loyalty member is not assigned to this check.\nCan't redeem rewards.");
+				return;
+			}
+			if (profile.GetNumberKind() == Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode) {
+				ShowWarning("PresentRedeemRewardsDialog", "Instruct the customer to pick rewards on their mobile device.\nThen reassign.");
+				return;
+			}
+			if (profile.GetNumberKind() == MemberNumberKind.PhoneNumber && !configuration.RewardsOnPhoneNumberEnabled) {
+				ShowWarning("PresentRedeemRewardsDialog", "When assigned by phone number,\nthe customer will only earn points.");
+				return;
+			}
+			GetSyncContext().Send(new System.Threading.SendOrPostCallback(handler.ShowRewards), check);
+		}
+		public void RefreshCheckScreen(MemberCheck.MemberCheckInfo check) {
+			if (IsRefundMode(check)) return;
+			if (!EnsureMemberAssigned(check)) return;
+			GetSyncContext().Send(ShowCouponDialog, check);
+		}
+		public void RequestMobilePayment(MemberCheck.MemberCheckInfo check) {
+			loyaltyService.ApplyPaymentMethod(check, OnMobilePaymentMemberInfo);
+		}
+		/// <summary>
+		/// Forces a timeout on every cached dialog. Dialogs not yet created, or not AtgFormBase,
+		/// are skipped.
+		/// </summary>
+		public void ShowWaitScreen() {
+			ForceTimeOut(redeemRewardsForm);
+			ForceTimeOut(shortCodeDialog as AtgFormBase);
+			ForceTimeOut(loyaltyCardDialog as AtgFormBase);
+			ForceTimeOut(phoneNumberDialog as AtgFormBase);
+			ForceTimeOut(couponDialog as AtgFormBase);
+			ForceTimeOut(balanceInquiryDialog as AtgFormBase);
+		}
+		private void ForceTimeOut(AtgFormBase form) {
+			if (form != null) { form.PosForcedTimeOut(); }
+		}
+		protected virtual void HandleInputDialogDone(RalreTia.AtgDialogDoneArgs args, RalreTia.SybeDorInputDialog dialog, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind) {
+			var result = ReadInput(args, dialog, kind);
+			if (result == null) return;
+			// The member number is applied immediately only in training mode when a member is
+			// already assigned. Every other case goes through AddMemberNumber.
+			var redeemPoints = (configuration.IsTrainingMode() && loyaltyService.IsMemberAssigned(result.DialogContext()));
+			if (redeemPoints) {
+				AssignMemberImmediate(result.DialogContext(), kind, result.InputValue());
+			} else {
+				AssignMemberDeferred(result.DialogContext(), kind, result.InputValue());
+			}
+		}
+		protected virtual void AssignMemberImmediate(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string memberNumber) {
+			loyaltyService.RemoveMemberNumber(check, kind, memberNumber);
+		}
+		protected virtual void AssignMemberDeferred(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string memberNumber) {
+			loyaltyService.AddMemberNumber(check, kind, memberNumber);
+		}
+		/// <summary>
+		/// Exceptions are logged and not rethrown, so a failure in one dialog callback does not
+		/// reach the POS host.
+		/// </summary>
+		private void TryInputDialogDone(RalreTia.AtgDialogDoneArgs args, RalreTia.SybeDorInputDialog dialog, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string source) {
+			try {
+				HandleInputDialogDone(args, dialog, kind);
+			} catch (System.Exception exception) {
+				logWriter.WriteException(source, exception, "TryInputDialogDone");
+			}
+		}
+		private void RegisterLoyaltyCardDialogDoneImpl(RalreTia.AtgDialogDoneArgs args) {
+			object tag = args.Tag;
+			MemberCheck.MemberCheckInfo context = tag as MemberCheck.MemberCheckInfo;
+			// A result other than OK, such as the operator declining registration, does nothing.
+			if (args.DialogResult == DialogResult.OK) {
+				if (context == null) {
+					logWriter.Write("RegisterLoyaltyCardDialogDoneImpl: DialogResult is OK but context is null");
+					return;
+				}
+				loyaltyService.RegisterMember(context, context.GetMemberNumber());
+			}
+		}
+		private void RewardsDialogDoneImpl(RalreTia.AtgDialogDoneArgs args) {
+			if (args.DialogResult == DialogResult.OK) {
+				string discCode = null;
+				var oInfo = GetContext(args.Tag);
+				var reward = RedeemRewardsForm().SelectedReward;
+				// If no reward is selected, or it is not a WebService.DiscountItem, discCode stays
+				// null and HasInput stops the redemption.
+				var di = reward == null ? null : reward.DiscountItem as WebService.DiscountItem;
+				if (di != null) discCode = di.DiscountCode;
+				if (!HasInput(discCode)) return;
+				loyaltyService.AssignCardNumber(oInfo, discCode);
+			}
+		}
+		private void CouponInputDialogDoneImpl(RalreTia.AtgDialogDoneArgs args) {
+			var result = ReadDialogResult(args, CouponDialog());
+			if (result != null) {
+				loyaltyService.AssignCardNumber(result.DialogContext(), result.InputValue());
+			}
+		}
+		private void PaymentDialogDoneImpl(RalreTia.AtgDialogDoneArgs args) {
+			if (args.DialogResult != DialogResult.OK) return;
+			MemberCheck.MemberCheckInfo info = GetContext(args.Tag);
+			// Authorization is requested only when the check is voidable. Otherwise the operator
+			// gets the order-mode failure notice.
+			if (loyaltyService.IsVoidable(info)) {
+				loyaltyService.RequestPaymentAuthorization(info);
+				return;
+			}
+			logWriter.Write(TelteBex.LogSeverityLevel.FunctionError, "Could not apply OrderMode for check {0}.Payment won't be processed. For more information check AtgConnect debout.", info.S5Vape5DRN());
+			ShowNotice(configuration.GetTexts().CouldNotApplyOrderMode);
+		}
+		private void PhoneNumberInputDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			TryInputDialogDone(args, PhoneNumberDialog(), Zallenix.Loyalty.JALLAREL.MemberNumberKind.PhoneNumber, "PhoneNumberInputDialogDone");
+		}
+		private void LoyaltyCardInputDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			TryInputDialogDone(args, LoyaltyCardDialog(), Zallenix.Loyalty.JALLAREL.MemberNumberKind.LoyaltyCard, "LoyaltyCardInputDialogDone");
+		}
+		private void ShortCodeInputDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			TryInputDialogDone(args, ShortCodeDialog(), Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode, "ShortCodeInputDialogDone");
+		}
+		private void RegisterLoyaltyCardDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			try {
+				RegisterLoyaltyCardDialogDoneImpl(args);
+			} catch (System.Exception exception) {
+				logWriter.WriteException("RegisterLoyaltyCardDialogDone", exception, "RegisterLoyaltyCardDialogDone");
+			}
+		}
+		private void RewardsDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			try {
+				RewardsDialogDoneImpl(args);
+			} catch (System.Exception exception) {
+				logWriter.WriteException("RewardsDialogDialogDone", exception, "RewardsDialogDone");
+			}
+		}
+		private void CouponInputDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			try {
+				CouponInputDialogDoneImpl(args);
+			} catch (System.Exception exception) {
+				logWriter.WriteException("CouponInputDialogDone", exception, "CouponInputDialogDone");
+			}
+		}
+		private void PaymentDialogDone(RalreTia.AtgDialogDoneArgs args) {
+			try {
+				PaymentDialogDoneImpl(args);
+			} catch (System.Exception exception) {
+				logWriter.WriteException("PaymentDialogDone", exception, "PaymentDialogDone");
+			}
+		}
+		private void ShowWarning(string source, string message) { ShowNotice(message); }
+		private void OnLoyaltyCardNotRegistered(MemberCheck.MemberCheckInfo check, string memberNumber) {
+			logWriter.WriteFunctionStart("OnLoyaltyCardNotRegistered", check, memberNumber);
+			ShowStatusMessage(check, memberNumber);
+		}
+		/// <summary>
+		/// A short code applies offers, and a loyalty card goes on to reward redemption. A phone
+		/// number goes on to reward redemption only when the configuration allows it, and otherwise
+		/// nothing more happens.
+		/// </summary>
+		private void OnMemberAssignCompleted(MemberCheck.MemberCheckInfo check) {
+			logWriter.WriteFunctionStart("OnMemberAssignCompleted", check);
+			var kind = check.GetNumberKind();
+			switch (kind) {
+			case MemberNumberKind.ShortCode: {
+				loyaltyService.ApplyOffers(check);
+				break;
+			}
+			case MemberNumberKind.LoyaltyCard: {
+				CloseCheckScreen(check);
+				break;
+			}
+			case MemberNumberKind.PhoneNumber: {
+				if (configuration.RewardsOnPhoneNumberEnabled) { CloseCheckScreen(check); }
+				break;
+			}
+			}
+		}
+		private void OnCheckStateChanged(MemberCheck.MemberCheckInfo check, Checkout.State.CheckState state) {
+			// Mobile payment is started only for short-code members, and only when the state
+			// reports true.
+			if (check.GetNumberKind() != MemberNumberKind.ShortCode || state.c5HZeFWORI() == false) return;
+			if (!CheckOrderMode(check)) return;
+			RequestMobilePayment(check);
+		}
+		private void OnCloseRequested(string value) { CloseAll(); }
+		private void OnRefreshRequested(string value) { Refresh(); }
+		private void OnMobilePaymentFailed(MemberCheck.MemberCheckInfo check, Checkout.Payments.PaymentState state) {
+			ShowNotice("The Mobile pay is not running or configured incorrectly.\nContact your manager or support department for assistance.");
+			// The notice is shown before the payment is voided.
+			loyaltyService.VoidPayment(check);
+		}
+		private void OnOrderSubmitted(MemberCheck.MemberCheckInfo check, WebService.SubmitOrderResult result) {
+			// Shown only when the limit was reached and the configuration asks for the message.
+			// The current limit fills the text's first format slot.
+			if (result.AccrualLimitReached && configuration.ShowMessageWhenAccrualLimitReached) { ShowNotice(System.String.Format(configuration.GetTexts().aKsKMpDY04(), result.CurrentAccrualLimit)); }
+		}
+		public void ShowNotice(string message) {
+			// When a replacement text is configured, both spellings are replaced regardless of
+			// case, so "Short Code" and "SHORTCODE" are replaced as well.
+			var replacement = configuration.GetTexts().ReplaceShortCodeByText;
+			if (!System.String.IsNullOrEmpty(replacement)) {
+				message = ReplaceText(message, "short code", replacement, StringComparison.InvariantCultureIgnoreCase);
+				message = ReplaceText(message, "shortcode", replacement, StringComparison.InvariantCultureIgnoreCase);
+			}
+			posHost.ShowMessage(message);
+		}
+		/// <summary>
+		/// Replaces every match from left to right. Scanning resumes after each match, so inserted
+		/// text is never rescanned. For example, ("Enter short code", "short code", "PIN") gives
+		/// "Enter PIN". With no match, the input string itself is returned.
+		/// </summary>
+		private static string ReplaceText(string text, string oldValue, string newValue, System.StringComparison comparison) {
+			var start = 0;
+			var index = text.IndexOf(oldValue, comparison);
+			if (index < 0) return text;
+			var sb = new StringBuilder(text.Length);
+			while (index >= 0) {
+				sb.Append(text, start, index - start);
+				sb.Append(newValue);
+				index += oldValue.Length;
+				start = index;
+				index = text.IndexOf(oldValue, index, comparison);
+			}
+			sb.Append(text, start, text.Length - start);
+			return sb.ToString();
+		}
+		/// <summary>
+		/// Each Refresh raises the count, and each CloseAll lowers it. The host closes only when
+		/// the count drops to zero.
+		/// </summary>
+		public void Refresh() {
+			lock (syncRoot) {
+				posHost.Refresh();
+				refreshCount += 1;
+			}
+		}
+		/// <summary>
+		/// After two Refresh calls, the first CloseAll leaves 1 and keeps the screens open. The
+		/// second reaches 0 and closes them.
+		/// </summary>
+		public void CloseAll() {
+			lock (syncRoot) {
+				refreshCount -= 1;
+				if (refreshCount == 0) { posHost.CloseAll(); }
+			}
+		}
+		/// <summary>
+		/// The kind parameter is not used, so every kind is read the same way.
+		/// </summary>
+		private MemberAssignmentPresenter.InputDialogResult ReadInput(RalreTia.AtgDialogDoneArgs args, RalreTia.SybeDorInputDialog dialog, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind) {
+			return ReadDialogResult(args, dialog);
+		}
+		private MemberAssignmentPresenter.InputDialogResult ReadDialogResult(RalreTia.AtgDialogDoneArgs args, RalreTia.SybeDorInputDialog dialog) {
+			if (args.DialogResult == DialogResult.OK) {
+				// The constructor calls GetContext, so a wrong tag throws only when the result is
+				// OK.
+				var result = new InputDialogResult(dialog);
+				if (HasInput(result.InputValue())) {
+					return result;
+				}
+			}
+			return null;
+		}
+		private void ShowPhoneNumberDialog(System.Object state) {
+			// The dialog is cached and reused, so the handler is attached only once. A second
+			// subscription would run assignment twice per entry.
+			if (PhoneNumberDialog().IsDialogDoneSet == false) { PhoneNumberDialog().DialogDone += PhoneNumberInputDialogDone; }
+			// The tag is reset on every show, so the done handler works on the current check
+			// rather than an earlier one.
+			PhoneNumberDialog().Tag = state;
+			PhoneNumberDialog().Show();
+		}
+		private void ShowLoyaltyCardDialog(System.Object state) {
+			if (LoyaltyCardDialog().IsDialogDoneSet == false) { LoyaltyCardDialog().DialogDone += LoyaltyCardInputDialogDone; }
+			LoyaltyCardDialog().Tag = state;
+			LoyaltyCardDialog().Show();
+		}
+		private void ShowShortCodeDialog(System.Object state) {
+			if (ShortCodeDialog().IsDialogDoneSet == false) { ShortCodeDialog().DialogDone += ShortCodeInputDialogDone; }
+			ShortCodeDialog().Tag = state;
+			ShortCodeDialog().Show();
+		}
+		private void ShowBalanceInquiryDialog(System.Object state) {
+			if (BalanceInquiryDialog().IsDialogDoneSet == false) { BalanceInquiryDialog().DialogDone += BalanceInquiryDialogDone; }
+			BalanceInquiryDialog().Tag = state;
+			BalanceInquiryDialog().Show();
+		}
+		private void ShowRegisterCardDialog(System.Object state) {
+			var message = configuration.GetTexts().CardIsNotRegisteredToLoyalty;
+			var question = configuration.GetTexts().WouldYouLikeToRegisterLoyaltyCardQuestion;
+			// A new dialog is created each time, so the handler is attached without the
+			// IsDialogDoneSet check used for cached dialogs.
+			var dialog = posHost.eME5DEPP7p(message + "\n\n" + question, null);
+			dialog.DialogDone += RegisterLoyaltyCardDialogDone;
+			dialog.Tag = state;
+			dialog.Show();
+		}
+		private void ShowCouponDialog(System.Object state) {
+			if (CouponDialog().IsDialogDoneSet == false) { CouponDialog().DialogDone += CouponInputDialogDone; }
+			CouponDialog().Tag = state;
+			CouponDialog().Show();
+		}
+		private void OnMobilePaymentMemberInfo(MemberCheck.MemberCheckInfo check, MemberProfiles.MemberProfile profile) {
+			var handler = new MobilePaymentHandler();
+			handler.info = profile;
+			handler.presenter = this;
+			GetSyncContext().Send(new System.Threading.SendOrPostCallback(handler.ShowPaymentConfirmation), check);
+		}
+		private class InputDialogResult {
+			private string inputValue;
+			private MemberCheck.MemberCheckInfo dialogContext;
+			public string InputValue() {
+				return inputValue;
+			}
+			public void SetInputValue(string value) { inputValue = value;
+			}
+			public MemberCheck.MemberCheckInfo DialogContext() {
+				return dialogContext;
+			}
+			public void SetDialogContext(MemberCheck.MemberCheckInfo context) { dialogContext = context;
+			}
+			/// <summary>
+			/// Reads the value and context at completion time, from the dialog's current Value1 and
+			/// Tag.
+			/// </summary>
+			public InputDialogResult(RalreTia.SybeDorInputDialog dialog) {
+				SetInputValue(dialog.Value1);
+				SetDialogContext(MemberAssignmentPresenter.GetContext(dialog.Tag));
+			}
+		}
+		private sealed class RewardsDialogHandler {
+			public MemberAssignmentPresenter presenter;
+			public MemberProfiles.MemberProfile info;
+			public void ShowRewards(object state) {
+				// The form is cached, so the done handler is attached only on the first show.
+				if (!presenter.RedeemRewardsForm().IsDialogDoneSet) { presenter.RedeemRewardsForm().DialogDone += presenter.RewardsDialogDone; }
+				presenter.RedeemRewardsForm().MemberName = info.Name;
+				presenter.RedeemRewardsForm().LoyaltyBalance = info.GetLoyaltyPoints().ToString();
+				// The form is filled before Show, and the check is stored in Tag for
+				// RewardsDialogDoneImpl.
+				presenter.RedeemRewardsForm().AvailableRewards = yWQelgQKR0IPE5hQqYa.DiscountRewardItem.CreateRewards(info);
+				presenter.RedeemRewardsForm().Tag = state;
+				presenter.RedeemRewardsForm().Show();
+			}
+		}
+		private sealed class MobilePaymentHandler {
+			public MemberProfiles.MemberProfile info;
+			public MemberAssignmentPresenter presenter;
+			public void ShowPaymentConfirmation(object state) {
+				// Fills %c with the member name, %b with the visit count and %d with the discount
+				// list. For example, a template "%c, visits %b: %d" with name "Ann", 4 visits and
+				// no discounts becomes "Ann, visits 4: Earned points only".
+				var message = presenter.configuration.GetTexts().xqmKG4AUTP().Replace("%c", info.Name).Replace("%b", "" + info.GetVisitCount()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
+				// Without mobile payments, the operator only sees the message and the continue
+				// text, and no authorization is requested.
+				if (presenter.configuration.AllowMobilePayments) {
+					var caption = presenter.configuration.GetTexts().F3UKa8tB2v();
+					var dialog = presenter.posHost.eME5DEPP7p(message, caption);
+					dialog.DialogDone += presenter.PaymentDialogDone;
+					dialog.Tag = state;
+					dialog.Show();
+				} else { var continueText = presenter.configuration.GetTexts().ContinueToPayment; presenter.posHost.ShowMessage(message + continueText); }
+			}
+		}
+	}
+}

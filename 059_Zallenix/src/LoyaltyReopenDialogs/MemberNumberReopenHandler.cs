@@ -1,0 +1,171 @@
+using System;
+using System.Windows.Forms;
+using TelteBex;
+using RalreTia;
+using Zallenix.Loyalty.JALLAREL;
+using App.PosConfiguration;
+using App.UserInterface;
+using Checkout.Contracts;
+using Display;
+using Features;
+using Loyalty.MemberPicker;
+using LoyaltyMemberAssignment;
+using MemberBalances;
+using MemberCheck;
+
+namespace LoyaltyReopenDialogs
+{
+    /// <summary>
+    /// Reopen handling for checks with a loyalty member. The overrides below treat an open check
+    /// differently from a new assignment.
+    /// </summary>
+    internal class MemberNumberReopenHandler : MemberAssignmentPresenter
+    {
+        public MemberNumberReopenHandler(ILoyaltyCheckout aCheckout, IUserInterface aUserInterface, IPosConfiguration aConfiguration, ILogWriter aLogWriter)
+            : base(aCheckout, aUserInterface, aConfiguration, aLogWriter)
+        {
+            // These handlers run for every check this checkout raises events for, not only the one
+            // being reopened.
+            aCheckout.MobileAssignmentReopenCompleted += OnMobileReopenCompleted;
+            aCheckout.VoidOrderCompleted += OnVoidOrderCompleted;
+        }
+
+        public override void UnlockScreen(MemberCheckInfo aCheck)
+        {
+            // The state is set before the balance lookup, so it is Reopened even when no balance
+            // exists and nothing else happens.
+            aCheck.SetState(MemberCheckInfo.CheckState.Reopened);
+            MemberBalance wMyCheck = loyaltyService.GetPaymentResult(aCheck);
+            if (wMyCheck != null)
+            {
+                // A short-code member is released rather than voided and reapplied.
+                if (wMyCheck.GetNumberKind() == MemberNumberKind.ShortCode)
+                {
+                    loyaltyService.ReleaseAccount(aCheck);
+                    return;
+                }
+                PerformReopen(aCheck);
+            }
+        }
+
+        protected override bool TryAssignMember(MemberCheckInfo aCheck, MemberNumberKind aMemberNumberKind)
+        {
+            // An open check never takes a fresh assignment here.
+            if (aCheck.IsOpen())
+            {
+                return false;
+            }
+            return base.TryAssignMember(aCheck, aMemberNumberKind);
+        }
+
+        protected override void HandleInputDialogDone(AtgDialogDoneArgs aArgs, SybeDorInputDialog aInputDialog, MemberNumberKind aMemberInputCaptureKind)
+        {
+            MemberCheckInfo wLoyaltyCheck = aArgs.Tag as MemberCheckInfo;
+            if (wLoyaltyCheck != null && wLoyaltyCheck.IsOpen())
+            {
+                // Cancelling on an open check unlocks it instead of running the base dialog
+                // handling.
+                if (aArgs.DialogResult != DialogResult.OK)
+                {
+                    UnlockScreen(wLoyaltyCheck);
+                    return;
+                }
+            }
+            base.HandleInputDialogDone(aArgs, aInputDialog, aMemberInputCaptureKind);
+        } 
+
+        protected override void AssignMemberDeferred(MemberCheckInfo aCheck, MemberNumberKind aKind, string aMemberNumber)
+        {
+            if (aCheck.IsOpen())
+            {
+                // On an open check only the member number on the existing order changes.
+                loyaltyService.UpdateMemberNumber(aCheck, aKind, aMemberNumber);
+            }
+            else
+            {
+                base.AssignMemberDeferred(aCheck, aKind, aMemberNumber);
+            }
+        }
+
+        protected void ProcessDialogResult(AtgDialogDoneArgs aArgs)
+        {
+            MemberCheckInfo wCheck = MemberAssignmentPresenter.GetCheckInfo(aArgs.Tag);
+            // Any result other than OK returns to the mobile assignment.
+            if (aArgs.DialogResult != DialogResult.OK)
+            {
+                loyaltyService.ReopenMobileAssignment(wCheck);
+                return;
+            }
+
+            // The sender must be an AssignmentMethodPickerForm; a kind not listed here does
+            // nothing.
+            switch ((aArgs.Sender as AssignmentMethodPickerForm).GetSelectedKind())
+            {
+                case MemberNumberKind.PhoneNumber:
+                    EndSession(wCheck);
+                    break;
+                case MemberNumberKind.LoyaltyCard:
+                    ShowLoyaltyCardInput(wCheck);
+                    break;
+                case MemberNumberKind.ShortCode:
+                    OpenCheckScreen(wCheck);
+                    break;
+            }
+
+            IDisposable wDisposable = aArgs.Sender as IDisposable;
+            if (wDisposable != null)
+            {
+                wDisposable.Dispose();
+            }
+        }
+
+        protected void TryProcessDialogResult(AtgDialogDoneArgs aArgs)
+        {
+            // Exceptions are logged and not rethrown.
+            try
+            {
+                ProcessDialogResult(aArgs);
+            }
+            catch (Exception wException)
+            {
+                logWriter.WriteException("AssignemntMethodPickerDialogDone", wException, "AssignemntMethodPickerDialogDone", 120);
+            }
+        }
+
+        protected void OnMobileReopenCompleted(MemberCheckInfo aCheck, FeatureToggle aResult)
+        {
+            // When the toggle is off, the check goes back through UnlockScreen instead of the void
+            // and reapply.
+            if (!aResult.IsEnabled)
+            {
+                UnlockScreen(aCheck);
+                return;
+            }
+
+            PerformReopen(aCheck);
+        }
+
+        protected void OnVoidOrderCompleted(MemberCheckInfo aCheck, PanelVisibility aResult)
+        {
+            if (!aResult.IsVisible)
+            {
+                loyaltyService.ReopenMobileAssignment(aCheck);
+            }
+        }
+
+        protected void PerformReopen(MemberCheckInfo aCheck)
+        {
+            try
+            {
+                // The order is voided before discounts are rerun. A failure in either step is only
+                // logged.
+                loyaltyService.VoidOrder( aCheck);
+                loyaltyService.RunCheckDiscountsAndUpdateOrder(aCheck);
+            }
+            catch (Exception wException)
+            {
+                logWriter.WriteException("ReopenCheck", wException, "ReopenCheck", 152);
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+namespace ProcessorCaching
+{
+    using System.Runtime.CompilerServices;
+    using Checkout;
+
+    /// <summary>
+    /// A simple store for check session managers keyed on their terminal ID.
+    /// </summary>
+    internal class ProcessorCache
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ProcessorCache"/> class.
+        /// </summary>
+        public ProcessorCache()
+        {
+            // This single object guards every read and write of entries.
+            this.syncRoot = new object();
+
+            // Keys compare and hash by their terminal ID alone.
+            CacheKeyComparer comparer = new CacheKeyComparer();
+            this.entries = new System.Collections.Generic.Dictionary<CacheKey, CheckSessionManager>(comparer);
+        }
+
+        /// <summary>
+        /// Indicates if the entry already exists.
+        /// </summary>
+        /// <param name="terminalID">
+        /// The terminal ID.
+        /// </param>
+        /// <returns>
+        /// True if the entry already exists.
+        /// </returns>
+        public bool Contains(int terminalID)
+        {
+            var key = CacheKey.FromInt(terminalID);
+            return this.ContainsKey(ref key);
+        }
+
+        /// <summary>
+        /// Removes an entry.
+        /// </summary>
+        /// <param name="terminalID">
+        /// The terminal ID to remove.
+        /// </param>
+        public void Remove(int terminalID)
+        {
+            var key = CacheKey.FromInt(terminalID);
+
+            lock (this.syncRoot)
+            {
+                // Removing a terminal that has no entry does nothing.
+                this.entries.Remove(key);
+            }
+        }
+
+        /// <summary>
+        /// Gets an entry.
+        /// </summary>
+        /// <param name="terminalID">
+        /// The terminal ID to get.
+        /// </param>
+        /// <returns>
+        /// The entry, or null if it doesnt exist.
+        /// </returns>
+        public CheckSessionManager Get(int terminalID)
+        {
+            var key = CacheKey.FromInt(terminalID);
+
+            lock (this.syncRoot)
+            {
+                // The check and the read happen under one lock, so another thread cannot remove
+                // the entry between them. A missing terminal gives null instead of an exception.
+                if (this.entries.ContainsKey(key))
+                {
+                    return this.entries[key];
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Adds an entry to the store.
+        /// </summary>
+        /// <param name="terminalID">
+        /// The terminal to add.
+        /// </param>
+        /// <param name="manager">
+        /// The entry to add with the specified terminal ID.
+        /// </param>
+        public void Set(int terminalID, CheckSessionManager manager)
+        {
+            // A null manager is ignored, leaving any existing entry for that terminal in place;
+            // Remove is the way to clear one.
+            if (manager == null)
+            {
+                return;
+            }
+
+            var key = CacheKey.FromInt(terminalID);
+
+            lock (this.syncRoot)
+            {
+                // Indexer assignment replaces an existing entry for the same terminal, where Add
+                // would throw.
+                this.entries[key] = manager;
+            }
+        }
+
+        #endregion
+
+        private bool ContainsKey(ref CacheKey key)
+        {
+            return this.entries.ContainsKey(key);
+        }
+
+        /// <summary>
+        /// Wraps a terminal ID for use as a dictionary key. Equality comes from CacheKeyComparer.
+        /// </summary>
+        private struct CacheKey
+        {
+            public int Key;
+
+            public static ProcessorCache.CacheKey FromInt(int value)
+            {
+                return new ProcessorCache.CacheKey
+                {
+                    Key = value
+                };
+            }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public override int GetHashCode()
+            {
+                // The hash is the terminal ID itself, so terminal 12 hashes to 12 and distinct IDs
+                // never share a hash code.
+                return this.Key;
+            }
+        }
+
+        private class CacheKeyComparer : System.Collections.Generic.IEqualityComparer<ProcessorCache.CacheKey>
+        {
+            /// <summary>
+            /// Determines whether the specified objects are equal.
+            /// </summary>
+            /// <param name="x">
+            /// The first object of type <paramref name="x"/> to compare.
+            /// </param>
+            /// <param name="y">
+            /// The second object of type <paramref name="x"/> to compare.
+            /// </param>
+            /// <returns>
+            /// true if the specified objects are equal; otherwise, false.
+            /// </returns>
+            public bool Equals(ProcessorCache.CacheKey x, ProcessorCache.CacheKey y)
+            {
+                // Two keys are equal exactly when their terminal IDs match.
+                return x.Key == y.Key;
+            }
+
+            /// <summary>
+            /// Returns a hash code for this instance.
+            /// </summary>
+            /// <param name="obj">
+            /// The object to hash.
+            /// </param>
+            /// <returns>
+            /// A hash code for the specified object.
+            /// </returns>
+            public int GetHashCode(ProcessorCache.CacheKey obj)
+            {
+                return obj.GetHashCode();
+            }
+        }
+
+        #region Private Fields
+
+        /// <summary>
+        /// Dictionary of entries.
+        /// </summary>
+        private System.Collections.Generic.Dictionary<CacheKey, CheckSessionManager> entries;
+        
+        /// <summary>
+        /// The object to fix threeading issues.
+        /// </summary>
+        private object syncRoot;
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+
+namespace RecordStorage
+{
+    /// <summary>
+    /// Scanners are built lazily, one per index, from the value storage holds for that index.
+    /// </summary>
+    class RecordCache
+    {
+        private int initialQueryResultCount;
+        private Loyalty.AttributeStorage.ObjectAttributeStore storage;
+        private List<CodeScanning.CodeScanner> records;
+        private int totalCount;
+        public int GetLoadedCount() { return records.Count; }
+        public int GetTotalCount() { return totalCount; }
+        public void SetTotalCount(int value) { totalCount = value; }
+
+        public RecordCache(Loyalty.AttributeStorage.ObjectAttributeStore storage, int initQueryResultCount)
+        {
+            if (storage == null)
+                throw new System.ArgumentNullException("storage");
+
+            this.storage = storage;
+            initialQueryResultCount = initQueryResultCount;
+            records = new List<CodeScanning.CodeScanner>();
+        }
+
+        // acquire a query result, automatically extending the collection if needed.
+        public CodeScanning.CodeScanner this[int index]
+        {
+            get
+            {
+                // Only negative indexes are rejected; the list is padded with nulls up to the
+                // requested index.
+                if(index < 0)
+                    throw new System.ArgumentOutOfRangeException();
+
+                while (index >= records.Count)
+                {
+                    records.Add(null);
+                }
+
+                if (records[index] == null)
+                {
+                    string data = storage.GetAttributeValue(initialQueryResultCount, GetTotalCount(), index);                    
+                    // A missing value becomes an empty scanner, so callers test IsSourceEmpty
+                    // rather than null.
+                    records[index] = new CodeScanning.CodeScanner(data ?? string.Empty);
+                }
+
+                return records[index];
+            }
+        }
+
+        /// <summary>
+        /// Cached scanners are dropped so later reads fetch again with the new total; the initial
+        /// count is kept.
+        /// </summary>
+        public void Reset(int nextQueryResultCount)
+        {
+            records.Clear();
+            SetTotalCount(nextQueryResultCount);
+        }
+    }
+}

@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System;
+using AtgConnect;
+using Checkout;
+using Checkout.Status;
+using Loyalty.PromoSessions;
+
+namespace SplitCheck
+{
+    /// <summary>
+    /// A helper class that manages information about split tables (during split checks).
+    /// </summary>
+    internal class SplitCheckCache
+    {
+        #region Constructor
+
+        public SplitCheckCache(TelteBex.ILogWriter logWriter)
+        {
+            if (logWriter == null) { throw new ArgumentNullException("logWriter"); }
+            _logWriter = logWriter;
+            _tableInfo = new Dictionary<int, CheckTable>();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Only the first call for a table creates it. Later calls leave the stored table alone and
+        /// do not run initTable.
+        /// </summary>
+        public void InitializeTable(int tableId, Action<CheckTable> initTable)
+        {
+            // This function initializes new information about checks on a table.
+
+            lock (_lock)
+            {
+                if (!_tableInfo.ContainsKey(tableId))
+                {
+                    CheckTable newTable = new CheckTable();
+                    try
+                    {
+                        // If initTable throws, the exception is logged and the partly set-up table
+                        // is still stored, so the table counts as initialised.
+                        initTable(newTable);
+                    }
+                    catch (Exception e)
+                    {
+                        _logWriter.WriteException("SplitCheckHelper.InitializeTable", e, "InitializeTable", 71);
+                    }
+                    _tableInfo[tableId] = newTable;
+                }
+            }
+        }
+
+        public void RemoveEntry(int tableId, int checkId)
+        {
+            // This function marks the check as closed.
+            // Once all checks are closed, the information about the table is removed.
+
+            lock (_lock)
+            {
+                CheckTable tableHelper;
+                // An unknown table is ignored.
+                if (_tableInfo.TryGetValue(tableId, out tableHelper))
+                {
+                    tableHelper.UnmarkEntry(checkId);
+                    // Emptiness counts only marked checks, so a table whose checks were added but
+                    // never marked is dropped on the first removal.
+                    if (tableHelper.IsEmpty())
+                    {
+                        _tableInfo.Remove(tableId);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Null for an unknown table or check.
+        /// </summary>
+        public PromoSession GetEntry(int tableId, int checkId)
+        {
+            // Return data about a check, or null if not found.
+
+            CheckTable tableHelper = null;
+            if (_tableInfo.TryGetValue(tableId, out tableHelper))
+            {
+                return tableHelper.GetCheckInfo(checkId);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Keeps the entries that have check data for the table, in their original order.
+        /// </summary>
+        public List<T> FilterEntries<T>(int tableId, IList<T> entries, Converter<T, int> getEntryId)
+        {
+            List<T> result = new List<T>();
+            foreach (T entry in entries)
+            {
+                int entryId = getEntryId(entry);
+                PromoSession checkInfo = GetEntry(tableId, entryId);
+                if (checkInfo != null)
+                {
+                    result.Add(entry);
+                }
+            }
+            return result;
+        }
+
+        #region Nested Classes
+
+        public class CheckTable
+        {
+            public void AddEntry(IPointsProvider checkId, CheckSessionManager checkComp, bool containsItemDiscount)
+            {
+                _checkInfo[checkId.GetPointsBalance()] = new PromoSession(checkId, checkComp, containsItemDiscount);
+            }
+
+            /// <summary>
+            /// Marks track open checks and are kept apart from the data stored by AddEntry.
+            /// </summary>
+            public void MarkEntry(int checkId)
+            {
+                _checkList[checkId] = true;
+            }
+
+            public PromoSession GetCheckInfo(int checkId)
+            {
+                PromoSession result = null;
+                _checkInfo.TryGetValue(checkId, out result);
+                return result;
+            }
+
+            /// <summary>
+            /// Unmarking an id that was never marked does nothing.
+            /// </summary>
+            public void UnmarkEntry(int checkId)
+            {
+                _checkList.Remove(checkId);
+            }
+
+            public bool IsEmpty()
+            {
+                return _checkList.Count == 0;
+            }
+
+            #region Variables
+
+            private Dictionary<int, PromoSession> _checkInfo = new Dictionary<int, PromoSession>();
+            private Dictionary<int, bool> _checkList = new Dictionary<int, bool>();
+
+            #endregion
+        }
+
+        #endregion
+
+        #region Variables
+
+        private object _lock = new object();
+        private Dictionary<int, CheckTable> _tableInfo;
+        private TelteBex.ILogWriter _logWriter;
+
+        #endregion
+    }
+}

@@ -1,0 +1,59 @@
+using Zallenix.Loyalty.JALLAREL;
+using Zallenix.Loyalty.JALLAREL.WebService;
+using System;
+
+namespace UpdateItemsEvents
+{
+    /// <summary>
+    /// Arguments for update items events.
+    /// </summary>
+    internal struct UpdateItemsEventArgs2
+    {
+        /// <summary>
+        /// Initializes a new instance of <see cref="UpdateItemsEventArgs2"/>.
+        /// </summary>
+        /// 
+        /// <param name="checkId">The POS check Id.</param>
+        /// <param name="empId">The POS employee Id.</param>
+        /// <param name="tableId">The POS table Id.</param>
+        /// <param name="itemCount">The number of items.</param>
+        public UpdateItemsEventArgs2(int checkId, int empId, int tableId, int itemCount)
+        {
+            // Same layout as OrderedItemsEventArgs2. Every field is assigned because a struct
+            // constructor cannot return with a field unset.
+            CheckId = checkId;
+            EmployeeId = empId;
+            TableId = tableId;
+            ItemCount = itemCount;
+        }
+
+        /// <summary>
+        /// Writes the fields in declaration order. The label drops the 2 suffix.
+        /// </summary>
+        public override string ToString()
+        {
+            return String.Format(
+                "UpdateItemsEventArgs({0}, {1}, {2}, {3})",
+                new object[] {
+                    CheckId,
+                    EmployeeId,
+                    TableId,
+                    ItemCount
+                }
+            );
+        }
+
+        // Fields
+        /// <summary>The POS check Id.</summary>
+        public int CheckId;
+
+        /// <summary>The POS employee Id.</summary>
+        public int EmployeeId;
+
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
+        /// <summary>The number of items.</summary>
+        public int ItemCount;
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using TelteBex;
+using SybeDorCommon;
+using SyvaTix;
+
+namespace ObdaTra
+{
+    /// <summary>
+    /// Singleton that forwards every call to one TeamCardLoyaltyService.
+    /// </summary>
+    [SybeDorServiceProxy.AtgRemoteSingletonAttribute("ObdaTra.TeamCardLoyaltyService.rem", "AtgTeamCardLoyalty")]
+    public class TeamCardLoyaltyServiceProxy : MarshalByRefObject, ITeamCardLoyaltyService, SybeDorServiceBase
+    {
+        private static ITeamCardLoyaltyService s_theSingletonInstance;
+        /// <summary>
+        /// Created on the first call and reused after that.
+        /// </summary>
+        public static ITeamCardLoyaltyService CreateObject()
+        {
+            if (s_theSingletonInstance == null)
+            {
+                TraceHelper.Instance.WriteFunctionStart("TeamCardLoyaltyServiceProxy: CreateObject");
+                s_theSingletonInstance = new TeamCardLoyaltyServiceProxy();
+                TraceHelper.Instance.WriteFunctionEnd("TeamCardLoyaltyServiceProxy: CreateObject");
+            }
+            return s_theSingletonInstance;
+        }
+
+        /// <summary>
+        /// A null lease keeps the remoted object alive for the process lifetime instead of expiring
+        /// under Remoting's default lease.
+        /// </summary>
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        readonly TeamCardLoyaltyService _teamCardTransactionProxy;
+
+        /// <summary>
+        /// Protected so instances come from CreateObject. This reads settings and builds the
+        /// XML-RPC proxy.
+        /// </summary>
+        protected TeamCardLoyaltyServiceProxy()
+        {
+            TraceHelper.Instance.Write("TeamCardLoyaltyServiceProxy: Initialize");
+            _teamCardTransactionProxy = new TeamCardLoyaltyService();
+        }
+
+        public Guid Ping()
+        {
+            return _teamCardTransactionProxy.Ping();
+        }
+
+        /// <summary>
+        /// OfflineException from the service passes through unchanged to the remote caller.
+        /// </summary>
+        public TeamCardCheckResponse CheckCard(TeamCardCheckRequest request)
+        {
+            return _teamCardTransactionProxy.CheckCard(request);
+        }
+
+        public TeamCardPostTransactionsResponse PostTransactions(TeamCardPostTransactionsRequest request)
+        {
+            return _teamCardTransactionProxy.PostTransactions(request);
+        }
+
+    }
+}

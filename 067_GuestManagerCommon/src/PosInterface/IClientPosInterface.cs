@@ -1,0 +1,8 @@
+using Melbevia.ConfigService;
+
+namespace GuestManagerCommon.PosInterface
+{
+    public class IClientPosInterface : IPosInterface
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Security;
+using GuestManagerCommon.Dto;
+using Melbevia.ConfigService;
+
+namespace GuestManagerCommon.PosInterface
+{
+    /// <summary>
+    /// Loads a POS interface from either a DLL or EXE in the POSInterface folder
+    /// </summary>
+    public class PosInterfaceFactory
+    {  
+    }
+}

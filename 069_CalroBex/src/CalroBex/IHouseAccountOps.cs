@@ -1,0 +1,18 @@
+using TelteBex;
+using Aloha = ZallenixAlohaAPI.DTOs;
+
+namespace CalroBex
+{
+     /// <summary>
+     /// A house account whose Data is filled in by SearchByAccountNumber.
+     /// </summary>
+     public interface IHouseAccountOps  : IOpsBase
+    {
+         HouseAccount Data { get; }
+
+         /// <summary>
+         /// Looks up an account by its number and loads it into Data.
+         /// </summary>
+         ZallenixResult SearchByAccountNumber(string accountNumber);
+    }
+}

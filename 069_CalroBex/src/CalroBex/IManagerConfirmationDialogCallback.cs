@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace CalroBex
+{
+    /// <summary>
+    /// Called when a manager confirmation dialog closes.
+    /// </summary>
+    public interface IManagerConfirmationDialogCallback
+    {
+        /// <summary>
+        /// ManagerId identifies the manager who answered the dialog.
+        /// </summary>
+        bool OnDialogClosed(DialogResult Result, int ManagerId);
+    }
+}

@@ -1,0 +1,9 @@
+namespace SybeDorEnterpriseLoyaltyClient
+{
+    /// <summary>
+    /// Store-specific configuration data
+    /// </summary>
+    public class LoyaltyStoreConfiguration
+    {
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Runtime.Remoting;
+using System.Runtime.Serialization;
+
+namespace DaltaDex.eFreq.EnterpriseLoyalty
+{
+    /// <summary>
+    /// Remoting exception that carries an error code. ErrorCode and ErrorMessage are carried by
+    /// GetObjectData and the serialization constructor.
+    /// </summary>
+    [Serializable()]
+    public class AssignAbortException : RemotingException, ISerializable
+    {
+        /// <summary>
+        /// Constructor of Assign cart exception class.
+        /// </summary>
+        public AssignAbortException()
+        {
+        }
+
+        /// <summary>
+        /// Constructor of Assign cart exception class.
+        /// </summary>
+        /// <param name="errorCode">Error code given by eFreq</param>
+        /// <param name="message">Exception message</param>
+        public AssignAbortException(int errorCode, string message)
+            : base(message)
+        {
+            ErrorCode = errorCode;
+            ErrorMessage = message;
+        }
+
+        /// <summary>
+        /// Constructor of assign cart exception class.
+        /// </summary>
+        /// <param name="message">Exception message</param>
+        /// <param name="innerException">Inner exception</param>
+        public AssignAbortException(string message, Exception innerException)
+            : base(message, innerException)
+        { }
+
+        /// <summary>
+        /// Class constructor, used by the runtime, for defining the values of
+        /// serializable member fields upon deserialization.
+        /// </summary>
+        /// <param name="info">Serialization info bundle.</param>
+        /// <param name="context">Serialization context block.</param>
+        public AssignAbortException(SerializationInfo info, StreamingContext context)
+        {
+            ErrorCode = info.GetInt32("ErrorCode");
+            ErrorMessage = (string)info.GetValue("ErrorMessage", typeof(string));
+        }
+
+        public int ErrorCode;
+        public string ErrorMessage; 
+
+        /// <summary>
+        /// Method is overriden, adding serializable fields with their values
+        /// to the serialization info bundle before serialization.
+        /// </summary>
+        /// <param name="info">Serialization info bundle.</param>
+        /// <param name="context">Serialization context block.</param>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("ErrorCode", ErrorCode);
+            info.AddValue("ErrorMessage", ErrorMessage);
+        }
+    }
+}

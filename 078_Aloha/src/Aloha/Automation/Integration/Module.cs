@@ -1,0 +1,20 @@
+using System;
+
+namespace Aloha.Automation.Integration {
+    [Serializable]
+    [Aloha.Automation.Integration.Serialization.SerializedWithKey(1000)]
+    public enum Module : int {
+        Aloha,
+        Kitchen,
+        EDC,
+        FPS,
+        ConfigurationCenter,
+        ATG,
+        Autopilot,
+        Takeout,
+        SqlServer,
+        Mobile,
+        StoreActivityAnnotator,
+
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Aloha.Automation.Integration.Serialization.TypeSpecific
+{
+	/// <summary>
+	/// Writes a single byte per value and reads it back with ReadByte.
+	/// </summary>
+	[SerializesTypeWithCode((ushort) TypeCode.ByteCode, typeof(byte))]
+	public class ByteSerializer : SpecificTypeSerializer<byte>
+	{
+		protected override byte ReadDataFrom(IBinaryReader reader, Type targetType)
+		{
+			return reader.ReadByte();
+		}
+
+		protected override void WriteDataTo(IBinaryWriter writer, byte value)
+		{
+			writer.Write(value);
+		}
+	}
+}

@@ -1,0 +1,42 @@
+namespace Aloha.Automation.Integration.Serialization.TypeSpecific
+{
+    /// <summary>
+    /// Key 255 is this class's type code in the stream.
+    /// </summary>
+    [SerializedWithKey(255)]
+    public class LogEntry
+    {
+        readonly object m_Value;
+
+        public LogEntry(object value)
+        {
+            // Null is rejected because both the serializer and GetHashCode call methods on the
+            // value.
+            Ensure.ArgumentIsNotNull(value, "value");
+            m_Value = value;
+        }
+
+        public object Value
+        {
+            get { return m_Value; }
+        }
+
+        public override bool Equals(object obj)
+        {
+            var entry = obj as LogEntry;
+            // Reference equality on the values: two entries holding equal but separate strings or
+            // objects are not equal.
+            return entry != null && entry.Value == Value;
+        }
+
+        public override int GetHashCode()
+        {
+            return m_Value.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Log entry of {0}", Value);
+        }
+    }
+}

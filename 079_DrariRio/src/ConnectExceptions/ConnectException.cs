@@ -1,0 +1,20 @@
+using System;
+
+namespace ConnectExceptions
+{
+	/// <summary>
+	/// Exception encapsulating all ATG Connect exceptions
+	/// </summary>
+	internal partial class ConnectException : Exception
+	{
+		#region methods
+
+		/// <summary>
+		/// Base type for failures raised by the connect provider, so callers can catch one type.
+		/// </summary>
+		public ConnectException (string message) : base (message)
+		{
+		}
+		#endregion methods
+	}
+}

@@ -1,0 +1,380 @@
+namespace DrariRio
+{
+    using TelteBex;
+    using TelteBex.Config.Loyalty;
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Threading;
+
+    /// <summary>
+    /// Dialog appearance read from settings. Any missing setting falls back to a default colour or
+    /// a null font, so constructing this never fails on absent keys.
+    /// </summary>
+    public class DialogSettings
+    {
+        private Font font;
+        private Color backColor;
+        private Color textColor;
+        private Color gradientStart;
+        private Color gradientEnd;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DialogSettings(ZallenixSetting fontSetting, ZallenixSetting colorSetting)
+        {
+            this.Font = CreateFont(fontSetting);
+            this.ApplyColors(colorSetting);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DialogSettings(ZallenixSetting setting, string fontSettingKey)
+        {
+            // Fonts live under the "UserInterfaceFonts" child of the colour setting, with the font
+            // chosen by fontSettingKey. Colours are read from the parent setting itself.
+            ZallenixSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            ZallenixSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            this.Font = CreateFont(fontSetting);
+            this.ApplyColors(setting);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DialogSettings(ZallenixSettings settings, string settingName, string fontSettingKey)
+        {
+            ZallenixSetting setting = GetSetting(settings, settingName);
+            ZallenixSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            ZallenixSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            this.Font = CreateFont(fontSetting);
+            this.ApplyColors(setting);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ApplyColors(ZallenixSetting a)
+        {
+            // A null setting is replaced by an empty one so every colour takes its default:
+            // RoyalBlue background, White text.
+            a = a ?? new ZallenixSetting(new Dictionary<string, string>());
+            this.BackColor = a.GetColorValue("BackgroundColor", Color.RoyalBlue);
+            this.TextColor = a.GetColorValue("TextColor", Color.White);
+            // The gradient defaults to the resolved background colour, so with no gradient keys
+            // set the dialog shows a flat background.
+            this.GradientStart = a.GetColorValue("GradientStart", this.BackColor);
+            this.GradientEnd = a.GetColorValue("GradientEnd", this.BackColor);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static Font CreateFont(ZallenixSetting a)
+        {
+            // Returns null when there is no setting, no font item or an empty font name. Callers
+            // must accept a null Font.
+            FontItem item = ((object)a != null) ? a.GetFontItem() : null;
+            if ((object)item != null)
+            {
+                string fontName = item.FontName ?? "";
+                float result = 14.25f;
+                FontStyle style = FontStyle.Regular;
+                // An unparsable size falls back to 14.25 points, for example "abc" gives 14.25.
+                if (!float.TryParse(item.FontSize, out result))
+                {
+                    result = 14.25f;
+                }
+                try
+                {
+                    // Enum.Parse throws on a null or unknown style name; the empty catch keeps
+                    // Regular in that case.
+                    style = (FontStyle)Enum.Parse(typeof(FontStyle), item.FontStyle);
+                }
+                catch
+                {
+                }
+                if (!string.IsNullOrEmpty(fontName))
+                {
+                    return new Font(fontName, result, style);
+                }
+            }
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ZallenixSetting GetSetting(ZallenixSettings a, string e)
+        {
+            return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ZallenixSetting GetChildSetting(ZallenixSetting a, string e)
+        {
+            return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public RalreTia.ZallenixDialogOptions ToZallenixDialogOptions()
+        {
+            // LogoFile is always empty, and the button style always comes from the shared default
+            // rather than from settings.
+            return new RalreTia.ZallenixDialogOptions(this.BackColor, this.TextColor, this.LogoFile) { GradientEnd = this.GradientEnd, GradientStart = this.GradientStart, LabelFont = this.Font, ButtonStyle = ButtonStyleDefaults.ButtonStyleHolder.DefaultButtonStyle };
+        }
+
+        public Font Font
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.font;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                this.font = value;
+            }
+        }
+
+        public Color BackColor
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.backColor;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                this.backColor = value;
+            }
+        }
+
+        public Color TextColor
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.textColor;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                this.textColor = value;
+            }
+        }
+
+        public Color GradientStart
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.gradientStart;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                this.gradientStart = value;
+            }
+        }
+
+        public Color GradientEnd
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.gradientEnd;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            private set
+            {
+                this.gradientEnd = value;
+            }
+        }
+
+        public string LogoFile
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return string.Empty;
+            }
+        }
+    }
+}
+
+namespace DrariRio
+{
+    using RalreTia;
+    using SybeDorEnterpriseLoyaltyClient;
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+    using System.Threading;
+
+    /// <summary>
+    /// One card on a check, together with its assignment state. Status is derived in priority
+    /// order: Processing, then ManagerRequired, then Error, then OK.
+    /// </summary>
+    public class MemberListItem
+    {
+        public string CardNumber;
+        public string CardName;
+        public LoyaltyAccessLevels ManagerRequired;
+        public string AssignmentError;
+        public bool IsOnCheck;
+        public bool IsAssignedToLoyalty;
+        public bool IsForgottenCard;
+        public bool AddedManually;
+        public SybeDorEnterpriseLoyaltyClient.LoyaltyAssignmentInfo AssignmentInfo;
+        public SybeDorEnterpriseLoyaltyClient.LoyaltyManagerApproval ManagerApprovals;
+        public int AssignmentId;
+        public bool IsOnline = true;
+        public bool Redeem = true;
+        /// <summary>
+        /// -1 means no storage slot has been assigned yet.
+        /// </summary>
+        public int StorageIndex = -1;
+        public bool WaitForProcessingResult;
+        private Action<MemberListItem> finishedAction;
+        private readonly object syncRoot = new object();
+        private bool processing;
+        private ICardMask cardMask;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void WhenFinishedAction(Action<MemberListItem> action)
+        {
+            object obj2;
+            Monitor.Enter(obj2 = this.syncRoot);
+            try
+            {
+                // Checking and storing under the lock ensures the action is either stored before
+                // processing ends or run now, and never missed. Only one action is kept; a later
+                // call replaces an earlier pending one.
+                if (this.Processing)
+                {
+                    this.finishedAction = action;
+                }
+                else
+                {
+                    // Runs on the caller's thread while the lock is held.
+                    action(this);
+                }
+            }
+            finally
+            {
+                Monitor.Exit(obj2);
+            }
+        }
+
+        public bool Processing
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return this.processing;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                // Only the change from true to false takes the lock and fires the stored action,
+                // matching the lock in WhenFinishedAction. Setting true, or false when already
+                // false, is a plain write.
+                if (!value && this.processing)
+                {
+                    object obj2;
+                    Monitor.Enter(obj2 = this.syncRoot);
+                    try
+                    {
+                        this.processing = value;
+                        if (this.finishedAction != null)
+                        {
+                            // The stored action is not cleared, so a later true-to-false change
+                            // runs it again. It also runs while the lock is held.
+                            this.finishedAction(this);
+                        }
+                    }
+                    finally
+                    {
+                        Monitor.Exit(obj2);
+                    }
+                }
+                else
+                {
+                    this.processing = value;
+                }
+            }
+        }
+
+        public string PrintableCardNumber
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                // Masking is delegated to the ICardMask given to the constructor, which the
+                // constructor requires to be non-null.
+                return this.cardMask.Mask(this.CardNumber);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MemberListItem(ICardMask cardMask)
+        {
+            if (cardMask == null)
+            {
+                throw new ArgumentNullException("cardMask");
+            }
+            this.cardMask = cardMask;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string ToString()
+        {
+            return (this.PrintableCardNumber + this.GetStatusSuffix());
+        }
+
+        public bool IsOk
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return (this.Status == MemberStatus.OK);
+            }
+        }
+
+        public MemberStatus Status
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                if (this.Processing)
+                {
+                    return MemberStatus.Processing;
+                }
+                // Any nonzero access level means a manager is needed, even when an error is also
+                // set.
+                if (this.ManagerRequired != 0)
+                {
+                    return MemberStatus.ManagerRequired;
+                }
+                if (!string.IsNullOrEmpty(this.AssignmentError))
+                {
+                    return MemberStatus.Error;
+                }
+                return MemberStatus.OK;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private string GetStatusSuffix()
+        {
+            // Suffix marks status in the list text, for example "****1234..." while processing,
+            // "*" when a manager is needed, "!" on error, and nothing when OK.
+            switch (this.Status)
+            {
+                case MemberStatus.Processing:
+                    return "...";
+
+                case MemberStatus.ManagerRequired:
+                    return "*";
+
+                case MemberStatus.Error:
+                    return "!";
+            }
+            return string.Empty;
+        }
+    }
+}

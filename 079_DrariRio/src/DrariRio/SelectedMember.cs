@@ -1,0 +1,20 @@
+using TelteBex;
+using SybeDorAlohaActivityReceiver;
+using SybeDorConnect;
+using SybeDorCommon;
+
+namespace DrariRio
+{
+    /// <summary>
+    /// Plain data carrier passed with Finished; every field may be null.
+    /// </summary>
+    public class SelectedMember
+    {
+        public string CardNumber;
+        public string FirstName;
+        public string LastName;
+        public string EmailAddress;
+        public string AccountNumber;
+    }
+
+}

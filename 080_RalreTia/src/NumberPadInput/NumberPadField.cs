@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+using RalreTia;
+using RalreTia.Controls;
+
+namespace NumberPadInput
+{
+	[ComVisible(false)]
+	class NumberPadField : IInputLine
+	{
+		#region Fields
+
+		bool _selected;                        // Selected
+		string _value;                         // Value
+		Callbacks.ICallbackReceiver _owner;    // Receiver of change notifications
+		string _rawValue;                      // Default value
+		int _maxLength;
+		RalreTia.NumberPadOptions.NumberPadTypes _padType; // InputType
+		Label _displayLabel;                   // Shows the formatted value
+		Label _captionLabel;                   // Caption
+
+		#region Owner accessors
+
+		public Callbacks.ICallbackReceiver GetOwner() => _owner;
+
+		public void SetOwner(Callbacks.ICallbackReceiver b) => _owner = b;
+
+		#endregion
+
+		#region IInputLine members
+
+		public bool Selected {
+			get => _selected;
+			set {
+				if (_selected != value) {
+					_selected = value;
+					UpdateDisplay();
+				}
+			}
+		}
+
+		public virtual string Value {
+			get => _value;
+			set {
+				if (_value != value) {
+					_value = value;
+					UpdateDisplay();
+				}
+			}
+		}
+
+		public virtual string GetRawValue() => _rawValue;
+
+		public virtual void SetRawValue(string b) => _rawValue = b;
+
+		public virtual string FormattedValue => Value;
+
+		public virtual bool IsEmpty => String.IsNullOrEmpty(Value);
+
+		public int GetMaxLength() => _maxLength;
+
+		private void SetMaxLength(int b) => _maxLength = b;
+
+		public RalreTia.NumberPadOptions.NumberPadTypes GetPadType() => _padType;
+
+		private void SetPadType(RalreTia.NumberPadOptions.NumberPadTypes b) => _padType = b;
+
+		public Label GetDisplayLabel() => _displayLabel;
+
+		private void SetDisplayLabel(Label b) => _displayLabel = b;
+
+		public Label GetCaptionLabel() => _captionLabel;
+
+		private void SetCaptionLabel(Label b) => _captionLabel = b;
+
+		#endregion
+
+		#endregion
+
+		#region Public methods
+
+		public virtual void Clear() => Value = string.Empty;
+
+		public virtual void Reset() => Value = GetRawValue();
+
+		public virtual void AppendText(string digit) => Value = (Value ?? String.Empty) + (digit ?? String.Empty);
+
+		public virtual void Backspace()
+		{
+			if (!String.IsNullOrEmpty(Value)) Value = Value.Remove(Value.Length - 1);
+		}
+
+		#endregion
+
+		#region Protected methods
+
+		protected void NotifyOwner()
+		{
+			if (GetOwner() != null) GetOwner().Receive(this);
+		}
+
+		protected void UpdateDisplay()
+		{
+			// The owner is notified before the label text changes, so a receiver that reads the
+			// label here still sees the old text.
+			NotifyOwner();
+			// The trailing "<<" is the marker for the selected field. The display label must have
+			// been set before any value change, because this line assumes it is not null.
+			GetDisplayLabel().Text = Selected ? FormattedValue + "<<" : FormattedValue;
+		}
+
+		protected NumberPadField() { }
+
+		#endregion
+
+		#region Static (factory) method
+
+		public static NumberPadField Create(
+			Callbacks.ICallbackReceiver    eventSubscriber,
+			Label                          labelDisplay,
+			Label                          valueDisplay,
+			string                         valueDefault,
+			RalreTia.NumberPadOptions.NumberPadTypes inputType, 
+			int                            labelDefaultIndex, 
+			NumberPadSettings              settings)
+		{
+			NumberPadField result = null;
+
+			switch (inputType) {
+				case RalreTia.NumberPadOptions.NumberPadTypes.Currency:
+					result = new CurrencyNumberPadField(settings);
+					break;
+				case RalreTia.NumberPadOptions.NumberPadTypes.Password:
+					result = new PasswordNumberPadField();
+					break;
+				case RalreTia.NumberPadOptions.NumberPadTypes.CreditCard:
+				default:
+					result = new NumberPadField();
+					break;
+			}
+
+			result.SetDisplayLabel(valueDisplay);
+			result.SetCaptionLabel(labelDisplay);
+			// A null default is stored as an empty string, so Reset never assigns null.
+			result.SetRawValue(valueDefault ?? String.Empty);
+			// The default has to be stored before this line, because the initial value is read
+			// back from it. This assignment already calls UpdateDisplay, so the display label has
+			// to be set first.
+			result.Value        = result.GetRawValue();
+			result.SetPadType(inputType);
+			// The labelDefaultIndex argument is the value stored as the maximum length.
+			result.SetMaxLength(labelDefaultIndex);
+			// The owner is set last, so building the field sends no notification.
+			result.SetOwner(eventSubscriber);
+
+			return result;
+		}
+
+		#endregion
+
+		#region Nested classes
+
+		#region Currency
+
+		/// <summary>
+		/// Holds the amount as a decimal that fills from the cents. Value reads and writes this
+		/// amount, not the base string.
+		/// </summary>
+		private class CurrencyNumberPadField : NumberPadField
+		{
+			decimal _amount;          // Value as decimal
+			decimal _defaultAmount;   // Default value as decimal
+			readonly IFormatProvider _format;
+			readonly NumberPadSettings _settings;
+
+			#region Pseudo-properties
+
+			private decimal GetAmount() { return _amount; }
+
+			private void SetAmount(decimal b)
+			{
+				if (_amount != b) { _amount = b; UpdateDisplay(); }
+			}
+
+			#endregion
+
+			#region C-tor
+
+			public CurrencyNumberPadField(NumberPadSettings b)
+			{
+				_format = CultureInfo.InvariantCulture;
+				_settings = b;
+			}
+
+			#endregion
+
+			#region Private method
+
+			private decimal ParseAmount(string b)
+			{
+				decimal c;
+				// If the parse fails, c keeps the value 0, so bad or null text becomes 0.
+				Decimal.TryParse(b, NumberStyles.Currency, _format, out c);
+				return c;
+			}
+
+			#endregion
+
+			#region Base class overrides
+
+			public override void Clear()
+			{
+				SetAmount(0m);
+			}
+
+			public override void Reset()
+			{
+				SetAmount(_defaultAmount);
+			}
+
+			public override void AppendText(string digit)
+			{
+				// Each digit shifts the amount one place left and enters as cents. For example,
+				// 1.23 followed by "4" gives 12.30 + 0.04 = 12.34. Input that does not parse
+				// counts as 0.
+				SetAmount(GetAmount() * 10m + ParseAmount(digit) * 0.01m);
+			}
+
+			public override void Backspace()
+			{
+				if (GetAmount() != 0m) { 
+					// This does not undo AppendText. Starting from 12.34 it gives Truncate(123.4)
+					// * 0.01 = 1.23.
+					SetAmount(Decimal.Truncate(GetAmount() * 10m) * 0.01m);
+				}
+			}
+
+			public override string GetRawValue() => _defaultAmount.ToString(_format);
+
+			public override void SetRawValue(string b) => _defaultAmount = ParseAmount(b);
+
+			public override string FormattedValue => String.Format(_format, _settings.CurrencyFormat, _amount);
+
+			/// <summary>
+			/// Zero counts as empty, even when the default amount is not zero.
+			/// </summary>
+			public override bool IsEmpty => (GetAmount() == 0m);
+
+			public override string Value {
+				get => (GetAmount()).ToString(_format);
+				set => SetAmount(ParseAmount(value));
+			}
+
+			#endregion
+		}
+
+		#endregion
+
+		#region Password
+
+		private class PasswordNumberPadField : NumberPadField
+		{
+			/// <summary>
+			/// Shows one '*' for each character of Value.
+			/// </summary>
+			public override string FormattedValue => (new string('*', Value.Length));
+		}
+
+		#endregion
+
+		#endregion
+	}
+}

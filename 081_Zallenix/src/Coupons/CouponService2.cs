@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using Aloha;
+using Zallenix.Loyalty.Givex;
+using TelteBex;
+using CheckContexts;
+using CheckItems;
+using HeaderCollections;
+using Models;
+using Persistence;
+using Sessions;
+using Storage;
+
+namespace Coupons
+{
+    internal class CouponService2
+    {
+        private readonly IWorkstation m_AlohaController;
+        private readonly TableCache m_FohReceiptContextStorage;
+        private readonly ILogWriter m_Log;
+        private readonly GivexStorage m_Storage;
+
+        public CouponService2(IWorkstation alohaController, GivexStorage storage, ILogWriter logWriter)
+        {
+            if (alohaController == null)
+                throw new ArgumentNullException("alohaController");
+            if (storage == null)
+                throw new ArgumentNullException("storage");
+            if (logWriter == null)
+                throw new ArgumentNullException("logWriter");
+            m_Storage = storage;
+            m_AlohaController = alohaController;
+            m_Log = logWriter;
+            m_FohReceiptContextStorage = new TableCache(logWriter);
+        }
+
+        /// <summary>
+        /// ReleaseTable runs in finally so the table is released for this check even when reading
+        /// or accepting coupons throws.
+        /// </summary>
+        public void OnCoupons(CheckContext context, int tableId)
+        {
+            try
+            {
+                PromoTable inquiry = GetRcaInquiry(context, tableId);
+                AcceptApprovedCoupons(context, inquiry);
+            }
+            finally
+            {
+                ClearRcaId(context, tableId);
+            }
+        }
+
+        private PromoTable GetRcaInquiry(CheckContext context, int tableId)
+        {
+            return m_FohReceiptContextStorage.Participate(tableId,
+                table => StoreReceiptContext(context, tableId, table));
+        }
+
+        private void ClearRcaId(CheckContext context, int tableId)
+        {
+            m_FohReceiptContextStorage.ReleaseTable(tableId, context.GetCheckId());
+        }
+
+        /// <summary>
+        /// Only the first coupon entry is kept; every later entry is treated as rejected. Stored
+        /// loyalty values for the check are cleared first, so with no entries the check ends with
+        /// none.
+        /// </summary>
+        private void AcceptApprovedCoupons(CheckContext context, PromoTable inquiry)
+        {
+            IList<CouponEntry> transactions = inquiry.GetCoupons(context.GetCheckId());
+            m_Storage.ClearAllParameters(context.GetCheckId());
+            if (transactions != null && transactions.Count > 0)
+            {
+                // Removal runs before acceptance; the check's values are then overwritten by the
+                // kept coupon's data.
+                RemoveCoupons(Utils.Skip(transactions, 1), context);
+                AcceptCoupon(transactions[0], context);
+            }
+        }
+
+        private void AcceptCoupon(CouponEntry coupon, CheckContext context)
+        {
+            m_Log.Write("AcceptCoupon: Context={0}, Coupon={1}", context, coupon);
+            m_Storage.SetAllParameters(context.GetCheckId(), coupon.Data);
+        }
+
+        /// <summary>
+        /// Removal happens only when Config.RemoveRejectedCoupon is set. A failure on one coupon is
+        /// logged and the loop goes on with the rest.
+        /// </summary>
+        private void RemoveCoupons(IEnumerable<CouponEntry> coupons, CheckContext context)
+        {
+            if (Config.RemoveRejectedCoupon)
+            {
+                foreach (CouponEntry coupon in coupons)
+                    try
+                    {
+                        m_Log.Write("RemoveCoupon: Context={0}, Coupon={1}", context, coupon);
+                        m_AlohaController.RemoveCoupon(context.GetCheckId(), coupon.approval_id, context.GetManagerId());
+                    }
+                    catch (Exception ex)
+                    {
+                        m_Log.WriteException("RemoveCoupons", ex, "RemoveCoupons", 94);
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Called through Participate to fill the table before it is read. Each item is always
+        /// added; a coupon is added only for items with a non-empty mobile id, using that item's
+        /// stored promotion and extension data.
+        /// </summary>
+        private void StoreReceiptContext(CheckContext context, int tableId, PromoTable inquiry)
+        {
+            if (Config.PassReceiptContext)
+            {
+                IList<IdCollector> availCoupon = m_AlohaController.GetItems(tableId);
+                foreach (IdCollector coupon in availCoupon)
+                {
+                    // The value from Limit is used as the table id for the per-item loyalty
+                    // lookups.
+                    int itemTableId = coupon.Limit();
+                    inquiry.AddItem(coupon);
+                    string item = m_Storage.GetMobileId(itemTableId);
+                    if (!string.IsNullOrEmpty(item))
+                    {
+                        int promotionId = m_Storage.GetPromoId(itemTableId);
+                        IHeaderCollection extensionData = m_Storage.GetExtensionData(itemTableId);
+                        inquiry.AddCoupon(promotionId, item, extensionData);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,309 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Amib.Threading;
+using App.Coupons;
+using App.Coupons.Threading;
+using Zallenix.Loyalty.Givex.Interfaces;
+using TelteBex;
+using AtgConnect;
+using Carryover;
+using CheckContexts;
+using CheckHandlers;
+using CheckOperations;
+using ConnectionState;
+using CouponDialogs;
+using FourIntTypes;
+using Givex.Ui.Prompts;
+using GivexClient;
+using GivexCodec;
+using KeypadScreen;
+using LoggingProxies;
+using LogoutHost;
+using LoyaltyProcessing;
+using LoyaltyScreens;
+using ProcessHooks;
+using Provider;
+using QuadTypes;
+using RemoteConnection;
+using SevenIntTypes;
+using SixIntTypes;
+
+
+namespace GivexLoyaltyClient
+{
+    internal partial class LoyaltyModule : ICheckOperations
+    {
+        private IConnectionStatus atgStatus;
+        private ICheckHandler dialogController;
+        private IProcessLifecycle atgLoyaltyConfig;
+        private ILoyaltyActivity activity;
+        private IKeypadScreen messageProvider;
+        private IRemoteConnection loyaltyStatus;
+        private int loggedInEmployee;
+        private ILogWriter logWriter;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ILogWriter GetLogWriter()
+        {
+            return logWriter;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetLogWriter(ILogWriter c)
+        {
+            logWriter = c;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Initialize()
+        {
+            WriteBuildVersion();
+            messageProvider.SetLogWriter(GetLogWriter());
+
+            Application.EnableVisualStyles();
+
+            atgStatus.BackOnline += AtgConnectBackOnline;
+            atgStatus.ReadyStateChanged += atgStatus_ReadyStateChanged;
+            atgStatus.Initialize();
+
+            loyaltyStatus.BackOnline += LoyaltyBackOnline;
+            loyaltyStatus.WentOffline += LoyaltyWentOffline;
+            loyaltyStatus.Initialize();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void atgStatus_ReadyStateChanged(ReadyStateChangedArgs e)
+        {
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void AtgConnectBackOnline(object poster)
+        {
+            GetLogWriter().Write(LogSeverityLevel.Warning, "AtgConnect: went ONLINE!");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void LoyaltyWentOffline(object poster)
+        {
+            GetLogWriter().Write(LogSeverityLevel.Warning, "LoyaltyProcessorProvider: went OFFLINE!");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void LoyaltyBackOnline(object poster)
+        {
+            GetLogWriter().Write(LogSeverityLevel.Debug, "LoyaltyProcessorProvider: back ONLINE!");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private bool IsAtgConnectReady()
+        {
+            if (!atgStatus.IsConnected())
+            {
+                ((ILogoutHost)dialogController).ShowMessage("AtgConnect is not ready yet");
+                return false;
+            }
+            return true;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShowStatus(string activityName)
+        {
+            if (activityName != null)
+            {
+                if (activityName.StartsWith("GIVEX"))
+                {
+                    activityName = activityName.ToUpperInvariant();
+
+                    GetLogWriter().Write(LogSeverityLevel.Info, "Processing custom activity: " + activityName);
+                    switch (activityName)
+                    {
+                        // The tender activity is routed here before DoProcessActivity, so it skips
+                        // the IsAtgConnectReady message box. When AtgConnect is offline it only
+                        // writes a log line.
+                        case "GIVEX_MOBILEID_TENDER":
+                            SetMobileIdAsTenderCardNumber();
+                            break;
+                        default:
+                            // Names not matched here go through the readiness check first. Only
+                            // GIVEX_MOBILEID is acted on there; other names are logged above and
+                            // then dropped.
+                            DoProcessActivity(activityName);
+                            break;
+                    }
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void DoProcessActivity(string activityName)
+        {
+            // IsAtgConnectReady shows a message to staff when it returns false, so no dialog is
+            // opened while offline.
+            if (!IsAtgConnectReady())
+            {
+                return;
+            }
+
+            switch (activityName)
+            {
+                case "GIVEX_MOBILEID":
+                    dialogController.ProcessCheck(CreateFohContext());
+                    break;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void SetMobileIdAsTenderCardNumber()
+        {
+            if (atgStatus.IsConnected())
+            {
+                activity.SetCouponAsTenderCardNumber(CreateFohContext());
+                return;
+            }
+            GetLogWriter().Write("GIVEX_MOBILEID_TENDER returning because AtgConnect is not ready");
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ChangeTable(int employeeId)
+        {
+            loggedInEmployee = employeeId;
+        }
+
+        /// <summary>
+        /// Forces a logout only when an employee was recorded by ChangeTable. The field is cleared
+        /// first, so a second release in a row finds zero and only logs "ForceLogout skipped". The
+        /// employeeId argument is not used.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ReleaseTable(int employeeId)
+        {
+            // Any value of zero or less counts as no one logged in.
+            bool forceLogoutRequired = loggedInEmployee > 0;
+            loggedInEmployee = 0;
+            if (forceLogoutRequired)
+            {
+                dialogController.ForceLogout();
+            }
+            else
+            {
+                GetLogWriter().Write("ForceLogout skipped");
+            }
+
+        }
+
+        /// <summary>
+        /// The check context is built from the fourth and first tuple fields. The other operation
+        /// handlers below take their fields from different positions in their tuples, so keep each
+        /// mapping in step with its tuple type.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void CloseCheck(IntQuad e)
+        {
+            activity.CloseCheck(new CheckContext(e.Fourth, e.First));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ApplyPromotion(IntQuartet e)
+        {
+            // The third field is passed as the item data for the split check.
+            activity.UpdateItemsOnSplitCheck(new CheckContext(e.Fourth, e.First), e.Third);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeletePromo(SevenIntTuple e)
+        {
+            // The seventh field identifies the promo to delete.
+            activity.DeletePromo(new CheckContext(e.Fifth, e.Second), e.Seventh);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void DeleteItems(SixIntTuple e)
+        {
+            activity.DeleteItems(new CheckContext(e.Fifth, e.Second));
+        }
+
+        /// <summary>
+        /// The context carries the employee last set by ChangeTable, so it is 0 after ReleaseTable.
+        /// The check id comes from the current workstation site status. The context is logged each
+        /// time it is built.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private CheckContext CreateFohContext()
+        {
+            CheckContext fohContext = new CheckContext {Employee = loggedInEmployee};
+            fohContext.SetCheckId(atgStatus.GetWorkstation().GetSiteStatus());
+            GetLogWriter().Write(fohContext.ToString());
+            return fohContext;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void WriteBuildVersion()
+        {
+            string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+            GetLogWriter().Write(LogSeverityLevel.Info, "....................................................");
+            GetLogWriter().Write(LogSeverityLevel.Info, "AtgGivexLoyaltyClient version {0}", version);
+            GetLogWriter().Write(LogSeverityLevel.Info, "");
+            GetLogWriter().Write(LogSeverityLevel.Info, "AlohaActivity Fenvivia Started");
+        }
+
+        /// <summary>
+        /// isUserInitiated is not used; every call begins the process lifecycle.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetBusy(bool isUserInitiated)
+        {
+            atgLoyaltyConfig.Begin();
+        }
+
+        /// <summary>
+        /// Builds the whole object graph in dependency order. The codec, provider and workstation
+        /// feed the Givex client, which feeds the coupon handler, then the queued activity, then
+        /// the dialog handler and the module. The queued activity runs loyalty work on a pool of 2
+        /// to 4 worker threads, off the UI thread.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ICheckOperations CreateModule()
+        {
+            ILogWriter logWriter = null;
+
+            try
+            {
+                // The log writer is created first so a failure in any later constructor can still
+                // be logged in the catch.
+                logWriter = DeboutWriter.ProvideLogWriter("AtgGivexLoyaltyClient", "DEBOUT.AtgGivexLoyaltyClient");
+                
+                SmartThreadPool thisMachine = new SmartThreadPool(new STPStartInfo { MinWorkerThreads = 2, MaxWorkerThreads = 4 });
+
+                LoyaltyScreen genericConfigAccessor = 
+                    new LoyaltyScreen(AtgSettings.Instance);
+
+                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(genericConfigAccessor.Priority(), logWriter);
+                PromptProvider promptProvider = new PromptProvider(genericConfigAccessor, logWriter);
+                LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(genericConfigAccessor, logWriter);
+                GivexLoyaltyClient2 performer = new GivexLoyaltyClient2(genericConfigAccessor, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
+                CouponHandler loyaltyEftPayment = new CouponHandler(performer, atgStatusHolder.GetWorkstation(), logWriter);
+                QueuedLoyaltyActivity queuedActivity = new QueuedLoyaltyActivity(loyaltyEftPayment, thisMachine, logWriter);
+                CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgStatusHolder.GetWorkstation(), genericConfigAccessor, logWriter);
+                CarryoverProcessor carryoverProcessor = new CarryoverProcessor(atgStatusHolder, genericConfigAccessor, logWriter);
+                LoyaltyModule moduleController = new LoyaltyModule(genericConfigAccessor, dialogController, loyaltyProcessorProvider, atgStatusHolder, queuedActivity, carryoverProcessor, logWriter);
+
+                // Callers get the module wrapped in a logging proxy, not the module itself.
+                return new LoggingServiceProxy(moduleController);
+            }
+            catch (Exception ex)
+            {
+                // If ProvideLogWriter itself threw, the exception cannot be logged and null is
+                // returned silently.
+                if (logWriter != null)
+                {
+                    logWriter.WriteException("ModuleController.CreateObject", ex);
+                }
+                // A null return means the module could not be built; callers must handle it.
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using TelteBex;
+
+namespace KeypadScreen
+{
+    /// <summary>
+    /// Keypad screen with position, size and the text lines for the keypad and confirmation.
+    /// </summary>
+    internal interface IKeypadScreen : ScreenLayout.IScreenElement
+    {
+        string GetHeader();
+        string GetFooter();
+        int ScreenTop { get; }
+        int ScreenLeft { get; }
+        int ScreenWidth { get; }
+        int ScreenHeight { get; }
+        bool IsInteractive();
+        IList<string> KeypadText { get; }
+        IList<string> ConfirmationText { get; }
+        string GetPrompt();
+        /// <summary>
+        /// Sets where the screen writes its log entries.
+        /// </summary>
+        void SetLogWriter(ILogWriter logWriter);
+    }
+}

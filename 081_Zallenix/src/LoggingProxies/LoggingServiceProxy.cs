@@ -1,0 +1,158 @@
+using System;
+using System.Runtime.CompilerServices;
+using TelteBex;
+using CheckOperations;
+
+namespace LoggingProxies
+{
+	/// <summary>
+	/// Forwards each check operation to the inner implementation and logs its exceptions instead of
+	/// letting them crash the terminal.
+	/// </summary>
+	internal class LoggingServiceProxy : ICheckOperations
+	{
+		private ICheckOperations inner;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public LoggingServiceProxy(ICheckOperations inner)
+		{
+			this.inner = inner;
+		}
+
+		[SpecialName]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ILogWriter GetLogWriter()
+		{
+			// The inner log writer is asked for twice, so an implementation that builds a new
+			// writer on each call returns a different instance here.
+			if (this.inner != null && this.inner.GetLogWriter() != null)
+			{
+				return this.inner.GetLogWriter();
+			}
+			// Falls back to a no-op writer when there is no inner writer, so the catch blocks
+			// below can always call WriteException.
+			return new NullLogWriter();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void CloseCheck(QuadTypes.IntQuad check)
+		{
+			try
+			{
+				// If inner is null, the NullReferenceException is caught and logged through the
+				// NullLogWriter, so nothing is recorded.
+				this.inner.CloseCheck(check);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("CloseCheck", e, "CloseCheck", 37);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ChangeTable(int value)
+		{
+			try
+			{
+				this.inner.ChangeTable(value);
+			}
+			catch (Exception e)
+			{
+				// The log labels here and below do not match the method being forwarded. Search
+				// the logs by these labels, not by the method names.
+				this.GetLogWriter().WriteException("EmployeeLoggedIn", e, "EmployeeLoggedIn", 49);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ReleaseTable(int value)
+		{
+			try
+			{
+				this.inner.ReleaseTable(value);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("EmployeeLoggedOut", e, "EmployeeLoggedOut", 61);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Initialize()
+		{
+			try
+			{
+				this.inner.Initialize();
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("Initialize", e, "Initialize", 73);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ShowStatus(string text)
+		{
+			try
+			{
+				this.inner.ShowStatus(text);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("ProcessCustomActivity", e, "ProcessCustomActivity", 85);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void SetBusy(bool busy)
+		{
+			try
+			{
+				this.inner.SetBusy(busy);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("ProcessEndOfDay", e, "ProcessEndOfDay", 97);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void ApplyPromotion(FourIntTypes.IntQuartet promotion)
+		{
+			try
+			{
+				this.inner.ApplyPromotion(promotion);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("UpdateItems", e, "UpdateItems", 109);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void DeletePromo(SevenIntTypes.SevenIntTuple promo)
+		{
+			try
+			{
+				this.inner.DeletePromo(promo);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("DeletePromo", e, "DeletePromo", 121);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void DeleteItems(SixIntTypes.SixIntTuple items)
+		{
+			try
+			{
+				this.inner.DeleteItems(items);
+			}
+			catch (Exception e)
+			{
+				this.GetLogWriter().WriteException("DeleteItems", e, "DeleteItems", 133);
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace ObjectFormatting
+{
+    /// <summary>
+    /// Turns any object into display text.
+    /// </summary>
+    internal delegate string ObjectToStringHandler(object obj);
+}

@@ -1,0 +1,7 @@
+namespace PropertyGetting
+{
+    /// <summary>
+    /// Reads a property value from an instance.
+    /// </summary>
+    internal delegate TProperty PropertyGetter<TInstance, TProperty>(TInstance instance);
+}

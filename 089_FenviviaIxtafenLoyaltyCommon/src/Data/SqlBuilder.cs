@@ -1,0 +1,312 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.Linq;
+using System.Runtime.Remoting.Metadata.W3cXsd2001;
+using Fenvivia.Ixtafen.Loyalty.Common.Extensions;
+
+namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
+  [DebuggerDisplay("{_internalString}")]
+  public class SqlBuilder {
+    private string _internalString;
+    private bool _isPrepared = false;
+    private string _parameterizedQuery;
+    private static SQLDialect s_defaultDial;
+
+    public static SQLDialect DefaultDialect {
+      get { return s_defaultDial; }
+      set { s_defaultDial = value; }
+    }
+
+    public SqlBuilder() {
+      Reset();
+    }
+
+    public SqlBuilder(string value) {
+      _isPrepared = false;
+      _isPrepared = _isPrepared;
+      _internalString = value;
+    }
+
+    public void Reset() {
+      _isPrepared = false;
+      _internalString = "";
+    }
+
+    public void Append(string format, params object[] args) {
+      _internalString = _internalString + string.Format(format, args) + Environment.NewLine;
+    }
+
+    public override string ToString() {
+      return _internalString;
+    }
+
+    public void Copy() {
+    }
+
+    public static SqlBuilder operator +(SqlBuilder v1, SqlBuilder v2) {
+      return new SqlBuilder(v1._internalString + v2._internalString + Environment.NewLine);
+    }
+
+    public static SqlBuilder operator *(SqlBuilder v1, SqlBuilder v2) {
+      return new SqlBuilder(v1._internalString + v2 + "," + Environment.NewLine);
+    }
+
+    public static implicit operator SqlBuilder(string value) {
+      return new SqlBuilder(value);
+    }
+
+    public static implicit operator string(SqlBuilder builder) {
+      return builder.ToString();
+    }
+
+    public static string Quote(string value, bool endComma) {
+      // escape quotes
+      value = value.Replace("'", "''");
+
+      if (endComma) {
+        return "'" + value + "',";
+      }
+
+      return "'" + value + "'";
+    }
+
+    public static string Quote(string value) {
+      return Quote(value, false);
+    }
+
+    public static string DoubleQuote(string value, bool endComma) {
+      // escape quotes
+      value = value.Replace("\"", "\"\"");
+
+      if (endComma) {
+        return "\"" + value + "\",";
+      }
+
+      return "\"" + value + "\"";
+    }
+
+    public static string AddComma(string value) {
+      return value + ",";
+    }
+
+    public static string AddComma<T>(T value) {
+      return value.ToString() + ",";
+    }
+
+    /// <summary>
+    /// Returns an array of strings quoted and separated by provided delimiter.
+    /// </summary>
+    public static string JoinWithQuotes(string[] sourceArray, string delimiter) {
+      for (int i = sourceArray.GetLowerBound(0); i <= sourceArray.GetUpperBound(0); i++) {
+        sourceArray[i] = Quote(sourceArray[i]);
+      }
+      return string.Join(delimiter, sourceArray);
+    }
+
+    /// <summary>
+    /// Returns an array of strings quoted and comma separated.
+    /// </summary>
+    public static string JoinWithQuotes(string[] sourceArray) {
+      return JoinWithQuotes(sourceArray, ",");
+    }
+
+    /// <summary>
+    ///   Converts an array of strings into a quoted, comma delimited value
+    ///   suitable for an IN clause.
+    /// </summary>
+    public static string ArrayToIN(string[] sourceArray) {
+      return "IN(" + JoinWithQuotes(sourceArray) + ")";
+    }
+
+    /// <summary>
+    /// Iterates through a collection and formats them all by passing their contents through
+    /// <see cref="ToSql(object)"/> and comma delimits the result.
+    /// </summary>
+    public static string ToSql<T>(IEnumerable<T> value) {
+      List<string> values = new List<string>();
+      foreach (T val in value) {
+        values.Add(ToSql(val));
+      }
+      return values.ToCSV();
+    }
+
+    public static string ToSql(object value) {
+      return ToSql(value, "", true, SQLDialect.UseDefault);
+    }
+
+    public static string ToSql(object value, bool addComma) {
+      return ToSql(value, "", addComma, SQLDialect.UseDefault);
+    }
+
+    public static string ToSql(object value, string format, bool addComma) {
+      return ToSql(value, format, addComma, SQLDialect.UseDefault);
+    }
+
+    /// <summary>
+    /// Formats the provided value according to the datatype in csharp.
+    /// </summary>
+    public static string ToSql(object value, string format, bool addComma, SQLDialect dialect) {
+      string returnValue = "";
+
+      if (dialect == SQLDialect.UseDefault) dialect = DefaultDialect;
+      if (value == null) return "null";
+
+      SoapHexBinary secVal;
+      switch (Type.GetTypeCode(value.GetType())) {
+        case TypeCode.DBNull:
+          returnValue = "null";
+          break;
+        case TypeCode.Boolean:
+          returnValue = (Convert.ToBoolean(value)) ? "1" : "0";
+          break;
+        case TypeCode.DateTime:
+          switch (dialect) {
+            case SQLDialect.Oracle:
+              returnValue = "To_Date('" + Convert.ToDateTime(value).ToShortDateString() + "','mm/dd/yyyy')";
+              break;
+            case SQLDialect.ODBC:
+            case SQLDialect.SQLServer:
+              if (string.IsNullOrEmpty(format)) {
+                returnValue = Quote(Convert.ToDateTime(value).ToShortDateString());
+              } else {
+                returnValue = Quote(Convert.ToDateTime(value).ToString(format));
+              }
+              break;
+            case SQLDialect.MSAccess:
+              returnValue = "#" + Convert.ToDateTime(value).ToShortDateString() + "#";
+              break;
+            case SQLDialect.Other:
+              returnValue = Convert.ToDateTime(value).ToString(format);
+              break;
+          }
+
+          break;
+        case TypeCode.Char:
+        case TypeCode.String:
+          returnValue = Quote(Convert.ToString(value));
+          break;
+        case TypeCode.Decimal:
+          returnValue = Convert.ToDecimal(value).ToString(format);
+          break;
+        case TypeCode.Byte:
+        case TypeCode.Int16:
+        case TypeCode.Int32:
+          returnValue = Convert.ToInt32(value).ToString(format);
+          break;
+        case TypeCode.Int64:
+          returnValue = Convert.ToInt64(value).ToString(format);
+          break;
+        case TypeCode.Double:
+          returnValue = Convert.ToDouble(value).ToString(format);
+          break;
+        case TypeCode.Single:
+          returnValue = Convert.ToSingle(value).ToString(format);
+          break;
+        case TypeCode.Object:
+          if (value is Guid) {
+            returnValue = Quote(((Guid)value).ToString("D"));
+          } else if (value is byte[]) {
+            secVal = new SoapHexBinary((byte[])value);
+            returnValue = "0x" + secVal;
+          } else {
+            throw new Exception("Data type " + value.GetType().Name + " is not supported by FormatForSQL()");
+          }
+          break;
+        default:
+          throw new Exception("Data type " + value.GetType().Name + " is not supported by FormatForSQL()");
+      }
+
+      return returnValue;
+    }
+
+    public SqlBuilder Param(int index, object value) {
+      _internalString = _internalString.Replace("@" + index, ToSql(value, false));
+      return this;
+    }
+
+    public SqlBuilder Param(string name, object value) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, ToSql(value, false));
+      return this;
+    }
+
+    public SqlBuilder Param(string name, object value, string format) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, ToSql(value, format, false));
+      return this;
+    }
+
+    public SqlBuilder Param<T>(string name, ICollection<T> value) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, ToSql(value));
+      return this;
+    }
+
+    public SqlBuilder Param<T>(string name, List<T> value) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, ToSql(value));
+      return this;
+    }
+
+    public SqlBuilder Param<T>(string name, T value) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, ToSql(value));
+      return this;
+    }
+
+    public SqlBuilder Param(string name, string value, int maxLength) {
+      if (value.Length > maxLength) throw new InvalidOperationException(string.Format("Field {0} only supports {1} characters but the value specified is {2} long.", name, maxLength, value.Length));
+
+      return Param(name, value);
+    }
+
+    public SqlBuilder Fragment(string name, string sqlFragment) {
+      Prepare();
+      _internalString = _internalString.Replace("@" + name, sqlFragment);
+      return this;
+    }
+
+    public SqlBuilder ParamList(params object[] args) {
+      Prepare();
+      ResetParams();
+      for (int i = 0; i < args.Length; i++) {
+        _internalString = _internalString.Replace("@" + i, ToSql(args[i], false));
+      }
+      return this;
+    }
+
+    /// <summary>
+    /// Returns an escaped SQL parameter string for each public property on the object.
+    /// </summary>
+    public SqlBuilder Params<T>(T parameters) {
+      string[] fields = EntityHelper.GetFieldNames<T>();
+
+      foreach (string field in fields) {
+        try {
+          Param(field + "Param", EntityHelper.GetProperty<T>(parameters, field));
+        }
+        catch (Exception e) {
+          if (!e.Message.Contains("is not supported by FormatForSQL")) {
+            throw;
+          }
+        }
+      }
+
+      return this;
+    }
+
+    public SqlBuilder ResetParams() {
+      _internalString = _parameterizedQuery;
+      return this;
+    }
+
+    public void Prepare() {
+      if (!_isPrepared) {
+        _parameterizedQuery = _internalString;
+        _isPrepared = true;
+      }
+    }
+  }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Dynamic;
+using TelteBex;
+using Nancy;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PayPalSetup.Panels;
+
+namespace PayPalSetup
+{
+    internal class AcceptPayPalResponse{
+        ILogWriter debout;
+        public AcceptPayPalResponse(ILogWriter l)
+        {
+            debout = l;
+        }
+
+        public void SendResponse(string s, string uri)
+        {
+            debout.WriteFunctionStartCustom("LogApi", "SendResponse", new object[] { s, uri });
+            try
+            {
+                System.ServiceModel.ChannelFactory<ITokenReceiver> pipeFactory = new System.ServiceModel.ChannelFactory<ITokenReceiver>(new System.ServiceModel.NetNamedPipeBinding(), new System.ServiceModel.EndpointAddress("net.pipe://localhost/ReceiveToken"));
+                ITokenReceiver pipeProxy = pipeFactory.CreateChannel();
+                pipeProxy.ReceiveToken(s, uri);
+            }
+            catch (Exception ex)
+            {
+                debout.WriteException("SendResponse", ex, "SendResponse", 29);
+            }
+            finally
+            {
+                debout.WriteFunctionEndCustom("LogApi", "SendResponse");
+            }
+
+        }
+    }
+}

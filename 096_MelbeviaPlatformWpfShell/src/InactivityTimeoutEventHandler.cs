@@ -1,0 +1,7 @@
+namespace Melbevia.Platform.WpfShell
+{
+	/// <summary>
+	/// Summary description for InactivityTimeoutEventHandler.
+	/// </summary>
+	public delegate void InactivityTimeoutEventHandler( object sender, InactivityTimeoutEventArgs e );
+}
