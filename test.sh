@@ -1,0 +1,24 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test project under Mono (xunit.console), under Xvfb when there is no display.
+# Prints one closing line: "N passed, N failed". Exit code: non-zero on a build or test failure.
+set -u
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build POS.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 0 failed"; echo "build failed" >&2; exit 1; }
+runner=$(ls ~/.nuget/packages/xunit.runner.console/*/tools/net48/xunit.console.exe | tail -1)
+results=$(mktemp -d)
+run() { if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then xvfb-run -a "$@"; else "$@"; fi; }
+status=0
+for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
+  name=$(basename "$dll" .dll)
+  (cd "$(dirname "$dll")" && run mono "$runner" "$(basename "$dll")" -noappdomain -parallel none -xml "$results/$name.xml") || status=1
+done
+python3 - "$results" <<'PY'
+import sys, glob, xml.etree.ElementTree as ET
+p = f = 0
+for x in glob.glob(sys.argv[1] + '/*.xml'):
+    for a in ET.parse(x).getroot().iter('assembly'):
+        p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0) or 0)
+print(f'{p} passed, {f} failed')
+PY
+exit $status
