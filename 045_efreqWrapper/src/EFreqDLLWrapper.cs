@@ -427,4 +427,73 @@ namespace efreqWrapper
         [In]                                                IntPtr                                                      moduleParam,
 		ref EFreqDLLWrapper.FQ_StoreConfiguration			        storeConfiguration
         );
+
+    // ********************************************************************
+    // The callbacks below are written from the methods that 054 and 062 hand to the library.
+    public delegate void FQ_Log(
+        [In]                                                IntPtr                                                      moduleParam,
+        [In]                                                int                                                         code,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      message
+        );
+
+    // ********************************************************************
+    public delegate void FQ_AbortAssign(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         errorCode,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      errorMessage
+        );
+
+    // ********************************************************************
+    public delegate void FQ_Propose(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         discountType,
+        [In]                                                uint                                                        discountID,
+        [In]                                                int                                                         priceChangeCount,
+        [In, MarshalAs( UnmanagedType.LPArray, SizeParamIndex = 3 ) ] EFreqDLLWrapper.FQ_PriceChange[]                 priceChanges,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      refRejectionReason
+        );
+
+    // ********************************************************************
+    public delegate void FQ_CompleteAssign(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      memberText,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      checkText,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      voucherText
+        );
+
+    // ********************************************************************
+    public delegate void FQ_AbortReport(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         errorCode,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      errorMessage
+        );
+
+    // ********************************************************************
+    public delegate void FQ_CompleteReport(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      voucherText
+        );
+
+    // ********************************************************************
+    public delegate void FQ_AbortLookup(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         errorCode,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      errorMessage
+        );
+
+    // ********************************************************************
+    public delegate void FQ_CompleteLookup(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         rowCount,
+        [In]                                                int                                                         columnCount,
+        [In, MarshalAs( UnmanagedType.LPArray, ArraySubType = UnmanagedType.LPStr, SizeParamIndex = 2 ) ] string[]     columnNames,
+        [In, MarshalAs( UnmanagedType.LPArray, SizeParamIndex = 1 ) ] EFreqDLLWrapper.FQ_LookupRow[]                   rows
+        );
+
+    // ********************************************************************
+    public delegate void FQ_AbortApplyCoupon(
+        [In]                                                IntPtr                                                      callbackParam,
+        [In]                                                int                                                         errorCode,
+        [In, MarshalAs( UnmanagedType.LPStr ) ]             string                                                      errorMessage
+        );
 }
