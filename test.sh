@@ -9,8 +9,9 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/*/tools/net48/xunit.console.e
 results=$(mktemp -d)
 run() { if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then xvfb-run -a "$@"; else "$@"; fi; }
 status=0
-for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
-  name=$(basename "$dll" .dll)
+for proj in $(grep -o 'tests/[^"]*\.csproj' POS.slnx); do
+  name=$(basename "$proj" .csproj)
+  dll=$(dirname "$proj")/bin/Debug/net48/$name.dll
   (cd "$(dirname "$dll")" && run mono "$runner" "$(basename "$dll")" -noappdomain -parallel none -xml "$results/$name.xml") || status=1
 done
 python3 - "$results" <<'PY'

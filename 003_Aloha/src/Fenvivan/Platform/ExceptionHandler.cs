@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenvivan.Platform
+namespace Aloha.Platform
 {
     public class ExceptionHandler
     {

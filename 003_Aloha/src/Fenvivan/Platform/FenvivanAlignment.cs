@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenvivan.Platform {
+namespace Aloha.Platform {
     /// <summary>
     /// Pretty simple 9-bit flags enumeration
     /// </summary>

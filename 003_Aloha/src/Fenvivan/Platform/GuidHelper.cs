@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenvivan.Platform
+namespace Aloha.Platform
 {
     /// <summary>
     /// Single point for creating new Guids.

@@ -8,7 +8,7 @@ using System.Security.Cryptography;
 using System.Globalization;
 using JetBrains.Annotations;
 
-namespace Fenvivan.Platform
+namespace Aloha.Platform
 {
     /// <summary>
     /// Provides logging services that respect the DebugSwitch specified

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Fenvivan.Platform {
+namespace Aloha.Platform {
     public static class UIHelper {
         private delegate IntPtr GetHandleDelegate();
         /// <summary>

@@ -48,7 +48,7 @@ namespace Aloha.Platform.Serialization
 		TYPETABLE,
 		ALREADYSENT,
 		ENUM,
-		ASCIISTRING,
+		ASCII_STRING,
 		SERIALIZABLE_OBJECT,
 		REFERENCED_OBJECT,
 		ARRAY_WITH_REFERENCED_OBJECTS,
@@ -58,23 +58,23 @@ namespace Aloha.Platform.Serialization
 		/// These types carry a common constant in the type code itself, so no value bytes need to
 		/// follow.
 		/// </summary>
-		BOOLTRUE,
-		BOOLFALSE,
-		INT16NEGATIVEONE,
-		INT16ZERO,
-		INT16ONE,
-		INT32NEGATIVEONE,
-		INT32ZERO,
-		INT32ONE,
-		INT64NEGATIVEONE,
-		INT64ZERO,
-		INT64ONE,
-		UINT16ZERO,
-		UINT16ONE,
-		UINT32ZERO,
-		UINT32ONE,
-		UINT64ZERO,
-		UINT64ONE
+		BOOLEAN_TRUE,
+		BOOLEAN_FALSE,
+		INT16_NEG_ONE,
+		INT16_ZERO,
+		INT16_ONE,
+		INT32_NEG_ONE,
+		INT32_ZERO,
+		INT32_ONE,
+		INT64_NEG_ONE,
+		INT64_ZERO,
+		INT64_ONE,
+		UINT16_ZERO,
+		UINT16_ONE,
+		UINT32_ZERO,
+		UINT32_ONE,
+		UINT64_ZERO,
+		UINT64_ONE
 	}
 	#endregion
 }

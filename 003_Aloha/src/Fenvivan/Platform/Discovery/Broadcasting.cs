@@ -7,9 +7,9 @@ using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
-using Fenvivan.Platform;
+using Aloha.Platform;
 
-namespace Fenvivan.Platform.Discovery
+namespace Aloha.Platform.Discovery
 {
     /// <summary>
     /// Sends and receives short UDP messages on one port, by IPv4 limited broadcast and by
@@ -132,6 +132,7 @@ namespace Fenvivan.Platform.Discovery
         private readonly Queue<ReceivedBroadcastMessage> _receivedMessages = new Queue<ReceivedBroadcastMessage>();
         private readonly IList<Socket> _sendingSockets = new List<Socket>();
         private readonly IList<Socket> _receivingSockets = new List<Socket>();
+        private readonly IDictionary<Socket, IPEndPoint> _receivingLocalEndPoints = new Dictionary<Socket, IPEndPoint>();
         /// <summary>
         /// Only addresses that got at least one sending socket are kept here, and these are the
         /// addresses that BroadcastMessage can target.
@@ -380,6 +381,14 @@ namespace Fenvivan.Platform.Discovery
             }
 
             IPEndPoint endPoint = new IPEndPoint(localAddress, BroadcastPort);
+            // Linux delivers group datagrams only to sockets bound to the group or the wildcard
+            // address, so there a receiving socket binds the group and keeps its local address for
+            // the messages it receives.
+            if (!sending && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                _receivingLocalEndPoints[socket] = endPoint;
+                endPoint = new IPEndPoint(_multicastAddress, BroadcastPort);
+            }
             socket.Bind(endPoint); //Can be set per local address on a machine with multiple network addresses
 
             // The membership is also joined on sending sockets; binding must come before the join.
@@ -513,13 +522,18 @@ namespace Fenvivan.Platform.Discovery
                         // be of the right family.
                         EndPoint remoteEndPoint = new IPEndPoint(_usedAddressFamily == AddressFamily.InterNetwork ? IPAddress.Any : IPAddress.IPv6Any, 0);
                         int length = socket.ReceiveFrom(buffer, 0, MaxMessageSize, SocketFlags.None, ref remoteEndPoint);
+                        IPEndPoint localEndPoint;
+                        if (!_receivingLocalEndPoints.TryGetValue(socket, out localEndPoint))
+                        {
+                            localEndPoint = socket.LocalEndPoint as IPEndPoint;
+                        }
                         if (length > 0)
                         {
                             lock (_receivedMessages)
                             {
                                 // The shared buffer is reused for the next receive, so the message
                                 // copies out the first length bytes.
-                                _receivedMessages.Enqueue(new ReceivedBroadcastMessage(socket.LocalEndPoint as IPEndPoint, remoteEndPoint as IPEndPoint, buffer, length));
+                                _receivedMessages.Enqueue(new ReceivedBroadcastMessage(localEndPoint, remoteEndPoint as IPEndPoint, buffer, length));
                             }
                         }
                         else

@@ -1,15 +1,15 @@
 using System.ComponentModel;
 using System.IO;
 
-using Fenvivan.Platform.Serialization;
+using Aloha.Platform.Serialization;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// The class ids are offsets from 6001 and go over the wire to tag each message type, so an
     /// existing offset must never be renumbered or reused.
     /// </summary>
-    [FenvivanSerializableClass(RemoteFileMessageSerializableClassId)]
+    [AlohaSerializableClass(RemoteFileMessageSerializableClassId)]
     internal class RemoteFileMessage
     {
         protected const int RemoteFileMessageSerializableClassId = 6001;
@@ -39,10 +39,10 @@ namespace Fenvivan.Platform.NetworkFileSystem
         public const int RemoteDirectoryInfoSerializableClassId = RemoteFileMessageSerializableClassId + 20;
     }
 
-    [FenvivanSerializableClass(BulkFileReadRequestSerializableClassId)]
+    [AlohaSerializableClass(BulkFileReadRequestSerializableClassId)]
     internal class BulkFileReadRequest : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public string Filename { get; set; }
 
         /// <summary>
@@ -51,14 +51,14 @@ namespace Fenvivan.Platform.NetworkFileSystem
         /// read.
         /// </summary>
         [DefaultValue(FileMode.OpenOrCreate)]
-        [FenvivanSerializableMember(2)]
+        [AlohaSerializableMember(2)]
         public FileMode Mode { get; set; }
 
         [DefaultValue(FileAccess.Read)]
-        [FenvivanSerializableMember(3)]
+        [AlohaSerializableMember(3)]
         public FileAccess Access { get; set; }
 
-        [FenvivanSerializableMember(4)]
+        [AlohaSerializableMember(4)]
         [DefaultValue(FileShare.ReadWrite)]
         public FileShare Share { get; set; }
 
@@ -66,10 +66,10 @@ namespace Fenvivan.Platform.NetworkFileSystem
         /// Position and Count are int, so one bulk read covers at most 2 GB from an offset below 2
         /// GB.
         /// </summary>
-        [FenvivanSerializableMember(5)]
+        [AlohaSerializableMember(5)]
         public int Position { get; set; }
 
-        [FenvivanSerializableMember(6)]
+        [AlohaSerializableMember(6)]
         public int Count { get; set; }
         
         public BulkFileReadRequest()
@@ -81,38 +81,76 @@ namespace Fenvivan.Platform.NetworkFileSystem
         }
     }
 
-    [FenvivanSerializableClass(BulkFileReadResponseSerializableClassId)]
+    [AlohaSerializableClass(BulkFileReadResponseSerializableClassId)]
     internal class BulkFileReadResponse : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public byte[] Data { get; set; }
     }
 
-    [FenvivanSerializableClass(CloseFileRequestSerializableClassId)]
+    [AlohaSerializableClass(CloseFileRequestSerializableClassId)]
     internal class CloseFileRequest : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public int FileId { get; set; }
     }
     
-    [FenvivanSerializableClass(DeleteFileRequestSerializableClassId)]
+    [AlohaSerializableClass(DeleteFileRequestSerializableClassId)]
     internal class DeleteFileRequest : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public string Filename { get; set; }
     }
     
-    [FenvivanSerializableClass(FileExistsRequestSerializableClassId)]
+    [AlohaSerializableClass(FileExistsRequestSerializableClassId)]
     internal class FileExistsRequest : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public string Filename { get; set; }
     }
 
-    [FenvivanSerializableClass(FileExistsResponseSerializableClassId)]
+    [AlohaSerializableClass(FileExistsResponseSerializableClassId)]
     internal class FileExistsResponse : RemoteFileMessage
     {
-        [FenvivanSerializableMember(1)]
+        [AlohaSerializableMember(1)]
         public bool Exists { get; set; }
+    }
+
+    [AlohaSerializableClass(SuccessMessageSerializableClassId)]
+    internal class SuccessMessage : RemoteFileMessage
+    {
+    }
+
+    [AlohaSerializableClass(WriteFileRequestSerializableClassId)]
+    internal class WriteFileRequest : RemoteFileMessage
+    {
+        [AlohaSerializableMember(1)]
+        public int FileId { get; set; }
+
+        [AlohaSerializableMember(2)]
+        public long Position { get; set; }
+
+        [AlohaSerializableMember(3)]
+        public byte[] Data { get; set; }
+    }
+
+    [AlohaSerializableClass(SetFileLengthRequestSerializableClassId)]
+    internal class SetFileLengthRequest : RemoteFileMessage
+    {
+        [AlohaSerializableMember(1)]
+        public int FileId { get; set; }
+
+        [AlohaSerializableMember(2)]
+        public long Length { get; set; }
+    }
+
+    [AlohaSerializableClass(RenameFileRequestSerializableClassId)]
+    internal class RenameFileRequest : RemoteFileMessage
+    {
+        [AlohaSerializableMember(1)]
+        public string FromFilename { get; set; }
+
+        [AlohaSerializableMember(2)]
+        public string ToFilename { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Sends each file operation to a local root folder or to a remote file server. When the local

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     class FileSynchronizationStep
     {

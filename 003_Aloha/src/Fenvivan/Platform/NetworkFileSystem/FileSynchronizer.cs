@@ -1,6 +1,6 @@
 using System.IO;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     public class FileSynchronizer
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     public class FileSynchronizerSettings
     {

@@ -1,12 +1,12 @@
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Request to remote server to flush a file opened.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.FlushFileRequest)]
+    [Serialization.AlohaSerializableClass(FlushFileRequestSerializableClassId)]
     class FlushFileRequest : RemoteFileMessage
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public int FileId { get; set; }
     }
 }

@@ -1,12 +1,12 @@
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Request the file info for a specific remote directory.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.GetFilesRequest)]
+    [Serialization.AlohaSerializableClass(GetFilesRequestSerializableClassId)]
     class GetFilesRequest : RemoteFileMessage
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public string Folder { get; set; }
     }
 }

@@ -1,12 +1,12 @@
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Response from a remote server with the file info for a remote directory.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.GetFilesResponse)]
+    [Serialization.AlohaSerializableClass(GetFilesResponseSerializableClassId)]
     class GetFilesResponse : RemoteFileMessage
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public RemoteFileInfo[] Files { get; set; }
     }
 }

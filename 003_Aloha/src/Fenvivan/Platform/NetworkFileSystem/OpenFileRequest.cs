@@ -1,12 +1,12 @@
 using System.IO;
 using System.ComponentModel;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Message to open a remote file.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.OpenFileRequest)]
+    [Serialization.AlohaSerializableClass(OpenFileRequestSerializableClassId)]
     class OpenFileRequest : RemoteFileMessage
     {
         public OpenFileRequest()
@@ -16,18 +16,18 @@ namespace Fenvivan.Platform.NetworkFileSystem
             Share = FileShare.ReadWrite;
         }
 
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public string Filename { get; set; }
 
-        [Serialization.FenvivanSerializableMember(2)]
+        [Serialization.AlohaSerializableMember(2)]
         [DefaultValue(FileMode.OpenOrCreate)]
         public FileMode Mode { get; set; }
 
-        [Serialization.FenvivanSerializableMember(3)]
+        [Serialization.AlohaSerializableMember(3)]
         [DefaultValue(FileAccess.Read)]
         public FileAccess Access { get; set; }
 
-        [Serialization.FenvivanSerializableMember(4)]
+        [Serialization.AlohaSerializableMember(4)]
         [DefaultValue(FileShare.ReadWrite)]
         public FileShare Share { get; set; }
     }

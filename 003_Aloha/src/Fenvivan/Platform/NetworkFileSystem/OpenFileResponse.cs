@@ -2,12 +2,12 @@ using System;
 using System.IO;
 using System.ComponentModel;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Response to an open file request.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.OpenFileResponse)]
+    [Serialization.AlohaSerializableClass(OpenFileResponseSerializableClassId)]
     class OpenFileResponse : RemoteFileMessage
     {
         public OpenFileResponse()
@@ -15,10 +15,10 @@ namespace Fenvivan.Platform.NetworkFileSystem
             Attributes = FileAttributes.Normal;
         }
 
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public int FileId { get; set; }
 
-        [Serialization.FenvivanSerializableMember(2)]
+        [Serialization.AlohaSerializableMember(2)]
         [DefaultValue((int)FileAttributes.Normal)]
         int _InternalAttributes
         {
@@ -28,10 +28,10 @@ namespace Fenvivan.Platform.NetworkFileSystem
 
         public FileAttributes Attributes { get; set; }
 
-        [Serialization.FenvivanSerializableMember(3)]
+        [Serialization.AlohaSerializableMember(3)]
         public long Length { get; set; }
 
-        [Serialization.FenvivanSerializableMember(4)]
+        [Serialization.AlohaSerializableMember(4)]
         public DateTime LastWriteTimeUtc { get; set; }
     }
 }

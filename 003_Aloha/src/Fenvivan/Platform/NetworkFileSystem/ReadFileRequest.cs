@@ -1,18 +1,18 @@
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Request to remote server to read from a file.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.ReadFileRequest)]
+    [Serialization.AlohaSerializableClass(ReadFileRequestSerializableClassId)]
     class ReadFileRequest : RemoteFileMessage
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public int FileId { get; set; }
 
-        [Serialization.FenvivanSerializableMember(2)]
+        [Serialization.AlohaSerializableMember(2)]
         public long Position { get; set; }
 
-        [Serialization.FenvivanSerializableMember(3)]
+        [Serialization.AlohaSerializableMember(3)]
         public int Count { get; set; }
     }
 }

@@ -1,12 +1,12 @@
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// Response to a read file request.
     /// </summary>
-    [Serialization.FenvivanSerializableClass(SerializedType.ReadFileResponse)]
+    [Serialization.AlohaSerializableClass(ReadFileResponseSerializableClassId)]
     class ReadFileResponse : RemoteFileMessage
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public byte[] Data { get; set; }
     }
 }

@@ -1,18 +1,18 @@
 using System;
 using System.IO;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
-    [Serialization.FenvivanSerializableClass(SerializedType.RemoteDirectoryInfo)]
+    [Serialization.AlohaSerializableClass(RemoteFileMessage.RemoteDirectoryInfoSerializableClassId)]
     public class RemoteDirectoryInfo
     {
-        [Serialization.FenvivanSerializableMember(1)]
+        [Serialization.AlohaSerializableMember(1)]
         public string Name { get; set; }
 
-        [Serialization.FenvivanSerializableMember(2)]
+        [Serialization.AlohaSerializableMember(2)]
         public DateTime LastWriteTimeUtc { get; set; }
 
-        [Serialization.FenvivanSerializableMember(3)]
+        [Serialization.AlohaSerializableMember(3)]
         int _InternalAttributes
         {
             get { return (int)Attributes; }

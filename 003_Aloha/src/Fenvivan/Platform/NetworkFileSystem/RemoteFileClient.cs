@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     /// <summary>
     /// The client will connect to the server over a single socket.  The
@@ -15,7 +15,7 @@ namespace Fenvivan.Platform.NetworkFileSystem
     {
         public RemoteFileClient(string server, int port)
         {
-            FenvivanSerializer = new Serialization.FenvivanSerializer(false);
+            FenvivanSerializer = new Serialization.AlohaSerializer(false);
             FenvivanSerializer.SupportReferences = false;
             ServerName = server;
             Port = port;
@@ -26,7 +26,7 @@ namespace Fenvivan.Platform.NetworkFileSystem
             }
         }
 
-        Serialization.FenvivanSerializer FenvivanSerializer { get; set; }
+        Serialization.AlohaSerializer FenvivanSerializer { get; set; }
 
         //
         // Connect to the remote server.

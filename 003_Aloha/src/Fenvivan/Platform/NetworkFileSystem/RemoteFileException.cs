@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Fenvivan.Platform.NetworkFileSystem
+namespace Aloha.Platform.NetworkFileSystem
 {
     [Serializable]
     internal class RemoteFileException : Exception

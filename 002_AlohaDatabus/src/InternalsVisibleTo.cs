@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The framing tests call the internal DatabusStandardFormatter.
+[assembly: InternalsVisibleTo("002_AlohaDatabus.Tests")]
