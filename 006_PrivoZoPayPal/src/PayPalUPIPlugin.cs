@@ -78,9 +78,9 @@ namespace PrivoZo.PayPal
 		{
 			// The tool is expected under the shared tools path. If it is missing, Process.Start
 			// throws, and Configure only logs the exception.
-			String toolpath = Path.Combine(TelteBex.ZallenixSettings.GetToolsPath(), "PayPalSetup.exe");
+			String toolpath = Path.Combine(TelteBex.AtgSettings.GetToolsPath(), "PayPalSetup.exe");
 
-			using (TelteBex.ZallenixPasswordEncryption pe = new TelteBex.ZallenixPasswordEncryption())
+			using (TelteBex.AtgPasswordEncryption pe = new TelteBex.AtgPasswordEncryption())
 			{
 				// The setup tool receives the current local time, encrypted and in base64, as its
 				// only argument.

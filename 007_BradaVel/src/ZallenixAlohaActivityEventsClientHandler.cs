@@ -99,7 +99,7 @@ namespace BradaVel
         #endregion
 
 
-        [RESTHandler("^/AddItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AddItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AddItem(JObject args)
         {
 
@@ -129,7 +129,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/AddTab$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AddTab$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AddTab(JObject args)
         {
 
@@ -156,7 +156,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/AcceptTable$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AcceptTable$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AcceptTable(JObject args)
         {
 
@@ -182,7 +182,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.AcceptTable", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/AdjustPayment$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AdjustPayment$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AdjustPayment(JObject args)
         {
 
@@ -213,7 +213,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.AdjustPayment", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/ApplyComp$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ApplyComp$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ApplyComp(JObject args)
         {
 
@@ -245,7 +245,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/ApplyPayment$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ApplyPayment$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ApplyPayment(JObject args)
         {
 
@@ -277,7 +277,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/ApplyPromo$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ApplyPromo$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ApplyPromo(JObject args)
         {
 
@@ -309,7 +309,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/AssignCashDrawer$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AssignCashDrawer$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AssignCashDrawer(JObject args)
         {
 
@@ -337,7 +337,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/AuthorizePayment$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/AuthorizePayment$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode AuthorizePayment(JObject args)
         {
 
@@ -366,7 +366,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.AuthorizePayment", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/CancelAddItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/CancelAddItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode CancelAddItem(JObject args)
         {
 
@@ -396,7 +396,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/ClockIn$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ClockIn$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ClockIn(JObject args)
         {
 
@@ -425,7 +425,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/ClockOut$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ClockOut$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ClockOut(JObject args)
         {
 
@@ -453,7 +453,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/CloseCheck$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/CloseCheck$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode CloseCheck(JObject args)
         {
 
@@ -482,7 +482,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/CloseTable$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/CloseTable$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode CloseTable(JObject args)
         {
 
@@ -510,7 +510,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/CombineOrder$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/CombineOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode CombineOrder(JObject args)
         {
 
@@ -541,7 +541,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.CombineOrder", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/DeassignCashDrawer$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeassignCashDrawer$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeassignCashDrawer(JObject args)
         {
 
@@ -569,7 +569,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/DeleteComp$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeleteComp$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeleteComp(JObject args)
         {
 
@@ -601,7 +601,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/DeleteItems$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeleteItems$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeleteItems(JObject args)
         {
 
@@ -631,7 +631,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.DeleteItems", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/DeleteLoyaltyMember$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeleteLoyaltyMember$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeleteLoyaltyMember(JObject args)
         {
 
@@ -658,7 +658,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.DeleteLoyaltyMember", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/DeletePayment$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeletePayment$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeletePayment(JObject args)
         {
 
@@ -690,7 +690,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/DeletePromo$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/DeletePromo$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode DeletePromo(JObject args)
         {
 
@@ -722,7 +722,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/EndOfDay$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/EndOfDay$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode EndOfDay(JObject args)
         {
 
@@ -748,7 +748,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/EventNotification$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/EventNotification$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode EventNotification(JObject args)
         {
 
@@ -776,7 +776,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/FileServer$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/FileServer$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode FileServer(JObject args)
         {
 
@@ -803,7 +803,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/FileServerDown$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/FileServerDown$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode FileServerDown(JObject args)
         {
             
@@ -827,7 +827,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/HoldItems$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/HoldItems$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode HoldItems(JObject args)
         {
 
@@ -855,7 +855,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.HoldItems", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/IAmMaster$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/IAmMaster$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode IAmMaster(JObject args)
         {
 
@@ -879,7 +879,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/InitializationComplete$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/InitializationComplete$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode InitializationComplete(JObject args)
         {
 
@@ -904,7 +904,7 @@ namespace BradaVel
         }
 
         
-        [RESTHandler("^/LockOrder$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/LockOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LockOrder(JObject args)
         {
 
@@ -930,7 +930,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/LogIn$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/LogIn$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LogIn(JObject args)
         {
 
@@ -957,7 +957,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/LogMergedByMaster$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/LogMergedByMaster$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LogMergedByMaster(JObject args)
         {
 
@@ -984,7 +984,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.LogMergedByMaster", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/LogOut$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/LogOut$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LogOut(JObject args)
         {
 
@@ -1011,7 +1011,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/MasterDown$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/MasterDown$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode MasterDown(JObject args)
         {
 
@@ -1035,7 +1035,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/ModifyItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ModifyItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ModifyItem(JObject args)
         {
 
@@ -1066,7 +1066,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/NameOrder$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/NameOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode NameOrder(JObject args)
         {
 
@@ -1095,7 +1095,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.NameOrder", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/OpenCheck$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/OpenCheck$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode OpenCheck(JObject args)
         {
 
@@ -1123,7 +1123,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.OpenCheck", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/OpenItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/OpenItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode OpenItem(JObject args)
         {
 
@@ -1152,7 +1152,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.OpenItem", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/OpenTable$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/OpenTable$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode OpenTable(JObject args)
         {
 
@@ -1181,7 +1181,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.OpenTable", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/OrderItems$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/OrderItems$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode OrderItems(JObject args)
         {
 
@@ -1210,7 +1210,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.OrderItems", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/PostDeleteComp$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/PostDeleteComp$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode PostDeleteComp(JObject args)
         {
 
@@ -1242,7 +1242,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/PostDeleteItems$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/PostDeleteItems$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode PostDeleteItems(JObject args)
         {
 
@@ -1273,7 +1273,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/PostDeletePromo$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/PostDeletePromo$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode PostDeletePromo(JObject args)
         {
 
@@ -1305,7 +1305,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/PreModifyItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/PreModifyItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode PreModifyItem(JObject args)
         {
 
@@ -1334,7 +1334,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.PreModifyItem", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/ReassignCashDrawer$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ReassignCashDrawer$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ReassignCashDrawer(JObject args)
         {
 
@@ -1361,7 +1361,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/ReopenCheck$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ReopenCheck$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ReopenCheck(JObject args)
         {
 
@@ -1390,7 +1390,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/RerouteDisplayBoard$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/RerouteDisplayBoard$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode RerouteDisplayBoard(JObject args)
         {
 
@@ -1422,7 +1422,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.RerouteDisplayBoard", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/SaveTab$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/SaveTab$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode SaveTab(JObject args)
         {
 
@@ -1449,7 +1449,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.SaveTab", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/SetMasterTerminal$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/SetMasterTerminal$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode SetMasterTerminal(JObject args)
         {
 
@@ -1474,7 +1474,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.SetMasterTerminal", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/SpecialMessage$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/SpecialMessage$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode SpecialMessage(JObject args)
         {
 
@@ -1501,7 +1501,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.SpecialMessage", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/SplitCheck$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/SplitCheck$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode SplitCheck(JObject args)
         {
 
@@ -1531,7 +1531,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.SplitCheck", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/StartAddItem$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/StartAddItem$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode StartAddItem(JObject args)
         {
 
@@ -1566,7 +1566,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.StartAddItem", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/SystemEventsCalled$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/SystemEventsCalled$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode SystemEventsCalled(HttpRequest request)
         {
 
@@ -1591,7 +1591,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/TablesCombined$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/TablesCombined$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode TablesCombined(JObject args)
         {
             System.Diagnostics.Debug.WriteLine("ClientHandler.TablesCombined");
@@ -1623,7 +1623,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.TablesCombined", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/TablesDetached$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/TablesDetached$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode TablesDetached(JObject args)
         {
 
@@ -1656,7 +1656,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.TablesDetached", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/TransferTable$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/TransferTable$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode TransferTable(JObject args)
         {
 
@@ -1685,7 +1685,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.TransferTable", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/UnlockOrder$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/UnlockOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode UnlockOrder(JObject args)
         {
 
@@ -1710,7 +1710,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/UpdateItems$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/UpdateItems$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode UpdateItems(JObject args)
         {
 
@@ -1738,7 +1738,7 @@ namespace BradaVel
             finally { Debout.WriteFunctionReturning(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.UpdateItems", toReturn); }
             return toReturn;
         }
-        [RESTHandler("^/ItemAvailability$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/ItemAvailability$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode ItemAvailability(JObject args)
         {
 
@@ -1767,7 +1767,7 @@ namespace BradaVel
             return toReturn;
         }
 
-        [RESTHandler("^/OrderScreen_TableCheckSeatChanged", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/OrderScreen_TableCheckSeatChanged", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode OrderScreen_TableCheckSeatChanged(JObject args)
         {
 
@@ -1804,7 +1804,7 @@ namespace BradaVel
             return toReturn;
 
         }
-        [RESTHandler("^/PrintXML$", RESTHandlerAttribute.MethodType.Put)]
+        [RESTHandler("^/PrintXML$", RESTHandlerAttribute.MethodType.POST)]
         public PrintXMLArgs PrintXML(HttpRequest request)
         {
             Debout.WriteFunctionStart(TraceAlohaDbFunc.ClientHandlerFunc, "ClientHandler.PrintXML");

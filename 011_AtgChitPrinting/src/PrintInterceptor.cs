@@ -2,8 +2,8 @@ using System;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
-using AlohaFOHLib.Atg;
-using InterceptPrinting.Atg;
+using AlohaFOHLib;
+using InterceptPrinting;
 using System.Collections.Generic;
 using TelteBex;
 

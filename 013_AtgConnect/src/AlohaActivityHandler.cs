@@ -8,7 +8,7 @@ using TelteBex;
 using AtgConnect.AlohaOrder;
 using SyveTix.REST;
 using AtgConnect.REST;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using System.Threading;
 using SyveTix.Http;
 using SybeDorAlohaActivityReceiver;
@@ -192,7 +192,7 @@ namespace AtgConnect
                     // Runs only for the first instance, because _restServer is static. Every
                     // handler must be registered before Start is called.
                     _deboutObj.Write(@"Starting REST Server for ATGConnect");
-                    _restServer = AtgRestServer.Initialize(AtgRestServerLocation.LocalInstallationOnly);
+                    _restServer = AtgRestServer.Initialize(ZallenixRestServerLocation.LocalInstallationOnly);
                     var hfp = new HttpProducerFactory(_deboutObj);
                     // Every handler gets this terminal's number as a string and the same
                     // AlohaEntities instance, which is why CreateInstance must run before this

@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using AlohaEntities;
+using AtgConnect;
 using AtgAlohaAPI;
 using TelteBex;
 

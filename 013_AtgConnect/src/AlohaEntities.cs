@@ -12,7 +12,7 @@ using SybeDorCommon;
 using TelteBex;
 using SybeDorConnect;
 using SybeDorAlohaActivityReceiver;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AtgConnect.Helpers;
 using AtgConnect.REST;
 using AtgConnect.UserMessages;
@@ -1464,11 +1464,11 @@ namespace AtgConnect
                 if ((_radApi as AtgARadApi).SupportsInterface<IARadIncludedModifiers>())
                 {
                     IARadIncludedModifiers includedModifiersApi = _radApi as IARadIncludedModifiers;
-                    AlohaFOHLib.Atg.IncludedModifier[] posModifiers = includedModifiersApi.GetIncludedModifiers();
+                    AlohaFOHLib.IncludedModifier[] posModifiers = includedModifiersApi.GetIncludedModifiers();
                     Dictionary<int, List<IncludedModifier>> modifiersByItem = new Dictionary<int, List<IncludedModifier>>();
                     Debout.Write("/got {0} included modifiers", posModifiers.Length);
 
-                    foreach (AlohaFOHLib.Atg.IncludedModifier posModifier in posModifiers)
+                    foreach (AlohaFOHLib.IncludedModifier posModifier in posModifiers)
                     {
                         IncludedModifier modifier = new IncludedModifier
                         {

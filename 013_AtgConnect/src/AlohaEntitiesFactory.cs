@@ -1,7 +1,7 @@
 using AtgConnect.Helpers;
 using AtgConnect.Serialization;
 using AtgConnect.Services;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect
 {

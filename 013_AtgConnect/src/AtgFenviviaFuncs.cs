@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using Aloha.Automation.Integration.Dtos;
 using TelteBex;
 
@@ -19,7 +19,7 @@ namespace AtgConnect
         /// The COM object is handed to the base wrapper and stored there as _comObject. Every
         /// method in this class forwards to that one instance.
         /// </summary>
-        public AtgFenviviaFuncs(AlohaFOHLib.Atg.IFenviviaFuncs17 comObject)
+        public AtgFenviviaFuncs(AlohaFOHLib.IFenviviaFuncs17 comObject)
             : base(comObject)
         {
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect
 {

@@ -1,4 +1,4 @@
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect
 {
@@ -6,7 +6,7 @@ namespace AtgConnect
     /// One wrapper serves both interceptor interfaces and casts the COM object to the version each
     /// method needs.
     /// </summary>
-    class AtgInterceptPeripherals : BaseComWrapper<InterceptAlohaPeripherals>, AlohaFOHLib.Atg.InterceptAlohaPeripherals
+    class AtgInterceptPeripherals : BaseComWrapper<InterceptAlohaPeripherals>, AlohaFOHLib.InterceptAlohaPeripherals
     {
         public AtgInterceptPeripherals(InterceptAlohaPeripherals comObject) : base(comObject) { }
 

@@ -1,4 +1,4 @@
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using Aloha.Automation.Integration.Dtos;
 
 namespace AtgConnect
@@ -7,7 +7,7 @@ namespace AtgConnect
     /// Holds the base IUpiFohUtil but implements up to IUpiFohUtil5; later methods cast to the
     /// version they need at call time.
     /// </summary>
-    class AtgUpiFohUtil : BaseComWrapper<AlohaFOHLib.Atg.IUpiFohUtil>, AlohaFOHLib.Atg.IUpiFohUtil5
+    class AtgUpiFohUtil : BaseComWrapper<AlohaFOHLib.IUpiFohUtil>, AlohaFOHLib.IUpiFohUtil5
     {
         public AtgUpiFohUtil( IUpiFohUtil comObject ) : base(comObject) {}
 

@@ -2,8 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Aloha.Automation.Integration;
-using AlohaEntities;
-using AlohaFOHLib.Atg;
+using AtgConnect;
+using AlohaFOHLib;
 using TelteBex;
 using SybeDorCommon;
 

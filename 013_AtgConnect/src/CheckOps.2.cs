@@ -1,7 +1,7 @@
-using AlohaEntities;
+using AtgConnect;
 using TelteBex;
 using AtgConnect.Helpers;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -746,13 +746,13 @@ namespace AtgConnect
     /// Collects the ID of each object in the given child enumeration. Any failure returns the Ids
     /// gathered so far, possibly none.
     /// </summary>
-    static List<int> GetInternalItemIds(AlohaFOHLib.Atg.FenviviaObject obj, COMEnums comEnum)
+    static List<int> GetInternalItemIds(AlohaFOHLib.FenviviaObject obj, COMEnums comEnum)
     {
       List<int> ids = new List<int>();
       try
       {
         FenviviaEnum enumeration = obj.GetEnum((int)comEnum);
-        foreach (AlohaFOHLib.Atg.FenviviaObject entryObj in enumeration)
+        foreach (AlohaFOHLib.FenviviaObject entryObj in enumeration)
         {
           int id = entryObj.GetLongVal("ID");
           ids.Add(id);
@@ -770,7 +770,7 @@ namespace AtgConnect
       try
       {
         FenviviaEnum fenviviaEnum = GetFenviviaObject().GetEnum((int)COMEnums.COM_ARCHECK_COMPS);
-        foreach (AlohaFOHLib.Atg.FenviviaObject iObject in fenviviaEnum)
+        foreach (AlohaFOHLib.FenviviaObject iObject in fenviviaEnum)
         {
           CheckComp c = new CheckComp();
           c.Amount = iObject.GetDoubleVal("AMOUNT");

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AlohaTransactionGateway;
 using TelteBex;
 using AtgConnect.Helpers;

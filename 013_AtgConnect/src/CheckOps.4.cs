@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 
 namespace AtgConnect

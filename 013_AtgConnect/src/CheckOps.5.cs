@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 using TelteBex;
 

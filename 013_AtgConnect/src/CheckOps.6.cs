@@ -14,9 +14,9 @@ namespace AtgConnect
 
 	using AtgConnect.Helpers;
 
-	using AlohaEntities;
+	using AtgConnect;
 
-	using AlohaFOHLib.Atg;
+	using AlohaFOHLib;
 
 	using SybeDorAlohaActivityReceiver;
 

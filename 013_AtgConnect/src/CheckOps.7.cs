@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 
-using Atg = AlohaFOHLib.Atg;
-using AlohaFOHLib.Atg;
+using Atg = AlohaFOHLib;
+using AlohaFOHLib;
 
-using AlohaEntities;
+using AtgConnect;
 using AlohaEntities.Exceptions;
 using AlohaServices.Helpers;
 using TelteBex;

@@ -24,7 +24,7 @@ namespace AtgConnect
             {
                 // Null means the running Fenvivia build does not expose the future-order interface;
                 // the caller gets a -1 result instead of an exception.
-                var fenviviaFoh = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.IARadApiFutureOrder>();
+                var fenviviaFoh = AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadApiFutureOrder>();
                 if (fenviviaFoh == null)
                     return Debout.WriteFunctionReturning(2, MethodBase.GetCurrentMethod().Name, new AtgResult(-1, "Invalid Fenvivia Version", "The requested command is not available in this version of Fenvivia"));
                 // The COM call takes an integer, so the flag is sent as 1 for true and 0 for
@@ -56,10 +56,10 @@ namespace AtgConnect
             {
                 // The typed lookup is only a capability probe; when the POS lacks the interface
                 // the call is skipped and still counts as completed.
-                if (AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.IARadStoreItems>() != null)
+                if (AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadStoreItems>() != null)
                 {
                     var api = AlohaConnectFactory.GetARadApi();
-                    var storeItemsApi = api as AlohaFOHLib.Atg.IARadStoreItems;
+                    var storeItemsApi = api as AlohaFOHLib.IARadStoreItems;
                     storeItemsApi.StoreItems(_terminal.Id, TableId, Id);
                 }
                 else

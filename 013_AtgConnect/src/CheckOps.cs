@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using COMEnums = TelteBex.COMEnums;
 using AtgConnect.Helpers;
@@ -53,7 +53,7 @@ namespace AtgConnect
             AlohaEntities.Debout.WriteFunctionStart(2, "InitRad");
             try
             {
-                AlohaFOHLib.Atg.IARadRit rit = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.IARadRit>();
+                AlohaFOHLib.IARadRit rit = AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadRit>();
                 rit.InitializeRIT(_terminal.Id);
                 AlohaEntities.Debout.Write(2, "Initialized RAD for term {0}", _terminal.Id);
             }

@@ -45,7 +45,7 @@ namespace AtgConnect
 			AlohaEntities.Debout.WriteFunctionStart("ClockIn", new object[] { jobcodeId });
 
             AtgResult result = new AtgResult();
-			AlohaFOHLib.Atg.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+			AlohaFOHLib.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
             
             try
             {
@@ -78,7 +78,7 @@ namespace AtgConnect
 			AlohaEntities.Debout.WriteFunctionStart("ClockOut", new object[] { declaredTips });
 
             AtgResult result = new AtgResult();
-            AlohaFOHLib.Atg.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+            AlohaFOHLib.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
             
             try
             {
@@ -111,7 +111,7 @@ namespace AtgConnect
 			AlohaEntities.Debout.WriteFunctionStart("CheckOut", new object[] { declaredCash });
 
             AtgResult result = new AtgResult();
-            AlohaFOHLib.Atg.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+            AlohaFOHLib.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 
             try
             {
@@ -143,7 +143,7 @@ namespace AtgConnect
         public AtgResult PerformCheckoutPaidInOut(int terminalId, int employeeId, int managerId, double amount, int petId, bool printChit, int drawerId, int tipEmployeeId, double sales)
         {
             AtgResult result = new AtgResult();
-            AlohaFOHLib.Atg.IFenviviaFuncs7 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+            AlohaFOHLib.IFenviviaFuncs7 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 
             try
             {
@@ -232,9 +232,9 @@ namespace AtgConnect
 
             try
             {
-                AlohaFOHLib.Atg.FenviviaEnum e = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_OPEN_TABLE);
+                AlohaFOHLib.FenviviaEnum e = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_OPEN_TABLE);
 
-                foreach (AlohaFOHLib.Atg.FenviviaObject t in e)
+                foreach (AlohaFOHLib.FenviviaObject t in e)
                 {
                     int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
                     ids.Add(tableId);
@@ -406,14 +406,14 @@ namespace AtgConnect
         {
             AlohaEntities.Debout.WriteFunctionStart(2, "GetEmpFastTabTables");
 
-            AlohaFOHLib.Atg.FenviviaEnum enum2 = null;
+            AlohaFOHLib.FenviviaEnum enum2 = null;
             List<int> ids = new List<int>();
 
             try
             {
                 enum2 = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_FAST_TAB_TABLE);
 
-                foreach (AlohaFOHLib.Atg.FenviviaObject t in enum2)
+                foreach (AlohaFOHLib.FenviviaObject t in enum2)
                 {
                     int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
                     ids.Add(tableId);
@@ -537,7 +537,7 @@ namespace AtgConnect
         public AtgResult AddCheck (ITableOps table, out ICheckOps check)
         {
             AtgResult result = new AtgResult();
-            AlohaFOHLib.Atg.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+            AlohaFOHLib.IFenviviaFuncs lFunc = AlohaConnectFactory.GetFenviviaFuncs();
             check = null;
             try
             {
@@ -568,7 +568,7 @@ namespace AtgConnect
                 // it null, so the next read tries again.
                 if (_employeeMenu == null)
                 {
-					AlohaFOHLib.Atg.IFenviviaFuncs17 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+					AlohaFOHLib.IFenviviaFuncs17 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 
 					try
 					{
@@ -599,7 +599,7 @@ namespace AtgConnect
 		{
 			get
 			{
-				AlohaFOHLib.Atg.IFenviviaFuncs17 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+				AlohaFOHLib.IFenviviaFuncs17 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 
 				try
 				{
@@ -633,7 +633,7 @@ namespace AtgConnect
                 {
                     // First() throws when the enumeration is empty. The catch then logs it and
                     // null is returned, which matches the "null if not found" contract.
-                    AlohaFOHLib.Atg.FenviviaObject shiftObj = GetFenviviaObject()
+                    AlohaFOHLib.FenviviaObject shiftObj = GetFenviviaObject()
                             .GetEnum((int)COMEnums.SHIFT_BASE + shiftNumber)
                             .First();
 
@@ -813,8 +813,8 @@ namespace AtgConnect
         {
             AtgResult result = new AtgResult();
 
-            AlohaFOHLib.Atg.IFenviviaFuncs24 lFunc24 = AlohaConnectFactory.GetFenviviaFuncs24();
-            AlohaFOHLib.Atg.IARadFenviviaFuncs24 aradFunc24 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadFenviviaFuncs24;
+            AlohaFOHLib.IFenviviaFuncs24 lFunc24 = AlohaConnectFactory.GetFenviviaFuncs24();
+            AlohaFOHLib.IARadFenviviaFuncs24 aradFunc24 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadFenviviaFuncs24;
             
 
             try
@@ -859,7 +859,7 @@ namespace AtgConnect
         {
             AtgResult result = new AtgResult();
 
-            AlohaFOHLib.Atg.IARadFenviviaFuncs24 aradFunc24 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadFenviviaFuncs24;
+            AlohaFOHLib.IARadFenviviaFuncs24 aradFunc24 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadFenviviaFuncs24;
             
             try
             {
@@ -903,7 +903,7 @@ namespace AtgConnect
         {
             AtgResult result = new AtgResult();
 
-            AlohaFOHLib.Atg.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadTableTransfer2;
+            AlohaFOHLib.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadTableTransfer2;
 
             targetTable = null;
 
@@ -940,7 +940,7 @@ namespace AtgConnect
         {
             AtgResult result = new AtgResult();
 
-            AlohaFOHLib.Atg.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadTableTransfer2;
+            AlohaFOHLib.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadTableTransfer2;
 
             targetTable = null;
 
@@ -973,7 +973,7 @@ namespace AtgConnect
         {
             AtgResult result = new AtgResult();
 
-            AlohaFOHLib.Atg.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadTableTransfer2;
+            AlohaFOHLib.IARadTableTransfer2 aradFunc2 = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadTableTransfer2;
 
             targetTable = null;
 
@@ -1010,7 +1010,7 @@ namespace AtgConnect
         public AtgResult PerformCashDrawerPaidInOut(Employee manager, Drawer drawer, double amount, PettyCash acct, bool printChit)
         {
             AtgResult result = new AtgResult();
-            AlohaFOHLib.Atg.IFenviviaFuncs7 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+            AlohaFOHLib.IFenviviaFuncs7 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
             try
             {
                 // The terminal and processing employee come from this instance, so only the
@@ -1042,7 +1042,7 @@ namespace AtgConnect
             try
             {
 
-                AlohaFOHLib.Atg.SybeDorCashDrawer aradApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.SybeDorCashDrawer;
+                AlohaFOHLib.SybeDorCashDrawer aradApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.SybeDorCashDrawer;
                 // Hosts without the cash drawer interface get code -1 instead of an exception.
                 if (aradApi == null)
                 {
@@ -1070,7 +1070,7 @@ namespace AtgConnect
             try
             {
 
-                AlohaFOHLib.Atg.SybeDorCashDrawer aradApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.SybeDorCashDrawer;
+                AlohaFOHLib.SybeDorCashDrawer aradApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.SybeDorCashDrawer;
                 if (aradApi == null)
                 {
                     AlohaEntities.Debout.Write(LogSeverityLevel.Warning, "This version of fenvivia does not support cash drawers");
@@ -1188,7 +1188,7 @@ namespace AtgConnect
 
             try
             {
-                AlohaFOHLib.Atg.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.SybeDorClockInMessages>();
+                AlohaFOHLib.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.SybeDorClockInMessages>();
                 if (api == null)
                 {
                     AlohaEntities.Debout.Write("EmployeeOps GetPendingClockInMessageIds functions = null");
@@ -1226,7 +1226,7 @@ namespace AtgConnect
 
             try
             {
-                AlohaFOHLib.Atg.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.SybeDorClockInMessages>();
+                AlohaFOHLib.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.SybeDorClockInMessages>();
                 // The host's return value becomes the result code directly, so a nonzero code here
                 // comes from the host, not from an exception.
                 result.Code = api.GetClockInMessage(_term.Id, uniqueID, out msgs);
@@ -1250,7 +1250,7 @@ namespace AtgConnect
 
             try
             {
-                AlohaFOHLib.Atg.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.SybeDorClockInMessages>();
+                AlohaFOHLib.SybeDorClockInMessages api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.SybeDorClockInMessages>();
                 api.AcknowledgeClockInMessage(_term.Id, uniqueID);
             }
             catch (Exception x)
@@ -1273,14 +1273,14 @@ namespace AtgConnect
 
             AtgResult result = new AtgResult();
 			// This default is what gets reported when the host call fails before returning.
-			AlohaFOHLib.Atg.CASH_DROP_STATUS status = AlohaFOHLib.Atg.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE;
+			AlohaFOHLib.CASH_DROP_STATUS status = AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE;
             try
             {
-                AlohaFOHLib.Atg.SybeDorCashDropStatus api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.SybeDorCashDropStatus>();
+                AlohaFOHLib.SybeDorCashDropStatus api = AlohaConnectFactory.GetARadApi<AlohaFOHLib.SybeDorCashDropStatus>();
                 // The raw host value is cast to the interop enum first. The chain below then
                 // translates it member by member into the common enum, because the two enums are
                 // separate types.
-                status = (AlohaFOHLib.Atg.CASH_DROP_STATUS)api.GetCashDropStatus(termID, employeeID);
+                status = (AlohaFOHLib.CASH_DROP_STATUS)api.GetCashDropStatus(termID, employeeID);
 				AlohaEntities.Debout.Write("EmployeeOps GetCashDropStatus status: (raw) " + status.ToString());
 				result.Code = 0;
                 
@@ -1294,19 +1294,19 @@ namespace AtgConnect
 			// throws, the status stays at its initial "not available" value, so it maps to that
 			// rather than to -1.
 			long rez = -1;
-			if (status == AlohaFOHLib.Atg.CASH_DROP_STATUS.CASH_DROP_NOT)
+			if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_NOT)
 			{
 				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT;
 			}
-			else if (status == AlohaFOHLib.Atg.CASH_DROP_STATUS.CASH_DROP_DO)
+			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_DO)
 			{
 				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_DO;
 			}
-			else if (status == AlohaFOHLib.Atg.CASH_DROP_STATUS.CASH_DROP_PENDING)
+			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_PENDING)
 			{
 				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_PENDING;
 			}
-			else if (status == AlohaFOHLib.Atg.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE)
+			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE)
 			{
 				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE;
 			}
@@ -1341,7 +1341,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.Write("Getting TippablePayments for employee", Id);
 
 				var finalList = new List<TippablePayment>();
-				var tippablePaymentsApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.Atg.IARadTippablePayments;
+				var tippablePaymentsApi = AlohaConnectFactory.GetARadApi() as AlohaFOHLib.IARadTippablePayments;
 				try
 				{
 					// Each host payment is copied into a plain TippablePayment, so the list does
@@ -1393,7 +1393,7 @@ namespace AtgConnect
 			    }
 			    else
 			    {
-			        AlohaFOHLib.Atg.IFenviviaFuncs6 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+			        AlohaFOHLib.IFenviviaFuncs6 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 			        // The host returns an int, and any nonzero value means confirmation is needed.
 			        needed = (lFunc.IsDrawerConfirmationNeeded(_term.Id, Id) != 0);
 			        AlohaEntities.Debout.Write("needed == {0}", needed);
@@ -1421,7 +1421,7 @@ namespace AtgConnect
 				}
 				else
 				{
-					AlohaFOHLib.Atg.IFenviviaFuncs6 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
+					AlohaFOHLib.IFenviviaFuncs6 lFunc = AlohaConnectFactory.GetFenviviaFuncs();
 					// Any nonzero host value counts as the balance being accepted.
 					accepted = (lFunc.ConfirmDrawerBalance(_term.Id, Id, balance) != 0);
 					AlohaEntities.Debout.Write("accepted == {0}", accepted);
@@ -1446,7 +1446,7 @@ namespace AtgConnect
 
 			try
 			{
-				AlohaFOHLib.Atg.IARadCombineTables combiner = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.IARadCombineTables>();
+				AlohaFOHLib.IARadCombineTables combiner = AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadCombineTables>();
 				List<int> otherTables = new List<int>();
 				foreach (TableDefinition tableDef in tables)
 				{
@@ -1475,7 +1475,7 @@ namespace AtgConnect
 
 			try
 			{
-				AlohaFOHLib.Atg.IARadCombineTables combiner = AlohaConnectFactory.GetARadApi<AlohaFOHLib.Atg.IARadCombineTables>();
+				AlohaFOHLib.IARadCombineTables combiner = AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadCombineTables>();
 				List<int> otherTables = new List<int>();
 				foreach (TableDefinition tableDef in remainingGroup)
 				{
@@ -1522,7 +1522,7 @@ namespace AtgConnect
         {
             AlohaEntities.Debout.WriteFunctionStart(2, "GetOpenTableIds");
 
-            AlohaFOHLib.Atg.IAlohaData serializer = AlohaConnectFactory.GetAlohaData();
+            AlohaFOHLib.IAlohaData serializer = AlohaConnectFactory.GetAlohaData();
 
             // With no serialization interface, the older enumeration path is used. When the
             // interface exists but deserialization fails, the result is an empty list and
@@ -1564,7 +1564,7 @@ namespace AtgConnect
             try
             {
 
-                AlohaFOHLib.Atg.IAlohaData serializer = AlohaConnectFactory.GetAlohaData();
+                AlohaFOHLib.IAlohaData serializer = AlohaConnectFactory.GetAlohaData();
 
                 if (serializer == null)
                 {
@@ -1647,12 +1647,12 @@ namespace AtgConnect
 
 			try
 			{
-				AlohaFOHLib.Atg.FenviviaEnum openTables = null;
+				AlohaFOHLib.FenviviaEnum openTables = null;
 
 				openTables = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_INCOMING_TABLE);
 
 
-				foreach (AlohaFOHLib.Atg.FenviviaObject t in openTables)
+				foreach (AlohaFOHLib.FenviviaObject t in openTables)
 				{
 					int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
 					tables.Add(tableId);

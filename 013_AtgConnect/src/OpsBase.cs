@@ -11,7 +11,7 @@ namespace AtgConnect
     {
         protected COMEnums _enumVal;
         private bool _disposed = false;
-        protected AlohaFOHLib.Atg.FenviviaObject m_FenviviaObject;
+        protected AlohaFOHLib.FenviviaObject m_FenviviaObject;
 
         /// <summary>
         /// The child objects owned by this object, disposed together with it
@@ -53,7 +53,7 @@ namespace AtgConnect
         /// </summary>
         /// <param name="id">The id of the underlying object</param>
         /// <param name="fenviviaObject">The object representing the underlying object</param>
-        public OpsBase(int id, AlohaFOHLib.Atg.FenviviaObject fenviviaObject)
+        public OpsBase(int id, AlohaFOHLib.FenviviaObject fenviviaObject)
             :
                 this()
         {
@@ -139,7 +139,7 @@ namespace AtgConnect
         /// Call get object with our object id
         /// </summary>
         /// <returns></returns>
-        protected virtual AlohaFOHLib.Atg.FenviviaObject GetFenviviaObject()
+        protected virtual AlohaFOHLib.FenviviaObject GetFenviviaObject()
         {
             if (m_FenviviaObject != null)
             {
@@ -149,7 +149,7 @@ namespace AtgConnect
             {
                 // Looked up again on every call when no object was supplied; First() is taken
                 // without a count check, so the lookup is expected to match at least one object.
-                return ((AlohaFOHLib.Atg.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)_enumVal, Id)).First();
+                return ((AlohaFOHLib.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)_enumVal, Id)).First();
             }
         }
 
@@ -164,9 +164,9 @@ namespace AtgConnect
         /// </summary>
         /// <param name="objType"></param>
         /// <returns></returns>
-        protected virtual AlohaFOHLib.Atg.FenviviaObject GetOtherFenviviaObject(TelteBex.COMEnums objType, int id)
+        protected virtual AlohaFOHLib.FenviviaObject GetOtherFenviviaObject(TelteBex.COMEnums objType, int id)
         {
-            return ((AlohaFOHLib.Atg.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)objType, id)).First();
+            return ((AlohaFOHLib.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)objType, id)).First();
         }
 
         /// <summary>

@@ -5,9 +5,9 @@ using TelteBex;
 
 using AtgConnect.Helpers;
 
-using AlohaEntities;
+using AtgConnect;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect
 {
@@ -17,7 +17,7 @@ namespace AtgConnect
     internal class QueueOps : OpsBase, IQueueOps
     {
         private TerminalOps _term;
-        private AlohaFOHLib.Atg.IFenviviaFuncs17 _funcs;
+        private AlohaFOHLib.IFenviviaFuncs17 _funcs;
 
         // ** Aloha Resource properties and methods ** //
         /// <summary>
@@ -36,7 +36,7 @@ namespace AtgConnect
         /// </summary>
         /// <param name="obj">FenviviaObject</param>
         /// <param name="term">Parent Terminal Ops object</param>
-        public QueueOps(AlohaFOHLib.Atg.FenviviaObject obj, TerminalOps term)
+        public QueueOps(AlohaFOHLib.FenviviaObject obj, TerminalOps term)
             : base(obj.GetLongVal("ID"), obj)
         {
             _term = term;
@@ -57,7 +57,7 @@ namespace AtgConnect
                 {
                     // Reads the first entry of the held-order range enumeration on this queue's
                     // object; its "ID" is taken as the last order number.
-                    return ((FenviviaObject)((AlohaFOHLib.Atg.IFenviviaEnum)((FenviviaObject)GetFenviviaObject()).GetEnum((short)COMEnums.DLT_RNGOFHELDORDERID)).First()).GetLongVal("ID");
+                    return ((FenviviaObject)((AlohaFOHLib.IFenviviaEnum)((FenviviaObject)GetFenviviaObject()).GetEnum((short)COMEnums.DLT_RNGOFHELDORDERID)).First()).GetLongVal("ID");
                 }
                 catch (System.Runtime.InteropServices.COMException ce)
                 {
@@ -121,7 +121,7 @@ namespace AtgConnect
         /// </summary>
         QueueDefinition _queueDef;
 
-        private FenviviaObject GetNext(AlohaFOHLib.Atg.FenviviaEnum e)
+        private FenviviaObject GetNext(AlohaFOHLib.FenviviaEnum e)
         {
             // Any failure while advancing is treated as the end of the enumeration, so a mid-list
             // error silently truncates the result.
@@ -146,8 +146,8 @@ namespace AtgConnect
             {
                 // This is a lazy iterator: the enumeration is opened only when the caller starts
                 // looping, and each caller gets a fresh walk from First().
-                AlohaFOHLib.Atg.FenviviaEnum e = null;
-                AlohaFOHLib.Atg.FenviviaObject obj = null;
+                AlohaFOHLib.FenviviaEnum e = null;
+                AlohaFOHLib.FenviviaObject obj = null;
                 try
                 {
                     e = this.GetFenviviaObject().GetEnum((short)COMEnums.DLT_ATGTAORDERQUEUERANGE);
@@ -395,16 +395,16 @@ namespace AtgConnect
             return AddOrderImpl(null, name, numGuests, out newOrder);
         }
 
-        protected override AlohaFOHLib.Atg.FenviviaObject GetFenviviaObject()
+        protected override AlohaFOHLib.FenviviaObject GetFenviviaObject()
         {
             // The matching queue object is cached once found; if none matches, or the walk fails,
             // null is returned and the search runs again on the next call.
             if (m_FenviviaObject != null)
                 return m_FenviviaObject;
-            AlohaFOHLib.Atg.FenviviaEnum e = AlohaConnectFactory.GetFenviviaDepot().GetEnum((short)COMEnums.BOH_QUEUE);
+            AlohaFOHLib.FenviviaEnum e = AlohaConnectFactory.GetFenviviaDepot().GetEnum((short)COMEnums.BOH_QUEUE);
             try
             {
-                foreach (AlohaFOHLib.Atg.FenviviaObject obj in e)
+                foreach (AlohaFOHLib.FenviviaObject obj in e)
                 {
                     if (obj.GetLongVal("ID") == this.Id)
                     {

@@ -1,4 +1,4 @@
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using TelteBex;
 
 namespace AtgConnect

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Aloha;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect.Helpers;
 

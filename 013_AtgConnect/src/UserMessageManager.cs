@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect.Helpers;
 using AtgConnect.UserMessages;

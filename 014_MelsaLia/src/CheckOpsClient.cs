@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using TelteBex;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
@@ -648,7 +649,7 @@ namespace MelsaLia
                 // This entry is serialized with the no-preserve-reference serializer, not the
                 // default one. A change to that serializer changes the JSON the server receives
                 // here.
-                jo["entry"] = JToken.FromObject(entry, SyveTix.REST.ZallenixRestServer.JsonSerializerNoPreserveRef);
+                jo["entry"] = JToken.FromObject(entry, SyveTix.REST.AtgRestServer.JsonSerializerNoPreserveRef);
                 jo["newModifier"] = JToken.FromObject(newModifier); 
                 return PostToServerZallenixResult("/AddModifier", jo);
             }
@@ -666,7 +667,7 @@ namespace MelsaLia
                 var jo = new JObject();
                 // Same serializer choice as the other AddModifier overload. Both must stay in step
                 // so the server sees one entry shape.
-                jo["entry"] = JToken.FromObject(entry, SyveTix.REST.ZallenixRestServer.JsonSerializerNoPreserveRef);
+                jo["entry"] = JToken.FromObject(entry, SyveTix.REST.AtgRestServer.JsonSerializerNoPreserveRef);
                 jo["newModifier"] = JToken.FromObject(newModifier);
                 return PostToServerZallenixResultOut<int>("/AddModifierReturning", jo, "newEntryId", out newEntryId);
             }
@@ -2196,7 +2197,7 @@ namespace MelsaLia
             var jo = new JObject();
             // The items array uses the no-preserve-reference serializer, while RestoreTransItems
             // below uses the default one. The two bodies can differ in shape.
-            jo["items"] = JToken.FromObject(items, SyveTix.REST.ZallenixRestServer.JsonSerializerNoPreserveRef);
+            jo["items"] = JToken.FromObject(items, SyveTix.REST.AtgRestServer.JsonSerializerNoPreserveRef);
             return PostToServerZallenixResult("/SaveTransItems", jo);
         }
 

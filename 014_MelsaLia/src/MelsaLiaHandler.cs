@@ -7,9 +7,10 @@ using Newtonsoft.Json.Linq;
 using SyveTix.Http;
 using SyveTix.REST;
 
-using ZallenixConnect;
-using ZallenixConnect.ErrorCodes;
-using ZallenixConnect.UserMessages;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
+using AtgConnect.ErrorCodes;
+using AtgConnect.UserMessages;
 
 namespace MelsaLia
 {
@@ -120,7 +121,7 @@ namespace MelsaLia
 				// outVal is read only on success, so on any failure it stays default(T). A success
 				// reply without outParamName throws on the null token and is reported as an
 				// exception result.
-				if(result.Code == ZallenixConnect.ErrorCodes.ErrorCode.Success) {
+				if(result.Code == AtgConnect.ErrorCodes.ErrorCode.Success) {
 					JToken val = response[outParamName];
 					
 					// Objects and arrays need ToObject for deserialization; Value<T> only converts
@@ -159,7 +160,7 @@ namespace MelsaLia
 			// The server returns only the uuid of the ops object. The client proxy is then looked
 			// up or created locally, so a repeated uuid gives back the same cached child.
 			ZallenixResult result = PostToServerZallenixResultOut<String>(postURI, param, encryptData, outParamName, out uuid);
-			if(result.Code == ZallenixConnect.ErrorCodes.ErrorCode.Success) {
+			if(result.Code == AtgConnect.ErrorCodes.ErrorCode.Success) {
 				// A null or empty uuid gives a null outVal even though the result reports success.
 				outVal = GetOpsObject<U>(uuid) as T;
 			}
@@ -316,7 +317,7 @@ namespace MelsaLia
 			}
 		}
 
-		public ZallenixConnect.ProductInfo FenviviaInfo
+		public AtgConnect.ProductInfo FenviviaInfo
 		{
 			get
 			{
@@ -324,11 +325,11 @@ namespace MelsaLia
 			}
 		}
 		
-		public ZallenixConnect.ProductInfo ZallenixInfo
+		public AtgConnect.ProductInfo AtgInfo
 		{
 			get
 			{
-				return GetFromServer<ProductInfo>("/ZallenixInfo", null);
+				return GetFromServer<ProductInfo>("/AtgInfo", null);
 			}
 		}
 		
@@ -367,7 +368,7 @@ namespace MelsaLia
 			return GetFromServer<Terminal>("/FindTerminal", vars, null);
 		}
 
-		public IList<ZallenixConnect.ITerminalOps> TerminalOps
+		public IList<AtgConnect.ITerminalOps> TerminalOps
 		{
 			get
 			{
@@ -379,7 +380,7 @@ namespace MelsaLia
 		/// The server resolves the terminal id to a uuid. An unknown terminal, or a failed request,
 		/// gives null through GetOpsObject's empty-uuid check.
 		/// </summary>
-		public ZallenixConnect.ITerminalOps FindTerminalOps(int terminalId)
+		public AtgConnect.ITerminalOps FindTerminalOps(int terminalId)
 		{
 			NameValueCollection vars = new NameValueCollection();
 			vars.Add("terminalId", terminalId.ToString());
@@ -1021,7 +1022,7 @@ namespace MelsaLia
 
 
 		#region Tax Helpers
-		public IList<ZallenixConnect.Tax> Taxes
+		public IList<AtgConnect.Tax> Taxes
 		{
 			get
 			{
@@ -1029,7 +1030,7 @@ namespace MelsaLia
 			}
 		}
 		
-		public ZallenixConnect.Tax FindTax(int id)
+		public AtgConnect.Tax FindTax(int id)
 		{
 			NameValueCollection vars = new NameValueCollection();
 			vars.Add("id", id.ToString());
@@ -1047,7 +1048,7 @@ namespace MelsaLia
 			}
 		}
 
-		public ZallenixConnect.MultiCurrency FindMultiCurrency(int id)
+		public AtgConnect.MultiCurrency FindMultiCurrency(int id)
 		{
 			NameValueCollection vars = new NameValueCollection();
 			vars.Add("id", id.ToString());

@@ -2,7 +2,8 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using TelteBex;
 using SyveTix.Http;
 
@@ -149,7 +150,7 @@ namespace MelsaLia
 
         #region Interface Implementations
         #region IOpsBase
-        string ZallenixConnect.IOpsBase.UUID
+        string AtgConnect.IOpsBase.UUID
         {
             get
             {

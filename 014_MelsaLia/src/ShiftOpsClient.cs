@@ -1,4 +1,4 @@
-using ZallenixConnect;
+using AtgConnect;
 using TelteBex;
 using SyveTix.Http;
 
@@ -119,7 +119,7 @@ namespace MelsaLia
         /// This explicit implementation makes IOpsBase.UUID return the UUID the base class was
         /// constructed with.
         /// </summary>
-        string ZallenixConnect.IOpsBase.UUID
+        string AtgConnect.IOpsBase.UUID
         {
             get
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using Newtonsoft.Json.Linq;
 
 namespace MelsaLia

@@ -9,7 +9,8 @@ using SyveTix.Http;
 using TelteBex;
 using TelteBex.COMManager;
 
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using ZallenixAlohaAPI;
 
 
@@ -312,7 +313,7 @@ namespace MelsaLia
                 param["numGuests"] = numGuests;
                 // Locked variants return the proxy straight from the reply, unlike the unlocked
                 // AddTable overloads.
-                return PostToServerZallenixResultOutOps<ZallenixConnect.ITableOps, TableOpsClient> ("/AddTableLocked", param, "tableOps", out tableOps);
+                return PostToServerZallenixResultOutOps<AtgConnect.ITableOps, TableOpsClient> ("/AddTableLocked", param, "tableOps", out tableOps);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -326,7 +327,7 @@ namespace MelsaLia
                 param["table"] = JToken.FromObject (table);
                 param["tableDescription"] = tableDescription;
                 param["numGuests"] = numGuests;
-                return PostToServerZallenixResultOutOps<ZallenixConnect.ITableOps, TableOpsClient> ("/AddTableLockedDesc", param, "tableOps", out tableOps);
+                return PostToServerZallenixResultOutOps<AtgConnect.ITableOps, TableOpsClient> ("/AddTableLockedDesc", param, "tableOps", out tableOps);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -459,7 +460,7 @@ namespace MelsaLia
 
         public IList<ICheckOps> GetAllChecks()
         {
-            return GetFromServerOpsList<ZallenixConnect.ICheckOps, CheckOpsClient> ("/GetAllChecks", null);
+            return GetFromServerOpsList<AtgConnect.ICheckOps, CheckOpsClient> ("/GetAllChecks", null);
         }
 
         public IList<IQueueOps> GetAllQueues()

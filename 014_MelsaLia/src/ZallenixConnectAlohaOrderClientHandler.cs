@@ -1,5 +1,6 @@
-using ZallenixConnect;
-using ZallenixConnect.AlohaOrder;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
+using AtgConnect.AlohaOrder;
 using SyveTix.Http;
 using SyveTix.REST;
 using SybeDorCommon;

@@ -1,7 +1,8 @@
 namespace MelsaLia
 {
     using TelteBex;
-    using ZallenixConnect;
+    using AtgConnect;
+    using ZallenixResult = AtgConnect.AtgResult;
     using SyveTix.Http;
     using SyveTix.REST;
     using Newtonsoft.Json.Linq;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
-using ZallenixConnect;
+using AtgConnect;
 using SecurityClass;
 using TalbeZo.Commands;
 using TalbeZo.ViewModels;

@@ -1,5 +1,5 @@
 using System;
-using ZallenixConnect;
+using AtgConnect;
 using TelteBex;
 using RenvaVia.Presenters;
 using RenvaVia.Processor;

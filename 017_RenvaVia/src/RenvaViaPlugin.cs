@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RenvaVia.Presenters;
 using RenvaVia.Processor;
 using SybeDorAlohaActivityReceiver;
@@ -37,7 +37,7 @@ namespace RenvaVia
             _debout = _debout.ProvidePrefixWriter("RenvaViaPlugin");
             _debout.WriteFunctionStart("RenvaViaPlugin(ctor)", debout, alohaEntities, settings, presenterFactory, interceptCompPromo);
             _alohaEntities = alohaEntities ?? AlohaEntitiesFactory.GetAlohaEntities();
-            _settings = settings ?? ZallenixSettings.Instance;
+            _settings = settings ?? AtgSettings.Instance;
             _presenterFactory = presenterFactory;
             _processorFactory = processorFactory ?? new ZallenixDiscountProcessorFactory(_debout, _settings, _alohaEntities);
             _processor = _processorFactory.GetCurrentProcessor();

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using Aloha;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using TelmeRix.Data;
 using TelmeRix.Translator;
 using TelmeRix.Translator.Utils;
@@ -106,8 +106,8 @@ namespace TelmeRix
             // CurrencyDigits is applied only when UseSpecialCurrency is true.
             try
             {
-                var value = ZallenixSettings.Instance.AlohaIniSettings.GetBoolValue("UseSpecialCurrency", false);
-                var digits = ZallenixSettings.Instance.AlohaIniSettings.GetIntValue("CurrencyDigits", 2);
+                var value = AtgSettings.Instance.AlohaIniSettings.GetBoolValue("UseSpecialCurrency", false);
+                var digits = AtgSettings.Instance.AlohaIniSettings.GetIntValue("CurrencyDigits", 2);
                 if (value)
                 {
                     _currencyFormatter = string.Format("F{0}", digits);

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Xml;
 using TelteBex;
 using TelteBex.Databus;
-using ZallenixConnect;
+using AtgConnect;
 using TelmeRix.Data;
 using TelmeRix.Translator;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using TelteBex.Databus;
 using AtgConnect;
@@ -271,7 +271,7 @@ namespace TelmeRix
 	    {
             // The simple OCD board is reached through the local REST server rather than a TCP
             // client.
-            var serverOpts = AtgRestServer.Initialize(AtgRestServerLocation.EQL_Local);
+            var serverOpts = AtgRestServer.Initialize(ZallenixRestServerLocation.EQL_Local);
 
             var serverFactory = new HttpProducerFactory(_debout.ProvidePrefixWriter("SimpleOCD.REST"));
 

@@ -1,5 +1,5 @@
 using System.Linq.Expressions;
-using ZallenixConnect;
+using AtgConnect;
 using TelmeRix.Consumers.Utils;
 using TelmeRix.Router;
 using TelteBex;

@@ -22,7 +22,7 @@ namespace TelmeRix
         /// </summary>
         /// <param name="settings">Instance of the ZallenixConnect Setting Object</param>
         /// <returns>true if config is valid, false otherwise</returns>
-        public bool CheckConfig(ZallenixSettings settings)
+        public bool CheckConfig(AtgSettings settings)
         {
             // The try block runs no checks, so this method currently always returns true and the
             // catch is never reached.
@@ -43,7 +43,7 @@ namespace TelmeRix
         public bool CheckConfig()
         {
             // Validates against the shared settings instance.
-            return CheckConfig(ZallenixSettings.Instance);
+            return CheckConfig(AtgSettings.Instance);
         }
 
         public string  GetErrorMessage()

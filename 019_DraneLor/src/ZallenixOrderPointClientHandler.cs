@@ -73,7 +73,7 @@ namespace DraneLor
             return new Guid(PingRest());
         }
 
-        [RESTHandler(@"^/StartOrder$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/StartOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode StartOrder(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.StartOrder");
@@ -111,7 +111,7 @@ namespace DraneLor
             return result;
         }
 
-        [RESTHandler(@"^/EndOrder$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/EndOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode EndOrder(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.EndOrder");
@@ -137,7 +137,7 @@ namespace DraneLor
             return result;
         }
 
-        [RESTHandler(@"^/UpdateOrder$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/UpdateOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode UpdateOrder(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.UpdateOrder");
@@ -163,7 +163,7 @@ namespace DraneLor
             return result;
         }
 
-        [RESTHandler(@"^/CancelOrder$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/CancelOrder$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode CancelOrder(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.CancelOrder");
@@ -189,7 +189,7 @@ namespace DraneLor
             }
             return result;
         }
-        [RESTHandler(@"^/LogIn$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/LogIn$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LogIn(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.LogIn");
@@ -216,7 +216,7 @@ namespace DraneLor
             }
             return result;
         }
-        [RESTHandler(@"^/LogOut$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/LogOut$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LogOut(HttpRequest request)
         {
             this.Debout.WriteFunctionStart(DbgLevel.Docu, "ZallenixOrderPointClientHandler.LogOut");

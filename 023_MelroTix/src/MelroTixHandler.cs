@@ -67,7 +67,7 @@ namespace MelroTix
 		/// missing "reqId" or "result" field or a subscriber that throws, is logged and answered
 		/// with 500; success answers 204.
 		/// </summary>
-		[RESTHandler("^/LoyaltyOperationResultEvent$", RESTHandlerAttribute.MethodType.Post)]
+		[RESTHandler("^/LoyaltyOperationResultEvent$", RESTHandlerAttribute.MethodType.POST)]
 		public HttpStatusCode LoyaltyOperationResult(JObject p)
 		{
 			HttpStatusCode rv = HttpStatusCode.InternalServerError;
@@ -97,7 +97,7 @@ namespace MelroTix
 		/// RequestStoreConfiguration. The "cached" flag is passed through to subscribers as it
 		/// stands.
 		/// </summary>
-		[RESTHandler("^/ConfigurationUpdated$", RESTHandlerAttribute.MethodType.Post)]
+		[RESTHandler("^/ConfigurationUpdated$", RESTHandlerAttribute.MethodType.POST)]
 		public HttpStatusCode ConfigurationUpdatedResult(JObject p)
 		{
 			HttpStatusCode rv = HttpStatusCode.InternalServerError;

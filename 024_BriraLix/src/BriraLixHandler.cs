@@ -86,7 +86,7 @@ namespace BriraLix
         /// <summary>
         /// The route is anchored at both ends, so only the exact path matches.
         /// </summary>
-        [RESTHandler(@"^/LoyaltyOperationResultEvent$", RESTHandlerAttribute.MethodType.PostMethod)]
+        [RESTHandler(@"^/LoyaltyOperationResultEvent$", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LoyaltyOperationResult(JObject p)
         {
             // Stays at 500 unless every step succeeds; exceptions are logged and turned into this
@@ -327,7 +327,7 @@ namespace BriraLix
         /// <summary>
         /// No trailing anchor, so any path that begins with this segment is routed here.
         /// </summary>
-        [RESTHandler("^/LoyaltyCallbackEvent", RESTHandlerAttribute.MethodType.PostMethod)]
+        [RESTHandler("^/LoyaltyCallbackEvent", RESTHandlerAttribute.MethodType.POST)]
         public HttpStatusCode LoyaltyCallback(JObject p)
         {
             var status = HttpStatusCode.InternalServerError;

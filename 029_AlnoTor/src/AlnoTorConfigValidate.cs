@@ -12,7 +12,7 @@ namespace AlnoTor
 
         private string errors;
 
-        public bool CheckConfig(ZallenixSettings settings)
+        public bool CheckConfig(AtgSettings settings)
         {
             // Every settings object passes, so GetErrorMessage has nothing to report after a
             // check.
@@ -24,7 +24,7 @@ namespace AlnoTor
         /// </summary>
         public bool CheckConfig()
         {
-            return CheckConfig(ZallenixSettings.Instance);
+            return CheckConfig(AtgSettings.Instance);
         }
 
         public string GetErrorMessage()

@@ -11,13 +11,13 @@ using SybeDorServiceProxy;
 namespace AlnoTor
 {
     /// <summary>
-    /// This code implements the IAlnoTor interface and will be instantiated
+    /// This code implements the SybeDorNetPromoterService interface and will be instantiated
     /// by the ZallenixAssemblyLoader.
     /// Use of the ZallenixRemoteSingletonAttribute causes this class will be published up to 
     /// the SingletonDispatcher, which makes it available for client access via remoting.
     /// </summary>
     [ZallenixRemoteSingleton("AlnoTor.rem", "ZallenixNetPromoter")]
-    public class AlnoTorImpl : MarshalByRefObject, IAlnoTor, SybeDorServiceBase
+    public class AlnoTorImpl : MarshalByRefObject, SybeDorNetPromoterService, SybeDorServiceBase
     {
         #region Class Variables
 
@@ -61,7 +61,7 @@ namespace AlnoTor
         /// <summary>
         /// provides read access to the current application config
         /// </summary>
-        private ZallenixSettings m_Settings;
+        private AtgSettings m_Settings;
 
         /// <summary>
         /// responsible for making data durable
@@ -94,14 +94,14 @@ namespace AlnoTor
         /// Constructor that takes an ILogWriter instance and forwards the call to real constructor.
         /// </summary>
         public AlnoTorImpl(ILogWriter debout)
-            : this(debout, new EmpPromptXmlOutput(debout), ZallenixSettings.Instance)
+            : this(debout, new EmpPromptXmlOutput(debout), AtgSettings.Instance)
         { }
 
         /// <summary>
         /// Load must run before LoadSettings; if settings fail, both timespans stay null and the
         /// date comparisons evaluate false.
         /// </summary>
-        public AlnoTorImpl(ILogWriter debout, IEmpPromptOutput output, ZallenixSettings settings)
+        public AlnoTorImpl(ILogWriter debout, IEmpPromptOutput output, AtgSettings settings)
         {
             m_Debout = debout;
             m_Output = output;
@@ -109,9 +109,9 @@ namespace AlnoTor
 
             String broker_version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-            m_Debout.Write(LogSeverityLevel.LOG_MED, ".....................................");
-            m_Debout.Write(LogSeverityLevel.LOG_MED, "ZallenixNetPromoter {0} is created...", broker_version);
-            m_Debout.Write(LogSeverityLevel.LOG_MED, ".....................................");
+            m_Debout.Write(LogSeverityLevel.Medium, ".....................................");
+            m_Debout.Write(LogSeverityLevel.Medium, "ZallenixNetPromoter {0} is created...", broker_version);
+            m_Debout.Write(LogSeverityLevel.Medium, ".....................................");
 
             CreateDataTable();
             LoadSettings();
@@ -225,7 +225,7 @@ namespace AlnoTor
         }
         #endregion Private Methods
 
-        #region IAlnoTor Members
+        #region SybeDorNetPromoterService Members
 
         /// <summary>
         /// Remove records older than the configurable threshold
@@ -312,6 +312,6 @@ namespace AlnoTor
                 (currentDate - recordedDate) >= m_DaysBetweenPrompts);
         }
 
-        #endregion IAlnoTor Members
+        #endregion SybeDorNetPromoterService Members
     }
 }

@@ -14,7 +14,7 @@ namespace ZalraDor
     /// Full-screen 1–10 survey dialog: a button press closes it with that score, and the optional
     /// timer cancels it unattended.
     /// </summary>
-    public class EmployeeSurveyForm : ZallenixFormBase
+    public class EmployeeSurveyForm : AtgFormBase
     {
         /// <summary>
         /// Stays 0 until a button is pressed, so a timed-out or cancelled dialog reports score 0.
@@ -66,7 +66,7 @@ namespace ZalraDor
             base.DialogDone += SurveyFormDone;
         }
 
-        private void SurveyFormDone(ZallenixDialogDoneArgs zallenixArgs)
+        private void SurveyFormDone(AtgDialogDoneArgs zallenixArgs)
         {
             // Copied to a local so an unsubscribe between the null check and the call cannot leave
             // a null handler.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using AlnoTor;
 using SybeDorAlohaActivityReceiver;
 
@@ -44,7 +44,7 @@ namespace ZalraDor
             m_Debout.Write(LogSeverityLevel.Info, "ZalraDorPlugin {0} is created...", assemblyVersion);
             m_Debout.Write(LogSeverityLevel.Info, ".....................................");
 
-            var fohTimeoutValue = ZallenixSettings.Instance.AlohaIniSettings.GetIntValue("FOHTIMEOUT", 30);
+            var fohTimeoutValue = AtgSettings.Instance.AlohaIniSettings.GetIntValue("FOHTIMEOUT", 30);
             // A FOHTIMEOUT of 0 becomes an infinite wait (-1 ms), so the survey form never times
             // out on its own; otherwise it is seconds, e.g. the default 30 gives 30 s.
             m_FohTimeout = fohTimeoutValue == 0
@@ -203,7 +203,7 @@ namespace ZalraDor
             activity.LogOutEvent += OnFohTimeout;
             activity.ClockInEvent += ClockingIn;
 
-            var jobCodes = ZallenixSettings.Instance.GetStringValue("ZallenixNetPromoter.JobCodeForPrompt", "");
+            var jobCodes = AtgSettings.Instance.GetStringValue("ZallenixNetPromoter.JobCodeForPrompt", "");
             if (!string.IsNullOrEmpty(jobCodes))
             {
                 // Entries that do not parse as integers are skipped, e.g. "10, x,12" yields 10 and
@@ -220,7 +220,7 @@ namespace ZalraDor
                 }
             }
 
-            m_Prompt = ZallenixSettings.Instance.GetStringValue("ZallenixNetPromoter.PromptTextForInteractive", "");
+            m_Prompt = AtgSettings.Instance.GetStringValue("ZallenixNetPromoter.PromptTextForInteractive", "");
         }
 
         public void Startup(int sourceTermId, int mainWindowHandle)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using Microsoft.Win32;
 using RalreTia;
 using System.Windows.Forms;

@@ -5,7 +5,7 @@ namespace WelnoTix
 
   using TelteBex;
   using RalreTia;
-  using AlohaFOHLib.Atg;
+  using AlohaFOHLib;
 
   /// <summary>
   /// The class is public but hidden from COM clients, so it is reachable only from managed code.
@@ -32,9 +32,9 @@ namespace WelnoTix
 	[DllImport("kernel32.dll", SetLastError=true)]
     private static extern Int32 CloseHandle(IntPtr hObject);
 
-    public override AlohaFOHLib.Atg.IARadRit GetARadRit()
+    public override AlohaFOHLib.IARadRit GetARadRit()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadRit, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IARadRit, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
     /// <summary>
@@ -44,13 +44,13 @@ namespace WelnoTix
     /// </summary>
     public override IBERFUNCSTYPE GetFenviviaFuncs<IBERFUNCSTYPE>()
     {
-        if (typeof(AlohaFOHLib.Atg.IFenviviaFuncs).IsAssignableFrom(typeof(IBERFUNCSTYPE)))
+        if (typeof(AlohaFOHLib.IFenviviaFuncs).IsAssignableFrom(typeof(IBERFUNCSTYPE)))
         {
-          return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IFenviviaFuncs, AlohaFOHLib.Atg.FenviviaFuncsClass>(AlohaLicenseString) as IBERFUNCSTYPE;
+          return ComUtils.GetLicensedComObject<AlohaFOHLib.IFenviviaFuncs, AlohaFOHLib.FenviviaFuncsClass>(AlohaLicenseString) as IBERFUNCSTYPE;
         }
-        else if (typeof(AlohaFOHLib.Atg.IFenviviaGiftCardActivation).IsAssignableFrom(typeof(IBERFUNCSTYPE)))
+        else if (typeof(AlohaFOHLib.IFenviviaGiftCardActivation).IsAssignableFrom(typeof(IBERFUNCSTYPE)))
         {
-          return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IFenviviaGiftCardActivation, AlohaFOHLib.Atg.FenviviaFuncsClass>(AlohaLicenseString) as IBERFUNCSTYPE;
+          return ComUtils.GetLicensedComObject<AlohaFOHLib.IFenviviaGiftCardActivation, AlohaFOHLib.FenviviaFuncsClass>(AlohaLicenseString) as IBERFUNCSTYPE;
         }
 
         // Any other requested type gets null rather than an exception, so callers must check the
@@ -69,151 +69,151 @@ namespace WelnoTix
       // Every branch creates CARadApiClass with RadApiLicenseString; only the interface requested
       // from ComUtils differs. The "as RADTYPE" cast yields null instead of throwing when the
       // created object cannot be viewed as RADTYPE.
-      if (typeof(AlohaFOHLib.Atg.IARadApi).IsAssignableFrom(typeof(RADTYPE)))
+      if (typeof(AlohaFOHLib.IARadApi).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi2).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi2).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi2, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi2, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi3).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi3).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi3, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi3, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi4).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi4).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi4, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi4, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi5).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi5).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi5, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi5, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi6).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi6).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi6, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi6, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi7).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi7).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi7, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi7, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi8).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi8).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi8, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi8, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi9).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi9).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi9, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi9, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi10).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi10).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi10, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi10, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi11).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi11).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi11, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi11, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi12).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi12).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi12, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi12, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApi13).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApi13).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi13, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi13, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadRit).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadRit).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadRit, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadRit, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApiSetSeatName).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApiSetSeatName).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApiSetSeatName, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApiSetSeatName, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApiAddRefundTable).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApiAddRefundTable).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApiAddRefundTable, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApiAddRefundTable, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApiSuspendOrderingOnTable).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApiSuspendOrderingOnTable).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApiSuspendOrderingOnTable, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApiSuspendOrderingOnTable, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApiGetTable).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApiGetTable).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApiGetTable, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApiGetTable, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.IARadApiClearDanglingOrderLock).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadApiClearDanglingOrderLock).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApiClearDanglingOrderLock, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApiClearDanglingOrderLock, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
 			else if (typeof(IARadFenviviaFuncs21).IsAssignableFrom(typeof(RADTYPE)))
 			{
-				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs21, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs21, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
 			}
 			else if (typeof(IARadFenviviaFuncs22).IsAssignableFrom(typeof(RADTYPE)))
 			{
-				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs22, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs22, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
 			}
 			else if (typeof(IARadFenviviaFuncs23).IsAssignableFrom(typeof(RADTYPE)))
 			{
-				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs23, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+				return ComUtils.GetLicensedComObject<IARadFenviviaFuncs23, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
 			}
-      else if (typeof(AlohaFOHLib.Atg.IARadGetExtendedCheckData).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.IARadGetExtendedCheckData).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadGetExtendedCheckData, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.IARadGetExtendedCheckData, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.SybeDorFenviviaHelper).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.SybeDorFenviviaHelper).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorFenviviaHelper, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorFenviviaHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.SybeDorAlohaBusinessObjects).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.SybeDorAlohaBusinessObjects).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorAlohaBusinessObjects, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorAlohaBusinessObjects, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.SybeDorEFreqHelper).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.SybeDorEFreqHelper).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorEFreqHelper, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorEFreqHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
-      else if (typeof(AlohaFOHLib.Atg.SybeDorLoyaltyHelper).IsAssignableFrom(typeof(RADTYPE)))
+      else if (typeof(AlohaFOHLib.SybeDorLoyaltyHelper).IsAssignableFrom(typeof(RADTYPE)))
       {
-        return ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorLoyaltyHelper, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString) as RADTYPE;
+        return ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorLoyaltyHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString) as RADTYPE;
       }
       // An unlisted RADTYPE gets null rather than an exception, so callers must check the result.
       return null;
     }
 
-    public override AlohaFOHLib.Atg.SybeDorFenviviaHelper GetAtgFenviviaHelper()
+    public override AlohaFOHLib.SybeDorFenviviaHelper GetAtgFenviviaHelper()
     {
       // Creates the same object as GetARadAPI<SybeDorFenviviaHelper>(), but typed directly, with no cast
       // that could yield null.
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorFenviviaHelper, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorFenviviaHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public override AlohaFOHLib.Atg.SybeDorEFreqHelper GetTalleNoFreqHelper()
+    public override AlohaFOHLib.SybeDorEFreqHelper GetTalleNoFreqHelper()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.SybeDorEFreqHelper, AlohaFOHLib.Atg.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorEFreqHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public override AlohaFOHLib.Atg.FenviviaEnum GetFenviviaEnum()
+    public override AlohaFOHLib.FenviviaEnum GetFenviviaEnum()
     {
       // The enumeration, depot and printer components are created from their own classes and use
       // AlohaLicenseString, not the RAD license.
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.FenviviaEnum, AlohaFOHLib.Atg.FenviviaEnumClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaEnum, AlohaFOHLib.FenviviaEnumClass>(AlohaLicenseString);
     }
 
-    public override AlohaFOHLib.Atg.FenviviaDepot GetFenviviaDepot()
+    public override AlohaFOHLib.FenviviaDepot GetFenviviaDepot()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.FenviviaDepot, AlohaFOHLib.Atg.FenviviaDepotClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaDepot, AlohaFOHLib.FenviviaDepotClass>(AlohaLicenseString);
     }
 
-    public override AlohaFOHLib.Atg.FenviviaPrinter GetFenviviaPrinter()
+    public override AlohaFOHLib.FenviviaPrinter GetFenviviaPrinter()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.FenviviaPrinter, AlohaFOHLib.Atg.FenviviaPrinterClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaPrinter, AlohaFOHLib.FenviviaPrinterClass>(AlohaLicenseString);
     }
 
-    public override AlohaFOHLib.Atg.InterceptAlohaPeripherals GetInterceptPeripherals()
+    public override AlohaFOHLib.InterceptAlohaPeripherals GetInterceptPeripherals()
     {
       // Peripheral interception is the only component licensed with PeripheralLicense.
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.InterceptAlohaPeripherals , AlohaFOHLib.Atg.InterceptAlohaPeripheralsClass>(PeripheralLicense);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.InterceptAlohaPeripherals , AlohaFOHLib.InterceptAlohaPeripheralsClass>(PeripheralLicense);
     }
 
     // does not require a license string

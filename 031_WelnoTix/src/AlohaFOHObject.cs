@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
 
 namespace WelnoTix
@@ -45,7 +45,7 @@ namespace WelnoTix
         /// Field initializers run before the constructor body, so this settings node is read at
         /// construction, before any factory object is fetched.
         /// </summary>
-        ZallenixSetting setting_generic = ZallenixSettings.Instance.GetSettingByKey("WelnoTix").GetSettingByKey("Client");
+        AtgSetting setting_generic = AtgSettings.Instance.GetSettingByKey("WelnoTix").GetSettingByKey("Client");
 
         public AlohaFOHObject(AlohaFOHFactoryBase factory, ILogWriter deboutObject)
         {
@@ -178,7 +178,7 @@ namespace WelnoTix
                 // This runs only when ApplyPromo returned without throwing, whatever errorCode it
                 // returned. It uses the configured terminal number from settings, not the termId
                 // argument.
-                _fenviviaFuncsObj.AddCheckInfo(ZallenixSettings.Instance.TermNum, checkId, ident, string.Empty);//Add "member" ident after successfull coupon/promo apply
+                _fenviviaFuncsObj.AddCheckInfo(AtgSettings.Instance.TermNum, checkId, ident, string.Empty);//Add "member" ident after successfull coupon/promo apply
                 // An empty or unset ApplyPromoText setting falls back to the built-in text. The
                 // same rule applies to CanNotApplyPromoText in the catch block.
                 string message = setting_generic.GetStringValue("ApplyPromoText",String.Empty);
@@ -535,7 +535,7 @@ namespace WelnoTix
                 // used.
                 if (_radApi21 != null)
                 {
-                    var tn = ZallenixSettings.Instance.TermNum;
+                    var tn = AtgSettings.Instance.TermNum;
                     _radApi21.SwitchAndDisplayFOHScreen(tn, checkId, screenId);
                 }
                 else
@@ -564,8 +564,8 @@ namespace WelnoTix
                 // fallback refreshes the current check display and ignores checkId.
                 if (_zallenixRefreshCheck != null)
                 {
-                    var tn = ZallenixSettings.Instance.TermNum;
-                    _zallenixRefreshCheck.ZallenixRefreshDisplay(tn, checkId);
+                    var tn = AtgSettings.Instance.TermNum;
+                    _zallenixRefreshCheck.AtgRefreshDisplay(tn, checkId);
 
                 }
                 else

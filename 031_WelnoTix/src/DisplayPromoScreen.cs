@@ -12,7 +12,7 @@ namespace WelnoTix
     /// <summary>
     /// Class for displaying and creating various buttons on the Display Promo Screen.
     /// </summary>
-    public class DisplayPromoScreen : ZallenixFormBase
+    public class DisplayPromoScreen : AtgFormBase
     {
         /// <summary>
         /// The instance of Promo list retrieved from Activity.
@@ -460,7 +460,7 @@ namespace WelnoTix
         private Color GetAppSettingColor(string key, string defaultString)
         {
             // Colour keys are looked up under the WelnoTix, then Client, settings nodes.
-            var settingPath = ZallenixSettings.Instance.GetSettingByKey("WelnoTix").GetSettingByKey("Client");
+            var settingPath = AtgSettings.Instance.GetSettingByKey("WelnoTix").GetSettingByKey("Client");
 
             // uses the one in the zallenix_settings.xml file.
             string hexColor = settingPath.GetStringValue(key, defaultString);

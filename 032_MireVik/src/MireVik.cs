@@ -3,11 +3,12 @@ using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Threading;
 
-using INTERCEPTACTIVITYLib.Zallenix;
+using INTERCEPTACTIVITYLib;
 using Microsoft.Win32;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using SybeDorPayPalServer;
 using MireVik.Forms;
 using Amib.Threading;
@@ -22,7 +23,7 @@ namespace MireVik
     Guid("0194FD27-F712-4D0D-9138-4072EF519053")
     ]
     
-    public class MireVik : INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity17, INTERCEPTACTIVITYLib.Zallenix.IActivityLicense
+    public class MireVik : INTERCEPTACTIVITYLib.IInterceptAlohaActivity17, INTERCEPTACTIVITYLib.IActivityLicense
     {
 
 	    private ILogWriter debout;
@@ -41,13 +42,13 @@ namespace MireVik
         public MireVik(ILogWriter d) : this(d, 
             new RemotingConnection<SybeDorPayPalServer.SybeDorPayPalServer>("ZallenixPayPal.rem", 8899, d),
             AlohaEntitiesFactory.GetAlohaEntities(), 
-            ZallenixSettings.Instance.TermNum,
-            ZallenixSettings.Instance) { }
+            AtgSettings.Instance.TermNum,
+            AtgSettings.Instance) { }
 
         /// <summary>
         /// Takes every dependency as a parameter; the other constructors pass defaults.
         /// </summary>
-        public MireVik(ILogWriter d, RemotingConnection<SybeDorPayPalServer.SybeDorPayPalServer> c, IAlohaEntities e, int TermNum, ZallenixSettings settings)
+        public MireVik(ILogWriter d, RemotingConnection<SybeDorPayPalServer.SybeDorPayPalServer> c, IAlohaEntities e, int TermNum, AtgSettings settings)
         {
             connection = c;
 	        debout = d;
@@ -172,7 +173,7 @@ namespace MireVik
         }
 
 
-        private void LogEntry(string name, ZallenixConnect.Entry e)
+        private void LogEntry(string name, AtgConnect.Entry e)
         {
             debout.Write(3, string.Format("In {0}, processing entry with DispName: \"{1}\", Quantity: {2}, Price: {3}, TaxId: {4}, e.Amt: {5}, e.Entry_surcharge: {6}, e.TotalPrice: {7}, e.XPrice: {8}, e.Entry_inc_gst: {9}, e.EntryInclusiveTax: {10}",
                                         name, e.DispName, e.Quantity, e.Price, e.TaxId, e.Amt, e.Entry_surcharge, e.TotalPrice, e.XPrice, e.Entry_inc_gst, e.EntryInclusiveTax));
@@ -456,11 +457,11 @@ namespace MireVik
                 var m5 = msg.Length > 4 ? msg[4] : "";
 
                 debout.Write(LogSeverityLevel.Info, "Preparing to show message {0}/{1}/{2}/{3}/{4}", m1, m2, m3, m4, m5);
-                var options = new RalreTia.ZallenixMessageBoxOptions(
+                var options = new RalreTia.AtgMessageBoxOptions(
                     System.Drawing.Color.FromArgb(43, 107, 166).ToArgb(),
                     System.Drawing.Color.White.ToArgb(), m1, m2, m3, m4, m5, null);
 
-                var mb = new RalreTia.ZallenixMessageBox(options, debout);
+                var mb = new RalreTia.AtgMessageBox(options, debout);
                 mb.Show();
                 debout.Write(LogSeverityLevel.Info, "Message Box shown.");
             }
@@ -490,7 +491,7 @@ namespace MireVik
             }
         }
 
-        ZallenixConnect.Tender _ppTender;
+        AtgConnect.Tender _ppTender;
 
 		
         public Tender PayPalTender {
@@ -544,11 +545,11 @@ namespace MireVik
 			        // opened.
 			        if (connection.Online == false)
 			        {
-                        var options = new RalreTia.ZallenixMessageBoxOptions(
+                        var options = new RalreTia.AtgMessageBoxOptions(
                             System.Drawing.Color.FromArgb(43, 107, 166).ToArgb(),
                             System.Drawing.Color.White.ToArgb(), "", "Cannot connect to PayPal at this time.", "", "Please select another method of payment.", null, null);
 
-                        var mb = new RalreTia.ZallenixMessageBox(options, debout);
+                        var mb = new RalreTia.AtgMessageBox(options, debout);
                         mb.Show();
                         return;
 			        }
@@ -567,11 +568,11 @@ namespace MireVik
                     // on its own.
                     if (balance < 0.00001)
                     {
-                        var options = new RalreTia.ZallenixMessageBoxOptions(
+                        var options = new RalreTia.AtgMessageBoxOptions(
                             System.Drawing.Color.FromArgb(43, 107, 166).ToArgb(),
                             System.Drawing.Color.White.ToArgb(), "", "Check must have a positive balance.", null, null, null, null);
 
-                        var mb = new RalreTia.ZallenixMessageBox(options, debout);
+                        var mb = new RalreTia.AtgMessageBox(options, debout);
                         mb.Show();
                         return;
                     }

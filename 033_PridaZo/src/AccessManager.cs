@@ -23,7 +23,7 @@ namespace PridaZo
         /// Builds from a token response already in hand, without calling the token service; expiry
         /// is counted from now.
         /// </summary>
-        public AccessManager(ILogWriter l, JObject info, bool isSandbox, ZallenixSettings settings)
+        public AccessManager(ILogWriter l, JObject info, bool isSandbox, AtgSettings settings)
         {
             // Only a sandbox build with settings writes tokens to a file; otherwise tokenFileName
             // stays null and Refresh skips the write.
@@ -36,7 +36,7 @@ namespace PridaZo
             expireSeconds = int.Parse(info["expires_in"].ToString()); lastUpdate = DateTime.Now;
         }
 
-        public AccessManager(ILogWriter l, ZallenixSettings settings)
+        public AccessManager(ILogWriter l, AtgSettings settings)
         {
             debout = l;
             sandbox = settings.GetSettingByKey("ZallenixPayPal").GetStringValue("Server") == "Sandbox";
@@ -44,7 +44,7 @@ namespace PridaZo
             {
                 tokenFileName = settings.GetSettingByKey("ZallenixPayPal").GetStringValue("TokenFileName", "");
             }
-            using (ZallenixPasswordEncryption e = new ZallenixPasswordEncryption())
+            using (AtgPasswordEncryption e = new AtgPasswordEncryption())
             {
                 try
                 {
@@ -88,7 +88,7 @@ namespace PridaZo
         {
             get
             {
-                using (ZallenixPasswordEncryption e = new ZallenixPasswordEncryption())
+                using (AtgPasswordEncryption e = new AtgPasswordEncryption())
                 {
                     return e.GetEncryptedLongStringInBase64(_refresh);
                 }
@@ -153,7 +153,7 @@ namespace PridaZo
         {
             debout.WriteFunctionStartCustom("LogApi", "Refresh"); //LogFunctionStart
             String secret;
-            using (ZallenixPasswordEncryption encryptDecrypt = new ZallenixPasswordEncryption()) //decrypt
+            using (AtgPasswordEncryption encryptDecrypt = new AtgPasswordEncryption()) //decrypt
             {
                 secret = sandbox ? encryptDecrypt.GetDecryptedString("<ENCRYPTED_SANDBOX_CLIENT_SECRET>")
                                    : encryptDecrypt.GetDecryptedString("<ENCRYPTED_LIVE_CLIENT_SECRET>");

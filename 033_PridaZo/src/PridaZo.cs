@@ -23,8 +23,8 @@ namespace PridaZo
 
         private ILogWriter debout;
         private IPayPalServerConnection paypal;
-        private SybeDorTimer emitter;
-        private ZallenixSettings settings;
+        private AtgTimer emitter;
+        private AtgSettings settings;
 
         /// <summary>
         /// Lazily created on first access with no lock, so two threads racing the first call can
@@ -118,7 +118,7 @@ namespace PridaZo
             debout = DeboutWriter.ProvideLogWriter("PayPal", "DEBOUT.PayPal");
             // On the live server the "LogApi" debug output is switched off before anything else is
             // logged.
-            if (ZallenixSettings.Instance.GetSettingByKey("ZallenixPayPal").GetStringValue("Server") == "Live")
+            if (AtgSettings.Instance.GetSettingByKey("ZallenixPayPal").GetStringValue("Server") == "Live")
                 (debout as DeboutWriter).SetCustomDeboutOff("LogApi");
 
             debout.WriteFunctionStart("PridaZo.ctor");
@@ -128,7 +128,7 @@ namespace PridaZo
                 // The timer fires every 3 seconds once started, and each tick polls for tabs.
                 emitter = new ZallenixTimer(debout, new TimeSpan(0, 0, 3));
 
-                settings = ZallenixSettings.Instance;
+                settings = AtgSettings.Instance;
 
                 // Settings must load before the emitter is hooked, since UpdateTabs depends on the
                 // connection that LoadSettings sets up.
@@ -226,7 +226,7 @@ namespace PridaZo
         /// <summary>
         /// Constructor for tests
         /// </summary>
-        public PridaZo(ILogWriter d, IPayPalServerConnection conn, SybeDorTimer em, ZallenixSettings set)
+        public PridaZo(ILogWriter d, IPayPalServerConnection conn, AtgTimer em, AtgSettings set)
         {
             debout = d;
             paypal = conn;

@@ -13,11 +13,11 @@ namespace PridaZo
         /// Every key must be present; the validator's message is kept for GetErrorMessage, and any
         /// exception yields false.
         /// </summary>
-        public bool CheckConfig(ZallenixSettings settings)
+        public bool CheckConfig(AtgSettings settings)
         {
             try
             {
-                return new ZallenixSettingsSectionValidator(settings, Section)
+                return new AtgSettingsSectionValidator(settings, Section)
                 .ValidateKey("Server")
                 .ValidateKey("MerchantEmail")
                 .ValidateKey("CurrencyCode")
@@ -37,7 +37,7 @@ namespace PridaZo
         /// </summary>
         public bool CheckConfig()
         {
-            return this.CheckConfig(ZallenixSettings.Instance);
+            return this.CheckConfig(AtgSettings.Instance);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace AtgProxy
     /// <summary>
     /// A singleton to proxy connections from parts of our system to newer components of our system
     /// </summary>
-    [SybeDorServiceProxy.AtgRemoteSingleton("AtgProxy.rem", "AtgProxy")]
+    [SybeDorServiceProxy.ZallenixRemoteSingleton("AtgProxy.rem", "AtgProxy")]
     public class AtgProxy : MarshalByRefObject
     {
         private static AtgProxy _instance;

@@ -49,8 +49,8 @@ namespace VelroTec
         {
             try
             {
-                ZallenixSetting smartFuelSection =
-                    ZallenixSettings.Instance.GetClientServiceProvider("SmartFuel");
+                AtgSetting smartFuelSection =
+                    AtgSettings.Instance.GetClientServiceProvider("SmartFuel");
 
                 string bohRoot = smartFuelSection.GetStringValue(SmartFuelConstants.BohAlohaRootKey, string.Empty);
 

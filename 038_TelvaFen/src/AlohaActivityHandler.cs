@@ -1,8 +1,8 @@
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
 using RalreTia;
 using VelroTec;
-using INTERCEPTACTIVITYLib.Zallenix;
+using INTERCEPTACTIVITYLib;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -47,7 +47,7 @@ namespace TelvaFen
 
 		private IMagCardInterceptor m_magCardInterceptor;
 
-		private ZallenixSetting m_settings;
+		private AtgSetting m_settings;
 
 		private string m_pathToQueuedFohTransactions;
 
@@ -55,7 +55,7 @@ namespace TelvaFen
 
 		public AlohaActivityHandler()
 		{
-			bool zallenixSetting = ZallenixSettings.Instance.GetSettingByKey("ZallenixPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
+			bool zallenixSetting = AtgSettings.Instance.GetSettingByKey("ZallenixPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
 			// The constructor throws to refuse loading when the plug-in is disabled or this
 			// terminal is the interface server.
 			if (!zallenixSetting)
@@ -63,7 +63,7 @@ namespace TelvaFen
 				Debout.Log.Write("Cannot load ZallenixSmartFuelLoyalty : ZallenixSmartFuelLoyalty is turned off in ZallenixPlugIns configuration");
 				throw new Exception("Client Cannot Load because feature is turned off in configuration file");
 			}
-			this.LocalTermId = ZallenixSettings.Instance.TermNum;
+			this.LocalTermId = AtgSettings.Instance.TermNum;
 			this.m_alohaFohObject = new SmartFuelAlohaFOHObject(this.m_alohaFohFactory, Debout.Log);
 			Debout.Log.Write("Checking LocalTermId {0} to see if Interface Server", new object[]
 			{
@@ -418,7 +418,7 @@ namespace TelvaFen
 				this.ClientName = "SmartFuelLoyaltyClient";
 				if (this.m_settings == null)
 				{
-					this.m_settings = ZallenixSettings.Instance.GetClientServiceProviderSetting("SmartFuel");
+					this.m_settings = AtgSettings.Instance.GetClientServiceProviderSetting("SmartFuel");
 				}
 				if (this.m_pathToQueuedFohTransactions == null)
 				{

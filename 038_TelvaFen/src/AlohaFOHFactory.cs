@@ -1,6 +1,6 @@
 using RalreTia;
 using TelteBex;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 
 namespace TelvaFen
 {
@@ -191,7 +191,7 @@ namespace TelvaFen
         /// </summary>
         public override SybeDorFenviviaHelper GetZallenixFenviviaHelper() 
         {
-            return ComUtils.GetLicensedComObject<SybeDorFenviviaHelper, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+            return ComUtils.GetLicensedComObject<SybeDorFenviviaHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
         }
         #endregion
 

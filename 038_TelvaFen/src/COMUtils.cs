@@ -5,7 +5,7 @@ namespace TelvaFen
 	using System.Linq;
 	using System.Runtime.InteropServices;
 	
-	using AlohaFOHLib.Atg;
+	using AlohaFOHLib;
 	
 	/// <summary>
 	/// Class to provide methods accessing Aloha containers and objects.

@@ -12,7 +12,7 @@ namespace TelvaFen
         /// <summary>
         /// Read once per process when the class is first used; later setting changes are not seen.
         /// </summary>
-        private static readonly ZallenixSetting m_settings = ZallenixSettings.Instance.GetClientServiceProviderSetting("SmartFuel");
+        private static readonly AtgSetting m_settings = AtgSettings.Instance.GetClientServiceProviderSetting("SmartFuel");
         
         private static readonly Int32 RemotePort = 8899;
         private static readonly string RequestProcessorObjectName = "ObdaTra.SmartFuelBohProxy.rem";
@@ -70,9 +70,9 @@ namespace TelvaFen
             string serverAddress = string.Empty;
             // Uses ServerAddress whenever BohServerName is set; otherwise the "server" environment
             // variable, which may be null.
-            if (!string.IsNullOrEmpty(ZallenixSettings.Instance.BohServerName))
+            if (!string.IsNullOrEmpty(AtgSettings.Instance.BohServerName))
             {
-                serverAddress = ZallenixSettings.Instance.ServerAddress;
+                serverAddress = AtgSettings.Instance.ServerAddress;
             }
             else
             {
@@ -143,7 +143,7 @@ namespace TelvaFen
         public bool AssignOpenItemToCheck(int checkId, string transactionId, string cardNumber)
         {
             string openItemText = SmartFuelSaleOpenItemPrefix + cardNumber; // Needs to appear in reports. Must contain SF prefix.
-            var terminalId = ZallenixSettings.Instance.TermNum;
+            var terminalId = AtgSettings.Instance.TermNum;
             int openItemId = m_settings.GetIntValue(SmartFuelConstants.OpenItemIdKey);
             int entryId;
             bool retValue = m_alohaFohObject.AddLoyaltyItemToCheck(checkId, openItemId, openItemText, 0, out entryId); //Price of open item must be zero.
@@ -155,7 +155,7 @@ namespace TelvaFen
 
         public void AddCheckInfo(int checkId, string key, string value)
         {
-            var terminalId = ZallenixSettings.Instance.TermNum;
+            var terminalId = AtgSettings.Instance.TermNum;
             m_alohaFohObject.AddCheckInfo(terminalId, checkId, key, value);
         }
         

@@ -1,7 +1,7 @@
 namespace TelvaFen
 {
     using System;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
     using TelteBex;
 
     public class MagCardListener : IInterceptMagcard

@@ -2,7 +2,8 @@ namespace TelvaFen
 {
 	using System;
     using TelteBex;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
+    using InterceptPrinting;
     using VelroTec;
     using Microsoft.Win32;
 	using System.Runtime.InteropServices;

@@ -2,7 +2,7 @@ using System;
 
 using TelteBex;
 using RalreTia;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using System.Threading;
 
 namespace TelvaFen
@@ -174,7 +174,7 @@ namespace TelvaFen
                     return false;
                 }
 
-                int terminalId = ZallenixSettings.Instance.TermNum;
+                int terminalId = AtgSettings.Instance.TermNum;
 
                 openItemEntryId = DoBeginItem(terminalId, checkIdValue, openItemId, openItemText, amount);
                 // EndItem runs even when DoBeginItem returned -1 after the lock retries ran out,

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using VelroTec;
 
 namespace TelvaFen

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using TelteBex;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using System.Runtime.CompilerServices;
 
 namespace RendaTro

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 
 namespace RendaTro
@@ -800,7 +800,7 @@ namespace RendaTro
                 SybeDorAlohaBusinessObjects3 radApifuncs = AlohaFOHFactory.GetARadApi() as SybeDorAlohaBusinessObjects3;
 
                 // No need to filter out voids and combo voids.
-                AlohaFOHLib.Atg.EntryObject3[] entries = radApifuncs.GetEntryObjects3OnCheck(terminal, checkId);
+                AlohaFOHLib.EntryObject3[] entries = radApifuncs.GetEntryObjects3OnCheck(terminal, checkId);
 
                 if (!entries.IsNullOrEmpty())
                 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 
 namespace RendaTro
 {
@@ -33,13 +33,13 @@ namespace RendaTro
         /// A null array yields an empty list, never null. Otherwise there is one converted entry
         /// per element, in array order.
         /// </summary>
-        public static List<DisplayBoardEntryObject> MakeEntryList(AlohaFOHLib.Zallenix.EntryObject3[] entryArray)
+        public static List<DisplayBoardEntryObject> MakeEntryList(AlohaFOHLib.EntryObject3[] entryArray)
         {
             List<DisplayBoardEntryObject> eList = new List<DisplayBoardEntryObject>();
 
             if (entryArray != null)
             {
-                foreach (AlohaFOHLib.Zallenix.EntryObject3 alEntry in entryArray)
+                foreach (AlohaFOHLib.EntryObject3 alEntry in entryArray)
                 {
                     eList.Add(new DisplayBoardEntryObject(alEntry));
                 }

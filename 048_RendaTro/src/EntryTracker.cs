@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace RendaTro
 {

@@ -36,7 +36,7 @@ namespace RendaTro
         #region Constructor
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static int GetDiscoveryPort(ZallenixSettings instance)
+        public static int GetDiscoveryPort(AtgSettings instance)
         {
             // 1221 is the default handed to the settings lookup for this key.
             return instance.AlohaIniSettings.GetIntValue("ATODATABUSDISCOVERYPORT", 1221);
@@ -165,8 +165,8 @@ namespace RendaTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeDbClient()
         {
-            m_Logger.Write("MobileOrders: Initializing databus client manager on port {0}, conversation {1}, application {2}", m_MosDatabusPort, ZallenixSettings.Instance.TermStr, "AlohaTakeout");
-            m_DbClient = new DatabusClientManager(m_MosDatabusPort, ZallenixSettings.Instance.TermStr, "AlohaTakeout", m_Logger);
+            m_Logger.Write("MobileOrders: Initializing databus client manager on port {0}, conversation {1}, application {2}", m_MosDatabusPort, AtgSettings.Instance.TermStr, "AlohaTakeout");
+            m_DbClient = new DatabusClientManager(m_MosDatabusPort, AtgSettings.Instance.TermStr, "AlohaTakeout", m_Logger);
 
             m_DbClient.Receive += new DatabusMessageDelegate(OnDatabusClientReceive);
         }

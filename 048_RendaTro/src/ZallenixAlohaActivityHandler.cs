@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
-using INTERCEPTACTIVITYLib.Zallenix;
-using AlohaFOHLib.Zallenix;
+using INTERCEPTACTIVITYLib;
+using AlohaFOHLib;
 using System.IO.Pipes;
 using System.Threading;
 using TelteBex;
@@ -23,7 +23,7 @@ namespace RendaTro {
     [Guid("E7B7CFBC-D4A7-4D98-9E63-064807D64755")]
     public class ZallenixAlohaActivityHandler : IInterceptAlohaActivity16, IInterceptAlohaActivity15, IInterceptAlohaActivity14, IInterceptAlohaActivity13, IInterceptAlohaActivity12, IInterceptAlohaActivity11, IInterceptAlohaActivity10, IInterceptAlohaActivity9, IInterceptAlohaActivity8, IInterceptAlohaActivity7, IInterceptAlohaActivity6, IInterceptAlohaActivity5, IInterceptAlohaActivity4, IInterceptAlohaActivity3, IInterceptAlohaActivity2, IInterceptAlohaActivity, IActivityLicense {
 
-        private static ZallenixRestServer SyveTix;
+        private static AtgRestServer SyveTix;
 
         internal static ZallenixOrderPointServerHandler RestServerHandler;
         private RedundancyClientApp redundancyClient;
@@ -121,12 +121,12 @@ namespace RendaTro {
                     // This is read before Initialize, because Initialize makes Instance non-null.
                     // Start is called only when this call created the server, so a server someone
                     // else already started is never started a second time.
-                    bool restServerWaskalledbyOthers = ZallenixRestServer.Instance != null;
+                    bool restServerWaskalledbyOthers = AtgRestServer.Instance != null;
 
-                    SyveTix = ZallenixRestServer.Initialize(); //this will run the REST server
+                    SyveTix = AtgRestServer.Initialize(ZallenixRestServerLocation.ZallenixFenviviaProcess); //this will run the REST server
                     var httpProducerFactory = new HttpProducerFactory(s_ClassLogger);
-                    RestServerHandler = new ZallenixOrderPointServerHandler(httpProducerFactory, ZallenixSettings.Instance.TermNum.ToString());
-                    RestServerHandler.TerminalNumber = ZallenixSettings.Instance.TermNum;
+                    RestServerHandler = new ZallenixOrderPointServerHandler(httpProducerFactory, AtgSettings.Instance.TermNum.ToString());
+                    RestServerHandler.TerminalNumber = AtgSettings.Instance.TermNum;
                     SyveTix.RegisterHandler(RestServerHandler);
 
                     if (!restServerWaskalledbyOthers) {
@@ -169,7 +169,7 @@ namespace RendaTro {
             else {
                 // CanDriveDisplayBoard is set only when this terminal's display is active.
                 // Otherwise it keeps its previous value.
-                int displayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(ZallenixSettings.Instance.TermNum);
+                int displayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(AtgSettings.Instance.TermNum);
                 if (DisplayRoutes.IsDisplayActive(displayId)) {
                     RestServerHandler.CanDriveDisplayBoard = DisplayRoutes.GetDisplayType(displayId) == DisplayBoardTypes.DISPLAY_BOARD_TYPE_ORDER_POINT;
                 }
@@ -177,7 +177,7 @@ namespace RendaTro {
 
             try {
                 //run the YLane "display host service" - don't want the .net only YLaneInterface to waste resource trying to connect when service isn't running
-                var yLane = new ZallenixYLane.ZallenixYLane(s_ClassLogger.ProvidePrefixWriter("YLaneService"), ZallenixSettings.Instance);
+                var yLane = new ZallenixYLane.ZallenixYLane(s_ClassLogger.ProvidePrefixWriter("YLaneService"), AtgSettings.Instance);
                 // If this fails, m_YlaneInterface stays null, and AcquireYLaneImageIfNecessary
                 // then only logs the resulting exception.
                 m_YlaneInterface = new YLaneInterface(s_ClassLogger.ProvidePrefixWriter("YLaneInterface"), yLane, redundancyClient);
@@ -192,7 +192,7 @@ namespace RendaTro {
                     // The handler is subscribed before Start, so no release raised by Start is
                     // missed.
                     m_mobileHandler.MobileOrderReceived += new MobileOrderReceivedDelegate(HandleOrderReleasedFromATO);
-                    m_mobileHandler.Start(MobileOrderHandler.CalculateWaitTime(DisplayRoutes.AutoRouteData, ZallenixSettings.Instance.TermNum));
+                    m_mobileHandler.Start(MobileOrderHandler.CalculateWaitTime(DisplayRoutes.AutoRouteData, AtgSettings.Instance.TermNum));
                 }
                 catch (Exception e) {
                     s_ClassLogger.WriteException("InitializationComplete",e,"InitializationComplete",209);
@@ -228,7 +228,7 @@ namespace RendaTro {
                 s_ClassLogger.Write("Able to open client to display check {0}", checkId);
                 DisplayBoardBase board = GetDisplayBoard();
                 if (board != null && IsCurrentOpenCheck(checkId)) {
-                    int displayId = DisplayRoutes.GetDisplayId(ZallenixSettings.Instance.TermNum);
+                    int displayId = DisplayRoutes.GetDisplayId(AtgSettings.Instance.TermNum);
                     s_ClassLogger.Write("Sending UpdateDisplay command to processor for checkId {0}", checkId);
                     board.UpdateDisplay(checkId);
                     int timeout = GetOnlineOrderDisplayTimeout(displayId);
@@ -277,7 +277,7 @@ namespace RendaTro {
             // Any exception from the lookup is counted as "no entries". The caller keeps polling
             // until its 30 s limit.
             try {
-                var ents = AlohaFOHObject.GetEntryObjectsOnCheck(ZallenixSettings.Instance.TermNum, checkId);
+                var ents = AlohaFOHObject.GetEntryObjectsOnCheck(AtgSettings.Instance.TermNum, checkId);
                 if (ents.Length > 0) {
                     return s_ClassLogger.WriteFunctionReturning("AreEntriesOnCheck", true);
                 }
@@ -288,7 +288,7 @@ namespace RendaTro {
         }
 
         /// <summary>
-        /// Retreive the OnlineOrderDisplaySeconds attribute from the ZallenixSettings class
+        /// Retreive the OnlineOrderDisplaySeconds attribute from the AtgSettings class
         /// for a particular display id.
         /// </summary>
         /// <param name="displayId">Display ID</param>
@@ -297,7 +297,7 @@ namespace RendaTro {
             string attrName = string.Format("RendaTros.OnlineOrderDisplaySeconds.{0}", displayId);
             // For display 3 the key is "RendaTros.OnlineOrderDisplaySeconds.3". When the key is
             // absent, 10 seconds is used.
-            return ZallenixSettings.Instance.GetIntValue(attrName, 10); //10 seconds default
+            return AtgSettings.Instance.GetIntValue(attrName, 10); //10 seconds default
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace RendaTro {
         }
 
         private bool IsTerminalFromLocalStore(int checkId) {
-            return GetTerminalIdFromCheckId(checkId) == ZallenixSettings.Instance.TermNum;
+            return GetTerminalIdFromCheckId(checkId) == AtgSettings.Instance.TermNum;
         }
 
         /// <summary>
@@ -458,10 +458,10 @@ namespace RendaTro {
                 return SetDisplayedCheckAttribute(checkId, true);
             }
 
-            int myDisplayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(ZallenixSettings.Instance.TermNum);
+            int myDisplayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(AtgSettings.Instance.TermNum);
             if (myDisplayId < 1) {
                 s_ClassLogger.Write(LogSeverityLevel.Info, "CanDisplayCheck: Cannot display checks from terminal {0}",
-                    ZallenixSettings.Instance.TermNum.ToString());
+                    AtgSettings.Instance.TermNum.ToString());
                 return false;
             }
 
@@ -525,14 +525,14 @@ namespace RendaTro {
             // caching, so the next call tries again. The type is chosen once and is replaced only
             // through GetDisplayBoardHelper.
             if (m_DisplayBoard == null) {
-                int displayId = DisplayRoutes.GetDisplayId(ZallenixSettings.Instance.TermNum);
+                int displayId = DisplayRoutes.GetDisplayId(AtgSettings.Instance.TermNum);
 
                 if (displayId < 1) {
                     if (DisplayRoutes.IsManualRoutingEnabled) {
-                        s_ClassLogger.Write(LogSeverityLevel.Warning, "Terminal {0} does NOT route to a DisplayBoard : Normal [manual-routing behavior] if this terminal is not assigned to a display board; otherwise it is an error.", ZallenixSettings.Instance.TermNum.ToString());
+                        s_ClassLogger.Write(LogSeverityLevel.Warning, "Terminal {0} does NOT route to a DisplayBoard : Normal [manual-routing behavior] if this terminal is not assigned to a display board; otherwise it is an error.", AtgSettings.Instance.TermNum.ToString());
                     }
                     else {
-                        s_ClassLogger.Write(LogSeverityLevel.Info, "Terminal {0} is not route to a DisplayBoard at this time : Normal auto-routing behavior", ZallenixSettings.Instance.TermNum.ToString());
+                        s_ClassLogger.Write(LogSeverityLevel.Info, "Terminal {0} is not route to a DisplayBoard at this time : Normal auto-routing behavior", AtgSettings.Instance.TermNum.ToString());
                     }
                     return null;
                 }
@@ -551,7 +551,7 @@ namespace RendaTro {
 
                 if (DisplayRoutes.IsEquivalent(displayType, DisplayBoardTypes.DISPLAY_BOARD_TYPE_MIREVIA)) {
                     try {
-                        m_DisplayBoard = new MireVia.DisplayBoard(DisplayRoutes, ZallenixSettings.Instance.TermNum, s_ClassLogger);
+                        m_DisplayBoard = new MireVia.DisplayBoard(DisplayRoutes, AtgSettings.Instance.TermNum, s_ClassLogger);
                     }
                     catch (Exception ex) {
                         s_ClassLogger.Write(LogSeverityLevel.Error, "GetDisplayBoard(): MireVia OCD processor creation Exception : {0}", ex.Message);
@@ -559,7 +559,7 @@ namespace RendaTro {
                 }
                 else if (DisplayRoutes.IsEquivalent(displayType, DisplayBoardTypes.DISPLAY_BOARD_DELPHI_HOST)) {
                     try {
-                        m_DisplayBoard = new Delphi.DisplayBoard(DisplayRoutes, ZallenixSettings.Instance.TermNum, s_ClassLogger);
+                        m_DisplayBoard = new Delphi.DisplayBoard(DisplayRoutes, AtgSettings.Instance.TermNum, s_ClassLogger);
                     }
                     catch (Exception ex) {
                         s_ClassLogger.Write(LogSeverityLevel.Error, "GetDisplayBoard(): Delphi OCD processor creation Exception : {0}", ex.Message);
@@ -567,7 +567,7 @@ namespace RendaTro {
                 }
                 else if (DisplayRoutes.IsEquivalent(displayType, DisplayBoardTypes.DISPLAY_BOARD_TYPE_ORDER_POINT)) {
                     try {
-                        m_DisplayBoard = new OrderPoint.DisplayBoard(DisplayRoutes, ZallenixSettings.Instance.TermNum, s_ClassLogger);
+                        m_DisplayBoard = new OrderPoint.DisplayBoard(DisplayRoutes, AtgSettings.Instance.TermNum, s_ClassLogger);
                     }
                     catch (Exception ex) {
                         s_ClassLogger.Write(LogSeverityLevel.Error, "GetDisplayBoard(): Simple OCD (Order Point OCD) processor creation Exception : {0}", ex.Message);
@@ -579,10 +579,10 @@ namespace RendaTro {
 
                 if (m_DisplayBoard != null) {
                     if (DisplayRoutes.IsZallenixDisplayType(displayType)) {
-                        s_ClassLogger.Write("GetDisplayBoard(): OCD processor successfully created on Terminal {0} for OCD type {1}", ZallenixSettings.Instance.TermNum.ToString(), displayType.ToString("F"));
+                        s_ClassLogger.Write("GetDisplayBoard(): OCD processor successfully created on Terminal {0} for OCD type {1}", AtgSettings.Instance.TermNum.ToString(), displayType.ToString("F"));
                     }
                     else {
-                        s_ClassLogger.Write("GetDisplayBoard(): OCD processor successfully created on Terminal {0} for OCD type {1} / {2}", ZallenixSettings.Instance.TermNum.ToString(), displayType.ToString("F"), m_DisplayBoard.ProcessorType.ToString("F"));
+                        s_ClassLogger.Write("GetDisplayBoard(): OCD processor successfully created on Terminal {0} for OCD type {1} / {2}", AtgSettings.Instance.TermNum.ToString(), displayType.ToString("F"), m_DisplayBoard.ProcessorType.ToString("F"));
                     }
                 }
             }
@@ -598,7 +598,7 @@ namespace RendaTro {
         /// <param name="displayType">Type to check against</param>
         /// <returns>True if your terminal is routed to a display board and the display source is of the specified type</returns>
         private bool IsDisplayProcessorType(DisplayBoardTypes displayType) {
-            int displayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(ZallenixSettings.Instance.TermNum);
+            int displayId = DisplayRoutes.FindDisplayIdFromInitCtrlTerm(AtgSettings.Instance.TermNum);
             if (!DisplayRoutes.IsDisplayActive(displayId)) {
                 return false;
             }
@@ -696,7 +696,7 @@ namespace RendaTro {
             }
             else {
                 m_StartingCheck = checkId;
-                m_ClientIsConnected = DisplayRoutes.OpenClient(ZallenixSettings.Instance.TermNum, m_StartingCheck);
+                m_ClientIsConnected = DisplayRoutes.OpenClient(AtgSettings.Instance.TermNum, m_StartingCheck);
                 connected = m_ClientIsConnected;
                 s_ClassLogger.Write("OpenClient() : State{{StartingCheck = {0}, ClientOpened = {1}}}", m_StartingCheck.ToString(), m_ClientIsConnected.ToString());
             }
@@ -720,7 +720,7 @@ namespace RendaTro {
         /// Closes a connection to the display client.
         /// </summary>
         private void CloseClient() {
-            DisplayRoutes.CloseClient(ZallenixSettings.Instance.TermNum);
+            DisplayRoutes.CloseClient(AtgSettings.Instance.TermNum);
             m_ClientIsConnected = false;
             s_ClassLogger.Write(2, "CloseClient() : State{{StartingCheck = {0}, ClientOpened = {1}}}", m_StartingCheck.ToString(), m_ClientIsConnected.ToString());
         }
@@ -762,7 +762,7 @@ namespace RendaTro {
             // for the configured type.
             if (m_DisplayBoard != null) {
                 s_ClassLogger.Write(LogSeverityLevel.Info, "ChangeProcessorIfRequired: Checking if we are using the correct OCD processor");
-                int displayId = DisplayRoutes.GetDisplayId(ZallenixSettings.Instance.TermNum);
+                int displayId = DisplayRoutes.GetDisplayId(AtgSettings.Instance.TermNum);
                 DisplayBoardTypes setup = DisplayRoutes.GetDisplayType(displayId);
                 if (!DisplayRoutes.IsEquivalent(setup, m_DisplayBoard.ProcessorType)) {
                     s_ClassLogger.Write(LogSeverityLevel.Info, "ChangeProcessorIfRequired: Changing from {0} processor to {1} processor", m_DisplayBoard.ProcessorType.ToString("F"), setup.ToString("F"));
@@ -788,7 +788,7 @@ namespace RendaTro {
                 // restored route.
                 if (this.m_restoreRequired) {
                     m_restoreRequired = false;
-                    DisplayRoutes.RestoreRoute(ZallenixSettings.Instance.TermNum, null);
+                    DisplayRoutes.RestoreRoute(AtgSettings.Instance.TermNum, null);
                 }
 
                 // An update for the check that an online order suspended means the staff are
@@ -825,7 +825,7 @@ namespace RendaTro {
         private void AcquireYLaneImageIfNecessary(int CheckId) {
             s_ClassLogger.WriteFunctionStart("AcquireYLaneImageIfNecessary", CheckId);
                 try {
-                    var displayId = DisplayRoutes.GetDisplayId(ZallenixSettings.Instance.TermNum);
+                    var displayId = DisplayRoutes.GetDisplayId(AtgSettings.Instance.TermNum);
                     m_YlaneInterface.RequestImage(CheckId, displayId);
                 }
                 catch (Exception ex) {
@@ -1075,13 +1075,13 @@ namespace RendaTro {
                     int displayId;
                     // Check 0 is passed. This open fails while another connection to the display
                     // is held, and the test then stops without touching the board.
-                    if (!DisplayRoutes.OpenClient(ZallenixSettings.Instance.TermNum, 0)) {
-                        displayId = DisplayRoutes.GetDisplayId(ZallenixSettings.Instance.TermNum);
+                    if (!DisplayRoutes.OpenClient(AtgSettings.Instance.TermNum, 0)) {
+                        displayId = DisplayRoutes.GetDisplayId(AtgSettings.Instance.TermNum);
                         if (displayId > 0) {
                             s_ClassLogger.Write(LogSeverityLevel.Error, "Cannot run DisplayBoard test until all connections to display {0} are closed", displayId.ToString());
                         }
                         else {
-                            s_ClassLogger.Write(LogSeverityLevel.Warning, "Cannot run DisplayBoard test : Terminal {0} is not routed to a display board", ZallenixSettings.Instance.TermNum.ToString());
+                            s_ClassLogger.Write(LogSeverityLevel.Warning, "Cannot run DisplayBoard test : Terminal {0} is not routed to a display board", AtgSettings.Instance.TermNum.ToString());
                         }
                         return;
                     }
@@ -1094,7 +1094,7 @@ namespace RendaTro {
                     board.DisplayBoardTest();
                     // The route's client is closed directly. m_ClientIsConnected and
                     // m_StartingCheck are not changed by the test.
-                    DisplayRoutes.CloseClient(ZallenixSettings.Instance.TermNum);
+                    DisplayRoutes.CloseClient(AtgSettings.Instance.TermNum);
                 }
                 catch (Exception ex) {
                     s_ClassLogger.WriteException("ZallenixAlohaActivityHandler.Custom", ex, "Custom", 1147);
@@ -1205,7 +1205,7 @@ namespace RendaTro {
             s_ClassLogger.Write("LogIn(EmployeeId={0}, Name=\"{1}\") called", EmployeeId, Name);
             if (RestServerHandler != null && (IsDisplayProcessorType(DisplayBoardTypes.DISPLAY_BOARD_TYPE_ORDER_POINT)))
             {
-                var termId = ZallenixSettings.Instance.TermNum;
+                var termId = AtgSettings.Instance.TermNum;
                 // The terminal number is read at queue time. The display address is looked up when
                 // the command runs.
                 m_DisplayCommandQueue.QueueCommand(() => RestServerHandler.LogIn(DisplayRoutes.GetDisplayAddressFromTerminalId(termId), termId));
@@ -1276,7 +1276,7 @@ namespace RendaTro {
             RelinquishDisplayBoard();
             if (RestServerHandler != null && (IsDisplayProcessorType(DisplayBoardTypes.DISPLAY_BOARD_TYPE_ORDER_POINT)))
             {
-                var termId = ZallenixSettings.Instance.TermNum;
+                var termId = AtgSettings.Instance.TermNum;
                 m_DisplayCommandQueue.QueueCommand(() => RestServerHandler.LogOut(DisplayRoutes.GetDisplayAddressFromTerminalId(termId), termId));
             }
         }
@@ -1514,7 +1514,7 @@ namespace RendaTro {
         private void CancelOrderHelper() {
             DisplayBoardBase board = GetDisplayBoard();
             if (board != null) {
-                int terminalId = ZallenixSettings.Instance.TermNum;
+                int terminalId = AtgSettings.Instance.TermNum;
                 int ocd = DisplayRoutes.GetDisplayId(terminalId);
                 s_ClassLogger.Write(LogSeverityLevel.Info, "Terminal {0} is resetting DisplayBoard {1}", terminalId, ocd);
                 board.CancelOrder(m_DisplayedCheck);
@@ -1523,7 +1523,7 @@ namespace RendaTro {
 
         private void RerouteDisplayBoardHelper(int checkId, int displayId, int controllingTerminalId, int CurrentOrderOnly, int retries = 0) {
 
-            int terminalId = ZallenixSettings.Instance.TermNum;
+            int terminalId = AtgSettings.Instance.TermNum;
             try {
                 s_ClassLogger.Write(LogSeverityLevel.Info, "RerouteDisplayBoardHelper() called");
                 int ocd = DisplayRoutes.GetDisplayId(terminalId);
@@ -1578,7 +1578,7 @@ namespace RendaTro {
         public void RerouteDisplayBoard(int EmployeeId, int QueueId, int TableId, int CheckId, int DisplayBoardID, int ControllingTerminalID, int DefaultOrderModeOverride, int CurrentOrderOnly)
         {
 
-            s_ClassLogger.Write(LogSeverityLevel.Info, "RerouteDisplayBoard : Terminal {0} received Reroute message : Terminal {1} to DisplayBoard {2} : Default Order Mode Override = {3}, Current Order Only = {4}", ZallenixSettings.Instance.TermNum.ToString(), ControllingTerminalID.ToString(), DisplayBoardID.ToString(), DefaultOrderModeOverride.ToString(), CurrentOrderOnly.ToString());
+            s_ClassLogger.Write(LogSeverityLevel.Info, "RerouteDisplayBoard : Terminal {0} received Reroute message : Terminal {1} to DisplayBoard {2} : Default Order Mode Override = {3}, Current Order Only = {4}", AtgSettings.Instance.TermNum.ToString(), ControllingTerminalID.ToString(), DisplayBoardID.ToString(), DefaultOrderModeOverride.ToString(), CurrentOrderOnly.ToString());
             try
             {
                 if (!DisplayRoutes.IsManualRoutingEnabled)
@@ -1632,7 +1632,7 @@ namespace RendaTro {
         // INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity
         public void Shutdown()
         {
-            s_ClassLogger.Write("/ Shutdown : Terminal {0} is shutting down", ZallenixSettings.Instance.TermNum);
+            s_ClassLogger.Write("/ Shutdown : Terminal {0} is shutting down", AtgSettings.Instance.TermNum);
             try
             {
                 // This is called directly, not through the command queue. The order is cancelled
@@ -1647,7 +1647,7 @@ namespace RendaTro {
             {
                 s_ClassLogger.WriteException("ZallenixAlohaActivityHandler.Shutdown", ex, "Shutdown", 1785);
             }
-            s_ClassLogger.Write("\\ Shutdown : DiplayBoard Finished", ZallenixSettings.Instance.TermNum);
+            s_ClassLogger.Write("\\ Shutdown : DiplayBoard Finished", AtgSettings.Instance.TermNum);
         }
 
         // INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity7
@@ -1668,7 +1668,7 @@ namespace RendaTro {
         // INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity
         public void Startup(int hMainWnd)
         {
-            s_ClassLogger.Write( "Startup : Terminal {0} is starting up", ZallenixSettings.Instance.TermNum);
+            s_ClassLogger.Write( "Startup : Terminal {0} is starting up", AtgSettings.Instance.TermNum);
         }
 
         // INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity4

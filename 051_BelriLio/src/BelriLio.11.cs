@@ -3,13 +3,15 @@
 #endregion // PRAGMAS
 
 namespace BelriLio {
-	public partial class BelriLio : System.MarshalByRefObject, SybeDorCommon.SybeDorServiceBase, IBelriLio.IBelriLio, IBelriLio.SybeDorAlohaActivityEvents {
+	public partial class BelriLio : System.MarshalByRefObject, SybeDorCommon.SybeDorServiceBase, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents {
+#if LEFT_OUT_REPEAT // left out: repeats the FenviviaAliveStatus delegate of BelriLio.cs, the copy that is built
 		public delegate void FenviviaAliveStatus(bool status, int processIdFrom);
+#endif
 		private sealed partial class CheckContext {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public CheckContext() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public void NotifyUpdateItems(IBelriLio.UpdateItemsDelegate del) {
+			public void NotifyUpdateItems(SybeDorAlohaActivityReceiver.UpdateItemsDelegate del) {
 				Debout.Write(2, "Invoking UpdateItemsEvent on {0}", new object[]{(((System.Delegate)(del)))
 				.Target.ToString()});
 				try {
@@ -39,7 +41,7 @@ namespace BelriLio {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public ItemAvailabilityNotifier() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public void NotifyItemAvailability(IBelriLio.ItemAvailabilityDelegate del) {
+			public void NotifyItemAvailability(SybeDorAlohaActivityReceiver.ItemAvailabilityDelegate del) {
 				try {
 					// Because this log call is inside the try, a failure while logging also
 					// unsubscribes del.
@@ -70,7 +72,7 @@ namespace BelriLio {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public OrderScreenSeatChangeNotifier() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public void NotifyOrderScreenTableCheckSeatChanged(IBelriLio.OrderScreen_TableCheckSeatChangedDelegate del) {
+			public void NotifyOrderScreenTableCheckSeatChanged(SybeDorAlohaActivityReceiver.OrderScreen_TableCheckSeatChangedDelegate del) {
 				Debout.Write(2, "Invoking OrderScreen_TableCheckSeatChanged on {0}", new object[]{(((System.Delegate)(del)))
 				.Target.ToString()});
 				try {

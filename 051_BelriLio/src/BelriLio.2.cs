@@ -1,8 +1,7 @@
 #region Using directives
 
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 using SybeDorCommon;
-using SmartThreadPoolDotNet2.Core;
 using System;
 using System.Runtime.Remoting;
 using System.Timers;
@@ -12,7 +11,7 @@ using System.Windows.Forms;
 
 namespace BelriLio
 {
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio, IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
     {
         #region Events (IBelriLio interface)
 
@@ -24,7 +23,7 @@ namespace BelriLio
         /// and goes back to null when the last one is removed, so any invocation has to check for
         /// null first.
         /// </summary>
-        private IBelriLio.ClockOutDelegate clockOutHandler;
+        private SybeDorAlohaActivityReceiver.ClockOutDelegate clockOutHandler;
         /// <summary>
         /// The class derives from MarshalByRefObject, so add and remove can be called by clients in
         /// another application domain through Remoting, not only by local code. Every event in this
@@ -46,7 +45,7 @@ namespace BelriLio
 
         #region CloseCheckEvent
 
-        private IBelriLio.CloseCheckDelegate closeCheckHandler;
+        private SybeDorAlohaActivityReceiver.CloseCheckDelegate closeCheckHandler;
         public event CloseCheckDelegate CloseCheckEvent
         {
             add { closeCheckHandler += value; }
@@ -57,7 +56,7 @@ namespace BelriLio
 
         #region CloseTableEvent
 
-        private IBelriLio.CloseTableDelegate closeTableHandler;
+        private SybeDorAlohaActivityReceiver.CloseTableDelegate closeTableHandler;
         public event CloseTableDelegate CloseTableEvent
         {
             add { closeTableHandler += value; }
@@ -68,7 +67,7 @@ namespace BelriLio
 
         #region CombineOrderEvent
 
-        private IBelriLio.CombineOrderDelegate combineOrderHandler;
+        private SybeDorAlohaActivityReceiver.CombineOrderDelegate combineOrderHandler;
         public event CombineOrderDelegate CombineOrderEvent
         {
             add { combineOrderHandler += value; }
@@ -79,7 +78,7 @@ namespace BelriLio
 
         #region DeassignCashDrawerEvent 
 
-        private IBelriLio.DeassignCashDrawerDelegate deassignCashDrawerHandler;
+        private SybeDorAlohaActivityReceiver.DeassignCashDrawerDelegate deassignCashDrawerHandler;
         public event DeassignCashDrawerDelegate DeassignCashDrawerEvent
         {
             add { deassignCashDrawerHandler += value; }
@@ -90,7 +89,7 @@ namespace BelriLio
 
         #region DeleteCompEvent
 
-        private IBelriLio.DeleteCompDelegate deleteCompHandler;
+        private SybeDorAlohaActivityReceiver.DeleteCompDelegate deleteCompHandler;
         public event DeleteCompDelegate DeleteCompEvent
         {
             add { deleteCompHandler += value; }
@@ -101,7 +100,7 @@ namespace BelriLio
 
         #region DeleteItemsEvent
 
-        private IBelriLio.DeleteItemsDelegate deleteItemsHandler;
+        private SybeDorAlohaActivityReceiver.DeleteItemsDelegate deleteItemsHandler;
         public event DeleteItemsDelegate DeleteItemsEvent
         {
             add { deleteItemsHandler += value; }
@@ -112,7 +111,7 @@ namespace BelriLio
 
         #region DeleteLoyaltyMemberEvent 
 
-        private IBelriLio.DeleteLoyaltyMemberDelegate deleteLoyaltyMemberHandler;
+        private SybeDorAlohaActivityReceiver.DeleteLoyaltyMemberDelegate deleteLoyaltyMemberHandler;
         public event DeleteLoyaltyMemberDelegate DeleteLoyaltyMemberEvent
         {
             add { deleteLoyaltyMemberHandler += value; }
@@ -123,7 +122,7 @@ namespace BelriLio
 
         #region DeletePaymentEvent
 
-        private IBelriLio.DeletePaymentDelegate deletePaymentHandler;
+        private SybeDorAlohaActivityReceiver.DeletePaymentDelegate deletePaymentHandler;
         public event DeletePaymentDelegate DeletePaymentEvent
         {
             add { deletePaymentHandler += value; }
@@ -134,7 +133,7 @@ namespace BelriLio
 
         #region DeletePromoEvent
 
-        private IBelriLio.DeletePromoDelegate deletePromoHandler;
+        private SybeDorAlohaActivityReceiver.DeletePromoDelegate deletePromoHandler;
 
         public event DeletePromoDelegate DeletePromoEvent
         {
@@ -146,7 +145,7 @@ namespace BelriLio
 
         #region EndOfDayEvent
 
-        private IBelriLio.EndOfDayDelegate endOfDayHandler;
+        private SybeDorAlohaActivityReceiver.EndOfDayDelegate endOfDayHandler;
 
         public event EndOfDayDelegate EndOfDayEvent
         {
@@ -158,7 +157,7 @@ namespace BelriLio
 
         #region EventNotificationEvent
 
-        private IBelriLio.EventNotificationDelegate eventNotificationHandler;
+        private SybeDorAlohaActivityReceiver.EventNotificationDelegate eventNotificationHandler;
 
         public event EventNotificationDelegate EventNotificationEvent
         {
@@ -169,7 +168,7 @@ namespace BelriLio
         #endregion
 
         #region FileServerEvent
-        private IBelriLio.FileServerDelegate fileServerHandler;
+        private SybeDorAlohaActivityReceiver.FileServerDelegate fileServerHandler;
 
         public event FileServerDelegate FileServerEvent
         {
@@ -180,7 +179,7 @@ namespace BelriLio
         #endregion
 
         #region FileServerDownEvent
-        private IBelriLio.FileServerDownDelegate fileServerDownHandler;
+        private SybeDorAlohaActivityReceiver.FileServerDownDelegate fileServerDownHandler;
 
         public event FileServerDownDelegate FileServerDownEvent
         {
@@ -192,7 +191,7 @@ namespace BelriLio
 
         #region HoldItemsEvent
 
-        private IBelriLio.HoldItemsDelegate holdItemsHandler;
+        private SybeDorAlohaActivityReceiver.HoldItemsDelegate holdItemsHandler;
 
         public event HoldItemsDelegate HoldItemsEvent
         {
@@ -204,7 +203,7 @@ namespace BelriLio
 
         #region IAmMasterEvent
 
-        private IBelriLio.IAmMasterDelegate iAmMasterHandler;
+        private SybeDorAlohaActivityReceiver.IAmMasterDelegate iAmMasterHandler;
 
         public event IAmMasterDelegate IAmMasterEvent
         {
@@ -216,7 +215,7 @@ namespace BelriLio
 
         #region InitializationCompleteEvent
 
-        private IBelriLio.InitializationCompleteDelegate initializationCompleteHandler;
+        private SybeDorAlohaActivityReceiver.InitializationCompleteDelegate initializationCompleteHandler;
 
         public event InitializationCompleteDelegate InitializationCompleteEvent
         {
@@ -228,7 +227,7 @@ namespace BelriLio
         
         #region LockOrderEvent
 
-        private IBelriLio.LockOrderDelegate lockOrderHandler;
+        private SybeDorAlohaActivityReceiver.LockOrderDelegate lockOrderHandler;
         public event LockOrderDelegate LockOrderEvent
         {
             add { lockOrderHandler += value; }
@@ -239,7 +238,7 @@ namespace BelriLio
 
         #region LogInEvent
 
-        private IBelriLio.LogInDelegate logInHandler;
+        private SybeDorAlohaActivityReceiver.LogInDelegate logInHandler;
         public event LogInDelegate LogInEvent
         {
             add { logInHandler += value; }

@@ -2,103 +2,103 @@ using System;
 using System.Threading;
 
 namespace BelriLio {
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio, IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase {
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase {
         /// <summary>
         /// Each field holds the combined invocation list for one kind of activity, and is null
         /// while that kind has no subscribers.
         /// </summary>
-        private IBelriLio.LogMergedByMasterDelegate logMergedByMasterHandler;
-        private IBelriLio.LogOutDelegate logOutHandler;
-        private IBelriLio.MasterDownDelegate masterDownHandler;
-        private IBelriLio.ModifyItemDelegate modifyItemHandler;
-        private IBelriLio.NameOrderDelegate nameOrderHandler;
-        private IBelriLio.OpenCheckDelegate openCheckHandler;
-        private IBelriLio.OpenItemDelegate openItemHandler;
-        private IBelriLio.OpenTableDelegate openTableHandler;
-        private IBelriLio.OrderItemsDelegate orderItemsHandler;
-        private IBelriLio.PostDeleteCompDelegate postDeleteCompHandler;
-        private IBelriLio.PostDeleteItemsDelegate postDeleteItemsHandler;
-        private IBelriLio.PostDeletePromoDelegate postDeletePromoHandler;
-        private IBelriLio.PreModifyItemDelegate preModifyItemHandler;
-        private IBelriLio.PrintXMLDelegate printXmlHandler;
-        private IBelriLio.ReassignCashDrawerDelegate reassignCashDrawerHandler;
-        private IBelriLio.ReopenCheckDelegate reopenCheckHandler;
-        private IBelriLio.RerouteDisplayBoardDelegate rerouteDisplayBoardHandler;
-        private IBelriLio.SaveTabDelegate saveTabHandler;
+        private SybeDorAlohaActivityReceiver.LogMergedByMasterDelegate logMergedByMasterHandler;
+        private SybeDorAlohaActivityReceiver.LogOutDelegate logOutHandler;
+        private SybeDorAlohaActivityReceiver.MasterDownDelegate masterDownHandler;
+        private SybeDorAlohaActivityReceiver.ModifyItemDelegate modifyItemHandler;
+        private SybeDorAlohaActivityReceiver.NameOrderDelegate nameOrderHandler;
+        private SybeDorAlohaActivityReceiver.OpenCheckDelegate openCheckHandler;
+        private SybeDorAlohaActivityReceiver.OpenItemDelegate openItemHandler;
+        private SybeDorAlohaActivityReceiver.OpenTableDelegate openTableHandler;
+        private SybeDorAlohaActivityReceiver.OrderItemsDelegate orderItemsHandler;
+        private SybeDorAlohaActivityReceiver.PostDeleteCompDelegate postDeleteCompHandler;
+        private SybeDorAlohaActivityReceiver.PostDeleteItemsDelegate postDeleteItemsHandler;
+        private SybeDorAlohaActivityReceiver.PostDeletePromoDelegate postDeletePromoHandler;
+        private SybeDorAlohaActivityReceiver.PreModifyItemDelegate preModifyItemHandler;
+        private SybeDorAlohaActivityReceiver.PrintXMLDelegate printXmlHandler;
+        private SybeDorAlohaActivityReceiver.ReassignCashDrawerDelegate reassignCashDrawerHandler;
+        private SybeDorAlohaActivityReceiver.ReopenCheckDelegate reopenCheckHandler;
+        private SybeDorAlohaActivityReceiver.RerouteDisplayBoardDelegate rerouteDisplayBoardHandler;
+        private SybeDorAlohaActivityReceiver.SaveTabDelegate saveTabHandler;
 
         /// <summary>
         /// Every accessor goes through ChangeHandler, so subscribers added or removed on different
         /// threads at the same moment are not lost or revived.
         /// </summary>
-        public event IBelriLio.LogMergedByMasterDelegate LogMergedByMasterEvent {
+        public event SybeDorAlohaActivityReceiver.LogMergedByMasterDelegate LogMergedByMasterEvent {
             add { ChangeHandler(ref logMergedByMasterHandler, value, true); }
             remove { ChangeHandler(ref logMergedByMasterHandler, value, false); }
         }
-        public event IBelriLio.LogOutDelegate LogOutEvent {
+        public event SybeDorAlohaActivityReceiver.LogOutDelegate LogOutEvent {
             add { ChangeHandler(ref logOutHandler, value, true); }
             remove { ChangeHandler(ref logOutHandler, value, false); }
         }
-        public event IBelriLio.MasterDownDelegate MasterDownEvent {
+        public event SybeDorAlohaActivityReceiver.MasterDownDelegate MasterDownEvent {
             add { ChangeHandler(ref masterDownHandler, value, true); }
             remove { ChangeHandler(ref masterDownHandler, value, false); }
         }
-        public event IBelriLio.ModifyItemDelegate ModifyItemEvent {
+        public event SybeDorAlohaActivityReceiver.ModifyItemDelegate ModifyItemEvent {
             add { ChangeHandler(ref modifyItemHandler, value, true); }
             remove { ChangeHandler(ref modifyItemHandler, value, false); }
         }
-        public event IBelriLio.NameOrderDelegate NameOrderEvent {
+        public event SybeDorAlohaActivityReceiver.NameOrderDelegate NameOrderEvent {
             add { ChangeHandler(ref nameOrderHandler, value, true); }
             remove { ChangeHandler(ref nameOrderHandler, value, false); }
         }
-        public event IBelriLio.OpenCheckDelegate OpenCheckEvent {
+        public event SybeDorAlohaActivityReceiver.OpenCheckDelegate OpenCheckEvent {
             add { ChangeHandler(ref openCheckHandler, value, true); }
             remove { ChangeHandler(ref openCheckHandler, value, false); }
         }
-        public event IBelriLio.OpenItemDelegate OpenItemEvent {
+        public event SybeDorAlohaActivityReceiver.OpenItemDelegate OpenItemEvent {
             add { ChangeHandler(ref openItemHandler, value, true); }
             remove { ChangeHandler(ref openItemHandler, value, false); }
         }
-        public event IBelriLio.OpenTableDelegate OpenTableEvent {
+        public event SybeDorAlohaActivityReceiver.OpenTableDelegate OpenTableEvent {
             add { ChangeHandler(ref openTableHandler, value, true); }
             remove { ChangeHandler(ref openTableHandler, value, false); }
         }
-        public event IBelriLio.OrderItemsDelegate OrderItemsEvent {
+        public event SybeDorAlohaActivityReceiver.OrderItemsDelegate OrderItemsEvent {
             add { ChangeHandler(ref orderItemsHandler, value, true); }
             remove { ChangeHandler(ref orderItemsHandler, value, false); }
         }
-        public event IBelriLio.PostDeleteCompDelegate PostDeleteCompEvent {
+        public event SybeDorAlohaActivityReceiver.PostDeleteCompDelegate PostDeleteCompEvent {
             add { ChangeHandler(ref postDeleteCompHandler, value, true); }
             remove { ChangeHandler(ref postDeleteCompHandler, value, false); }
         }
-        public event IBelriLio.PostDeleteItemsDelegate PostDeleteItemsEvent {
+        public event SybeDorAlohaActivityReceiver.PostDeleteItemsDelegate PostDeleteItemsEvent {
             add { ChangeHandler(ref postDeleteItemsHandler, value, true); }
             remove { ChangeHandler(ref postDeleteItemsHandler, value, false); }
         }
-        public event IBelriLio.PostDeletePromoDelegate PostDeletePromoEvent {
+        public event SybeDorAlohaActivityReceiver.PostDeletePromoDelegate PostDeletePromoEvent {
             add { ChangeHandler(ref postDeletePromoHandler, value, true); }
             remove { ChangeHandler(ref postDeletePromoHandler, value, false); }
         }
-        public event IBelriLio.PreModifyItemDelegate PreModifyItemEvent {
+        public event SybeDorAlohaActivityReceiver.PreModifyItemDelegate PreModifyItemEvent {
             add { ChangeHandler(ref preModifyItemHandler, value, true); }
             remove { ChangeHandler(ref preModifyItemHandler, value, false); }
         }
-        public event IBelriLio.PrintXMLDelegate PrintXMLEvent {
+        public event SybeDorAlohaActivityReceiver.PrintXMLDelegate PrintXMLEvent {
             add { ChangeHandler(ref printXmlHandler, value, true); }
             remove { ChangeHandler(ref printXmlHandler, value, false); }
         }
-        public event IBelriLio.ReassignCashDrawerDelegate ReassignCashDrawerEvent {
+        public event SybeDorAlohaActivityReceiver.ReassignCashDrawerDelegate ReassignCashDrawerEvent {
             add { ChangeHandler(ref reassignCashDrawerHandler, value, true); }
             remove { ChangeHandler(ref reassignCashDrawerHandler, value, false); }
         }
-        public event IBelriLio.ReopenCheckDelegate ReopenCheckEvent {
+        public event SybeDorAlohaActivityReceiver.ReopenCheckDelegate ReopenCheckEvent {
             add { ChangeHandler(ref reopenCheckHandler, value, true); }
             remove { ChangeHandler(ref reopenCheckHandler, value, false); }
         }
-        public event IBelriLio.RerouteDisplayBoardDelegate RerouteDisplayBoardEvent {
+        public event SybeDorAlohaActivityReceiver.RerouteDisplayBoardDelegate RerouteDisplayBoardEvent {
             add { ChangeHandler(ref rerouteDisplayBoardHandler, value, true); }
             remove { ChangeHandler(ref rerouteDisplayBoardHandler, value, false); }
         }
-        public event IBelriLio.SaveTabDelegate SaveTabEvent {
+        public event SybeDorAlohaActivityReceiver.SaveTabDelegate SaveTabEvent {
             add { ChangeHandler(ref saveTabHandler, value, true); }
             remove { ChangeHandler(ref saveTabHandler, value, false); }
         }

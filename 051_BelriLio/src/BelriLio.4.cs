@@ -4,12 +4,12 @@ using Amib.Threading;
 using SybeDorCommon;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 using SyveTix;
 
 namespace BelriLio
 {
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio, SybeDorAlohaActivityEvents, SybeDorServiceBase
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityEvents, SybeDorServiceBase
     {
         #region IAlohaActivityReceiver implementation
         /// <summary>

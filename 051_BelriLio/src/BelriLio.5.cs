@@ -2,11 +2,11 @@ using Amib.Threading;
 using System;
 using System.Runtime.CompilerServices;
 using TelteBex;
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 
 namespace BelriLio
 {
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio,  IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver,  SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
     {
         #region EventHandlers
 
@@ -31,7 +31,7 @@ namespace BelriLio
             // The server-side handler runs synchronously and before any subscriber is queued. If
             // it throws, the exception goes back to the caller and no subscriber hears of this
             // event.
-            ServerHandler.YI5ogVH7DJ
+            ServerHandler.ApplyPayment
               (termId
               ,ManagerId
               ,EmployeeId
@@ -93,7 +93,7 @@ namespace BelriLio
               , int PromotionId
               , int PromoId)
         {
-            ServerHandler.BNUoP4jaTL
+            ServerHandler.ApplyPromo
               (termId
               ,ManagerId
               ,EmployeeId
@@ -137,7 +137,7 @@ namespace BelriLio
               , int DrawerId
               , int IsPublic)
         {
-            ServerHandler.vJ8oK8U6nF
+            ServerHandler.AssignCashDrawer
               (termId
               ,EmployeeId
               ,DrawerId
@@ -175,7 +175,7 @@ namespace BelriLio
               , int TransactionType
               , int TransactionResult)
         {
-            ServerHandler.a7RopOtGVE
+            ServerHandler.AuthorizePayment
               (termId
               ,TableId
               ,CheckId
@@ -216,7 +216,7 @@ namespace BelriLio
               , int CheckId
               , int EntryId)
         {
-            ServerHandler.q5qoQGJNVY
+            ServerHandler.CancelAddItem
               (termId
               ,EmployeeId
               ,QueueId
@@ -257,7 +257,7 @@ namespace BelriLio
               , int JobcodeId
               , string JobName)
         {
-            ServerHandler.LO4ohxQ565
+            ServerHandler.ClockIn
               (termId
               ,EmployeeId
               ,EmpName
@@ -296,7 +296,7 @@ namespace BelriLio
               , int EmployeeId
               , string EmpName)
         {
-            ServerHandler.miJoLyu2qj
+            ServerHandler.ClockOut
               (termId
               ,EmployeeId
               ,EmpName);
@@ -330,7 +330,7 @@ namespace BelriLio
               , int TableId
               , int CheckId)
         {
-            ServerHandler.yKBoRYVwIj
+            ServerHandler.CloseCheck
               (termId
               ,EmployeeId
               ,QueueId
@@ -367,7 +367,7 @@ namespace BelriLio
               , int QueueId
               , int TableId)
         {
-            ServerHandler.SOAosMwA1u
+            ServerHandler.CloseTable
               (termId
               ,EmployeeId
               ,QueueId
@@ -408,7 +408,7 @@ namespace BelriLio
               , int DstTableId
               , int DstCheckId)
         {
-            ServerHandler.SXeojjlpxk
+            ServerHandler.CombineOrder
               (termId
               ,EmployeeId
               ,SrcQueueId
@@ -452,7 +452,7 @@ namespace BelriLio
               , int DrawerId
               , int IsPublic)
         {
-            ServerHandler.Xg6oTVEcaF
+            ServerHandler.DeassignCashDrawer
               (termId
               ,EmployeeId
               ,DrawerId
@@ -491,7 +491,7 @@ namespace BelriLio
               , int CompTypeId
               , int CompId)
         {
-            ServerHandler.Ktuo83wgPx
+            ServerHandler.DeleteComp
               (termId
               ,ManagerId
               ,EmployeeId
@@ -538,7 +538,7 @@ namespace BelriLio
               , int CheckId
               , int ReasonId)
         {
-            ServerHandler.IQyoF8Kb7a
+            ServerHandler.DeleteItems
               (termId
               ,ManagerId
               ,EmployeeId
@@ -579,7 +579,7 @@ namespace BelriLio
               , int CheckId
               , string LoyaltyCardNumber)
         {
-            ServerHandler.cKJoDsoiYJ
+            ServerHandler.DeleteLoyaltyMember
               (termId
               ,CheckId
               ,LoyaltyCardNumber);
@@ -617,7 +617,7 @@ namespace BelriLio
               , int TenderId
               , int PaymentId)
         {
-            ServerHandler.NK0o2xbRdp
+            ServerHandler.DeletePayment
               (termId
               ,ManagerId
               ,EmployeeId
@@ -664,7 +664,7 @@ namespace BelriLio
               , int PromotionId
               , int PromoId)
         {
-            ServerHandler.CldofmacAq
+            ServerHandler.DeletePromo
               (termId
               ,ManagerId
               ,EmployeeId
@@ -706,7 +706,7 @@ namespace BelriLio
         public void EndOfDay (int termId
               , bool IsMaster)
         {
-            ServerHandler.AswocGZHjo
+            ServerHandler.EndOfDay
               (termId
               ,IsMaster);
             // Event will be null if there are no subscribers

@@ -4,13 +4,13 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using TelteBex;
 using Newtonsoft.Json;
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 using System.Runtime.CompilerServices;
 using Amib.Threading;
 
 namespace BelriLio
 {
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio, IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
     {
         /// <summary>
         /// NoInlining keeps each notification method as its own frame when the JIT compiles it.
@@ -36,7 +36,7 @@ namespace BelriLio
                 {
                     // Every entry in an invocation list has the delegate's own type, so this cast
                     // always succeeds.
-                    IBelriLio.EventNotificationDelegate methodToCall = (IBelriLio.EventNotificationDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.EventNotificationDelegate methodToCall = (SybeDorAlohaActivityReceiver.EventNotificationDelegate)subscriber;
                     // Each subscriber gets its own work item, so a slow, blocked or failing
                     // subscriber holds up neither the others nor the terminal's call, which
                     // returns as soon as all items are queued. Workers may run in any order, so
@@ -61,7 +61,7 @@ namespace BelriLio
                 Delegate[] subscribers = fileServerHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.FileServerDelegate methodToCall = (IBelriLio.FileServerDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.FileServerDelegate methodToCall = (SybeDorAlohaActivityReceiver.FileServerDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, serverName), methodToCall);
                 }
             }
@@ -77,7 +77,7 @@ namespace BelriLio
                 Delegate[] subscribers = fileServerDownHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.FileServerDownDelegate methodToCall = (IBelriLio.FileServerDownDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.FileServerDownDelegate methodToCall = (SybeDorAlohaActivityReceiver.FileServerDownDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId), methodToCall);
                 }
             }
@@ -93,7 +93,7 @@ namespace BelriLio
                 Delegate[] subscribers = holdItemsHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.HoldItemsDelegate methodToCall = (IBelriLio.HoldItemsDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.HoldItemsDelegate methodToCall = (SybeDorAlohaActivityReceiver.HoldItemsDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, CheckId), methodToCall);
                 }
             }
@@ -109,7 +109,7 @@ namespace BelriLio
                 Delegate[] subscribers = iAmMasterHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.IAmMasterDelegate methodToCall = (IBelriLio.IAmMasterDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.IAmMasterDelegate methodToCall = (SybeDorAlohaActivityReceiver.IAmMasterDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId), methodToCall);
                 }
             }
@@ -125,7 +125,7 @@ namespace BelriLio
                 Delegate[] subscribers = initializationCompleteHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.InitializationCompleteDelegate methodToCall = (IBelriLio.InitializationCompleteDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.InitializationCompleteDelegate methodToCall = (SybeDorAlohaActivityReceiver.InitializationCompleteDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId), methodToCall);
                 }
             }
@@ -141,7 +141,7 @@ namespace BelriLio
                 Delegate[] subscribers = lockOrderHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.LockOrderDelegate methodToCall = (IBelriLio.LockOrderDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.LockOrderDelegate methodToCall = (SybeDorAlohaActivityReceiver.LockOrderDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, TableId), methodToCall);
                 }
             }
@@ -158,7 +158,7 @@ namespace BelriLio
                 Delegate[] subscribers = logInHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.LogInDelegate methodToCall = (IBelriLio.LogInDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.LogInDelegate methodToCall = (SybeDorAlohaActivityReceiver.LogInDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, Name), methodToCall);
                 }
             }
@@ -174,7 +174,7 @@ namespace BelriLio
                 Delegate[] subscribers = logMergedByMasterHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.LogMergedByMasterDelegate methodToCall = (IBelriLio.LogMergedByMasterDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.LogMergedByMasterDelegate methodToCall = (SybeDorAlohaActivityReceiver.LogMergedByMasterDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, MasterTermId, MergedTermId, FileServerName), methodToCall);
                 }
             }
@@ -190,7 +190,7 @@ namespace BelriLio
                 Delegate[] subscribers = logOutHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.LogOutDelegate methodToCall = (IBelriLio.LogOutDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.LogOutDelegate methodToCall = (SybeDorAlohaActivityReceiver.LogOutDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, Name), methodToCall);
                 }
             }
@@ -206,7 +206,7 @@ namespace BelriLio
                 Delegate[] subscribers = masterDownHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.MasterDownDelegate methodToCall = (IBelriLio.MasterDownDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.MasterDownDelegate methodToCall = (SybeDorAlohaActivityReceiver.MasterDownDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId), methodToCall);
                 }
             }
@@ -222,7 +222,7 @@ namespace BelriLio
                 Delegate[] subscribers = modifyItemHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.ModifyItemDelegate methodToCall = (IBelriLio.ModifyItemDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.ModifyItemDelegate methodToCall = (SybeDorAlohaActivityReceiver.ModifyItemDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, CheckId, EntryId), methodToCall);
                 }
             }
@@ -238,7 +238,7 @@ namespace BelriLio
                 Delegate[] subscribers = nameOrderHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.NameOrderDelegate methodToCall = (IBelriLio.NameOrderDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.NameOrderDelegate methodToCall = (SybeDorAlohaActivityReceiver.NameOrderDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, Name, CheckId), methodToCall);
                 }
             }
@@ -254,7 +254,7 @@ namespace BelriLio
                 Delegate[] subscribers = openCheckHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.OpenCheckDelegate methodToCall = (IBelriLio.OpenCheckDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.OpenCheckDelegate methodToCall = (SybeDorAlohaActivityReceiver.OpenCheckDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, CheckId), methodToCall);
                 }
             }
@@ -270,7 +270,7 @@ namespace BelriLio
                 Delegate[] subscribers = openItemHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.OpenItemDelegate methodToCall = (IBelriLio.OpenItemDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.OpenItemDelegate methodToCall = (SybeDorAlohaActivityReceiver.OpenItemDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, EntryId, ItemId, Description, Price), methodToCall);
                 }
             }
@@ -286,7 +286,7 @@ namespace BelriLio
                 Delegate[] subscribers = openTableHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.OpenTableDelegate methodToCall = (IBelriLio.OpenTableDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.OpenTableDelegate methodToCall = (SybeDorAlohaActivityReceiver.OpenTableDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, TableDefId, Name), methodToCall);
                 }
             }
@@ -302,7 +302,7 @@ namespace BelriLio
                 Delegate[] subscribers = orderItemsHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.OrderItemsDelegate methodToCall = (IBelriLio.OrderItemsDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.OrderItemsDelegate methodToCall = (SybeDorAlohaActivityReceiver.OrderItemsDelegate)subscriber;
                     threadPool.QueueWorkItem(callback => callback(termId, EmployeeId, QueueId, TableId, CheckId, ModeId), methodToCall);
                 }
             }
@@ -320,7 +320,7 @@ namespace BelriLio
                 Delegate[] subscribers = postDeleteCompHandler.GetInvocationList();
                 foreach (Delegate subscriber in subscribers)
                 {
-                    IBelriLio.PostDeleteCompDelegate methodToCall = (IBelriLio.PostDeleteCompDelegate)subscriber;
+                    SybeDorAlohaActivityReceiver.PostDeleteCompDelegate methodToCall = (SybeDorAlohaActivityReceiver.PostDeleteCompDelegate)subscriber;
                     // Eight values are captured here, and the subscriber delegate must take them
                     // in exactly this order.
                     threadPool.QueueWorkItem(callback => callback(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId), methodToCall);

@@ -41,7 +41,7 @@ namespace BelriLio
                     // The server handler runs synchronously before anything is queued. If it
                     // throws, the catch below logs it and no subscriber is notified of this
                     // update.
-                    ServerHandler.HandleItemAvailability(termId, itemId, itemCount, isAvailable);
+                    ServerHandler.ItemAvailability(termId, itemId, itemCount, isAvailable);
 
                     if (itemAvailabilityHandler != null)
                     {
@@ -84,7 +84,7 @@ namespace BelriLio
 
                 // Unlike ItemAvailability, there is no try here. An exception from the server
                 // handler reaches the caller, and no subscriber is queued.
-                ServerHandler.HandleOrderScreen_TableCheckSeatChanged(SourceTermId, ManagerId, EmployeeId, QueueId, TableId, CheckId, SeatNum);
+                ServerHandler.OrderScreenTableCheckSeatChanged(SourceTermId, ManagerId, EmployeeId, QueueId, TableId, CheckId, SeatNum);
                 if (orderScreenTableCheckSeatChangedHandler != null)
                 {
                     Debout.Write("Handling OrderScreen_TableCheckSeatChanged list");
@@ -121,7 +121,7 @@ namespace BelriLio
             // The server-side handler always sees the document first and may rewrite it. A null or
             // empty result cancels the print before any subscriber is called. This call is outside
             // any try, so its exceptions reach the caller.
-            xmlIn = ServerHandler.HandleServerXML(termId, FOHtype, xmlIn);
+            xmlIn = ServerHandler.PrintXML(termId, FOHtype, xmlIn);
             if (string.IsNullOrEmpty(xmlIn))
             {
                 logWriter.Write("PrintXMLEvent.ServerHandler got null return, canceling print");

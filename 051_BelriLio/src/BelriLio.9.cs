@@ -1,10 +1,10 @@
 using System;
 
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 
 namespace BelriLio {
-	public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio,
-		IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase {
+	public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver,
+		SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase {
 		#region Event Notifiers
 		/// <summary>
 		/// Holds one event's arguments so the same values can be handed to each subscriber in turn.

@@ -5,14 +5,14 @@ using Amib.Threading;
 
 using TelteBex;
 using SyveTix.Http;
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 
 namespace BelriLio
 {
     /// <summary>
     /// Receives point-of-sale activity and raises the matching events to subscribers.
     /// </summary>
-    public partial class BelriLio : MarshalByRefObject, IBelriLio.IBelriLio, IBelriLio.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
+    public partial class BelriLio : MarshalByRefObject, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver, SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents, SybeDorCommon.SybeDorServiceBase
     {
 #pragma warning disable 414
         private SmartThreadPool threadPool;

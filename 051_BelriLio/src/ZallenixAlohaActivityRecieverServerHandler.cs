@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SyveTix;
 using SyveTix.REST;
 using SyveTix.Http;
-using IBelriLio;
+using SybeDorAlohaActivityReceiver;
 using System.Net;
 using Newtonsoft.Json.Linq;
 using TelteBex;
@@ -17,7 +17,7 @@ namespace BelriLio
     /// route strings are what clients receive, so renaming either one changes the message contract.
     /// PrintXML is the only method that reads replies.
     /// </summary>
-    public class ZallenixAlohaActivityRecieverServerHandler : RESTRouterHandlerServer
+    public partial class ZallenixAlohaActivityRecieverServerHandler : RESTRouterHandlerServer
     {
         /// <summary>
         /// The clientFactory is passed to the base class. Nothing else is set up here, so all state

@@ -12,7 +12,7 @@ namespace AlveLin
     /// NoInlining, and this class implements the interfaces that the host calls into.
     /// </summary>
     [Guid("113DC0CE-90AD-488B-A770-AB95D656DE48")]
-    public class AlveLin : INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivity10, INTERCEPTACTIVITYLib.Zallenix.IActivityLicense
+    public class AlveLin : INTERCEPTACTIVITYLib.IInterceptAlohaActivity10, INTERCEPTACTIVITYLib.IActivityLicense
     {
         /// <summary>
         /// Static, so all instances share one log writer. It is created on first use of Debout
@@ -66,7 +66,7 @@ namespace AlveLin
 
             // Read once at construction. A later change to the setting is not seen until a new
             // instance is created.
-            _bohServerName = ZallenixSettings.Instance.OriginalBohServerName;
+            _bohServerName = AtgSettings.Instance.OriginalBohServerName;
             Debout.Write("Using Original Server {0}", _bohServerName);
         }
 
@@ -359,7 +359,7 @@ namespace AlveLin
 
         //**** NOT IMPLEMENTED ****
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void EventNotification(int EmployeeId, int TableId, INTERCEPTACTIVITYLib.Zallenix.ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification)
+        public void EventNotification(int EmployeeId, int TableId, INTERCEPTACTIVITYLib.ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification)
         {
         }
 

@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using Atg = INTERCEPTACTIVITYLib.Atg;
+using Atg = INTERCEPTACTIVITYLib;
 using Microsoft.Win32;
 using System.ComponentModel;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using System.Security.Principal;
 using System.Windows;
 using System.Windows.Threading;

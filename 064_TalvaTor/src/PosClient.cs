@@ -6,7 +6,7 @@ using System.Threading;
 using TelteBex;
 using AtgConnect;
 using AtgConnect.Helpers;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 using Dialogs;
 using Logging;

@@ -97,6 +97,7 @@ namespace SybeDorAlohaActivityReceiver
 		event OrderScreen_TableCheckSeatChangedDelegate OrderScreen_TableCheckSeatChangedEvent;
 	}
 
+#if LEFT_OUT_REPEAT // left out: these 26 delegates repeat the Delegates region of SybeDorAlohaActivityReceiver.cs, the copy that is built
 	/// <summary>
 	/// Delegates are marked Serializable, like the rest below, so they can be carried with
 	/// serialized objects that hold them.
@@ -190,6 +191,7 @@ namespace SybeDorAlohaActivityReceiver
 
 	[Serializable]
 	public delegate void HoldItemsDelegate(int termId, int EmployeeId, int QueueId, int TableId, int CheckId);
+#endif
 
 	[Serializable]
 	public delegate void InitializationCompleteDelegate(int termId);
@@ -237,8 +239,10 @@ namespace SybeDorAlohaActivityReceiver
 	[Serializable]
 	public delegate void PostDeleteItemsDelegate(int termId, int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int ReasonId);
 
+#if LEFT_OUT_REPEAT // left out: repeats PostDeletePromoDelegate of SybeDorAlohaActivityReceiver.cs, the copy that is built
 	[Serializable]
 	public delegate void PostDeletePromoDelegate(int termId, int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId);
+#endif
 
 	[Serializable]
 	public delegate void PreModifyItemDelegate(int termId, int EmployeeId, int QueueId, int TableId, int CheckId, int EntryId);

@@ -1,7 +1,5 @@
 using System;
 using Aloha;
-using Aloha.Activity;
-using Aloha.Data;
 using Aloha.Loyalty;
 
 #region SybeDorCustomCaller Implementation

@@ -181,6 +181,7 @@ namespace SybeDorAlohaActivityReceiver
                 theDelegate(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
         }
     }
+#if LEFT_OUT_REPEAT // left out: HoldItemsWrapper repeats the copy in SybeDorAlohaActivityReceiver.cs, which is built
     /// <summary>
     /// Relay for hold-items events. Its arguments match OpenCheckWrapper.
     /// </summary>
@@ -202,6 +203,7 @@ namespace SybeDorAlohaActivityReceiver
                 theDelegate(termId, EmployeeId, QueueId, TableId, CheckId);
         }
     }
+#endif
     /// <summary>
     /// Relay for order-items events. ModeId is forwarded as a plain int.
     /// </summary>
@@ -269,6 +271,7 @@ namespace SybeDorAlohaActivityReceiver
         }
     }
 
+#if LEFT_OUT_REPEAT // left out: DeletePromoWrapper, FileServerWrapper, FileServerDownWrapper and IAmMasterWrapper repeat the copies in SybeDorAlohaActivityReceiver.cs, which are built
     /// <summary>
     /// Relay for delete-promo events. PromotionId and PromoId are separate values, kept in this
     /// order.
@@ -357,6 +360,7 @@ namespace SybeDorAlohaActivityReceiver
                 theDelegate(termId);
         }
     }
+#endif
 
     /// <summary>
     /// Relay for master-down events. Only the terminal id is carried.
@@ -380,6 +384,7 @@ namespace SybeDorAlohaActivityReceiver
         }
     }
 
+#if LEFT_OUT_REPEAT // left out: LockOrderWrapper, EventNotificationWrapper and EndOfDayWrapper repeat the copies in SybeDorAlohaActivityReceiver.cs, which are built
     /// <summary>
     /// Relay for lock-order events. It carries the terminal and table ids.
     /// </summary>
@@ -446,6 +451,7 @@ namespace SybeDorAlohaActivityReceiver
                 theDelegate(termId, isMaster);
         }
     }
+#endif
 
     /// <summary>
     /// Relay for log-merged-by-master events. The order is the reporting terminal, then the master,

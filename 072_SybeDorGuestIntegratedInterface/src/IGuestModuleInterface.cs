@@ -1,4 +1,4 @@
-using ZallenixConnect;
+using AtgConnect;
 using TelteBex;
 
 namespace SybeDorGuestIntegratedInterface

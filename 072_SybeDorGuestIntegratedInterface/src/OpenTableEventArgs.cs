@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 
 namespace SybeDorGuestIntegratedInterface
 {

@@ -29,7 +29,7 @@ namespace SybeDorPayPalServer
         /// line2 and state default to an empty string when missing. postalCode is never read here,
         /// so it stays null and is not serialized.
         /// </summary>
-        public static Address Load(TelteBex.ZallenixSetting settings)
+        public static Address Load(TelteBex.AtgSetting settings)
         {
             Address a = new Address();
 

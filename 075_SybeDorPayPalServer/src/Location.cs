@@ -61,7 +61,7 @@ namespace SybeDorPayPalServer
 		/// The address comes from a nested "address" setting and is loaded even for mobile
 		/// locations. latitude, longitude, availability and displayMessage are not validated.
 		/// </summary>
-		public static Location Load(TelteBex.ZallenixSetting cfg)
+		public static Location Load(TelteBex.AtgSetting cfg)
 		{
 			var l = new Location();
 

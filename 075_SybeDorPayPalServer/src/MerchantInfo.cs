@@ -24,7 +24,7 @@ namespace SybeDorPayPalServer
 		/// loaded first. Fax and website default to empty strings, which are still serialized
 		/// because only null is skipped.
 		/// </summary>
-		public static MerchantInfo Load(TelteBex.ZallenixSetting cfg, Location l)
+		public static MerchantInfo Load(TelteBex.AtgSetting cfg, Location l)
 		{
 			var m = new MerchantInfo();
 			// The same Address instance is shared with the location, so changing one changes the

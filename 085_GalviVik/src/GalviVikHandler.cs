@@ -94,7 +94,7 @@ namespace GalviVik
 #endregion
 
 #region REST Action
-        [RESTHandler(@"^/Term/(\d+)/Action/(.+)$", RESTHandlerAttribute.MethodType.Get)]
+        [RESTHandler(@"^/Term/(\d+)/Action/(.+)$", RESTHandlerAttribute.MethodType.GET)]
         public RESTResponse HandleAction(HttpRequest req, string termIdStr, string actionNameRaw)
         {
             Debout.Write("GET Action received termIdStr:{0}, actionNameUrl:{1}", termIdStr, actionNameRaw);
@@ -104,7 +104,7 @@ namespace GalviVik
 #endregion
 
 #region REST Input
-        [RESTHandler(@"^/Term/(\d+)/Input/(.+)$", RESTHandlerAttribute.MethodType.Post)]
+        [RESTHandler(@"^/Term/(\d+)/Input/(.+)$", RESTHandlerAttribute.MethodType.POST)]
         public RESTResponse HandleInput(HttpRequest req, string termIdStr, string inputNameRaw)
         {
             Debout.Write("POST Input received termIdStr:{0}, inputNameUrl:{1}", termIdStr, inputNameRaw);
@@ -114,7 +114,7 @@ namespace GalviVik
 #endregion
 
 #region REST Resources
-        [RESTHandler(@"^/Term/(\d+)/Resources/(.+)$", RESTHandlerAttribute.MethodType.Get)]
+        [RESTHandler(@"^/Term/(\d+)/Resources/(.+)$", RESTHandlerAttribute.MethodType.GET)]
         public RESTResponse HandleResources(HttpRequest req, string termIdStr, string resourceNameRaw)
         {
             Debout.Write("GET Resources received termIdStr:{0}, resource:{1}", termIdStr, resourceNameRaw);

@@ -43,75 +43,75 @@ namespace AlviNor
     [DllImport("kernel32.dll", SetLastError = true)]
     private static extern int CloseHandle(IntPtr hObject);
 
-    public static AlohaFOHLib.Zallenix.IARadRit GetARadRit()
+    public static AlohaFOHLib.IARadRit GetARadRit()
     {
       // Every interface served by CARadApiClass is licensed with RadApiLicenseString. The Fenvivia*
       // coclasses use AlohaLicenseString, and peripherals use PeripheralLicense. Keep each coclass
       // paired with its key when adding methods.
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.IARadRit, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IARadRit, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.IARadApi7 GetARadApi7()
+    public static AlohaFOHLib.IARadApi7 GetARadApi7()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.IARadApi7, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi7, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.SybeDorAlohaBusinessObjects GetZallenixObjects()
+    public static AlohaFOHLib.SybeDorAlohaBusinessObjects GetZallenixObjects()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.SybeDorAlohaBusinessObjects, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorAlohaBusinessObjects, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.FenviviaFuncs GetFenviviaFuncs()
+    public static AlohaFOHLib.FenviviaFuncs GetFenviviaFuncs()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.FenviviaFuncs, AlohaFOHLib.Zallenix.FenviviaFuncsClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaFuncs, AlohaFOHLib.FenviviaFuncsClass>(AlohaLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.IFenviviaFuncs12 GetFenviviaFuncs12()
+    public static AlohaFOHLib.IFenviviaFuncs12 GetFenviviaFuncs12()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.IFenviviaFuncs12, AlohaFOHLib.Zallenix.FenviviaFuncsClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IFenviviaFuncs12, AlohaFOHLib.FenviviaFuncsClass>(AlohaLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.IARadFenviviaFuncs23 GetARadFenviviaFuncs23()
+    public static AlohaFOHLib.IARadFenviviaFuncs23 GetARadFenviviaFuncs23()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.IARadFenviviaFuncs23, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IARadFenviviaFuncs23, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.SybeDorFenviviaHelper GetZallenixFenviviaHelper()
+    public static AlohaFOHLib.SybeDorFenviviaHelper GetZallenixFenviviaHelper()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.SybeDorFenviviaHelper, AlohaFOHLib.Zallenix.CARadApiClass>(RadApiLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.SybeDorFenviviaHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
     }
 
-    public static AlohaFOHLib.Zallenix.FenviviaEnum GetFenviviaEnum()
+    public static AlohaFOHLib.FenviviaEnum GetFenviviaEnum()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.FenviviaEnum, AlohaFOHLib.Zallenix.FenviviaEnumClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaEnum, AlohaFOHLib.FenviviaEnumClass>(AlohaLicenseString);
     }
 
     /// <summary>
     /// License up and create a new FenviviaDepot object
     /// </summary>
     /// <returns></returns>
-    public static AlohaFOHLib.Zallenix.FenviviaDepot GetFenviviaDepot()
+    public static AlohaFOHLib.FenviviaDepot GetFenviviaDepot()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.FenviviaDepot,AlohaFOHLib.Zallenix.FenviviaDepotClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaDepot,AlohaFOHLib.FenviviaDepotClass>(AlohaLicenseString);
     }
 
     /// <summary>
     /// License up and create a new InterceptAlohaPeripherals object
     /// </summary>
     /// <returns></returns>
-    public static AlohaFOHLib.Zallenix.InterceptAlohaPeripherals GetInterceptPeripherals()
+    public static AlohaFOHLib.InterceptAlohaPeripherals GetInterceptPeripherals()
     {
       // Peripheral interception is the only object created with PeripheralLicense.
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.InterceptAlohaPeripherals, AlohaFOHLib.Zallenix.InterceptAlohaPeripheralsClass>(PeripheralLicense);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.InterceptAlohaPeripherals, AlohaFOHLib.InterceptAlohaPeripheralsClass>(PeripheralLicense);
     }
 
     /// <summary>
     /// License up and create a new FenviviaPrinter object
     /// </summary>
     /// <returns></returns>
-    public static AlohaFOHLib.Zallenix.FenviviaPrinter GetFenviviaPrinter()
+    public static AlohaFOHLib.FenviviaPrinter GetFenviviaPrinter()
     {
-      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Zallenix.FenviviaPrinter, AlohaFOHLib.Zallenix.FenviviaPrinterClass>(AlohaLicenseString);
+      return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaPrinter, AlohaFOHLib.FenviviaPrinterClass>(AlohaLicenseString);
     }
 
     /// <summary>

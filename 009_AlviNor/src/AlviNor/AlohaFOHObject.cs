@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AlviNor.Messages;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 
 
@@ -11,7 +11,7 @@ namespace AlviNor
     /// Listener handed to the till's peripheral interceptor; each scan is forwarded to one
     /// subscriber chosen at registration.
     /// </summary>
-    public class BarcodeListener : AlohaFOHLib.Atg.IInterceptBarcode
+    public class BarcodeListener : AlohaFOHLib.IInterceptBarcode
     {
         public string CreaterName { get; set; }
         public string BarcodeData { get; private set; }

@@ -96,9 +96,9 @@ namespace AlviNor
 			try
 			{
                 string serverToConnect = string.Empty;
-                if (!string.IsNullOrEmpty(ZallenixSettings.Instance.BohServerName))
+                if (!string.IsNullOrEmpty(AtgSettings.Instance.BohServerName))
                 {
-                    serverToConnect = ZallenixSettings.Instance.ServerAddress; 
+                    serverToConnect = AtgSettings.Instance.ServerAddress; 
                 }
                 else
                 {
@@ -219,7 +219,7 @@ namespace AlviNor
 			Debout.Write(LogSeverityLevel.Debug, ".....................................");
 
 		    // Subscription items whose presence on a check counts as a card being on it.
-		    _subscriptionItemCollection = ZallenixSettings.Instance.GetClientSubscriptionItems("Kobie", "BRARETECStubSubscription");
+		    _subscriptionItemCollection = AtgSettings.Instance.GetClientSubscriptionItems("Kobie", "BRARETECStubSubscription");
 
 			// The CE processor's events are hooked up before monitoring starts, so no response is
 			// missed.
@@ -423,7 +423,7 @@ namespace AlviNor
 				// After a void, the check gets a new POS transaction id before a new assign.
 				if (sessionData.TransactionState == TransactionState.Void)
 				{
-					sessionData.POSTransactionID = GetLoyaltySession().GetNewPOSTransactionID(ZallenixSettings.Instance.TermNum, checkId);
+					sessionData.POSTransactionID = GetLoyaltySession().GetNewPOSTransactionID(AtgSettings.Instance.TermNum, checkId);
 				}
 				sessionData.CheckInformation = checkInformation;
 				SetSessionOnCheck(checkId, sessionData);
@@ -451,7 +451,7 @@ namespace AlviNor
 						// The card attribute and open item are written only after approval, so
 						// GetAccountNumberFromCheck stays empty for rejected cards.
 						SetCardAttributeOnCheck(checkId, AssignMessageObj.CardNumber);
-						SetOpenItemOnCheck(ZallenixSettings.Instance.TermNum, checkId, AssignMessageObj.CardNumber, seatNum, 0);
+						SetOpenItemOnCheck(AtgSettings.Instance.TermNum, checkId, AssignMessageObj.CardNumber, seatNum, 0);
 					}
 					else
 					{
@@ -460,7 +460,7 @@ namespace AlviNor
 						Debout.Write(LogSeverityLevel.Debug, "SendLoyaltyAssignRequest, response->" + szMessage);
 
 						// delete the card if there is still an entry on the check!
-						ResetDataOnCheckIfCardEntryIsDeleted(checkId, ZallenixSettings.Instance.TermNum, LoggedInEmpId);
+						ResetDataOnCheckIfCardEntryIsDeleted(checkId, AtgSettings.Instance.TermNum, LoggedInEmpId);
 						ShowMessageOnAloha(szMessage);
 					}
 				}
@@ -490,7 +490,7 @@ namespace AlviNor
 			var sessionData = GetSessionFromCheck(checkId);
 			var assignMessage = new AssignMessage();
 
-			return SendAssignMessage(ZallenixSettings.Instance.TermNum, checkId, cardNumber, LoggedInEmpId, sessionData, out assignMessage);
+			return SendAssignMessage(AtgSettings.Instance.TermNum, checkId, cardNumber, LoggedInEmpId, sessionData, out assignMessage);
 		}
 
 		/// <summary>
@@ -655,7 +655,7 @@ namespace AlviNor
 
 		public int GetOpenItemId()
 		{
-			return ZallenixSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
+			return AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
 		}
 
 		/// <summary>
@@ -679,7 +679,7 @@ namespace AlviNor
 			var sessionData = GetSessionFromCheck(terminalId, checkIdValue);
 
 			// verify special message entry forthe main entry
-			var itemId1 = ZallenixSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
+			var itemId1 = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
 			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, itemId1);
 
 			// With no session the special message counts as present, so only the item checks
@@ -750,7 +750,7 @@ namespace AlviNor
 				_alohaFOHObj.SetDataOnCheck(checkIdValue, "braretec_account", "");
 
 			}
-			var itemId1 = ZallenixSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
+			var itemId1 = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
 			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, itemId1);
 			if (isItemFound)
 			{
@@ -808,7 +808,7 @@ namespace AlviNor
 			_transparentDialog = new TransparentDialog(_AlohaRect);
 			_transparentDialog.Show();
 			TryActivateNewCardUsingAssign(checkId, seatNum, subscriptionItem, cardNumber);
-			var activationSpec = ZallenixSettings.Instance.ActivationSpec;
+			var activationSpec = AtgSettings.Instance.ActivationSpec;
 			if (activationSpec == 1)
 			{
 				_transparentDialog.Close();
@@ -862,7 +862,7 @@ namespace AlviNor
 				return;
 			}
 			// delete the card if there is still an entry on the check!
-			ResetDataOnCheckIfCardEntryIsDeleted(_loyaltyActivationData.CheckId, ZallenixSettings.Instance.TermNum, LoggedInEmpId);
+			ResetDataOnCheckIfCardEntryIsDeleted(_loyaltyActivationData.CheckId, AtgSettings.Instance.TermNum, LoggedInEmpId);
 			if (LoyaltyActivationMessage == null || string.IsNullOrEmpty(LoyaltyActivationMessage.ResponseText))
 			{
 				ShowMessageOnAloha("Card couldn't be activated at this time.");
@@ -1020,7 +1020,7 @@ namespace AlviNor
 			try
 			{
 				var sessionData = GetSessionFromCheck(_loyaltyActivationData.CheckId);
-				var termId = ZallenixSettings.Instance.TermNum;
+				var termId = AtgSettings.Instance.TermNum;
 				var transactionId = GetLoyaltySession().GetNewTransactionId(termId, _loyaltyActivationData.CheckId);
 				// Same rule as assign: a voided session gets a new POS transaction id, and
 				// otherwise the stored one is reused.
@@ -1147,7 +1147,7 @@ namespace AlviNor
 			{
 				int itemMsg;
 				int splMsgEntryId;
-				if (_alohaFOHObj.SetItemWithData(ZallenixSettings.Instance.TermNum, checkIdValue, subscriptionItem.ItemId, subscriptionItem.Amount, cardNumber, seatNum, out itemMsg, out splMsgEntryId))
+				if (_alohaFOHObj.SetItemWithData(AtgSettings.Instance.TermNum, checkIdValue, subscriptionItem.ItemId, subscriptionItem.Amount, cardNumber, seatNum, out itemMsg, out splMsgEntryId))
 				{
 					SetCardAttributeOnCheck(checkIdValue, cardNumber);
 					SessionData sessionData = GetSessionFromCheck(checkIdValue);
@@ -1180,7 +1180,7 @@ namespace AlviNor
 
 		public SessionData GetSessionFromCheck(int checkId)
 		{
-			return GetSessionFromCheck(ZallenixSettings.Instance.TermNum, checkId);
+			return GetSessionFromCheck(AtgSettings.Instance.TermNum, checkId);
 		}
 
 		/// <summary>
@@ -1335,7 +1335,7 @@ namespace AlviNor
 		{
 			try
 			{
-				var retVal = SendProcessRequest(checkId, ZallenixSettings.Instance.TermNum, LoggedInEmpId);
+				var retVal = SendProcessRequest(checkId, AtgSettings.Instance.TermNum, LoggedInEmpId);
 				if (!retVal)
 				{
 					ShowMessageOnAloha(ProcessMessageObj.ResponseText);
@@ -1581,7 +1581,7 @@ namespace AlviNor
 			{
 				if (_promoList.Count < 1)
 				{
-					_promoList = ZallenixSettings.Instance.GetClientPromos("Kobie");
+					_promoList = AtgSettings.Instance.GetClientPromos("Kobie");
 				}
 
 				if (_promoList != null)
@@ -1917,7 +1917,7 @@ namespace AlviNor
 					{
 						GetLoyaltySession().SetActivationDataState(sessionData.CardNumber, ActivationState.Confirmed);
 					}
-					_alohaFOHObj.AddCheckInfo(ZallenixSettings.Instance.TermNum, checkId, CheckInfoAttribute, sessionData.CardNumber);
+					_alohaFOHObj.AddCheckInfo(AtgSettings.Instance.TermNum, checkId, CheckInfoAttribute, sessionData.CardNumber);
 				}
 				//track checkclose transaction also closeness
 				sessionData.TransactionState = TransactionState.Close;
@@ -2062,7 +2062,7 @@ namespace AlviNor
 						}
 						else
 						{
-							SetOpenItemOnCheck(ZallenixSettings.Instance.TermNum, checkId, cardNumber, seatNum, -activationData.Amount);
+							SetOpenItemOnCheck(AtgSettings.Instance.TermNum, checkId, cardNumber, seatNum, -activationData.Amount);
 							return true;
 						}
 					}
@@ -2077,7 +2077,7 @@ namespace AlviNor
 
 		public int SendVoidLoyalty(int checkId, string originalTransactionId)
 		{
-			return SendVoidLoyalty(checkId, originalTransactionId, ZallenixSettings.Instance.TermNum);
+			return SendVoidLoyalty(checkId, originalTransactionId, AtgSettings.Instance.TermNum);
 		}
 
 		/// <summary>
@@ -2191,7 +2191,7 @@ namespace AlviNor
 		{
 			get
 			{
-			  return ZallenixSettings.Instance.AlohaIniSettings.GetStringValue("UnitNumber");
+			  return AtgSettings.Instance.AlohaIniSettings.GetStringValue("UnitNumber");
 			}
 		}
 
@@ -2200,7 +2200,7 @@ namespace AlviNor
 			get
 			{
 				// base 10 integer id
-				return Convert.ToString(ZallenixSettings.Instance.TermNum);
+				return Convert.ToString(AtgSettings.Instance.TermNum);
 			}
 		}
 
@@ -2239,7 +2239,7 @@ namespace AlviNor
 		/// </summary>
 		private string CE_GetNewPOSTransactionID(int checkId)
 		{
-			var PosStationID = Convert.ToString(ZallenixSettings.Instance.TermNum);
+			var PosStationID = Convert.ToString(AtgSettings.Instance.TermNum);
 			var transactionTime = DateTime.Now.ToString("HHmmss");
 			if (PosStationID.Length > 2)
 			{
@@ -3220,7 +3220,7 @@ namespace AlviNor
 			// Raised around the FOH call so that the promo-delete notification this triggers is
 			// seen as self-initiated and CE_DeletePromo skips the void-lock request.
 			_weInitiated = true;
-			_alohaFOHObj.DeletePromo(ZallenixSettings.Instance.TermNum, employeeId, checkId, checkEntryId);
+			_alohaFOHObj.DeletePromo(AtgSettings.Instance.TermNum, employeeId, checkId, checkEntryId);
 			_weInitiated = false;
 		}
 

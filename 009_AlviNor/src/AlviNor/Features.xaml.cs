@@ -12,7 +12,7 @@ using INTERCEPTACTIVITYLib;
 
 using TelteBex;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 #region BRARETEC Loyalty
 using AlviNor;
 #endregion

@@ -72,10 +72,10 @@ namespace AlviNor
             switch (inputTypeValue)
             {
                 case InputType.IT_LOYALTYACTIVATION:
-                    subscriptionItemList =ZallenixSettings.Instance.GetClientSubscriptionItems("Kobie", "BRARETECStubSubscription");
+                    subscriptionItemList =AtgSettings.Instance.GetClientSubscriptionItems("Kobie", "BRARETECStubSubscription");
                     break;
                 case InputType.IT_RENEWCARD:
-                    subscriptionItemList = ZallenixSettings.Instance.GetClientRenewSubscriptionItems("Kobie", "BRARETECStubSubscription");
+                    subscriptionItemList = AtgSettings.Instance.GetClientRenewSubscriptionItems("Kobie", "BRARETECStubSubscription");
                     break;
             }
           

@@ -4,7 +4,7 @@ namespace AlviNor
     /// Receives swiped cards from the Aloha peripheral intercept and raises OnNotifyMagCardEvent
     /// only for accounts this loyalty program accepts.
     /// </summary>
-    public class MagCardListener : AlohaFOHLib.Atg.IInterceptMagcard
+    public class MagCardListener : AlohaFOHLib.IInterceptMagcard
     {
         public string CreaterName { get; set; }
         private string AccountNumber;
@@ -67,7 +67,7 @@ namespace AlviNor
                     //the class will raise an Event for a magcard to be processed
                     interceptMagcard.OnNotifyMagCardEvent = new MagCardValueReceive(eventMagCardValueReceive);
                     //Register with InterceptMagcard for Magcard which will call InterceptAlohaPeripherals with our Class
-                    AlohaFOHLib.Atg.InterceptAlohaPeripherals IAIP = AlohaFOHFactory.GetInterceptPeripherals();
+                    AlohaFOHLib.InterceptAlohaPeripherals IAIP = AlohaFOHFactory.GetInterceptPeripherals();
                     // From this point the Aloha side may call InterceptMagcard on this instance.
                     IAIP.RegisterMagcardInterceptor(interceptMagcard);
                     atgLogger.Write(TelteBex.LogSeverityLevel.Debug,
@@ -104,7 +104,7 @@ namespace AlviNor
                 if (interceptMagcard != null)
                 {
                     interceptMagcard.OnNotifyMagCardEvent = null;
-                    AlohaFOHLib.Atg.InterceptAlohaPeripherals IAIP = AlohaFOHFactory.GetInterceptPeripherals();
+                    AlohaFOHLib.InterceptAlohaPeripherals IAIP = AlohaFOHFactory.GetInterceptPeripherals();
                     IAIP.ReleaseMagcardInterceptor(interceptMagcard);
                     atgLogger.Write(TelteBex.LogSeverityLevel.Debug,
                                     "UnRegisterMagCardClass, unregistered the MagcardListener,{0}",

@@ -357,7 +357,7 @@ namespace LorroVel
 				
 			    BaseMessagePackage package = new BaseMessagePackage(baseMessage);
 				
-				BraretecDataStorage.Update(key, package, ZallenixSettings.Instance.TermNum);
+				BraretecDataStorage.Update(key, package, AtgSettings.Instance.TermNum);
 				return;
 			}
 
@@ -926,7 +926,7 @@ namespace LorroVel
         {
             if (!_initialized) {
                 try {
-                    ZallenixSetting ceNode = ZallenixSettings.Instance.GetSettingByKey("ZallenixLoyalty");
+                    AtgSetting ceNode = AtgSettings.Instance.GetSettingByKey("ZallenixLoyalty");
                     ceNode = ceNode.GetSettingByKey("LoyaltyProviders");
                     ceNode = ceNode.GetSettingByKey("BRARETEC");
                     ceNode = ceNode.GetSettingByKey("Client");
@@ -941,7 +941,7 @@ namespace LorroVel
                 
                 // The stored codes are loaded before the BackOnline handler is attached, so a
                 // replay triggered by the connection always sees them.
-                BraretecDataStorage.LoadFile(Path.Combine(ZallenixSettings.Instance.ExtDataDir, "CEStorage.xml"), ZallenixSettings.Instance.TermNum);
+                BraretecDataStorage.LoadFile(Path.Combine(AtgSettings.Instance.ExtDataDir, "CEStorage.xml"), AtgSettings.Instance.TermNum);
     		    BraretecCeService.BackOnline += new ProcessorConnection<IBraretecCeProcessor>.BackOnlineEventHandler(BackOnlineHandler);
                 BraretecCeService.WentOffline += new ProcessorConnection<IBraretecCeProcessor>.WentOfflineEventHandler(WentOfflineHandler);
 

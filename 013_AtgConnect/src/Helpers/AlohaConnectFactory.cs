@@ -1,5 +1,5 @@
 using System;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect.Services;
 

@@ -1,4 +1,4 @@
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using SyveTix;
 using System;
@@ -601,7 +601,7 @@ namespace AtgConnect.Helpers
             private static CompType GetDepot(int id)
             {
                 // Only the first object of the result is converted; an empty result yields null.
-                FenviviaEnum fenviviaEnum = (FenviviaEnum)AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)AlohaFOHLib.Atg.ObjectId.COMP, id);
+                FenviviaEnum fenviviaEnum = (FenviviaEnum)AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)AlohaFOHLib.ObjectId.COMP, id);
                 foreach (FenviviaObject compObject in fenviviaEnum)
                 {
                     return GetCompType(compObject, ValueLoader.Default);

@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Timers;
 using Aloha;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect.Helpers
 {

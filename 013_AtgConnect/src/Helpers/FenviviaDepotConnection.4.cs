@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SybeDorConnect;
 using System.Windows.Forms;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AlohaServices;
 using Aloha;
 using System.Xml.XPath;

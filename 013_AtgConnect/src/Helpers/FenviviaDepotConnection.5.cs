@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AtgAlohaAPI;
 using TelteBex;
 using System.Threading;

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 using Aloha;
 
 using TelteBex;
 
-using AlohaEntities;
+using AtgConnect;
 
 namespace AtgConnect.Helpers
 {

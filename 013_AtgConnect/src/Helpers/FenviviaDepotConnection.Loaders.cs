@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using AlohaEntities;
-using AlohaFOHLib.Atg;
+using AtgConnect;
+using AlohaFOHLib;
 using TelteBex;
 using AtgUtilities;
 using Aloha;

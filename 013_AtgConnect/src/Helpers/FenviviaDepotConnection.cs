@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Diagnostics;
-using AlohaEntities;
+using AtgConnect;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 
 namespace AtgConnect.Helpers

@@ -1,5 +1,5 @@
-using AlohaEntities;
-using AlohaFOHLib.Atg;
+using AtgConnect;
+using AlohaFOHLib;
 using TelteBex;
 using System;
 using System.Collections.Generic;

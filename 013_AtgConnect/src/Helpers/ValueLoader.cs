@@ -86,12 +86,12 @@ namespace AtgConnect.Helpers
 
 
 
-        int IValueLoader.GetLongVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        int IValueLoader.GetLongVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return CanLoad(key) ? GetLongVal(obj, key) : 0;
         }
 
-        int IValueLoader.GetLongVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        int IValueLoader.GetLongVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             return CanLoad(key) ? GetLongVal(obj, key, logError) : 0;
         }
@@ -100,27 +100,27 @@ namespace AtgConnect.Helpers
         /// A filtered-out key gives null, while a failed read gives an empty string, so callers can
         /// tell them apart.
         /// </summary>
-        string IValueLoader.GetStringVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        string IValueLoader.GetStringVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return CanLoad(key) ? GetStringVal(obj, key) : null;
         }
 
-        string IValueLoader.GetStringVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        string IValueLoader.GetStringVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             return CanLoad(key) ? GetStringVal(obj, key, logError) : null;
         }
 
-        bool IValueLoader.GetBoolVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        bool IValueLoader.GetBoolVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return CanLoad(key) ? GetBoolVal(obj, key) : false;
         }
 
-        bool IValueLoader.GetBoolOrDefaultVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool defaultValue)
+        bool IValueLoader.GetBoolOrDefaultVal(AlohaFOHLib.FenviviaObject obj, string key, bool defaultValue)
         {
             return CanLoad(key) ? GetBoolOrDefaultVal(obj, key, defaultValue) : defaultValue;
         }
 
-        double IValueLoader.GetDoubleVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        double IValueLoader.GetDoubleVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return CanLoad(key) ? GetDoubleVal(obj, key) : 0.0;
         }
@@ -128,12 +128,12 @@ namespace AtgConnect.Helpers
         /// <summary>
         /// These static readers skip the column filter and log failures by default.
         /// </summary>
-        public static int GetLongVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        public static int GetLongVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return GetLongVal(obj, key, true);
         }
 
-        public static int GetLongVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        public static int GetLongVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             try
             {
@@ -150,12 +150,12 @@ namespace AtgConnect.Helpers
             return 0;
         }
 
-        public static string GetStringVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        public static string GetStringVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return GetStringVal(obj, key, true);
         }
 
-        public static string GetStringVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        public static string GetStringVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             try
             {
@@ -173,12 +173,12 @@ namespace AtgConnect.Helpers
             return string.Empty;
         }
 
-        public static bool GetBoolVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        public static bool GetBoolVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return GetBoolVal(obj, key, true);
         }
 
-        public static bool GetBoolVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        public static bool GetBoolVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             return GetBoolOrDefaultVal(obj, key, false, logError);
         }
@@ -186,11 +186,11 @@ namespace AtgConnect.Helpers
         /// <summary>
         /// Unlike the other readers, this overload does not log by default.
         /// </summary>
-        public static bool GetBoolOrDefaultVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool defaultValue)
+        public static bool GetBoolOrDefaultVal(AlohaFOHLib.FenviviaObject obj, string key, bool defaultValue)
         {
             return GetBoolOrDefaultVal(obj, key, defaultValue, false);
         }
-        public static bool GetBoolOrDefaultVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool defaultValue, bool logError)
+        public static bool GetBoolOrDefaultVal(AlohaFOHLib.FenviviaObject obj, string key, bool defaultValue, bool logError)
         {
             try
             {
@@ -208,12 +208,12 @@ namespace AtgConnect.Helpers
             return defaultValue;
         }
 
-        public static double GetDoubleVal(AlohaFOHLib.Atg.FenviviaObject obj, string key)
+        public static double GetDoubleVal(AlohaFOHLib.FenviviaObject obj, string key)
         {
             return GetDoubleVal(obj, key, true);
         }
 
-        public static double GetDoubleVal(AlohaFOHLib.Atg.FenviviaObject obj, string key, bool logError)
+        public static double GetDoubleVal(AlohaFOHLib.FenviviaObject obj, string key, bool logError)
         {
             try
             {

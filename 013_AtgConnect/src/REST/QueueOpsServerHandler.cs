@@ -1,6 +1,6 @@
 using SyveTix.Http;
 using SyveTix.REST;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -1,6 +1,6 @@
 using SyveTix.Http;
 using SyveTix.REST;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using System.Runtime.InteropServices;
 
 namespace AtgConnect.REST

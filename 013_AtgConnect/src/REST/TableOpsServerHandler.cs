@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using SyveTix.Http;
 using SyveTix.REST;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Collections.Specialized;

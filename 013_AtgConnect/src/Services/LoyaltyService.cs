@@ -2,7 +2,7 @@ using System;
 using Aloha.Loyalty;
 using AtgConnect.Serialization;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace AtgConnect.Services
 {

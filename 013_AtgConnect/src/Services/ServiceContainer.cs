@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AtgConnect.Serialization;
 
 namespace AtgConnect.Services

@@ -66,7 +66,7 @@ namespace TalbeZo.UserControls
             // vm.AlohaEntities; otherwise the property is read from the view model itself.
             if (string.IsNullOrEmpty(dataTypeVM.ViewModelProp))
             {
-                var prop = typeof(ZallenixConnect.IAlohaEntities).GetProperty(dataTypeVM.DataMember);
+                var prop = typeof(AtgConnect.IAlohaEntities).GetProperty(dataTypeVM.DataMember);
                 if (prop == null)
                 {
                     return;

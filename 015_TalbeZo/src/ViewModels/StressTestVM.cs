@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Threading;
 using System.Diagnostics;
 
-using ZallenixConnect;
+using AtgConnect;
 using TalbeZo.Commands;
 using TalbeZo.UserControls;
 using ZallenixUX;
@@ -83,7 +83,7 @@ namespace TalbeZo.ViewModels
                 // Status and IsEnabled both require the connection to be online and the client
                 // ready, so the version is read only when the client exists.
                 if (IsEnabled)
-                    return "Online " + _AlohaEntities.Client.ZallenixInfo.ProductVersion.ToString();
+                    return "Online " + _AlohaEntities.Client.AtgInfo.ProductVersion.ToString();
                 return "Offline";
             }
         }

@@ -1,6 +1,6 @@
 using System;
 using ZallenixUX;
-using ZallenixConnect;
+using AtgConnect;
 
 namespace TalbeZo.ViewModels
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using ZallenixConnect;
+using AtgConnect;
 using TelteBex;
 
 namespace RenvaVia.Presenters

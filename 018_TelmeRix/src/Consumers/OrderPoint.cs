@@ -17,7 +17,7 @@ namespace TelmeRix.Consumers
         private readonly OrderPointRestService _orderPointServer;
         private readonly OrderPointOrderTracker _tracker = new OrderPointOrderTracker();
 
-        public OrderPoint(int displayId, int termId, ZallenixRestServer server, HttpProducerFactory producer, ILoginTracker loginTracker, IDisplayBoardRouter router, ILogWriter debout)
+        public OrderPoint(int displayId, int termId, AtgRestServer server, HttpProducerFactory producer, ILoginTracker loginTracker, IDisplayBoardRouter router, ILogWriter debout)
             : base(router, debout)
         {
             _displayId = displayId;

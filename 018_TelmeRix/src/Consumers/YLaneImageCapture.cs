@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
 using TelmeRix.Data;
 
@@ -64,7 +64,7 @@ namespace TelmeRix.Consumers
         {
             var image = ExtractImage(response);
             EncryptAndStoreImage(image, checkId);
-            _screenRefresher.ZallenixRefreshDisplay(_termId, checkId);
+            _screenRefresher.AtgRefreshDisplay(_termId, checkId);
         }
 
         private void EncryptAndStoreImage(string imageData, int checkId)

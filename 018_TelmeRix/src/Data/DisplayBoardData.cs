@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 using TelteBex;
 using TelteBex.Config.DisplayBoards;

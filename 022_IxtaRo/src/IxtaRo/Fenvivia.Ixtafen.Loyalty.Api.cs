@@ -17,5 +17,5 @@ namespace IxtaRo
     /// <summary>
     /// Callback that checks a comp type's serial number and reports the result as an int.
     /// </summary>
-    public delegate int GetCompSerialNumberValid(ZallenixConnect.CompType data);
+    public delegate int GetCompSerialNumberValid(AtgConnect.CompType data);
 }

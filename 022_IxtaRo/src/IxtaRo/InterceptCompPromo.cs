@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using AtgConnect;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 
 

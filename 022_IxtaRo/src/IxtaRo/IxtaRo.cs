@@ -295,7 +295,7 @@ namespace IxtaRo
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeServer()
         {
-            this.restServer = SyveTix.REST.AtgRestServer.Initialize(AtgRestServerLocation.BOH);
+            this.restServer = SyveTix.REST.AtgRestServer.Initialize(ZallenixRestServerLocation.BOH);
             HttpProducerFactoryBase clientFactory = new HttpProducerFactory(this.log);
             var dataVerifier = new LoyaltyDataVerifier(this.loyaltyInternal, this.alohaEntities, AtgSettings.Instance.TermNum);
             this.loyaltyHandler = new AtgEnterpriseLoyaltyServerHandler(clientFactory, AtgSettings.Instance.TermNum.ToString(), dataVerifier);
@@ -352,7 +352,7 @@ namespace IxtaRo
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void StartOfflineTimer(SybeDorTimer offlineTimer, LoyaltyConnectionManager loyaltyConnection)
+        private static void StartOfflineTimer(AtgTimer offlineTimer, LoyaltyConnectionManager loyaltyConnection)
         {
             offlineTimer.TimerEvent += loyaltyConnection.TryToReconnect;
             offlineTimer.Start();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect;
 using AtgConnect.Serialization;
@@ -329,7 +329,7 @@ namespace LoyaltyIntegration
         {
             log.WriteFunctionStart("DeleteCard", checkId, employeeId, approval, cardId);
             // Deletes a single member by card number only. The name is left empty.
-            AlohaFOHLib.Atg.LoyaltyMemberInfo[] toDelete = new[] { new AlohaFOHLib.Atg.LoyaltyMemberInfo() { CardNumber = cardId, Name = string.Empty } };
+            AlohaFOHLib.LoyaltyMemberInfo[] toDelete = new[] { new AlohaFOHLib.LoyaltyMemberInfo() { CardNumber = cardId, Name = string.Empty } };
 
             log.Write("Preparing to call loyaltyHelper4.DeleteLoyaltyMemberFromCheck({0}, {1}, 1, ref toDelete)", terminalId, checkId);
             try

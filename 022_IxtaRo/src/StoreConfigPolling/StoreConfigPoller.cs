@@ -26,7 +26,7 @@ namespace StoreConfigPolling
         /// <summary>
         /// Timer that calls syncing with loyalty server.
         /// </summary>
-        private SybeDorTimer loyaltyServerPollTimer;
+        private AtgTimer loyaltyServerPollTimer;
 
         /// <summary>
         /// Last obtained loyalty server configuration.

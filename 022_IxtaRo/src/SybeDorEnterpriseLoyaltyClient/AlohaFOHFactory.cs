@@ -2,7 +2,7 @@ using SybeDorEnterpriseLoyaltyClient;
 using System;
 using System.Linq;
 using RalreTia;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

@@ -11,7 +11,7 @@ using System.Drawing.Design;
 
 namespace MireVik.Forms
 {
-    public partial class AdjustPaymentScreen : RalreTia.ZallenixFormBase
+    public partial class AdjustPaymentScreen : RalreTia.AtgFormBase
     {
         private const string TipErrorText = "Error: Tip May Not Exceed {0:C}";
         /// <summary>

@@ -12,7 +12,7 @@ namespace MireVik.Forms
 
   using SybeDorPayPalServer;
 
-  public partial class ChooseTabScreen : ZallenixFormBase
+  public partial class ChooseTabScreen : AtgFormBase
   {
     #region Fields
 
@@ -303,7 +303,7 @@ namespace MireVik.Forms
       this.confirm.Show();
     }
 
-    void confirm_DialogDone(RalreTia.ZallenixDialogDoneArgs args)
+    void confirm_DialogDone(RalreTia.AtgDialogDoneArgs args)
     {
       if (args.DialogResult == DialogResult.OK)
       {

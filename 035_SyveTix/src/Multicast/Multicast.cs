@@ -53,7 +53,7 @@ namespace SyveTix.Multicast
             {
                 throw new ObjectDisposedException("MulticastReciever is disposed");
             }
-            IPAddresses = AtgNetworkUtils.GetLocalIPAddresses();
+            IPAddresses = MulticastSender<T>.GetInterfaceAddresses();
 
             // A second Start while the threads exist does not add more.
             if (_workerThreads.Count == 0)
@@ -97,7 +97,9 @@ namespace SyveTix.Multicast
                         return;
                     }
                     IPAddress multicastaddress = IPAddress.Parse(MulticastSender<T>.MulticastIPAddress);
-                    IPEndPoint localep = new IPEndPoint(localAddress, Port);
+                    // Bound to any address: on Linux a socket bound to a unicast address gets no
+                    // multicast; the group is joined on localAddress's interface only.
+                    IPEndPoint localep = new IPEndPoint(IPAddress.Any, Port);
 
                     // Address reuse lets the sender and receiver of this process, and other
                     // processes, bind the same port.
@@ -207,7 +209,18 @@ namespace SyveTix.Multicast
         /// Receivers join this same group through MulticastSender&lt;T&gt;.MulticastIPAddress, so
         /// both sides always use one address.
         /// </summary>
-        internal const string MulticastIPAddress = "230.134.226.241";
+        public static string MulticastIPAddress = "230.134.226.241";
+
+        /// <summary>
+        /// The one local address senders and receivers of T work on; null for all of this
+        /// machine's addresses.
+        /// </summary>
+        public static string InterfaceAddress;
+
+        internal static List<IPAddress> GetInterfaceAddresses()
+        {
+            return InterfaceAddress != null ? new List<IPAddress> { IPAddress.Parse(InterfaceAddress) } : AtgNetworkUtils.GetLocalIPAddresses();
+        }
 
         private readonly ILogWriter _debout;
         private readonly List<Thread> _workerThreads;
@@ -243,7 +256,7 @@ namespace SyveTix.Multicast
             {
                 throw new ObjectDisposedException("MulticastSender is disposed");
             }
-            IPAddresses = AtgNetworkUtils.GetLocalIPAddresses();
+            IPAddresses = GetInterfaceAddresses();
 
             if (_workerThreads.Count == 0)
             {
@@ -290,8 +303,9 @@ namespace SyveTix.Multicast
                     IPEndPoint localep = new IPEndPoint(localAddress, Port);
 
                     udpclient.Client.Bind(localep);
-                    // Joined on the default interface, while the socket is bound to localAddress.
-                    udpclient.JoinMulticastGroup(multicastAddress);
+                    udpclient.JoinMulticastGroup(multicastAddress, localAddress);
+                    // Sends leave through the interface of localAddress, not the default route's.
+                    udpclient.Client.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastInterface, localAddress.GetAddressBytes());
 
                     IterationTimer sendTimer = new IterationTimer(SendTimeout);
 

@@ -19,7 +19,7 @@ namespace SyveTix.REST
 	{
 		public static int PingTimeoutSeconds = 5;
 		private IHttpConsumer _consumer;
-		private SybeDorTimer _emitter;
+		private AtgTimer _emitter;
 
 		private ILogWriter Debout = new NullLogWriter();
 
@@ -31,7 +31,7 @@ namespace SyveTix.REST
 			Handlers = new RESTHandlerCollection();
 		}
 
-		public AtgRestRouter(IHttpConsumer consumer, ILogWriter debout, SybeDorTimer emitter)
+		public AtgRestRouter(IHttpConsumer consumer, ILogWriter debout, AtgTimer emitter)
 			: this()
 		{
 			_consumer = consumer;

@@ -12,7 +12,7 @@ namespace SyveTix.REST
 	{
 		private const int PublishDelay = 3000;
 
-		public AtgRestServerLocation ServerLocation { get; private set; }
+		public ZallenixRestServerLocation ServerLocation { get; private set; }
 
 		public IHttpConsumer Consumer { get; private set; }
 
@@ -20,6 +20,11 @@ namespace SyveTix.REST
 
 		private readonly ILogWriter Debout;
 		public static int MulitcastDiscoveryPort = 45888;
+		/// <summary>
+		/// The one local address the REST server listens on and discovery sends and receives on;
+		/// null for all of this machine's addresses.
+		/// </summary>
+		public static string LocalAddress;
 		private MulticastSender<RESTServerDiscovery> _discoverySender;
 
 		#region JSON Serialization
@@ -29,12 +34,13 @@ namespace SyveTix.REST
 
 		static AtgRestServer()
 		{
-			// the discovery port stays fixed at 45888
+			// the discovery port, multicast group and local interface can come from the settings
 			if (AtgSettings.Instance.ContainsSettingKey("AlohaTransactionGateway"))
 			{
-				// This reads a port value but throws it away; MulitcastDiscoveryPort keeps its
-				// default.
-				AtgSettings.Instance.GetSettingByKey("AlohaTransactionGateway").GetIntValue("RestDiscoveryPort.port", 45888);
+				var line = AtgSettings.Instance.GetSettingByKey("AlohaTransactionGateway");
+				MulitcastDiscoveryPort = line.GetIntValue("RestDiscoveryPort.port", 45888);
+				MulticastSender<RESTServerDiscovery>.MulticastIPAddress = line.GetStringValue("RestDiscoveryPort.group", MulticastSender<RESTServerDiscovery>.MulticastIPAddress);
+				LocalAddress = MulticastSender<RESTServerDiscovery>.InterfaceAddress = line.GetStringValue("RestDiscoveryPort.interface", null);
 			}
 
 			// Both serializers emit compact JSON; they differ only in whether $id/$ref reference
@@ -55,7 +61,7 @@ namespace SyveTix.REST
 
 		public static AtgRestServer Instance { get; private set; }
 
-		private AtgRestServer(AtgRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, SybeDorTimer emitter)
+		private AtgRestServer(ZallenixRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, AtgTimer emitter)
 		{
 			// basic constructor code -no fancy pants
 			ServerLocation = serverLocation;
@@ -65,20 +71,20 @@ namespace SyveTix.REST
 			DiscoverySender = discoverySender;
 		}
 
-		public static AtgRestServer Initialize(AtgRestServerLocation serverLocation)
+		public static AtgRestServer Initialize(ZallenixRestServerLocation serverLocation)
 		{
 			var debout = DeboutWriter.ProvideLogWriter("AtgRestServer", "DEBOUT.AtgRestServer");
 			return Initialize(serverLocation, debout);
 		}
 
-		private static AtgRestServer Initialize(AtgRestServerLocation serverLocation, ILogWriter debout)
+		private static AtgRestServer Initialize(ZallenixRestServerLocation serverLocation, ILogWriter debout)
 		{
 			debout.WriteFunctionStart("Initialize", serverLocation, debout);
 			try
 			{
 				// Client has no default port, so it must come in through InitializeClient with an
 				// explicit port.
-				if (serverLocation == AtgRestServerLocation.Client)
+				if (serverLocation == ZallenixRestServerLocation.Client)
 				{
 					throw new ArgumentException("Client not a valid value without port!", "serverLocation");
 				}
@@ -86,10 +92,14 @@ namespace SyveTix.REST
 				int port;
 				switch (serverLocation)
 				{
-					case AtgRestServerLocation.AtgMainService:
+					case ZallenixRestServerLocation.ZallenixMainService:
+					case ZallenixRestServerLocation.BOH:
+					case ZallenixRestServerLocation.EQL_Local:
 						port = 8889;
 						break;
-					case AtgRestServerLocation.AtgFenviviaProcess:
+					case ZallenixRestServerLocation.ZallenixFenviviaProcess:
+					case ZallenixRestServerLocation.LocalInstallationOnly:
+					case ZallenixRestServerLocation.AlohaTransport:
 						port = 8887;
 						break;
 					default:
@@ -102,12 +112,12 @@ namespace SyveTix.REST
 					var line = AtgSettings.Instance.GetSettingByKey("AlohaTransactionGateway");
 					var confPortStr = serverLocation + "Port";
 					// The setting key is the enum name plus "Port.port". For example,
-					// AtgMainService reads "AtgMainServicePort.port", and falls back to 8889 if it
+					// ZallenixMainService reads "ZallenixMainServicePort.port", and falls back to 8889 if it
 					// is absent.
 					port = line.GetIntValue(confPortStr + ".port", port);
 				}
 
-				var consumer = new HttpConsumer(port, debout);
+				var consumer = new HttpConsumer(LocalAddress ?? "+", port, debout);
 
 				// The null sender makes DiscoverySender create the default multicast sender lazily
 				// on first use.
@@ -126,14 +136,14 @@ namespace SyveTix.REST
 			return Instance;
 		}
 
-		public static AtgRestServer Initialize(AtgRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender)
+		public static AtgRestServer Initialize(ZallenixRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender)
 		{
 			var debout = DeboutWriter.ProvideLogWriter("AtgRestServer", "DEBOUT.AtgRestServer");
 
 			return Initialize(serverLocation, consumer, discoverySender, debout, new AtgTimer(debout, new TimeSpan(0, 0, AtgRestRouter.PingTimeoutSeconds)));
 		}
 
-		public static AtgRestServer Initialize(AtgRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, SybeDorTimer emitter)
+		public static AtgRestServer Initialize(ZallenixRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, AtgTimer emitter)
 		{
 			debout.WriteFunctionStart("Initialize");
 
@@ -169,9 +179,9 @@ namespace SyveTix.REST
 			try
 			{
 				//this is a client - NO discvoery sender
-				var consumer = new HttpConsumer(port, debout);
+				var consumer = new HttpConsumer(LocalAddress ?? "+", port, debout);
 
-				InitalizeBase(AtgRestServerLocation.Client, consumer, null, debout, new AtgTimer(debout, new TimeSpan(0, 0, AtgRestRouter.PingTimeoutSeconds)));
+				InitalizeBase(ZallenixRestServerLocation.Client, consumer, null, debout, new AtgTimer(debout, new TimeSpan(0, 0, AtgRestRouter.PingTimeoutSeconds)));
 			}
 			catch (Exception e)
 			{
@@ -186,7 +196,7 @@ namespace SyveTix.REST
 			return Instance;
 		}
 
-		private static void InitalizeBase(AtgRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, SybeDorTimer emitter)
+		private static void InitalizeBase(ZallenixRestServerLocation serverLocation, IHttpConsumer consumer, MulticastSender<RESTServerDiscovery> discoverySender, ILogWriter debout, AtgTimer emitter)
 		{
 			debout.WriteFunctionStart("InitalizeBase");
 

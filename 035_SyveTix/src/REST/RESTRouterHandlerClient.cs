@@ -139,7 +139,7 @@ namespace SyveTix.REST
         /// <param name="methodConsumer"></param>
         /// <param name="emitter"></param>
         /// <returns></returns>
-        public override bool RegisterWithRouter(IHttpConsumer methodConsumer, SybeDorTimer emitter)
+        public override bool RegisterWithRouter(IHttpConsumer methodConsumer, AtgTimer emitter)
         {
             Debout.WriteFunctionStart("RESTRouterHandlerClient.RegisterWithRouter", methodConsumer, emitter);
             try

@@ -31,10 +31,10 @@ namespace SyveTix.REST
         private readonly Dictionary<string, int> _failedConnectionCount = new Dictionary<string, int>();
         private static SmartThreadPool _eventPool;
 
-        private TelteBex.SybeDorTimer _emitter;
+        private TelteBex.AtgTimer _emitter;
 
 
-        public virtual bool RegisterWithRouter(IHttpConsumer methodConsumer, SybeDorTimer emitter)
+        public virtual bool RegisterWithRouter(IHttpConsumer methodConsumer, AtgTimer emitter)
         {
             _emitter = emitter;
             _emitter.TimerEvent += new TimerEventHandler(EventClientMaintance);

@@ -3,9 +3,9 @@ using System.Windows.Forms;
 using System.Linq;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TaldeTra.Commands;
 
 namespace TaldeTra
@@ -59,7 +59,7 @@ namespace TaldeTra
                 // The open item ID comes from the TeamCard settings. If an item with this ID
                 // appears in the current local state, the member is unassigned and the comp check
                 // below is skipped.
-                var teamCardOpenItemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard")
+                var teamCardOpenItemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard")
                     .GetIntValue("OpenItemId");
 
                 // Check if the item that was deleted was the team card open item
@@ -70,7 +70,7 @@ namespace TaldeTra
                 }
                 else // else if the comp is still there but its dependency for an entry was deleted
                 {
-                    var teamCardCompId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+                    var teamCardCompId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
 
                     // SingleOrDefault throws when two comps share the TeamCard comp type. The
                     // outer catch then logs it and nothing is deleted.
@@ -145,7 +145,7 @@ namespace TaldeTra
         /// </summary>
         private void HandleModifyComp(int checkId, int compId)
         {
-            var teamCardCompId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+            var teamCardCompId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
             var teamCardComp = m_AlohaPosClient.GetCheckComps(checkId).SingleOrDefault(c => c.CompType.Id == teamCardCompId);
 
             if (teamCardComp != null)
@@ -212,7 +212,7 @@ namespace TaldeTra
         /// </summary>
         private void HandleModifyPromo(int checkId, int promoId)
         {
-            var teamCardCompId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+            var teamCardCompId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
             var teamCardComp = m_AlohaPosClient.GetCheckComps(checkId).SingleOrDefault(c => c.CompType.Id == teamCardCompId);
 
             if (teamCardComp != null)

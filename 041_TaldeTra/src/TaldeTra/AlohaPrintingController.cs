@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Linq;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
 using System.IO;
 
@@ -32,7 +32,7 @@ namespace TaldeTra
 
             // C:\LOCALDIR
             var localDirectory = Environment.GetEnvironmentVariable("LOCALDIR");
-            var setting = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Printing");
+            var setting = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Printing");
             var relativePath = setting != null ? setting.GetStringValue("StoreDirectory", "TeamCardPrinting") : "TeamCardPrinting";
 
             m_PrintingStorePath = Path.Combine(localDirectory, relativePath);
@@ -85,7 +85,7 @@ namespace TaldeTra
                 return xmlIn;
 
             // We need to cache the printer data only if a loyalty card item has been added to the check
-            var teamCardOpenItemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
+            var teamCardOpenItemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
             var entries = m_AlohaPosClient.GetCheckEntries(checkId);
             var isTeamCardCheckOpen = entries.Any(e => e.Itemdata != null && e.Itemdata.Id == teamCardOpenItemId);
 

@@ -12,8 +12,8 @@ namespace TaldeTra
     /// </summary>
     public class AlohaViewsController
     {
-        private ZallenixFormBase m_ActiveForm;
-        public ZallenixFormBase ActiveForm
+        private AtgFormBase m_ActiveForm;
+        public AtgFormBase ActiveForm
         {
             get { return m_ActiveForm; }
         }
@@ -22,11 +22,11 @@ namespace TaldeTra
         /// Each setting falls back to the form's current value, so a partial Forms setting changes
         /// only the keys it contains.
         /// </summary>
-        public void ShowForm(ZallenixFormBase form)
+        public void ShowForm(AtgFormBase form)
         {
             Debout.Log.Write("AlohaViewsController: ShowForm");
 
-            var formSettings = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
+            var formSettings = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
             if (formSettings != null)
             {
                 form.ForeColor = formSettings.GetColorValue("ForeColor", Control.DefaultForeColor);
@@ -58,13 +58,13 @@ namespace TaldeTra
             m_ActiveForm = null;
         }
 
-        private ZallenixMessageBoxOptions GetMessageBoxOptions(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+        private AtgMessageBoxOptions GetMessageBoxOptions(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
         {
             var messageForeColor = Control.DefaultForeColor;
             var messageBackColor = Control.DefaultBackColor;
 
             // Get the message box forecolor and backcolor
-            var formSettings = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
+            var formSettings = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
             if (formSettings != null)
             {
                 messageForeColor = formSettings.GetColorValue("ForeColor", messageForeColor);
@@ -73,14 +73,14 @@ namespace TaldeTra
 
             // Message boxes use the same Forms colours as ShowForm, but their position is not
             // changed.
-            return new ZallenixMessageBoxOptions(messageBackColor.ToArgb(),
+            return new AtgMessageBoxOptions(messageBackColor.ToArgb(),
                 messageForeColor.ToArgb(), string.Empty, message1, message2, message3, message4, message5);
         }
 
-        public ZallenixMessageBox CreateMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+        public AtgMessageBox CreateMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
         {
             var messageBoxOptions = GetMessageBoxOptions(message1, message2, message3, message4, message5);
-            return new ZallenixMessageBox(messageBoxOptions, Debout.Log);
+            return new AtgMessageBox(messageBoxOptions, Debout.Log);
         }
 
         public ZallenixConfirmDlg CreateConfirmationMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)

@@ -5,7 +5,7 @@ using SyvaTix;
 using TaldeTra.Configuration;
 using TaldeTra.Pos;
 using TaldeTra.StoreAndForward;
-using ZallenixConnect;
+using AtgConnect;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
@@ -53,7 +53,7 @@ namespace TaldeTra
 			// being set.
 			var tempDirectory = System.Environment.GetEnvironmentVariable("LOCALDIR");
 		    var sfClientSetting
-		        = ZallenixSettings.Instance
+		        = AtgSettings.Instance
                     .GetClientServiceProviderSetting("TeamCard")
                     .GetSettingByKey("StoreAndForward");
 		    // If the TeamCard provider has no StoreAndForward setting, or that setting lacks

@@ -12,7 +12,7 @@ namespace DraroTia
         /// </summary>
         private List<Func<bool>> WaitingActions = new List<Func<bool>>();
 
-        private SybeDorTimer emitter;
+        private AtgTimer emitter;
         private ILogWriter debout;
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace DraroTia
         {
         }
 
-        public AttributeWaitQueue(ILogWriter d, SybeDorTimer e)
+        public AttributeWaitQueue(ILogWriter d, AtgTimer e)
         {
             debout = d;
             emitter = e;

@@ -17,7 +17,7 @@ namespace DraroTia
 	/// <summary>
 	/// Default class for AtgWaitlist
 	/// </summary>
-	[AtgRemoteSingleton("AtgWaitlist.rem", "AtgWaitlist")]
+	[ZallenixRemoteSingleton("AtgWaitlist.rem", "AtgWaitlist")]
 	public class DraroTia : MarshalByRefObject
 	{
 		/// <summary>

@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IDraroTia;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using SybeDorAlohaActivityReceiver;
 using System.ServiceModel;
 using SybeDorLoyaltyServerInterface;
@@ -216,7 +217,7 @@ namespace DraroTia
           // Each line is added as the same open item at zero price. The first failure stops the
           // method, so no size line follows a failed name line.
           result = checkOps.AddOpenItem(GetItem(alohaEntities), textLine, 0, 0, out positionId);
-          if (result.Code != ZallenixResult.Codes.Success)
+          if (result.Code != AtgConnect.ErrorCodes.ErrorCode.Success)
             return debout.WriteFunctionReturningCustom("GMDebug", "AddOpenItemsToCheck", result);
         }
 
@@ -380,7 +381,7 @@ namespace DraroTia
 
 
     OrderMode mode;
-    ZallenixConnect.OrderMode GetOrderMode(IAlohaEntities entities)
+    AtgConnect.OrderMode GetOrderMode(IAlohaEntities entities)
     {
       debout.WriteFunctionStart("GMDebug", "GetOrderMode");
       try
@@ -522,7 +523,7 @@ namespace DraroTia
           // The plugin setting chooses the loyalty path. When it is on, the card goes through the
           // loyalty client on port 7780; otherwise it is assigned as an eFreq member directly on
           // the check.
-          var plugins = ZallenixSettings.Instance.GetSettingByKey("ZallenixPlugIns");
+          var plugins = AtgSettings.Instance.GetSettingByKey("ZallenixPlugIns");
 
           if (plugins.GetBoolValue("TalleNoFreqLoyalty", false))
           {
@@ -588,7 +589,7 @@ namespace DraroTia
           debout.WriteCustom("GMDebug", "empOps == null -> {0}", empOps == null);
           debout.WriteCustom("GMDebug", "Result Code: {0}", result.Code);
 
-          if (result.Code != ZallenixResult.Codes.Success)
+          if (result.Code != AtgConnect.ErrorCodes.ErrorCode.Success)
             return;
 
           int count = 0;
@@ -747,7 +748,7 @@ namespace DraroTia
         {
           Boolean isOpen;
           ZallenixResult results = termOps.IsTableOpen(tableDef, out isOpen);
-          if (results.Code == ZallenixResult.Codes.Success)
+          if (results.Code == AtgConnect.ErrorCodes.ErrorCode.Success)
             return debout.WriteFunctionReturning("IsThisTableAlreadyOpen", isOpen);
           else
             debout.Write(LogSeverityLevel.Error, "Error while checking if table is open: {0}", results.Message);

@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
 using System.ServiceModel;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using TelteBex;
 
 namespace DraroTia

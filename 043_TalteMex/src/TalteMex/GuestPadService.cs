@@ -59,7 +59,7 @@ namespace TalteMex
             public const bool BUILD_ENCRYPTED = false;
             public const bool BUILD_HTTPS = true;
         }
-        public GuestPadService(ILogWriter d, ZallenixSetting settings)
+        public GuestPadService(ILogWriter d, AtgSetting settings)
         {
             debout = d;
             LoadSettings(settings);
@@ -124,7 +124,7 @@ namespace TalteMex
             }
             return debout.WriteFunctionReturning("GetApplicationID", id);
         }
-        private void LoadSettings(ZallenixSetting s)
+        private void LoadSettings(AtgSetting s)
         {
             //--------------- Load properties
             applicationId = GetApplicationID();

@@ -31,15 +31,15 @@ namespace AlohaComInterop
         /// resolved when it is compiled rather than inside its caller.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.IARadApi7 GetRadApi()  // Get IARadApi
+        public static AlohaFOHLib.IARadApi7 GetRadApi()  // Get IARadApi
         {
-            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IARadApi7, AlohaFOHLib.Atg.CARadApiClass>(radApiLicenseKey);
+            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IARadApi7, AlohaFOHLib.CARadApiClass>(radApiLicenseKey);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.FenviviaFuncs GetFenviviaFuncs()      // Get FenviviaFuncs
+        public static AlohaFOHLib.FenviviaFuncs GetFenviviaFuncs()      // Get FenviviaFuncs
         {
-            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.FenviviaFuncs, AlohaFOHLib.Atg.FenviviaFuncsClass>(fenviviaLicenseKey);
+            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaFuncs, AlohaFOHLib.FenviviaFuncsClass>(fenviviaLicenseKey);
         }
 
         /// <summary>
@@ -47,28 +47,28 @@ namespace AlohaComInterop
         /// differs.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.IFenviviaFuncs12 GetFenviviaFuncs12()   // Get IFenviviaFuncs12
+        public static AlohaFOHLib.IFenviviaFuncs12 GetFenviviaFuncs12()   // Get IFenviviaFuncs12
         {
-            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.IFenviviaFuncs12, AlohaFOHLib.Atg.FenviviaFuncsClass>(fenviviaLicenseKey);
+            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.IFenviviaFuncs12, AlohaFOHLib.FenviviaFuncsClass>(fenviviaLicenseKey);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.FenviviaEnum CreateFenviviaEnum()       // Create FenviviaEnum
+        public static AlohaFOHLib.FenviviaEnum CreateFenviviaEnum()       // Create FenviviaEnum
         {
             // Built with new and no license key, unlike the other getters.
-            return new AlohaFOHLib.Atg.FenviviaEnumClass();
+            return new AlohaFOHLib.FenviviaEnumClass();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.FenviviaDepot GetFenviviaDepot()      // Get FenviviaDepot
+        public static AlohaFOHLib.FenviviaDepot GetFenviviaDepot()      // Get FenviviaDepot
         {
-            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.FenviviaDepot, AlohaFOHLib.Atg.FenviviaDepotClass>(fenviviaLicenseKey);
+            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.FenviviaDepot, AlohaFOHLib.FenviviaDepotClass>(fenviviaLicenseKey);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static AlohaFOHLib.Atg.InterceptAlohaPeripherals GetPeripherals()  // Get InterceptAlohaPeripherals
+        public static AlohaFOHLib.InterceptAlohaPeripherals GetPeripherals()  // Get InterceptAlohaPeripherals
         {
-            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.InterceptAlohaPeripherals, AlohaFOHLib.Atg.InterceptAlohaPeripheralsClass>(peripheralsLicenseKey);
+            return TelteBex.ComUtils.GetLicensedComObject<AlohaFOHLib.InterceptAlohaPeripherals, AlohaFOHLib.InterceptAlohaPeripheralsClass>(peripheralsLicenseKey);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AlohaComInterop;
 

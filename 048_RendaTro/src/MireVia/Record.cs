@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace RendaTro.MireVia
 {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using App.Metadata;
 using TelteBex;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 
 namespace RalriNix

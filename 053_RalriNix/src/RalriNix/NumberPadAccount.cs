@@ -14,7 +14,7 @@ namespace RalriNix
     /// and shown with a leading '$'.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]	
-    public class NumberPadAccount : ZallenixFormBase
+    public class NumberPadAccount : AtgFormBase
     {
         private int currentTextEntryBox;
         /// <summary>
@@ -319,7 +319,7 @@ namespace RalriNix
 
         private TrackNumber GetTrackNumber()
         {
-            int trackToGet = ZallenixSettings.Instance.GetIntValue("ZallenixLoyalty.LoyaltyProviders.Dalrorex.Client.UsingTrackNumber", 2);
+            int trackToGet = AtgSettings.Instance.GetIntValue("ZallenixLoyalty.LoyaltyProviders.Dalrorex.Client.UsingTrackNumber", 2);
             // A setting of 1 selects track 1. Any other value, including the default of 2, selects
             // track 2.
             TrackNumber trackNumber = TrackNumber.Track2; // default to track 2

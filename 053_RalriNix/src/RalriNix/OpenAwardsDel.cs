@@ -7,4 +7,4 @@ namespace RalriNix;
 /// <summary>
 /// Customer comes before checkId here, while SettleAwardDel takes the same pair in reverse order.
 /// </summary>
-public delegate void OpenAwardsDel(DalrorexCustomer customer, string checkId, ZallenixDialogOptions opts);
+public delegate void OpenAwardsDel(DalrorexCustomer customer, string checkId, AtgDialogOptions opts);

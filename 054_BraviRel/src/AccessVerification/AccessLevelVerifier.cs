@@ -116,7 +116,7 @@ namespace AccessVerification
 					bool checkResult;
 					AtgResult atgResult = managerOps.HasAccessLevelForFunction( GetFunctionType(), out checkResult );
 
-					if( atgResult.Code != AtgResultCodes.ResultOk || !checkResult )
+					if( atgResult.Code != AtgConnect.ErrorCodes.ErrorCode.Success || !checkResult )
 					{
 						return VerificationResult.Failure;
 					}
@@ -230,7 +230,7 @@ namespace AccessVerification
             {
                 bool checkResult;
                 AtgResult atgResult = employeeOps.HasAccessLevelForFunction(requiredFunction, out checkResult);
-                if (atgResult.Code != AtgResultCodes.ResultOk)
+                if (atgResult.Code != AtgConnect.ErrorCodes.ErrorCode.Success)
                 {
                     GetLogWriter().Write("EmployeeHasAccessLevelForFunction: {0}", atgResult.Message);
                     return false;

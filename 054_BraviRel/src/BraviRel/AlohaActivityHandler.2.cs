@@ -1,11 +1,11 @@
-using INTERCEPTACTIVITYLib.Zallenix;
+using INTERCEPTACTIVITYLib;
 using System;
 using System.Linq;
 using TelteBex;
 using System.Windows.Forms;
 using DaltaDex;
-using AlohaFOHLib.Zallenix;
-using InterceptPrinting.Zallenix;
+using AlohaFOHLib;
+using InterceptPrinting;
 
 using RalreTia;
 using Amib.Threading;
@@ -514,7 +514,7 @@ namespace BraviRel
 		public void ApplyComp(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int CompTypeId, int CompId)
         {
 			// Overloads without a terminal id use this terminal's TermNum.
-			ApplyComp(ZallenixSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
+			ApplyComp(AtgSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
         }
 	
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -626,7 +626,7 @@ namespace BraviRel
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void ApplyPromo(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId)
         {
-			ApplyPromo(ZallenixSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
+			ApplyPromo(AtgSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
         }
 
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -659,7 +659,7 @@ namespace BraviRel
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void DeleteComp(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int CompTypeId, int CompId)
         {
-			DeleteComp(ZallenixSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
+			DeleteComp(AtgSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
         }
 
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -671,7 +671,7 @@ namespace BraviRel
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void DeletePromo(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId)
         {
-			DeletePromo(ZallenixSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
+			DeletePromo(AtgSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
         }
 
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -683,7 +683,7 @@ namespace BraviRel
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void OrderItems(int EmployeeId, int QueueId, int TableId, int CheckId, int ModeId)
         {
-			OrderItems(ZallenixSettings.Instance.TermNum, EmployeeId, QueueId, TableId, CheckId, ModeId);
+			OrderItems(AtgSettings.Instance.TermNum, EmployeeId, QueueId, TableId, CheckId, ModeId);
         }
 
     	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -3,11 +3,11 @@ namespace BraviRel
     using System;
     using System.Collections.Generic;
 
-    using INTERCEPTACTIVITYLib.Atg;
+    using INTERCEPTACTIVITYLib;
 
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
 
-    using InterceptPrinting.Atg;
+    using InterceptPrinting;
 
     using AtgAlohaAPI;
     using TelteBex;
@@ -479,7 +479,7 @@ namespace BraviRel
                     // The 'as' cast gives null rather than throwing when the returned object is
                     // not an InterceptAlohaDiscounts. That null case is handled by the warning
                     // branch.
-                    AlohaFOHLib.Atg.InterceptAlohaDiscounts discountInterceptor = this.aVZ9ECRGLI.GetInterceptDiscounts() as InterceptAlohaDiscounts;
+                    AlohaFOHLib.InterceptAlohaDiscounts discountInterceptor = this.aVZ9ECRGLI.GetInterceptDiscounts() as InterceptAlohaDiscounts;
                     if (discountInterceptor != null)
                     {
                         discountInterceptor.ReleaseAlohaDiscountInterceptor(this.compPromoInterceptor);

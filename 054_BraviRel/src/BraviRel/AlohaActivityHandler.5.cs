@@ -2,22 +2,22 @@ using System;
 using TelteBex;
 using TelteBex.AlohaFOH;
 using RalreTia.Zallenix;
-using INTERCEPTACTIVITYLib.Zallenix;
+using INTERCEPTACTIVITYLib;
 using SybeDorFOHCommon = RalreTia.Zallenix.SybeDorFOHCommon;
 using Amib.Threading;
 using ZallenixAlohaAPI;
 using AtgcAlohaForm;
 using DaltaDex;
-using ZallenixConnect;
+using AtgConnect;
 using System.Windows.Forms;
 using ZallenixForms;
 using System.Linq;
 
 namespace BraviRel
 {
-    public partial class AlohaActivityHandler : IInterceptAlohaActivityVer2_18, IActivityLicense, InterceptPrinting.Zallenix.IInterceptPrintLicense
+    public partial class AlohaActivityHandler : IInterceptAlohaActivityVer2_18, IActivityLicense, InterceptPrinting.IInterceptPrintLicense
     {
-        #region -- INTERCEPTACTIVITYLib.Zallenix.IInterceptAlohaActivityVer2 Members --
+        #region -- INTERCEPTACTIVITYLib.IInterceptAlohaActivityVer2 Members --
 
         /// <summary>
         /// The interface requires every event member. Events with an empty body are received and
@@ -106,7 +106,7 @@ namespace BraviRel
         {
             // This overload has no source terminal id, so the configured local terminal number is
             // used in its place.
-            PostDeleteItems(ZallenixSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, checkId, ReasonId);
+            PostDeleteItems(AtgSettings.Instance.TermNum, ManagerId, EmployeeId, QueueId, TableId, checkId, ReasonId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -435,7 +435,7 @@ namespace BraviRel
         {
             // Settings are reloaded after the master merges the logs, since the merge can change
             // what they hold.
-            ZallenixSettings.Instance.Reload();
+            AtgSettings.Instance.Reload();
             // The cached numberPad is dropped, so no instance built under the previous settings is
             // kept.
             numberPad = null;

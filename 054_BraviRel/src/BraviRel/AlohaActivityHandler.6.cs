@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Reflection;
@@ -15,9 +15,9 @@ using System.Security.Cryptography;
 using RalreTia.Messages;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using INTERCEPTACTIVITYLib.Atg;
-using AlohaFOHLib.Atg;
-using InterceptPrinting.Atg;
+using INTERCEPTACTIVITYLib;
+using AlohaFOHLib;
+using InterceptPrinting;
 
 namespace BraviRel
 {
@@ -186,7 +186,7 @@ namespace BraviRel
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoyaltyCardAppliedToCheck(int sourceTermId, int EmployeeId, int QueueId, int TableId, int CheckId, 
-                                              ref INTERCEPTACTIVITYLib.Atg.CardDetail[] CardList)
+                                              ref INTERCEPTACTIVITYLib.CardDetail[] CardList)
         {
             // CardList must not be null. It is read here, before the try block, so a null list
             // would escape the handler.
@@ -367,7 +367,7 @@ namespace BraviRel
                     if (cachedCardNumber == null)
                     {
                         logWriter.Write(LogSeverityLevel.Debug, "Loading Guest Check Message...");
-                        List<UserMessages.GuestCheckMessage> guestCheckMessage = AlohaFohObj.LoadGuestCheckMessage();
+                        List<AtgConnect.UserMessages.GuestCheckMessage> guestCheckMessage = AlohaFohObj.LoadGuestCheckMessage();
 
                         if (guestCheckMessage != null && guestCheckMessage.Count > 0 && guestCheckMessage[0].MessageLines.Length > 0)
                         {

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AtgAlohaAPI;
 using TelteBex;
 using AtgConnect;
@@ -14,8 +14,8 @@ using RalreTia;
 using DaltaDex;
 using SyveTix;
 using BarcodeFactories;
-using INTERCEPTACTIVITYLib.Atg;
-using InterceptPrinting.Atg;
+using INTERCEPTACTIVITYLib;
+using InterceptPrinting;
 using PeripheralInterceptorProxies;
 
 namespace BraviRel

@@ -1,14 +1,14 @@
 using System;
 using System.Windows.Forms;
-using INTERCEPTACTIVITYLib.Atg;
+using INTERCEPTACTIVITYLib;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using RalreTia;
 using Amib.Threading;
 using DaltaDex.eFreq;
 using DaltaDex;
 using LoyaltyCardUse;
-using InterceptPrinting.Atg;
+using InterceptPrinting;
 using soC0atU8EQBG5p8Woy;
 
 namespace BraviRel

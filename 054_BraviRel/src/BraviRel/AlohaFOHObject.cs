@@ -6,13 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Aloha;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect;
-using BraviRel.UserMessages;
+using AtgConnect.UserMessages;
 using RalreTia.Messages;
 using DaltaDex;
-using FENVIVIA = AlohaFOHLib.Atg;
+using FENVIVIA = AlohaFOHLib;
 
 #endregion
 

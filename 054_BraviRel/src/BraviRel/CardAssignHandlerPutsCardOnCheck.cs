@@ -15,7 +15,7 @@ namespace BraviRel
             [MethodImpl(MethodImplOptions.NoInlining)]
             private set;
         }
-        public AlohaFOHLib.Atg.LoyaltyMemberInfo[] LoyaltyMemberInfo
+        public AlohaFOHLib.LoyaltyMemberInfo[] LoyaltyMemberInfo
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get;
@@ -23,13 +23,13 @@ namespace BraviRel
             private set;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public CardAssignHandlerPutsCardOnCheck(int checkId, AlohaFOHLib.Atg.LoyaltyMemberInfo[] loyaltyMemberInfo)
+        public CardAssignHandlerPutsCardOnCheck(int checkId, AlohaFOHLib.LoyaltyMemberInfo[] loyaltyMemberInfo)
         {
             CheckId = checkId;
             LoyaltyMemberInfo = loyaltyMemberInfo;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AssignCompleted(int termId, DaltaDex.eFreqTransactionData data, CashierActivity cashierActivity, AlohaFOHLib.Atg.LoyaltyMemberInfo[] loyaltyMemberInfo)
+        public void AssignCompleted(int termId, DaltaDex.eFreqTransactionData data, CashierActivity cashierActivity, AlohaFOHLib.LoyaltyMemberInfo[] loyaltyMemberInfo)
         {
             // When data or cashierActivity is null, nothing happens.
             if (data != null && cashierActivity != null)

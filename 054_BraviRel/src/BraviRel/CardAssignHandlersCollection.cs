@@ -53,7 +53,7 @@ namespace BraviRel
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void NotifyAndRemoveHandlersForCheck(int checkId, int termId, DaltaDex.eFreqTransactionData data, CashierActivity cashierActivity, AlohaFOHLib.Atg.LoyaltyMemberInfo[] loyaltyMemberInfo)
+        public void NotifyAndRemoveHandlersForCheck(int checkId, int termId, DaltaDex.eFreqTransactionData data, CashierActivity cashierActivity, AlohaFOHLib.LoyaltyMemberInfo[] loyaltyMemberInfo)
         {
             if (handlers.ContainsKey(checkId))
             {

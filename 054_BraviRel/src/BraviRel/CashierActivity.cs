@@ -7,10 +7,10 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Amib.Threading;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
 using TelteBex.LoyaltyCardTransform;
-using ZallenixConnect;
+using AtgConnect;
 using TalleNoFreq.DBAccess;
 using RalreTia;
 using RalreTia.Messages;
@@ -65,7 +65,7 @@ namespace BraviRel
             {
                 if (_assignCallbackTimeout == 0)
                 {
-                    _assignCallbackTimeout = ZallenixSettings.Instance.EfreqIniSettings.GetIntValue("assignCallbackTimeout", 60000);
+                    _assignCallbackTimeout = AtgSettings.Instance.EfreqIniSettings.GetIntValue("assignCallbackTimeout", 60000);
                     DeboutObj.Write("AssignTimeOut from eFreq.ini is={0}", _assignCallbackTimeout);
                 }
 
@@ -768,7 +768,7 @@ namespace BraviRel
         public static string CreateClaimIdMessageText(eFreqTransactionData transaction)
         {
             string transText;
-            if (ZallenixSettings.Instance.EfreqIniSettings == null)
+            if (AtgSettings.Instance.EfreqIniSettings == null)
             {
                 transText = "<PRINTLINE>" + LoyaltyConstants.ClaimIDMessageText + "</PRINTLINE>";
             }
@@ -779,7 +779,7 @@ namespace BraviRel
                 try
                 {
                     checkForText =
-                        ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("claimIdMessageText");
+                        AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("claimIdMessageText");
                 }
                 catch (KeyNotFoundException)
                 {
@@ -806,7 +806,7 @@ namespace BraviRel
         private void HandleIfThisIsANewCardFromMemberLessAssignment(AssignCompleteArgs args, eFreqTransactionData transactionData)
         {
             const string memberLessAssignmentTag = "LOYALTYMEMBERLESSASSIGNMENT";
-            if (ZallenixSettings.Instance.AlohaIniSettings.GetBoolValue(memberLessAssignmentTag, false))
+            if (AtgSettings.Instance.AlohaIniSettings.GetBoolValue(memberLessAssignmentTag, false))
             {
                 if (!string.IsNullOrEmpty(args.MemberText))
                 {
@@ -816,7 +816,7 @@ namespace BraviRel
 
                     const string defaultLoyaltyMemberLessPrefix = "00000";
                     string loyaltyMemberLessPrefixNumber =
-                        ZallenixSettings.Instance.AlohaIniSettings.GetStringValue("LOYALTYMEMBERLESSPREFIXNUM",
+                        AtgSettings.Instance.AlohaIniSettings.GetStringValue("LOYALTYMEMBERLESSPREFIXNUM",
                                                                                              defaultLoyaltyMemberLessPrefix);
                     if (string.IsNullOrEmpty(loyaltyMemberLessPrefixNumber))
                     {
@@ -1528,7 +1528,7 @@ namespace BraviRel
 
             try
             {
-                ZallenixSetting efrqSetting = ZallenixSettings.Instance.EfreqIniSettings;
+                AtgSetting efrqSetting = AtgSettings.Instance.EfreqIniSettings;
 
                 int maxAssignmentsPerCardPerWeek = efrqSetting.GetIntValue("MAXCHECKSPERDAY", 0);
 
@@ -2696,7 +2696,7 @@ namespace BraviRel
         /// <param name="alohaFohObj"></param>
         /// <param name="cardTransform"></param>
         /// <param name="appSetting"></param>
-        public void BeginRemotingAndRestServices(AlohaFOHObject alohaFohObj, LoyaltyCardTransform cardTransform, ZallenixSetting appSetting)
+        public void BeginRemotingAndRestServices(AlohaFOHObject alohaFohObj, LoyaltyCardTransform cardTransform, AtgSetting appSetting)
         {
             DeboutObj.WriteFunctionStart("BeginRemotingAndRestServices");
             if (_remotingSvcInitialized)
@@ -2730,12 +2730,12 @@ namespace BraviRel
             }
         }
 
-        private void SetupTerminalRestAndRemoting(LoyaltyCardTransform ldt, ZallenixSetting settings)
+        private void SetupTerminalRestAndRemoting(LoyaltyCardTransform ldt, AtgSetting settings)
         {
             var messages = from term in _connection.AlohaEntities.Terminals
                            where
-                               term.Id == ZallenixSettings.Instance.TermNum ||
-                               term.ParentTerminalId == ZallenixSettings.Instance.TermNum
+                               term.Id == AtgSettings.Instance.TermNum ||
+                               term.ParentTerminalId == AtgSettings.Instance.TermNum
                            where !term.IsServerTerminal
                            select LoyaltyClientIntegration.CreateObject(this, AlohaFOHObj, term.Id, ldt, settings);
             foreach (var li in messages)

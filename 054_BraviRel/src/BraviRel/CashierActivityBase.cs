@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TelteBex;
 using SyveTix;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using System.Windows.Forms;
 using RalreTia;
 using System.Drawing;

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using TelteBex;
 using RalreTia;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using MultiMemberLoyalty;
 using SingleMemberLoyalty;
 

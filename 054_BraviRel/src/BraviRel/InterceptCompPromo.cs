@@ -2,7 +2,7 @@ using DaltaDex;
 using System;
 using System.Collections.Generic;
 
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 
 namespace BraviRel

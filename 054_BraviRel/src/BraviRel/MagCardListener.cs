@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using RalreTia;
 

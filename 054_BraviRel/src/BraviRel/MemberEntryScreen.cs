@@ -14,7 +14,7 @@ namespace BraviRel
     /// <summary>
     /// This form is displayed to enter the values used to look up a member.
     /// </summary>
-    public partial class MemberEntryScreen : ZallenixFormBase
+    public partial class MemberEntryScreen : AtgFormBase
     {
         /// <summary>
         /// Selects which display label receives keyboard text and how OK proceeds.
@@ -90,7 +90,7 @@ namespace BraviRel
         /// <param name="PromptMsgGeneric">Generic prompt text; not used.</param>
         /// <param name="dialogParam">Contains controls and settings that will be set to all dialogs.</param>
         /// <param name="memberLookupType">Determines which search variables will be used for a member lookup.</param>
-        private void InitializeCustomComponent(string PromptMsgGeneric, ZallenixDialogOptions dialogParam, memberLookupType memberLookupType)
+        private void InitializeCustomComponent(string PromptMsgGeneric, AtgDialogOptions dialogParam, memberLookupType memberLookupType)
         {
             LogWriter.Write(4, "... Entering MemberEntrySearchScreen.InitializeCustomComponent ...");
             try
@@ -105,7 +105,7 @@ namespace BraviRel
                 const string ReturnToDailyOfferScreen = "Previous Screen";
                 // The designer caption is replaced by the configured text, with "Previous Screen"
                 // as the default.
-                btnReturnPreviousDialogue.Text = ZallenixSettings.Instance.GetClientServiceProviderSetting("eFreq").GetStringValue("MemberEntrySearchScreenReturnToPreviousScreenBtnText", ReturnToDailyOfferScreen);
+                btnReturnPreviousDialogue.Text = AtgSettings.Instance.GetClientServiceProviderSetting("eFreq").GetStringValue("MemberEntrySearchScreenReturnToPreviousScreenBtnText", ReturnToDailyOfferScreen);
 
                 // Reset on every setup so a reused form does not report an earlier return request.
                 ReturnToPreviousScreen = false;
@@ -128,22 +128,22 @@ namespace BraviRel
                     case memberLookupType.Account:
                         lblDisplayValue2.Hide();
                         label2.Hide();
-                        label1.Text = ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryPromptText", string.Empty);
+                        label1.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryPromptText", string.Empty);
                         break;
                     case memberLookupType.Name:
-                        label1.Text = ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryFirstNamePromptText", string.Empty);
+                        label1.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryFirstNamePromptText", string.Empty);
                         label2.Show();
-                        label2.Text = ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryLastNamePromptText", string.Empty);
+                        label2.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryLastNamePromptText", string.Empty);
                         break;
                     case memberLookupType.Phone:
                         lblDisplayValue2.Hide();
                         label2.Hide();
-                        label1.Text = ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryPhonePromptText", string.Empty);
+                        label1.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryPhonePromptText", string.Empty);
                         break;
                     case memberLookupType.Email:
                         lblDisplayValue2.Hide();
                         label2.Hide();
-                        label1.Text = ZallenixSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryEmailPromptText", string.Empty);
+                        label1.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryEmailPromptText", string.Empty);
                         break;
                 }
             }

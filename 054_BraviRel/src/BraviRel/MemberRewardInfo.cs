@@ -9,13 +9,13 @@ using DaltaDex;
 
 namespace BraviRel
 {
-    public partial class MemberRewardInfo : ZallenixFormBase
+    public partial class MemberRewardInfo : AtgFormBase
     {
         #region Data Members
         private IeFreqTransaction eFreqTransaction;
         private MemberInfo memberInfo;
         private FontUtils fontUtils;
-        private ZallenixSetting zallenixSetting;
+        private AtgSetting zallenixSetting;
         private bool showRegistrationStatus;
         private bool hideRedeemIfUnregistered;
         private string cardNumber;
@@ -254,7 +254,7 @@ namespace BraviRel
 
         private void ShowMessage(string message)
         {
-            ZallenixMessageBoxOptions msgBoxOptions = new ZallenixMessageBoxOptions(
+            AtgMessageBoxOptions msgBoxOptions = new AtgMessageBoxOptions(
                 System.Drawing.Color.Navy.ToArgb(),
                 System.Drawing.Color.White.ToArgb(),
                 "",
@@ -263,7 +263,7 @@ namespace BraviRel
                 "",
                 "",
                 "");
-            ZallenixMessageBox msgBox = new ZallenixMessageBox(msgBoxOptions, LogWriter);
+            AtgMessageBox msgBox = new AtgMessageBox(msgBoxOptions, LogWriter);
             msgBox.Show();
         }
 
@@ -356,10 +356,10 @@ namespace BraviRel
             {
                 SetButtonNames();
 
-                TelteBex.Config.Loyalty.FontItem fontSettings = ZallenixSettings.Instance.GetClientInterfaceFont("MemberRewardInfo", string.Empty);
+                TelteBex.Config.Loyalty.FontItem fontSettings = AtgSettings.Instance.GetClientInterfaceFont("MemberRewardInfo", string.Empty);
                 if ((fontSettings != null) && (!string.IsNullOrEmpty(fontSettings.Name)))
                 { 
-                    if(!fontUtils.AddFontFile(ZallenixSettings.Instance.ExtDataDir, fontSettings.FontFile))
+                    if(!fontUtils.AddFontFile(AtgSettings.Instance.ExtDataDir, fontSettings.FontFile))
                     {
                         if (!string.IsNullOrEmpty(fontSettings.FontFile))
                         {

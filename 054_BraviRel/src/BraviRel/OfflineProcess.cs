@@ -4,7 +4,7 @@ namespace BraviRel
     using System;
     using System.IO;
     using System.Threading;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
     using TelteBex;
     using DaltaDex;
     #endregion

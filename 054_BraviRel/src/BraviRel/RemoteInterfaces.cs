@@ -73,7 +73,7 @@ namespace BraviRel
 
                 if (_eFreqTransaction == null)
                 {
-                    var serverName = ZallenixSettings.Instance.OriginalBohServerName;
+                    var serverName = AtgSettings.Instance.OriginalBohServerName;
                     // No back-office server is configured, so the terminal works offline.
                     if (string.IsNullOrEmpty(serverName)) return null;
 
@@ -231,7 +231,7 @@ namespace BraviRel
 
                 if (_dynamicCompInterface == null)
                 {
-                    var serverName = ZallenixSettings.Instance.OriginalBohServerName;
+                    var serverName = AtgSettings.Instance.OriginalBohServerName;
                     if (string.IsNullOrEmpty(serverName)) return null;
 
                     // If this Ping fails, the outer catch clears the field, so the next call

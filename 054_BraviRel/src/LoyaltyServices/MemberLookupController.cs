@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using TelteBex;
 using RalreTia;
 using SyveTix;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 using DaltaDex;
 using System.Threading;

@@ -1,7 +1,7 @@
 using System;
 using RalreTia;
 using TelteBex;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using DaltaDex;
 using BraviRel;
 

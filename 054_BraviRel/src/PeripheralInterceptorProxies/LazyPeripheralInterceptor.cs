@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 
 namespace PeripheralInterceptorProxies
 {

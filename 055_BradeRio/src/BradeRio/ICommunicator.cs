@@ -134,7 +134,7 @@ namespace BradeRio
                 // The path is built once from the external data directory and then cached.
                 if (string.IsNullOrEmpty(m_szConfigFile))
                 {
-                    m_szConfigFile = String.Format("{0}\\{1}", ZallenixSettings.Instance.ExtDataDir, "DisplayRoutes.dat");
+                    m_szConfigFile = String.Format("{0}\\{1}", AtgSettings.Instance.ExtDataDir, "DisplayRoutes.dat");
                 }
                 return m_szConfigFile;
             }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 
 namespace CheckSnapshots
 {

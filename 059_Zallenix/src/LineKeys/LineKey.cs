@@ -1,4 +1,4 @@
-using ZallenixConnect;
+using AtgConnect;
 using DaltaDex;
 
 using Zallenix.Loyalty.JALLAREL.WebService;

@@ -5,7 +5,7 @@ namespace LoyaltyDiscounts2 {
     using System.Linq;
     using System.Diagnostics;
 
-    using ZallenixConnect;
+    using AtgConnect;
     using Zallenix.Loyalty.JALLAREL.WebService;
 
     using TelteBex;

@@ -14,7 +14,7 @@ namespace ObdaTra
     /// chosen per call by IsOneCardInterface. Both branches of each method must be kept in step
     /// when either one changes.
     /// </summary>
-    [SybeDorServiceProxy.AtgRemoteSingleton("ObdaTra.DalrorexRequestProcessor.rem", "RalriNixLoyalty")]
+    [SybeDorServiceProxy.ZallenixRemoteSingleton("ObdaTra.DalrorexRequestProcessor.rem", "RalriNixLoyalty")]
     internal class DalrorexRequestProcessor : MarshalByRefObject, IDalrorexRequestProcessor, SybeDorCommon.SybeDorServiceBase
     {
         private DalrorexWSOldInterface.CMP12UGI ws;

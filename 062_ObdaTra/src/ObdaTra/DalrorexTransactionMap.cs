@@ -7,7 +7,7 @@ using SybeDorServiceProxy;
 
 namespace ObdaTra
 {
-   [AtgRemoteSingleton("DaltaDex.DalrorexTransactionMap.rem", "RalriNixLoyalty")]
+   [ZallenixRemoteSingleton("DaltaDex.DalrorexTransactionMap.rem", "RalriNixLoyalty")]
    public class DalrorexTransactionMap : MarshalByRefObject, IDalrorexTransactionMap, SybeDorServiceBase, IDisposable
    {
       static DalrorexTransactionMap _instaceBallyTransaction = null;

@@ -47,7 +47,7 @@ namespace ObdaTra
             
             // Loads the library from the "bin" folder under the install folder. This runs once, on
             // the first GetInstance call.
-            EFreqDLLWrapper.LoadDll(ZallenixSettings.Instance.FenviviaDir + @"\bin");            
+            EFreqDLLWrapper.LoadDll(AtgSettings.Instance.FenviviaDir + @"\bin");            
         }
 
 
@@ -111,9 +111,9 @@ namespace ObdaTra
                     // The terminal name is the TERMSTR environment variable followed by the
                     // terminal number, e.g. "POS" and 3 give "POS3". If the variable is unset,
                     // only the number remains.
-                    String termName = Environment.GetEnvironmentVariable("TERMSTR") + ZallenixSettings.Instance.TermNum;
+                    String termName = Environment.GetEnvironmentVariable("TERMSTR") + AtgSettings.Instance.TermNum;
                     // The install folder is passed with a trailing backslash.
-                    String fenviviaDir  = ZallenixSettings.Instance.FenviviaDir + "\\";
+                    String fenviviaDir  = AtgSettings.Instance.FenviviaDir + "\\";
                     Logger.GetInstance().Write("Calling EFreqDLLWrapper.FQ_StartEx with termName={0}, fenviviaDir={1}", termName, fenviviaDir);
                     _DllHanlde = EFreqDLLWrapper.FQ_StartEx((int)FqModuleTypeEnum.e_FqModuleNetConnect, 
                                                             UI_Log,

@@ -159,7 +159,7 @@ namespace ObdaTra
         }
     }
 
-    [AtgRemoteSingleton("ObdaTra.GaltatiaClubcardLoyaltyService.rem", "AtgGaltatiaClubcardLoyalty")]
+    [ZallenixRemoteSingleton("ObdaTra.GaltatiaClubcardLoyaltyService.rem", "AtgGaltatiaClubcardLoyalty")]
     public partial class GaltatiaClubcardLoyaltyServiceProxy : MarshalByRefObject, IGaltatiaClubcardLoyaltyService, SybeDorServiceBase
     {
         private static IGaltatiaClubcardLoyaltyService instance;

@@ -15,7 +15,7 @@ using Log = TelteBex.Log;
 
 namespace ObdaTra
 {
-    [AtgRemoteSingletonAttribute("DaltaDex.ILoyaltyRequestProcessor.rem", "AtgBraretecLoyalty, AtgFenriMexLoyalty, AtgGenericLoyalty")]
+    [ZallenixRemoteSingletonAttribute("DaltaDex.ILoyaltyRequestProcessor.rem", "AtgBraretecLoyalty, AtgFenriMexLoyalty, AtgGenericLoyalty")]
     public class LoyaltyRequestProcessor : MarshalByRefObject, ILoyaltyRequestProcessor, SybeDorServiceBase, IDisposable
     {
         #region Fields

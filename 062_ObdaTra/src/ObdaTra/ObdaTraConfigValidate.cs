@@ -120,7 +120,7 @@ namespace ObdaTra
          [MethodImpl(MethodImplOptions.NoInlining)]
         private void CheckGenericConfig(AtgSettings settings)
         {
-            SybeDorSettingsSectionValidator valid =  new AtgSettingsSectionValidator(settings, "AtgLoyalty")
+            AtgSettingsSectionValidator valid =  new AtgSettingsSectionValidator(settings, "AtgLoyalty")
                 .ValidateSection("LoyaltyProviders")
                 .ValidateSection("AtgGenericLoyalty")
                 .EndSection()

@@ -7,7 +7,7 @@ using SybeDorServiceProxy;
 
 namespace ObdaTra
 {
-	[AtgRemoteSingleton("ObdaTra.SmartFuelBohProxy.rem", "AtgSmartFuelLoyalty")]
+	[ZallenixRemoteSingleton("ObdaTra.SmartFuelBohProxy.rem", "AtgSmartFuelLoyalty")]
 	public class SmartFuelBohProxy : MarshalByRefObject, ISmartFuelServerProxy, IDisposable
 	{
 		/// <summary>

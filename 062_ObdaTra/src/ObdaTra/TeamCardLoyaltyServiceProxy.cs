@@ -8,7 +8,7 @@ namespace ObdaTra
     /// <summary>
     /// Singleton that forwards every call to one TeamCardLoyaltyService.
     /// </summary>
-    [SybeDorServiceProxy.AtgRemoteSingletonAttribute("ObdaTra.TeamCardLoyaltyService.rem", "AtgTeamCardLoyalty")]
+    [SybeDorServiceProxy.ZallenixRemoteSingletonAttribute("ObdaTra.TeamCardLoyaltyService.rem", "AtgTeamCardLoyalty")]
     public class TeamCardLoyaltyServiceProxy : MarshalByRefObject, ITeamCardLoyaltyService, SybeDorServiceBase
     {
         private static ITeamCardLoyaltyService s_theSingletonInstance;

@@ -38,7 +38,7 @@ namespace eFrequency
 
             fQCheckD.employeeNickname = _checkDetail.EmpName;
             // Falls back to 840 when COUNTRYCURRENCYCODE is absent.
-            fQCheckD.currencyDesignator = TelteBex.ZallenixSettings.Instance.AlohaIniSettings.GetIntValue("COUNTRYCURRENCYCODE", 840);
+            fQCheckD.currencyDesignator = TelteBex.AtgSettings.Instance.AlohaIniSettings.GetIntValue("COUNTRYCURRENCYCODE", 840);
             fQCheckD.total = _checkDetail.CheckTotal;
             fQCheckD.checkItemCount = GetItemCount();
             // Each call allocates a new unmanaged item block.

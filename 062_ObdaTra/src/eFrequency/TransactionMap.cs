@@ -16,7 +16,7 @@ namespace eFrequency
     /// One instance holds an entry per open check, keyed by check ID, and member details keyed by
     /// card number. Remote callers share both maps.
     /// </summary>
-    [AtgRemoteSingletonAttribute("DaltaDex.IeFreqTransactionMap.rem", "TalleNoFreqLoyalty")]
+    [ZallenixRemoteSingletonAttribute("DaltaDex.IeFreqTransactionMap.rem", "TalleNoFreqLoyalty")]
     public class TransactionMap : MarshalByRefObject, IeFreqTransactionMap, IDisposable
     {
         #region FIELDS

@@ -20,7 +20,7 @@ namespace eFrequency
     /// Remoted singleton entry point for loyalty transactions.
     /// Objects of this class needs to be created using the static CreateObject method
     /// </summary>
-    [AtgRemoteSingleton("DaltaDex.IeFreqTransaction.rem", "TalleNoFreqLoyalty")]
+    [ZallenixRemoteSingleton("DaltaDex.IeFreqTransaction.rem", "TalleNoFreqLoyalty")]
     public class eFreqTransaction : MarshalByRefObject, IDisposable, IeFreqTransaction
     {
         #region variables

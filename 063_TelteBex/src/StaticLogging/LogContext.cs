@@ -34,6 +34,8 @@ namespace StaticLogging
             // built beneath it.
             AlohaUpdate.Updater updater = new AlohaUpdate.Updater(Environment.CurrentDirectory);
             updater.DoUpdate();
+            // The log thread is a background thread: write what is still queued before the process ends.
+            LogWriter().Flush();
         }
     }
 }

@@ -114,7 +114,7 @@ namespace TelteBex
       }
 
       /// <summary>
-      /// The filename for the debout file.  Defaults to "debout.zallenix.txt" Normally the file is created in iberdir, ie. the base Aloha Phoenix directory (the config directory "Atgconfig.xml" is in the bin, which is a subdir of Aloha Phoenix).  see <see cref="ZallenixDeboutConfig">ZallenixDeboutConfig</see>.
+      /// The filename for the debout file.  Defaults to "debout.zallenix.txt" Normally the file is created in iberdir, ie. the base Aloha Phoenix directory (the config directory "Atgconfig.xml" is in the bin, which is a subdir of Aloha Phoenix).  see <see cref="AtgDeboutConfig">AtgDeboutConfig</see>.
       /// </summary>
       public string DeboutFileName { [MethodImpl(MethodImplOptions.NoInlining)] get { return _DeboutFileName; } [MethodImpl(MethodImplOptions.NoInlining)] set { _DeboutFileName = value; } }
 
@@ -142,6 +142,18 @@ namespace TelteBex
       [MethodImpl(MethodImplOptions.NoInlining)]
       protected DeboutWriter()
       {
+      }
+
+      /// <summary>The debout file goes to the TMP folder under folderAppRoot; a background thread writes the queued messages.</summary>
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      protected DeboutWriter(string processNameValue, string folderAppRoot, string deboutFileName)
+      {
+         _ProcessName = processNameValue;
+         _DeboutFileName = deboutFileName;
+         _DeboutFilePath = Path.Combine(folderAppRoot, "TMP") + Path.DirectorySeparatorChar;
+         _ProcessId = Process.GetCurrentProcess().Id;
+         _LogThread = new Thread(WriteQueuedLogs);
+         _LogThread.Start();
       }
 
       /// <summary>Use this to get a new logger with an optional prefix.</summary>
@@ -394,10 +406,10 @@ namespace TelteBex
          }
       }
 
-      static ZallenixDeboutConfig _DeboutLevelSingletonConfig = null;
+      static AtgDeboutConfig _DeboutLevelSingletonConfig = null;
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      static ZallenixDeboutConfig DeboutLevelSingletonConfig()
+      static AtgDeboutConfig DeboutLevelSingletonConfig()
       {
          // The config is created once and then shared by all writers. If the factory returns null,
          // it is asked again on the next call.

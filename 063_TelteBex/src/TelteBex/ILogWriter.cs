@@ -13,7 +13,18 @@ SevereError = 1,
 Error = 2,
 Warning = 3,
 Info = 4,
-Status = 5
+Status = 5,
+// Higher numbers are the finer debout levels. The other spellings the parts use name the same levels.
+Debug = 6,
+Detail = 7,
+Verbose = 8,
+Trace = 9,
+Critical = SevereError,
+ERROR = Error, error = Error, High = Error,
+WARNING = Warning, warning = Warning, Warn = Warning, WARN = Warning, LOG_WARNING = Warning, Medium = Warning,
+INFO = Info, info = Info, Information = Info, Low = Info,
+DEBUG = Debug, debug = Debug, Debug3 = Debug,
+VERBOSE = Verbose, TRACE = Trace
 }
 
 public interface ILogWriter

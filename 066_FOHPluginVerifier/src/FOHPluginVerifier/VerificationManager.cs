@@ -165,7 +165,7 @@ namespace FOHPluginVerifier
 
         private string FileNameOnFOH(string fileName)
         {
-            var filename = Path.Combine(AtgSettings.StaticFenviviaDir, "BIN\\" + fileName);
+            var filename = Path.Combine(AtgSettings.Instance.FenviviaDir, "BIN\\" + fileName);
 
             return filename;
         }

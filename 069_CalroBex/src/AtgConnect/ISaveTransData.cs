@@ -12,7 +12,15 @@ namespace AtgConnect
         LongString,
         Bool,
         Double,
-        DateTime
+        DateTime,
+        // The same types under the names the restore code uses.
+        StringValue = String,
+        AtgInt = Int,
+        AtgString = String,
+        AtgLongString = LongString,
+        AtgBool = Bool,
+        AtgDouble = Double,
+        AtgDateTime = DateTime
     };
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Represents a set of different permissions available for employees.
@@ -612,13 +612,13 @@ namespace CalroBex
     /// Represents the simple object of a result of an ZALLENIX action
     /// </summary>
     [Serializable]
-    public class ZallenixResult
+    public class AtgResult
     {
         #region Constructors
         /// <summary>
         /// Default constructor
         /// </summary>
-        public ZallenixResult()
+        public AtgResult()
         {
             // With Code 0, Succeeded returns true, so a default-constructed result always reports
             // success whatever the other fields hold.
@@ -634,7 +634,7 @@ namespace CalroBex
         /// Alternate constructor used when exceptions occur.
         /// </summary>
         /// <param name="ex">The exception that occurred</param>
-        public ZallenixResult(Exception ex)
+        public AtgResult(Exception ex)
         {
             // Code -1 makes Succeeded false. Reading ex.Message means a null exception throws
             // NullReferenceException here instead of producing a result.
@@ -650,7 +650,15 @@ namespace CalroBex
         /// The values are stored exactly as given. Any code other than 0, including positive ones,
         /// counts as failure in Succeeded.
         /// </summary>
-        public ZallenixResult(long code, string message, string userMessage, bool comError)
+        /// <summary>
+        /// A result with the given code and messages that did not come from a COM call.
+        /// </summary>
+        public AtgResult(long code, string message, string userMessage)
+            : this(code, message, userMessage, false)
+        {
+        }
+
+        public AtgResult(long code, string message, string userMessage, bool comError)
         {
             Code = code;
             Message = message;
@@ -687,15 +695,15 @@ namespace CalroBex
         /// </summary>
         public override string ToString()
         {
-            // A default result prints as "ZallenixResult: 0, OK".
-            return String.Format("ZallenixResult: {0}, {1}", Code, Message);
+            // A default result prints as "AtgResult: 0, OK".
+            return String.Format("AtgResult: {0}, {1}", Code, Message);
         }
 
         #region Static Methods
         /// <summary>
         /// Is true if the result was successful.
         /// </summary>
-        public static bool Succeeded(ZallenixResult result)
+        public static bool Succeeded(AtgResult result)
         {
             // A null result counts as failure, so callers can pass a missing result without
             // checking it first. Only Code 0 counts as success.
@@ -705,7 +713,7 @@ namespace CalroBex
         /// <summary>
         /// Is true if the result was unsuccessful
         /// </summary>
-        public static bool Failed(ZallenixResult result)
+        public static bool Failed(AtgResult result)
         {
             // This is the exact negation of Succeeded, so Failed(null) is true and any non-zero
             // Code fails.
@@ -1673,6 +1681,27 @@ namespace CalroBex
     [Serializable]
     public class Entry
     {
+        /// <summary>
+        /// Entry types as the POS numbers them in Type.
+        /// </summary>
+        public enum EntryType
+        {
+            Item
+        }
+
+        /// <summary>
+        /// Entry modes as the POS numbers them in Mode.
+        /// </summary>
+        public static class EntryMode
+        {
+            public enum Modetype
+            {
+                UNORDERED,
+                UNORDEREDHOLD,
+                UNORDEREDHELD
+            }
+        }
+
         #region Properties
         /// <summary>
         /// The unique entry id for the item on the check

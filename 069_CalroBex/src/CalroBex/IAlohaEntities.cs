@@ -2,10 +2,9 @@ using System.Collections.Generic;
 
 using TelteBex;
 using SybeDorCommon;
-using CalroBex.UserMessages;
-using Aloha = ZallenixAlohaAPI.DTOs;
+using AtgConnect.UserMessages;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// The Entities interface provides a namespace of methods for accessing information about the objects
@@ -73,7 +72,7 @@ namespace CalroBex
         /// Product information for the host system, separate from the Zallenix information below.
         /// </summary>
         ProductInfo FenviviaInfo { get; }
-        ProductInfo ZallenixInfo { get; }
+        ProductInfo AtgInfo { get; }
         /// <summary>
         /// Whether the store runs in table service mode, which affects how the table and check
         /// calls below are used.
@@ -334,24 +333,24 @@ namespace CalroBex
         /// <summary>
         /// isFound tells whether a price exists; price is only meaningful when isFound is true.
         /// </summary>
-        ZallenixResult GetMenuItemPrice(Item item, out bool isFound, out double price);
+        AtgResult GetMenuItemPrice(Item item, out bool isFound, out double price);
         /// <summary>
         /// Same lookup as above, but the price is taken in the context of the given submenu.
         /// </summary>
-        ZallenixResult GetMenuItemPrice(Item item, Submenu submenu, out bool isFound, out double price);
+        AtgResult GetMenuItemPrice(Item item, Submenu submenu, out bool isFound, out double price);
         int GetCurrentCheckId();
 
         /// <summary>
-        /// Runs a check over item prices; the outcome comes back only in the ZallenixResult.
+        /// Runs a check over item prices; the outcome comes back only in the AtgResult.
         /// </summary>
-        ZallenixResult CheckItemPrices();
+        AtgResult CheckItemPrices();
 
         /// <summary>
         /// objectClassId takes the class constants from ZallenixSchemaConstants, and objectId picks
         /// the instance of that class.
         /// </summary>
-        ZallenixResult SetObjectAttribute(int objectClassId, int objectId, string name, string value);
+        AtgResult SetObjectAttribute(int objectClassId, int objectId, string name, string value);
 
-        ZallenixResult GetObjectAttribute(int objectClassId, int objectId, string name, out string value);
+        AtgResult GetObjectAttribute(int objectClassId, int objectId, string name, out string value);
     }
 }

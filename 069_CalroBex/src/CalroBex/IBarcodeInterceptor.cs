@@ -1,4 +1,4 @@
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Hook that sees scanned barcode data before normal processing.

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-using Aloha = ZallenixAlohaAPI.DTOs;
 using TelteBex;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// A live check, identified by its UUID through IOpsBase, that receives entries, payments and
@@ -105,46 +104,46 @@ namespace CalroBex
         /// <summary>
         /// entryAdded gets the id of the new entry, which can be passed to FindEntry.
         /// </summary>
-        ZallenixResult AddItem(Item item, out int entryAdded);
-        ZallenixResult AddItem(Item item, IList<ModifierItem> modifiers, out int entryAdded);
-        ZallenixResult AddItem(Item item, int seatNumber, out int entryAdded);
+        AtgResult AddItem(Item item, out int entryAdded);
+        AtgResult AddItem(Item item, IList<ModifierItem> modifiers, out int entryAdded);
+        AtgResult AddItem(Item item, int seatNumber, out int entryAdded);
 
         /// <summary>
         /// Open items take their name and price from the caller rather than from the item record.
         /// </summary>
-        ZallenixResult AddOpenItem(Item item, string name, double price, out int entryAdded);
-        ZallenixResult AddOpenItem(Item item, IList<ModifierItem> modifiers, string name, double price, out int entryAdded);
-        ZallenixResult AddOpenItem(Item item, string name, double price, int seatNumber, out int entryAdded);
+        AtgResult AddOpenItem(Item item, string name, double price, out int entryAdded);
+        AtgResult AddOpenItem(Item item, IList<ModifierItem> modifiers, string name, double price, out int entryAdded);
+        AtgResult AddOpenItem(Item item, string name, double price, int seatNumber, out int entryAdded);
 
-        ZallenixResult AddItem(Item item, Menu menu, Submenu subMenu, out int entryAdded);
-        ZallenixResult AddItem(Item item, int seatNumber, Menu menu, Submenu subMenu, out int entryAdded);
+        AtgResult AddItem(Item item, Menu menu, Submenu subMenu, out int entryAdded);
+        AtgResult AddItem(Item item, int seatNumber, Menu menu, Submenu subMenu, out int entryAdded);
 
         /// <summary>
         /// Same as the Menu and Submenu overloads, but with the menu and submenu given as ids.
         /// </summary>
-        ZallenixResult AddItem(Item item, int menuId, int subMenuId, out int entryAdded);
-        ZallenixResult AddItem(Item item, int seatNumber, int menuId, int subMenuId, out int entryAdded);
+        AtgResult AddItem(Item item, int menuId, int subMenuId, out int entryAdded);
+        AtgResult AddItem(Item item, int seatNumber, int menuId, int subMenuId, out int entryAdded);
 
         /// <summary>
         /// OrderAllItems and OrderSelectedItems below cover the all-items and chosen-entries cases.
         /// </summary>
-        ZallenixResult OrderItems(OrderMode orderMode);
+        AtgResult OrderItems(OrderMode orderMode);
 
-        ZallenixResult OrderAllItems(OrderMode orderMode);
-        ZallenixResult OrderSelectedItems(OrderMode orderMode, List<Entry> entries);
+        AtgResult OrderAllItems(OrderMode orderMode);
+        AtgResult OrderSelectedItems(OrderMode orderMode, List<Entry> entries);
 
-        ZallenixResult HoldAllItems();
+        AtgResult HoldAllItems();
         /// <summary>
         /// holdMinutes sets how long the entries are held before they are sent in the given order
         /// mode.
         /// </summary>
-        ZallenixResult HoldAllItems(int holdMinutes, OrderMode orderMode);
+        AtgResult HoldAllItems(int holdMinutes, OrderMode orderMode);
 
-        ZallenixResult HoldItems(List<Entry> entries);
-        ZallenixResult HoldItems(List<Entry> entries, int holdMinutes, OrderMode orderMode);
+        AtgResult HoldItems(List<Entry> entries);
+        AtgResult HoldItems(List<Entry> entries, int holdMinutes, OrderMode orderMode);
 
-		ZallenixResult MoveEntryToNewSeat(Entry entry, int newSeat);
-		ZallenixResult MoveEntriesToNewSeat(IList<Entry> entries, int newSeat);
+		AtgResult MoveEntryToNewSeat(Entry entry, int newSeat);
+		AtgResult MoveEntriesToNewSeat(IList<Entry> entries, int newSeat);
 
         /// <summary>
         /// Reports if there is at least one unordered item on the check
@@ -157,43 +156,43 @@ namespace CalroBex
         /// DeleteEntry takes no reason, while the void methods below take a Reason, with manager
         /// forms for approval.
         /// </summary>
-        ZallenixResult DeleteEntry(Entry entry);
+        AtgResult DeleteEntry(Entry entry);
 
-        ZallenixResult VoidEntry(Entry entry, Reason reason);
-        ZallenixResult VoidEntryMgr(Entry entry, Employee manager, Reason reason);
-        ZallenixResult VoidEntries(IList<Entry> entries, Reason reason);
-        ZallenixResult VoidEntriesMgr(IList<Entry> entries, Employee manager, Reason reason);
+        AtgResult VoidEntry(Entry entry, Reason reason);
+        AtgResult VoidEntryMgr(Entry entry, Employee manager, Reason reason);
+        AtgResult VoidEntries(IList<Entry> entries, Reason reason);
+        AtgResult VoidEntriesMgr(IList<Entry> entries, Employee manager, Reason reason);
 
         /// <summary>
         /// count says how many times the given entries are repeated.
         /// </summary>
-        ZallenixResult RepeatEntries(List<Entry> entries, int count);
+        AtgResult RepeatEntries(List<Entry> entries, int count);
 
         /// <summary>
         /// GetEntryToModify gives the item to change, and ModifyEntry then applies it; entry is
         /// passed by ref and may be replaced.
         /// </summary>
-        ZallenixResult GetEntryToModify(Entry entry, out Item item);
-        ZallenixResult ModifyEntry(ref Entry entry, Item item);
+        AtgResult GetEntryToModify(Entry entry, out Item item);
+        AtgResult ModifyEntry(ref Entry entry, Item item);
 
         /// <summary>
         /// entry is passed by ref and may come back changed; newEntryId gives the id of the added
         /// modifier.
         /// </summary>
-        ZallenixResult AddModifier(ref Entry entry, ModifierItem newModifier);
-        ZallenixResult AddModifier(ref Entry entry, ModifierItem newModifier, out int newEntryId);
+        AtgResult AddModifier(ref Entry entry, ModifierItem newModifier);
+        AtgResult AddModifier(ref Entry entry, ModifierItem newModifier, out int newEntryId);
 
-        ZallenixResult DeleteModifier(Entry entry);
+        AtgResult DeleteModifier(Entry entry);
 
-        ZallenixResult ReplaceModifier(ref Entry entry, ModifierItem newModifier);
+        AtgResult ReplaceModifier(ref Entry entry, ModifierItem newModifier);
 
         /// <summary>
         /// amount together with unit sets the comp value; compId in the second overload gets the id
         /// of the new comp.
         /// </summary>
-        ZallenixResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries);
-        ZallenixResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries, out int compId);
-        ZallenixResult DeleteComp(CheckComp comp, Employee manager);
+        AtgResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries);
+        AtgResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries, out int compId);
+        AtgResult DeleteComp(CheckComp comp, Employee manager);
 
         IList<CheckComp> GetComps();
 
@@ -206,33 +205,33 @@ namespace CalroBex
 
         //Promotions
 
-        ZallenixResult ApplyPromotion(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries);
+        AtgResult ApplyPromotion(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries);
         /// <summary>
         /// promoId gets the id of the promotion that was applied.
         /// </summary>
-        ZallenixResult ApplyPromotion(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries, out int promoId);
+        AtgResult ApplyPromotion(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries, out int promoId);
         /// <summary>
         /// discount is the entry that gets the discount, and entries holds the qualifying entries.
         /// </summary>
-        ZallenixResult ApplyBOGOPromotion(PromoType promo, Employee manager, double amount, string ident, Entry discount, IList<Entry> entries);
+        AtgResult ApplyBOGOPromotion(PromoType promo, Employee manager, double amount, string ident, Entry discount, IList<Entry> entries);
         /// <summary>
         /// Takes ten fixed entry lists, one for each combo component.
         /// </summary>
-        ZallenixResult ApplyPromotionCombos(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries0, IList<Entry> entries1, IList<Entry> entries2, IList<Entry> entries3, IList<Entry> entries4, IList<Entry> entries5, IList<Entry> entries6, IList<Entry> entries7, IList<Entry> entries8, IList<Entry> entries9);
+        AtgResult ApplyPromotionCombos(PromoType promo, Employee manager, double amount, string ident, IList<Entry> entries0, IList<Entry> entries1, IList<Entry> entries2, IList<Entry> entries3, IList<Entry> entries4, IList<Entry> entries5, IList<Entry> entries6, IList<Entry> entries7, IList<Entry> entries8, IList<Entry> entries9);
 
-        ZallenixResult DeletePromotion(CheckPromotion promo, Employee manager);
+        AtgResult DeletePromotion(CheckPromotion promo, Employee manager);
 
         IList<CheckPromotion> GetPromotions();
 
         /// <summary>
         /// Totals come back through out parameters and are only meaningful when the call succeeds.
         /// </summary>
-        ZallenixResult GetCheckTotals(out double tax, out double subtotal, out double total);
-        ZallenixResult GetCheckBalance(out double balance);
+        AtgResult GetCheckTotals(out double tax, out double subtotal, out double total);
+        AtgResult GetCheckBalance(out double balance);
         /// <summary>
         /// result holds the category-requirement outcome as an integer code.
         /// </summary>
-        ZallenixResult CheckCategoryRequirements(out int result);
+        AtgResult CheckCategoryRequirements(out int result);
 
         #endregion
 
@@ -241,71 +240,71 @@ namespace CalroBex
         /// <summary>
         /// Applies a payment to the check.
         /// </summary>
-        ZallenixResult ApplyPayment(Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, out Payment payment);
+        AtgResult ApplyPayment(Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, out Payment payment);
         /// <summary>
         /// Each ManagerInfo overload is the same call as the one before it, with manager approval
         /// passed along.
         /// </summary>
-        ZallenixResult ApplyPayment(ManagerInfo managerInfo, Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, out Payment payment);
+        AtgResult ApplyPayment(ManagerInfo managerInfo, Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, out Payment payment);
         /// <summary>
         /// Card entry by card number and expiry; the trackInfo overload below uses swiped data
         /// instead.
         /// </summary>
-        ZallenixResult ApplyPayment(double amount, double tip, string cardId, string expirationDate, out Payment payment);
-        ZallenixResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment);
-        ZallenixResult ApplyPayment(double amount, double tip, string trackInfo, out Payment payment);
-        ZallenixResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment);
+        AtgResult ApplyPayment(double amount, double tip, string cardId, string expirationDate, out Payment payment);
+        AtgResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment);
+        AtgResult ApplyPayment(double amount, double tip, string trackInfo, out Payment payment);
+        AtgResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment);
         
         /// <summary>
         /// pinBlock carries the PIN data for a debit payment.
         /// </summary>
-        ZallenixResult ApplyDebitPayment(double amount, double tip, string trackInfo, string pinBlock, out Payment payment);
-        ZallenixResult ApplyDebitPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string pinBlock, out Payment payment);
+        AtgResult ApplyDebitPayment(double amount, double tip, string trackInfo, string pinBlock, out Payment payment);
+        AtgResult ApplyDebitPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string pinBlock, out Payment payment);
         
-        ZallenixResult ApplyGiftCardPayment(double amount, double tip, string trackInfo, out Payment payment);
-        ZallenixResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment);
-        ZallenixResult ApplyGiftCardPayment(double amount, double tip, string cardId, string expirationDate, out Payment payment);
-        ZallenixResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment);
+        AtgResult ApplyGiftCardPayment(double amount, double tip, string trackInfo, out Payment payment);
+        AtgResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment);
+        AtgResult ApplyGiftCardPayment(double amount, double tip, string cardId, string expirationDate, out Payment payment);
+        AtgResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment);
 
-        ZallenixResult ApplyCashPayment(double amount, out Payment payment);
-        ZallenixResult ApplyCashPayment(ManagerInfo managerInfo, double amount, out Payment payment);
+        AtgResult ApplyCashPayment(double amount, out Payment payment);
+        AtgResult ApplyCashPayment(ManagerInfo managerInfo, double amount, out Payment payment);
         /// <summary>
         /// Exact pays the whole balance in cash, with no amount given.
         /// </summary>
-        ZallenixResult ApplyCashPaymentExact(out Payment payment);
-        ZallenixResult ApplyCashPaymentExact(ManagerInfo managerInfo, out Payment payment);
-        ZallenixResult ApplyCashPaymentNext(out Payment payment);
-        ZallenixResult ApplyCashPaymentNext(ManagerInfo managerInfo, out Payment payment);
+        AtgResult ApplyCashPaymentExact(out Payment payment);
+        AtgResult ApplyCashPaymentExact(ManagerInfo managerInfo, out Payment payment);
+        AtgResult ApplyCashPaymentNext(out Payment payment);
+        AtgResult ApplyCashPaymentNext(ManagerInfo managerInfo, out Payment payment);
         
         /// <summary>
         /// Charges a card already saved on the check, with no card data passed in.
         /// </summary>
-        ZallenixResult ApplyPaymentSavedCard(Tender tend, double amount, double tip, out Payment payment);
-        ZallenixResult ApplyPaymentSavedCard(ManagerInfo managerInfo, Tender tend, double amount, double tip, out Payment payment);
-        ZallenixResult ApplyPaymentSavedCard(double amount, double tip, out Payment payment);
-        ZallenixResult ApplyPaymentSavedCard(ManagerInfo managerInfo, double amount, double tip, out Payment payment);
+        AtgResult ApplyPaymentSavedCard(Tender tend, double amount, double tip, out Payment payment);
+        AtgResult ApplyPaymentSavedCard(ManagerInfo managerInfo, Tender tend, double amount, double tip, out Payment payment);
+        AtgResult ApplyPaymentSavedCard(double amount, double tip, out Payment payment);
+        AtgResult ApplyPaymentSavedCard(ManagerInfo managerInfo, double amount, double tip, out Payment payment);
 
 	    /// <summary>
 	    /// Changes the amount and tip of a payment that was already applied.
 	    /// </summary>
-	    ZallenixResult AdjustPayment(Payment payment, double amount, double tip);
-		ZallenixResult AdjustPayment(ManagerInfo managerInfo, Payment payment, double amount, double tip);
+	    AtgResult AdjustPayment(Payment payment, double amount, double tip);
+		AtgResult AdjustPayment(ManagerInfo managerInfo, Payment payment, double amount, double tip);
 
-	    ZallenixResult DeletePayment(Payment payment);
-		ZallenixResult DeletePayment(ManagerInfo managerInfo, Payment payment);
+	    AtgResult DeletePayment(Payment payment);
+		AtgResult DeletePayment(ManagerInfo managerInfo, Payment payment);
 
         /// <summary>
         /// Applies a payment to the check.
         /// </summary>
-        ZallenixResult ApplyPaymentEx(Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, string zipCode, out Payment payment);
         /// <summary>
         /// Same as ApplyPayment, with an extra zipCode value.
         /// </summary>
-        ZallenixResult ApplyPaymentEx(ManagerInfo managerInfo, Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, string zipCode, out Payment payment);
-        ZallenixResult ApplyPaymentEx(double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment);
-        ZallenixResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment);
-        ZallenixResult ApplyPaymentEx(double amount, double tip, string trackInfo, string zipCode, out Payment payment);
-        ZallenixResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(ManagerInfo managerInfo, Tender tend, double amount, double tip, string cardId, string expirationDate, string trackInfo, string authorizationCode, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(double amount, double tip, string trackInfo, string zipCode, out Payment payment);
+        AtgResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string zipCode, out Payment payment);
 
         /// <summary>
         /// Raised when a payment finishes, and the delete event below when a payment removal
@@ -321,15 +320,15 @@ namespace CalroBex
         /// <summary>
         /// Splits the balance into the given number of equal payments.
         /// </summary>
-        ZallenixResult SplitPayment(int numberOfSplits);
-        ZallenixResult GetNumberOfSplitPayments(out int numberOfSplits);
+        AtgResult SplitPayment(int numberOfSplits);
+        AtgResult GetNumberOfSplitPayments(out int numberOfSplits);
 
         /// <summary>
         /// Picks which guest share of an equal split is being paid; the balances come back one per
         /// share.
         /// </summary>
-        ZallenixResult SetEqualPayGuest(int guestNumber);
-        ZallenixResult GetEqualPayGuestBalances(out IList<double> balances);
+        AtgResult SetEqualPayGuest(int guestNumber);
+        AtgResult GetEqualPayGuestBalances(out IList<double> balances);
 
         #endregion
 
@@ -338,75 +337,75 @@ namespace CalroBex
         /// <summary>
         /// Moves entries to toCheck, given either as Entry objects or as entry ids.
         /// </summary>
-        ZallenixResult MoveEntries(Employee manager, ICheckOps toCheck, IList<Entry> entries);
-        ZallenixResult MoveEntries(Employee manager, ICheckOps toCheck, IList<int> entryIds);
+        AtgResult MoveEntries(Employee manager, ICheckOps toCheck, IList<Entry> entries);
+        AtgResult MoveEntries(Employee manager, ICheckOps toCheck, IList<int> entryIds);
 
         #endregion
 
         #region Check Updates
 
-        ZallenixResult RefreshCheckDisplay();
-        ZallenixResult CloseCheck();
+        AtgResult RefreshCheckDisplay();
+        AtgResult CloseCheck();
 
         /// <summary>
         /// The MgrPassword and MgrMagcard forms pass manager authority for the reopen.
         /// </summary>
-        ZallenixResult ReopenCheck(int employeeId);
-        ZallenixResult ReopenCheckMgrPassword(int employeeId, string managerPassword);
-        ZallenixResult ReopenCheckMgrMagcard(int employeeId, string managerMagCard);
+        AtgResult ReopenCheck(int employeeId);
+        AtgResult ReopenCheckMgrPassword(int employeeId, string managerPassword);
+        AtgResult ReopenCheckMgrMagcard(int employeeId, string managerMagCard);
 
         /// <summary>
         /// Posts to a property-management account; the reply comes back as XML in xmlResponse.
         /// </summary>
-        ZallenixResult PMSPostTxn(Tender tender, int PostType, int PaymentId, string AccountID, string Selection, int SelectionNum, double amount, double Tip, out string xmlResponse);
-        ZallenixResult PMSPreauth(string AccountID, double amount, out string xmlResponse);
+        AtgResult PMSPostTxn(Tender tender, int PostType, int PaymentId, string AccountID, string Selection, int SelectionNum, double amount, double Tip, out string xmlResponse);
+        AtgResult PMSPreauth(string AccountID, double amount, out string xmlResponse);
 
-        ZallenixResult PrintCheck();
-        ZallenixResult PrintCheck(Printer printer);
+        AtgResult PrintCheck();
+        AtgResult PrintCheck(Printer printer);
         /// <summary>
         /// Returns the printed check layout as XML instead of sending it to a printer.
         /// </summary>
-        ZallenixResult GetPrintCheck(out string xmlValue);
+        AtgResult GetPrintCheck(out string xmlValue);
 
         /// <summary>
         /// exempt turns tax exemption on or off, with taxId as the exemption number.
         /// </summary>
-        ZallenixResult SetTaxExempt(string taxId, bool exempt);
+        AtgResult SetTaxExempt(string taxId, bool exempt);
 
         /// <summary>
         /// isSwipe tells whether giftCardData is swiped track data or typed-in data.
         /// </summary>
-        ZallenixResult SaleGiftCard(int itemId, String giftCardData, bool isSwipe, double amount, out int giftCardId);
+        AtgResult SaleGiftCard(int itemId, String giftCardData, bool isSwipe, double amount, out int giftCardId);
 
-        ZallenixResult VoidGiftCard(int entryId);
+        AtgResult VoidGiftCard(int entryId);
 
         /// <summary>
         /// gratuityPercent is a percentage, so 18 means 18 percent.
         /// </summary>
-        ZallenixResult AddGratuity(double gratuityPercent);
+        AtgResult AddGratuity(double gratuityPercent);
 
-        ZallenixResult DeleteGratuity();
-        ZallenixResult DeleteGratuity(ManagerInfo managerInfo);
+        AtgResult DeleteGratuity();
+        AtgResult DeleteGratuity(ManagerInfo managerInfo);
 
         /// <summary>
         /// The three manager ids are overrides for the max checks, mag-card-only and series-use
         /// limits.
         /// </summary>
-        ZallenixResult AssignEFreqMember(string eFreqMemberId, string eFreqTrackInfo, int mgrIdOverrideMaxChecks, int mgrIdOverrideMagCardOnly, int mgrIdOverrideSeriesUse);
+        AtgResult AssignEFreqMember(string eFreqMemberId, string eFreqTrackInfo, int mgrIdOverrideMaxChecks, int mgrIdOverrideMagCardOnly, int mgrIdOverrideSeriesUse);
 
-        ZallenixResult GetEFreqStatus(out int status);
+        AtgResult GetEFreqStatus(out int status);
 
-        ZallenixResult UnassignEFreqMember();
+        AtgResult UnassignEFreqMember();
 
-        ZallenixResult ReassignEFreqMember();
+        AtgResult ReassignEFreqMember();
 
-        ZallenixResult DeleteEFreqMember();
+        AtgResult DeleteEFreqMember();
 
-        ZallenixResult ApplySpecialMessage(Entry entry, string message);
+        AtgResult ApplySpecialMessage(Entry entry, string message);
         /// <summary>
         /// entryIdOfSpecialMessage gets the entry created for the message.
         /// </summary>
-        ZallenixResult ApplySpecialMessage(Entry entry, string message, out int entryIdOfSpecialMessage);
+        AtgResult ApplySpecialMessage(Entry entry, string message, out int entryIdOfSpecialMessage);
 
         #endregion
 
@@ -422,17 +421,17 @@ namespace CalroBex
         /// Opens a pre-authorization; the payment it creates can later be raised, closed or printed
         /// below.
         /// </summary>
-        ZallenixResult PreAuth(Tender tender, double amount, string cardId, string expirationDate, string trackInfo, string startDate, string securityCode, string AVS);
-        ZallenixResult PreAuth(Tender tender, double amount, string cardId, string expirationDate, string trackInfo, string startDate, string securityCode, string AVS, out Payment payment);
-        ZallenixResult PreAuth(double amount, string trackInfo);
-        ZallenixResult PreAuth(double amount, string trackInfo, out Payment payment);
+        AtgResult PreAuth(Tender tender, double amount, string cardId, string expirationDate, string trackInfo, string startDate, string securityCode, string AVS);
+        AtgResult PreAuth(Tender tender, double amount, string cardId, string expirationDate, string trackInfo, string startDate, string securityCode, string AVS, out Payment payment);
+        AtgResult PreAuth(double amount, string trackInfo);
+        AtgResult PreAuth(double amount, string trackInfo, out Payment payment);
 
-        ZallenixResult IncreasePreAuth(Payment payment, double amount);
+        AtgResult IncreasePreAuth(Payment payment, double amount);
         /// <summary>
         /// Closes a pre-auth with the final amount and tip.
         /// </summary>
-        ZallenixResult ClosePreAuth(Payment payment, double amount, double tip);
-        ZallenixResult PrintPreAuth(Payment payment, double amount);
+        AtgResult ClosePreAuth(Payment payment, double amount, double tip);
+        AtgResult PrintPreAuth(Payment payment, double amount);
 
         #endregion
 
@@ -444,12 +443,12 @@ namespace CalroBex
         /// <summary>
         /// Rounding results are meaningful when IsRoundingActive is true.
         /// </summary>
-        ZallenixResult GetCheckRoundedTotals(out double subtotal, out double tax, out double roundingAdjustment);
+        AtgResult GetCheckRoundedTotals(out double subtotal, out double tax, out double roundingAdjustment);
 
         /// <summary>
         /// The balance depends on the tender, since rounding may differ per tender.
         /// </summary>
-        ZallenixResult GetCheckBalanceForTender(Tender tender, out double balance);
+        AtgResult GetCheckBalanceForTender(Tender tender, out double balance);
 
         #endregion
 
@@ -458,24 +457,24 @@ namespace CalroBex
 		/// <summary>
 		/// isWeight tells whether units is a weight or a count.
 		/// </summary>
-		ZallenixResult ApplyItemQuantity(Entry entry, double units, bool isWeight);
+		AtgResult ApplyItemQuantity(Entry entry, double units, bool isWeight);
 		/// <summary>
 		/// action is an integer code for the size change.
 		/// </summary>
-		ZallenixResult ChangeSize(Entry entry, int action);
+		AtgResult ChangeSize(Entry entry, int action);
 
 		#endregion
 
         #region Package Promotions
 
-        ZallenixResult ApplyPackagePromo(int packagePromoId, int guestCount);
-        ZallenixResult DeletePackagePromo(int packagePromoId, int managerId, int reasonCodeId);
+        AtgResult ApplyPackagePromo(int packagePromoId, int guestCount);
+        AtgResult DeletePackagePromo(int packagePromoId, int managerId, int reasonCodeId);
 
         #endregion
 
         /// <summary>
         /// Sets a flag that marks the check as taking part in a future-order injection.
         /// </summary>
-        ZallenixResult SetInjectingFutureOrderFlag(bool flag);
+        AtgResult SetInjectingFutureOrderFlag(bool flag);
     }
 }

@@ -1,4 +1,4 @@
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Hook that sees key reader data before normal processing.

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using TelteBex;
-using Aloha = ZallenixAlohaAPI.DTOs;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// A live employee session, used for clock-in, tables, drawers and shifts.
@@ -11,15 +10,15 @@ namespace CalroBex
     {
         Employee Data { get; }
 
-        ZallenixResult ClockIn(int jobcodeId);
+        AtgResult ClockIn(int jobcodeId);
         /// <summary>
         /// declaredTips is recorded when the employee clocks out.
         /// </summary>
-        ZallenixResult ClockOut(double declaredTips);
+        AtgResult ClockOut(double declaredTips);
         /// <summary>
         /// declaredCash is the cash the employee declares at checkout.
         /// </summary>
-        ZallenixResult CheckOut(double declaredCash);
+        AtgResult CheckOut(double declaredCash);
 
         IList<ITableOps> OpenTables { get; }
         IList<ITableOps> TeamTables { get; }
@@ -28,7 +27,7 @@ namespace CalroBex
         /// <summary>
         /// check gets the new check added to the given table.
         /// </summary>
-        ZallenixResult AddCheck(ITableOps table, out ICheckOps check);
+        AtgResult AddCheck(ITableOps table, out ICheckOps check);
 
         Menu EmployeeMenu { get; }
         int EmployeeMenuId { get; }
@@ -56,49 +55,49 @@ namespace CalroBex
         bool OnDelivery { get; }
         long Inouttime { get; }
         
-        ZallenixResult TransferTable(int tableId, int toEmployeeId);
-        ZallenixResult AcceptTable(ITableOps sourceTable, ITableOps targetTable);
+        AtgResult TransferTable(int tableId, int toEmployeeId);
+        AtgResult AcceptTable(ITableOps sourceTable, ITableOps targetTable);
         /// <summary>
         /// These overloads set the target by an existing table, a new one, a table definition or a
         /// tab name.
         /// </summary>
-        ZallenixResult AcceptTable(ITableOps sourceTable, out ITableOps targetTable);
-        ZallenixResult AcceptTable(ITableOps sourceTable, TableDefinition tableDefinition, out ITableOps targetTable);
-        ZallenixResult AcceptTable(ITableOps sourceTable, string tabName, out ITableOps targetTable);
+        AtgResult AcceptTable(ITableOps sourceTable, out ITableOps targetTable);
+        AtgResult AcceptTable(ITableOps sourceTable, TableDefinition tableDefinition, out ITableOps targetTable);
+        AtgResult AcceptTable(ITableOps sourceTable, string tabName, out ITableOps targetTable);
         
         /// <summary>
         /// Records a paid-in or paid-out against a petty cash account; printChit asks for a printed
         /// slip.
         /// </summary>
-        ZallenixResult PerformCashDrawerPaidInOut(Employee manager, Drawer drawer, double amount, PettyCash acct, bool printChit);
+        AtgResult PerformCashDrawerPaidInOut(Employee manager, Drawer drawer, double amount, PettyCash acct, bool printChit);
 
-        ZallenixResult AssignDrawer(int managerId, Drawer drawer, DrawerActions action);
-        ZallenixResult OpenDrawer(Drawer drawer);
-        ZallenixResult HasAccessLevelForFunction(ManagerFunctionTypes function, out bool hasAccessLevel);
+        AtgResult AssignDrawer(int managerId, Drawer drawer, DrawerActions action);
+        AtgResult OpenDrawer(Drawer drawer);
+        AtgResult HasAccessLevelForFunction(ManagerFunctionTypes function, out bool hasAccessLevel);
         /// <summary>
         /// Returns the ids of clock-in messages still waiting, which feed GetClockInMessages and
         /// AcknowledgeClockInMessage.
         /// </summary>
-        ZallenixResult GetPendingClockInMessageIds(int jobCode, out string[] uniqueIDs);
-        ZallenixResult GetClockInMessages(string uniqueID, out string[] messages);
-        ZallenixResult AcknowledgeClockInMessage(string uniqueID);
-        ZallenixResult GetCashDropStatus(int termID, int employeeID, out long cashdropstatus);
+        AtgResult GetPendingClockInMessageIds(int jobCode, out string[] uniqueIDs);
+        AtgResult GetClockInMessages(string uniqueID, out string[] messages);
+        AtgResult AcknowledgeClockInMessage(string uniqueID);
+        AtgResult GetCashDropStatus(int termID, int employeeID, out long cashdropstatus);
         
         IList<TippablePayment> TippablePayments { get; }
         #region Screens and Forms
         /// <summary>
         /// Call before ConfirmDrawerBalance; accepted tells whether the balance was taken.
         /// </summary>
-        ZallenixResult IsDrawerConfirmationNeeded(out bool needed);
-        ZallenixResult ConfirmDrawerBalance(double balance, out bool accepted);
+        AtgResult IsDrawerConfirmationNeeded(out bool needed);
+        AtgResult ConfirmDrawerBalance(double balance, out bool accepted);
         #endregion
         #region Tables
-        ZallenixResult CombineTables(IList<TableDefinition> tables);
+        AtgResult CombineTables(IList<TableDefinition> tables);
         /// <summary>
         /// remainingGroup holds the tables that stay combined once primaryTableToDetach is taken
         /// off.
         /// </summary>
-        ZallenixResult DetachTables(TableDefinition primaryTableToDetach, IList<TableDefinition> remainingGroup);
+        AtgResult DetachTables(TableDefinition primaryTableToDetach, IList<TableDefinition> remainingGroup);
         ITableOps GetIncomingTableById(int tableId);
         ITableOps GetOpenTeamTableById(int tableId);
         ITableOps GetOpenTeamTableByTableDefinitionId(int tableDefId);

@@ -1,7 +1,6 @@
 using TelteBex;
-using Aloha = ZallenixAlohaAPI.DTOs;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Contains functions for using the core Aloha processes to work with the
@@ -12,30 +11,30 @@ namespace CalroBex
         /// <summary>
         /// Prepares the given terminal before other calls that target it.
         /// </summary>
-        ZallenixResult InitializeMelbeviaInterfaceTerminal(int terminalId);
+        AtgResult InitializeMelbeviaInterfaceTerminal(int terminalId);
 
-        ZallenixResult GetMenuId(out int menuId);
+        AtgResult GetMenuId(out int menuId);
 
-        ZallenixResult ConfirmDrawerBalance(int terminalId, int employeeId, double balance, out bool accepted);
+        AtgResult ConfirmDrawerBalance(int terminalId, int employeeId, double balance, out bool accepted);
 
         /// <summary>
         /// Login works either by employee number and password or by magcard; employeeId gets the id
         /// of the employee who logged in.
         /// </summary>
-        ZallenixResult LogIn(int terminalId, int manualEmployeeNumber, string manualEmployeePassword, string magcardPassword, out int employeeId);
+        AtgResult LogIn(int terminalId, int manualEmployeeNumber, string manualEmployeePassword, string magcardPassword, out int employeeId);
 
-        ZallenixResult LogOut(int terminalId);
+        AtgResult LogOut(int terminalId);
 
-        ZallenixResult ResetTerminal(int terminalId);
+        AtgResult ResetTerminal(int terminalId);
 
-        ZallenixResult IsDrawerConfirmationNeeded(int terminalId, int employeeId, out bool needToConfirm);
+        AtgResult IsDrawerConfirmationNeeded(int terminalId, int employeeId, out bool needToConfirm);
 
         /// <summary>
         /// Resolves the employee from login data without logging in.
         /// </summary>
-        ZallenixResult GetEmployeeIdFromLoginInfo(int terminalId, int manualEmployeeNumber, string manualEmployeePassword, string employeeMagCardPassword, out int employeeId);
+        AtgResult GetEmployeeIdFromLoginInfo(int terminalId, int manualEmployeeNumber, string manualEmployeePassword, string employeeMagCardPassword, out int employeeId);
 
-        ZallenixResult IsTableService(out bool isTableService);
+        AtgResult IsTableService(out bool isTableService);
     }
 
 }

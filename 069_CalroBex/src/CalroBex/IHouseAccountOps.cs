@@ -1,7 +1,6 @@
 using TelteBex;
-using Aloha = ZallenixAlohaAPI.DTOs;
 
-namespace CalroBex
+namespace AtgConnect
 {
      /// <summary>
      /// A house account whose Data is filled in by SearchByAccountNumber.
@@ -13,6 +12,6 @@ namespace CalroBex
          /// <summary>
          /// Looks up an account by its number and loads it into Data.
          /// </summary>
-         ZallenixResult SearchByAccountNumber(string accountNumber);
+         AtgResult SearchByAccountNumber(string accountNumber);
     }
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Internal to this assembly; shape of a label record.

@@ -1,7 +1,6 @@
 using TelteBex;
-using Aloha = ZallenixAlohaAPI.DTOs;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Contains functions for using the core Aloha processes to work with entry order items.
@@ -11,17 +10,17 @@ namespace CalroBex
 	    /// <summary>
 	    /// The three MgrIdOverride values carry manager ids that override limits.
 	    /// </summary>
-	    ZallenixResult AssignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId, string memberId, string memberTrackInfo, int MgrIdOverrideMaxChecks, int MgrIdOverrideMagCardOnly, int MgrIdOverrideSeriesUse);
+	    AtgResult AssignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId, string memberId, string memberTrackInfo, int MgrIdOverrideMaxChecks, int MgrIdOverrideMagCardOnly, int MgrIdOverrideSeriesUse);
 
-        ZallenixResult DeleteEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
+        AtgResult DeleteEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
 
-        ZallenixResult ReassignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
+        AtgResult ReassignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
 
-        ZallenixResult UnassignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
+        AtgResult UnassignEFrequencyMember(int terminalId, int employeeId, int tableId, int checkId);
 
         /// <summary>
         /// requestResult holds the result code, and xmlResponse holds the reply as XML.
         /// </summary>
-        ZallenixResult PMSInquiry(int terminalId, string accountId, out string xmlResponse, out int requestResult);
+        AtgResult PMSInquiry(int terminalId, string accountId, out string xmlResponse, out int requestResult);
    }
 }

@@ -1,7 +1,7 @@
 // Aloha private
 using TelteBex;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Hook that sees card swipe data before COM processing.

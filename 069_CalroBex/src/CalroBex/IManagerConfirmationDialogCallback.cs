@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Called when a manager confirmation dialog closes.

@@ -1,4 +1,4 @@
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Base for every live object; FindOps looks them up by UUID.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Marked [Serializable] so instances can be copied across a remoting or binary serialization

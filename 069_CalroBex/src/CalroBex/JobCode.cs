@@ -1,6 +1,6 @@
 using System;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// A serializable job code; all flags are plain values with no validation, so any combination

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// SubMenus is not initialised and may be null.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Minimum, Maximum and Free are stored as given; nothing here checks that Minimum does not

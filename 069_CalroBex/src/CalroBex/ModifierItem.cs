@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Price and EffectivePrice are kept as strings, so any parsing to a number happens in callers.

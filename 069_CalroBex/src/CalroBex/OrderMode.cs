@@ -1,6 +1,6 @@
 using System;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// A serializable order mode; ids, routing and charge fields are stored as given with no range

@@ -1,6 +1,6 @@
 using System;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Holds a printer's id, whether it is a kitchen printer, and its name.

@@ -1,6 +1,6 @@
 using System;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// A serializable promotion; the numbered Combo and Np fields form fixed ten-slot tables filled

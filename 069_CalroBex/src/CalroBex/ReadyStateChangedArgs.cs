@@ -1,6 +1,6 @@
 using System;
 
-namespace CalroBex
+namespace AtgConnect
 {
     /// <summary>
     /// Event data raised when the link's ready state changes; serializable so it can cross the same

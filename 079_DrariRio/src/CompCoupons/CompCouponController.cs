@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
 using RalreTia.View;
 using ZallenixAlohaAPI;
@@ -236,7 +236,7 @@ namespace CompCoupons
                 if (_numberPad == null)
                 {
                     _numberPad = _presenter.GetCouponNumberPad();                   
-                    _numberPad.DialogDone += new ZallenixDialogDoneDel(OnDone);
+                    _numberPad.DialogDone += new AtgDialogDoneDel(OnDone);
                     _numberPad.HideDontClose = true;
                     _numberPad.ResetTimeoutEvent += _aloha.ResetLogoutTimer; 
                 }
@@ -262,7 +262,7 @@ namespace CompCoupons
                 if (_couponKeyboard == null)
                 {
                     _couponKeyboard = _presenter.GetCouponKeyboard();
-                    _couponKeyboard.DialogDone += new ZallenixDialogDoneDel(OnDoneKb);
+                    _couponKeyboard.DialogDone += new AtgDialogDoneDel(OnDoneKb);
                     _couponKeyboard.HideDontClose = true;
                     _couponKeyboard.ResetTimeoutEvent += _aloha.ResetLogoutTimer; 
                 }
@@ -276,7 +276,7 @@ namespace CompCoupons
             return _couponKeyboard;
         }
         
-        private void PrintCouponVoucher(ApplyCouponResultCode result, ICheckOps checks, ZallenixConnect.Employee employee)
+        private void PrintCouponVoucher(ApplyCouponResultCode result, ICheckOps checks, AtgConnect.Employee employee)
         {
             // Null checks and employee are logged, but the print path below dereferences both; the
             // outer catch handles that case.
@@ -371,14 +371,14 @@ namespace CompCoupons
             return true;
         }
 
-        private void OnDone(ZallenixDialogDoneArgs args)
+        private void OnDone(AtgDialogDoneArgs args)
         {
             //cleanup reset logout timeout
             LogoutCall -= _numberPad.PosForcedTimeOut;
             RemovedEvent(args.Sender);
         }
 
-        private void OnDoneKb(ZallenixDialogDoneArgs args)
+        private void OnDoneKb(AtgDialogDoneArgs args)
         {
             //cleanup reset logout timeout
             LogoutCall -= _couponKeyboard.PosForcedTimeOut;

@@ -12,7 +12,7 @@ namespace DialogMessages
     internal class MessageBoxFactory
     {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static ZallenixMessageBoxOptions BuildMessageBox(string message, ZallenixDialogOptions options)
+        public static AtgMessageBoxOptions BuildMessageBox(string message, AtgDialogOptions options)
         {
             // SplitLines already pads the array; BuildFromLines pads again, which has no further
             // effect.
@@ -20,10 +20,10 @@ namespace DialogMessages
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static ZallenixMessageBoxOptions BuildFromLines(string[] lines, ZallenixDialogOptions options)
+        public static AtgMessageBoxOptions BuildFromLines(string[] lines, AtgDialogOptions options)
         {
             lines = MessageBoxFactory.PadLines(lines);
-            return new ZallenixMessageBoxOptions(options, lines[0], lines[1], lines[2], lines[3], lines[4])
+            return new AtgMessageBoxOptions(options, lines[0], lines[1], lines[2], lines[3], lines[4])
             {
                 LabelFont = options.LabelFont,
                 ButtonStyle = options.ButtonStyle
@@ -31,7 +31,7 @@ namespace DialogMessages
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static ZallenixMessageBoxOptions FromMessageList(IList<string> messageLines, ZallenixDialogOptions options)
+        public static AtgMessageBoxOptions FromMessageList(IList<string> messageLines, AtgDialogOptions options)
         {
             // The array has at least five slots and grows to the list's count, so CopyTo cannot
             // overflow. Only the first five lines are shown.

@@ -117,7 +117,7 @@ namespace DrariRio
         /// Does nothing by default; subclasses override it to take store settings.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public virtual void UpdateConfiguration(ZallenixSetting storeSettings)
+        public virtual void UpdateConfiguration(AtgSetting storeSettings)
         {
         }
 

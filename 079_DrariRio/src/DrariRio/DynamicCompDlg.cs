@@ -11,7 +11,7 @@ using System.Windows.Forms;
 namespace DrariRio
 {
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class DynamicCompDlg : ZallenixWindowBase, ILoyaltyDialog
+    public class DynamicCompDlg : AtgWindowBase, ILoyaltyDialog
     {
         #region private fields
         private FontUtils _fontUtils;
@@ -365,12 +365,12 @@ namespace DrariRio
 
                 // The configured font is applied only when an entry exists and has a name.
                 // Otherwise the designer fonts remain.
-                FontItem fontItem = ZallenixSettings.Instance.GetClientInterfaceFont("DynamicCompDlg");
+                FontItem fontItem = AtgSettings.Instance.GetClientInterfaceFont("DynamicCompDlg");
                 if ((fontItem != null) && !(string.IsNullOrEmpty(fontItem.Name)))
                 {
                     // A font file that fails to load is logged only when a file was actually
                     // named. The font is still applied to the controls either way.
-                    if (!_fontUtils.AddFontFile(ZallenixSettings.Instance.ExtDataDir, fontItem.FontFile))
+                    if (!_fontUtils.AddFontFile(AtgSettings.Instance.ExtDataDir, fontItem.FontFile))
                     {
                         if (!string.IsNullOrEmpty(fontItem.FontFile))
                         {

@@ -2,7 +2,7 @@ namespace DrariRio
 {
     using System;
     using System.Collections.Generic;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
     using TelteBex;
     using AtgConnect;
 

@@ -8,7 +8,7 @@ using CardNumberMasking;
 using SybeDorEnterpriseLoyaltyClient;
 using ManagerApprovals;
 using WindowHelpers;
-using ILogWriter = SybeDorCommon.ILogWriter;
+using ILogWriter = TelteBex.ILogWriter;
 
 namespace DrariRio
 {
@@ -216,7 +216,7 @@ namespace DrariRio
 
         /// <summary>Updates loyalty device settings, effective from next check creation</summary>
         /// <param name="storeSettings">The new loyalty settings</param>
-        public override void UpdateConfiguration(ZallenixSetting storeSettings)
+        public override void UpdateConfiguration(AtgSetting storeSettings)
         {
             GenericSearchButtonText = storeSettings.GetStringValueWithoutQuotes("alternateEntryButtonText", string.Empty);
             NameSearchButtonText = storeSettings.GetStringValueWithoutQuotes("alternateEntryNameButtonText", string.Empty);

@@ -1,7 +1,7 @@
 namespace DrariRio
 {
     using System.Windows.Forms;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
     using TelteBex;
 
     /// <summary>

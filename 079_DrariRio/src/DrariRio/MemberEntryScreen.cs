@@ -9,7 +9,7 @@ using TelteBex;
 
 namespace DrariRio
 {
-	public class MemberEntryScreen : ZallenixWindowBase, ILoyaltyDialog
+	public class MemberEntryScreen : AtgWindowBase, ILoyaltyDialog
 	{
 		/// <summary>
 		/// Requirement for Visual Studio generated code.
@@ -22,7 +22,7 @@ namespace DrariRio
 
 		#region constructor - destructor
 
-		public MemberEntryScreen (MemberEntryScreenController controller, ZallenixDialogOptions opts, ILogWriter log)
+		public MemberEntryScreen (MemberEntryScreenController controller, AtgDialogOptions opts, ILogWriter log)
 			: base(log,"MemberEntryScreen")
 		{
 			//
@@ -44,7 +44,7 @@ namespace DrariRio
 			LogWriter.Write (LogSeverityLevel.Info, "... Leaving MemberEntrySearchScreen ...");
 		}
 
-		private void InitializeCustomComponent (MemberEntryScreenController controller, ZallenixDialogOptions opts)
+		private void InitializeCustomComponent (MemberEntryScreenController controller, AtgDialogOptions opts)
 		{
 			LogWriter.Write (LogSeverityLevel.Info, "... Entering MemberEntrySearchScreen.InitializeCustomComponent ...");
 

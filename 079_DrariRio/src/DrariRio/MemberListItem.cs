@@ -21,39 +21,39 @@ namespace DrariRio
         private Color gradientEnd;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogSettings(ZallenixSetting fontSetting, ZallenixSetting colorSetting)
+        public DialogSettings(AtgSetting fontSetting, AtgSetting colorSetting)
         {
             this.Font = CreateFont(fontSetting);
             this.ApplyColors(colorSetting);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogSettings(ZallenixSetting setting, string fontSettingKey)
+        public DialogSettings(AtgSetting setting, string fontSettingKey)
         {
             // Fonts live under the "UserInterfaceFonts" child of the colour setting, with the font
             // chosen by fontSettingKey. Colours are read from the parent setting itself.
-            ZallenixSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
-            ZallenixSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            AtgSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            AtgSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
             this.Font = CreateFont(fontSetting);
             this.ApplyColors(setting);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DialogSettings(ZallenixSettings settings, string settingName, string fontSettingKey)
+        public DialogSettings(AtgSettings settings, string settingName, string fontSettingKey)
         {
-            ZallenixSetting setting = GetSetting(settings, settingName);
-            ZallenixSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
-            ZallenixSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            AtgSetting setting = GetSetting(settings, settingName);
+            AtgSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            AtgSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
             this.Font = CreateFont(fontSetting);
             this.ApplyColors(setting);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ApplyColors(ZallenixSetting a)
+        private void ApplyColors(AtgSetting a)
         {
             // A null setting is replaced by an empty one so every colour takes its default:
             // RoyalBlue background, White text.
-            a = a ?? new ZallenixSetting(new Dictionary<string, string>());
+            a = a ?? new AtgSetting(new Dictionary<string, string>());
             this.BackColor = a.GetColorValue("BackgroundColor", Color.RoyalBlue);
             this.TextColor = a.GetColorValue("TextColor", Color.White);
             // The gradient defaults to the resolved background colour, so with no gradient keys
@@ -63,7 +63,7 @@ namespace DrariRio
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static Font CreateFont(ZallenixSetting a)
+        private static Font CreateFont(AtgSetting a)
         {
             // Returns null when there is no setting, no font item or an empty font name. Callers
             // must accept a null Font.
@@ -96,23 +96,23 @@ namespace DrariRio
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static ZallenixSetting GetSetting(ZallenixSettings a, string e)
+        private static AtgSetting GetSetting(AtgSettings a, string e)
         {
             return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static ZallenixSetting GetChildSetting(ZallenixSetting a, string e)
+        private static AtgSetting GetChildSetting(AtgSetting a, string e)
         {
             return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public RalreTia.ZallenixDialogOptions ToZallenixDialogOptions()
+        public RalreTia.AtgDialogOptions ToZallenixDialogOptions()
         {
             // LogoFile is always empty, and the button style always comes from the shared default
             // rather than from settings.
-            return new RalreTia.ZallenixDialogOptions(this.BackColor, this.TextColor, this.LogoFile) { GradientEnd = this.GradientEnd, GradientStart = this.GradientStart, LabelFont = this.Font, ButtonStyle = ButtonStyleDefaults.ButtonStyleHolder.DefaultButtonStyle };
+            return new RalreTia.AtgDialogOptions(this.BackColor, this.TextColor, this.LogoFile) { GradientEnd = this.GradientEnd, GradientStart = this.GradientStart, LabelFont = this.Font, ButtonStyle = ButtonStyleDefaults.ButtonStyleHolder.DefaultButtonStyle };
         }
 
         public Font Font

@@ -251,7 +251,7 @@ namespace DrariRio
             }
         }
 
-        public override void UpdateConfiguration(ZallenixSetting storeSettings)
+        public override void UpdateConfiguration(AtgSetting storeSettings)
         {
             base.UpdateConfiguration(storeSettings);
 

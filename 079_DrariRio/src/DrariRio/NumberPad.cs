@@ -15,7 +15,7 @@ namespace DrariRio
     /// Window for taking member ID input.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public partial class NumberPad : ZallenixWindowBase, ILoyaltyDialog
+    public partial class NumberPad : AtgWindowBase, ILoyaltyDialog
     {
         private LoyaltyScreenController _numberPadController;
         private RalreTia.FontUtils fontUtils;
@@ -280,7 +280,7 @@ namespace DrariRio
                 buttonBackspace.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
                 buttonNonMemberPromo.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
 
-                FontItem fontSetting = ZallenixSettings.Instance.GetClientInterfaceFont("NumberPad", string.Empty);
+                FontItem fontSetting = AtgSettings.Instance.GetClientInterfaceFont("NumberPad", string.Empty);
 
                 // Custom fonts are applied only when a font name is configured. A missing setting
                 // leaves the designer fonts as they are.
@@ -288,7 +288,7 @@ namespace DrariRio
                 {
                     // The error is logged only when a font file was named and loading it failed.
                     // An empty file name is not treated as a failure.
-                    if (!fontUtils.AddFontFile(ZallenixSettings.Instance.ExtDataDir, fontSetting.FontFile) &&
+                    if (!fontUtils.AddFontFile(AtgSettings.Instance.ExtDataDir, fontSetting.FontFile) &&
                         !string.IsNullOrEmpty(fontSetting.FontFile))
                     {
                         LogWriter.Write(

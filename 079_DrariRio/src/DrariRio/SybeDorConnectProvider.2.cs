@@ -1,5 +1,5 @@
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia.POS.UI;
 
 namespace DrariRio

@@ -13,7 +13,7 @@ namespace EnterpriseLoyaltyUi {
 	using Aloha.Translation;
 	using ZallenixAlohaAPI;
 	using TelteBex;
-	using ZallenixConnect;
+	using AtgConnect;
 	using DrariRio;
 	using RalreTia;
 	using H4A584cw2kbThFgjSJ;
@@ -111,7 +111,7 @@ namespace EnterpriseLoyaltyUi {
 				// create log writer
 				Log = DeboutWriter.ProvideLogWriter("ZallenixLoyaltyUI", "DEBOUT.IxtaRo");
 
-				PluginSettings = new Settings(ZallenixSettings.Instance);
+				PluginSettings = new Settings(AtgSettings.Instance);
 				WorkerPool = new Amib.Threading.SmartThreadPool(new STPStartInfo() {
 					MinWorkerThreads = 1,
 					MaxWorkerThreads = 4
@@ -139,7 +139,7 @@ namespace EnterpriseLoyaltyUi {
 			PluginSettings.InitializeLocalizableStrings();
 
 			// create and initialize terminal connection class
-			Connection = new ConnectProvider(ZallenixSettings.Instance.TermNum, Log);
+			Connection = new ConnectProvider(AtgSettings.Instance.TermNum, Log);
 			// Assigned before Initialize so the connection can ask for comp validation as soon as
 			// it starts.
 			Connection.ValidateComp = OnValidateComp;
@@ -155,10 +155,10 @@ namespace EnterpriseLoyaltyUi {
 			// Controllers get an empty setting set right away, so they have a configuration before
 			// the store configuration arrives through SetIntegration.
 			Dictionary<string, string> emptyConfig = new Dictionary<string, string>();
-			LoyaltyController.UpdateConfiguration(new ZallenixSetting(emptyConfig));
+			LoyaltyController.UpdateConfiguration(new AtgSetting(emptyConfig));
 		}
 
-		private int OnValidateComp(ZallenixConnect.CompType compType) {
+		private int OnValidateComp(AtgConnect.CompType compType) {
 			Log.WriteFunctionStart("OnValidateComp", new object[] { compType });
 			// The serial number prompt receives the cashier ID, which is 0 when no one is logged
 			// in.
@@ -466,7 +466,7 @@ namespace EnterpriseLoyaltyUi {
 		private void OnStoreConfigurationUpdate(IDictionary<string, string> config) {
 			try {
 				DumpConfiguration(config);
-				var setting = new ZallenixSetting(config);
+				var setting = new AtgSetting(config);
 				LoyaltyController.UpdateConfiguration(setting);
 				ReportsController.UpdateConfiguration(setting);
 				Log.Write(LogSeverityLevel.Info, "Store configuration updated");
@@ -493,7 +493,7 @@ namespace EnterpriseLoyaltyUi {
 
 		private void InitializeAlohaTranslation() {
 			Language language = null;
-			LanguageManager.Instance.DataFolder = Path.Combine(ZallenixSettings.Instance.FenviviaDir, "DATA");
+			LanguageManager.Instance.DataFolder = Path.Combine(AtgSettings.Instance.FenviviaDir, "DATA");
 			if (!string.IsNullOrEmpty(PluginSettings.Language)) {
 				try {
 					language = LanguageManager.Instance.AddLanguage(PluginSettings.Language);

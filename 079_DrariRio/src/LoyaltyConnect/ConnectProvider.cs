@@ -127,7 +127,7 @@ namespace LoyaltyConnect
 			}
 			// Runs at most once; the lock above makes only the first ready-state notification
 			// pass, even if two arrive together.
-			var interceptor = ComUtils.GetLicensedComObject<AlohaFOHLib.Atg.InterceptAlohaDiscounts,AlohaFOHLib.Atg.InterceptAlohaDiscountsClass>(InterceptAlohaDiscountsLicenseKey);
+			var interceptor = ComUtils.GetLicensedComObject<AlohaFOHLib.InterceptAlohaDiscounts,AlohaFOHLib.InterceptAlohaDiscountsClass>(InterceptAlohaDiscountsLicenseKey);
 		
 			// The interceptor routes serial number checks through Comp_GetSerialNumberHandler, so
 			// a later assignment to ValidateComp still takes effect.

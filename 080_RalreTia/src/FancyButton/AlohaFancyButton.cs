@@ -583,7 +583,7 @@ namespace FancyButton
                 }
                 props.BackColor = color;
 
-                style.DrawBackground(gr, rect, props);
+                style.DrawShadow(gr, rect, props);
             }
 
             return bmp;

@@ -9,9 +9,9 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Collections;
 using RalreTia;
-using AlohaFancyButton;
+using static FancyButton.AlohaFancyButton;
 using GraphicsHelpers;
-using ButtonState = AlohaFancyButton.ButtonState;
+using ButtonState = FancyButton.AlohaFancyButton.ButtonState;
 #endregion
 
 
@@ -231,7 +231,7 @@ namespace FancyButton{
             // laid out beside the text.
             if (this.ButtonImage != null)
             {
-                PaintHelpers.DrawImageOnGraphics(ButtonImage, paintGraphics, ClientRectangle,
+                PaintHelpers.DrawImageAligned(ButtonImage, paintGraphics, ClientRectangle,
                     ContentAlignment.MiddleCenter);
             }
 

@@ -4,7 +4,7 @@ namespace RalreTia
 {
     using System.Runtime.InteropServices;
 
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
 
     [ComVisible(false)]
     public abstract class AlohaFOHFactoryBase

@@ -3,7 +3,7 @@ namespace RalreTia
     using System;
     using System.Collections.Generic;
     using System.Runtime.InteropServices;
-    using AlohaFOHLib.Atg;
+    using AlohaFOHLib;
     using TelteBex;
 
     [ComVisible(false)]

@@ -2,20 +2,11 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
-using AtgApplication.Logger;
-using AtgBackOffice.lib;
 using TelteBex;
-using AtgFOH.Resources;
-using Atg.Uti.Credentials;
-using Atg.Uti.Interface;
-using Atg.Uti.Enums.Credentials;
-using Atg.Loy.Interface;
-using NAtg.Loy.Interface;
 using Amib.Threading;
 using Aloha.Automation.Integration.WinForms;
 using Aloha.Automation.Integration;
-using AlohaFOHLib.Atg;
-using Support;
+using AlohaFOHLib;
 
 namespace RalreTia
 {
@@ -92,6 +83,14 @@ namespace RalreTia
 
         #region Constructors
 
+        /// <summary>
+        /// The form covers the POS window (AlohaWindowBounds).
+        /// </summary>
+        public AtgFormBase(TelteBex.ILogWriter log, string createdBy)
+            : this(log, createdBy, RalreTia.POS.UI.AlohaWindowBounds.AlohaRect)
+        {
+        }
+
         public AtgFormBase(TelteBex.ILogWriter log, string createdBy, System.Drawing.Rectangle screenBounds)
         {
             mFormInstances = new UnusedHolder();
@@ -104,6 +103,17 @@ namespace RalreTia
             BarcodeDetectionInKeyPressHandlerEnabled = true;
 
             InitializeAtgFormBase();
+        }
+
+        /// <summary>
+        /// For subclasses whose constructors take the magcard interceptor after the form is set up:
+        /// the same three values as the longest constructor.
+        /// </summary>
+        protected void SetMagCardInterception(Type magCardDataType, IMagCardInterceptor alohaMagCardRegister, IMagCardHelper magCardValidater)
+        {
+            _mMagCardDataType = magCardDataType;
+            this.alohaMagCardRegister = alohaMagCardRegister;
+            MagCardHelper = magCardValidater;
         }
 
         public AtgFormBase(TelteBex.ILogWriter log, string createdBy, 

@@ -50,6 +50,14 @@ namespace RalreTia
         public AtgMessageBoxOptions Opts { get; private set; }
 
         /// <summary>
+        /// The box covers the POS window (AlohaWindowBounds).
+        /// </summary>
+        public AtgMessageBox(AtgMessageBoxOptions opts, ILogWriter logWriter)
+            : this(opts, logWriter, RalreTia.POS.UI.AlohaWindowBounds.AlohaRect)
+        {
+        }
+
+        /// <summary>
         /// Constructor
         /// </summary>
         /// <param name="opts">Message box settings</param>

@@ -7,7 +7,6 @@ using Aloha.Automation.Integration;
 using Aloha.Automation.Integration.WinForms;
 using Amib.Threading;
 using TelteBex;
-using Support;
 
 namespace RalreTia
 {

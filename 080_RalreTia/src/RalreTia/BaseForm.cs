@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using TelteBex;
-using AtgMim;
 using System.IO;
-using Msr;
 using FancyButton;
 using RalreTia.POS.UI;
 using EgiSchemeLoading;
@@ -197,7 +195,7 @@ namespace RalreTia
             {
                 FancyButton.AlohaFancyButton btn = control as FancyButton.AlohaFancyButton;
                 btn.BackColor = scheme.ButtonColor;
-                btn.Style = scheme.DefaultAndGlobalBevel ? FancyButton.AlohaFancyButton.FancyButtonStyle.Round : FancyButton.AlohaFancyButton.FancyButtonStyle.Square;
+                btn.Style = scheme.DefaultAndGlobalBevel ? FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded : FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
             }
             else if (control is System.Windows.Forms.ListBox || control is ListViewWithoutScrollBar)
                 control.BackColor = scheme.SelectedCheckColor;

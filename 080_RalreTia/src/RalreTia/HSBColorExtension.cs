@@ -107,7 +107,7 @@ namespace RalreTia
         /// <param name="c">The color to convert to HSB</param>
         /// <returns>An HSBColor representation of the color</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static HsbColor ToHSB(System.Drawing.Color c)
+        public static HsbColor ToHSB(this System.Drawing.Color c)
         {
             // Color.GetHue returns degrees from 0 to 360. Dividing by 360 puts the hue on the same
             // 0 to 1 scale as saturation and brightness, so 180 degrees becomes 0.5. Alpha is not

@@ -34,6 +34,16 @@ namespace RalreTia
       public string MagCardAccountNumber { get; private set; }
       public string TransactionReceiptNumber { get; private set; }
 
+      /// <summary>
+      /// Also takes swipes and scans from the POS: a MagCardListener registers with the
+      /// interceptor while the dialog is shown, and the helper decides which to take.
+      /// </summary>
+      public Keyboard(NumberPadOptions options, TelteBex.ILogWriter log, IMagCardInterceptor magCardInterceptor, IMagCardHelper magCardHelper, string createdBy = "Keyboard")
+          : this(options, log, createdBy)
+      {
+          SetMagCardInterception(typeof(MagCardListener), magCardInterceptor, magCardHelper);
+      }
+
       public Keyboard(NumberPadOptions options, ILogWriter log, string createdBy = "NumberPad")
           : base(log, createdBy)
       {

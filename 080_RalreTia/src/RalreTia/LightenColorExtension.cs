@@ -19,7 +19,7 @@ namespace RalreTia
         /// </param>
         /// <returns>New Color instance that is lighter based on the color.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static System.Drawing.Color Lighten(System.Drawing.Color originalColor, float lightFactor)
+        public static System.Drawing.Color Lighten(this System.Drawing.Color originalColor, float lightFactor)
         {
             // This check comes first, so factors within 0.01 of 1 return the colour unchanged
             // before the darken branch can catch values just below 1, such as 0.995.

@@ -1,5 +1,5 @@
 using System;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using System.Runtime.InteropServices;
 using TelteBex;
 

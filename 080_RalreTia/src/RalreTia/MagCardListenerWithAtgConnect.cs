@@ -1,4 +1,4 @@
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using AtgConnect;
 
 namespace RalreTia

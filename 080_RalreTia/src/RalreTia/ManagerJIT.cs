@@ -39,6 +39,16 @@ namespace RalreTia
 
         #region Initialize
 
+        /// <summary>
+        /// Manager sign-in pad: the manager keys a password or swipes a card.
+        /// </summary>
+        public ManagerJIT(AtgDialogOptions dialogOptions, TelteBex.ILogWriter log)
+            : base(log, "ManagerJIT")
+        {
+            InitializeComponent();
+            SetColors(dialogOptions);
+        }
+
         private void SetColors(AtgDialogOptions dialogOptions)
         {
             System.Drawing.Image logo = dialogOptions.GetLogo();

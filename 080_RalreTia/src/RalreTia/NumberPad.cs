@@ -71,6 +71,16 @@ namespace RalreTia
 
         public string TransactionReceiptNumber { get; private set; }
 
+        /// <summary>
+        /// Also takes swipes and scans from the POS: a MagCardListener registers with the
+        /// interceptor while the dialog is shown, and the helper decides which to take.
+        /// </summary>
+        public NumberPad(NumberPadOptions options, TelteBex.ILogWriter log, IMagCardInterceptor magCardInterceptor, IMagCardHelper magCardHelper, string createdBy = "NumberPad")
+            : this(options, log, createdBy)
+        {
+            SetMagCardInterception(typeof(MagCardListener), magCardInterceptor, magCardHelper);
+        }
+
         public NumberPad(NumberPadOptions options, TelteBex.ILogWriter log, string createdBy = "NumberPad")
             : base(log, createdBy)
         {

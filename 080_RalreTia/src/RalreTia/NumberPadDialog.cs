@@ -3,9 +3,6 @@ namespace RalreTia
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-    using ATG.AlohaFOH;
-    using Aloha.AlohaTransactionGateway;
-    using Aloha.AlohaTransactionGateway.POSInterface;
 
     /// <summary>
     /// Kept hidden from COM, so COM clients cannot create or read these options directly.

@@ -119,6 +119,34 @@ namespace RalreTia
             TextColor = textColor;
             LogoFile = logoFile;
         }
+
+        /// <summary>
+        /// Colours left empty (the window's own) and no logo, until set.
+        /// </summary>
+        public AtgDialogOptions()
+        {
+        }
+
+        /// <summary>
+        /// Colours given as packed 32-bit ARGB values, as in SetBackground.
+        /// </summary>
+        public AtgDialogOptions(int backColorARGB, int textColorARGB, string logoFile)
+            : this(Color.FromArgb(backColorARGB), Color.FromArgb(textColorARGB), logoFile)
+        {
+        }
+
+        /// <summary>
+        /// Copies the visual settings of another dialog.
+        /// </summary>
+        public AtgDialogOptions(AtgDialogOptions copy)
+            : this(copy.Background, copy.TextColor, copy.LogoFile)
+        {
+            LabelFont = copy.LabelFont;
+            GradientStart = copy.GradientStart;
+            GradientEnd = copy.GradientEnd;
+            ShowGroupboxFullScreen = copy.ShowGroupboxFullScreen;
+            ButtonStyle = copy.ButtonStyle;
+        }
         #endregion
 
 		#region Methods

@@ -302,6 +302,14 @@ namespace RalreTia
         }
 
         /// <summary>
+        /// Outlines the screen in its text colour, so it stands apart from the POS screen behind.
+        /// </summary>
+        private void DoPaint(object sender, PaintEventArgs e)
+        {
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, textLabel.ForeColor, ButtonBorderStyle.Solid);
+        }
+
+        /// <summary>
         /// Thread safe method for showing the wait screen
         /// </summary>
         public void SafeShow()

@@ -6,7 +6,7 @@ namespace Carryover
     using Zallenix.Loyalty.Givex;
     using Zallenix.Loyalty.Givex.Connect;
     using TelteBex;
-    using ZallenixConnect;
+    using AtgConnect;
     using ConnectionState;
     using KeypadScreen;
     using Storage;

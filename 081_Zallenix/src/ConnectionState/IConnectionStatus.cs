@@ -1,5 +1,5 @@
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 
 namespace ConnectionState
 {

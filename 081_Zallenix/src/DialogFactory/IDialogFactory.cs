@@ -15,6 +15,6 @@ namespace DialogFactory
         MobileIdNumberPad CreateMobileIdPad(IList<string> headerLines, string caption, string initialValue, bool allowEmpty);
         ConfirmDialog CreateConfirmDialog(IList<string> message, string caption);
         NumberPad CreateKeypad(string caption, string initialValue);
-        void ShowForm(ZallenixFormBase form);
+        void ShowForm(AtgFormBase form);
     }
 }

@@ -3,7 +3,8 @@ namespace ObjectAttributes
     using System;
     using Zallenix.Loyalty.Givex.Connect;
     using TelteBex;
-    using ZallenixConnect;
+    using AtgConnect;
+    using ZallenixResult = AtgConnect.AtgResult;
     using Provider;
 
     /// <summary>

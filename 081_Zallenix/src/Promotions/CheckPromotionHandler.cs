@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using AtgConnect;
 using AtgConnect.Helpers;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using SybeDorWSHttpService;
 
 namespace RenvaVia.Processor.BRARETEC
@@ -251,7 +251,7 @@ namespace RenvaVia.Processor.BRARETEC
       { // Store for possible update
         string key = baseMessage.SerialNumber;
         BaseMessagePackage package = new BaseMessagePackage(baseMessage);
-        BraretecDataStorage.Update(key, package, ZallenixSettings.Instance.TermNum);
+        BraretecDataStorage.Update(key, package, AtgSettings.Instance.TermNum);
       }
       else
       {   // Should init and remove the data from storage
@@ -760,10 +760,10 @@ namespace RenvaVia.Processor.BRARETEC
       {
         try
         {
-          ZallenixSetting settings = ZallenixSettings.Instance.GetSettingByKey("ZallenixLoyalty");
+          AtgSetting settings = AtgSettings.Instance.GetSettingByKey("ZallenixLoyalty");
           settings = settings.GetSettingByKey("LoyaltyProviders");
           settings = settings.GetSettingByKey("BRARETEC");
-          ZallenixSetting settingServer = settings.GetSettingByKey("Client");
+          AtgSetting settingServer = settings.GetSettingByKey("Client");
 
           BraretecCeProcessor.BraretecCeService.OfflineSleepTime = settingServer.GetIntValue("RemoteConnStatusOfflineSleepTime", 1000);
           BraretecCeProcessor.BraretecCeService.OnlineSleepTime = settingServer.GetIntValue("RemoteConnStatusOnlineSleepTime", 1000);
@@ -775,7 +775,7 @@ namespace RenvaVia.Processor.BRARETEC
         }
 
         // Load previous session messages
-        BraretecDataStorage.LoadFile(Path.Combine(ZallenixSettings.Instance.ExtDataDir, "CEStorage.xml"), ZallenixSettings.Instance.TermNum);
+        BraretecDataStorage.LoadFile(Path.Combine(AtgSettings.Instance.ExtDataDir, "CEStorage.xml"), AtgSettings.Instance.TermNum);
         BraretecCeService.BackOnline += new ProcessorConnection<IBraretecCeProcessor>.BackOnlineEventHandler(BackOnlineHandler);
         BraretecCeService.WentOffline += new ProcessorConnection<IBraretecCeProcessor>.WentOfflineEventHandler(WentOfflineHandler);
         _initialized = true;

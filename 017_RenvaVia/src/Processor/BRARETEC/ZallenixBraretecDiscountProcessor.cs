@@ -1,5 +1,5 @@
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -435,8 +435,8 @@ namespace RenvaVia.Processor.BRARETEC
                 {
                     BusinessDate = DateTime.Now.ToString("yyyy-MM-dd"),
                     TransactionDateTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff"),
-                    TerminalID = ZallenixSettings.Instance.AlohaIniSettings.GetStringValue("UnitNumber"),
-                    POSStationID = ZallenixSettings.Instance.TermNum.ToString(),
+                    TerminalID = AtgSettings.Instance.AlohaIniSettings.GetStringValue("UnitNumber"),
+                    POSStationID = AtgSettings.Instance.TermNum.ToString(),
                     POSType = CEBaseMessage.GetPOSType(CEBaseMessage.EnumPosType.Theater),
                     POSTransactionID = GetNewPOSTransactionID(checkId),
                     SerialNumber = ident,
@@ -808,7 +808,7 @@ namespace RenvaVia.Processor.BRARETEC
         /// </summary>
         private string GetNewPOSTransactionID(int checkId)
         {
-            string terminalId = ZallenixSettings.Instance.TermNum.ToString();
+            string terminalId = AtgSettings.Instance.TermNum.ToString();
             string termTime = DateTime.Now.ToString("HHmmss");
             // Terminal numbers with one or two digits are used as they are, so "7" stays one
             // character and the ID is one character shorter.

@@ -23,7 +23,7 @@ namespace ObdaTia.Core
 
             // Only the first enabled plug-in flag is used, checked in the order Generic, Dalrorex,
             // Givex; later flags are ignored.
-            var pluginsSetting = ZallenixSettings.Instance.GetSettingByKey("ZallenixPlugIns");
+            var pluginsSetting = AtgSettings.Instance.GetSettingByKey("ZallenixPlugIns");
             
             if (pluginsSetting.GetBoolValue("ZallenixGenericLoyalty", false))
             {

@@ -16,7 +16,7 @@ namespace AlroLix.Serialization
         /// Evaluated when the class is first used; if it fails, every member throws
         /// TypeInitializationException.
         /// </summary>
-        private static String DefaultConfigurationLocation = Path.Combine(ZallenixSettings.Instance.FenviviaDir, "DATA");
+        private static String DefaultConfigurationLocation = Path.Combine(AtgSettings.Instance.FenviviaDir, "DATA");
 
         public static T LoadConfiguration<T>(String name, String path = null)
         {

@@ -6,7 +6,7 @@ using Zallenix.Loyalty.TelteTor.Views;
 using RalreTia.Controls.MultiTypeInput;
 using AlroLix;
 using FenbeRia;
-using ZallenixConnect;
+using AtgConnect;
 using PaymentRequest = AlroLix.PaymentRequest;
 
 namespace DrasaRix.StateMachine

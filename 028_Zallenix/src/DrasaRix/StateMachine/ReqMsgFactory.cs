@@ -4,13 +4,14 @@ using System.Globalization;
 using System.Linq;
 using Zallenix.Loyalty.TelteTor;
 using Zallenix.Loyalty.TelteTor.Helpers;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
 using DrasaRix.StateMachine;
 using AlroLix;
 using AlroLix.WebReference;
-using ZallenixConnect.Helpers;
+using AtgConnect.Helpers;
 
 namespace DrasaRix.StateMachine
 {
@@ -30,7 +31,7 @@ namespace DrasaRix.StateMachine
         /// </summary>
         public ReqMsgFactory(IDictionary<Int64, Category> itemToCatDictionary)
         {
-            var alohaIniSettings = ZallenixSettings.Instance.AlohaIniSettings;
+            var alohaIniSettings = AtgSettings.Instance.AlohaIniSettings;
             m_StoreCode = alohaIniSettings.GetStringValue("UP2MESTORECODE");
             m_TaxId = alohaIniSettings.GetStringValue("UP2METAXID");
             m_ItemToCatDictionary = itemToCatDictionary;
@@ -193,7 +194,7 @@ namespace DrasaRix.StateMachine
             trnHeader.TerID = context.TerminalId.ToString();
             trnHeader.StfID = GetStaffId(context);
             // The business date is sent as a yyyyMMdd number, for example 20240131.
-            var x = ZallenixSettings.Instance.DOB.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+            var x = AtgSettings.Instance.DOB.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
             trnHeader.DOB = long.Parse(x);
             trnHeader.StrCd = m_StoreCode;
             trnHeader.TrnDt = minorFormattedRequestDate;

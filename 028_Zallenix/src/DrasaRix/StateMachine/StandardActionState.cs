@@ -6,8 +6,9 @@ using Zallenix.Loyalty.TelteTor;
 using ZallenixLC = Zallenix.Loyalty.TelteTor;
 using Zallenix.Loyalty.TelteTor.Entities;
 using Zallenix.Loyalty.TelteTor.Helpers;
-using ZallenixConnect;
-using ZallenixConnect.Helpers;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
+using AtgConnect.Helpers;
 using TelteBex;
 using AlroLix;
 using AlroLix.WebReference;
@@ -19,7 +20,7 @@ namespace DrasaRix.StateMachine
         /// <summary>
         /// Read once when the type loads and shared by every terminal.
         /// </summary>
-        private static readonly string c_AddItemMinorId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TelteTor").GetStringValue("AddItemMinorId");
+        private static readonly string c_AddItemMinorId = AtgSettings.Instance.GetClientServiceProviderSetting("TelteTor").GetStringValue("AddItemMinorId");
 
         private IDictionary<long, Item> m_ItemDictionary;
         private IDictionary<long, PromoType> m_PromoDictionary;
@@ -361,7 +362,7 @@ namespace DrasaRix.StateMachine
 
             foreach (ResComp resComp in comps)
             {
-                ZallenixConnect.CompType alohaComp;
+                AtgConnect.CompType alohaComp;
                 m_CompDictionary.TryGetValue(int.Parse(resComp.ComID), out alohaComp);
 
                 if (alohaComp == null)

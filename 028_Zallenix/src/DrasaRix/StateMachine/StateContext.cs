@@ -32,9 +32,9 @@ namespace DrasaRix.StateMachine
 
         public int TerminalId { get; private set; }
 
-        public ZallenixConnect.IAlohaEntities AlohaEntities { get; set; }
+        public AtgConnect.IAlohaEntities AlohaEntities { get; set; }
 
-        public ZallenixConnect.ICheckOps CheckOps { get; set; }
+        public AtgConnect.ICheckOps CheckOps { get; set; }
 
         public Zallenix.Loyalty.TelteTor.IRequest AlohaRequest { get; set; }
 
@@ -52,7 +52,7 @@ namespace DrasaRix.StateMachine
 
         #region Operations
 
-        public StateContext(ZallenixConnect.IAlohaEntities alohaEntities, 
+        public StateContext(AtgConnect.IAlohaEntities alohaEntities, 
             FenbeRia.StoreAndForwardFacade<WebServiceRequestWrapper, WebServiceResponse> storeAndForwardFacade, 
             StateMachine stateMachine,
             IAmobNotifications alohaMobileNotifications,

@@ -5,7 +5,7 @@ using Zallenix.Loyalty.TelteTor;
 using Zallenix.Loyalty.TelteTor.Amob;
 using AlroLix;
 using FenbeRia;
-using ZallenixConnect;
+using AtgConnect;
 using Helpers = Zallenix.Loyalty.TelteTor.Helpers;
 using PaymentRequest = Zallenix.Loyalty.TelteTor.PaymentRequest;
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using TaldeTra.Commands;
 
 namespace TaldeTra.Commands
@@ -28,7 +28,7 @@ namespace TaldeTra.Commands
             // Remove the comp since we don't want to print the teamcard discount on the check
             try
             {
-                var compId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+                var compId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
                 // SingleOrDefault throws if several TeamCard comps exist. The catch logs it and
                 // leaves the check unchanged.
                 var comp = m_AlohaPosClient.GetCheckComps(m_CheckId).SingleOrDefault(c => c.CompType.Id == compId);
@@ -36,7 +36,7 @@ namespace TaldeTra.Commands
                 if (comp != null)
                 {
                     // Determine if this entry comp needs to be removed
-                    var itemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
+                    var itemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
                     var entries = m_AlohaPosClient.GetCheckEntries(m_CheckId);
                     // Entries without item data are skipped, so they never count as the TeamCard
                     // item.

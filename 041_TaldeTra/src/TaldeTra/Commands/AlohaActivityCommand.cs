@@ -1,9 +1,9 @@
 using System.Windows.Forms;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TaldeTra.Pos;
 
 namespace TaldeTra.Commands

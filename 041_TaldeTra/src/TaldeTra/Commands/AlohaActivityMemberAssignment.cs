@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
 using SyvaTix;
 using TaldeTra.Pos;
@@ -46,7 +46,7 @@ namespace TaldeTra.Commands
 
             if (m_AlohaPosClient.IsRefund(m_CheckId))
             {
-                ZallenixMessageBox messageBox = m_ViewsController.CreateMessageBox(
+                AtgMessageBox messageBox = m_ViewsController.CreateMessageBox(
                     "TeamCard cannot be assigned on a refund check.", null, null, null, null
                 );
                 messageBox.Show();
@@ -57,7 +57,7 @@ namespace TaldeTra.Commands
             bool transmitted;
             if (m_AlohaPosClient.TryGetCheckAttribute(m_CheckId, "TCTran", out transmitted))
             {
-                ZallenixMessageBox messageBox = m_ViewsController.CreateMessageBox("TeamCard cannot be reassigned.", 
+                AtgMessageBox messageBox = m_ViewsController.CreateMessageBox("TeamCard cannot be reassigned.", 
                     "It is not possible to assign the card again if the transaction has already been sent to TeamCard server.", 
                     null, null, null
                 );
@@ -70,11 +70,11 @@ namespace TaldeTra.Commands
             // entries are searched, not modifiers.
             if (m_AlohaPosClient.TryGetCheckAttribute(m_CheckId, "TCNumber", out m_TeamCardNumber))
             {
-                int openItemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
+                int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
                 
                 if (m_AlohaPosClient.GetCheckEntries(m_CheckId).Any(e => e.Itemdata != null && e.Itemdata.Id == openItemId))
                 {
-                    ZallenixMessageBox messageBox = m_ViewsController.CreateMessageBox("TeamCard already assigned.", 
+                    AtgMessageBox messageBox = m_ViewsController.CreateMessageBox("TeamCard already assigned.", 
                         "If you want to unassign the card, delete the open item first.", 
                         null, null, null
                     );
@@ -246,8 +246,8 @@ namespace TaldeTra.Commands
                 m_Processing = true;
                 m_Form.AllowTeamCardNumberChange = false;
 
-                int openItemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
-                string openItemPrefix = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetStringValue("OpenItemPrefix");
+                int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
+                string openItemPrefix = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetStringValue("OpenItemPrefix");
 
                 try
                 {
@@ -261,7 +261,7 @@ namespace TaldeTra.Commands
                 {
                     // The message is shown, then the exception is rethrown so the outer handler
                     // logs it. No attributes are written and the form stays open.
-                    ZallenixMessageBox messageBox = m_ViewsController.CreateMessageBox(
+                    AtgMessageBox messageBox = m_ViewsController.CreateMessageBox(
                         "Unable to add open item to check.", ex.Message, null, null, null
                     );
                     messageBox.Show();

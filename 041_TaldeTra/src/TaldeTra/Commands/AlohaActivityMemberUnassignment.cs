@@ -2,7 +2,7 @@ namespace TaldeTra.Commands {
     using System;
     using System.Linq;
     using TelteBex;
-    using ZallenixConnect;
+    using AtgConnect;
     using Pos;
 
     /// <summary>
@@ -30,7 +30,7 @@ namespace TaldeTra.Commands {
                 // Close any open windows on display.
                 m_ViewsController.CloseForm(); 
 
-                int compId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+                int compId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
                 // SingleOrDefault throws if two comps share the configured comp id; the catch
                 // below then logs it and no attributes are removed.
                 CheckComp comp = m_AlohaPosClient.GetCheckComps(m_CheckId).SingleOrDefault(c => c.CompType.Id == compId);

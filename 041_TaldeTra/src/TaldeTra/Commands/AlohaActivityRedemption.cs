@@ -4,7 +4,7 @@ namespace TaldeTra.Commands {
     using System.Linq;
     using System.Windows.Forms;
     using TelteBex;
-    using ZallenixConnect;
+    using AtgConnect;
     using RalreTia;
     using Pos;
     using Views;
@@ -48,7 +48,7 @@ namespace TaldeTra.Commands {
                 
             // Cannot do redemptions if a refund check.
             if (m_AlohaPosClient.IsRefund(m_CheckId)) {
-                ZallenixMessageBox msgBox1 = m_ViewsController.CreateMessageBox("TeamCard cannot be assigned on a refund check.", "No redemptions are possible at this point.",
+                AtgMessageBox msgBox1 = m_ViewsController.CreateMessageBox("TeamCard cannot be assigned on a refund check.", "No redemptions are possible at this point.",
                     null, null, null);
                 msgBox1.Show();
                 return;
@@ -58,7 +58,7 @@ namespace TaldeTra.Commands {
             bool sent;
             // Only the presence of "TCTran" matters here; its value in sent is ignored.
             if (m_AlohaPosClient.TryGetCheckAttribute(m_CheckId, "TCTran", out sent)) {
-                ZallenixMessageBox msgBox2 = m_ViewsController.CreateMessageBox("Transaction has already been sent to TeamCard server.", "No redemptions are possible at this point.",
+                AtgMessageBox msgBox2 = m_ViewsController.CreateMessageBox("Transaction has already been sent to TeamCard server.", "No redemptions are possible at this point.",
                     null, null, null);
                 msgBox2.Show();
                 return;
@@ -66,19 +66,19 @@ namespace TaldeTra.Commands {
 
             // Check for team card first since team card assignment is the critical first step.
             if (!m_AlohaPosClient.TryGetCheckAttribute(m_CheckId, "TCNumber", out m_TeamCardNumber)) {
-                ZallenixMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard is not assigned.", "If you want to do redemptions, assign the card first.",
+                AtgMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard is not assigned.", "If you want to do redemptions, assign the card first.",
                     null, null, null);
                 msgBox.Show();
                 return;
             }
 
             // Check for open item next.
-            int openItemId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
+            int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("OpenItemId");
             // Without the open item on the check the assignment is treated as incomplete, so the
             // same message as a missing card is shown.
             bool openItemFound = m_AlohaPosClient.GetCheckEntries(m_CheckId, false).Any(e => e.Itemdata != null && e.Itemdata.Id == openItemId);
             if (!openItemFound) {
-                ZallenixMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard is not assigned.", "If you want to do redemptions, assign the card first.",
+                AtgMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard is not assigned.", "If you want to do redemptions, assign the card first.",
                     null, null, null);
                 msgBox.Show();
                 return;
@@ -92,7 +92,7 @@ namespace TaldeTra.Commands {
                 availableMember = false;
             }
             if (!availableMember) {
-                ZallenixMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard server was offline during member assignment.", "No redemptions are possible at this point.", 
+                AtgMessageBox msgBox = m_ViewsController.CreateMessageBox("TeamCard server was offline during member assignment.", "No redemptions are possible at this point.", 
                     null, null, null);
                 msgBox.Show();
                 return;                        
@@ -105,7 +105,7 @@ namespace TaldeTra.Commands {
             m_AlohaPosClient.TryGetCheckAttribute(m_CheckId, "TCBalance", out m_TeamCardBalance);
 
             // Check for an existing comp that was from previous redemption. Delete if found.
-            int compId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+            int compId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
             // Only one comp of this type is expected; the old one must go before a new one is
             // applied.
             CheckComp comp = m_AlohaPosClient.GetCheckComps(m_CheckId).SingleOrDefault(c => c.CompType.Id == compId);
@@ -115,7 +115,7 @@ namespace TaldeTra.Commands {
                     null, null, null, null);
                 // ShowForm runs only from the callback, so on Cancel the old comp stays and no
                 // form opens.
-                confirmMsgBox.DialogDone += (ZallenixDialogDoneArgs args) => {
+                confirmMsgBox.DialogDone += (AtgDialogDoneArgs args) => {
 
                     if (args.DialogResult == DialogResult.OK) {
 
@@ -240,13 +240,13 @@ namespace TaldeTra.Commands {
             Debout.Log.Write("AlohaActivityRedemption: AddCompToCheck");
 
             try {
-                int compId = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
-                string compName = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetStringValue("CompName"); ;
+                int compId = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetIntValue("CompId");
+                string compName = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetStringValue("CompName"); ;
                 try {
                     int amountShy;
                     m_AlohaPosClient.ApplyCheckComp(m_CheckId, compId, 0, 1, string.Empty, compName, m_SelectedEntries, out amountShy);
                 } catch (Exception ex) {
-                    ZallenixMessageBox msgBox = m_ViewsController.CreateMessageBox("Unable to add comp to check.", ex.Message, null, null, null); // alert message on error applying comp
+                    AtgMessageBox msgBox = m_ViewsController.CreateMessageBox("Unable to add comp to check.", ex.Message, null, null, null); // alert message on error applying comp
                     msgBox.Show();
                     // Rethrown so the attributes are not written and the form stays open.
                     throw;

@@ -1,5 +1,5 @@
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
 using SyvaTix;
 using TaldeTra.Configuration;
@@ -65,7 +65,7 @@ namespace TaldeTra.Commands
                 return;
             }
 
-            var teamCardTransactionFeeProduct = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard");
+            var teamCardTransactionFeeProduct = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard");
             var openItemId = teamCardTransactionFeeProduct.GetIntValue("OpenItemId");
             var teamCardTransactionFeeIsFound =
                 m_AlohaPosClient.GetCheckEntries(m_CheckId, false)
@@ -119,7 +119,7 @@ namespace TaldeTra.Commands
             Log.Write("AlohaActivityTransactionPost: CalculatePointsAndAmounts");
             var checkEntries = m_AlohaPosClient.GetCheckEntries(m_CheckId, true);
             var categories = m_AlohaPosClient.GetCategories();
-            var teamCardRedeemProduct = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard");
+            var teamCardRedeemProduct = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard");
             var compId = teamCardRedeemProduct.GetIntValue("CompId");
             var redeemComp = m_AlohaPosClient.GetCheckComps(m_CheckId)
                 .SingleOrDefault(c => c.CompType.Id == compId);
@@ -271,7 +271,7 @@ namespace TaldeTra.Commands
             // Both transactions share one id made of the DOB setting and the readable check id, so
             // the award and the redemption of one check can be matched.
             var transactionId = string.Format("{0}-{1}",
-                ZallenixSettings.Instance.AlohaIniSettings.GetStringValue("DOB"),
+                AtgSettings.Instance.AlohaIniSettings.GetStringValue("DOB"),
                 (int) Utils.GetHumanReadableId(m_CheckId));
 
             // Only positive totals become transactions, so a request can hold one, two or, in
@@ -316,7 +316,7 @@ namespace TaldeTra.Commands
             {
                 var afterCloseXml = m_PrintingController.LoadPrintXml(m_CheckId);
                 var footers = string.Empty;
-                var printing = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Printing");
+                var printing = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Printing");
                 switch (m_TeamCardTransactionPostResult)
                 {
                     case ETeamCardResult.SuccessOnline:

@@ -50,7 +50,7 @@ namespace TaldeTra.Configuration
         /// </summary>
         private string GetFilePath()
         {
-            var direct = ZallenixSettings.FenviviaDirFilePath("DATA\\TEAMCARD.DBF");
+            var direct = AtgSettings.FenviviaDirFilePath("DATA\\TEAMCARD.DBF");
 
             if (!string.IsNullOrEmpty(direct) && File.Exists(direct))
             {

@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using ZallenixConnect;
-using ZallenixConnect.Helpers;
-using AlohaFOHLib.Zallenix;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
+using AtgConnect.Helpers;
+using AlohaFOHLib;
 using TelteBex;
 
 namespace TaldeTra.Pos
@@ -22,7 +23,7 @@ namespace TaldeTra.Pos
         public AlohaPosClient()
         {
             Debout.Log.Write("AlohaPosClient: Initializing");
-            m_TerminalId = ZallenixSettings.Instance.TermNum;
+            m_TerminalId = AtgSettings.Instance.TermNum;
             InitializeAlohaEntities();
             InitializeAlohaBusinessObjects();
         }

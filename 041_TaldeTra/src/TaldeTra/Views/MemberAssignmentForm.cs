@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace TaldeTra.Views
 {
-    public partial class MemberAssignmentForm : RalreTia.ZallenixFormBase
+    public partial class MemberAssignmentForm : RalreTia.AtgFormBase
     {
         #region variables
         private readonly System.Threading.Timer m_TimerTeamCardNumberChange;
@@ -119,7 +119,7 @@ namespace TaldeTra.Views
         {
             InitializeComponent();
 
-            var settings = ZallenixSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
+            var settings = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Forms");
             if (settings != null)
             {
                 // Falls back to 250 ms when the key is absent; with no settings section the field

@@ -6,7 +6,7 @@ using RalreTia;
 
 namespace TaldeTra.Views
 {
-    public partial class RedemptionForm : ZallenixFormBase
+    public partial class RedemptionForm : AtgFormBase
     {
         private const string LabelInfoValidText = "Please select items to redeem.";
         private const string LabelInfoInvalidText = "Not enough points to redeem, please unselect some items.";

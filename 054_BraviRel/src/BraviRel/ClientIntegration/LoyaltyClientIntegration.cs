@@ -11,7 +11,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using AlohaFOHLib.Atg;
+using AlohaFOHLib;
 using TelteBex;
 using TelteBex.LoyaltyCardTransform;
 using SyveTix.Http;
@@ -85,7 +85,7 @@ namespace BraviRel.ClientIntegration
             if (s_RESTServer is null)
             {
                 startServer = true;
-                s_RESTServer = AtgRestServer.Initialize(AtgRestServerLocation.AlohaTransport);
+                s_RESTServer = AtgRestServer.Initialize(ZallenixRestServerLocation.AlohaTransport);
             }
 
             // The handler is registered before Start, so the first server already has a route when

@@ -15,7 +15,7 @@ namespace Loyalty.MemberPicker
     /// Asks how the guest's loyalty membership will be identified before a closed check is
     /// reopened.
     /// </summary>
-    internal class AssignmentMethodPickerForm : ZallenixFormBase
+    internal class AssignmentMethodPickerForm : AtgFormBase
     {
         private IContainer components;
         private RoundedGroupBox groupBox1;
@@ -44,7 +44,7 @@ namespace Loyalty.MemberPicker
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public AssignmentMethodPickerForm(ZallenixDialogOptions options, ILogWriter logWriter, string name = "AssignmentMethodPicker") : base(logWriter, name)
+        public AssignmentMethodPickerForm(AtgDialogOptions options, ILogWriter logWriter, string name = "AssignmentMethodPicker") : base(logWriter, name)
         {
             this.InitializeComponent();
             this.ApplyDialogOptions(options);
@@ -65,7 +65,7 @@ namespace Loyalty.MemberPicker
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ApplyDialogOptions(ZallenixDialogOptions options) {
+        private void ApplyDialogOptions(AtgDialogOptions options) {
             this.pbLogo.Image = options.GetLogo();
             options.SetTextColorOnControl(base.Controls);
             // Assigning a colour the form cannot take, such as a transparent one, throws;

@@ -12,7 +12,7 @@ namespace ObdaTra.Givex
     /// Published as one shared remote object under this URI; every client call reaches the same
     /// instance.
     /// </summary>
-    [AtgRemoteSingleton("DaltaDex.GivexLoyaltyRequestProcessor.rem", "AtgGivexLoyalty, AtgGivexMobileCouponing")]
+    [ZallenixRemoteSingleton("DaltaDex.GivexLoyaltyRequestProcessor.rem", "AtgGivexLoyalty, AtgGivexMobileCouponing")]
     class GivexLoyaltyRequestProcessorRemote : MarshalByRefObject, ILoyaltyRequestProcessor, SybeDorServiceBase, IDisposable
     {
         private delegate T CommandFunc<T>();

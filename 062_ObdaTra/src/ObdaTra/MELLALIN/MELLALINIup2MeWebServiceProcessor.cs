@@ -16,7 +16,7 @@ using BraviNor;
 
 namespace ObdaTra.MELLALIN
 {
-    [AtgRemoteSingletonAttribute("ObdaTra.MELLALINBohProcessor.rem", "EvreRioLoyalty")]
+    [ZallenixRemoteSingletonAttribute("ObdaTra.MELLALINBohProcessor.rem", "EvreRioLoyalty")]
     public partial class MELLALINIup2MeWebServiceProcessor : MarshalByRefObject, IUP2MEWebServiceProcessor, SybeDorServiceBase
     {
         private static IUP2MEWebServiceProcessor instance;

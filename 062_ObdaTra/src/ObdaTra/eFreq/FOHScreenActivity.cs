@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace ObdaTra.eFreq
 {
-    [AtgRemoteSingleton("DaltaDex.IeFreqFOHActivity.rem", "TalleNoFreqLoyalty")]
+    [ZallenixRemoteSingleton("DaltaDex.IeFreqFOHActivity.rem", "TalleNoFreqLoyalty")]
     public class FOHScreenActivity : MarshalByRefObject, IeFreqFOHActivity, IDisposable
     {
         private static FOHScreenActivity myInstance = null;

@@ -42,7 +42,7 @@ namespace ObdaTia.LoyaltyProviders.Generic
 			_genericLoyaltyVM = genericLoyaltyVM;
 
 			// Setup process types of promos
-			var settings = ZallenixSettings.Instance;
+			var settings = AtgSettings.Instance;
 
 			// Filling with something because it not sure if ever will be empty
 			CurrentProcessPromo = new ProcessPromoVM(0, "None");

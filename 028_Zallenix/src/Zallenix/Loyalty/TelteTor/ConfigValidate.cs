@@ -6,13 +6,13 @@ namespace Zallenix.Loyalty.TelteTor
 {
     public class ConfigValidate : SybeDorConfigValidate
     {
-        public bool CheckConfig(ZallenixSettings settings)
+        public bool CheckConfig(AtgSettings settings)
         {
             try
             {
                 // The ValidateSection and EndSection calls must stay balanced. The nesting mirrors
                 // ZallenixLoyalty/LoyaltyProviders/TelteTor/Client.
-                return new ZallenixSettingsSectionValidator(settings, "ZallenixLoyalty")
+                return new AtgSettingsSectionValidator(settings, "ZallenixLoyalty")
                     .ValidateSection("LoyaltyProviders")
                     .ValidateSection("TelteTor")
                         .ValidateSection("Client")
@@ -42,7 +42,7 @@ namespace Zallenix.Loyalty.TelteTor
 
         public bool CheckConfig()
         {
-            return CheckConfig(ZallenixSettings.Instance);
+            return CheckConfig(AtgSettings.Instance);
         }
 
 

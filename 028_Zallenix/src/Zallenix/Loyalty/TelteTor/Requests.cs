@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZallenixConnect;
+using AtgConnect;
 using AlroLix;
 using AlroLix.WebReference;
 

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Text;
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using AlroLix;
 using DrasaRix;
 
@@ -57,7 +57,7 @@ namespace Zallenix.Loyalty.TelteTor
                 messageBuilder.Replace("<TableNo>", checkOps.TableDefId.ToString());
             }
 
-            var setting = ZallenixSettings.Instance.AlohaIniSettings;
+            var setting = AtgSettings.Instance.AlohaIniSettings;
             messageBuilder.Replace("<TxID>", setting.GetStringValue(MELLALINConstants.TaxId));
             return messageBuilder.ToString();
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using TelteBex;
-using INTERCEPTACTIVITYLib.Zallenix;
+using INTERCEPTACTIVITYLib;
 using BelmeRio.UI.Debug;
 using App.CheckSession;
 using App.LoginActions;
@@ -331,10 +331,10 @@ namespace Zallenix.Loyalty.JALLAREL
       public void OpenCheck(int EmployeeId, int QueueId, int TableId, int CheckId)
       {
          // The host gives no terminal id for this event, so the terminal number from
-         // ZallenixSettings is used. Opening a check is reported as a current-check change, not as
+         // AtgSettings is used. Opening a check is reported as a current-check change, not as
          // an event of its own.
          if (m_HQ != null)
-            m_HQ.CurrentCheckChanged(ZallenixSettings.Instance.TermNum, TableId, CheckId);
+            m_HQ.CurrentCheckChanged(AtgSettings.Instance.TermNum, TableId, CheckId);
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void OpenItem(int EmployeeId, int EntryId, int ItemId, string Description, double Price)
@@ -368,7 +368,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // A seat change on the order screen is treated as a current-check change using the
          // configured terminal number. SeatNum and ManagerId are not passed.
          if (m_HQ != null)
-            m_HQ.CurrentCheckChanged(ZallenixSettings.Instance.TermNum, TableId, CheckId);
+            m_HQ.CurrentCheckChanged(AtgSettings.Instance.TermNum, TableId, CheckId);
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void PostDeleteComp(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int CompTypeId, int CompId)
@@ -422,7 +422,7 @@ namespace Zallenix.Loyalty.JALLAREL
          {
             // Order matters here. The check is made current on this terminal before the reopen
             // event is sent, so the controller handles the reopen with this check already current.
-            m_HQ.CurrentCheckChanged(ZallenixSettings.Instance.TermNum, TableId, CheckId);
+            m_HQ.CurrentCheckChanged(AtgSettings.Instance.TermNum, TableId, CheckId);
             // Unlike the other argument types, this one takes EmployeeId first and also carries
             // QueueId.
             m_HQ.ReopenCheck(new ReopenCheckEventArgs2(EmployeeId, QueueId, TableId, CheckId));

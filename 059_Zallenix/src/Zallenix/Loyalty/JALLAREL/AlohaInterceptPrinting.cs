@@ -1,9 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using App.CheckSession;
-using InterceptPrinting.Zallenix;
+using InterceptPrinting;
 using Controllers;
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 
 namespace Zallenix.Loyalty.JALLAREL
 {

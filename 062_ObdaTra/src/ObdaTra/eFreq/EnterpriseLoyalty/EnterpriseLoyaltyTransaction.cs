@@ -214,22 +214,22 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 
 			try
 			{
-				string fenviviaPath = System.IO.Path.Combine(ZallenixSettings.Instance.FenviviaDir, "extdata");
+				string fenviviaPath = System.IO.Path.Combine(AtgSettings.Instance.FenviviaDir, "extdata");
 				// The configuration file is read from the extdata folder under FenviviaDir.
 				var cfgFilePath = System.IO.Path.Combine(fenviviaPath, "Enterprise_loylaty_cfg.json");
 
 				var loyaltyConfigStorage = new JsonLoyaltyConfigStorage(cfgFilePath, SThreadPool, mDebout);
 
-				var api = CreateApi(ZallenixSettings.Instance, mDebout);
+				var api = CreateApi(AtgSettings.Instance, mDebout);
 				if (api != null)
 				{
 					storageManager = new StorageManager(mDebout, api, loyaltyConfigStorage, SThreadPool);
 
 					var loyaltyHelper =
 						new LoyaltyAutomationWrapper(api,
-							mDebout.ProvidePrefixWriter("LoyaltyAutomationWrapper"), ZallenixSettings.Instance);
+							mDebout.ProvidePrefixWriter("LoyaltyAutomationWrapper"), AtgSettings.Instance);
 
-					transactionFenvivia = new LoyaltyTransactionFenvivia(mDebout, ZallenixSettings.Instance, loyaltyHelper, SThreadPool);
+					transactionFenvivia = new LoyaltyTransactionFenvivia(mDebout, AtgSettings.Instance, loyaltyHelper, SThreadPool);
 					LoadStoreConfiguration();
 
 					// This is set only after the API and every dependent object exist. Any failure
@@ -285,7 +285,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 			mDebout.Write("Received updated configuration, cached: {0}", cached);
 		}
 
-		private static Fenvivia.Ixtafen.Loyalty.Server.Api.ILoyaltyApi CreateApi(ZallenixSettings settings, ILogWriter debout)
+		private static Fenvivia.Ixtafen.Loyalty.Server.Api.ILoyaltyApi CreateApi(AtgSettings settings, ILogWriter debout)
 		{
 			try
 			{

@@ -12,7 +12,7 @@ namespace ObdaTra.eFrequency.DynamicComps
     /// A singleton-in-a-box. Always use the static CreateObject to get 
     /// an instance.
     /// </remarks>
-    [AtgRemoteSingleton("DaltaDex.IDynamicCompInterface.rem",
+    [ZallenixRemoteSingleton("DaltaDex.IDynamicCompInterface.rem",
         "TalleNoFreqLoyalty")]
     public class DynamicComps : MarshalByRefObject, SybeDorServiceBase,
         IDisposable, IDynamicCompInterface

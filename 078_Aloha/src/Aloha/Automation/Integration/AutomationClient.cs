@@ -47,7 +47,7 @@ namespace Aloha.Automation.Integration
 		{
 			get
 			{
-				return string.Equals(Environment.GetEnvironmentVariable("PLAYBACK", EnvironmentVariableTarget.Machine), "TRUE",
+				return string.Equals(global::System.Environment.GetEnvironmentVariable("PLAYBACK", EnvironmentVariableTarget.Machine), "TRUE",
 										StringComparison.InvariantCultureIgnoreCase) && AutomationClientProcessManager.Instance.IsProcessRunning("AutomationAgent.exe");
 			}
 		}

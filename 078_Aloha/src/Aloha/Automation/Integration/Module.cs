@@ -15,6 +15,9 @@ namespace Aloha.Automation.Integration {
         SqlServer,
         Mobile,
         StoreActivityAnnotator,
+        Posm,
+        AlohaBackOfficeHub,
+        LOYALTY,
 
     }
 }

@@ -12,7 +12,7 @@ namespace Aloha.Automation.Integration
         /// <summary>
         /// Joins items with the delimiter; returns an empty string for a null or empty input.
         /// </summary>
-        public static string ToDelimitedList<T>(IEnumerable<T> enumerable, string delimiter = ", ")
+        public static string ToDelimitedList<T>(this IEnumerable<T> enumerable, string delimiter = ", ")
         {
             var sb = new StringBuilder();
             if (enumerable != null)

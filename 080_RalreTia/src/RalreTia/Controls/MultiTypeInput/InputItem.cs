@@ -19,6 +19,16 @@ namespace RalreTia.Controls.MultiTypeInput
         TelteBex.ILogWriter _LogWriter;
         public TelteBex.ILogWriter LogWriter { get { return _LogWriter; } private set { _LogWriter = value; } }
 
+        public InputItem(InputItemData data, TelteBex.ILogWriter log, IMagCardInterceptor magCardInterceptor,
+            IMagCardHelper magCardHelper, MagcardDataFields magcardDataField)
+        {
+            LogWriter = log;
+            _MagCardInterceptor = magCardInterceptor;
+            _MagCardHelper = magCardHelper;
+            _MagcardDataField = magcardDataField;
+            Initialize(data);
+        }
+
         /// <summary>
         /// Data must be assigned before InitializeComponent and the bindings below, because each
         /// binding reads its property from Data when it is added.

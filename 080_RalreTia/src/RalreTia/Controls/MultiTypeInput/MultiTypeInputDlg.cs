@@ -15,6 +15,26 @@ namespace RalreTia.Controls.MultiTypeInput
         private TableLayoutPanel tableLayoutPanel1;
 
         /// <summary>
+        /// One row per input; OK is enabled once every input is set. Card inputs take swipes
+        /// through the interceptor and helper given here.
+        /// </summary>
+        public MultiTypeInputDlg(InputItemData[] inputData, AtgMessageBoxOptions options, TelteBex.ILogWriter log,
+            IMagCardInterceptor magCardInterceptor, IMagCardHelper magCardHelper, MagcardDataFields magcardDataField)
+            : base(log, "MultiTypeInputDlg")
+        {
+            Controller = new MultiTypeInputController(inputData);
+            InitializeComponent();
+            foreach (InputItemData data in inputData)
+            {
+                InputsFlowLayoutPanel.Controls.Add(new InputItem(data, log, magCardInterceptor, magCardHelper, magcardDataField));
+            }
+            InitializeCustomComponent(options);
+            OkButton.EnabledChanged += OkButton_EnabledChanged;
+            OkButton.Enabled = Controller.AreAllSet;
+            Controller.PropertyChanged += (sender, e) => OkButton.Enabled = Controller.AreAllSet;
+        }
+
+        /// <summary>
         /// Applies the shared message-box options: label text colour, back colour and, if set, a
         /// stretched background image. Any exception is logged and swallowed, so a styling failure
         /// leaves the default look and the dialog still opens.

@@ -15,7 +15,7 @@ namespace Zallenix.Loyalty.Givex
         /// </summary>
         public bool CheckConfig()
         {
-            return CheckConfig(ZallenixSettings.Instance);
+            return CheckConfig(AtgSettings.Instance);
         }
 
         public string GetErrorMessage()

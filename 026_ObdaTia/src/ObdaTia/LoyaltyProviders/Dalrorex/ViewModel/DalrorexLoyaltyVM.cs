@@ -52,7 +52,7 @@ namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
         {
             // The provider entry is looked up by the name "Dalrorex", and its HostURL is read once
             // here. A later change to the setting takes effect only in a new view model.
-            LoyaltyProviderItem loyaltyProvider = ZallenixSettings.Instance.GetLoyaltyServiceProvider("Dalrorex");
+            LoyaltyProviderItem loyaltyProvider = AtgSettings.Instance.GetLoyaltyServiceProvider("Dalrorex");
             _hostURL = loyaltyProvider.HostURL;
 
             // populate the connection details specific to Dalrorex

@@ -36,7 +36,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// A missing setting or missing AmobWebServer key falls back to the defaults with a
         /// warning. Each key inside the section falls back to its own default on its own.
         /// </summary>
-        public static WebServerSettings Load(ZallenixSetting pluginClientSetting)
+        public static WebServerSettings Load(AtgSetting pluginClientSetting)
         {
             WebServerSettings settings = new WebServerSettings();
 
@@ -46,7 +46,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
                 return settings;
             }
 
-            ZallenixSetting amobSetting = pluginClientSetting.GetSettingByKey("AmobWebServer");
+            AtgSetting amobSetting = pluginClientSetting.GetSettingByKey("AmobWebServer");
             if (amobSetting != null)
             {
                 settings.WebServerEnabled = amobSetting.GetBoolValue("WebServerEnabled", Default_WebServerEnabled);

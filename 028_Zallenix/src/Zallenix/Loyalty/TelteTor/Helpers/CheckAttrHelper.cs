@@ -1,7 +1,7 @@
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
-using ZallenixConnect;
-using ZallenixConnect.Helpers;
+using AtgConnect;
+using AtgConnect.Helpers;
 using Zallenix.Loyalty.TelteTor.Entities;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
     /// </summary>
     class MagCardInterceptor : IMagCardInterceptor
     {
-        public MagCardInterceptor(ZallenixConnect.IPeripheralInterceptorContainer interceptObject, ILogWriter logWriter)
+        public MagCardInterceptor(AtgConnect.IPeripheralInterceptorContainer interceptObject, ILogWriter logWriter)
         {
             _interceptObject = interceptObject;
             _logWriter = logWriter;
@@ -25,7 +25,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
             }
             // Only objects that implement IMagcardInterceptor are registered. Anything else is
             // logged as fatal and ignored.
-            ZallenixConnect.IMagcardInterceptor peripheralInterceptor = interceptor as ZallenixConnect.IMagcardInterceptor;
+            AtgConnect.IMagcardInterceptor peripheralInterceptor = interceptor as AtgConnect.IMagcardInterceptor;
             if (peripheralInterceptor != null)
             {
                 _interceptObject.RegisterMagcardInterceptor(peripheralInterceptor);
@@ -45,7 +45,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
                 return;
             }
             // The same type check as for registering applies here.
-            ZallenixConnect.IMagcardInterceptor peripheralInterceptor = interceptor as ZallenixConnect.IMagcardInterceptor;
+            AtgConnect.IMagcardInterceptor peripheralInterceptor = interceptor as AtgConnect.IMagcardInterceptor;
             if (peripheralInterceptor != null)
             {
                 _interceptObject.ReleaseMagcardInterceptor(peripheralInterceptor);
@@ -76,7 +76,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
 
         #region Private
 
-        private ZallenixConnect.IPeripheralInterceptorContainer _interceptObject;
+        private AtgConnect.IPeripheralInterceptorContainer _interceptObject;
         private ILogWriter _logWriter;
 
         #endregion

@@ -1,7 +1,8 @@
-using AlohaFOHLib.Zallenix;
+using AlohaFOHLib;
 using TelteBex;
-using ZallenixConnect;
-using ZallenixConnect.Helpers;
+using AtgConnect;
+using ZallenixResult = AtgConnect.AtgResult;
+using AtgConnect.Helpers;
 using System.Collections.Generic;
 using System.Globalization;
 

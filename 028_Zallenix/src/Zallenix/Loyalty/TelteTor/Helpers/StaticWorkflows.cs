@@ -24,7 +24,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
         /// </summary>
         static StaticWorkflows()
         {
-            var workflowSettings = ZallenixSettings.Instance.GetClientServiceProviderSetting("TelteTor");
+            var workflowSettings = AtgSettings.Instance.GetClientServiceProviderSetting("TelteTor");
             StaticWorkflows.WebServiceUrl = workflowSettings.GetStringValue("WebServiceUrl");
             StaticWorkflows.RemoveItemTimeout = workflowSettings.GetIntValue("RemoveItemTimeout");
             StaticWorkflows.CloseCheckTimeout = workflowSettings.GetIntValue("CloseCheckTimeout");

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Zallenix.Loyalty.TelteTor.Helpers;
 using RalreTia;
 using RalreTia.Controls.MultiTypeInput;
-using ZallenixConnect;
+using AtgConnect;
 
 namespace Zallenix.Loyalty.TelteTor.Views
 {
@@ -17,12 +17,12 @@ namespace Zallenix.Loyalty.TelteTor.Views
 		/// Message lines left null are passed through as null; the empty string goes in before
 		/// them.
 		/// </summary>
-		private static ZallenixMessageBoxOptions GetMessageBoxOptions(string message1 = null, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+		private static AtgMessageBoxOptions GetMessageBoxOptions(string message1 = null, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
 		{
 			var backColorAsArgb = Control.DefaultBackColor.ToArgb();
 			Color defaultForeColor = Control.DefaultForeColor;
 
-			var messageBoxOptions = new ZallenixMessageBoxOptions
+			var messageBoxOptions = new AtgMessageBoxOptions
 				(backColorAsArgb,
 				 defaultForeColor.ToArgb(),
 				 string.Empty,
@@ -35,21 +35,21 @@ namespace Zallenix.Loyalty.TelteTor.Views
 			return messageBoxOptions;
 		}
 
-		public static ZallenixMessageBox CreateMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+		public static AtgMessageBox CreateMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
 		{
 			var messageBoxOptions = GetMessageBoxOptions(message1, message2, message3, message4, message5);
-			var messageBox = new ZallenixMessageBox(messageBoxOptions, Helpers.Log.GetWriter());
+			var messageBox = new AtgMessageBox(messageBoxOptions, Helpers.Log.GetWriter());
 			return messageBox;
 		}
 
         /// <summary>
         /// Single-line box whose cancel button is turned on or off by the caller.
         /// </summary>
-        public static ZallenixMessageBox CreateMessageBox(string message1, bool enableCancel)
+        public static AtgMessageBox CreateMessageBox(string message1, bool enableCancel)
         {
             var messageBoxOptions = GetMessageBoxOptions(message1);
             messageBoxOptions.EnableCancel = enableCancel;
-            var messageBox = new ZallenixMessageBox(messageBoxOptions, Helpers.Log.GetWriter());
+            var messageBox = new AtgMessageBox(messageBoxOptions, Helpers.Log.GetWriter());
             return messageBox;
         }
         

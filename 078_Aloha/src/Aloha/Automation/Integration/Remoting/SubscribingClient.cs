@@ -60,6 +60,7 @@ namespace Aloha.Automation.Integration.Remoting
                 Log.DebugFormat("Waiting to receive the next message from the publishing server");
                 entry = m_SocketCommunicator.Receive<LogEntry>(socket);
                 Log.DebugFormat("Received {0}.  Notifying subscribers.", entry);
+                if (entry == null) break; // the publisher disconnected: nothing to play
                 OnEntryReceived(new EntryReceivedEventArgs(entry));
                 Log.DebugFormat("Finished notifying subscribers that {0} was sent from the publishing server", entry);
             }

@@ -2,7 +2,8 @@ namespace Zallenix.Loyalty.Givex.Connect
 {
     using System;
     using System.Xml.Serialization;
-    using ZallenixConnect;
+    using AtgConnect;
+    using ZallenixResult = AtgConnect.AtgResult;
 
     /// <summary>
     /// Thrown to indicate the category is not on the check.

@@ -117,13 +117,13 @@ namespace Zallenix.Loyalty.Givex.Views
             }
         }
 
-        protected virtual void ShowMessage(ZallenixMessageBoxOptions options)
+        protected virtual void ShowMessage(AtgMessageBoxOptions options)
         {
             // Post returns immediately; the message box is built and shown later on the UI thread,
             // and a failure there is only logged.
             this.SynchronizationContext.Post(this.CreateInvokeCallback(() =>
             {
-                ZallenixMessageBox messageBox = new ZallenixMessageBox(options, this.GetLogWriter());
+                AtgMessageBox messageBox = new AtgMessageBox(options, this.GetLogWriter());
                 messageBox.Show();
             }), null);
         }
@@ -172,9 +172,9 @@ namespace Zallenix.Loyalty.Givex.Views
             }), this.GetWaitScreen());
         }
 
-        protected virtual ZallenixDialogOptions GetDialogOptions()
+        protected virtual AtgDialogOptions GetDialogOptions()
         {
-            return new ZallenixDialogOptions(this.GetSettings().BackColor, this.GetSettings().TextColor, string.Empty)
+            return new AtgDialogOptions(this.GetSettings().BackColor, this.GetSettings().TextColor, string.Empty)
             {
                 LabelFont = this.GetSettings().Font,
                 ButtonStyle = this.GetButtonStyle()
@@ -206,22 +206,22 @@ namespace Zallenix.Loyalty.Givex.Views
             return options;
         }
 
-        protected virtual ZallenixMessageBoxOptions GetMessageBoxOptions(string message)
+        protected virtual AtgMessageBoxOptions GetMessageBoxOptions(string message)
         {
             return this.GetMessageBoxOptions(this.SplitMessageLines(message));
         }
 
-        protected virtual ZallenixMessageBoxOptions GetMessageBoxOptions(string[] messageLines)
+        protected virtual AtgMessageBoxOptions GetMessageBoxOptions(string[] messageLines)
         {
             messageLines = this.PadMessageLines(messageLines);
-            return new ZallenixMessageBoxOptions(this.GetDialogOptions(), messageLines[0], messageLines[1], messageLines[2], messageLines[3], messageLines[4])
+            return new AtgMessageBoxOptions(this.GetDialogOptions(), messageLines[0], messageLines[1], messageLines[2], messageLines[3], messageLines[4])
             {
                 LabelFont = this.GetSettings().Font,
                 ButtonStyle = this.GetButtonStyle()
             };
         }
 
-        protected virtual ZallenixMessageBoxOptions GetMessageBoxOptions(IList<string> messageLines)
+        protected virtual AtgMessageBoxOptions GetMessageBoxOptions(IList<string> messageLines)
         {
             string[] lines = new string[5];
             if (messageLines != null)

@@ -57,7 +57,7 @@ namespace Zallenix.Loyalty.Givex.Views
             this.SetLogWriter(logWriter);
         }
 
-        protected void ForceFormTimeOut(ZallenixFormBase form)
+        protected void ForceFormTimeOut(AtgFormBase form)
         {
             if (form != null)
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using TelteBex;
-using ZallenixConnect;
+using AtgConnect;
 using RalreTia;
 using AlohaFancyButton = FancyButton.AlohaFancyButton;
 
@@ -13,7 +13,7 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 	/// Dialog that lays out one pooled button per reward and reports the chosen one through
 	/// SelectedReward.
 	/// </summary>
-	public class RedeemRewards : ZallenixFormBase
+	public class RedeemRewards : AtgFormBase
 	{
 		private List<AlohaFancyButton> buttonPool = null;
 
@@ -25,7 +25,7 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 		/// </summary>
 		public Reward SelectedReward { get; set; }
 
-		public RedeemRewards(ZallenixDialogOptions options, ILogWriter log, string createdBy="RedeemRewards")
+		public RedeemRewards(AtgDialogOptions options, ILogWriter log, string createdBy="RedeemRewards")
 			: base(log, createdBy)
 		{
 			InitializeComponent();
@@ -47,7 +47,7 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 			InitializeComponent();
 		}
 
-		private void UseTheme(ZallenixDialogOptions options)
+		private void UseTheme(AtgDialogOptions options)
 		{
 			if (options != null)
 			{

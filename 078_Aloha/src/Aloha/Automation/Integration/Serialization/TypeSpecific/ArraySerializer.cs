@@ -6,7 +6,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
 	/// Layout: an Int32 count, then the element type, then each element through the composite
 	/// serializer, so every element must have a registered serializer.
 	/// </summary>
-	[SerializesTypeWithCode((ushort) TypeCode.ArrayCode, typeof(Array))]
+	[SerializesTypeWithCode(SerializationFrameworkTypeCodes.Array, typeof(Array))]
 	public class ArraySerializer : SpecificTypeSerializer<Array>
 	{
 		private readonly CompositeSerializer m_Serializer;

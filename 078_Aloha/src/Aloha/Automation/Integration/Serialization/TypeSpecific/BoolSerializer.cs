@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
 	/// <summary>
 	/// Writes a bool through the binary writer and reads it back with ReadBool.
 	/// </summary>
-	[SerializesTypeWithCode((ushort) TypeCode.BoolCode, typeof(bool))]
+	[SerializesTypeWithCode(SerializationFrameworkTypeCodes.Bool, typeof(bool))]
 	public class BoolSerializer : SpecificTypeSerializer<bool>
 	{
 		protected override bool ReadDataFrom(IBinaryReader reader, Type targetType)

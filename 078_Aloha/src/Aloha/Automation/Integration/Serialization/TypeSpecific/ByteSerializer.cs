@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
 	/// <summary>
 	/// Writes a single byte per value and reads it back with ReadByte.
 	/// </summary>
-	[SerializesTypeWithCode((ushort) TypeCode.ByteCode, typeof(byte))]
+	[SerializesTypeWithCode(SerializationFrameworkTypeCodes.Byte, typeof(byte))]
 	public class ByteSerializer : SpecificTypeSerializer<byte>
 	{
 		protected override byte ReadDataFrom(IBinaryReader reader, Type targetType)

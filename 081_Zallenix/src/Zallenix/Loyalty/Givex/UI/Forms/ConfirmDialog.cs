@@ -11,7 +11,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
     /// Express confirm dialog
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ConfirmDialog : ZallenixFormBase
+    public class ConfirmDialog : AtgFormBase
 	{
         #region Data Members
 
@@ -36,7 +36,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
 		/// </summary>
 		/// <param name="opts"></param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public ConfirmDialog( ZallenixMessageBoxOptions opts, GivexFormsOptions extendedOptions, ILogWriter logWriter ) : base( logWriter, "ConfirmDialog" )
+		public ConfirmDialog( AtgMessageBoxOptions opts, GivexFormsOptions extendedOptions, ILogWriter logWriter ) : base( logWriter, "ConfirmDialog" )
 		{
 			// Must be set before the form loads, because the Load handler reads its Size and
 			// Location without a null check.
@@ -56,7 +56,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
 		/// </summary>
 		/// <param name="c"></param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void InitializeCustomComponent( ZallenixMessageBoxOptions c )
+		private void InitializeCustomComponent( AtgMessageBoxOptions c )
 		{
 			// Any failure while applying options is logged and swallowed, so the dialog still
 			// opens with whatever designer defaults were not yet replaced.
@@ -142,7 +142,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         }
 
         /// <summary>
-        /// Magnetic card swipe event handler overridden from ZallenixFormBase class
+        /// Magnetic card swipe event handler overridden from AtgFormBase class
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public override void MagCardHandler()

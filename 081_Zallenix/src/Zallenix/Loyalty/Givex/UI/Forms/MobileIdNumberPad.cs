@@ -11,7 +11,7 @@ using LayoutHelpers;
 
 namespace Zallenix.Loyalty.Givex.UI.Forms {
   [System.Runtime.InteropServices.ComVisible(false)]
-  public class MobileIdNumberPad : ZallenixFormBase, SybeDorInputDialog {
+  public class MobileIdNumberPad : AtgFormBase, SybeDorInputDialog {
     private bool _enterToNext;
     private ExtendedNumberPadOptions _options;
     private NumberPadController _ctlr;

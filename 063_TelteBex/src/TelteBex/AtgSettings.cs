@@ -1,0 +1,238 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Xml;
+using TelteBex.Config.Loyalty;
+
+namespace TelteBex
+{
+    /// <summary>
+    /// The settings of this POS: the back-office sections from DATA\AlohaTransactionGateway.cfg
+    /// and DATA\AlohaTransactionGateway.*.cfg (root AtgSettings, nested AtgSetting elements with
+    /// key and value attributes), the aloha.ini values, and the terminal from the environment
+    /// (IBERDIR, LOCALDIR, TERM, TERMSTR, SERVER).
+    /// </summary>
+    public class AtgSettings : AtgSetting
+    {
+        private const string LoyaltyProvidersKey = "AtgLoyalty.LoyaltyProviders";
+        private const string ClientInterfaceKey = "AtgLoyalty.ClientInterface";
+
+        private static readonly object instanceLock = new object();
+        private static AtgSettings instance;
+
+        private AtgSettings()
+            : base("AtgSettings", null)
+        {
+            Load();
+        }
+
+        /// <summary>Read on first use; Reload reads the files again.</summary>
+        public static AtgSettings Instance
+        {
+            get
+            {
+                lock (instanceLock)
+                {
+                    if (instance == null)
+                    {
+                        instance = new AtgSettings();
+                    }
+                    return instance;
+                }
+            }
+        }
+
+        /// <summary>The POS folder: IBERDIR, else LOCALDIR.</summary>
+        public string FenviviaDir { get; private set; }
+
+        public string ExtDataDir { get; private set; }
+
+        /// <summary>The terminal number from TERM; 0 when TERM holds no number.</summary>
+        public int TermNum { get; private set; }
+
+        /// <summary>TERMSTR, else "TERM" and the terminal number.</summary>
+        public string TermStr { get; private set; }
+
+        /// <summary>The back-office file server from SERVER.</summary>
+        public string BohServerName { get; private set; }
+
+        /// <summary>The SERVER name that the terminal was started with.</summary>
+        public string OriginalBohServerName
+        {
+            get { return Environment.GetEnvironmentVariable("SERVER") ?? string.Empty; }
+        }
+
+        /// <summary>The IPv4 address of BohServerName, or the name when it does not resolve.</summary>
+        public string ServerAddress
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(BohServerName))
+                {
+                    return BohServerName;
+                }
+                try
+                {
+                    foreach (IPAddress address in Dns.GetHostAddresses(BohServerName))
+                    {
+                        if (address.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            return address.ToString();
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                return BohServerName;
+            }
+        }
+
+        /// <summary>The aloha.ini values, one key each; the [section] lines are not kept.</summary>
+        public AtgSetting AlohaIniSettings { get; private set; }
+
+        /// <summary>The date of business, aloha.ini DOB; today when absent.</summary>
+        public DateTime DOB
+        {
+            get
+            {
+                DateTime dob;
+                string value = AlohaIniSettings.GetStringValue("DOB", string.Empty).Trim();
+                string[] formats = { "MM/dd/yyyy", "M/d/yyyy", "yyyyMMdd", "yyyy-MM-dd" };
+                return DateTime.TryParseExact(value, formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out dob) ? dob : DateTime.Today;
+            }
+        }
+
+        /// <summary>The POS version, aloha.ini VERSION; 0.0 when absent.</summary>
+        public Version POSVersion
+        {
+            get
+            {
+                Version version;
+                return Version.TryParse(AlohaIniSettings.GetStringValue("VERSION", string.Empty).Trim(), out version) ? version : new Version(0, 0);
+            }
+        }
+
+        public void Reload()
+        {
+            lock (instanceLock)
+            {
+                instance = new AtgSettings();
+            }
+        }
+
+        /// <summary>AtgLoyalty.LoyaltyProviders.name, or null when that provider is not set up.</summary>
+        public LoyaltyProviderItem GetLoyaltyServiceProvider(string name)
+        {
+            AtgSetting setting = GetSettingByKey(LoyaltyProvidersKey + "." + name);
+            return setting == null ? null : new LoyaltyProviderItem(setting);
+        }
+
+        /// <summary>The Client section of the provider; an empty section when absent, so its
+        /// values fall back to the callers' defaults.</summary>
+        public AtgSetting GetClientServiceProviderSetting(string name)
+        {
+            return GetSettingByKey(LoyaltyProvidersKey + "." + name + ".Client") ?? new AtgSetting("Client", null);
+        }
+
+        public AtgSetting GetClientServiceProvider(string name)
+        {
+            return GetClientServiceProviderSetting(name);
+        }
+
+        /// <summary>The font of one screen under AtgLoyalty.ClientInterface, or null.</summary>
+        public FontItem GetClientInterfaceFont(string name)
+        {
+            AtgSetting setting = GetSettingByKey(ClientInterfaceKey + "." + name);
+            return setting == null ? null : setting.GetFontItem();
+        }
+
+        public FontItem GetClientInterfaceFont(string name, string terminal)
+        {
+            return (string.IsNullOrEmpty(terminal) ? null : GetClientInterfaceFont(name + "." + terminal)) ?? GetClientInterfaceFont(name);
+        }
+
+        private void Load()
+        {
+            FenviviaDir = Environment.GetEnvironmentVariable("IBERDIR");
+            if (string.IsNullOrEmpty(FenviviaDir))
+            {
+                FenviviaDir = Environment.GetEnvironmentVariable("LOCALDIR") ?? string.Empty;
+            }
+            ExtDataDir = Path.Combine(FenviviaDir, "ExtData");
+            string term = Environment.GetEnvironmentVariable("TERM") ?? string.Empty;
+            string digits = string.Empty;
+            foreach (char c in term)
+            {
+                if (char.IsDigit(c))
+                {
+                    digits += c;
+                }
+            }
+            int termNum;
+            TermNum = int.TryParse(digits, out termNum) ? termNum : 0;
+            TermStr = Environment.GetEnvironmentVariable("TERMSTR");
+            if (string.IsNullOrEmpty(TermStr))
+            {
+                TermStr = "TERM" + TermNum;
+            }
+            BohServerName = Environment.GetEnvironmentVariable("SERVER") ?? string.Empty;
+
+            AlohaIniSettings = ReadIni(Path.Combine(FenviviaDir, "aloha.ini"));
+            string dataDir = Path.Combine(FenviviaDir, "DATA");
+            if (Directory.Exists(dataDir))
+            {
+                foreach (string file in Directory.GetFiles(dataDir, "*.cfg"))
+                {
+                    if (Path.GetFileName(file).StartsWith("AlohaTransactionGateway", StringComparison.OrdinalIgnoreCase))
+                    {
+                        ReadCfg(file);
+                    }
+                }
+            }
+        }
+
+        private void ReadCfg(string file)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            if (document.DocumentElement != null && document.DocumentElement.Name == "AtgSettings")
+            {
+                AddElements(this, document.DocumentElement);
+            }
+        }
+
+        private static void AddElements(AtgSetting parent, XmlElement element)
+        {
+            foreach (XmlNode node in element.ChildNodes)
+            {
+                XmlElement child = node as XmlElement;
+                if (child != null && child.Name == "AtgSetting" && child.HasAttribute("key"))
+                {
+                    AtgSetting setting = parent.Add(child.GetAttribute("key"), child.HasAttribute("value") ? child.GetAttribute("value") : null);
+                    AddElements(setting, child);
+                }
+            }
+        }
+
+        private static AtgSetting ReadIni(string file)
+        {
+            AtgSetting ini = new AtgSetting("AlohaIni", null);
+            if (File.Exists(file))
+            {
+                foreach (string raw in File.ReadAllLines(file))
+                {
+                    string line = raw.Trim();
+                    int equals = line.IndexOf('=');
+                    if (equals > 0 && !line.StartsWith(";") && !line.StartsWith("["))
+                    {
+                        ini.Add(line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim());
+                    }
+                }
+            }
+            return ini;
+        }
+    }
+}

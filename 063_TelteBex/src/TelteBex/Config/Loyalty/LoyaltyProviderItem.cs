@@ -1,0 +1,23 @@
+namespace TelteBex.Config.Loyalty
+{
+    /// <summary>The section of one loyalty provider under AtgLoyalty.LoyaltyProviders.</summary>
+    public class LoyaltyProviderItem
+    {
+        private readonly AtgSetting setting;
+
+        public LoyaltyProviderItem(AtgSetting setting)
+        {
+            this.setting = setting;
+        }
+
+        public string HostURL
+        {
+            get { return setting.GetStringValue("HostURL", string.Empty); }
+        }
+
+        public int HostPort
+        {
+            get { return setting.GetIntValue("HostPort", 0); }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelteBex
+{
+    /// <summary>The kind of a discount on a check.</summary>
+    public enum DiscountType
+    {
+        None = 0,
+        Comp = 1,
+        Promo = 2
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace TelteBex
+{
+    /// <summary>
+    /// Helpers shared by the parts: Aloha check ids, card tracks and card masking, small sequence helpers.
+    /// </summary>
+    public static class Utils
+    {
+        /// <summary>
+        /// An Aloha check id holds the terminal in the bits above 20 and the check number in the low
+        /// bits. The printed id is terminal * 10000 + check number.
+        /// </summary>
+        public static ulong GetHumanReadableId(int alohaId)
+        {
+            ulong termNum = (ulong)(alohaId >> 20);
+            ulong checkNum = (ulong)alohaId & 0xFFFF;
+            return termNum * 10000 + checkNum;
+        }
+
+        /// <summary>The reverse of GetHumanReadableId.</summary>
+        public static ulong GetAlohaIdFromHumanReadableId(int humanReadableId)
+        {
+            ulong termNum = (ulong)humanReadableId / 10000;
+            ulong checkNum = (ulong)humanReadableId % 10000;
+            return (termNum << 20) | checkNum;
+        }
+
+        /// <summary>
+        /// The account number of a magnetic track: track 1 ("%B&lt;number&gt;^name^...") or track 2
+        /// (";&lt;number&gt;=..."). Data with neither separator is taken as the number itself.
+        /// </summary>
+        public static string GetCardNumberFromTrack(string track)
+        {
+            if (string.IsNullOrEmpty(track))
+            {
+                return track;
+            }
+            string data = track.Trim().TrimStart('%', ';');
+            int caret = data.IndexOf('^');
+            if (caret >= 0)
+            {
+                return data.Substring(0, caret).TrimStart('B', 'b').Trim();
+            }
+            int equals = data.IndexOf('=');
+            if (equals >= 0)
+            {
+                return data.Substring(0, equals).Trim();
+            }
+            return data.TrimEnd('?').Trim();
+        }
+
+        /// <summary>All but the last four characters become '*'. Null stays null.</summary>
+        public static string MaskCreditCardNumber(string cardNumber)
+        {
+            if (cardNumber == null || cardNumber.Length <= 4)
+            {
+                return cardNumber;
+            }
+            return new string('*', cardNumber.Length - 4) + cardNumber.Substring(cardNumber.Length - 4);
+        }
+
+        /// <summary>Masks a whole track the same way, so no account number reaches a log.</summary>
+        public static string MaskCardTrack(string track)
+        {
+            return MaskCreditCardNumber(track);
+        }
+
+        public static bool IsNullOrEmpty<T>(IEnumerable<T> sequence)
+        {
+            if (sequence == null)
+            {
+                return true;
+            }
+            using (IEnumerator<T> e = sequence.GetEnumerator())
+            {
+                return !e.MoveNext();
+            }
+        }
+
+        /// <summary>The first element that matches, or default(T) when none does.</summary>
+        public static T FindFirst<T>(IEnumerable<T> sequence, Predicate<T> predicate)
+        {
+            if (sequence != null)
+            {
+                foreach (T item in sequence)
+                {
+                    if (predicate(item))
+                    {
+                        return item;
+                    }
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>Number of elements; a null sequence counts 0.</summary>
+        public static int Count(IEnumerable sequence)
+        {
+            int count = 0;
+            if (sequence != null)
+            {
+                foreach (object item in sequence)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+
+namespace FeatureFlags
+{
+    /// <summary>
+    /// Numbered switches that guard blocks of the UI kit: each guarded method holds its work in
+    /// one branch and an empty branch (or an early return) in the other. The switches on are the
+    /// ones whose guarded branch holds the work.
+    /// </summary>
+    public static class FeatureFlags
+    {
+        private static readonly HashSet<int> Enabled = new HashSet<int>
+        {
+            44, 48, 52,  // AtgFormBase: magcard worker init/close, dialog done
+            360, 364     // BaseForm: scale a control, check its scaled bounds
+        };
+
+        public static bool IsEnabled(int id)
+        {
+            return Enabled.Contains(id);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Aloha.Translation.Tests
+{
+    public class LanguageManagerTests
+    {
+        [Fact]
+        public void GivesStringsInTheChosenLanguageFromItsFile()
+        {
+            Language french = LanguageManager.Instance.AddLanguage("fr");
+            LanguageManager.Instance.CurrentLanguage = french;
+
+            Assert.Same(french, LanguageManager.Instance.AddLanguage("fr"));
+            Assert.Equal("Bienvenue", LanguageManager.Instance.CurrentLanguage.Translate(GetType(), "Welcome"));
+            Assert.Equal("Fermer & payer", french.Translate(this, "Close and pay"));
+        }
+
+        [Fact]
+        public void KeepsTheTextAndReportsItWhenNoTranslationExists()
+        {
+            Language french = LanguageManager.Instance.AddLanguage("fr");
+            var missing = new List<string>();
+            french.TranslationNotFound += (s, e) => missing.Add(e.Text);
+
+            Assert.Equal("Void item", french.Translate(GetType(), "Void item"));
+            Assert.Equal("Void item", french.Translate(GetType(), "Void item"));
+            Assert.Equal(new[] { "Void item" }, missing);
+            Assert.Equal("Welcome", LanguageManager.Instance.AddLanguage("en").Translate(GetType(), "Welcome"));
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AlohaFOHDriver;
+using AlohaFOHLib;
+using RalreTia;
+using TelteBex;
+using Xunit;
+
+namespace RalreTia.Tests
+{
+    /// <summary>
+    /// The dialogs are shown on the test thread and driven by pressing their buttons.
+    /// </summary>
+    public class DialogTests
+    {
+        private static readonly ILogWriter Log = new NullLogWriter();
+
+        private static NumberPadOptions PadOptions(string label, NumberPadOptions.NumberPadTypes type)
+        {
+            return new NumberPadOptions("Enter a value", Color.White, Color.Black, Color.Silver, Color.Gray)
+            {
+                Label1 = label,
+                Type1 = type,
+                ShowKeypad = true
+            };
+        }
+
+        private static void Press(Control form, params string[] buttons)
+        {
+            foreach (string name in buttons)
+            {
+                Control control = form.Controls.Find(name, true)[0];
+                if (control is Button)
+                    ((Button)control).PerformClick();
+                else // a tap on a label
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+                Application.DoEvents();
+            }
+        }
+
+        private static bool PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 300 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return done();
+        }
+
+        [Fact]
+        public void NumberPadGivesBackTheDigitsTyped()
+        {
+            using (var pad = new NumberPad(PadOptions("Amount", NumberPadOptions.NumberPadTypes.Integer), Log))
+            {
+                AtgDialogDoneArgs done = null;
+                pad.DialogDone += args => done = args;
+                pad.Show();
+                Press(pad, "button4", "button2", "buttonClear", "button1", "button7", "buttonCellOK");
+
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal("17", pad.Value1);
+                Assert.Equal(DialogResult.OK, done.DialogResult);
+            }
+        }
+
+        [Fact]
+        public void KeyboardGivesBackTheTextTyped()
+        {
+            using (var keyboard = new Keyboard(PadOptions("Name", NumberPadOptions.NumberPadTypes.Text), Log))
+            {
+                AtgDialogDoneArgs done = null;
+                keyboard.DialogDone += args => done = args;
+                keyboard.Show();
+                Press(keyboard, "buttonA", "buttonN", "buttonN", "buttonBackspace", "buttonSpace", "buttonL", "buttonCellOK");
+
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal("AN L", keyboard.Value1);
+            }
+        }
+
+        [Fact]
+        public void MessageBoxIsDismissedByItsButtonOrByATapWhenItHasNone()
+        {
+            var options = new AtgMessageBoxOptions { MessageLine1 = "Card declined", EnableCancel = true, CancelButtonText = "Close" };
+            using (var box = new AtgMessageBox(options, Log))
+            {
+                AtgDialogDoneArgs done = null;
+                box.DialogDone += args => done = args;
+                box.Show();
+                Press(box, "lblMessage1");
+                Assert.Null(done);
+                Press(box, "buttonCancel");
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal(DialogResult.Cancel, done.DialogResult);
+            }
+            using (var box = new AtgMessageBox(new AtgMessageBoxOptions { MessageLine1 = "Saved" }, Log))
+            {
+                AtgDialogDoneArgs done = null;
+                box.DialogDone += args => done = args;
+                box.Show();
+                Press(box, "lblMessage1");
+                Assert.True(PumpUntil(() => done != null));
+            }
+        }
+
+        [Fact]
+        public void ConfirmDialogGivesBackTheChoice()
+        {
+            foreach (var choice in new[] { Tuple.Create("buttonConfirm", DialogResult.OK), Tuple.Create("buttonCancel", DialogResult.Cancel) })
+            {
+                using (var dialog = new AtgConfirmDlg(new AtgMessageBoxOptions { MessageLine1 = "Void the check?" }, Log))
+                {
+                    AtgDialogDoneArgs done = null;
+                    dialog.DialogDone += args => done = args;
+                    dialog.Show();
+                    Press(dialog, choice.Item1);
+                    Assert.True(PumpUntil(() => done != null));
+                    Assert.Equal(choice.Item2, done.DialogResult);
+                }
+            }
+        }
+
+        [Fact]
+        public void WaitScreenShowsItsTextUntilHidden()
+        {
+            using (var wait = new WaitScreen("Loyalty", Log, string.Empty, 35000))
+            {
+                wait.WaitScreenText = "Looking up the member";
+                wait.Show();
+                Assert.True(PumpUntil(() => wait.Visible));
+                Assert.Equal("Looking up the member", wait.Controls.Find("label1", true)[0].Text);
+                wait.SafeHide();
+                Assert.True(PumpUntil(() => !wait.Visible));
+            }
+        }
+
+        private class TakeEveryCard : IMagCardHelper
+        {
+            public int InterceptMagcard(string account, string name, string expiry, string track1, string track2, string track3, string raw) { return 1; }
+            public int InterceptBarcode(string barcode) { return 1; }
+        }
+
+        [Fact]
+        public void MagCardListenerPassesASwipeFromThePosToTheDialog()
+        {
+            var options = PadOptions("Card", NumberPadOptions.NumberPadTypes.CreditCard);
+            options.MagcardDataField = MagcardDataFields.CardNumber;
+            var interceptor = new AtgLoyaltyInterceptor(new InterceptAlohaPeripheralsClass());
+            using (var pad = new NumberPad(options, Log, interceptor, new TakeEveryCard()))
+            {
+                AtgDialogDoneArgs done = null;
+                pad.DialogDone += args => done = args;
+                pad.Show();
+                Assert.True(PumpUntil(() => FohInterceptors.Magcard.Count > 0));
+
+                Assert.True(new FohHost(TextWriter.Null).Swipe("6001234567", "LEE/ANN", "2812", "", ";6001234567=2812?"));
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal("6001234567", pad.Value1);
+                Assert.Equal(";6001234567=2812?", pad.MagcardTrackData);
+            }
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using AlnoTor;
+using SybeDorCommon;
+using Xunit;
+
+namespace AlohaTransactionGateway.Tests
+{
+    public class GatewayHostTests
+    {
+        // The host as built, with the PlugIns folder its build fills.
+        private static readonly string HostDir = FindHostDir();
+
+        private static string FindHostDir()
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(typeof(GatewayHostTests).Assembly.Location)); dir != null; dir = dir.Parent)
+            {
+                string candidate = Path.Combine(dir.FullName, "AlohaTransactionGateway", "bin", "Debug", "net48");
+                if (File.Exists(Path.Combine(candidate, "AlohaTransactionGateway.exe")))
+                {
+                    return candidate;
+                }
+            }
+            throw new DirectoryNotFoundException("AlohaTransactionGateway build output");
+        }
+
+        private static string SampleCopy()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "atg-" + Guid.NewGuid().ToString("N"));
+            string sample = Path.GetFullPath(Path.Combine(HostDir, "..", "..", "..", "..", "samples", "AlohaPOS", "Aloha"));
+            foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(dir, file.Substring(sample.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            return dir;
+        }
+
+        [Fact]
+        public void BuiltPlugInsFolderLoadsAlnoTorUnlicensed()
+        {
+            List<string> log = new List<string>();
+            PlugInLoader loader = new PlugInLoader(name => name == "ZallenixNetPromoter", log.Add);
+
+            List<PlugInAssembly> plugIns = loader.LoadFolder(Path.Combine(HostDir, "PlugIns"));
+
+            PlugInAssembly alnoTor = plugIns.Find(p => Path.GetFileName(p.File) == "AlnoTor.dll");
+            Assert.True(alnoTor.Loaded);
+            Assert.Contains(log, line => line.Contains("AlnoTor.AlnoTorLicensing") && line.Contains("not licensed, features: none"));
+        }
+
+        [Fact]
+        public void PlugInsLoadOnlyWithLicenceClassLicenceAndSwitch()
+        {
+            PlugInLoader switchedOff = new PlugInLoader(name => false, line => { });
+            PlugInLoader switchedOn = new PlugInLoader(name => true, line => { });
+
+            Assert.Equal("switched off in AtgPlugIns", switchedOff.Load(Path.Combine(HostDir, "PlugIns", "AlnoTor.dll")).Reason);
+            Assert.Equal("no SybeDorPlugInLicense class", switchedOn.Load(Path.Combine(HostDir, "SybeDorCommon.dll")).Reason);
+            // This assembly carries a licence that does not always load: without a licence it stays out.
+            Assert.Equal("not licensed", switchedOn.Load(typeof(LicensedOnlyPlugIn).Assembly.Location).Reason);
+        }
+
+        [Fact]
+        public void ClientStoresSurveyScoreThroughRunningHost()
+        {
+            string pos = SampleCopy();
+            ProcessStartInfo start = new ProcessStartInfo("mono", "AlohaTransactionGateway.exe")
+            {
+                WorkingDirectory = HostDir,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+            };
+            foreach (string name in new[] { "IBERDIR", "iberdir", "LOCALDIR", "localdir" })
+            {
+                start.EnvironmentVariables[name] = pos;
+            }
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process host = Process.Start(start))
+            {
+                string line;
+                while ((line = host.StandardOutput.ReadLine()) != null && !line.EndsWith("Started"))
+                {
+                }
+                if (ChannelServices.GetChannel("tcp") == null)
+                {
+                    ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+                }
+                SybeDorNetPromoterService survey = (SybeDorNetPromoterService)Activator.GetObject(
+                    typeof(SybeDorNetPromoterService), "tcp://127.0.0.1:8899/AlnoTor.rem");
+
+                Assert.True(survey.ShouldEmployeeBeSurveyed(4711));
+                survey.SaveEmployeeResponse(4711, 8);
+                survey.SaveEmployeeResponse(4712, 11);
+                Assert.False(survey.ShouldEmployeeBeSurveyed(4711));
+                Assert.True(survey.ShouldEmployeeBeSurveyed(4712));
+
+                host.StandardInput.Close();
+                Assert.True(host.WaitForExit(20000));
+                Assert.Equal(0, host.ExitCode);
+            }
+            string stored = File.ReadAllText(Path.Combine(pos, "EXTDATA", "EmpPrompt.xml"));
+            Assert.Contains("<EmpID>4711</EmpID>", stored);
+            Assert.Contains("<PromptScore>8</PromptScore>", stored);
+            Assert.DoesNotContain("4712", stored);
+            Directory.Delete(pos, true);
+        }
+    }
+
+    /// <summary>A plug-in licence that loads only with an active licence.</summary>
+    public class LicensedOnlyPlugIn : SybeDorPlugInLicense
+    {
+        public string GetLicenseInfo() { return ""; }
+        public string ActivationKey { get { return ""; } }
+        public bool AlwaysLoad { get { return false; } }
+        public void SetLicenseReference(SybeDorPlugInLicenseCallback licenseObject) { }
+        public IEnumerable<string> GetConfigNames() { yield return "LicensedOnly"; }
+        public bool IgnoreConfigSetting { get { return true; } }
+    }
+}
