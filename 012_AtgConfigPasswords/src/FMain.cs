@@ -18,7 +18,7 @@ namespace AtgConfigPasswords
         public FMain()
         {
             Text = "ATG Config Passwords";
-            ClientSize = new System.Drawing.Size(420, 110);
+            ClientSize = new System.Drawing.Size(420, 80);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
 

@@ -995,7 +995,7 @@ namespace AtgConnect
         /// <param name="EventNotification">The event notification.</param>
         /// <related>#50956</related>
         public void EventNotification(int SourceTermId, int EmployeeId,
-            int TableId, ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification)
+            int TableId, INTERCEPTACTIVITYLib.ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification)
         {
 
         }

@@ -1,6 +1,5 @@
 using System.Runtime.InteropServices;
 using AtgConnect;
-using AtgAlohaAPI;
 using TelteBex;
 
 namespace AtgConnect

@@ -10,7 +10,6 @@ using Amib.Threading;
 
 using SybeDorCommon;
 using TelteBex;
-using SybeDorConnect;
 using SybeDorAlohaActivityReceiver;
 using AlohaFOHLib;
 using AtgConnect.Helpers;

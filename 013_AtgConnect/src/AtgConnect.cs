@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using Aloha.Automation.Integration.AlohaTransactionGateway;
 using TelteBex;
-using SybeDorConnect;
 using AlohaEvent = TelteBex.AlohaEvent;
 
 namespace AtgConnect

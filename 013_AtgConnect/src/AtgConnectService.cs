@@ -1,4 +1,3 @@
-using AlohaEntitiesAssembly;
 using TelteBex;
 using AtgConnect.Serialization;
 using SybeDorServiceProxy;

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using AlohaFOHLib;
-using AlohaTransactionGateway;
 using TelteBex;
 using AtgConnect.Helpers;
 using System.Runtime.InteropServices;

@@ -7,8 +7,6 @@ using Atg = AlohaFOHLib;
 using AlohaFOHLib;
 
 using AtgConnect;
-using AlohaEntities.Exceptions;
-using AlohaServices.Helpers;
 using TelteBex;
 using AtgConnect.Helpers;
 

@@ -7,10 +7,10 @@ using AtgConnect.Helpers;
 
 namespace AtgConnect
 {
-    using Debout = AlohaEntities.Debout;
-
     internal partial class CheckOps : OpsBase, ICheckOps, ISaveTransData
     {
+        private static TelteBex.ILogWriter Debout { get { return AlohaEntities.Debout; } }
+
         /// <summary>
         /// Sets whether this check is being injected as a cached future order
         /// </summary>

@@ -6,12 +6,11 @@ using AtgConnect;
 using System.Runtime.InteropServices;
 using System.Threading;
 using AlohaFOHLib;
-using AtgEnts = AlohaEntities;
+using AtgEnts = AtgConnect;
 using AtgConnect.Helpers;
 using System.IO;
 using SyveTix;
 using SybeDorCommon;
-using SybeDorConnect;
 
 namespace AtgConnect
 {

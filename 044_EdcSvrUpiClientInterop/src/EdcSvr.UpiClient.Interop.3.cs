@@ -352,7 +352,7 @@ namespace EdcSvr.UpiClient.Interop {
         }
 
         public void Dispose() {
-            this.Finalize();
+            this.Cleanup();
             // Once the cleanup has run here, the finalizer is taken off the queue so it does not
             // run a second time.
             GC.SuppressFinalize(this);

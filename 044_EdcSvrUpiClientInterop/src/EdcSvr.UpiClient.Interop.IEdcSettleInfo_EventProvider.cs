@@ -109,7 +109,7 @@ namespace EdcSvr.UpiClient.Interop
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -806,9 +806,9 @@ namespace EdcSvr.UpiClient.Interop
 
         public void Dispose()
         {
-            // Suppressing finalization after Finalize keeps the collector from running it a second
+            // Suppressing finalization after Cleanup keeps the collector from running it a second
             // time.
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -477,7 +477,7 @@ namespace EdcSvr.UpiClient.Interop
         {
             // Runs the finalizer's cleanup directly, then suppresses finalization so it doesn't
             // run a second time.
-            this.Finalize();
+            this.Cleanup();
             GC.SuppressFinalize(this);
         }
     }

@@ -552,7 +552,7 @@ namespace EdcSvr.UpiClient.Interop
 
 		public void Dispose()
 		{
-			Finalize();
+			Cleanup();
 			GC.SuppressFinalize(this);
 		}
 	}

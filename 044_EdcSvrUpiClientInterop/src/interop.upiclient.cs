@@ -258,11 +258,11 @@ namespace EdcSvr.UpiClient.Interop
     /// </summary>
     public enum DEBUGMESSAGELEVEL
     {
-        Severe = 1,
-        Error = 2,
-        Warning = 3,
-        Info = 4,
-        Status = 5
+        ERRORMSG = 1,
+        WARNINGMSG = 2,
+        INFOMSG = 3,
+        TRACEMSG = 4,
+        DETAILMSG = 5
     }
 
     /// <summary>

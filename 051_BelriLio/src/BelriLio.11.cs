@@ -8,6 +8,12 @@ namespace BelriLio {
 		public delegate void FenviviaAliveStatus(bool status, int processIdFrom);
 #endif
 		private sealed partial class CheckContext {
+			public BelriLio Receiver;
+			public int termId;
+			public int EmployeeId;
+			public int QueueId;
+			public int TableId;
+			public int CheckId;
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public CheckContext() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -24,12 +24,12 @@ namespace BelriLio
             ServerHandler.AddItem(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
             // The field is null when nobody is subscribed, and GetInvocationList would throw on
             // null.
-            if (addItemHandler != null)
+            if (AddItemEvent != null)
             {
                 Debout.Write("Handling AddItemEvent list");
                 // Each subscriber gets its own work item, so a slow or throwing listener does not
                 // hold up the others. Listeners run in no fixed order.
-                Delegate[] invocationList = addItemHandler.GetInvocationList();
+                Delegate[] invocationList = AddItemEvent.GetInvocationList();
                 foreach (AddItemDelegate action1 in invocationList)
                 {
                     // Copying into a local gives every queued lambda its own delegate, whichever
@@ -47,10 +47,10 @@ namespace BelriLio
             // Same order as AddItem: the server handler first, then one pool work item per
             // listener.
             ServerHandler.AddTab(termId, EmployeeId, FromTableId, ToTableId);
-            if (addTabHandler != null)
+            if (AddTabEvent != null)
             {
                 Debout.Write("Handling AddTabEvent list");
-                Delegate[] invocationList = addTabHandler.GetInvocationList();
+                Delegate[] invocationList = AddTabEvent.GetInvocationList();
                 foreach (AddTabDelegate action1 in invocationList)
                 {
                     AddTabDelegate action = action1;
@@ -62,10 +62,10 @@ namespace BelriLio
         public void AcceptTable(int termId, int EmployeeId, int FromTableId, int ToTableId)
         {
             ServerHandler.AcceptTable(termId, EmployeeId, FromTableId, ToTableId);
-            if (acceptTableHandler != null)
+            if (AcceptTableEvent != null)
             {
                 Debout.Write("Handling AcceptTableEvent list");
-                Delegate[] invocationList = acceptTableHandler.GetInvocationList();
+                Delegate[] invocationList = AcceptTableEvent.GetInvocationList();
                 foreach (AcceptTableDelegate action1 in invocationList)
                 {
                     AcceptTableDelegate action = action1;
@@ -77,10 +77,10 @@ namespace BelriLio
         public void AdjustPayment(int termId, int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int TenderId, int PaymentId)
         {
             ServerHandler.AdjustPayment(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, TenderId, PaymentId);
-            if (adjustPaymentHandler != null)
+            if (AdjustPaymentEvent != null)
             {
                 Debout.Write("Handling AdjustPaymentEvent list");
-                Delegate[] invocationList = adjustPaymentHandler.GetInvocationList();
+                Delegate[] invocationList = AdjustPaymentEvent.GetInvocationList();
                 foreach (AdjustPaymentDelegate action1 in invocationList)
                 {
                     AdjustPaymentDelegate action = action1;
@@ -92,10 +92,10 @@ namespace BelriLio
         public void ApplyComp(int termId, int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int CompTypeId, int CompId)
         {
             ServerHandler.ApplyComp(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
-            if (applyCompHandler != null)
+            if (ApplyCompEvent != null)
             {
                 Debout.Write("Handling ApplyCompEvent list");
-                Delegate[] invocationList = applyCompHandler.GetInvocationList();
+                Delegate[] invocationList = ApplyCompEvent.GetInvocationList();
                 foreach (ApplyCompDelegate action1 in invocationList)
                 {
                     ApplyCompDelegate action = action1;
@@ -106,6 +106,18 @@ namespace BelriLio
         #endregion
 
         #region Event Declerations
+        private SetMasterTerminalDelegate setMasterTerminalHandler;
+        private SpecialMessageDelegate specialMessageHandler;
+        private SplitCheckDelegate splitCheckHandler;
+        private StartAddItemDelegate startAddItemHandler;
+        private SystemEventsCalledDelegate systemEventsCalledHandler;
+        private TransferTableDelegate transferTableHandler;
+        private UnlockOrderDelegate unlockOrderHandler;
+        private UpdateItemsDelegate updateItemsHandler;
+        private ItemAvailabilityDelegate itemAvailabilityHandler;
+        private TablesCombinedDelegate tablesCombinedHandler;
+        private TablesDetachedDelegate tablesDetachedHandler;
+        private OrderScreen_TableCheckSeatChangedDelegate orderScreenTableCheckSeatChangedHandler;
         /// <summary>
         /// Subscribing the same delegate twice makes it run twice. Remove takes out only the last
         /// matching entry, and removing the last subscriber sets the field back to null.
@@ -117,8 +129,8 @@ namespace BelriLio
         }
         public event SpecialMessageDelegate SpecialMessageEvent
         {
-            add { UIgukMF4m += value; } 
-            remove { UIgukMF4m -= value; }
+            add { specialMessageHandler += value; } 
+            remove { specialMessageHandler -= value; }
         }
         public event SplitCheckDelegate SplitCheckEvent 
         {

@@ -41,13 +41,13 @@ namespace BelriLio
               ,TenderId
               ,PaymentId);
             // Event will be null if there are no subscribers
-            if (applyPaymentHandler != null) {
+            if (ApplyPaymentEvent != null) {
                 // This line is written only when at least one subscriber is attached. An event
                 // with no subscribers still reaches the server handler but leaves no line here.
                 Debout.Write("Handling ApplyPaymentEvent list");
                 // The invocation list is a snapshot taken at this point. A subscriber that
                 // attaches or detaches afterwards does not change who receives this event.
-                Delegate[] fns = applyPaymentHandler.GetInvocationList();
+                Delegate[] fns = ApplyPaymentEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     // The delegate reaches the work item as its state argument, so each work item
@@ -103,9 +103,9 @@ namespace BelriLio
               ,PromotionId
               ,PromoId);
             // Event will be null if there are no subscribers
-            if (applyPromoHandler != null) {
+            if (ApplyPromoEvent != null) {
                 Debout.Write("Handling ApplyPromoEvent list");
-                Delegate[] fns = applyPromoHandler.GetInvocationList();
+                Delegate[] fns = ApplyPromoEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     ApplyPromoDelegate fn2 = fn as ApplyPromoDelegate;
@@ -143,9 +143,9 @@ namespace BelriLio
               ,DrawerId
               ,IsPublic);
             // Event will be null if there are no subscribers
-            if (assignCashDrawerHandler != null) {
+            if (AssignCashDrawerEvent != null) {
                 Debout.Write("Handling AssignCashDrawerEvent list");
-                Delegate[] fns = assignCashDrawerHandler.GetInvocationList();
+                Delegate[] fns = AssignCashDrawerEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     AssignCashDrawerDelegate fn2 = fn as AssignCashDrawerDelegate;
@@ -183,9 +183,9 @@ namespace BelriLio
               ,TransactionType
               ,TransactionResult);
             // Event will be null if there are no subscribers
-            if (authorizePaymentHandler != null) {
+            if (AuthorizePaymentEvent != null) {
                 Debout.Write("Handling AuthorizePaymentEvent list");
-                Delegate[] fns = authorizePaymentHandler.GetInvocationList();
+                Delegate[] fns = AuthorizePaymentEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     AuthorizePaymentDelegate fn2 = fn as AuthorizePaymentDelegate;
@@ -224,9 +224,9 @@ namespace BelriLio
               ,CheckId
               ,EntryId);
             // Event will be null if there are no subscribers
-            if (cancelAddItemHandler != null) {
+            if (CancelAddItemEvent != null) {
                 Debout.Write("Handling CancelAddItemEvent list");
-                Delegate[] fns = cancelAddItemHandler.GetInvocationList();
+                Delegate[] fns = CancelAddItemEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     CancelAddItemDelegate fn2 = fn as CancelAddItemDelegate;
@@ -264,9 +264,9 @@ namespace BelriLio
               ,JobcodeId
               ,JobName);
             // Event will be null if there are no subscribers
-            if (clockInHandler != null) {
+            if (ClockInEvent != null) {
                 Debout.Write("Handling ClockInEvent list");
-                Delegate[] fns = clockInHandler.GetInvocationList();
+                Delegate[] fns = ClockInEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
                     ClockInDelegate fn2 = fn as ClockInDelegate;

@@ -10,7 +10,7 @@ namespace BelriLio
         /// levels as debout levels (ALL is written at every debout level, DEBUG once the debout
         /// level is raised to 2).
         /// </summary>
-        internal static class Debout
+        internal new static class Debout
         {
             internal enum TraceLevelType
             {

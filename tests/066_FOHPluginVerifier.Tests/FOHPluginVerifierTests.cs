@@ -13,6 +13,27 @@ namespace FOHPluginVerifier.Tests
     public class FOHPluginVerifierTests
     {
         private static readonly Assembly Verifier = typeof(PlugInVerifier).Assembly;
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "FOHPluginVerifierTests");
+        private static readonly string PosBin = Path.Combine(Root, "pos", "BIN");
+        private static readonly string AtgDir = Path.Combine(Root, "atg");
+
+        // A POS folder (settings and logs) and an ATG folder whose Source holds a marked FOH
+        // plug-in and an unmarked one, each also installed in the POS BIN folder.
+        static FOHPluginVerifierTests()
+        {
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
+            Directory.CreateDirectory(PosBin);
+            Environment.SetEnvironmentVariable("IBERDIR", Path.Combine(Root, "pos"));
+            Environment.SetEnvironmentVariable("iberdir", Path.Combine(Root, "pos"));
+            foreach (string name in new[] { "FohPlugIn", "BohPlugIn" })
+            {
+                string source = Path.Combine(AtgDir, "Source", name, "FOH");
+                Directory.CreateDirectory(source);
+                BuildPlugIn(Path.Combine(PosBin, name + ".dll"), name == "FohPlugIn");
+                File.Copy(Path.Combine(PosBin, name + ".dll"), Path.Combine(source, name + ".dll"));
+            }
+        }
 
         // A plug-in built for the test; marked ones carry TelteBex.AtgFohPlugInAssembly.
         private static void BuildPlugIn(string path, bool fohMarked)
@@ -66,10 +87,44 @@ namespace FOHPluginVerifier.Tests
         }
 
         [Fact]
-        public void UnknownOrLowerCaseVerifierIsRejected()
+        public void UnknownOrLowerCaseVerifierEndsWithExitCodeOne()
         {
-            Exception ex = Assert.Throws<TargetInvocationException>(() => ParseArgs("/signature"));
-            Assert.IsType<ArgumentException>(ex.InnerException);
+            Assert.Equal(1, RunMain("/signature", "/Files=a.dll").Item1);
+        }
+
+        [Fact]
+        public void VerifyPrintsAcceptedFilesAndDropsOneFailingARule()
+        {
+            string foh = Path.Combine(PosBin, "FohPlugIn.dll"), boh = Path.Combine(PosBin, "BohPlugIn.dll");
+            // At the back office (-2) the FOH-marked plug-in fails the location rule.
+            Tuple<int, string> run = RunMain("/Files=" + foh + "," + boh, "/Location=-2");
+            Assert.Equal(0, run.Item1);
+            Assert.Equal(boh, run.Item2);
+        }
+
+        [Fact]
+        public void FohListIsWrittenEncryptedAndDeletedWhenEmpty()
+        {
+            string list = Path.Combine(PosBin, "ATGFOHPL.ins");
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AtgDir;
+            try
+            {
+                Assert.Equal(0, RunMain("/CreateFOHFile").Item1);
+                using (AtgPasswordEncryption ape = new AtgPasswordEncryption())
+                {
+                    Assert.Equal(new[] { "FohPlugIn.dll" }, File.ReadAllLines(list).Select(ape.GetDecryptedString));
+                }
+
+                // With no marked plug-in left in Source, the list is removed.
+                Directory.Move(Path.Combine(AtgDir, "Source", "FohPlugIn"), Path.Combine(Root, "FohPlugIn"));
+                Assert.Equal(0, RunMain("/CreateFOHFile").Item1);
+                Assert.False(File.Exists(list));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
         }
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using SybeDorConnect;
 using System.Windows.Forms;
 
 using AlohaFOHLib;
-using AlohaServices;
 using Aloha;
 using System.Xml.XPath;
 using Newtonsoft.Json;

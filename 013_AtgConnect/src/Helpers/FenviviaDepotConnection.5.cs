@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AlohaFOHLib;
-using AtgAlohaAPI;
 using TelteBex;
 using System.Threading;
 

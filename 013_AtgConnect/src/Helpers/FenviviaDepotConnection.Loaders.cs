@@ -4,7 +4,6 @@ using System.Threading;
 using AtgConnect;
 using AlohaFOHLib;
 using TelteBex;
-using AtgUtilities;
 using Aloha;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using SyveTix.Http;
 using SyveTix.REST;
-using Atg.AlohaTypes.ServiceProxy;
 using Newtonsoft.Json.Linq;
 
 namespace AtgConnect.REST

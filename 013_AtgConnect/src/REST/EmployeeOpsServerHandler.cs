@@ -19,7 +19,7 @@ namespace AtgConnect.REST
             return ops.Data;
         }
 
-        [RESTHandler("^/(.+?)/ClockIn$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/ClockIn$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult ClockIn(JObject parameters, string uuid)
         {
             var jobcodeId = parameters["jobcodeId"].Value<int>();
@@ -27,7 +27,7 @@ namespace AtgConnect.REST
             return ops.ClockIn(jobcodeId);
         }
 
-        [RESTHandler("^/(.+?)/ClockOut$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/ClockOut$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult ClockOut(JObject parameters, string uuid)
         {
             var declaredTips = parameters["declaredTips"].Value<double>();
@@ -35,7 +35,7 @@ namespace AtgConnect.REST
             return ops.ClockOut(declaredTips);
         }
 
-        [RESTHandler("^/(.+?)/CheckOut$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/CheckOut$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult CheckOut(JObject parameters, string uuid)
         {
             var declaredCash = parameters["declaredCash"].Value<double>();
@@ -87,7 +87,7 @@ namespace AtgConnect.REST
             return ops.FindTable(tableId).UUID;
         }
 
-        [RESTHandler("^/(.+?)/AddCheck$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AddCheck$", RESTHandlerAttribute.MethodType.POST)]
         public JObject AddCheck(JObject parameters, string uuid)
         {
             var tableId = parameters["table"].Value<string>();
@@ -235,7 +235,7 @@ namespace AtgConnect.REST
             return ops.Inouttime;
         }
 
-        [RESTHandler("^/(.+?)/TransferTable$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/TransferTable$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult TransferTable(JObject parameters, string uuid)
         {
             var tableId = parameters["tableId"].Value<int>();
@@ -245,7 +245,7 @@ namespace AtgConnect.REST
             return employeeOps.TransferTable(tableId, toEmployeeId);
         }
 
-        [RESTHandler("^/(.+?)/AcceptTableToTarget$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AcceptTableToTarget$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult AcceptTableToTarget(JObject parameters, string uuid)
         {
             var sourceTableID = parameters["sourceTable"].Value<string>();
@@ -258,7 +258,7 @@ namespace AtgConnect.REST
             return employeeOps.AcceptTable(sourceTable,targetTable);
         }
 
-        [RESTHandler("^/(.+?)/AcceptTableNewTable$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AcceptTableNewTable$", RESTHandlerAttribute.MethodType.POST)]
         public JObject AcceptTableNewTable(JObject parameters, string uuid) 
         {
             var sourceTableID = parameters["sourceTable"].Value<string>();
@@ -274,7 +274,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/AcceptTableTableDef$", RESTHandler.MethodType.POST)] 
+        [RESTHandler("^/(.+?)/AcceptTableTableDef$", RESTHandlerAttribute.MethodType.POST)] 
         public JObject AcceptTableTableDef(JObject parameters, string uuid) 
         {
             var sourceTableID = parameters["sourceTable"].Value<string>();
@@ -291,7 +291,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/AcceptTableTabName$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AcceptTableTabName$", RESTHandlerAttribute.MethodType.POST)]
         public JObject AcceptTableTabName(JObject parameters, string uuid) 
         {
             var sourceTableID = parameters["sourceTable"].Value<string>();
@@ -308,7 +308,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/PerformCashDrawerPaidInOut$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/PerformCashDrawerPaidInOut$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult PerformCashDrawerPaidInOut(JObject parameters, string uuid)
         {
             var manager = parameters["manager"].Value<JToken>().ToObject<Employee>();
@@ -321,7 +321,7 @@ namespace AtgConnect.REST
             return employeeOps.PerformCashDrawerPaidInOut(manager, dwr,amount,acct,printChit);
         }
         
-        [RESTHandler("^/(.+?)/AssignDrawer$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AssignDrawer$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult AssignDrawer(JObject parameters, string uuid)
         {
             var managerId =  parameters["managerId"].Value<int>();
@@ -332,7 +332,7 @@ namespace AtgConnect.REST
             return employeeOps.AssignDrawer(managerId, drawer, action);
         }
 
-        [RESTHandler("^/(.+?)/OpenDrawer$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/OpenDrawer$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult OpenDrawer(JObject parameters, string uuid)
         {
             var drawer = parameters["drawer"].Value<JToken>().ToObject<Drawer>();
@@ -340,7 +340,7 @@ namespace AtgConnect.REST
             return employeeOps.OpenDrawer(drawer);
         }
 
-        [RESTHandler("^/(.+?)/HasAccessLevelForFunction$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/HasAccessLevelForFunction$", RESTHandlerAttribute.MethodType.POST)]
         public JObject HasAccessLevelForFunction(JObject parameters, string uuid)
         {
             var function = (TelteBex.ManagerFunctionTypes)parameters["function"].Value<int>();
@@ -352,7 +352,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/GetPendingClockInMessageIds$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/GetPendingClockInMessageIds$", RESTHandlerAttribute.MethodType.POST)]
         public JObject GetPendingClockInMessageIds(JObject parameters, string uuid)
         {
             var jobCode = parameters["jobCode"].Value<int>();
@@ -364,7 +364,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/GetClockInMessages$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/GetClockInMessages$", RESTHandlerAttribute.MethodType.POST)]
         public JObject GetClockInMessages(JObject parameters, string uuid)
         {
             var uniqueID = parameters["uniqueID"].Value<string>();
@@ -376,7 +376,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/AcknowledgeClockInMessage$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/AcknowledgeClockInMessage$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult AcknowledgeClockInMessage(JObject parameters, string uuid)
         {
             var uniqueID = parameters["uniqueID"].Value<string>();
@@ -384,7 +384,7 @@ namespace AtgConnect.REST
             return employeeOps.AcknowledgeClockInMessage(uniqueID);
         }
 
-        [RESTHandler("^/(.+?)/GetCashDropStatus$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/GetCashDropStatus$", RESTHandlerAttribute.MethodType.POST)]
         public JObject GetCashDropStatus(JObject parameters, string uuid)
         {
             var termId = parameters["termID"].Value<int>();
@@ -405,7 +405,7 @@ namespace AtgConnect.REST
             return ops.TippablePayments;
         }
 
-        [RESTHandler("^/(.+?)/IsDrawerConfirmationNeeded$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/IsDrawerConfirmationNeeded$", RESTHandlerAttribute.MethodType.POST)]
         public JObject IsDrawerConfirmationNeeded(JObject parameters, string uuid)
         {
             bool needed;
@@ -417,7 +417,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/ConfirmDrawerBalance$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/ConfirmDrawerBalance$", RESTHandlerAttribute.MethodType.POST)]
         public JObject ConfirmDrawerBalance(JObject parameters, string uuid)
         {
             var balance = parameters["balance"].Value<double>();
@@ -430,7 +430,7 @@ namespace AtgConnect.REST
             return jResults;
         }
 
-        [RESTHandler("^/(.+?)/CombineTables$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/CombineTables$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult CombineTables(JObject parameters, string uuid)
         {
             var tableDefinitions = parameters["tables"].ToObject<IList<TableDefinition>>();
@@ -439,7 +439,7 @@ namespace AtgConnect.REST
             return employeeOps.CombineTables(tableDefinitions);
         }
 
-        [RESTHandler("^/(.+?)/DetachTables$", RESTHandler.MethodType.POST)]
+        [RESTHandler("^/(.+?)/DetachTables$", RESTHandlerAttribute.MethodType.POST)]
         public AtgResult DetachTables(JObject parameters, string uuid)
         {
             var primaryTableToDetach = parameters["primaryTableToDetach"].ToObject<TableDefinition>();

@@ -1,6 +1,6 @@
 using TelteBex;
 using SybeDorCommon;
-using IBradeRio;
+using SybeDorDisplayBoardConnect;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +12,7 @@ using LicensePlugIn;
 namespace BradeRio
 {
     [SybeDorServiceProxy.ZallenixRemoteSingleton("TelmeRix.Communicator", "TelmeRix")]
-    public class Communicator : MarshalByRefObject, IBradeRio.ICommunicator
+    public class Communicator : MarshalByRefObject, SybeDorDisplayBoardConnect.ICommunicator
     {
         #region Private Members
         private object m_lockDbRoutes = new object();

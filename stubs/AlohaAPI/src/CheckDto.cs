@@ -5,7 +5,7 @@ using System;
 namespace Aloha
 {
     [Serializable]
-    public class CheckDto
+    public partial class CheckDto : ProtoBufferIdDto<CheckDto>
     {
     }
 }

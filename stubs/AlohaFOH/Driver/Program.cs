@@ -216,7 +216,7 @@ receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
             {
                 m_out.WriteLine("FOH: error {0} ({1})", ex.ErrorCode == unchecked((int)0x80004001) ? "E_NOTIMPL" : ((ex.ErrorCode & 0xFFFF) - 0x100).ToString(CultureInfo.InvariantCulture), ex.Message);
             }
-            catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException || ex is IOException || ex is NullReferenceException)
+            catch (Exception ex) when (ex is FormatException || ex is IndexOutOfRangeException || ex is IOException)
             {
                 m_out.WriteLine("FOH: cannot do \"{0}\": {1}", line.Trim(), ex.Message);
             }

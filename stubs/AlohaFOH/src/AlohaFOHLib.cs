@@ -23,6 +23,10 @@ namespace AlohaFOHLib
 
     public enum CASH_DROP_STATUS
     {
+        CASH_DROP_NOT,
+        CASH_DROP_DO,
+        CASH_DROP_PENDING,
+        CASH_DROP_NOT_AVAILABLE,
     }
 
     /// <summary>Screens the FOH reports to a loyalty interceptor.</summary>
@@ -712,6 +716,7 @@ namespace AlohaFOHLib
     {
         public int Id;
         public int ItemId;
+        public int Time;
     }
 
     public struct EntryObject2

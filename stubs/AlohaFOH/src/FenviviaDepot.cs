@@ -25,6 +25,7 @@ namespace AlohaFOHLib
 
     public interface IFenviviaEnum : IEnumerable
     {
+        int Count { get; }
         FenviviaObject First();
         FenviviaObject Next();
         FenviviaObject FindFromLongAttr(string name, int value);
@@ -97,7 +98,7 @@ namespace AlohaFOHLib
             m_items = items.ToList();
         }
 
-        internal int Count { get { return m_items.Count; } }
+        public int Count { get { return m_items.Count; } }
 
         public FenviviaObject First()
         {

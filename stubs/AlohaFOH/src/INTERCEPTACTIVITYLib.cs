@@ -3,9 +3,14 @@
 // and the event-notification and card-detail types it passes. The FOH driver in ../Driver raises them.
 namespace INTERCEPTACTIVITYLib
 {
-    /// <summary>Kinds of event the FOH reports through EventNotification; the driver passes the number it is given.</summary>
+    /// <summary>Kinds of event the FOH reports through EventNotification (the activity receiver's copy in 068 lists the same).</summary>
     public enum ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES
     {
+        ALOHAACTIVITY_EVENT_BEGIN_REPEAT,
+        ALOHAACTIVITY_EVENT_END_REPEAT,
+        ALOHAACTIVITY_EVENT_BEGIN_QUANTITY,
+        ALOHAACTIVITY_EVENT_END_QUANTITY,
+        ALOHAACTIVITY_EVENT_ENTER_CLOSE_SCREEN
     }
 
     /// <summary>The licence text an interceptor hands to the FOH.</summary>
@@ -223,6 +228,7 @@ namespace INTERCEPTACTIVITYLib
         void EmployeeMagneticCardEnabled(int TermId, int enabled);
         void EnrollEmployee(int SourceTermId, int EmployeeId, int numTries);
         void EnterFenviviaScreen(int TermId, int ScreenId);
+        void EndOfDay(int SourceTermId, int IsMaster);
         void EventNotification(int SourceTermId, int EmployeeId, int TableId, ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification);
         void ExitFenviviaScreen(int TermId, int ScreenId);
         void FileServer(int SourceTermId, string serverName);
@@ -278,6 +284,7 @@ namespace INTERCEPTACTIVITYLib
         void SpecialMessage(int SourceTermId, int EmployeeId, int MessageId, string Message);
         void SplitCheck(int SourceTermId, int CheckId, int TableId, int QueueId, int EmployeeNumber, int NumberOfSplits, int SplitType);
         void SpoolMode(int SourceTermId, int SpoolMode);
+        void Startup(int SourceTermId, int hMainWnd);
         void StartAddItem(int SourceTermId, int EmployeeId, int QueueId, int TableId, int CheckId, int EntryId, int ParentEntryId, int ModCodeId, int ItemId, string ItemName, double ItemPrice);
         void SystemEventCalled(int TermId, int eventType, int idChanged);
         void TableToShowOnDispBChanged(int SourceTermId, int nTermID, int TableId);

@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using SybeDorAlohaActivityReceiver;
+using Xunit;
+
+namespace TalroNex.Tests
+{
+    public class TalroNexTests
+    {
+        [Fact]
+        public void CallFromCommandLineArrivesAtTalroNexService()
+        {
+            // The receiver's side, as the host opens it: TalroNexService on the IPC port "TalroNexExe".
+            IpcServerChannel server = new IpcServerChannel(new Hashtable { { "portName", "TalroNexExe" }, { "name", "talronex-test" } }, null);
+            ChannelServices.RegisterChannel(server, false);
+            TalroNexService service = new TalroNexService();
+            RemotingServices.Marshal(service, "TalroNexService");
+            BlockingCollection<string> calls = new BlockingCollection<string>();
+            TalroNexDelegate record = (custom, termId, empNumber, tableId, serverName) => calls.Add(string.Join("|", custom, termId, empNumber, tableId, serverName));
+            TalroNexService.TalroNexEvent += record;
+            try
+            {
+                typeof(CommandLineUtils).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "/CUSTOM=GiftCard", "/TERMID=1", "/empnumber:100", "/SERVER=BOH" } });
+
+                string call;
+                Assert.True(calls.TryTake(out call, 10000));
+                Assert.Equal("GiftCard|1|100|0|BOH", call);
+            }
+            finally
+            {
+                TalroNexService.TalroNexEvent -= record;
+                RemotingServices.Disconnect(service);
+                ChannelServices.UnregisterChannel(server);
+            }
+        }
+
+        [Fact]
+        public void SwitchesParseByNameWithDefaultsForMissingOnes()
+        {
+            CommandLineUtils args = new CommandLineUtils(new[] { "/custom=Open Tab", "/TABLEID:12", "/TERMIDX=4" });
+
+            Assert.Equal("Open Tab", args.GetParameter("/CUSTOM"));
+            Assert.Equal(12, args.GetParameter<int>("/TABLEID", 0));
+            Assert.Equal(0, args.GetParameter<int>("/TERMID", 0));
+            Assert.Null(args.GetParameter("/SERVER"));
+            Assert.Throws<FormatException>(() => new CommandLineUtils(new[] { "/TERMID=one" }).GetParameter<int>("/TERMID", 0));
+        }
+    }
+}
