@@ -24,7 +24,20 @@ ERROR = Error, error = Error, High = Error,
 WARNING = Warning, warning = Warning, Warn = Warning, WARN = Warning, LOG_WARNING = Warning, Medium = Warning,
 INFO = Info, info = Info, Information = Info, Low = Info,
 DEBUG = Debug, debug = Debug, Debug3 = Debug,
-VERBOSE = Verbose, TRACE = Trace
+VERBOSE = Verbose, TRACE = Trace,
+CRITICAL = SevereError, Crit = SevereError, critical = SevereError, LOG_CRITICAL = SevereError, LSL_Critical = SevereError, FATAL = SevereError, Fatal = SevereError,
+Severe = SevereError, ShowStopper = SevereError, crash = SevereError, ALERT = SevereError, Alert = SevereError, Major = SevereError,
+ALOHA_ERROR = Error, ATGLOG_ERROR = Error, LOG_ERROR = Error, LS_ERROR = Error, MsgError = Error, SEVERITY_LEVEL_ERROR = Error, ZALLENIX_LOG_SEV_ERROR = Error,
+ZALLENIX_WARNING_ERROR = Error, ZallenixCEError = Error, Exception = Error, LOG_EXCEPTION = Error, FunctionError = Error,
+ATGLOG_WARN = Warning, ATG_LOG_SEV_WARNING = Warning, ATG_LOG_WARNING = Warning, MsgWarning = Warning, OPERATIONAL_WARNING = Warning, ZALLENIX_WARNING_WARNING = Warning,
+Warning1 = Warning, eWarning = Warning, Med = Warning, Important = Warning, Normal_High = Warning,
+IMPORTANT_INFORMATION = Info, LSL_Information = Info, OPERATIONAL_INFO = Info, ZALLENIX_WARNING_INFORMATION = Info, eInformational = Info, Notification = Info,
+NOTICE = Info, Notice = Info, Good = Info, Normal = Info, Basic = Info, ATG_LOG_RESULT = Info, Sevlevelatg4 = Info, COMMENT = Info, Progress = Info, Arbitrary_4 = Info,
+Arbitrary_5 = Status,
+ATG_LOG_DEBUG = Debug, LOG_DEBUG = Debug, MsgDebug = Debug, Debug1 = Debug, DEBOUT_LOG_LVL_2 = Debug, Flow = Debug, Enter = Debug, Start = Debug,
+FunctionStart = Debug, FunctionEnd = Debug, LOG_FRAMEWORK = Debug, Data = Debug,
+DETAIL = Detail, Details = Detail, DEBOUT_LOG_LVL_3 = Detail, Sensitive = Detail,
+LOG_VERBOSE = Verbose, ZallenixCEVerbose = Verbose, VeryDetailed = Verbose, DEBOUT_LOG_LVL_4 = Verbose, Debug4 = Verbose, DeepDebug = Verbose
 }
 
 public interface ILogWriter

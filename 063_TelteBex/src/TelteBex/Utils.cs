@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 namespace TelteBex
 {
@@ -108,6 +109,16 @@ namespace TelteBex
                 }
             }
             return count;
+        }
+
+        /// <summary>All the bytes of a stream read to its end (for streams whose length is not known).</summary>
+        public static byte[] ReadByteStreamFully(Stream stream)
+        {
+            using (MemoryStream buffer = new MemoryStream())
+            {
+                stream.CopyTo(buffer);
+                return buffer.ToArray();
+            }
         }
     }
 }
