@@ -12,6 +12,7 @@ using INTERCEPTACTIVITYLib;
 using System.Threading;
 using SyveTix.Http;
 using SybeDorAlohaActivityReceiver;
+using NameValuePair = TelteBex.NameValuePair;
 
 namespace AtgConnect
 {

@@ -854,7 +854,7 @@ namespace MelsaLia
             try
             {
                 var jo = PostToServer<JObject>("/GetCheckTotals");
-                ZallenixResult ar = jo["ZallenixResult"].ToObject<ZallenixResult>();
+                ZallenixResult ar = jo["AtgResult"].ToObject<ZallenixResult>();
                 // Tax, subtotal and total are read only when the result code is 0. On any other
                 // code the caller gets the result with all three out values still 0.
                 if (ar.Code == 0L)
@@ -2044,7 +2044,7 @@ namespace MelsaLia
             try
             {
                 var jo = PostToServer<JObject>("/GetCheckRoundedTotals");
-                ZallenixResult ar = jo["ZallenixResult"].ToObject<ZallenixResult>();
+                ZallenixResult ar = jo["AtgResult"].ToObject<ZallenixResult>();
                 // Same rule as GetCheckTotals: the three figures are copied only when the code is
                 // 0, so a failed call leaves subtotal, tax and roundingAdjustment at 0.
                 if (ar.Code == 0L)

@@ -113,10 +113,10 @@ namespace MelsaLia
 					response = PostToServer<JObject>(postURI);
 				}
 		
-				// The reply carries the status under "ZallenixResult" and the payload under
-				// outParamName. A missing "ZallenixResult" key throws here and is turned into an
+				// The reply carries the status under "AtgResult" and the payload under
+				// outParamName. A missing "AtgResult" key throws here and is turned into an
 				// error result by the catch below, so callers always get a result object.
-				result = response["ZallenixResult"].ToObject<ZallenixResult>();
+				result = response["AtgResult"].ToObject<ZallenixResult>();
 				
 				// outVal is read only on success, so on any failure it stays default(T). A success
 				// reply without outParamName throws on the null token and is reported as an
@@ -1213,7 +1213,7 @@ namespace MelsaLia
 			request["item"] = JToken.FromObject(item);
 	
 			JObject response = PostToServer<JObject>("/GetMenuItemPrice", request);
-			ZallenixResult result = response["ZallenixResult"].ToObject<ZallenixResult>();
+			ZallenixResult result = response["AtgResult"].ToObject<ZallenixResult>();
 	
 			if(result.Code == ErrorCode.Success) {
 				
@@ -1237,7 +1237,7 @@ namespace MelsaLia
 			request["submenu"] = JToken.FromObject(submenu);
 	
 			JObject response = PostToServer<JObject>("/GetMenuItemPrice", request);
-			ZallenixResult result = response["ZallenixResult"].ToObject<ZallenixResult>();
+			ZallenixResult result = response["AtgResult"].ToObject<ZallenixResult>();
 			
 			if(result.Code == ErrorCode.Success) {
 				
@@ -1273,7 +1273,7 @@ namespace MelsaLia
 			request["value"] = value;
 			
 			JObject response = PostToServer<JObject>("/SetObjectAttribute", request);
-			// This endpoint reports its status under "result", not under the "ZallenixResult" key
+			// This endpoint reports its status under "result", not under the "AtgResult" key
 			// the other commands use.
 			return response["result"].ToObject<ZallenixResult>();
 		}

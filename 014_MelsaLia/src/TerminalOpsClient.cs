@@ -548,9 +548,9 @@ namespace MelsaLia
                 JObject param = new JObject ();
                 param["giftCardId"] = giftCardId;
                 JObject resp = PostToServer<JObject> ("/GetGiftCardActivationStatus", param);
-                // The reply carries the status under "ZallenixResult"; the out values are read only
+                // The reply carries the status under "AtgResult"; the out values are read only
                 // when Code is 0, so on any other code the caller gets null and -1 as set above.
-                ZallenixResult zallenixResult = resp["ZallenixResult"].ToObject<ZallenixResult> ();
+                ZallenixResult zallenixResult = resp["AtgResult"].ToObject<ZallenixResult> ();
                 if (zallenixResult.Code == 0)
                 {
                     result = resp["result"].Value<string> ();
@@ -609,7 +609,7 @@ namespace MelsaLia
                 JObject resp = PostToServer<JObject> ("/GetCheckTotals", param);
                 // On a nonzero code tax, subtotal and total stay at 0.0. A zero total therefore
                 // means nothing unless the returned code is also checked.
-                ZallenixResult result = resp["ZallenixResult"].ToObject<ZallenixResult> ();
+                ZallenixResult result = resp["AtgResult"].ToObject<ZallenixResult> ();
                 if (result.Code == 0)
                 {
                     tax = resp["tax"].Value<double> ();

@@ -155,9 +155,9 @@ namespace MelsaLia
                 {
                     resultVals = PostToServer<JObject>(postURI);
                 }
-                // The reply must hold a "ZallenixResult" member; if it is missing the null access
+                // The reply must hold a "AtgResult" member; if it is missing the null access
                 // throws and lands in the catch below.
-                result = resultVals["ZallenixResult"].ToObject<ZallenixResult>();
+                result = resultVals["AtgResult"].ToObject<ZallenixResult>();
                 if (0 == result.Code)
                 {
                     // A missing member here also throws and is reported as a failed result, even

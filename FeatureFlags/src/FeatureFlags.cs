@@ -12,7 +12,8 @@ namespace FeatureFlags
         private static readonly HashSet<int> Enabled = new HashSet<int>
         {
             44, 48, 52,  // AtgFormBase: magcard worker init/close, dialog done
-            360, 364     // BaseForm: scale a control, check its scaled bounds
+            360, 364,    // BaseForm: scale a control, check its scaled bounds
+            0, 4         // BradeRio Communicator: save routes, reroute
         };
 
         public static bool IsEnabled(int id)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
@@ -24,7 +26,16 @@ namespace TalroNex.Tests
             TalroNexService.TalroNexEvent += record;
             try
             {
-                typeof(CommandLineUtils).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "/CUSTOM=GiftCard", "/TERMID=1", "/empnumber:100", "/SERVER=BOH" } });
+                // TalroNex runs as its own process, as a POS button starts it.
+                ProcessStartInfo start = new ProcessStartInfo("mono", "TalroNex.exe /CUSTOM=GiftCard /TERMID=1 /empnumber:100 /SERVER=BOH")
+                {
+                    WorkingDirectory = Path.GetDirectoryName(typeof(CommandLineUtils).Assembly.Location),
+                    UseShellExecute = false,
+                };
+                using (Process talroNex = Process.Start(start))
+                {
+                    Assert.True(talroNex.WaitForExit(30000));
+                }
 
                 string call;
                 Assert.True(calls.TryTake(out call, 10000));

@@ -69,10 +69,11 @@ namespace SyveTix.Tests
 		public readonly GalviVikHandler GalviVik;
 		public readonly EchoInputHandler Echo = new EchoInputHandler();
 		public readonly RESTClientDiscovery Discovery;
+		private readonly string dir;
 
 		public RestServerFixture()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "SyveTixTests" + Guid.NewGuid().ToString("N"));
+			dir = Path.Combine(Path.GetTempPath(), "SyveTixTests" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(dir, "DATA"));
 			File.WriteAllText(Path.Combine(dir, "DATA", "AlohaTransactionGateway.cfg"),
 				"<AtgSettings><AtgSetting key=\"AlohaTransactionGateway\">" +
@@ -97,6 +98,7 @@ namespace SyveTix.Tests
 		{
 			Discovery.Dispose();
 			Server.Stop();
+			Directory.Delete(dir, true);
 		}
 	}
 

@@ -225,7 +225,7 @@ namespace AtgConnect.Helpers
                 return button;
             }
 
-            protected override Helpers.FenviviaButton Convert(Aloha.ButtonDto buttonObject)
+            protected override FenviviaButton Convert(Aloha.ButtonDto buttonObject)
             {
                 FenviviaButton button = new FenviviaButton();
                 button.Id = (int)buttonObject.Id;

@@ -147,7 +147,7 @@ namespace BradeRio
         {
             // Nothing is written unless this feature flag is enabled. Exceptions are only logged,
             // so callers go on with the in-memory routes.
-            if (FeatureSupport.FeatureFlags.IsEnabled(0))
+            if (global::FeatureFlags.FeatureFlags.IsEnabled(0))
             {
                 try
                 {
@@ -197,7 +197,7 @@ namespace BradeRio
                         {
                             m_iRouteLoadFailCount = 0;
 
-                            Debout.Write(LogSeverityLevel.Success, "LoadRoutes : Successfully loaded routes from \"{0}\"",
+                            Debout.Write(LogSeverityLevel.Status, "LoadRoutes : Successfully loaded routes from \"{0}\"",
                                 DisplayRoutesFile);
                             var currentRoutes = DisplayRoutes.CurrentRoutes;
                             if (currentRoutes != null)
@@ -246,7 +246,7 @@ namespace BradeRio
                         if (m_bRoutesLoaded)
                         {
                             m_iRouteLoadFailCount = 0;
-                            Debout.Write(LogSeverityLevel.Success,
+                            Debout.Write(LogSeverityLevel.Status,
                                 "SetDisplayRoutes : Successfully set display routes");
                             SaveRoutes();
                         }
@@ -490,7 +490,7 @@ namespace BradeRio
         {
             // Rerouting does nothing unless this feature flag is enabled, and callers still save
             // and report success.
-            if (FeatureSupport.FeatureFlags.IsEnabled(4))
+            if (global::FeatureFlags.FeatureFlags.IsEnabled(4))
             {
                 DisplayInfo dispInfo;
                 var index = -1;

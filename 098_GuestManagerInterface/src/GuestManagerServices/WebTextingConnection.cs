@@ -89,7 +89,7 @@ namespace GuestManagerServices
 
         public bool SendSmsMessage(string DestinationPhoneNumber, string Message)
         {
-            return sendWebMessage(DestinationPhoneNumber, Message, WebTextRequestType.SmsMessage);
+            return sendWebMessage(DestinationPhoneNumber, Message, WebTextRequestType.SendMessage);
         }
 
         private bool sendWebMessage(string DestinationPhoneNumber, string Message, WebTextRequestType requestType)

@@ -46,6 +46,7 @@ receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
             host.LoadFolder(args[0]);
             Console.WriteLine("FOH: terminal {0} ready, {1} activity and {2} print interceptors; type help", FohState.LocalTerminalId, host.ActivityInterceptors.Count, host.PrintInterceptors.Count);
             var program = new Program(host, Console.Out);
+            FohState.PrintRequested = check => program.PrintOut(host.Print(DOCTYPES.RECEIPT, (int)DOCTYPES.RECEIPT, Receipt(check, (int)DOCTYPES.RECEIPT, 1, 0, 1)));
             string line;
             while ((line = Console.ReadLine()) != null)
             {

@@ -76,19 +76,9 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("GetMenuItemPrice");
         }
 
-        double IARadCheckRounding.GetCheckBalance(int p0, int p1)
-        {
-            throw FohState.NotSupported("GetCheckBalance");
-        }
-
         void IARadCheckRounding.GetCheckTotals(int p0, out double p1, out double p2, out double p3)
         {
             throw FohState.NotSupported("GetCheckTotals");
-        }
-
-        bool IARadCheckRounding.IsRoundingActive(int p0)
-        {
-            throw FohState.NotSupported("IsRoundingActive");
         }
 
         bool IARadCheckRounding.IsRoundingAdjustmentDisplayed(int p0)

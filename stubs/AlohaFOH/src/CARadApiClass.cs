@@ -57,6 +57,20 @@ namespace AlohaFOHLib
                 FohState.SetAttribute(pair.m_ObjectClass, pair.m_ObjectId, pair.m_Key, pair.m_Value);
         }
 
+        public double GetCheckBalance(int p0, int p1)
+        {
+            FohState.Trace("GetCheckBalance", p0, p1);
+            lock (FohState.Lock)
+                return FohState.Check(p1).Balance;
+        }
+
+        /// <summary>The stand-in rounds no check totals.</summary>
+        public bool IsRoundingActive(int p0)
+        {
+            FohState.Trace("IsRoundingActive", p0);
+            return false;
+        }
+
         public int[] GetAllCheckIdsOnTable(int p0, int p1)
         {
             FohState.Trace("GetAllCheckIdsOnTable", p0, p1);

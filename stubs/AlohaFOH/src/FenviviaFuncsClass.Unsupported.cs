@@ -26,11 +26,6 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("ApplyMemberPayment");
         }
 
-        int IFenviviaFuncs.ApplySpecialMessage(int TermId, int CheckId, int ParentEntryId, string Message)
-        {
-            throw FohState.NotSupported("ApplySpecialMessage");
-        }
-
         void IFenviviaFuncs.AssignDeliveryCustomer(int TermId, int CheckId, int QueueId, string DataXML)
         {
             throw FohState.NotSupported("AssignDeliveryCustomer");
@@ -226,11 +221,6 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("PerformCheckoutPaidInOut");
         }
 
-        void IFenviviaFuncs.PrintCheck(int TermId, int CheckId)
-        {
-            throw FohState.NotSupported("PrintCheck");
-        }
-
         void IFenviviaFuncs.ReassignEFreqMember(int TermId, int EmpId, int TableId, int CheckId)
         {
             throw FohState.NotSupported("ReassignEFreqMember");
@@ -241,16 +231,6 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("RecallOrder");
         }
 
-        void IFenviviaFuncs.RenameTab(int TermId, int TableId, string tabNameAsBSTR)
-        {
-            throw FohState.NotSupported("RenameTab");
-        }
-
-        void IFenviviaFuncs.ReopenCheck(int TermId, int EmployeeId, int CheckId)
-        {
-            throw FohState.NotSupported("ReopenCheck");
-        }
-
         void IFenviviaFuncs.ReportOnEFreqMember(int TermId, int EmpId, string EFreqMemberId)
         {
             throw FohState.NotSupported("ReportOnEFreqMember");
@@ -259,11 +239,6 @@ namespace AlohaFOHLib
         void IFenviviaFuncs.ReportOnEFreqMemberOnCheck(int TermId, int EmpId, int CheckId)
         {
             throw FohState.NotSupported("ReportOnEFreqMemberOnCheck");
-        }
-
-        void IFenviviaFuncs.SelectAllEntriesOnCheck(int TermId, int CheckId)
-        {
-            throw FohState.NotSupported("SelectAllEntriesOnCheck");
         }
 
         void IFenviviaFuncs.SelectAllEntriesOnCheckWithValue(int TermId, int CheckId, int Value)
@@ -444,11 +419,6 @@ namespace AlohaFOHLib
         int IFenviviaFuncs.GetPaymentStatus(int TermId, int PaymentId)
         {
             throw FohState.NotSupported("GetPaymentStatus");
-        }
-
-        void IFenviviaFuncs.GetSeatTotal(int EmpId, int TableId, int SeatNum, out double Subtotal, out double Tax)
-        {
-            throw FohState.NotSupported("GetSeatTotal");
         }
 
         void IFenviviaFuncs.TransferTable(int TermId, int TableId, int FromEmployeeId, int ToEmployeeId)

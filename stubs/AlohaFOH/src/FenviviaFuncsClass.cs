@@ -231,6 +231,51 @@ namespace AlohaFOHLib
             FohState.Trace("RefreshCheckDisplay");
         }
 
+        public int ApplySpecialMessage(int TermId, int CheckId, int ParentEntryId, string Message)
+        {
+            FohState.Trace("ApplySpecialMessage", TermId, CheckId, ParentEntryId, Message);
+            return FohState.AddMessage(TermId, CheckId, ParentEntryId, Message);
+        }
+
+        public void SelectAllEntriesOnCheck(int TermId, int CheckId)
+        {
+            FohState.Trace("SelectAllEntriesOnCheck", TermId, CheckId);
+            lock (FohState.Lock)
+                foreach (FohEntry entry in FohState.OpenCheck(CheckId).Entries.Where(e => !e.Voided))
+                    entry.Selected = true;
+        }
+
+        public void ReopenCheck(int TermId, int EmployeeId, int CheckId)
+        {
+            FohState.Trace("ReopenCheck", TermId, EmployeeId, CheckId);
+            FohState.ReopenCheck(TermId, CheckId);
+        }
+
+        public void RenameTab(int TermId, int TableId, string tabNameAsBSTR)
+        {
+            FohState.Trace("RenameTab", TermId, TableId, tabNameAsBSTR);
+            lock (FohState.Lock)
+                FohState.Table(TableId).Name = tabNameAsBSTR;
+        }
+
+        public void GetSeatTotal(int EmpId, int TableId, int SeatNum, out double Subtotal, out double Tax)
+        {
+            FohState.Trace("GetSeatTotal", EmpId, TableId, SeatNum);
+            lock (FohState.Lock)
+                Subtotal = FohState.Table(TableId).Checks.SelectMany(c => c.Entries).Where(e => !e.Voided && e.Seat == SeatNum).Sum(e => e.Price);
+            Tax = 0.0;
+        }
+
+        public void PrintCheck(int TermId, int CheckId)
+        {
+            FohState.Trace("PrintCheck", TermId, CheckId);
+            FohCheck check;
+            lock (FohState.Lock)
+                check = FohState.Check(CheckId);
+            if (FohState.PrintRequested != null)
+                FohState.PrintRequested(check);
+        }
+
         public void ResetTerminal(int TermId)
         {
             FohState.Trace("ResetTerminal", TermId);

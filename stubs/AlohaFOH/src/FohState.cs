@@ -168,6 +168,9 @@ namespace AlohaFOHLib
         /// <summary>The terminal this process is (the TERM environment setting, else the first in the data file).</summary>
         public static int LocalTerminalId { get; set; }
 
+        /// <summary>Set by the FOH host: prints a check through the print interceptors.</summary>
+        public static Action<FohCheck> PrintRequested;
+
         /// <summary>Where the FOH writes what the interceptors call back into it.</summary>
         public static TextWriter Log = Console.Out;
 
@@ -521,6 +524,34 @@ namespace AlohaFOHLib
                     throw Error(ErrInvalidOrderMode);
                 foreach (FohEntry entry in table.Checks.Where(c => !c.Closed).SelectMany(c => c.Entries))
                     entry.Ordered = true;
+            }
+        }
+
+        public static int AddMessage(int termId, int checkId, int parentEntryId, string message)
+        {
+            lock (s_lock)
+            {
+                LoggedIn(termId);
+                FohCheck check = OpenCheck(checkId);
+                FohEntry parent = Entry(check, parentEntryId);
+                var entry = new FohEntry { Id = s_nextId++, Name = message, ParentId = parent.Id, Level = parent.Level + 1, Seat = parent.Seat };
+                check.Entries.Insert(check.Entries.IndexOf(parent) + 1, entry);
+                return entry.Id;
+            }
+        }
+
+        public static void ReopenCheck(int termId, int checkId)
+        {
+            lock (s_lock)
+            {
+                FohTerminal term = LoggedIn(termId);
+                FohCheck check = Check(checkId);
+                if (!check.Closed)
+                    throw Error(ErrInvalidCheck);
+                check.Closed = false;
+                Table(check.TableId).Closed = false;
+                term.TableId = check.TableId;
+                term.CheckId = check.Id;
             }
         }
 
