@@ -12,6 +12,7 @@ using INTERCEPTACTIVITYLib;
 using System.Threading;
 using SyveTix.Http;
 using SybeDorAlohaActivityReceiver;
+using Environment = System.Environment;
 using NameValuePair = TelteBex.NameValuePair;
 
 namespace AtgConnect
@@ -163,7 +164,7 @@ namespace AtgConnect
                 _deboutObj.Write(LogSeverityLevel.Info,"AtgFOHConnect AlohaActivityHandler DLL version {0}", version);
                 _deboutObj.Write(LogSeverityLevel.Info,"");
 
-                AutomationClient instance = AutomationClient.Instance;
+                IAutomationClient instance = AutomationClient.Instance;
                 instance.PerformActionOnRecorder(recorder => _deboutObj.Write(LogSeverityLevel.Info, "Automation recorder initialized"));
                 
                 // The events are wired only when the connection is first created, so later

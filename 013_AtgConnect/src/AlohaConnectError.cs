@@ -6,6 +6,8 @@ namespace AtgConnect
 {
 	internal static class AlohaConnectError
 	{
+		private static ILogWriter Debout { get { return AlohaEntities.Debout; } }
+
 		public static void HandleExceptionResult(string moduleName, AtgResult res, COMException ex)
 		{
 		    // The result is filled in place; the caller owns res and must not pass null.

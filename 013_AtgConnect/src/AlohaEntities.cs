@@ -29,6 +29,13 @@ namespace AtgConnect
 
         static TelteBex.ILogWriter _debout = null;
 
+        /// <summary>The POS table object's TYPE: 0 for a tab, 1 for a table.</summary>
+        internal enum TableType
+        {
+            Tab = 0,
+            Table = 1
+        }
+
         private static AlohaEntitiesServerHandler RestHandler
         {
             get { return AlohaActivityHandler.AlohaEntitiesRestHandler; }

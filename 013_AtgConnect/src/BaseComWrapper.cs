@@ -11,6 +11,7 @@ namespace AtgConnect
 {
     internal class BaseComWrapper<T> where T : class
     {
+        private static ILogWriter Debout { get { return AlohaEntities.Debout; } }
         protected const int E_POS_BUSY = unchecked((int)0xC004014E);
 
         protected T _comObject;
@@ -86,7 +87,7 @@ namespace AtgConnect
 
                 // This check runs after the lock is taken, so a stopped service is refused before
                 // any COM call is attempted.
-                if (!AlohaCore.IsFenviviaRunning)
+                if (!AlohaEntities.IsFenviviaRunning)
                 {
                     Debout.Write(LogSeverityLevel.Debug, "Aborting {0}, Fenvivia is stopped", description);
                     throw new InvalidOperationException(String.Format("Fenvivia is Stopped, cannot call {0}", description));

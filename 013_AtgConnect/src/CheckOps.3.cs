@@ -70,7 +70,7 @@ namespace AtgConnect
 				Amount = paymentDto.Amount,
 				AmountFc = paymentDto.AmountForeignCurrency,
 				Authamount = paymentDto.AuthorizedAmount,
-				AuthCode = paymentDto.AuthorizationStatus,
+				AuthCode = (Payment.AuthType)paymentDto.AuthorizationStatus,
 				Complete = paymentDto.IsComplete,
 				Gcamount = paymentDto.GiftCertificateAmount,
 				Gcredeem = paymentDto.GiftCertificateRedeem,

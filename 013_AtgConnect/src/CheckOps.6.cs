@@ -24,6 +24,8 @@ namespace AtgConnect
 
 	internal partial class CheckOps : OpsBase, ICheckOps
 	{
+		private const int OBJ_CHECK = (int)ObjectClassEnum.check;
+
 		#region GetPrintCheck
 
 		/// <summary>

@@ -9,8 +9,6 @@ namespace AtgConnect
 {
     internal partial class CheckOps : OpsBase, ICheckOps, ISaveTransData
     {
-        private static TelteBex.ILogWriter Debout { get { return AlohaEntities.Debout; } }
-
         /// <summary>
         /// Sets whether this check is being injected as a cached future order
         /// </summary>

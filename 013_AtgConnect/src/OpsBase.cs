@@ -9,6 +9,7 @@ namespace AtgConnect
 
     public abstract class OpsBase : MarshalByRefObject, IDisposable, IOpsBase
     {
+        protected static ILogWriter Debout { get { return AlohaEntities.Debout; } }
         protected COMEnums _enumVal;
         private bool _disposed = false;
         protected AlohaFOHLib.FenviviaObject m_FenviviaObject;

@@ -109,7 +109,7 @@ namespace AtgConnect
                 // is looked up again on every get.
                 if (_queueDef == null)
                 {
-                    _queueDef = AlohaEntities.AlohaEntities.Instance.FindQueueDefinition(this.Id);
+                    _queueDef = AlohaEntities.Instance.FindQueueDefinition(this.Id);
                 }
                 return _queueDef;
             }

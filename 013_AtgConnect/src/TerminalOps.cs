@@ -41,7 +41,7 @@ namespace AtgConnect
                 // interface call made on its behalf.
                 if (Data.IsMelbeviaInterfaceTerminal)
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write("Init the RadApi");
+                    AlohaEntities.Debout.Write("Init the RadApi");
                     IARadRit radRit = AlohaConnectFactory.GetARadApi() as IARadRit;
                     radRit.InitializeRIT(Data.Id);
                 }
@@ -58,12 +58,12 @@ namespace AtgConnect
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write("No Logout, is not Interface Terminal");
+                    AlohaEntities.Debout.Write("No Logout, is not Interface Terminal");
                 }               
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps", ex);
             }
          
         }
@@ -76,7 +76,7 @@ namespace AtgConnect
         /// </summary>
         private bool SkipLogOut()
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "TerminalOps.SkipLogOut");
+            AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "TerminalOps.SkipLogOut");
             bool retVal = false;
             //Bug 266607 - 5.7 logs high vol POS terminals off and on during normal operations
             //check to see if setting is in place
@@ -91,34 +91,34 @@ namespace AtgConnect
                         // regional settings.
                         if (fohSetting.GetSettingByKey("SkipLogOut").ContainsSettingKey(Data.Id.ToString(System.Globalization.CultureInfo.InvariantCulture)))
                         {
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut found term {0}", Data.Id);
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut found term {0}", Data.Id);
                             retVal = true;
                         }
                         else
                         {
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut did not find term {0}", Data.Id);
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut did not find term {0}", Data.Id);
                         }
                     }
                     else
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut not defined in AtgConnect Setting Group");
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut not defined in AtgConnect Setting Group");
                     }
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut did not find AtgConnect Settings");                    
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Med, "SkipLogOut did not find AtgConnect Settings");                    
                 }
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.SkipLogOut", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.SkipLogOut", ex);
                 // A settings failure falls back to logging out rather than leaving a session in
                 // place.
                 retVal = false;
             }
             finally
             {
-                AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "TerminalOps.SkipLogOut", retVal);
+                AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "TerminalOps.SkipLogOut", retVal);
             }
             return retVal;
         }
@@ -144,10 +144,10 @@ namespace AtgConnect
         /// </summary>
         internal void SetEmployee(Int32 employeeId)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "SetEmployee", employeeId);
+            AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "SetEmployee", employeeId);
             try
             {
-                AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
 
                 if (employeeId > 0)
                 {
@@ -164,11 +164,11 @@ namespace AtgConnect
             catch (Exception e)
             {
 
-                AlohaEntities.AlohaEntities.Debout.WriteException("SetEmployee", e);
+                AlohaEntities.Debout.WriteException("SetEmployee", e);
             }
             finally
             {
-               AlohaEntities.AlohaEntities.Debout.WriteFunctionEnd(LogSeverityLevel.Low,"SetEmployee");
+               AlohaEntities.Debout.WriteFunctionEnd(LogSeverityLevel.Low,"SetEmployee");
             }
         }
 
@@ -206,7 +206,7 @@ namespace AtgConnect
                 // from interleaving with this one.
                 lock (LogInLock)
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.LogIn({0}) on term {1}",
+                    AlohaEntities.Debout.Write("Entering TerminalOps.LogIn({0}) on term {1}",
                                                              manualEmployeeNumber, Data.Id);
 
                     IFenviviaFuncs fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
@@ -214,9 +214,9 @@ namespace AtgConnect
                     int empId = fenviviaFuncs.LogIn(Data.Id, manualEmployeeNumber, string.Empty, string.Empty);
                     // The id returned by the POS, not the number passed in, is used to look up the
                     // employee.
-                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.AlohaEntities.Instance.FindEmployee(empId), this);
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in.", empId);
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id logged in? {0}", emp.LoggedIn);
+                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.Instance.FindEmployee(empId), this);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in.", empId);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id logged in? {0}", emp.LoggedIn);
                 }
             }
             catch (COMException cex)
@@ -225,7 +225,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.LogIn", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.LogIn", ex);
                 return new AtgResult(ex);
             }
 
@@ -241,7 +241,7 @@ namespace AtgConnect
         {
             // Only the literal "X" is written here. The password argument has no placeholder in
             // the format string, so it never reaches the log.
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.LogInPassword(X)",
+            AlohaEntities.Debout.Write("Entering TerminalOps.LogInPassword(X)",
                                                      manualEmployeePassword);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
@@ -262,15 +262,15 @@ namespace AtgConnect
                     // number given".
                     if (!string.IsNullOrEmpty(strEmpId)) empId = Convert.ToInt32(strEmpId);
 
-                    AlohaEntities.AlohaEntities.Debout.Write("empId == {0}", empId);
+                    AlohaEntities.Debout.Write("empId == {0}", empId);
                     if (string.IsNullOrEmpty(strPassword))
-                        AlohaEntities.AlohaEntities.Debout.Write("No password");
+                        AlohaEntities.Debout.Write("No password");
                     else
-                        AlohaEntities.AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(strPassword));
+                        AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(strPassword));
 
                     int emp_id = fenviviaFuncs.LogIn(Data.Id, empId, strPassword, string.Empty);
-                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.AlohaEntities.Instance.FindEmployee(emp_id), this);
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in by password.", emp_id);
+                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.Instance.FindEmployee(emp_id), this);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in by password.", emp_id);
                 }
             }
             catch (COMException cex)
@@ -279,7 +279,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.LogInPassword", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.LogInPassword", ex);
                 return new AtgResult(ex);
             }
 
@@ -292,9 +292,9 @@ namespace AtgConnect
         /// </summary>
         public AtgResult LogInMagcard(string magcardPassword, out IEmployeeOps emp)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("LogInMagcard", Utils.MaskCardTrack(magcardPassword));
+            AlohaEntities.Debout.WriteFunctionStart("LogInMagcard", Utils.MaskCardTrack(magcardPassword));
             // The track is masked before it reaches either log channel.
-            AlohaEntities.AlohaEntities.Debout.WriteCustom("{7E494D2B-2295-4AFF-B3F8-28808F917F0C}", "Track: {0}", Utils.MaskCardTrack(magcardPassword));
+            AlohaEntities.Debout.WriteCustom("{7E494D2B-2295-4AFF-B3F8-28808F917F0C}", "Track: {0}", Utils.MaskCardTrack(magcardPassword));
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
             emp = null;
@@ -304,8 +304,8 @@ namespace AtgConnect
                 lock (LogInLock)
                 {
                     int empId = fenviviaFuncs.LogIn(Data.Id, 0, string.Empty, magcardPassword);
-                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.AlohaEntities.Instance.FindEmployee(empId), this);
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in by mag card.", empId);
+                    _currentEmployee = emp = new EmployeeOps(AlohaEntities.Instance.FindEmployee(empId), this);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged in by mag card.", empId);
                 }
             }
             catch (COMException cex)
@@ -314,11 +314,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.LogInMagcard", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.LogInMagcard", ex);
                 return new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("LogInMagcard", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("LogInMagcard", retVal);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult LogOut()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.LogOut");
+            AlohaEntities.Debout.Write("Entering TerminalOps.LogOut");
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
             
@@ -349,7 +349,7 @@ namespace AtgConnect
                         if (handled != COMErrorCode.FAIL)
                             throw cex;
                         //else ignore it
-                        AlohaEntities.AlohaEntities.Debout.Write("Logout called when no one is logged in");
+                        AlohaEntities.Debout.Write("Logout called when no one is logged in");
                     }
 
                     // The id is captured before the employee is disposed and cleared, because the
@@ -359,13 +359,13 @@ namespace AtgConnect
                     // terminal. The lock file step is then skipped because empId stays 0.
                     if (_currentEmployee == null)
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write("Logout called when _currentEmployee null, likely starting over");
+                        AlohaEntities.Debout.Write("Logout called when _currentEmployee null, likely starting over");
                     }
                     else
                     {
                         empId = _currentEmployee.Data.Id;
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged out.", _currentEmployee.Data.Id);
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Emp.loggedIn: {0}.", _currentEmployee.LoggedIn);
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Logged out.", _currentEmployee.Data.Id);
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Emp.loggedIn: {0}.", _currentEmployee.LoggedIn);
                         ((EmployeeOps)_currentEmployee).Dispose();
                         _currentEmployee = null;
 
@@ -389,7 +389,7 @@ namespace AtgConnect
                         string filename = string.Format("{0:000000000}.LCK", empId);
                         string path = Path.Combine(datadir, filename);
 
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Checking for orphan lock file '{0}'", path);
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Checking for orphan lock file '{0}'", path);
 
                         // The loop deletes or waits while the file exists. Each pass after the 200
                         // ms start waits 100 ms. Twenty-one passes run with maxcount 0 to 20, and
@@ -399,7 +399,7 @@ namespace AtgConnect
                         while (File.Exists(path))
                         {
 
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "File Found, trying to delete");
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "File Found, trying to delete");
 
                             if (maxcount > 20)
                             {
@@ -411,7 +411,7 @@ namespace AtgConnect
                             maxcount++;
 
                             // The file's content is a terminal id.
-                            int lockid = Utils.ReadIntFromFile(path, AlohaEntities.AlohaEntities.Debout);
+                            int lockid = Utils.ReadIntFromFile(path, AlohaEntities.Debout);
 
                             // The file is deleted only when it names this terminal. A lock held by
                             // another terminal is left alone, and the loop just waits for it to
@@ -425,7 +425,7 @@ namespace AtgConnect
                                 }
                                 catch (Exception fex)
                                 {
-                                    AlohaEntities.AlohaEntities.Debout.WriteException(LogSeverityLevel.Med, "TerminalOps.Logout(DeleteFile)", fex);
+                                    AlohaEntities.Debout.WriteException(LogSeverityLevel.Med, "TerminalOps.Logout(DeleteFile)", fex);
                                 }
                             }
 
@@ -442,7 +442,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.LogOut", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.LogOut", ex);
                 return new AtgResult(ex);
             }
 
@@ -456,7 +456,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetEmployeeOps(Employee empDef, out IEmployeeOps emp)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetEmployeeOps({0})", empDef.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetEmployeeOps({0})", empDef.Id);
             AtgResult retVal = new AtgResult();
             AlohaConnectFactory.GetFenviviaFuncs();
             
@@ -465,7 +465,7 @@ namespace AtgConnect
             try
             {
                 emp = new EmployeeOps(empDef, this);
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} returning EmployeeOps.", empDef.Id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} returning EmployeeOps.", empDef.Id);
             }
             catch (COMException cex)
             {
@@ -473,7 +473,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeeOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeeOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -486,7 +486,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult CloseEmployeeOps(IEmployeeOps employeeOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseEmployeeOps({0})", employeeOps.Data.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseEmployeeOps({0})", employeeOps.Data.Id);
             AtgResult retVal = new AtgResult();
 
             try
@@ -496,7 +496,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseEmployeeOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseEmployeeOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -509,7 +509,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetEmployeePassword(string manualEmployeePassword, out Employee emp)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetEmployeePassword", Utils.MaskCardTrack(manualEmployeePassword));
+            AlohaEntities.Debout.WriteFunctionStart("GetEmployeePassword", Utils.MaskCardTrack(manualEmployeePassword));
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
             emp = null;
@@ -523,37 +523,37 @@ namespace AtgConnect
                 int empId = 0;
                 if (!string.IsNullOrEmpty(strEmpId)) empId = Convert.ToInt32(strEmpId);
 
-                AlohaEntities.AlohaEntities.Debout.Write("empId == {0}", empId);
+                AlohaEntities.Debout.Write("empId == {0}", empId);
                 if (string.IsNullOrEmpty(strPassword))
-                    AlohaEntities.AlohaEntities.Debout.Write("No password");
+                    AlohaEntities.Debout.Write("No password");
                 else
-                    AlohaEntities.AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(strPassword));
+                    AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(strPassword));
 
-                AlohaEntities.AlohaEntities.Debout.Write("get the employee Id from the login info");
+                AlohaEntities.Debout.Write("get the employee Id from the login info");
                 int emp_id = fenviviaFuncs.GetEmployeeIdFromLoginInfo(Data.Id, empId, strPassword, String.Empty);
-                AlohaEntities.AlohaEntities.Debout.Write("employeeId == {0}", emp_id);
+                AlohaEntities.Debout.Write("employeeId == {0}", emp_id);
                 // A non-positive id from the POS means no match. emp stays null while the result
                 // still reports success, so callers must check emp.
                 if (emp_id > 0)
                 {
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
 
                     // FindEmployee can return null even for a positive id. The result still
                     // reports success in that case.
                     emp = ents.FindEmployee(emp_id);
                     if (emp == null) {
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.High, 
+                        AlohaEntities.Debout.Write(LogSeverityLevel.High, 
                                                                  "Could not find employee with id {0}!", 
                                                                  emp_id);
                     }
                     else
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write("Employee Id: {0} Found by password.", emp_id);
+                        AlohaEntities.Debout.Write("Employee Id: {0} Found by password.", emp_id);
                     }
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write("Employee not found with password: {0}", Utils.MaskCardTrack(manualEmployeePassword));
+                    AlohaEntities.Debout.Write("Employee not found with password: {0}", Utils.MaskCardTrack(manualEmployeePassword));
                 }
             }
             catch (COMException cex)
@@ -562,11 +562,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeePassword", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeePassword", ex);
                 return new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("GetEmployeePassword", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("GetEmployeePassword", retVal);
         }
 
         /// <summary>
@@ -576,8 +576,8 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetEmployeeMagcard(string magcardPassword, out Employee emp)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetEmployeeMagcard", Utils.MaskCardTrack(magcardPassword));
-            AlohaEntities.AlohaEntities.Debout.WriteCustom("{7E494D2B-2295-4AFF-B3F8-28808F917F0C}", "Track: {0}", Utils.MaskCardTrack(magcardPassword));
+            AlohaEntities.Debout.WriteFunctionStart("GetEmployeeMagcard", Utils.MaskCardTrack(magcardPassword));
+            AlohaEntities.Debout.WriteCustom("{7E494D2B-2295-4AFF-B3F8-28808F917F0C}", "Track: {0}", Utils.MaskCardTrack(magcardPassword));
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
             emp = null;
@@ -586,9 +586,9 @@ namespace AtgConnect
             {
                 int emp_id = fenviviaFuncs.GetEmployeeIdFromLoginInfo(Data.Id, 0, string.Empty, magcardPassword);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
                 emp = ents.FindEmployee(emp_id);
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Found by mag card.", emp_id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Found by mag card.", emp_id);
             }
             catch (COMException cex)
             {
@@ -596,11 +596,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeeMagcard", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetEmployeeMagcard", ex);
                 return new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("GetEmployeeMagcard", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("GetEmployeeMagcard", retVal);
         }
 
         /// <summary>
@@ -610,12 +610,12 @@ namespace AtgConnect
         /// </summary>
         public IList<Employee> GetClockedInEmployees()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetClockedInEmployees");
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetClockedInEmployees");
             List<Employee> retVal = new List<Employee>();
             
             try
             {
-                foreach (Employee emp in AlohaEntities.AlohaEntities.Instance.Employees)
+                foreach (Employee emp in AlohaEntities.Instance.Employees)
                 {
                     // An exception in ClockedIn skips the Dispose on this line's object. The
                     // collection in finally is then what frees its COM references.
@@ -626,7 +626,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetClockedInEmployees", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetClockedInEmployees", ex);
             }
             finally
             {
@@ -641,14 +641,14 @@ namespace AtgConnect
         /// </summary>
         public AtgResult ResetTerminal()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.ResetTerminal");
+            AlohaEntities.Debout.Write("Entering TerminalOps.ResetTerminal");
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
 
             try
             {
                 fenviviaFuncs.ResetTerminal(Data.Id);
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "ResetTerminal Called on Id: {0}.", Data.Id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "ResetTerminal Called on Id: {0}.", Data.Id);
                 
             }
             catch (COMException cex)
@@ -657,7 +657,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.ResetTerminal", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.ResetTerminal", ex);
                 return new AtgResult(ex);
             }
 
@@ -670,31 +670,31 @@ namespace AtgConnect
         /// </summary>
         public AtgResult AddTableLocked(TableDefinition table, Int32 numGuests, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTableLocked({0}, {1})", table.Id, numGuests);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTableLocked({0}, {1})", table.Id, numGuests);
             return AddTable(table, table.LookupName, numGuests, out tableOps, true);
         }
 
         public AtgResult AddTableLocked(TableDefinition table, string tableDescription, Int32 numGuests, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTableLocked({0}, {1}, {2})", table.Id, tableDescription, numGuests);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTableLocked({0}, {1}, {2})", table.Id, tableDescription, numGuests);
             return AddTable(table, tableDescription, numGuests, out tableOps, true);
         }
 
         public AtgResult AddTabLocked(string tabName, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTabLocked({0})", tabName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTabLocked({0})", tabName);
             return AddTab(tabName, out tableOps, 0, true);
         }
 
         public AtgResult AddTabLocked(string tabName, int numGuests, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTabLocked({0})", tabName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTabLocked({0})", tabName);
             return AddTab(tabName, out tableOps, numGuests, true);
         }
 
         public AtgResult AddTable(TableDefinition table, Int32 numGuests, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTable({0}, {1})", table.Id, numGuests);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTable({0}, {1})", table.Id, numGuests);
             return AddTable(table, table.LookupName, numGuests, out tableOps);
         }
 
@@ -704,7 +704,7 @@ namespace AtgConnect
             Int32 numGuests, 
             out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTable({0}, {1}, {2})", table.Id, tableDescription, numGuests);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTable({0}, {1}, {2})", table.Id, tableDescription, numGuests);
             return AddTable(table, tableDescription, numGuests, out tableOps, false);
         }
 
@@ -747,7 +747,7 @@ namespace AtgConnect
                 // FindTable wraps the returned id without checking that the table exists. The
                 // caller owns the returned TableOps.
                 tableOps = FindTable(tableID);
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Added TableOps Id: {0}.", tableOps.Id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Added TableOps Id: {0}.", tableOps.Id);
             }
             catch (COMException cex)
             {
@@ -755,7 +755,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.AddTable", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.AddTable", ex);
                 return new AtgResult(ex);
             }
 
@@ -768,7 +768,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult CloseTable(ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseTable({0})", tableOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseTable({0})", tableOps.Id);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
 
@@ -780,7 +780,7 @@ namespace AtgConnect
                 GC.Collect();
 
                 // Only Id is read after Dispose.
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Closed TableOps Id: {0}.", tableOps.Id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Closed TableOps Id: {0}.", tableOps.Id);
             }
             catch (COMException cex)
             {
@@ -788,7 +788,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseTable", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseTable", ex);
                 return new AtgResult(ex);
             }
 
@@ -797,13 +797,13 @@ namespace AtgConnect
 
         public AtgResult AddTab(string tabName, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTab({0})", tabName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTab({0})", tabName);
             return AddTab(tabName, out tableOps, 0, false);
         }
 
         public AtgResult AddTab(string tabName, int numGuests, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.AddTab({0})", tabName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.AddTab({0})", tabName);
             return AddTab(tabName, out tableOps, numGuests, false);
         }
 
@@ -838,7 +838,7 @@ namespace AtgConnect
                 }
 
                 tableOps = FindTable(tableID);
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Added Tab, name: {0}, TableOps Id: {1}.", tabName, tableOps.Id);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Added Tab, name: {0}, TableOps Id: {1}.", tabName, tableOps.Id);
             }
             catch (COMException cex)
             {
@@ -846,7 +846,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.AddTab", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.AddTab", ex);
                 return new AtgResult(ex);
             }
 
@@ -861,7 +861,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetTab(string tabName, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetTab({0})", tabName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetTab({0})", tabName);
             AtgResult retVal = new AtgResult();
             // The "as" cast yields null when the interface is unsupported. The call below then
             // throws and becomes a general error result.
@@ -874,7 +874,7 @@ namespace AtgConnect
                 // Table number 0 with a name asks the POS for a tab.
                 fenviviaFuncs.BeginGetTable(Id, 0, tabName);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
                 IList<ITableOps> tables = GetAllOpenTables();
 
                 foreach (ITableOps td in tables)
@@ -887,10 +887,10 @@ namespace AtgConnect
                 }
 
                 if (tableOps == null)
-                    AlohaEntities.AlohaEntities.Debout.Write("Get Tab, name: {0}, failed to find TableOps.",
+                    AlohaEntities.Debout.Write("Get Tab, name: {0}, failed to find TableOps.",
                                             tabName);
                 else
-                    AlohaEntities.AlohaEntities.Debout.Write("Get Tab, name: {0}, TableOps Id: {1}.",
+                    AlohaEntities.Debout.Write("Get Tab, name: {0}, TableOps Id: {1}.",
                                             tabName, tableOps.Id);
             }
             catch (COMException cex)
@@ -899,7 +899,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetTab", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetTab", ex);
                 return new AtgResult(ex);
             }
             finally
@@ -916,7 +916,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult CloseTab(ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseTab");
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseTab");
             return CloseTable(tableOps);
         }
 
@@ -928,7 +928,7 @@ namespace AtgConnect
             if (tableNum == 0)
                 return GetTab(tableName, out tableOps);
 
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.BeginGetTable({0}, {1})", tableNum, tableName);
+            AlohaEntities.Debout.Write("Entering TerminalOps.BeginGetTable({0}, {1})", tableNum, tableName);
             AtgResult retVal = new AtgResult();
             IARadApiGetTable fenviviaFuncs = AlohaConnectFactory.GetARadApi() as IARadApiGetTable;
             IFenviviaFuncs fenviviaFuncs7 = AlohaConnectFactory.GetFenviviaFuncs();
@@ -936,17 +936,17 @@ namespace AtgConnect
 
             try
             {
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 1 BeginGetTable");
+                AlohaEntities.Debout.Write("Check point 1 BeginGetTable");
                 fenviviaFuncs.BeginGetTable(Id, tableNum, tableName);
                 
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 2 BeginGetTable");
-                AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 3 BeginGetTable");
+                AlohaEntities.Debout.Write("Check point 2 BeginGetTable");
+                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities.Debout.Write("Check point 3 BeginGetTable");
                 // The table number is resolved to its definition so that open tables can be
                 // matched by definition id.
                 var localTd = ents.FindTableDefinition(tableNum);
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 4 BeginGetTable");
-                AlohaEntities.AlohaEntities.Debout.Write(" Got localTd.Id {0}", localTd.Id);
+                AlohaEntities.Debout.Write("Check point 4 BeginGetTable");
+                AlohaEntities.Debout.Write(" Got localTd.Id {0}", localTd.Id);
                 IList<ITableOps> tables = GetAllOpenTables();
 
                 // Tables with a definition match by definition id, and tables without one (tabs)
@@ -974,27 +974,27 @@ namespace AtgConnect
 
                 GC.Collect();
 
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 5 BeginGetTable");
+                AlohaEntities.Debout.Write("Check point 5 BeginGetTable");
                 
                 if (tableOps == null)
-                    AlohaEntities.AlohaEntities.Debout.Write("Get Table, number: {0}, name: {1}, failed to find TableOps.",
+                    AlohaEntities.Debout.Write("Get Table, number: {0}, name: {1}, failed to find TableOps.",
                                             tableNum, tableName);
                 else
-                    AlohaEntities.AlohaEntities.Debout.Write("Get Table, number: {0}, name: {1}, TableOps Id: {2}.",
+                    AlohaEntities.Debout.Write("Get Table, number: {0}, name: {1}, TableOps Id: {2}.",
                                             tableNum, tableName, tableOps.Id);
             }
             catch (COMException cex)
             {
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 6 BeginGetTable");
+                AlohaEntities.Debout.Write("Check point 6 BeginGetTable");
                 AlohaConnectError.HandleExceptionResult("TerminalOps.BeginGetTable", retVal, cex);
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.Write("Check point 7 BeginGetTable");
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.BeginGetTable", ex);
+                AlohaEntities.Debout.Write("Check point 7 BeginGetTable");
+                AlohaEntities.Debout.WriteException("TerminalOps.BeginGetTable", ex);
                 return new AtgResult(ex);
             }
-            AlohaEntities.AlohaEntities.Debout.Write("Check point 8 BeginGetTable");
+            AlohaEntities.Debout.Write("Check point 8 BeginGetTable");
             return retVal; 
         }
 
@@ -1005,7 +1005,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult BeginGetTable(int tableId, out ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "TerminalOps.BeginGetTable", tableId);
+            AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "TerminalOps.BeginGetTable", tableId);
             AtgResult retVal = new AtgResult();
             // A failed cast leaves the interface null, and the call below then returns a general
             // error result.
@@ -1016,7 +1016,7 @@ namespace AtgConnect
             {
                 fenviviaFuncs.BeginGetTable2(Id, tableId);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
                 IList<ITableOps> tables = GetAllOpenTables();
                 foreach (ITableOps td in tables)
                 {
@@ -1029,7 +1029,7 @@ namespace AtgConnect
                 GC.Collect();
 
                 if (tableOps == null)
-                    AlohaEntities.AlohaEntities.Debout.Write("Get Table, Id: {0}, failed to find TableOps.",
+                    AlohaEntities.Debout.Write("Get Table, Id: {0}, failed to find TableOps.",
                                             tableId);
             }
             catch (COMException cex)
@@ -1038,11 +1038,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.BeginGetTable", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.BeginGetTable", ex);
                 retVal = new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "TerminalOps.BeginGetTable", retVal); 
+            return AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "TerminalOps.BeginGetTable", retVal); 
 
         }
 
@@ -1056,11 +1056,11 @@ namespace AtgConnect
             //defect 264977, 5.7 - blank payments screen for select table orders
             if (tableOps == null)
             {
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "EndGetTable called with null tableOps value");
+                AlohaEntities.Debout.Write(LogSeverityLevel.Med, "EndGetTable called with null tableOps value");
                 return new AtgResult(new ArgumentNullException("tableOps"));
             }
 
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.EndGetTable({0})", tableOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.EndGetTable({0})", tableOps.Id);
             AtgResult retVal = new AtgResult();
             IARadApiGetTable fenviviaFuncs = AlohaConnectFactory.GetARadApi() as IARadApiGetTable;
             IFenviviaFuncs fenviviaFuncs7 = AlohaConnectFactory.GetFenviviaFuncs();
@@ -1070,7 +1070,7 @@ namespace AtgConnect
                 // The session is per terminal, so only the terminal id is passed. tableOps is used
                 // only for logging.
                 fenviviaFuncs.EndGetTable(Id);
-                AlohaEntities.AlohaEntities.Debout.Write("EndGetTable, TableOps Id: {0}.",
+                AlohaEntities.Debout.Write("EndGetTable, TableOps Id: {0}.",
                                         tableOps.Id);
             }
             catch (COMException cex)
@@ -1079,7 +1079,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.EndGetTable", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.EndGetTable", ex);
                 return new AtgResult(ex);
             }
 
@@ -1093,7 +1093,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult RecallOrder(Int32 checkId, out ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.RecallOrder({0})", checkId);
+            AlohaEntities.Debout.Write("Entering TerminalOps.RecallOrder({0})", checkId);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs = AlohaConnectFactory.GetFenviviaFuncs();
             checkOps = null;
@@ -1106,7 +1106,7 @@ namespace AtgConnect
                 
                 fenviviaFuncs.RecallOrder(Id, queueId, tableId);
 
-                AlohaEntities.AlohaEntities.Debout.Write("RecallOrder called, queueId: {0} tableId {1}.",
+                AlohaEntities.Debout.Write("RecallOrder called, queueId: {0} tableId {1}.",
                                         queueId, tableId);
             }
             catch (COMException cex)
@@ -1115,7 +1115,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.RecallOrder", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.RecallOrder", ex);
                 return new AtgResult(ex);
             }
 
@@ -1130,7 +1130,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult RecallOrderMgrPassword(Int32 checkId, string managerPassword, out ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("RecallOrderMgrPassword", checkId, Utils.MaskCardTrack(managerPassword));
+            AlohaEntities.Debout.WriteFunctionStart("RecallOrderMgrPassword", checkId, Utils.MaskCardTrack(managerPassword));
             AtgResult retVal = new AtgResult();
             checkOps = null;
             try
@@ -1143,11 +1143,11 @@ namespace AtgConnect
                 int empId = 0;
                 if (!string.IsNullOrEmpty(empIdStr)) empId = Convert.ToInt32(empIdStr);
 
-                AlohaEntities.AlohaEntities.Debout.Write("empId == {0}", empId);
+                AlohaEntities.Debout.Write("empId == {0}", empId);
                 if (string.IsNullOrEmpty(password))
-                    AlohaEntities.AlohaEntities.Debout.Write("No password");
+                    AlohaEntities.Debout.Write("No password");
                 else
-                    AlohaEntities.AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(password));
+                    AlohaEntities.Debout.Write("password == {0}", Utils.MaskCardTrack(password));
 
                 int flags = fenviviaFuncs8.AuthorizeOverrideMgr(Id, empId, password, String.Empty);
                 
@@ -1162,10 +1162,10 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("RecallOrderMgrPassword", ex);
+                AlohaEntities.Debout.WriteException("RecallOrderMgrPassword", ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrPassword", retVal); 
+            return AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrPassword", retVal); 
         }
 
         /// <summary>
@@ -1174,7 +1174,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult RecallOrderMgrMagcard(Int32 checkId, string managerMagCard, out ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("RecallOrderMgrMagcard");
+            AlohaEntities.Debout.WriteFunctionStart("RecallOrderMgrMagcard");
             AtgResult retVal = new AtgResult();
             checkOps = null;
             try
@@ -1194,10 +1194,10 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("RecallOrderMgrMagcard", ex);
+                AlohaEntities.Debout.WriteException("RecallOrderMgrMagcard", ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrMagcard", retVal); 
+            return AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrMagcard", retVal); 
         }
 
         /// <summary>
@@ -1207,7 +1207,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult BeginGetCheck(Int32 checkId, out ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.BeginGetCheck({0})", checkId);
+            AlohaEntities.Debout.Write("Entering TerminalOps.BeginGetCheck({0})", checkId);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs17 = AlohaConnectFactory.GetFenviviaFuncs();
 
@@ -1218,7 +1218,7 @@ namespace AtgConnect
                 fenviviaFuncs17.BeginGetCheck(Id, checkId);
                 checkOps = new CheckOps(checkId, this);
 
-                AlohaEntities.AlohaEntities.Debout.Write("Get Check called, checkId: {0}.", checkId);
+                AlohaEntities.Debout.Write("Get Check called, checkId: {0}.", checkId);
             }
             catch (COMException cex)
             {
@@ -1226,7 +1226,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetCheck", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetCheck", ex);
                 return new AtgResult(ex);
             }
 
@@ -1239,14 +1239,14 @@ namespace AtgConnect
         /// </summary>
         public AtgResult EndGetCheck(ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.EndGetCheck({0})", checkOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.EndGetCheck({0})", checkOps.Id);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs17 fenviviaFuncs17 = AlohaConnectFactory.GetFenviviaFuncs();
 
             try
             {
                 fenviviaFuncs17.EndGetCheck(Id);
-                AlohaEntities.AlohaEntities.Debout.Write("EndGetCheck called, checkId: {0}.", checkOps.Id);
+                AlohaEntities.Debout.Write("EndGetCheck called, checkId: {0}.", checkOps.Id);
 
                 ((CheckOps)checkOps).Dispose();
 
@@ -1258,7 +1258,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetCheck", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetCheck", ex);
                 return new AtgResult(ex);
             }
 
@@ -1270,7 +1270,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetCheckOps(Int32 checkId, out ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entering TerminalOps.GetCheckOps({0})", checkId);
+            AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entering TerminalOps.GetCheckOps({0})", checkId);
             AtgResult retVal = new AtgResult();
             checkOps = null;
 
@@ -1284,7 +1284,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetCheckOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetCheckOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -1293,7 +1293,7 @@ namespace AtgConnect
 
         public AtgResult CloseCheckOps(ICheckOps checkOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseCheckOps({0})", checkOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseCheckOps({0})", checkOps.Id);
             AtgResult retVal = new AtgResult();
 
             try
@@ -1303,7 +1303,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseCheckOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseCheckOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -1317,7 +1317,7 @@ namespace AtgConnect
         /// </summary>
         public IList<ITableOps> GetAllOpenTables()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetAllOpenTables");
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetAllOpenTables");
             //must dispose of this object, can be done with the CloseTables method
             IList<int> tableIds = GetAllOpenTableIds();
 
@@ -1328,7 +1328,7 @@ namespace AtgConnect
                 TableOps table = new TableOps(id, this);
                 retVal.Add(table);
             }
-            AlohaEntities.AlohaEntities.Debout.Write("Found {0} tables", retVal.Count);
+            AlohaEntities.Debout.Write("Found {0} tables", retVal.Count);
             return retVal.AsReadOnly();
         }
 
@@ -1338,7 +1338,7 @@ namespace AtgConnect
         /// </summary>
         public IList<ITableOps> GetAllClosedTables()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetAllClosedTables");
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetAllClosedTables");
             List<ITableOps> retVal = new List<ITableOps>();
             AtgEnts.AlohaEntities ents = AtgEnts.AlohaEntities.Instance;
 
@@ -1346,7 +1346,7 @@ namespace AtgConnect
             {
                 foreach (Employee empDef in ents.Employees)
                 {
-                    var localEmp = AlohaEntities.AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
+                    var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
                     (500, empDef.Id).First();
 
                     FenviviaEnum fenviviaClosedTables = null;
@@ -1365,7 +1365,7 @@ namespace AtgConnect
                     }
                     catch (Exception ex)
                     {
-                        AlohaEntities.AlohaEntities.Debout.WriteException("TableOps.GetAllClosedTables", ex);
+                        AlohaEntities.Debout.WriteException("TableOps.GetAllClosedTables", ex);
                     }
                 }
             }
@@ -1375,15 +1375,15 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TableOps.GetAllClosedTables", ex);
+                AlohaEntities.Debout.WriteException("TableOps.GetAllClosedTables", ex);
             }
-            AlohaEntities.AlohaEntities.Debout.Write("Found {0} tables", retVal.Count);
+            AlohaEntities.Debout.Write("Found {0} tables", retVal.Count);
             return retVal.AsReadOnly();
         }        
 
         public AtgResult CloseTableOps(ITableOps tableOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseTableOps({0})", tableOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseTableOps({0})", tableOps.Id);
             AtgResult retVal = new AtgResult();
 
             try
@@ -1393,7 +1393,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseTableOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseTableOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -1406,7 +1406,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult CloseTableOps(IList<ITableOps> tables)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseTableOps.List({0})", tables.Count);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseTableOps.List({0})", tables.Count);
             AtgResult retVal = new AtgResult();
 
             try
@@ -1421,7 +1421,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseTableOps.List", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseTableOps.List", ex);
                 return new AtgResult(ex);
             }
 
@@ -1436,18 +1436,18 @@ namespace AtgConnect
         /// </summary>
         public IList<ICheckOps> GetAllChecks()
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetAllChecks");
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetAllChecks");
             List<ICheckOps> retVal = new List<ICheckOps>();
             AtgEnts.AlohaEntities ents = AtgEnts.AlohaEntities.Instance;
 
             try {
-                if (AlohaEntities.AlohaEntities.Instance.IsTableService)
+                if (AlohaEntities.Instance.IsTableService)
                 {
                     foreach (Employee empDef in ents.Employees)
                     {
                         try
                         {
-                            var localEmp = AlohaEntities.AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
+                            var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
                                 (500, empDef.Id).First();
                             //Open checks at the employee
                             FenviviaEnum fenviviaOpenChecks = null;
@@ -1489,45 +1489,45 @@ namespace AtgConnect
                         }
                         catch (Exception ex)
                         {
-                            AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetAllChecks", ex);
+                            AlohaEntities.Debout.WriteException("TerminalOps.GetAllChecks", ex);
                         }
                     }
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Getting checks from Queues!");
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Getting checks from Queues!");
                     int qiberClass = 640;
                     int qiberId = 641;
                     // The enumerations are read with First/Next through helpers that return null
                     // on any exception. A throw therefore ends the loop at that level instead of
                     // aborting the whole walk.
-                    var f = AlohaEntities.AlohaEntities.Instance.FenviviaDepot.GetEnum(qiberClass);
+                    var f = AlohaEntities.Instance.FenviviaDepot.GetEnum(qiberClass);
                     try
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Found queue enum.");
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Found queue enum.");
 
                         var queues = GetFirstObject(f);
                         while (queues != null)
                         {
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Queue Object");
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Queue Object");
                             var c = GetEnum(queues, qiberId);
                             if (c != null)
                             {
-                                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found order enum");
+                                AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found order enum");
                                 var orders = GetFirstObject(c);
                                 while (orders != null)
                                 {
-                                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Order Object");
+                                    AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Order Object");
                                     var d = GetEnum(orders, 526);
                                     if (d != null)
                                     {
-                                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Check Enum");
+                                        AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Check Enum");
                                         var check = GetFirstObject(d);
                                         while (check != null)
                                         {
-                                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Check Object");
+                                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Check Object");
                                             Int32 checkID = check.GetLongVal("ID");
-                                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Creating CheckOps for id {0}", checkID);
+                                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Creating CheckOps for id {0}", checkID);
                                             retVal.Add(new CheckOps(checkID, this));
                                             // Next is called on the same enumeration object, so
                                             // each level keeps its own cursor. That lets the
@@ -1545,11 +1545,11 @@ namespace AtgConnect
                     {
                         uint failCode = 0x80004005;
                         if (cex.ErrorCode == (int)failCode)
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Fail called from GetAllChecks");
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Fail called from GetAllChecks");
                     }
                     catch (Exception ex)
                     {
-                        AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetAllChecks", ex);
+                        AlohaEntities.Debout.WriteException("TerminalOps.GetAllChecks", ex);
                     }
                 }
 
@@ -1560,9 +1560,9 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TableOps.GetAllChecks", ex);
+                AlohaEntities.Debout.WriteException("TableOps.GetAllChecks", ex);
             }
-            AlohaEntities.AlohaEntities.Debout.Write("Found {0} checks", retVal.Count);
+            AlohaEntities.Debout.Write("Found {0} checks", retVal.Count);
             return retVal.AsReadOnly();
         }
 
@@ -1612,7 +1612,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetPayment(Int32 paymentId, out Payment payment)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetPayment", paymentId);
+            AlohaEntities.Debout.WriteFunctionStart("GetPayment", paymentId);
             AtgResult retVal = new AtgResult();
             payment = null;
             IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
@@ -1629,7 +1629,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetPayment", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetPayment", ex);
                 return new AtgResult(ex);
             }
             return retVal;
@@ -1644,7 +1644,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult QueryGiftCardBalance(string giftCardData, bool isSwipe, out string xmlValue)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.QueryGiftCardBalance({0})", isSwipe);
+            AlohaEntities.Debout.Write("Entering TerminalOps.QueryGiftCardBalance({0})", isSwipe);
             xmlValue = null;
             AtgResult retVal = new AtgResult();
 
@@ -1657,7 +1657,7 @@ namespace AtgConnect
                 {
                     int timeoutMilliseconds = AtgSettings.Instance.GetIntValue("AtgConnect.GetGiftCardBalanceWaitTime", 30000);
 
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance calling IARadGiftCardBalance");
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance calling IARadGiftCardBalance");
                     // The event is reset and the details cleared before the request. A signal or
                     // value left from an earlier query then cannot be taken as this query's
                     // answer.
@@ -1666,14 +1666,14 @@ namespace AtgConnect
 
                     fenvivia.GetGiftCardBalance(Data.Id, giftCardData, isSwipe ? 1 : 0);
                     
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance GetGiftCardBalance called, waiting for {0}", timeoutMilliseconds);
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance GetGiftCardBalance called, waiting for {0}", timeoutMilliseconds);
                     if (!AlohaActivityHandler.GiftCardBalanceResetEvent.WaitOne(timeoutMilliseconds))
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance Timeout reached");
+                        AlohaEntities.Debout.Write("QueryGiftCardBalance Timeout reached");
                         throw new TimeoutException();
                     }
 
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance Wait done, got result");
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance Wait done, got result");
                     xmlValue = AlohaActivityHandler.GiftCardDetails;
                 }
                 else
@@ -1688,23 +1688,23 @@ namespace AtgConnect
                     ((SybeDorAlohaActivityReceiver.SybeDorAlohaActivityEvents)AlohaActivityHandler.ActivityConnection.Remote).PrintXMLEvent += helpObj.PrintXMLHandler;
                     helpObj.PrintXML += Instance_PrintXML;
 
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance event handler set, Calling Print");
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance event handler set, Calling Print");
                     fenvivia2.QueryGiftCardBalance(Data.Id, giftCardData, isSwipe);
                     
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance print called, waiting for {0}", timeoutMilliseconds);
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance print called, waiting for {0}", timeoutMilliseconds);
                     // WaitAny over a single handle returns WaitTimeout only when the time runs
                     // out.
                     if (AutoResetEvent.WaitAny(new WaitHandle[] { _printEv }, timeoutMilliseconds) == AutoResetEvent.WaitTimeout)
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance Timeout reached");
+                        AlohaEntities.Debout.Write("QueryGiftCardBalance Timeout reached");
                         throw new TimeoutException();
                     }
 
-                    AlohaEntities.AlohaEntities.Debout.Write("QueryGiftCardBalance Wait done, got result");
+                    AlohaEntities.Debout.Write("QueryGiftCardBalance Wait done, got result");
                     xmlValue = _printXmlstring;
                 }
 
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "xmlValue == {0}", xmlValue);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Med, "xmlValue == {0}", xmlValue);
 
             }
             catch (COMException cex)
@@ -1713,7 +1713,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.QueryGiftCardBalance", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.QueryGiftCardBalance", ex);
                 return new AtgResult(ex);
             }
             finally
@@ -1731,10 +1731,10 @@ namespace AtgConnect
         /// </summary>
         void Instance_PrintXML(ref SybeDorAlohaActivityReceiver.PrintXMLArgs args)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.Instance_PrintXML");
+            AlohaEntities.Debout.Write("Entering TerminalOps.Instance_PrintXML");
             _printXmlstring = args.InXML;
             _printEv.Set();
-            AlohaEntities.AlohaEntities.Debout.Write("GetPrintCheck Event Handler Called");
+            AlohaEntities.Debout.Write("GetPrintCheck Event Handler Called");
         }
 
         /// <summary>
@@ -1745,7 +1745,7 @@ namespace AtgConnect
             AtgResult retVal = new AtgResult();
             try
             {
-                AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "PrintGiftCardBalance",
+                AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "PrintGiftCardBalance",
                                      Utils.MaskCardTrack(giftCardData), isSwipe);
 
                 IFenviviaGiftCardActivation fenviviaGiftCards = AlohaConnectFactory.GetFenviviaFuncsGC();
@@ -1753,12 +1753,12 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("PrintGiftCardBalance", ex);
+                AlohaEntities.Debout.WriteException("PrintGiftCardBalance", ex);
                 retVal = new AtgResult(ex);
             }
             finally
             {
-                AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "PrintGiftCardBalance", retVal);
+                AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "PrintGiftCardBalance", retVal);
             }
             return retVal;
         }
@@ -1769,7 +1769,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetGiftCardActivationStatus(int giftCardId, out string result, out Int32 status)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetGiftCardActivationStatus({0})", giftCardId);
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetGiftCardActivationStatus({0})", giftCardId);
             result = null;
             status = 0;
             AtgResult retVal = new AtgResult();
@@ -1785,7 +1785,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetGiftCardActivationStatus", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetGiftCardActivationStatus", ex);
                 return new AtgResult(ex);
             }
 
@@ -1799,7 +1799,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult GetExtendedEFreqError(out string errorMsg)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.GetExtendedEFreqError");
+            AlohaEntities.Debout.Write("Entering TerminalOps.GetExtendedEFreqError");
             AtgResult retVal = new AtgResult();
 
             IARadApi13 fenvivia = AlohaConnectFactory.GetARadApi() as IARadApi13;
@@ -1808,7 +1808,7 @@ namespace AtgConnect
             try
             {
                 errorMsg = fenvivia.GetExtendedEFreqError(Id);
-                AlohaEntities.AlohaEntities.Debout.Write("GetExtendedEFreqError returned: {0}", errorMsg);
+                AlohaEntities.Debout.Write("GetExtendedEFreqError returned: {0}", errorMsg);
             }
             catch (COMException cex)
             {
@@ -1816,7 +1816,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetExtendedEFreqError", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetExtendedEFreqError", ex);
                 retVal = new AtgResult(ex);
             }
             return retVal;
@@ -1824,7 +1824,7 @@ namespace AtgConnect
 
         public AtgResult PMSInquiry(string AccountID, out string xmlResponse)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.PMSInquiry({0})", AccountID);
+            AlohaEntities.Debout.Write("Entering TerminalOps.PMSInquiry({0})", AccountID);
             AtgResult retVal = new AtgResult();
 
             IUpiFohUtil3 fenvivia = AlohaConnectFactory.GetUpiFohUtil() as IUpiFohUtil3;
@@ -1840,7 +1840,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.PMSInquiry", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.PMSInquiry", ex);
                 retVal = new AtgResult(ex);
             }
             return retVal;
@@ -1898,7 +1898,7 @@ namespace AtgConnect
             TableOps tTableOps = new TableOps(tableId, this);
             if (!tTableOps.DoesEntityExist())
             {
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Table with id {0} could not be found", tableId);
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Table with id {0} could not be found", tableId);
                 tTableOps.Dispose();
                 return null;
             }
@@ -1908,25 +1908,25 @@ namespace AtgConnect
 
         public IList<Entry> GetCheckEntries(Int32 checkId)
         {
-            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckEntries with id {0}", checkId);
+            AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckEntries with id {0}", checkId);
             return CheckOps.GetEntries(Id, checkId);
         }
 
         public AtgResult GetCheckTotals(Int32 checkId, out double tax, out double subtotal, out double total)
         {
-            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckTotals with id {0}", checkId);
+            AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckTotals with id {0}", checkId);
             return CheckOps.GetCheckTotals(checkId, out tax, out subtotal, out total);
         }
 
         public AtgResult GetCheckBalance(Int32 checkId, out double balance)
         {
-            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckBalance with id {0}", checkId);
+            AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entered TerminalOps.GetCheckBalance with id {0}", checkId);
             return CheckOps.GetCheckBalance(Id, checkId, out balance);
         }
 
         public IList<CheckPromotion> GetCheckPromotions(Int32 checkId)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("TerminalOps.GetCheckPromotions",checkId);
+            AlohaEntities.Debout.WriteFunctionStart("TerminalOps.GetCheckPromotions",checkId);
             return CheckOps.GetPromotions(checkId);
         }
 
@@ -1936,37 +1936,37 @@ namespace AtgConnect
         /// </summary>
         internal static void SplitEmployeePassword(string manualEmployeePassword, out string empId, out string password)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("SplitEmpPassword", Utils.MaskCardTrack(manualEmployeePassword));
+            AlohaEntities.Debout.WriteFunctionStart("SplitEmpPassword", Utils.MaskCardTrack(manualEmployeePassword));
             empId = String.Empty;
             password = String.Empty;
 
             int numDigits = TelteBex.AtgSettings.Instance.AlohaIniSettings.GetIntValue("NUMEMPDIGITS");
-            AlohaEntities.AlohaEntities.Debout.Write("numDigits == {0}", numDigits);
+            AlohaEntities.Debout.Write("numDigits == {0}", numDigits);
             if (manualEmployeePassword.Length <= numDigits)
             {
-                AlohaEntities.AlohaEntities.Debout.Write("Password less than or equal to numDigits, no appended password found");
+                AlohaEntities.Debout.Write("Password less than or equal to numDigits, no appended password found");
                 empId = manualEmployeePassword;
                 password = string.Empty;
-                AlohaEntities.AlohaEntities.Debout.WriteFunctionEnd("SplitEmpPassword");
+                AlohaEntities.Debout.WriteFunctionEnd("SplitEmpPassword");
                 return;
             }
 
             empId = manualEmployeePassword.Substring(0, numDigits);
             password = manualEmployeePassword.Substring(numDigits);
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionEnd("SplitEmpPassword");
+            AlohaEntities.Debout.WriteFunctionEnd("SplitEmpPassword");
         }
 
         public AtgResult PrintXMLString(string xmlString)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("PrintXMLString", xmlString);
+            AlohaEntities.Debout.WriteFunctionStart("PrintXMLString", xmlString);
             AtgResult retVal = new AtgResult();
             IFenviviaPrinter fenviviaPrinter = AlohaConnectFactory.GetFenviviaPrinter();
 
             try
             {
-                AlohaEntities.AlohaEntities.Debout.Write("xml to print: {0}", xmlString);
+                AlohaEntities.Debout.Write("xml to print: {0}", xmlString);
                 fenviviaPrinter.PrintStream(xmlString);
-                AlohaEntities.AlohaEntities.Debout.Write("PrintXMLString called");
+                AlohaEntities.Debout.Write("PrintXMLString called");
             }
             catch (COMException cex)
             {
@@ -1974,11 +1974,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.PrintXMLString", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.PrintXMLString", ex);
                 retVal = new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("PrintXMLString", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("PrintXMLString", retVal);
         }
 
         public AtgResult BeginManagerConfirmationDialogForFunction(
@@ -1986,7 +1986,7 @@ namespace AtgConnect
             ManagerFunctionTypes function,
             IManagerConfirmationDialogCallback callback)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("BeginManagerConfirmationDialogForFunction", message, function.ToString());
+            AlohaEntities.Debout.WriteFunctionStart("BeginManagerConfirmationDialogForFunction", message, function.ToString());
             AtgResult retVal = new AtgResult();
             
             try
@@ -2005,7 +2005,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.BeginManagerConfirmationDialogForFunction", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.BeginManagerConfirmationDialogForFunction", ex);
                 return new AtgResult(ex);
             }
             return retVal; 
@@ -2013,17 +2013,17 @@ namespace AtgConnect
 
         public AtgResult SetObjectAttribute(COMEnums objectClassId, Int32 objectId, string name, string value)
         {
-            return AlohaEntities.AlohaEntities.Instance.SetObjectAttribute((int)objectClassId, objectId, name, value);
+            return AlohaEntities.Instance.SetObjectAttribute((int)objectClassId, objectId, name, value);
         }
 
         public AtgResult GetObjectAttribute(COMEnums objectClassId, Int32 objectId, string name, out string value)
         {
-            return AlohaEntities.AlohaEntities.Instance.GetObjectAttribute((int)objectClassId, objectId, name, out value);
+            return AlohaEntities.Instance.GetObjectAttribute((int)objectClassId, objectId, name, out value);
         }
 
         public AtgResult GetDrawersAssignedToEmployee(Employee employee, out IList<Drawer> drawers)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(TelteBex.LogSeverityLevel.Low, "GetDrawersAssignedToEmployee", employee);
+            AlohaEntities.Debout.WriteFunctionStart(TelteBex.LogSeverityLevel.Low, "GetDrawersAssignedToEmployee", employee);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs20 fenvivia = AlohaConnectFactory.GetFenviviaFuncs() as IFenviviaFuncs20;
             drawers = new List<Drawer>();
@@ -2034,22 +2034,22 @@ namespace AtgConnect
                 {
                     int[] dids = fenvivia.GetDrawersAssignedToEmployee(employee.Id);
                     
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
                     Drawer d;
                     foreach (int did in dids)
                     {
                         d = ents.FindDrawer(did);
                         if (d != null)
                         {
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found {0}", d);
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found {0}", d);
                             drawers.Add(d);
                         }
                     }
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Got {0} drawers", drawers.Count);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Got {0} drawers", drawers.Count);
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.High, "IFenviviaFuncs20 Interface not found!");
+                    AlohaEntities.Debout.Write(LogSeverityLevel.High, "IFenviviaFuncs20 Interface not found!");
                     retVal = new AtgResult(-1L, "IFenviviaFuncs20 Interface not found", "Wrong Aloha Version", false);
                 }
             }
@@ -2059,16 +2059,16 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetDrawersAssignedToEmployee", ex);
+                AlohaEntities.Debout.WriteException("GetDrawersAssignedToEmployee", ex);
                 retVal = new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(TelteBex.LogSeverityLevel.Low, "GetDrawersAssignedToEmployee", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning(TelteBex.LogSeverityLevel.Low, "GetDrawersAssignedToEmployee", retVal);
         }
 
         public AtgResult GetEmployeesAssignedToDrawer(Drawer drawer, out IList<Employee> employees)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(TelteBex.LogSeverityLevel.Low, "GetEmployeesAssignedToDrawer", drawer);
+            AlohaEntities.Debout.WriteFunctionStart(TelteBex.LogSeverityLevel.Low, "GetEmployeesAssignedToDrawer", drawer);
             AtgResult retVal = new AtgResult();
             IFenviviaFuncs20 fenvivia = AlohaConnectFactory.GetFenviviaFuncs() as IFenviviaFuncs20;
             employees = new List<Employee>();
@@ -2079,22 +2079,22 @@ namespace AtgConnect
                 {
                     int[] eids = fenvivia.GetEmployeesAssignedToDrawer(drawer.Id);
 
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.AlohaEntities.Instance;
+                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
                     Employee e;
                     foreach (int eid in eids)
                     {
                         e = ents.FindEmployee(eid);
                         if (e != null)
                         {
-                            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found {0}", e);
+                            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found {0}", e);
                             employees.Add(e);
                         }
                     }
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Got {0} employees", employees.Count);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Got {0} employees", employees.Count);
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.High, "IFenviviaFuncs20 Interface not found!");
+                    AlohaEntities.Debout.Write(LogSeverityLevel.High, "IFenviviaFuncs20 Interface not found!");
                     retVal = new AtgResult(-1L, "IFenviviaFuncs20 Interface not found", "Wrong Aloha Version", false);
                 }
             }
@@ -2104,11 +2104,11 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetEmployeesAssignedToDrawer", ex);
+                AlohaEntities.Debout.WriteException("GetEmployeesAssignedToDrawer", ex);
                 retVal = new AtgResult(ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(TelteBex.LogSeverityLevel.Low, "GetEmployeesAssignedToDrawer", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning(TelteBex.LogSeverityLevel.Low, "GetEmployeesAssignedToDrawer", retVal);
         }
 
         public AtgResult GetMagCardRequirement(out bool magCardRequirementState)
@@ -2117,13 +2117,13 @@ namespace AtgConnect
             AtgResult retVal = new AtgResult();
             try
             {
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entering GetMagCardRequirement...");
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Entering GetMagCardRequirement...");
                 IARadApiEmployeeMagneticCard fenvivia = AlohaConnectFactory.GetARadApi() as IARadApiEmployeeMagneticCard;
                 // The POS value is read twice, once for the flag and once for the log line. Any
                 // value above 0 counts as enabled.
                 magCardRequirementState = fenvivia.IsEmployeeMagneticCardEnabled() > 0 ? true : false;
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Magnetic card requirement : {0}", fenvivia.IsEmployeeMagneticCardEnabled().ToString());
-                AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Leaving GetMagCardRequirement...");
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Magnetic card requirement : {0}", fenvivia.IsEmployeeMagneticCardEnabled().ToString());
+                AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Leaving GetMagCardRequirement...");
             }
             catch (COMException cex)
             {
@@ -2131,7 +2131,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetMagCardRequirement", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetMagCardRequirement", ex);
                 return new AtgResult(ex);
             }
             return retVal;
@@ -2144,7 +2144,7 @@ namespace AtgConnect
 
         protected override void Dispose(bool disposing)
         {
-            AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "TerminalOps Disposing {0}", Id);
+            AlohaEntities.Debout.Write(LogSeverityLevel.Med, "TerminalOps Disposing {0}", Id);
             base.Dispose(disposing);
         }
 
@@ -2220,7 +2220,7 @@ namespace AtgConnect
 
             try
             {
-                var d = AlohaEntities.AlohaEntities.Instance.FindQueueDefinition(queueId);
+                var d = AlohaEntities.Instance.FindQueueDefinition(queueId);
                 if (d == null)
                 {
                     retval.Code = -1;
@@ -2242,7 +2242,7 @@ namespace AtgConnect
 
         public AtgResult CloseQueueOps(IQueueOps queueOps)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseQueueOps({0})", queueOps.Id);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseQueueOps({0})", queueOps.Id);
             AtgResult retVal = new AtgResult();
 
             try
@@ -2252,7 +2252,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseQueueOps", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseQueueOps", ex);
                 return new AtgResult(ex);
             }
 
@@ -2265,7 +2265,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult CloseQueueOps(IList<IQueueOps> queues)
         {
-            AlohaEntities.AlohaEntities.Debout.Write("Entering TerminalOps.CloseQueueOps.List({0})", queues.Count);
+            AlohaEntities.Debout.Write("Entering TerminalOps.CloseQueueOps.List({0})", queues.Count);
             AtgResult retVal = new AtgResult();
 
             try
@@ -2280,7 +2280,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.CloseQueueOps.List", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.CloseQueueOps.List", ex);
                 return new AtgResult(ex);
             }
 
@@ -2300,7 +2300,7 @@ namespace AtgConnect
         {
             AtgResult retVal = new AtgResult();
             result = false;
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("IsTableOpen", tableDef.Id);
+            AlohaEntities.Debout.WriteFunctionStart("IsTableOpen", tableDef.Id);
 
             IAlohaData iAlohaData;
 
@@ -2310,7 +2310,7 @@ namespace AtgConnect
                 if (iAlohaData != null)
                 {
                     Aloha.TableDefinitionDto tableDefItem = Aloha.TableDefinitionDto.Deserialize(iAlohaData.GetObjectById("TableDefinition", tableDef.Id));
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "tableDef.IsUsed == {0}", tableDefItem.IsUsed);
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Med, "tableDef.IsUsed == {0}", tableDefItem.IsUsed);
                     result = !tableDefItem.IsUsed;
                 }
                 else
@@ -2332,14 +2332,14 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.IsTableOpen", ex);
-                return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("IsTableOpen", new AtgResult(ex));
+                AlohaEntities.Debout.WriteException("TerminalOps.IsTableOpen", ex);
+                return AlohaEntities.Debout.WriteFunctionReturning("IsTableOpen", new AtgResult(ex));
             }
             finally
             {
                 GC.Collect();
             }
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("IsTableOpen", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("IsTableOpen", retVal);
         }
 
 
@@ -2369,7 +2369,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TerminalOps.GetMagCardRequirement", ex);
+                AlohaEntities.Debout.WriteException("TerminalOps.GetMagCardRequirement", ex);
                 return new AtgResult(ex);
             }
             return retVal;
@@ -2380,7 +2380,7 @@ namespace AtgConnect
 
         public AtgResult ChangeCurrentlySelectedSeat(int seatIndex)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("ChangeCurrentlySelectedSeat", seatIndex);
+            AlohaEntities.Debout.WriteFunctionStart("ChangeCurrentlySelectedSeat", seatIndex);
             AtgResult retVal = new AtgResult();
             try
             {
@@ -2391,7 +2391,7 @@ namespace AtgConnect
                 }
                 else
                 { 
-                    AlohaEntities.AlohaEntities.Debout.Write("ChangeCurrentlySelectedSeat not available");
+                    AlohaEntities.Debout.Write("ChangeCurrentlySelectedSeat not available");
                 }
             }
             catch (COMException cex)
@@ -2400,17 +2400,17 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("ChangeCurrentlySelectedSeat not supported in this version of POS", ex);
-                return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("ChangeCurrentlySelectedSeat", new AtgResult(ex));
+                AlohaEntities.Debout.WriteException("ChangeCurrentlySelectedSeat not supported in this version of POS", ex);
+                return AlohaEntities.Debout.WriteFunctionReturning("ChangeCurrentlySelectedSeat", new AtgResult(ex));
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning("ChangeCurrentlySelectedSeat", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning("ChangeCurrentlySelectedSeat", retVal);
         }
         #endregion
 
         public IList<CombinedTableGroup> CombinedTableGroups()
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("CombinedTableGroups");
+            AlohaEntities.Debout.WriteFunctionStart("CombinedTableGroups");
             List<CombinedTableGroup> tableGroupList = new List<CombinedTableGroup>();
             try
             {
@@ -2438,7 +2438,7 @@ namespace AtgConnect
                 }
                 else
                 { 
-                    AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetAllCombinedTableGroups not available");
+                    AlohaEntities.Debout.WriteFunctionStart("GetAllCombinedTableGroups not available");
                 }
             }
             catch (COMException cex)
@@ -2448,7 +2448,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetAllCombinedTableGroups not supported in this version of POS", ex);
+                AlohaEntities.Debout.WriteException("GetAllCombinedTableGroups not supported in this version of POS", ex);
             }
             return tableGroupList;
         }
@@ -2456,7 +2456,7 @@ namespace AtgConnect
         public AtgResult PrintCustomReport(string templateName)
         {
             AtgResult retVal = new AtgResult();
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("PrintCustomReport");
+            AlohaEntities.Debout.WriteFunctionStart("PrintCustomReport");
             try
             {
                 IARadCustomReport fenvivia = AlohaConnectFactory.GetARadApi<IARadCustomReport>();
@@ -2466,7 +2466,7 @@ namespace AtgConnect
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("PrintCustomReport not available");
+                    AlohaEntities.Debout.WriteFunctionStart("PrintCustomReport not available");
                 }
             }
             catch (COMException cex)
@@ -2475,7 +2475,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("PrintCustomReport", ex);
+                AlohaEntities.Debout.WriteException("PrintCustomReport", ex);
                 retVal = new AtgResult(ex);
             }
             return retVal;
@@ -2483,7 +2483,7 @@ namespace AtgConnect
 
         public AtgResult GetTenderSurcharge(int tenderId, double amount, out double surcharge)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetTenderSurcharge", tenderId, amount);
+            AlohaEntities.Debout.WriteFunctionStart("GetTenderSurcharge", tenderId, amount);
             AtgResult retVal = new AtgResult();
             surcharge = 0;
             try
@@ -2495,7 +2495,7 @@ namespace AtgConnect
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetTenderSurcharge not available");
+                    AlohaEntities.Debout.WriteFunctionStart("GetTenderSurcharge not available");
                 }
             }
             catch (COMException cex)
@@ -2504,7 +2504,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetTenderSurcharge", ex);
+                AlohaEntities.Debout.WriteException("GetTenderSurcharge", ex);
                 retVal = new AtgResult(ex);
             }
             return retVal;
@@ -2520,7 +2520,7 @@ namespace AtgConnect
         /// </summary>
         public IList<ITableOps> GetOpenTablesBySearchString(string nameOrNumber, bool isPartialSearch, bool includeTabs, bool includeTables)
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart("GetOpenTablesBySearchString", nameOrNumber, isPartialSearch, includeTabs, includeTables);
+            AlohaEntities.Debout.WriteFunctionStart("GetOpenTablesBySearchString", nameOrNumber, isPartialSearch, includeTabs, includeTables);
 
             IList<ITableOps> retVal = new List<ITableOps>();
             try
@@ -2532,8 +2532,8 @@ namespace AtgConnect
                 // builds only TableOps.
                 foreach (TableOps tableopsItem in openTableOps)
                 {
-                    tabCondition = (!includeTabs && tableopsItem.Type == (int)AlohaEntities.AlohaEntities.TableType.Tab);
-                    tableCondition = (!includeTables && tableopsItem.Type == (int)AlohaEntities.AlohaEntities.TableType.Table);
+                    tabCondition = (!includeTabs && tableopsItem.Type == (int)AlohaEntities.TableType.Tab);
+                    tableCondition = (!includeTables && tableopsItem.Type == (int)AlohaEntities.TableType.Table);
                     if (tabCondition || tableCondition)
                     {
                         tableopsItem.Dispose();
@@ -2568,7 +2568,7 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetOpenTablesBySearchString", ex);                
+                AlohaEntities.Debout.WriteException("GetOpenTablesBySearchString", ex);                
             }
 
             return retVal;
@@ -2605,7 +2605,7 @@ namespace AtgConnect
         /// <returns>Table ID list</returns>
         private IList<int> GetAllOpenTableIdsViaSerialization()
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization ");
+            AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization ");
 
             List<int> retVal = new List<int>();
             IAlohaData alohaData;
@@ -2616,18 +2616,18 @@ namespace AtgConnect
                 alohaData = AlohaConnectFactory.GetAlohaData();
                 if (alohaData == null)
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Serialization disabled or not supported; no table ids will be returned");
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Serialization disabled or not supported; no table ids will be returned");
                 }
                 else
                 {
-                    AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization: Loaded AlohaData interface.");
+                    AlohaEntities.Debout.Write(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization: Loaded AlohaData interface.");
 
                     try
                     {
 
                         var employeeCollection = Aloha.EmployeeCollectionDto.Deserialize(alohaData.GetAllObjects("Employee"));
 
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization: Deserialized employee {0} correctly.", this.Id);
+                        AlohaEntities.Debout.Write(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization: Deserialized employee {0} correctly.", this.Id);
 
                         foreach (Aloha.EmployeeDto employeeItem in employeeCollection.Items)
                         {
@@ -2639,8 +2639,8 @@ namespace AtgConnect
                     }
                     catch (Exception ex)
                     {
-                        AlohaEntities.AlohaEntities.Debout.Write(LogSeverityLevel.High, "Exception in GetAllOpenTableIdsViaSerialization while deserializing employee contents.");
-                        AlohaEntities.AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", ex);
+                        AlohaEntities.Debout.Write(LogSeverityLevel.High, "Exception in GetAllOpenTableIdsViaSerialization while deserializing employee contents.");
+                        AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", ex);
                     }
                 }
             
@@ -2651,14 +2651,14 @@ namespace AtgConnect
                 // are logged. In every case the ids gathered so far are returned.
                 uint failCode = 0x80004005;
                 if (cex.ErrorCode != (int)failCode)
-                    AlohaEntities.AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", cex);
+                    AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", cex);
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", ex);
+                AlohaEntities.Debout.WriteException("GetAllOpenTableIdsViaSerialization", ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "GetAllOpenTableIdsViaSerialization", retVal);
         }
 
 
@@ -2668,7 +2668,7 @@ namespace AtgConnect
         /// <returns>Table ID List</returns>
         private IList<int> GetAllOpenTableIdsViaFenviviaDepot()
         {
-            AlohaEntities.AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "GetAllOpenTableIdsViaFenviviaDepot");
+            AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "GetAllOpenTableIdsViaFenviviaDepot");
 
             IList<int> retVal = new List<int>();
             AtgEnts.AlohaEntities ents = AtgEnts.AlohaEntities.Instance;
@@ -2676,7 +2676,7 @@ namespace AtgConnect
             {
                 foreach (Employee empDef in ents.Employees)
                 {
-                    var localEmp = AlohaEntities.AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
+                    var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
                     (500, empDef.Id).First();
                     //Get the tables the employee is assigned to
                     FenviviaEnum fenviviaData = null;
@@ -2696,7 +2696,7 @@ namespace AtgConnect
                     }
                     catch (Exception ex)
                     {
-                        AlohaEntities.AlohaEntities.Debout.WriteException("TableOps.GetOpenTableIdsViaFenviviaDepot", ex);
+                        AlohaEntities.Debout.WriteException("TableOps.GetOpenTableIdsViaFenviviaDepot", ex);
                     }
                 }
             }
@@ -2706,10 +2706,10 @@ namespace AtgConnect
             }
             catch (Exception ex)
             {
-                AlohaEntities.AlohaEntities.Debout.WriteException("TableOps.GetOpenTableIdsViaFenviviaDepot", ex);
+                AlohaEntities.Debout.WriteException("TableOps.GetOpenTableIdsViaFenviviaDepot", ex);
             }
 
-            return AlohaEntities.AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "GetAllOpenTableIdsViaFenviviaDepot", retVal);
+            return AlohaEntities.Debout.WriteFunctionReturning(LogSeverityLevel.Low, "GetAllOpenTableIdsViaFenviviaDepot", retVal);
         }
 
         #endregion

@@ -11,6 +11,15 @@ namespace DaltaDex
     [System.Serializable]
     public delegate void LookupAbortDelegate(LookupAbortArgs args);
 
+    [System.Serializable]
+    public delegate void eFreqActionAbortDelegate(ZallenixLoyaltyResult result);
+
+    [System.Serializable]
+    public delegate void eFreqFOHScreenChangeDelegate(eFreqFOHActivityArgs args);
+
+    [System.Serializable]
+    public delegate void eFreqMemberReportDelegate(eFreqMemberReportArgs args);
+
     /// <summary>
     /// With several subscribers, only the last one's bool reaches the raiser.
     /// </summary>

@@ -11,6 +11,8 @@ using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using SybeDorCommon;
 using SybeDorServiceProxy;
+using SyveTix.Http;
+using SyveTix.REST;
 using TelteBex;
 
 namespace AlohaTransactionGateway
@@ -25,6 +27,8 @@ namespace AlohaTransactionGateway
         private readonly string m_PlugInFolder;
         private readonly ILogWriter m_Debout;
         private TcpChannel m_Channel;
+        private AtgRestServer m_RestServer;
+        private RESTClientDiscovery m_Discovery;
         private readonly List<KeyValuePair<SybeDorServiceProxy.SybeDorServiceProxy, Thread>> m_Workers = new List<KeyValuePair<SybeDorServiceProxy.SybeDorServiceProxy, Thread>>();
         private readonly List<SybeDorPlugInEODProcess> m_EODProcesses = new List<SybeDorPlugInEODProcess>();
         private readonly List<SybeDorPlugInFenviviaEventHandler> m_EventHandlers = new List<SybeDorPlugInFenviviaEventHandler>();
@@ -61,6 +65,8 @@ namespace AlohaTransactionGateway
             m_Channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), server);
             ChannelServices.RegisterChannel(m_Channel, false);
             Log(string.Format("Remoting channel on tcp://{0}:{1}", bindTo, port));
+            // The REST server is there before the plug-ins load, so that they can register their handlers with it.
+            m_RestServer = AtgRestServer.Initialize(ZallenixRestServerLocation.ZallenixMainService);
 
             PlugInLoader loader = new PlugInLoader(PlugInLoader.SwitchesOf(AtgSettings.Instance), Log);
             PlugIns = loader.LoadFolder(m_PlugInFolder);
@@ -72,7 +78,21 @@ namespace AlohaTransactionGateway
                 m_EODProcesses.AddRange(Create<SybeDorPlugInEODProcess>(plugIn));
                 m_EventHandlers.AddRange(Create<SybeDorPlugInFenviviaEventHandler>(plugIn));
             }
+            StartRest();
             Log("Started");
+        }
+
+        /// <summary>Starts the REST server with the handlers the plug-ins registered, and the discovery that
+        /// creates the clients of the REST servers that announce themselves.</summary>
+        private void StartRest()
+        {
+            m_RestServer.Start();
+            List<string> handlers = m_RestServer.Router.Handlers.Select(h => h.UriPrefix).ToList();
+            Log(string.Format("REST server on port {0}, handlers: {1}", m_RestServer.Consumer.Port, handlers.Count == 0 ? "none" : string.Join(", ", handlers)));
+            m_Discovery = new RESTClientDiscovery(m_RestServer, new HttpProducerFactory(m_Debout), m_Debout);
+            m_Discovery.ClientCreated += client => Log("REST client created: " + client.GetType().FullName);
+            m_Discovery.AddLoadedFactories();
+            m_Discovery.Start();
         }
 
         private IEnumerable<T> Create<T>(PlugInAssembly plugIn)
@@ -208,6 +228,11 @@ namespace AlohaTransactionGateway
                 {
                     Log("Worker did not stop in time: " + worker.Key.GetType().FullName);
                 }
+            }
+            if (m_Discovery != null)
+            {
+                m_Discovery.Stop();
+                m_RestServer.Stop();
             }
             if (m_Channel != null)
             {

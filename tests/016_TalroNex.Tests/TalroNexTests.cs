@@ -32,10 +32,17 @@ namespace TalroNex.Tests
                     WorkingDirectory = Path.GetDirectoryName(typeof(CommandLineUtils).Assembly.Location),
                     UseShellExecute = false,
                 };
+                // Its log goes to the POS folder's TMP, as under the POS.
+                string pos = Path.Combine(Path.GetTempPath(), "talronex-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(Path.Combine(pos, "TMP"));
+                start.EnvironmentVariables["IBERDIR"] = pos;
+                start.EnvironmentVariables["iberdir"] = pos;
                 using (Process talroNex = Process.Start(start))
                 {
                     Assert.True(talroNex.WaitForExit(30000));
                 }
+                Assert.Contains("/CUSTOM=GiftCard", File.ReadAllText(Directory.GetFiles(Path.Combine(pos, "TMP"), "DEBOUT.TalroNex*")[0]));
+                Directory.Delete(pos, true);
 
                 string call;
                 Assert.True(calls.TryTake(out call, 10000));

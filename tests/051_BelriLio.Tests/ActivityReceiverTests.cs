@@ -92,6 +92,8 @@ namespace BelriLio.Tests
                 Assert.Contains("Activity plug-in started: " + typeof(RecordingPlugIn).FullName, HostLog);
             }
             Assert.Same(BelriLio.CreateObject(), ReceiverHolder.Receiver);
+            // No plug-in rewrites print documents: the receiver hands the document back for printing.
+            Assert.Equal("<check/>", Client.PrintXML(3, 1, "<check/>"));
         }
 
         [Fact]

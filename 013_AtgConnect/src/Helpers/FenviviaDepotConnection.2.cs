@@ -235,7 +235,7 @@ namespace AtgConnect.Helpers
                 button.Width = buttonObject.Width;
                 button.Height = buttonObject.Height;
                 button.PanelId = (int)buttonObject.PanelId;
-                button.Function = buttonObject.Function;
+                button.Function = (ButtonFunctions)buttonObject.Function;
                 button.Parameter = buttonObject.Parameters;
                 button.Color = buttonObject.Color;
                 button.Red = buttonObject.Color[0];
@@ -601,7 +601,7 @@ namespace AtgConnect.Helpers
             private static CompType GetDepot(int id)
             {
                 // Only the first object of the result is converted; an empty result yields null.
-                FenviviaEnum fenviviaEnum = (FenviviaEnum)AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)AlohaFOHLib.ObjectId.COMP, id);
+                FenviviaEnum fenviviaEnum = (FenviviaEnum)AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)ObjectId.COMP, id);
                 foreach (FenviviaObject compObject in fenviviaEnum)
                 {
                     return GetCompType(compObject, ValueLoader.Default);

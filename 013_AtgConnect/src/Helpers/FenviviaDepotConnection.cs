@@ -12,6 +12,7 @@ namespace AtgConnect.Helpers
     internal partial class FenviviaDepotConnection
     {
         private static bool _serializationIsSupported = true;
+        private static ILogWriter Debout { get { return AlohaEntities.Debout; } }
 
         internal Dictionary<int, TenderGroupTenders> LoadTenderGroupTenders()
         {

@@ -508,35 +508,35 @@ namespace AtgConnect.REST
         public RESTResponseObject BreakReminderMessages()
         {
             Debout.Write(BshMessage.Important, "BreakReminderMessages called");
-            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.BreakReminderMessages, ContentSerializer.JSON);
+            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.BreakReminderMessages, ContentSerializer.Json);
         }
 
         [RESTHandler("^/WaiveBreakMessages$")]
         public RESTResponseObject WaiveBreakMessages()
         {
             Debout.Write(BshMessage.Important, "WaiveBreakMessages called");
-            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.WaiveBreakMessages, ContentSerializer.JSON);
+            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.WaiveBreakMessages, ContentSerializer.Json);
         }
 
         [RESTHandler("^/GuestCheckMessages$")]
         public RESTResponseObject GuestCheckMessages()
         {
             Debout.Write(BshMessage.Important, "GuestCheckMessages called");
-            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.GuestCheckMessages, ContentSerializer.JSON);
+            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.GuestCheckMessages, ContentSerializer.Json);
         }
 
         [RESTHandler("^/MainScreenMessages$")]
         public RESTResponseObject MainScreenMessages()
         {
             Debout.Write(BshMessage.Important, "MainScreenMessages called");
-            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.MainScreenMessages, ContentSerializer.JSON);
+            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.MainScreenMessages, ContentSerializer.Json);
         }
 
         [RESTHandler("^/ClockInMessages$")]
         public RESTResponseObject ClockInMessages()
         {
             Debout.Write(BshMessage.Important, "ClockInMessages called");
-            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.ClockInMessages, ContentSerializer.JSON);
+            return new RESTResponseObject(HttpStatusCode.OK, AlohaEnts.ClockInMessages, ContentSerializer.Json);
         }
 
         [RESTHandler("^/AlohaSettings$")]

@@ -218,6 +218,13 @@ namespace AlohaTransactionGateway.ActivityHost
             Delegate subscribers = (Delegate)typeof(ActivityPluginHost).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
             if (subscribers == null)
             {
+                // A print document that no plug-in rewrites goes back unchanged, as PrintXMLWrapper
+                // returns it; left empty, the receiver would cancel the print.
+                PrintXMLArgs print = args.Length == 1 ? args[0] as PrintXMLArgs : null;
+                if (print != null)
+                {
+                    print.OutXML = print.InXML;
+                }
                 return;
             }
             foreach (Delegate subscriber in subscribers.GetInvocationList())

@@ -346,9 +346,9 @@ namespace Aloha
     [Serializable]
     public partial class ExceptionModifierGroupDto : ProtoBufferIdDto<ExceptionModifierGroupDto>
     {
-        public uint ItemIds { get; set; }
-        public List<uint> Items { get; set; }
-        public List<uint> ModifierItems { get; set; }
+        public List<uint> ItemIds { get; set; }
+        public List<ItemDto> Items { get; set; }
+        public List<ModifierGroupItemDto> ModifierItems { get; set; }
         public string Name { get; set; }
         public List<double> Prices { get; set; }
     }
@@ -436,7 +436,7 @@ namespace Aloha
     {
         public double Amount { get; set; }
         public double AmountForeignCurrency { get; set; }
-        public AtgConnect.Payment+AuthType AuthorizationStatus { get; set; }
+        public uint AuthorizationStatus { get; set; }
         public double AuthorizedAmount { get; set; }
         public double GiftCertificateAmount { get; set; }
         public double GiftCertificateRedeem { get; set; }
@@ -475,9 +475,9 @@ namespace Aloha
     [Serializable]
     public partial class PackagePromoDto : ProtoBufferIdDto<PackagePromoDto>
     {
-        public List<uint> Components { get; set; }
-        public List<uint> GroupComponents { get; set; }
-        public List<uint> GroupPrices { get; set; }
+        public List<PackagePromoComponentDto> Components { get; set; }
+        public List<PackagePromoGroupComponentDto> GroupComponents { get; set; }
+        public List<PackagePromoGroupPriceDto> GroupPrices { get; set; }
         public int MaxSize { get; set; }
         public int MinSize { get; set; }
         public int NumComponents { get; set; }
@@ -649,8 +649,8 @@ namespace Aloha
         public int BkBlue { get; set; }
         public int BkGreen { get; set; }
         public int Blue { get; set; }
-        public System.Int32[] Color { get; set; }
-        public AtgConnect.ButtonFunctions Function { get; set; }
+        public List<int> Color { get; set; }
+        public uint Function { get; set; }
         public int Green { get; set; }
         public int Height { get; set; }
         public bool IsAlohaMobile { get; set; }
@@ -788,10 +788,156 @@ namespace Aloha
     }
 
     [Serializable]
-    public class CheckDto
+    public class ButtonPositionInfoDto
+    {
+        public int PositionOffset { get; set; }
+        public bool UseFirstAvailablePosition { get; set; }
+    }
+
+    public partial class CheckDto
     {
         public List<EntryDto> Entries { get; set; }
         public List<PaymentDto> Payments { get; set; }
-        public List<uint> Promos { get; set; }
+        public List<PromoDto> Promos { get; set; }
+    }
+
+    [Serializable]
+    public class EffectivePriceDto
+    {
+        public double Price { get; set; }
+    }
+
+    [Serializable]
+    public class EmployeeJobCodeDto
+    {
+        public uint AccessLevelId { get; set; }
+        public uint JobcodeId { get; set; }
+    }
+
+    [Serializable]
+    public class ModifierGroupItemDto
+    {
+        public ButtonPositionInfoDto ButtonPosition { get; set; }
+        public EffectivePriceDto EffectivePrice { get; set; }
+        public uint Index { get; set; }
+        public uint ItemId { get; set; }
+        public bool NotEligibleForSubstitution { get; set; }
+        public double Price { get; set; }
+        public uint PriceLevelId { get; set; }
+        public uint PricingMethod { get; set; }
+        public uint Sequence { get; set; }
+        public int Weight { get; set; }
+    }
+
+    [Serializable]
+    public class NewItemPriceDto
+    {
+        public uint ItemId { get; set; }
+        public double NewPrice { get; set; }
+    }
+
+    [Serializable]
+    public class PackagePromoComponentDto
+    {
+        public uint ApplyOrder { get; set; }
+        public uint ComponentId { get; set; }
+        public bool Exclude { get; set; }
+        public uint ItemId { get; set; }
+        public uint ModifierGroupId { get; set; }
+        public uint PromoTypeId { get; set; }
+    }
+
+    [Serializable]
+    public class PackagePromoGroupComponentDto
+    {
+        public uint ComponentId { get; set; }
+        public uint GroupId { get; set; }
+        public uint ItemQuantity { get; set; }
+        public uint ModifierGroupQuantity { get; set; }
+        public uint PromoTypeId { get; set; }
+    }
+
+    [Serializable]
+    public class PackagePromoGroupPriceDto
+    {
+        public uint GroupId { get; set; }
+        public double Price { get; set; }
+        public uint PromoTypeId { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionBogoConfigDto
+    {
+        public uint ComponentOneCategoryId { get; set; }
+        public uint ComponentOneRequiredCount { get; set; }
+        public uint DiscountItemsCategoryId { get; set; }
+        public uint ModifiersCategoryId { get; set; }
+        public double PercentOff { get; set; }
+        public uint RestrictionType { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionComboConfigDto
+    {
+        public List<uint> CategoryIds { get; set; }
+        public List<uint> MaximumItemsPerCategory { get; set; }
+        public List<uint> MinimumItemsPerCategory { get; set; }
+        public uint ModifiersCategoryId { get; set; }
+        public string Name { get; set; }
+        public double Price { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionCouponConfigDto
+    {
+        public double Amount { get; set; }
+        public bool CalculateByPercent { get; set; }
+        public uint DiscountableCategoryId { get; set; }
+        public int ItemCountLimit { get; set; }
+        public uint ItemSelectionMethod { get; set; }
+        public uint ModifiersCategoryId { get; set; }
+        public bool MustDistributeAmountOverItems { get; set; }
+        public uint MustIncludeItemsCategoryId { get; set; }
+        public int MustIncludeItemsCount { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionDetailsDto
+    {
+        public PromotionBogoConfigDto Bogo { get; set; }
+        public PromotionComboConfigDto Combo { get; set; }
+        public PromotionCouponConfigDto Coupon { get; set; }
+        public PromotionNewPriceConfigDto Newprice { get; set; }
+        public PromotionReduxConfigDto Redux { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionNewPriceConfigDto
+    {
+        public uint FreeModifiersCategoryId { get; set; }
+        public int ItemCountLimit { get; set; }
+        public List<uint> ItemWithNewPriceIds { get; set; }
+        public uint MustIncludeItemsCategoryId { get; set; }
+        public int MustIncludeItemsCount { get; set; }
+        public List<NewItemPriceDto> NewItemPrices { get; set; }
+        public List<double> NewPrices { get; set; }
+    }
+
+    [Serializable]
+    public class PromotionReduxConfigDto
+    {
+        public double Amount { get; set; }
+        public bool CalculateByPercent { get; set; }
+        public bool IsQualifiedByItems { get; set; }
+        public uint ItemsCategoryId { get; set; }
+        public double MinimumCheckTotal { get; set; }
+        public uint QualifyItemsCategoryId { get; set; }
+    }
+
+    [Serializable]
+    public class SubMenuItemDto
+    {
+        public uint Index { get; set; }
+        public uint ItemId { get; set; }
     }
 }
