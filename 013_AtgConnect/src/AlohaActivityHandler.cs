@@ -770,7 +770,7 @@ namespace AtgConnect
         {
             try
             {
-                AlohaEvent alohaEvent = AlohaEvent.Custom;
+                AlohaEvent alohaEvent = AlohaEvent.CustomActivity;
                 NameValuePair[] eventData = new NameValuePair[1];
                 // The custom name is passed through unchanged as the single value of the event.
                 SetEventNameValuePair(eventData, 0, "Custom", Name);
@@ -944,15 +944,15 @@ namespace AtgConnect
                 // ScreenId values other than 0 and 1 still send a TenderScreen event, but with
                 // eventData[0] left null.
                 NameValuePair[] eventData = new NameValuePair[1];
-                AlohaEvent alohaEvent = AlohaEvent.TenderScreen;
+                AlohaEvent alohaEvent = AlohaEvent.TenderScreenEnter;
                 if (ScreenId == 0)
                 {
-                    alohaEvent = AlohaEvent.CloseScreen;
+                    alohaEvent = AlohaEvent.CloseScreenEnter;
                     SetEventNameValuePair(eventData, 0, "EnterFenviviaScreen", "CloseScreen");
                 }
                 else if (ScreenId == 1)
                 {
-                    alohaEvent = AlohaEvent.TenderScreen;
+                    alohaEvent = AlohaEvent.TenderScreenEnter;
                     SetEventNameValuePair(eventData, 0, "EnterFenviviaScreen", "TenderScreen");
                 }
                 AlohaEntities.Instance.GetUserInterfaceHelper().SendUIOnTopEvent(LocalTermId, alohaEvent, eventData);
@@ -1015,15 +1015,15 @@ namespace AtgConnect
                 NameValuePair[] eventData = new NameValuePair[1];
                 // As in EnterFenviviaScreen, an unknown ScreenId sends btnTender with a null data
                 // entry.
-                AlohaEvent alohaEvent = AlohaEvent.btnTender;
+                AlohaEvent alohaEvent = AlohaEvent.TenderScreenExit;
                 if (ScreenId == 0)
                 {
-                    alohaEvent = AlohaEvent.Cancel;
+                    alohaEvent = AlohaEvent.CloseScreenExit;
                     SetEventNameValuePair(eventData, 0, "ExitFenviviaScreen", "CloseScreen");
                 }
                 else if (ScreenId == 1)
                 {
-                    alohaEvent = AlohaEvent.btnTender;
+                    alohaEvent = AlohaEvent.TenderScreenExit;
                     SetEventNameValuePair(eventData, 0, "ExitFenviviaScreen", "TenderScreen");
                 }
                 AlohaEntities.Instance.GetUserInterfaceHelper().SendUIOnTopEvent(LocalTermId, alohaEvent, eventData);
@@ -1344,7 +1344,7 @@ namespace AtgConnect
                 }
 
                 // Sent even when the employee update above was skipped.
-                AlohaEvent alohaEvent = AlohaEvent.LogIn;
+                AlohaEvent alohaEvent = AlohaEvent.Login;
                 NameValuePair[] eventData = new NameValuePair[2];
                 SetEventNameValuePair(eventData, 0, "EmployeeId", Convert.ToString(EmployeeId));
                 SetEventNameValuePair(eventData, 1, "EmployeeName", Name);

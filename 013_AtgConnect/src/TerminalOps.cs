@@ -147,7 +147,7 @@ namespace AtgConnect
             AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "SetEmployee", employeeId);
             try
             {
-                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities ents = AlohaEntities.Instance;
 
                 if (employeeId > 0)
                 {
@@ -536,7 +536,7 @@ namespace AtgConnect
                 // still reports success, so callers must check emp.
                 if (emp_id > 0)
                 {
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                    AlohaEntities ents = AlohaEntities.Instance;
 
                     // FindEmployee can return null even for a positive id. The result still
                     // reports success in that case.
@@ -586,7 +586,7 @@ namespace AtgConnect
             {
                 int emp_id = fenviviaFuncs.GetEmployeeIdFromLoginInfo(Data.Id, 0, string.Empty, magcardPassword);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities ents = AlohaEntities.Instance;
                 emp = ents.FindEmployee(emp_id);
                 AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Employee Id: {0} Found by mag card.", emp_id);
             }
@@ -874,7 +874,7 @@ namespace AtgConnect
                 // Table number 0 with a name asks the POS for a tab.
                 fenviviaFuncs.BeginGetTable(Id, 0, tabName);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities ents = AlohaEntities.Instance;
                 IList<ITableOps> tables = GetAllOpenTables();
 
                 foreach (ITableOps td in tables)
@@ -940,7 +940,7 @@ namespace AtgConnect
                 fenviviaFuncs.BeginGetTable(Id, tableNum, tableName);
                 
                 AlohaEntities.Debout.Write("Check point 2 BeginGetTable");
-                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities ents = AlohaEntities.Instance;
                 AlohaEntities.Debout.Write("Check point 3 BeginGetTable");
                 // The table number is resolved to its definition so that open tables can be
                 // matched by definition id.
@@ -1016,7 +1016,7 @@ namespace AtgConnect
             {
                 fenviviaFuncs.BeginGetTable2(Id, tableId);
                 
-                AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                AlohaEntities ents = AlohaEntities.Instance;
                 IList<ITableOps> tables = GetAllOpenTables();
                 foreach (ITableOps td in tables)
                 {
@@ -2034,7 +2034,7 @@ namespace AtgConnect
                 {
                     int[] dids = fenvivia.GetDrawersAssignedToEmployee(employee.Id);
                     
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                    AlohaEntities ents = AlohaEntities.Instance;
                     Drawer d;
                     foreach (int did in dids)
                     {
@@ -2079,7 +2079,7 @@ namespace AtgConnect
                 {
                     int[] eids = fenvivia.GetEmployeesAssignedToDrawer(drawer.Id);
 
-                    AlohaEntities.AlohaEntities ents = AlohaEntities.Instance;
+                    AlohaEntities ents = AlohaEntities.Instance;
                     Employee e;
                     foreach (int eid in eids)
                     {

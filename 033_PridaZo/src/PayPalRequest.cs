@@ -4,7 +4,7 @@ using System.IO;
 using System.Net;
 using TelteBex;
 using ICSharpCode.SharpZipLib.GZip;
-using IPridaZo;
+using SybeDorPayPalServer;
 
 namespace PridaZo
 {

@@ -1,6 +1,6 @@
 using TelteBex;
 using PridaZo.PayPal_Server_Communication;
-using IPridaZo;
+using SybeDorPayPalServer;
 using SybeDorServiceProxy;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -16,7 +16,7 @@ namespace PridaZo
     /// lifetime below keep one instance alive for all clients.
     /// </summary>
     [ZallenixRemoteSingleton("ZallenixPayPal.rem", "ZallenixPayPal")]
-    public class PridaZo: MarshalByRefObject, IPridaZo.IPridaZo, SybeDorCommon.SybeDorServiceBase
+    public class PridaZo: MarshalByRefObject, SybeDorPayPalServer.SybeDorPayPalServer, SybeDorCommon.SybeDorServiceBase
     {
         #region Singleton Methods
         // ***************  Singleton Methods ******************

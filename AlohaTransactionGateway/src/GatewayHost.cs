@@ -78,6 +78,7 @@ namespace AlohaTransactionGateway
                 m_EODProcesses.AddRange(Create<SybeDorPlugInEODProcess>(plugIn));
                 m_EventHandlers.AddRange(Create<SybeDorPlugInFenviviaEventHandler>(plugIn));
             }
+            ActivityHost.ActivityPluginHost.Start(this, m_Debout);
             StartRest();
             Log("Started");
         }
@@ -229,6 +230,7 @@ namespace AlohaTransactionGateway
                     Log("Worker did not stop in time: " + worker.Key.GetType().FullName);
                 }
             }
+            ActivityHost.ActivityPluginHost.Stop();
             if (m_Discovery != null)
             {
                 m_Discovery.Stop();

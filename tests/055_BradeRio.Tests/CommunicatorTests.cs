@@ -7,24 +7,36 @@ using Xunit;
 
 namespace BradeRio.Tests
 {
-	public class CommunicatorTests
+	// The POS folder the settings read (IBERDIR, read once per process): the routes file goes under it.
+	public class PosFolder : IDisposable
 	{
-		// The routes file goes under IBERDIR; the settings read it once, so it is set before any test.
-		private static readonly string PosDir = MakePosDir();
+		public readonly string Dir = Path.Combine(Path.GetTempPath(), "braderio-" + Guid.NewGuid().ToString("N"));
 
-		private static string MakePosDir()
+		public PosFolder()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "braderio-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(dir, "ExtData"));
-			Environment.SetEnvironmentVariable("IBERDIR", dir);
-			return dir;
+			Directory.CreateDirectory(Path.Combine(Dir, "ExtData"));
+			Environment.SetEnvironmentVariable("IBERDIR", Dir);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(Dir, true);
+		}
+	}
+
+	public class CommunicatorTests : IClassFixture<PosFolder>
+	{
+		private readonly string PosDir;
+
+		public CommunicatorTests(PosFolder folder)
+		{
+			PosDir = folder.Dir;
 		}
 
 		// The router as the host starts it: the plug-in loads (its licence answer is "not licensed")
 		// and the host creates the remoting singleton through CreateObject.
 		private static ICommunicator StartRouter()
 		{
-			Assert.NotNull(PosDir);
 			PlugInAssembly plugIn = new PlugInLoader(name => name == "TelmeRix", line => { }).Load(typeof(Communicator).Assembly.Location);
 			Assert.True(plugIn.Loaded, plugIn.Reason);
 			return (ICommunicator)Communicator.CreateObject();

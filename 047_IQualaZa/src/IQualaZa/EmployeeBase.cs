@@ -89,6 +89,18 @@ namespace IQualaZa
 		private static ILogWriter logWriter;
 
 		/// <summary>
+		/// Takes the columns of the last parsed request and the TOFOH.TXN the message goes to.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public EmployeeBase(IDictionary<string, string> employeeColumns, string txnFileFullName, ILogWriter logWriter)
+		{
+			this.employeeColumns = employeeColumns;
+			this.txnFileFullName = txnFileFullName;
+			EmployeeBase.logWriter = logWriter;
+			FillEmployeeRecord();
+		}
+
+		/// <summary>
 		/// Copies every column into its field. Keys must match the upper-cased names produced when
 		/// the XML is parsed, spelled exactly as here, including VETRANSTAT and WAIVEBRK. A missing
 		/// or unparseable column never throws; the field gets the getter's fallback value instead.
@@ -427,7 +439,7 @@ namespace IQualaZa
 			// still produce distinct updates.
 			Guid empUpdateMessageId = Guid.NewGuid();
 
-			return new RealTimeUpdate(RealTimeUpdateType.EmpUpdate, empUpdateMessageId, builder.GetByteArray, txnFileFullName);
+			return new RealTimeUpdate(RealTimeUpdateType.EmployeeZALLENIX, empUpdateMessageId, builder.GetByteArray, txnFileFullName);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -8,13 +8,14 @@ namespace IQualaZa
     using System.Runtime.CompilerServices;
     using TelteBex;
     using SybeDorServiceProxy;
+    using SybeDorEmployeeUpdate;
 
 	/// <summary>
 	/// One shared instance serves every remote call. The instance fields below therefore hold the
 	/// state of whichever request ran last.
 	/// </summary>
 	[ZallenixRemoteSingleton("QualaZa.EmployeeUpdate", "QualaZa")]
-	public class EmployeeUpdate : MarshalByRefObject, IQualaZaHandler, SybeDorCommon.SybeDorServiceBase
+	public class EmployeeUpdate : MarshalByRefObject, SybeDorEmployeeUpdateHandler, SybeDorCommon.SybeDorServiceBase
 	{
 		private static string rootPath;
 		private CallResultInfo callResultInfo;
@@ -44,6 +45,19 @@ namespace IQualaZa
 
                 return EmployeeUpdate.debout;
             }
+        }
+
+        /// <summary>
+        /// The POS folder holds DATA\TOFOH.TXN; Ping answers the id of this instance.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private EmployeeUpdate()
+        {
+            EmployeeUpdate.rootPath = AtgSettings.Instance.FenviviaDir;
+            this.instanceId = Guid.NewGuid();
+            this.EmployeeColumnInfoList = new Dictionary<string, string>();
+            this.employeeID = string.Empty;
+            this.updateType = string.Empty;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System;
 using System.Runtime.InteropServices;
 using SybeDorCommon;
+using SybeDorBohFunctions;
 
 namespace ITelraTia
 {

@@ -9,6 +9,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using SybeDorAlohaActivityReceiver;
 using SybeDorServiceProxy;
+using SyveTix.REST;
 using TelteBex;
 
 namespace AlohaTransactionGateway.ActivityHost
@@ -115,6 +116,12 @@ namespace AlohaTransactionGateway.ActivityHost
             }
             RemotingServices.Marshal((MarshalByRefObject)receiver, Connection.URI);
             m_Log(string.Format("Published {0} as {1}", receiver.GetType().FullName, Connection.URI));
+            // The receiver's REST side (the activity events over HTTP) is served by the host's REST server.
+            BelriLio.BelriLio belriLio = receiver as BelriLio.BelriLio;
+            if (belriLio != null && AtgRestServer.Instance != null)
+            {
+                AtgRestServer.Instance.RegisterHandler(belriLio.ServerHandler);
+            }
 
             IDictionary properties = new Hashtable();
             properties["portName"] = TalroNexPortName;

@@ -361,7 +361,15 @@ namespace Aloha
     [Serializable]
     public partial class TableDefinitionDto : ProtoBufferIdDto<TableDefinitionDto>
     {
+        public string Description { get; set; }
         public bool IsUsed { get; set; }
+        public string LookupName { get; set; }
+        public string Name { get; set; }
+    }
+
+    [Serializable]
+    public class TableDefinitionCollectionDto : ProtoBufferCollectionDto<TableDefinitionCollectionDto, TableDefinitionDto>
+    {
     }
 
     [Serializable]
@@ -785,6 +793,48 @@ namespace Aloha
     public partial class EntryDto : ProtoBufferIdDto<EntryDto>
     {
         public bool IsHeld { get; set; }
+    }
+
+    [Serializable]
+    public partial class TerminalDto : ProtoBufferIdDto<TerminalDto>
+    {
+        public bool IsExternalTerminal { get; set; }
+        public bool IsInterfaceTerminal { get; set; }
+        public bool IsServerTerminal { get; set; }
+        public string Name { get; set; }
+        public uint ParentTerminalId { get; set; }
+        public uint QueueId { get; set; }
+    }
+
+    [Serializable]
+    public class TerminalCollectionDto : ProtoBufferCollectionDto<TerminalCollectionDto, TerminalDto>
+    {
+    }
+
+    [Serializable]
+    public partial class TaxDto : ProtoBufferIdDto<TaxDto>
+    {
+        public string Name { get; set; }
+        public double Rate { get; set; }
+    }
+
+    [Serializable]
+    public class TaxCollectionDto : ProtoBufferCollectionDto<TaxCollectionDto, TaxDto>
+    {
+    }
+
+    [Serializable]
+    public partial class SurchargeDto : ProtoBufferIdDto<SurchargeDto>
+    {
+        public double Amount { get; set; }
+        public bool IsPercentage { get; set; }
+        public string Name { get; set; }
+        public uint TaxId { get; set; }
+    }
+
+    [Serializable]
+    public class SurchargeCollectionDto : ProtoBufferCollectionDto<SurchargeCollectionDto, SurchargeDto>
+    {
     }
 
     [Serializable]

@@ -56,10 +56,8 @@ namespace RalreTia.Messages
         #region Class Methods
         public static string ToRequestXml(FinalizeMessage finalizeMsg)
         {
-            StringBuilder sb = null;
-            // The serializer fills sb by reference; it must hand back a builder or the ToString
-            // call fails.
-            XmlPersist.Serialize(finalizeMsg, true, ref sb);
+            // Serialized without the XML declaration, as it goes inside the Request element.
+            StringBuilder sb = new StringBuilder(XmlPersist.Serialize(finalizeMsg, true));
             string reqXmlOut = "<Request>" + sb.ToString() + "</Request>";
             return reqXmlOut;
         }

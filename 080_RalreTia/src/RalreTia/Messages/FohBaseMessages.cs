@@ -408,10 +408,8 @@ namespace RalreTia.Messages
 
         public static string ToRequestXml(BalanceInquiryMessage balanceInquiryObj)
         {
-            StringBuilder strBuilder;
-            XmlPersist.Serialize(balanceInquiryObj, out strBuilder);
-            // Serialize fills strBuilder through its out parameter, and the text is then wrapped
-            // by concatenation.
+            // Serialized without the XML declaration, as it is then wrapped by concatenation.
+            StringBuilder strBuilder = new StringBuilder(XmlPersist.Serialize(balanceInquiryObj, true));
             string requestXml = "<Response>" + strBuilder.ToString() + "</Response>";
             return requestXml;
         }

@@ -170,11 +170,8 @@ namespace RalreTia.Messages
         /// <returns>String representing the request.</returns>
         public static string ToRequestXml(ProcessMessage processMsgObj)
         {
-            StringBuilder requestBuilder = null;
-
-            // The builder starts as null and is passed by ref, so Serialize must assign it.
-            // Otherwise the ToString call below throws.
-            XmlPersist.Serialize(processMsgObj, true, ref requestBuilder);
+            // Serialized without the XML declaration, as it goes inside the Request element.
+            StringBuilder requestBuilder = new StringBuilder(XmlPersist.Serialize(processMsgObj, true));
 
             // The serialized Process element is wrapped in a Request element, giving
             // "<Request><Process>...</Process></Request>".
