@@ -126,7 +126,7 @@ namespace PridaZo
             try
             {
                 // The timer fires every 3 seconds once started, and each tick polls for tabs.
-                emitter = new ZallenixTimer(debout, new TimeSpan(0, 0, 3));
+                emitter = new AtgTimer(debout, new TimeSpan(0, 0, 3));
 
                 settings = AtgSettings.Instance;
 

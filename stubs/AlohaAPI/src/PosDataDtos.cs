@@ -432,6 +432,11 @@ namespace Aloha
         public int TareId { get; set; }
         public string UnitName { get; set; }
         public int UnitPrecision { get; set; }
+        public new int Id
+        {
+            get { return (int)base.Id; }
+            set { base.Id = (uint)value; }
+        }
     }
 
     [Serializable]

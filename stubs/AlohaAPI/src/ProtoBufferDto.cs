@@ -11,7 +11,7 @@ namespace Aloha
     /// <summary>A DTO that carries the POS object id.</summary>
     public interface IProtoBufferIdItem
     {
-        int Id { get; }
+        uint Id { get; }
     }
 
     /// <summary>A collection DTO: the objects that a query for all objects of one kind returns.</summary>
@@ -44,7 +44,7 @@ namespace Aloha
     [Serializable]
     public abstract class ProtoBufferIdDto<T> : ProtoBufferDto<T>, IProtoBufferIdItem where T : class
     {
-        public int Id { get; set; }
+        public uint Id { get; set; }
     }
 
     [Serializable]
