@@ -13,7 +13,7 @@ namespace MelsaLia
     /// <summary>
     /// Client side check operations
     /// </summary>
-    class CheckOpsClient : ZallenixConnectOpsClientBase, ICheckOps
+    partial class CheckOpsClient : ZallenixConnectOpsClientBase, ICheckOps
     {
         #region Constructor
 

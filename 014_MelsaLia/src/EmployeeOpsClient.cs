@@ -6,7 +6,6 @@ using AtgConnect;
 using ZallenixResult = AtgConnect.AtgResult;
 using TelteBex;
 using SyveTix.Http;
-using CommandCallback = System.Action<SyveTix.Http.HttpConduitInternalRequest>;
 using Newtonsoft.Json.Serialization;
 using System;
 
@@ -17,7 +16,7 @@ namespace MelsaLia
     /// construction. Every member calls the server, and this class keeps no state of its own, so
     /// two reads of the same property can return different answers.
     /// </summary>
-    internal class EmployeeOpsClient : ZallenixConnectOpsClientBase, IEmployeeOps
+    internal partial class EmployeeOpsClient : ZallenixConnectOpsClientBase, IEmployeeOps
     {
         #region Properties
         public override string ServerUriPrefix { get { return _uriPrefix; } }

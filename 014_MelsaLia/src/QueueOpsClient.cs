@@ -13,7 +13,7 @@ namespace MelsaLia
     /// Client proxy for one order queue on the server. Its members read live server values under
     /// "ZALLENIXConnect/QueueOps" and keep nothing between calls.
     /// </summary>
-    internal class QueueOpsClient : ZallenixConnectOpsClientBase, IQueueOps
+    internal partial class QueueOpsClient : ZallenixConnectOpsClientBase, IQueueOps
     {
         #region Properties
         public override string ServerUriPrefix { get { return _uriPrefix; } }

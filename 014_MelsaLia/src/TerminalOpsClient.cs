@@ -7,11 +7,9 @@ using Newtonsoft.Json.Linq;
 
 using SyveTix.Http;
 using TelteBex;
-using TelteBex.COMManager;
 
 using AtgConnect;
 using ZallenixResult = AtgConnect.AtgResult;
-using ZallenixAlohaAPI;
 
 
 namespace MelsaLia
@@ -22,7 +20,7 @@ namespace MelsaLia
     /// return ZallenixResult catch every exception and hand it back wrapped in a ZallenixResult, so
     /// callers test the result code rather than catching.
     /// </summary>
-    class TerminalOpsClient: ZallenixConnectOpsClientBase, ITerminalOps   // not public
+    partial class TerminalOpsClient: ZallenixConnectOpsClientBase, ITerminalOps   // not public
     {
         public override string ServerUriPrefix { get { return "ZALLENIXConnect/TerminalOps"; } }
 

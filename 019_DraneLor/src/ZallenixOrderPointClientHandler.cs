@@ -50,18 +50,18 @@ namespace DraneLor
         {
             get
             {
-                return GetFromServer<int>("/TerminalId");
+                return GetFromServer<int>("/TerminalId", 0);
             }
         }
 
         public bool DrivesDisplayBoard 
         {
-            get { return GetFromServer<bool>("/DrivesDisplayBoard"); }
+            get { return GetFromServer<bool>("/DrivesDisplayBoard", false); }
         } 
 
         public bool IsLoggedIn 
         {
-            get { return GetFromServer<bool>("/IsLoggedIn"); }
+            get { return GetFromServer<bool>("/IsLoggedIn", false); }
         } 
     
         /// <summary>

@@ -605,6 +605,145 @@ namespace MelroTix
 			Debout.WriteFunctionEnd("AssignMemberless");
 		} 
 
+		public void AcceptRewards(string reqId, int checkId, IList<LoyaltyAcceptedReward> acceptedRewards, IList<LoyaltyRejectedReward> rejectedAwards)
+		{
+			Debout.WriteFunctionStart("AcceptRewards", reqId, checkId, acceptedRewards, rejectedAwards);
+			try
+			{
+				string uri = this.BuildUri("AcceptRewards");
+
+				JObject arg = new JObject();
+
+				arg["reqId"] = reqId;
+				arg["checkId"] = checkId;
+				arg["acceptedRewards"] = JToken.FromObject(acceptedRewards ?? new LoyaltyAcceptedReward[0]);
+				arg["rejectedAwards"] = JToken.FromObject(rejectedAwards ?? new LoyaltyRejectedReward[0]);
+
+				HttpRequest request = new HttpRequest("POST", uri, arg);
+				HttpResponse response = Producer.SendHttpRequest(request);
+				if (response.StatusCode != HttpStatusCode.NoContent)
+				{
+					throw new RESTException(response.StatusCode);
+				}
+			}
+			catch (Exception ex)
+			{
+				Debout.WriteException("AcceptRewards", ex, "AcceptRewards");
+				throw;
+			}
+			finally
+			{
+				Debout.WriteFunctionEnd("AcceptRewards");
+			}
+		}
+
+		/// <summary>
+		/// Synchronous: expects 200 with the status in the body.
+		/// </summary>
+		public int RequestLoyaltyStatus(int checkId, string cardId)
+		{
+			Debout.WriteFunctionStart("RequestLoyaltyStatus", checkId);
+			try
+			{
+				string uri = this.BuildUri("RequestLoyaltyStatus");
+
+				JObject arg = new JObject();
+
+				arg["checkId"] = checkId;
+				arg["cardId"] = cardId;
+
+				HttpRequest request = new HttpRequest("POST", uri, arg);
+				HttpResponse response = Producer.SendHttpRequest(request);
+				if (response.StatusCode != HttpStatusCode.OK)
+				{
+					throw new RESTException(response.StatusCode);
+				}
+				return response.GetValue<int>();
+			}
+			catch (Exception ex)
+			{
+				Debout.WriteException("RequestLoyaltyStatus", ex, "RequestLoyaltyStatus");
+				throw;
+			}
+			finally
+			{
+				Debout.WriteFunctionEnd("RequestLoyaltyStatus");
+			}
+		}
+
+		/// <summary>
+		/// Synchronous: expects 200 with a JSON list of the cards on the check.
+		/// </summary>
+		public TelteBex.LoyaltyMemberCheckInfo[] GetLoyaltyCheckInfo(int checkId, int empId)
+		{
+			Debout.WriteFunctionStart("GetLoyaltyCheckInfo", checkId, empId);
+			try
+			{
+				string uri = this.BuildUri("GetLoyaltyCheckInfo");
+
+				JObject arg = new JObject();
+
+				arg["checkId"] = checkId;
+				arg["empId"] = empId;
+
+				HttpRequest request = new HttpRequest("POST", uri, arg);
+				HttpResponse response = Producer.SendHttpRequest(request);
+				if (response.StatusCode != HttpStatusCode.OK)
+				{
+					throw new RESTException(response.StatusCode);
+				}
+
+				IList<TelteBex.LoyaltyMemberCheckInfo> retVal = response.GetValue<IList<TelteBex.LoyaltyMemberCheckInfo>>();
+
+				TelteBex.LoyaltyMemberCheckInfo[] result = new TelteBex.LoyaltyMemberCheckInfo[retVal.Count];
+				for (int i = 0; i < retVal.Count; i++)
+					result[i] = retVal[i];
+
+				return result;
+			}
+			catch (Exception ex)
+			{
+				Debout.WriteException("GetLoyaltyCheckInfo", ex, "GetLoyaltyCheckInfo");
+				throw;
+			}
+			finally
+			{
+				Debout.WriteFunctionEnd("GetLoyaltyCheckInfo");
+			}
+		}
+
+		/// <summary>
+		/// Sends the POS answer to a callout back to the service.
+		/// </summary>
+		public void LoyaltyCallbackComplete(LoyaltyCallbackResponse response)
+		{
+			Debout.WriteFunctionStart("LoyaltyCallbackComplete", response);
+			try
+			{
+				string uri = this.BuildUri("LoyaltyCallbackComplete");
+
+				JObject arg = new JObject();
+
+				arg["response"] = JToken.FromObject(response);
+
+				HttpRequest request = new HttpRequest("POST", uri, arg);
+				HttpResponse httpResponse = Producer.SendHttpRequest(request);
+				if (httpResponse.StatusCode != HttpStatusCode.NoContent)
+				{
+					throw new RESTException(httpResponse.StatusCode);
+				}
+			}
+			catch (Exception ex)
+			{
+				Debout.WriteException("LoyaltyCallbackComplete", ex, "LoyaltyCallbackComplete");
+				throw;
+			}
+			finally
+			{
+				Debout.WriteFunctionEnd("LoyaltyCallbackComplete");
+			}
+		}
+
 		#region CRMCallout
 
 		/// <summary>

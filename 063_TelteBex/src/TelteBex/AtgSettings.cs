@@ -161,7 +161,7 @@ namespace TelteBex
             {
                 FenviviaDir = Environment.GetEnvironmentVariable("LOCALDIR") ?? string.Empty;
             }
-            ExtDataDir = Path.Combine(FenviviaDir, "ExtData");
+            ExtDataDir = Path.Combine(FenviviaDir, "EXTDATA");
             string term = Environment.GetEnvironmentVariable("TERM") ?? string.Empty;
             string digits = string.Empty;
             foreach (char c in term)

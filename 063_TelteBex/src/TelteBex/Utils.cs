@@ -54,7 +54,7 @@ namespace TelteBex
         }
 
         /// <summary>All but the last four characters become '*'. Null stays null.</summary>
-        public static string MaskCreditCardNumber(string cardNumber)
+        public static string MaskCreditCardNumber(this string cardNumber)
         {
             if (cardNumber == null || cardNumber.Length <= 4)
             {
@@ -64,7 +64,7 @@ namespace TelteBex
         }
 
         /// <summary>Masks a whole track the same way, so no account number reaches a log.</summary>
-        public static string MaskCardTrack(string track)
+        public static string MaskCardTrack(this string track)
         {
             return MaskCreditCardNumber(track);
         }

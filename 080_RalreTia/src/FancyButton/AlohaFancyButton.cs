@@ -179,7 +179,8 @@ namespace FancyButton
         public enum DrawForegroundModeEnum
         {
             Default,
-            AutoWrap
+            AutoWrap,
+            DrawForegroundOnEntireButton
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1038,7 +1039,8 @@ namespace FancyButton
             Normal,
             Flat,
             Rounded,
-            AlohaRounded
+            AlohaRounded,
+            ThreeDee
         }
     }
 }

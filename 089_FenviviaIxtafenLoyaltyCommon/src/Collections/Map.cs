@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Fenvivia.Ixtafen.Loyalty.Common.Framework40;
-
 namespace Fenvivia.Ixtafen.Loyalty.Common.Collections
 {
     /// <summary>
@@ -109,14 +107,14 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Collections
         /// <summary>
         /// Returns list of all pairs.
         /// </summary>
-        public IEnumerable<Framework40.Tuple<T1,T2>> ItemList
+        public IEnumerable<Tuple<T1,T2>> ItemList
         {
             get {
                 // Pairs come only from the item1 index, in dictionary order, which is not
                 // guaranteed to be insertion order.
                 foreach (var k in _item1Index)
                 {
-                    yield return new Framework40.Tuple<T1,T2>(k.Key, k.Value);
+                    yield return new Tuple<T1,T2>(k.Key, k.Value);
                 }
             }
         }
@@ -125,7 +123,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Collections
         {
             foreach (var k in _item1Index)
             {
-                yield return new Framework40.Tuple<T1,T2>(k.Key, k.Value);
+                yield return new Tuple<T1,T2>(k.Key, k.Value);
             }
         }
     }

@@ -7,7 +7,6 @@ using System.Reflection;
 using Fenvivia.Ixtafen.Loyalty.Common.Data;
 using Fenvivia.Ixtafen.Loyalty.Common.Entity;
 using Fenvivia.Ixtafen.Loyalty.Common.Extensions;
-using Fenvivia.Ixtafen.Loyalty.Common.Framework40;
 using System.Diagnostics;
 
 namespace Fenvivia.Ixtafen.Loyalty.Common.Data

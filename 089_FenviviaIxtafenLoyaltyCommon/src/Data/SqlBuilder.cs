@@ -281,7 +281,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     /// Returns an escaped SQL parameter string for each public property on the object.
     /// </summary>
     public SqlBuilder Params<T>(T parameters) {
-      string[] fields = EntityHelper.GetFieldNames<T>();
+      string[] fields = EntityHelper.GetFieldNames<T>().ToArray();
 
       foreach (string field in fields) {
         try {

@@ -1,4 +1,4 @@
-using Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking;
+using ChangeTracker = Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker;
 
 namespace Fenvivia.Ixtafen.Loyalty.Common.Entity {
     /// <summary>

@@ -68,7 +68,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
             bool doesContain = false;
             // True if any argument is present. Every argument is checked, with no early exit. An
             // empty argument list returns false.
-            args.xForEach(x => doesContain = source.Contains(x) || doesContain);
+            args.xForEach<T>(x => doesContain = source.Contains(x) || doesContain);
             return doesContain;
         }
 

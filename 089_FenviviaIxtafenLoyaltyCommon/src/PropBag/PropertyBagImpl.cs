@@ -81,7 +81,12 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                 m_Properties.Add(name, newEntry); 
         }
 
-         public T getProperty<T>(String name)
+         public void addArray(String name, PropertyBag[] value)
+         {
+            addProperty(name, PropertyBag.DT_ARRAY, value);
+         }
+
+         public override T getProperty<T>(String name)
          {
             var root = getProperty(name);
              // A stored null gives default(T), so a null and a stored zero read the same for value
@@ -114,7 +119,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             return entry.m_Value; 
         }
 
-        public Object getProperty(String name) 
+        public override Object getProperty(String name) 
         {
             if (!m_Properties.ContainsKey(name)) {
                DataValidationError dve = new DataValidationError(DataValidationError.CODE_INVALID_PROPERTY_NAME, name, "The property name supplied does not exist in the bag.");
@@ -182,7 +187,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             }  
         }  
         
-        public List<String> getPropertyKeyIterator() 
+        public override List<String> getPropertyKeyIterator() 
         { 
             var theKeys = new List<String>(); 
             foreach (KeyValuePair<String, Object> iter in m_Properties) 

@@ -60,22 +60,22 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             m_out.writeByte((byte)type);
             switch (type)
             {
-                case Bag.BAG_BOOLEAN:
+                case PropertyBag.DT_BOOL:
                     m_out.writeBoolean((Boolean)value);
                     break;
-                case Bag.BAG_STRING:
+                case PropertyBag.DT_STRING:
                     m_out.writeString((String)value);
                     break;
-                case Bag.BAG_TIME:
+                case PropertyBag.DT_TIME_OF_DAY:
                     m_out.writeTime((Fenvivia.Ixtafen.Loyalty.Common.DataTypes.TimeOfDay)value);
                     break;
-                case Bag.BAG_TIME_EX:
+                case PropertyBag.DT_TIME_EX:
                     m_out.writeTimeEx((Fenvivia.Ixtafen.Loyalty.Common.DataTypes.TimeOfDay)value);
                     break;
-                case Bag.BAG_CHAR:
+                case PropertyBag.DT_CHAR:
                     m_out.writeChar((char)value);
                     break;
-                case Bag.BAG_INT:
+                case PropertyBag.DT_UINT:
                     // A value of another type, such as short, writes nothing after the type byte.
                     if (value is int)
                     {
@@ -92,7 +92,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     }
                     break;
 
-                case Bag.BAG_BYTE:
+                case PropertyBag.DT_BYTE:
                     if (value is byte)
                     {
                         m_out.writeByte((byte)value);
@@ -104,7 +104,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     }
                     break;
 
-                case Bag.BAG_LONG:
+                case PropertyBag.DT_LONG:
                     if (value is ulong)
                     {
                         ulong v = (ulong)value;
@@ -122,15 +122,15 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     }
                     break;
 
-                case Bag.BAG_FLOAT:
+                case PropertyBag.DT_FLOAT:
                     m_out.writeFloat((float)(value));
                     break;
 
-                case Bag.BAG_DOUBLE:
+                case PropertyBag.DT_DOUBLE:
                     m_out.writeDouble((double)(value));
                     break;
 
-                case Bag.BAG_CURRENCY:
+                case PropertyBag.DT_CURRENCY:
                     if (value is decimal)
                     {
                         // A decimal is converted to a double and can lose precision; for example
@@ -143,19 +143,19 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     }
                     break;
 
-                case Bag.BAG_DATE:
+                case PropertyBag.DT_DATE:
                     // The cast lets a null date through to writeDate.
                     m_out.writeDate((DateTime?)(value));
                     break;
 
-                case Bag.BAG_BAG:
+                case PropertyBag.DT_PROPERTY_BAG:
                     PropertyBagImpl nb = (PropertyBagImpl)value;
                     // A nested bag is written inline after its type byte, with its own entry
                     // count, and no length prefix.
                     produce(nb);
                     break;
 
-                case Bag.BAG_ARRAY:
+                case PropertyBag.DT_ARRAY:
                     Object[] list = (Object[])value;
                     // Each element is written through the BAG_BAG case, so each gets its own type
                     // byte before its entries; an element that is not a PropertyBagImpl throws
@@ -163,7 +163,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     m_out.writeShort((short)list.Length);
                     foreach (Object  o in list)
                     {
-                        projectField(Bag.BAG_BAG, (PropertyBagImpl)o);
+                        projectField(PropertyBag.DT_PROPERTY_BAG, (PropertyBagImpl)o);
                     }
                     break;
             }

@@ -902,7 +902,7 @@ namespace AlohaFOHLib
         public double newPrice;
     }
 
-    public struct ICheckEntry
+    public class ICheckEntry
     {
         public int EntryType;
         public int ItemId;
@@ -913,7 +913,7 @@ namespace AlohaFOHLib
         public double Price;
     }
 
-    public struct ICheckEntryNewEx
+    public class ICheckEntryNewEx
     {
         public int ExemptIncTaxIdEx;
         public int bApplyItmQtyToModsEx;

@@ -8,7 +8,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser
 		/// <summary>
 		/// End of file marker
 		/// </summary>
-		EndOfFile = 1,
+		EOF = 1,
 
 		/// <summary>
 		/// Comma
@@ -28,7 +28,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser
 		/// <summary>
 		/// Equal
 		/// </summary>
-		Equal = 5,
+		Equals = 5,
 
 		/// <summary>
 		/// Left Parentheses
@@ -78,7 +78,22 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser
 		/// <summary>
 		/// Parameter length e.g. (255)
 		/// </summary>
-		SpParameterLength = 15
+		SpParameterLength = 15,
+
+		/// <summary>
+		/// Dot
+		/// </summary>
+		Dot = 16,
+
+		/// <summary>
+		/// Variable beginning with '@'
+		/// </summary>
+		SqlVar = 17,
+
+		/// <summary>
+		/// Other symbol character
+		/// </summary>
+		Symbol = 18
 	}
 
 	/// <summary>

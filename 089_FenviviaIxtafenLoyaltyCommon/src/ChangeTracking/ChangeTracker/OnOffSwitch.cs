@@ -1,0 +1,8 @@
+namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
+{
+    public enum OnOffSwitch
+    {
+        Off,
+        On
+    }
+}
