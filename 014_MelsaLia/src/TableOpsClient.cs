@@ -79,7 +79,7 @@ namespace MelsaLia
         /// No fallback is passed for strings, so what an empty reply yields depends on
         /// GetFromServer.
         /// </summary>
-        public string Name { get { return base.GetFromServer<string>("/Name"); } }
+        public string Name { get { return base.GetFromServer<string>("/Name", null); } }
         public bool Named { get { return base.GetFromServer<bool>("/Named", false); } }
         public bool Needtoprintchits { get { return base.GetFromServer<bool>("/Needtoprintchits", false); } }
         public int Number { get { return base.GetFromServer<int>("/Number", -1); } }
@@ -87,7 +87,7 @@ namespace MelsaLia
         public int NumSeats { get { return base.GetFromServer<int>("/NumSeats", -1); } }
         public int Opentime { get { return base.GetFromServer<int>("/Opentime", -1); } }
         public int Ordermode { get { return base.GetFromServer<int>("/Ordermode", -1); } }
-        public string Othermenu {get{return base.GetFromServer<string>("/Othermenu"); }}
+        public string Othermenu {get{return base.GetFromServer<string>("/Othermenu", null); }}
         public int Ownercheckoutnum { get { return base.GetFromServer<int>("/Ownercheckoutnum", -1); } }
         public int Ownershiftnum { get { return base.GetFromServer<int>("/Ownershiftnum", -1); } }
         public int Period { get { return base.GetFromServer<int>("/Period", -1); } }
@@ -101,7 +101,7 @@ namespace MelsaLia
         public int State { get { return base.GetFromServer<int>("/State", -1); } }
         public int SurveyId { get { return base.GetFromServer<int>("/SurveyId", -1); } }
 
-        public TableDefinition TableDef { get { return base.GetFromServer<TableDefinition>("/TableDef"); } }
+        public TableDefinition TableDef { get { return base.GetFromServer<TableDefinition>("/TableDef", null); } }
         /// <summary>
         /// Issues a POST with no body and discards any reply, so the caller gets no sign of failure
         /// from this method.

@@ -57,9 +57,9 @@ namespace MelsaLia
         /// The server replies with a uuid; defaultValue is returned only when that uuid is null,
         /// and an empty string gives null rather than defaultValue.
         /// </summary>
-        protected T GetFromServerOps<T, U>(string getURI, T defaultValue) where T : class, IOpsBase where U : ZallenixConnectOpsClientBase
+        protected T GetFromServerOps<T, U>(string getURI, T defaultValue = null) where T : class, IOpsBase where U : ZallenixConnectOpsClientBase
         {
-            string opUuid = GetFromServer<string>(getURI);
+            string opUuid = GetFromServer<string>(getURI, null);
             if (null == opUuid)
             {
                 return defaultValue;
@@ -72,10 +72,10 @@ namespace MelsaLia
             }
         }
 
-        protected IList<T> GetFromServerOpsList<T, U>(string getURI, IList<T> defaultValue) where T : class, IOpsBase where U : ZallenixConnectOpsClientBase
+        protected IList<T> GetFromServerOpsList<T, U>(string getURI, IList<T> defaultValue = null) where T : class, IOpsBase where U : ZallenixConnectOpsClientBase
         {
             // A null list gives defaultValue, but an empty list gives a new empty list.
-            IList<string> opUuidList = GetFromServer<IList<string>>(getURI);
+            IList<string> opUuidList = GetFromServer<IList<string>>(getURI, null);
             if (null == opUuidList)
             {
                 return defaultValue;
@@ -93,7 +93,7 @@ namespace MelsaLia
         protected IList<T> GetFromServerOpsList<T, U>(string getURI, NameValueCollection parameters, IList<T> defaultValue) where T : class, IOpsBase where U : ZallenixConnectOpsClientBase
         {
             // Same as the overload above, with query parameters sent along.
-            IList<string> opUuidList = GetFromServer<IList<string>>(getURI, parameters);
+            IList<string> opUuidList = GetFromServer<IList<string>>(getURI, parameters, null);
             if (null == opUuidList)
             {
                 return defaultValue;
@@ -106,7 +106,7 @@ namespace MelsaLia
             }
         }
 
-        protected ZallenixResult PostToServerZallenixResult(string postURI, JObject param)
+        protected ZallenixResult PostToServerZallenixResult(string postURI, JObject param = null)
         {
             return PostToServerZallenixResult(postURI, param, false);
         }

@@ -14,7 +14,7 @@ namespace BradeRio.Tests
 
 		public PosFolder()
 		{
-			Directory.CreateDirectory(Path.Combine(Dir, "ExtData"));
+			Directory.CreateDirectory(Path.Combine(Dir, "EXTDATA"));
 			Environment.SetEnvironmentVariable("IBERDIR", Dir);
 		}
 

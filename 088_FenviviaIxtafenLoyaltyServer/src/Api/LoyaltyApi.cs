@@ -31,6 +31,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         private const string METHOD_LOOKUP = "TxLookup";
         private const string METHOD_GET_CONFIGURATION = "TxGetStoreConfiguration";
         private const string METHOD_TRANSFER = "TxTransfer";
+        private const string METHOD_TRANSFER_CREDIT = "TxTransferCredit";
         private const string METHOD_APPLY_COUPON = "TxApplyCoupon";
         private const string METHOD_RESET_COUPON = "TxResetCoupon";
         private const string METHOD_GET_CARD_OPEN_ASSIGNMENTS = "TxGetCardOpenAssignments";
@@ -690,6 +691,15 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
             var postParams = CreatePostOptions(request, METHOD_DYNAMIC_COMP_GET_CONFIG, transId.ToString());
             var queryResponse = PostQueryAckLocked(postParams, transId.ToString());
             return ((PropertyBagImpl)queryResponse).ToObject<TxGetDynamicCompConfigResult>();
+        }
+
+        public TxTransferCreditResponse TxTransferCredit(Guid transactionId, TxTransferCreditRequest request)
+        {
+            var txid = transactionId.ToString();
+            var postParams = CreatePostOptions(request, METHOD_TRANSFER_CREDIT, txid);
+            var queryResponse = PostQueryAckLocked(postParams, txid);
+            CheckForErrors(queryResponse);
+            return ((PropertyBagImpl)queryResponse).ToObject<TxTransferCreditResponse>();
         }
 
         public void TxTransfer(Guid transactionId, TxTransferRequest request)
