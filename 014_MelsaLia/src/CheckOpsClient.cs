@@ -24,7 +24,7 @@ namespace MelsaLia
         {
             get
             {
-                return "ZALLENIXConnect/CheckOps";
+                return "ATGConnect/CheckOps";
             }
         }
 

@@ -24,7 +24,7 @@ namespace MelsaLia
         /// Members pass only the part of the path after this prefix, such as "/ClockIn", so
         /// renaming an endpoint on the server means changing that string here.
         /// </summary>
-        private const string _uriPrefix = "ZALLENIXConnect/EmployeeOps";
+        private const string _uriPrefix = "ATGConnect/EmployeeOps";
         #endregion
 
         #region Construction

@@ -233,7 +233,7 @@ namespace MelsaLia
 		#region REST Overrides
 		public override String ServerUriPrefix
 		{
-			get { return "ZALLENIXConnect/AlohaEntities"; }
+			get { return "ATGConnect/AlohaEntities"; }
 		}
 		
 		public override String UriPrefix

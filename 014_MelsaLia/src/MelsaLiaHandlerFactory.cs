@@ -18,7 +18,7 @@ namespace MelsaLia
         {
             get
             {
-                return "ZALLENIXConnect/AlohaEntities";
+                return "ATGConnect/AlohaEntities";
             }
         }
 

@@ -11,13 +11,13 @@ namespace MelsaLia
 {
     /// <summary>
     /// Client proxy for one order queue on the server. Its members read live server values under
-    /// "ZALLENIXConnect/QueueOps" and keep nothing between calls.
+    /// "ATGConnect/QueueOps" and keep nothing between calls.
     /// </summary>
     internal partial class QueueOpsClient : ZallenixConnectOpsClientBase, IQueueOps
     {
         #region Properties
         public override string ServerUriPrefix { get { return _uriPrefix; } }
-        private const string _uriPrefix = "ZALLENIXConnect/QueueOps";
+        private const string _uriPrefix = "ATGConnect/QueueOps";
         #endregion
 
         #region Construction

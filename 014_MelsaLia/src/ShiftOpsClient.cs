@@ -6,13 +6,13 @@ namespace MelsaLia
 {
     /// <summary>
     /// Client proxy for one shift on the server. Each property is a separate request to
-    /// "ZALLENIXConnect/ShiftOps", and nothing is cached here.
+    /// "ATGConnect/ShiftOps", and nothing is cached here.
     /// </summary>
     internal class ShiftOpsClient : ZallenixConnectOpsClientBase, IShiftOps
     {
         #region Properties
         public override string ServerUriPrefix { get { return _uriPrefix; } }
-        private const string _uriPrefix = "ZALLENIXConnect/ShiftOps";
+        private const string _uriPrefix = "ATGConnect/ShiftOps";
         #endregion
 
         #region Construction

@@ -17,7 +17,7 @@ namespace MelsaLia
         /// <summary>
         /// The relative paths below each begin with "/" and name an endpoint under this prefix.
         /// </summary>
-        public override string ServerUriPrefix { get { return "ZALLENIXConnect/TableOps"; } }
+        public override string ServerUriPrefix { get { return "ATGConnect/TableOps"; } }
         #endregion
 
         #region constructor

@@ -22,7 +22,7 @@ namespace MelsaLia
     /// </summary>
     partial class TerminalOpsClient: ZallenixConnectOpsClientBase, ITerminalOps   // not public
     {
-        public override string ServerUriPrefix { get { return "ZALLENIXConnect/TerminalOps"; } }
+        public override string ServerUriPrefix { get { return "ATGConnect/TerminalOps"; } }
 
         public TerminalOpsClient (
               MelsaLiaHandler parent

@@ -85,7 +85,7 @@ namespace MelsaLia
       {
          get
          {
-            return "ZALLENIXConnect/AlohaOrder";
+            return "ATGConnect/AlohaOrder";
          }
       }
 

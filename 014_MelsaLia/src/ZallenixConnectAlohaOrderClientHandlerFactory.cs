@@ -18,7 +18,7 @@ namespace MelsaLia
       {
          get
          {
-            return "ZALLENIXConnect/AlohaOrder";
+            return "ATGConnect/AlohaOrder";
          }
       }
 

@@ -27,7 +27,7 @@ namespace CyreRo
         {
             get
             {
-                return "CyreRo";
+                return "TalleNoFreqIntegrationClient";
             }
         }
 

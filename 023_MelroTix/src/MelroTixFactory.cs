@@ -12,7 +12,7 @@ namespace MelroTix
 	{
 		public override string ServerUriPrefix
 		{
-			get { return "ZallenixEnterpriseLoyalty"; }
+			get { return "AtgEnterpriseLoyalty"; }
 		}
 
 		protected override RESTRouterHandlerClient GetClient(HttpProducerFactoryBase producerFactory, string handlerId)

@@ -40,17 +40,17 @@ namespace MelroTix
 
 		public override string UriPrefix
 		{
-			get { return "IxtaRo"; }
+			get { return "AtgEnterpriseLoyaltyClient"; }
 		}
 
 		public override string ServerUriPrefix
 		{
-			get { return "ZallenixEnterpriseLoyalty"; }
+			get { return "AtgEnterpriseLoyalty"; }
 		}
 
 		/// <summary>
 		/// For example, with a handler id of "h1", BuildUri("GetReport") gives
-		/// "/ZallenixEnterpriseLoyalty/h1/GetReport".
+		/// "/AtgEnterpriseLoyalty/h1/GetReport".
 		/// </summary>
 		private string BuildUri(string endPoint)
 		{

@@ -28,7 +28,7 @@ namespace BriraLix
         /// whether it is still talking to the same handler object.
         /// </summary>
         private readonly Guid m_ping = Guid.NewGuid();
-        public override string UriPrefix { get { return "BriraLix"; } }
+        public override string UriPrefix { get { return "ZallenixGenericIntegrationClient"; } }
         public override string ServerUriPrefix { get { return "ZallenixGenericIntegration"; } }
         /// <summary>
         /// Starting with an empty delegate lets raising the event skip a null check even before

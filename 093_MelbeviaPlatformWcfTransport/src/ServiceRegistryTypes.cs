@@ -52,4 +52,22 @@ namespace Melbevia.Platform.WcfTransport
 		IList<ServiceAssemblyConfig> Assemblies { get; }
 		void RegisterAssemblies(IRegistry registry);
 	}
+
+	/// <summary>
+	/// A class in a service assembly that lists the service assemblies to register
+	/// (found by ServiceAssemblyManagerConfigurator).
+	/// </summary>
+	public interface IServiceAssemblyConfiguration
+	{
+		IEnumerable<ServiceAssemblyConfig> GetAssemblies();
+	}
+
+	/// <summary>
+	/// A registry that hosts services and answers which of them it supports.
+	/// </summary>
+	public interface IServiceRegistry
+	{
+		SupportedService GetSupportedService(string fullServiceName);
+		IList<SupportedService> GetSupportedServices();
+	}
 }

@@ -43,7 +43,7 @@ namespace Melbevia.Platform.WcfTransport.Server
             _log.Info("Registering services on {0}", _serviceUri);
 
             // Find all of the exposed service behaviors
-            Configuration c = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            System.Configuration.Configuration c = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             // The names in the configuration file's serviceBehaviors section are collected once
             // here. For a duplicate name, the first entry wins.
             if (c != null)

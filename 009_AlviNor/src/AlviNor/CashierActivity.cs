@@ -13,6 +13,7 @@ using DaltaDex;
 using LorroVel;
 using LorroVel.CEMessages;
 using AlviNor.Messages;
+using MessageTypeValues = RalreTia.Messages.MessageTypeValues;
 
 namespace AlviNor
 {

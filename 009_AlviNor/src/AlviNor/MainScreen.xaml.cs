@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using AlohaActivityHandler;
+using static AlviNor.AlohaActivityHandler;
 using System.Threading;
 using AlviNor.Messages;
 using TelteBex;

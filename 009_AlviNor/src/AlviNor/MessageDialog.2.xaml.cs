@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using AlohaActivityHandler;
+using static AlviNor.AlohaActivityHandler;
 
 namespace AlviNor
 {

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 
 using TelteBex;
+using SybeDorCommon;
 
 namespace LorroVel
 {

@@ -10,6 +10,9 @@ namespace TelteBex
     /// </summary>
     public static class Utils
     {
+        /// <summary>True when the PayPal server setting is "Sandbox" (the PayPal setup tool logs its API traffic only then).</summary>
+        public static bool Sandbox { get { AtgSetting s = AtgSettings.Instance.GetSettingByKey("ZallenixPayPal"); return s != null && s.GetStringValue("Server") == "Sandbox"; } }
+
         /// <summary>
         /// An Aloha check id holds the terminal in the bits above 20 and the check number in the low
         /// bits. The printed id is terminal * 10000 + check number.

@@ -88,8 +88,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
     {
     }
 
-    public class TxReportRequest : TxAssignmentRequest
+    public class TxReportRequest : TxRequest
     {
+        public string cardNumber { get; set; }
+        public DateTime dateOfBusiness { get; set; }
     }
 
     public class TxTransferRequest : TxRequest
@@ -107,49 +109,70 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
     {
     }
 
-    public class TxGetOpenAssignmentsRequest : TxAssignmentRequest
+    /// <summary>
+    /// A request about a card rather than an assignment.
+    /// </summary>
+    public abstract class TxCardRequest : TxRequest
+    {
+        public string cardNumber { get; set; }
+    }
+
+    public class TxGetOpenAssignmentsRequest : TxCardRequest
     {
     }
 
-    public class TxGetMemberProfileRequest : TxAssignmentRequest
+    public class TxGetMemberProfileRequest : TxCardRequest
     {
     }
 
-    public class TxAddMemberProfileRequest : TxAssignmentRequest
+    public class TxAddMemberProfileRequest : TxCardRequest
     {
     }
 
-    public class TxAdjustCreditRequest : TxAssignmentRequest
+    public class TxAdjustCreditRequest : TxCardRequest
     {
     }
 
-    public class TxGetBonusPlanStandingsRequest : TxAssignmentRequest
+    public class TxGetBonusPlanStandingsRequest : TxCardRequest
     {
         public bool availableItemsReturn { get; set; }
         public bool purchasedItemsReturn { get; set; }
     }
 
-    public class TxApplyCouponRequest : TxAssignmentRequest
+    public class TxApplyCouponRequest : TxRequest
     {
         public string messageFlag { get; set; }
+        public bool queued { get; set; }
+        public CouponInfo coupon { get; set; }
+
+        public TxApplyCouponRequest()
+        {
+            coupon = new CouponInfo();
+        }
     }
 
-    public class TxResetCouponRequest : TxAssignmentRequest
+    public class TxResetCouponRequest : TxRequest
     {
         public string messageFlag { get; set; }
+        public bool queued { get; set; }
+        public List<CouponInfo> coupons { get; set; }
+
+        public TxResetCouponRequest()
+        {
+            coupons = new List<CouponInfo>();
+        }
     }
 
-    public class TxProcessDynamicCompRedemptionRequest : TxAssignmentRequest
+    public class TxProcessDynamicCompRedemptionRequest : TxCardRequest
     {
     }
 
-    public class TxProcessDynamicCompDepositRequest : TxAssignmentRequest
+    public class TxProcessDynamicCompDepositRequest : TxCardRequest
     {
     }
 
-    public class TxDynamicCompBalanceRequest : TxRequest
+    public class TxDynamicCompBalanceRequest : TxCardRequest
     {
-        public string cardNumber { get; set; }
     }
 
     public class TxGetDynamicCompConfigRequest : TxRequest
@@ -196,6 +219,29 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         public bool splitPrimary { get; set; }
     }
 
+    /// <summary>
+    /// A coupon presented on a check, with the items it is for.
+    /// </summary>
+    public class CouponInfo
+    {
+        public string cardNumber { get; set; }
+        public int checkID { get; set; }
+        public DateTime dateOfBusiness { get; set; }
+        public int employeeID { get; set; }
+        public DateTime timeStamp { get; set; }
+        public List<CouponItem> itemIDs { get; set; }
+
+        public CouponInfo()
+        {
+            itemIDs = new List<CouponItem>();
+        }
+    }
+
+    public class CouponItem
+    {
+        public int itemID { get; set; }
+    }
+
     public class RejectedReward
     {
         public long hstRewardProgramID { get; set; }
@@ -229,6 +275,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         public string reportText { get; set; }
         public List<RewardDetails> rewards { get; set; }
         public List<BonusPlanStanding> bonusPlanStandings { get; set; }
+        public WSMemberProfile profile { get; set; }
 
         public TxAssignResponse()
         {
@@ -253,6 +300,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
     public class TxGetOpenAssignmentsResponse
     {
         public string cardNumber { get; set; }
+        public string reportText { get; set; }
         public List<OpenAssignment> openAssignments { get; set; }
 
         public TxGetOpenAssignmentsResponse()
@@ -261,16 +309,22 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         }
     }
 
+    /// <summary>
+    /// An assignment the server still holds open for a card; status is a LoyaltyStatus value
+    /// (1 opened, 2 pending, 3 accepted, ...).
+    /// </summary>
     public class OpenAssignment
     {
         public int assignmentIndex { get; set; }
         public int checkNumber { get; set; }
         public DateTime dateOfBusiness { get; set; }
+        public int status { get; set; }
+        public int storeId { get; set; }
+        public DateTime assignmentTime { get; set; }
     }
 
-    public class TxGetMemberProfileResponse
+    public class TxGetMemberProfileResponse : TxAssignResponse
     {
-        public string cardNumber { get; set; }
     }
 
     public class TxAddMemberProfileResponse
@@ -337,6 +391,67 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
     #endregion
 
     #region Response parts
+
+    /// <summary>
+    /// The member's profile as the server keeps it.
+    /// </summary>
+    public class WSMemberProfile
+    {
+        public bool profileExists { get; set; }
+        public int memberAccountId { get; set; }
+        public string firstName { get; set; }
+        public string lastName { get; set; }
+        public string company { get; set; }
+        public string address1 { get; set; }
+        public string address2 { get; set; }
+        public string city { get; set; }
+        public string stateProvince { get; set; }
+        public string postalCode { get; set; }
+        public string phoneNumber { get; set; }
+        public string otherPhoneNumber { get; set; }
+        public string emailAddress { get; set; }
+        public string driversLicense { get; set; }
+        public WSVanityDate dateOfBirth { get; set; }
+        public WSVanityDate anniversaryDate { get; set; }
+        public string companyDefined1 { get; set; }
+        public string companyDefined2 { get; set; }
+        public string companyDefined3 { get; set; }
+        public string companyDefined4 { get; set; }
+        public string companyDefined5 { get; set; }
+        public string companyDefined6 { get; set; }
+        public string companyDefined7 { get; set; }
+        public string companyDefined8 { get; set; }
+        public string companyDefined9 { get; set; }
+        public string companyDefined10 { get; set; }
+        public string companyDefined11 { get; set; }
+        public string companyDefined12 { get; set; }
+        public string companyDefined13 { get; set; }
+        public string companyDefined14 { get; set; }
+        public string companyDefined15 { get; set; }
+        public string companyDefined16 { get; set; }
+        public string companyDefined17 { get; set; }
+        public string companyDefined18 { get; set; }
+        public string companyDefined19 { get; set; }
+        public string companyDefined20 { get; set; }
+        public string companyDefined21 { get; set; }
+        public string companyDefined22 { get; set; }
+        public string companyDefined23 { get; set; }
+        public string companyDefined24 { get; set; }
+        public string companyDefined25 { get; set; }
+        public string companyDefined26 { get; set; }
+        public string companyDefined27 { get; set; }
+        public string companyDefined28 { get; set; }
+        public string companyDefined29 { get; set; }
+        public string companyDefined30 { get; set; }
+    }
+
+    /// <summary>
+    /// A member's date (birthday, anniversary) as text, which may leave out the year.
+    /// </summary>
+    public class WSVanityDate
+    {
+        public string date { get; set; }
+    }
 
     /// <summary>
     /// One reward offered on an assignment.

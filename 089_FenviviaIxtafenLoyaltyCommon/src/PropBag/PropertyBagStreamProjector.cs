@@ -127,7 +127,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     break;
 
                 case PropertyBag.DT_DOUBLE:
-                    m_out.writeDouble((double)(value));
+                    // PropertyBagSerializer sends decimal properties under this code too.
+                    m_out.writeDouble(Convert.ToDouble(value));
                     break;
 
                 case PropertyBag.DT_CURRENCY:

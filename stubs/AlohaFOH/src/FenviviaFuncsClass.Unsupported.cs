@@ -56,16 +56,6 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("AuthorizeOverrideMgr");
         }
 
-        void IFenviviaFuncs.BeginGetCheck(int TermId, int CheckId)
-        {
-            throw FohState.NotSupported("BeginGetCheck");
-        }
-
-        void IFenviviaFuncs.BeginGetTable(int TermId, int TableNum, string TableNameAsBSTR)
-        {
-            throw FohState.NotSupported("BeginGetTable");
-        }
-
         void IFenviviaFuncs.ChangePassword(int TermId, string Password, int bIsMagcard, int bClearOtherEmpsWithSameMagcard)
         {
             throw FohState.NotSupported("ChangePassword");
@@ -129,16 +119,6 @@ namespace AlohaFOHLib
         void IFenviviaFuncs.EndBreak(int TermId)
         {
             throw FohState.NotSupported("EndBreak");
-        }
-
-        void IFenviviaFuncs.EndGetCheck(int TermId)
-        {
-            throw FohState.NotSupported("EndGetCheck");
-        }
-
-        void IFenviviaFuncs.EndGetTable(int TermId)
-        {
-            throw FohState.NotSupported("EndGetTable");
         }
 
         int IFenviviaFuncs.EnterItem(int CheckId, int ItemNum, double Price)
@@ -319,11 +299,6 @@ namespace AlohaFOHLib
         int IFenviviaFuncs.AddTableSavedCard(int TermId, int QueueId, string trackInfoForTableName, int NumGuests)
         {
             throw FohState.NotSupported("AddTableSavedCard");
-        }
-
-        int IFenviviaFuncs.ApplyPaymentEx(int TermId, int CheckId, int TenderId, double amount, double Tip, string CardId, string ExpDate, string TrackInfo, string AuthCode, string startDate, string securityCode, string chipPinReaderId, string AVS, string validationCode, uint cvvPresenceIndicator)
-        {
-            throw FohState.NotSupported("ApplyPaymentEx");
         }
 
         int IFenviviaFuncs.ApplyPaymentSavedCard(int TermId, int CheckId, int TenderId, double amount, double Tip)

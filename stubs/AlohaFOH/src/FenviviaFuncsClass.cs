@@ -175,6 +175,12 @@ namespace AlohaFOHLib
             return FohState.ApplyPayment(TermId, CheckId, TenderId, amount, Tip);
         }
 
+        public int ApplyPaymentEx(int TermId, int CheckId, int TenderId, double amount, double Tip, string CardId, string ExpDate, string TrackInfo, string AuthCode, string startDate, string securityCode, string chipPinReaderId, string AVS, string validationCode, uint cvvPresenceIndicator)
+        {
+            FohState.Trace("ApplyPaymentEx", TermId, CheckId, TenderId, amount, Tip);
+            return FohState.ApplyPayment(TermId, CheckId, TenderId, amount, Tip);
+        }
+
         public int ApplyCashPayment(int TermId, int CheckId, double amount)
         {
             FohState.Trace("ApplyCashPayment", TermId, CheckId, amount);
@@ -274,6 +280,44 @@ namespace AlohaFOHLib
                 check = FohState.Check(CheckId);
             if (FohState.PrintRequested != null)
                 FohState.PrintRequested(check);
+        }
+
+        public void BeginGetCheck(int TermId, int CheckId)
+        {
+            FohState.Trace("BeginGetCheck", TermId, CheckId);
+            lock (FohState.Lock)
+            {
+                FohCheck check = FohState.OpenCheck(CheckId);
+                FohTerminal term = FohState.Terminal(TermId);
+                term.TableId = check.TableId;
+                term.CheckId = check.Id;
+            }
+        }
+
+        public void EndGetCheck(int TermId)
+        {
+            FohState.Trace("EndGetCheck", TermId);
+            FohState.Terminal(TermId).CheckId = 0;
+        }
+
+        public void BeginGetTable(int TermId, int TableNum, string TableNameAsBSTR)
+        {
+            FohState.Trace("BeginGetTable", TermId, TableNum, TableNameAsBSTR);
+            lock (FohState.Lock)
+            {
+                FohTable table = FohState.Tables.FirstOrDefault(t => !t.Closed && (TableNum != 0 ? t.TableDefId == TableNum : t.Name == TableNameAsBSTR));
+                if (table == null)
+                    throw FohState.Error(FohState.ErrTableNotFound);
+                FohState.Terminal(TermId).TableId = table.Id;
+            }
+        }
+
+        public void EndGetTable(int TermId)
+        {
+            FohState.Trace("EndGetTable", TermId);
+            FohTerminal term = FohState.Terminal(TermId);
+            term.TableId = 0;
+            term.CheckId = 0;
         }
 
         public void ResetTerminal(int TermId)

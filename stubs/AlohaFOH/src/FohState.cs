@@ -141,6 +141,7 @@ namespace AlohaFOHLib
         public const int ErrInvalidOrderMode = 35;
         public const int ErrInvalidEntry = 37;
         public const int ErrItemIsNotOpenItem = 42;
+        public const int ErrTableNotFound = 49;
         public const int ErrTableInUse = 50;
         public const int ErrNoEntriesSelected = 72;
         public const int ErrInvalidCompType = 74;

@@ -5,7 +5,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using TelteBex;
-using AlviNor.Core;
+using RalreTia.Messages;
 
 namespace AlviNor.Messages
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using TelteBex;
+using RalreTia.Messages;
 
 
 namespace AlviNor.Messages
