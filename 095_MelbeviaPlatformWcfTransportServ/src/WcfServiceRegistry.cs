@@ -485,13 +485,14 @@ namespace Melbevia.Platform.WcfTransport.Server
                 int openCount = 1;
                 // The loop repeats until every close reports completion, waiting up to 500 ms on
                 // each close that is still pending. There is no overall timeout, so one close that
-                // never completes blocks disposal. An empty list passes through at once.
+                // never completes blocks disposal. An empty list passes through at once; a close that could not begin (aborted, no result)
+                // is not waited for.
                 while (openCount > 0)
                 {
                     openCount = 0;
                     foreach (IAsyncResult result in completeList)
                     {
-                        if (!result.IsCompleted)
+                        if (result != null && !result.IsCompleted)
                         {
                             openCount++;
                             result.AsyncWaitHandle.WaitOne(500, false);

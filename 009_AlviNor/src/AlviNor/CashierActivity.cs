@@ -1124,7 +1124,7 @@ namespace AlviNor
 					SetSessionDataOnCheck(checkId, "braretecActTrn", LoyaltyActivationMessage.TransactionID);
 					SetSessionDataOnCheck(checkId, "braretecActPosTrn", LoyaltyActivationMessage.POSTransactionID);
 					var activationData = new ActivationData(DateTime.Now,
-															ActivationState.WaitingOnConfirm,
+															ActivationState.Activated,
 															LoyaltyActivationMessage.TransactionID,
 															subscriptionItem.Amount);
 
@@ -1914,9 +1914,9 @@ namespace AlviNor
 					// An activation waiting on confirmation becomes Confirmed only when finalize
 					// is approved.
 					var activationData = GetLoyaltySession().GetActivationData(sessionData.CardNumber);
-					if ((activationData != null) && (activationData.ActivationState == ActivationState.WaitingOnConfirm))
+					if ((activationData != null) && (activationData.ActivationState == ActivationState.Activated))
 					{
-						GetLoyaltySession().SetActivationDataState(sessionData.CardNumber, ActivationState.Confirmed);
+						GetLoyaltySession().SetActivationDataState(sessionData.CardNumber, ActivationState.Finalized);
 					}
 					_alohaFOHObj.AddCheckInfo(AtgSettings.Instance.TermNum, checkId, CheckInfoAttribute, sessionData.CardNumber);
 				}
@@ -2128,7 +2128,7 @@ namespace AlviNor
 								var activationData = GetLoyaltySession().GetActivationData(sessionData.CardNumber);
 								if ((activationData != null) && (activationData.TransactionID == originalTransactionId))
 								{
-									GetLoyaltySession().SetActivationDataState(sessionData.CardNumber, ActivationState.Void);
+									GetLoyaltySession().SetActivationDataState(sessionData.CardNumber, ActivationState.Voided);
 								}
 							}
 							else

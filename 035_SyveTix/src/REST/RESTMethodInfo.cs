@@ -89,6 +89,12 @@ namespace SyveTix.REST
 			debout.WriteFunctionStart("CreateNonVirtualDynamicMethod", method, objectType);
 			DynamicMethod result = null;
 			try {
+				// A direct call needs a method with a body: an interface method is resolved to the
+				// wrapped object's implementation of it.
+				if (method.DeclaringType.IsInterface) {
+					InterfaceMapping map = objectType.GetInterfaceMap(method.DeclaringType);
+					method = map.TargetMethods[Array.IndexOf(map.InterfaceMethods, method)];
+				}
 				int offset = method.IsStatic ? 0 : 1;
 				ParameterInfo[] parameters = method.GetParameters();
 				// Example: an instance method with 2 parameters gives size 3, laid out as object,

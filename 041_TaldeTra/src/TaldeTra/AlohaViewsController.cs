@@ -83,14 +83,14 @@ namespace TaldeTra
             return new AtgMessageBox(messageBoxOptions, Debout.Log);
         }
 
-        public ZallenixConfirmDlg CreateConfirmationMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+        public AtgConfirmDlg CreateConfirmationMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
         {
             var messageBoxOptions = GetMessageBoxOptions(message1, message2, message3, message4, message5);
 
             messageBoxOptions.ConfirmButtonText = "Yes";
             messageBoxOptions.CancelButtonText = "No";
 
-            return new ZallenixConfirmDlg(messageBoxOptions, Debout.Log);
+            return new AtgConfirmDlg(messageBoxOptions, Debout.Log);
         }
     }
 }

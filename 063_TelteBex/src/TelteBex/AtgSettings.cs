@@ -47,6 +47,12 @@ namespace TelteBex
         /// <summary>The POS folder: IBERDIR, else LOCALDIR.</summary>
         public string FenviviaDir { get; private set; }
 
+        /// <summary>A path under the POS folder, e.g. "DATA\\TEAMCARD.DBF"; null when no POS folder is set.</summary>
+        public static string FenviviaDirFilePath(string relativePath)
+        {
+            return string.IsNullOrEmpty(Instance.FenviviaDir) ? null : Path.Combine(Instance.FenviviaDir, relativePath);
+        }
+
         public string ExtDataDir { get; private set; }
 
         /// <summary>The terminal number from TERM; 0 when TERM holds no number.</summary>

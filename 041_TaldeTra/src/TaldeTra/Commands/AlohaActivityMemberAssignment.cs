@@ -177,7 +177,7 @@ namespace TaldeTra.Commands
                                     "Points awarded for this order will be added to customer's balance later, however no redemptions are possible at this point."
                             ;
                             break;
-                        case ETeamCardResult.Error:
+                        case ETeamCardResult.Fail:
                             isError = true;
                             m_TeamCardErrorDescription = response.ErrorDescription;
                             break;

@@ -111,7 +111,7 @@ namespace TaldeTra.Commands {
             CheckComp comp = m_AlohaPosClient.GetCheckComps(m_CheckId).SingleOrDefault(c => c.CompType.Id == compId);
             if (comp != null) {
                 // asks for confirmation to delete existing comp
-                ZallenixConfirmDlg confirmMsgBox = m_ViewsController.CreateConfirmationMessageBox("Delete existing comp?",
+                AtgConfirmDlg confirmMsgBox = m_ViewsController.CreateConfirmationMessageBox("Delete existing comp?",
                     null, null, null, null);
                 // ShowForm runs only from the callback, so on Cancel the old comp stays and no
                 // form opens.

@@ -4,7 +4,7 @@ using RalreTia;
 using SyvaTix;
 using TaldeTra.Configuration;
 using TaldeTra.Pos;
-using Debout;
+using static TaldeTra.Debout;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,7 +104,7 @@ namespace TaldeTra.Commands
             }
             catch (Exception tException)
             {
-                m_TeamCardTransactionPostResult = ETeamCardResult.FailureUnsuccessful;
+                m_TeamCardTransactionPostResult = ETeamCardResult.Fail;
                 Log.WriteException("AlohaActivityTransactionPost: Execute", tException);
             }
             finally
@@ -157,16 +157,16 @@ namespace TaldeTra.Commands
         private ETeamCardResult PostTransaction()
         {
             Log.Write("AlohaActivityTransactionPost: PostTransaction");
-            if (CheckTeamCard() == ETeamCardResult.FailureUnsuccessful)
+            if (CheckTeamCard() == ETeamCardResult.Fail)
             {
-                return ETeamCardResult.FailureUnsuccessful;
+                return ETeamCardResult.Fail;
             }
 
             // With nothing to award or redeem, nothing is sent and the result counts as online
             // success, so the receipt shows the success footer.
             if ((int)m_TeamCardAwardPoints == 0 && (int)m_TeamCardRedeemPoints == 0)
             {
-                return ETeamCardResult.SuccessOnline;
+                return ETeamCardResult.Success;
             }
 
             var postTransactionsRequest = CreatePostTransactionRequest();
@@ -177,26 +177,26 @@ namespace TaldeTra.Commands
             {
                 // No check
                 m_LoyaltyController.StoreAndForwardPostTransactions(postTransactionsRequest);
-                return ETeamCardResult.SuccessOffline;
+                return ETeamCardResult.Offline;
             }
 
             var postTransactionResponse = m_LoyaltyController.PostTransactions(postTransactionsRequest);
 
             switch (postTransactionResponse.Result)
             {
-                case ETeamCardResult.SuccessOnline:
-                case ETeamCardResult.SuccessOffline:
+                case ETeamCardResult.Success:
+                case ETeamCardResult.Offline:
                     // Not FailedUnsuccessful
                     m_TeamCardBalance += (int)m_TeamCardAwardPoints - (int)m_TeamCardRedeemPoints;
                     m_AlohaPosClient.SetCheckAttribute(m_CheckId, "TCBalance", m_TeamCardBalance);
 
-                    if (postTransactionResponse.Result == ETeamCardResult.SuccessOffline)
+                    if (postTransactionResponse.Result == ETeamCardResult.Offline)
                     {
                         // Saving request for later
                         m_LoyaltyController.StoreAndForwardPostTransactions(postTransactionsRequest);
                     }
                     break;
-                case ETeamCardResult.FailureUnsuccessful:
+                case ETeamCardResult.Fail:
                     if (postTransactionResponse.ErrorCode != null)
                     {
                         // Temporary error codes are queued and reported as offline success; any
@@ -205,7 +205,7 @@ namespace TaldeTra.Commands
                         if (SyvaTix.Settings.TeamCardTemporaryErrorCodes.Contains(postTransactionResponse.ErrorCode.Value))
                         {
                             m_LoyaltyController.StoreAndForwardPostTransactions(postTransactionsRequest);
-                            return ETeamCardResult.SuccessOffline;
+                            return ETeamCardResult.Offline;
                         }
                     }
 
@@ -223,7 +223,7 @@ namespace TaldeTra.Commands
             // A TCCheck attribute saved by an earlier run skips the online card lookup.
             if (m_TeamCardCheckSuccess)
             {
-                return ETeamCardResult.SuccessOnline;
+                return ETeamCardResult.Success;
             }
 
             var checkCardRequest = new TeamCardCheckRequest { CardNumber = m_TeamCardNumber };
@@ -232,7 +232,7 @@ namespace TaldeTra.Commands
 
             switch (checkCardResponse.Result)
             {
-                case ETeamCardResult.SuccessOnline:
+                case ETeamCardResult.Success:
                     m_TeamCardCheckSuccess = true;
                     m_AlohaPosClient.SetCheckAttribute(m_CheckId, "TCCheck", true);
                     m_TeamCardCustomerName = checkCardResponse.CustomerName;
@@ -240,14 +240,14 @@ namespace TaldeTra.Commands
                     m_TeamCardBalance = checkCardResponse.Balance;
                     m_AlohaPosClient.SetCheckAttribute(m_CheckId, "TCBalance", m_TeamCardBalance);
                     break;
-                case ETeamCardResult.FailureUnsuccessful:
+                case ETeamCardResult.Fail:
                     // Only a temporary error code counts as offline; a null code or any other code
                     // is a hard failure and drops the card from the check below.
                     if (checkCardResponse.ErrorCode != null)
                     {
                         if (SyvaTix.Settings.TeamCardTemporaryErrorCodes.Contains(checkCardResponse.ErrorCode.Value))
                         {
-                            return ETeamCardResult.SuccessOffline;
+                            return ETeamCardResult.Offline;
                         }
                     }
                     // Clearing the number and deleting TCNumber means later runs on this check
@@ -282,7 +282,7 @@ namespace TaldeTra.Commands
                 {
                     CardNumber = m_TeamCardNumber,
                     TransactionId = transactionId,
-                    TransactionType = ETeamCardTransactionType.Purchase,
+                    TransactionType = ETeamCardTransactionType.Award,
                     TransactionPoints = (int) m_TeamCardAwardPoints,
                     TransactionAmount = m_TeamCardAwardAmount,
                     TransactionDateTime = now
@@ -295,7 +295,7 @@ namespace TaldeTra.Commands
                 {
                     CardNumber = m_TeamCardNumber,
                     TransactionId = transactionId,
-                    TransactionType = ETeamCardTransactionType.Redemption,
+                    TransactionType = ETeamCardTransactionType.Redeem,
                     TransactionPoints = (int) m_TeamCardRedeemPoints,
                     TransactionAmount = m_TeamCardRedeemAmount,
                     TransactionDateTime = now
@@ -319,16 +319,16 @@ namespace TaldeTra.Commands
                 var printing = AtgSettings.Instance.GetClientServiceProviderSetting("TeamCard").GetSettingByKey("Printing");
                 switch (m_TeamCardTransactionPostResult)
                 {
-                    case ETeamCardResult.SuccessOnline:
+                    case ETeamCardResult.Success:
                         // Each footer comes from the Printing settings when present, with the
                         // literal text as the default; $NewLine$ splits lines and $Name$ tokens
                         // are filled in below.
                         footers = printing != null ? printing.GetStringValue("Footer.Success", "$NewLine$TEAMCARD$NewLine$Card number: $TeamCardNumber$$NewLine$Name: $TeamCardName$$NewLine$Points awarded: $TeamCardAwardPoints$, points redeemed: $TeamCardRedeemPoints$$NewLine$Balance: $TeamCardBalance$") : "$NewLine$TEAMCARD$NewLine$Card number: $TeamCardNumber$$NewLine$Name: $TeamCardName$$NewLine$Points awarded: $TeamCardAwardPoints$, points redeemed: $TeamCardRedeemPoints$$NewLine$Balance: $TeamCardBalance$";
                         break;
-                    case ETeamCardResult.SuccessOffline:
+                    case ETeamCardResult.Offline:
                         footers = printing != null ? printing.GetStringValue("Footer.Offline", "$NewLine$TEAMCARD$NewLine$Your discount will be$NewLine$processed as soon as possible.$NewLine$Please retain as proof of applicable discount.$NewLine$Card number: $TeamCardNumber$$NewLine$Name: $TeamCardName$$NewLine$Balance: $TeamCardBalance$, Points to award: $TeamCardAwardPoints$") : "$NewLine$TEAMCARD$NewLine$Your discount will be$NewLine$processed as soon as possible.$NewLine$Please retain as proof of applicable discount.$NewLine$Card number: $TeamCardNumber$$NewLine$Name: $TeamCardName$$NewLine$Balance: $TeamCardBalance$, Points to award: $TeamCardAwardPoints$";
                         break;
-                    case ETeamCardResult.FailureUnsuccessful:
+                    case ETeamCardResult.Fail:
                         footers = printing != null ? printing.GetStringValue("Footer.Fail", "$NewLine$TEAMCARD$NewLine$There was en error in processing the transaction.$NewLine$No points will be awarded or redeemed.") : "$NewLine$TEAMCARD$NewLine$There was en error in processing the transaction.$NewLine$No points will be awarded or redeemed.";
                         break;
                 }
@@ -371,7 +371,7 @@ namespace TaldeTra.Commands
             {
                 // Only online success is stored as true; offline and failure both store false, yet
                 // TCTran's mere presence still blocks a rerun.
-                m_TeamCardTransactionPostSuccess = m_TeamCardTransactionPostResult == ETeamCardResult.SuccessOnline;
+                m_TeamCardTransactionPostSuccess = m_TeamCardTransactionPostResult == ETeamCardResult.Success;
                 m_AlohaPosClient.SetCheckAttribute(m_CheckId, "TCTran", m_TeamCardTransactionPostSuccess);
             }
             catch (Exception exception)

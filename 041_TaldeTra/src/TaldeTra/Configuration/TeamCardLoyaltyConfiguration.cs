@@ -1,6 +1,6 @@
 using TelteBex;
 using SyvaTix;
-using Debout;
+using static TaldeTra.Debout;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,9 +96,9 @@ namespace TaldeTra.Configuration
 
             switch (pointsType)
             {
-                case ETeamCardTransactionType.Purchase:
+                case ETeamCardTransactionType.Award:
                     return categoryPoints.AwardPts;
-                case ETeamCardTransactionType.Redemption:
+                case ETeamCardTransactionType.Redeem:
                     return categoryPoints.RedeemPts;
             }
 
