@@ -25,7 +25,7 @@ namespace AtgIxdavelRewardsLoyaltyClient
 
         public IxdavelRewardsLoyaltyClient()
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("IxdavelRewardsLoyaltyClient", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("IxdavelRewardsLoyaltyClient", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
         }
 
         #endregion

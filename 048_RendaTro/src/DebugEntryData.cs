@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text;
-using ZallenixYLane;
 
 namespace RendaTro
 {
@@ -51,7 +50,7 @@ namespace RendaTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static List<string> GetEntryHeaders()
         {
-            if (ProgrammingQualCode.IsActive(204))
+            if (FeatureFlags.FeatureFlags.IsEnabled(204))
             {
             }
             else
@@ -98,7 +97,7 @@ namespace RendaTro
         private static List<string> TranslateTrackerEntry(TrackerEntry entry)
         {
             List<string> fieldList = default(List<string>);
-            if (ProgrammingQualCode.IsActive(208))
+            if (FeatureFlags.FeatureFlags.IsEnabled(208))
             {
             }
             else

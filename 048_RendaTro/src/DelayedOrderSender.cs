@@ -27,7 +27,7 @@ namespace RendaTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTimedEvent(object s, ElapsedEventArgs e)
         {
-            if (ProgrammingQualCode.IsActive(0xE0))
+            if (FeatureFlags.FeatureFlags.IsEnabled(0xE0))
             {
                 lock (m_WaitingOrders)
                 {

@@ -4,13 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using Zallenix.Data;
-using Zallenix.Commands;
-using Zallenix.Commands.Protocol;
 using TelteBex;
-using Zallenix.Ylane;
-using Zallenix.Data.Log;
-using Zallenix.Protocol;
 
 namespace RendaTro
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Collections.Generic;
-using Zallenix.Data.Log;
 using TelteBex;
 
 namespace RendaTro

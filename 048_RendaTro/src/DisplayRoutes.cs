@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using TelteBex;
-using TelteBex.Config;
+using DisplayBoards = TelteBex.Config.DisplayBoards;
 using AtgConnect;
 
 namespace RendaTro
@@ -67,7 +67,7 @@ namespace RendaTro
         private static readonly IDictionary<int, string> _DisplayNames;
         private static readonly IDictionary<string, int> _NamesToIds;
 
-        internal static AtgOrderPointServerHandler RestServerHandler;
+        internal static ZallenixOrderPointServerHandler RestServerHandler;
 
         private SafeClient _Client;
 
@@ -107,6 +107,12 @@ namespace RendaTro
 
         public DisplayRoutes()
         {
+        }
+
+        public DisplayRoutes(ZallenixOrderPointServerHandler restServerHandler, ILogWriter debout)
+        {
+            RestServerHandler = restServerHandler;
+            Debout = debout;
         }
 
         /// <summary>

@@ -35,6 +35,30 @@ namespace RendaTro
 
         #region Constructor
 
+        /// <summary>
+        /// The display board of each check-in summary comes from the settings of each board:
+        /// RendaTros.CheckInSummary.{id} and RendaTros.CheckInSummary2..4.{id}.
+        /// </summary>
+        public MobileOrderHandler(ILogWriter logger, int mosDatabusPort)
+        {
+            m_Logger = logger;
+            m_MosDatabusPort = mosDatabusPort;
+            m_ReferenceIds = new System.Collections.Generic.Dictionary<int, bool>();
+            m_DisplayBoards = new System.Collections.Generic.Dictionary<string, int>();
+            foreach (var board in AtgSettings.Instance.GetDisplayBoards())
+            {
+                int id;
+                for (int n = 1; n <= 4 && int.TryParse(board.DisplayId, out id); n++)
+                {
+                    string summary = AtgSettings.Instance.GetStringValue(string.Format("RendaTros.CheckInSummary{0}.{1}", n == 1 ? "" : n.ToString(), id), string.Empty);
+                    if (summary.Length > 0)
+                    {
+                        m_DisplayBoards[summary] = id;
+                    }
+                }
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetDiscoveryPort(AtgSettings instance)
         {
@@ -203,7 +227,7 @@ namespace RendaTro
         private void ReceiveOrderCheckedIn(ATODatabusMessage atoMessage)
         {
 
-            if (ProgrammingQualCode.IsActive(216))
+            if (FeatureFlags.FeatureFlags.IsEnabled(216))
             {
                 return;
             }

@@ -105,6 +105,13 @@ namespace RendaTro
         /// </summary>
         internal static ILogWriter Debout { get { return _debout; } set { _debout = value;} }
 
+        public OrderPointClient(ZallenixOrderPointServerHandler restServerHandler, string hostAddress, ILogWriter debout)
+        {
+            RestServerHandler = restServerHandler;
+            HostAddress = hostAddress;
+            Debout = debout;
+        }
+
 
         public string HostAddress { get; private set; }
         

@@ -1,6 +1,5 @@
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
-using ClassLibraryCommon;
 using System.Collections.Concurrent;
 using Amib.Threading;
 

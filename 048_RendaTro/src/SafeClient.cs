@@ -6,7 +6,7 @@ namespace RendaTro
     /// <summary>
     /// Safe client class that wraps a normal client, overrides disconnect.
     /// </summary>
-    class SafeClient : TelteBex.IClient
+    class SafeClient : IClient
     {
         /// <summary>
         /// Every IClient member passes straight through to this client. Only Close behaves

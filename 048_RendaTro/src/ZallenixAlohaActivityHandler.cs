@@ -102,6 +102,17 @@ namespace RendaTro {
             catch (Exception) { }
         }
 
+        /// <summary>
+        /// The POS creates the handler: it starts the OrderPoint REST server and makes the file
+        /// server lookup for YLane images and the online order handler that InitializationComplete
+        /// starts.
+        /// </summary>
+        public ZallenixAlohaActivityHandler() {
+            StartRestServer();
+            redundancyClient = new RedundancyClientApp();
+            m_mobileHandler = new MobileOrderHandler(s_ClassLogger.ProvidePrefixWriter("MobileOrders"), MobileOrderHandler.GetDiscoveryPort(AtgSettings.Instance));
+        }
+
         public string GetLicInfo() {
             return "LICENSE_INFO_PLACEHOLDER";
         }

@@ -1,7 +1,7 @@
 using System;
 
 using Aloha.Platform.Serialization;
-using Aloha.Platform.Serialization.V2;
+// (was using Aloha.Platform.Serialization.V2: no part declares it and nothing here is taken from it; the serialization attributes are Aloha.Platform.Serialization's, 003)
 
 using DataContractV3 = System.Runtime.Serialization.DataContractAttribute;
 using DataMemberV3   = System.Runtime.Serialization.DataMemberAttribute;

@@ -4,7 +4,7 @@ namespace GuestManagerCommon
 
 	using System.ServiceModel;
 	using Melbevia.Platform.WcfTransport;
-	using Melbevia.Platform.Wcf.Common;
+	// (was using Melbevia.Platform.Wcf.Common: no part declares it and nothing here is taken from it)
 	#endregion
 
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 using Aloha.Platform.Serialization;
-using Aloha.Platform.Serialization.V2;
+// (was using Aloha.Platform.Serialization.V2: no part declares it and nothing here is taken from it; the serialization attributes are Aloha.Platform.Serialization's, 003)
 
 
 namespace GuestManagerCommon

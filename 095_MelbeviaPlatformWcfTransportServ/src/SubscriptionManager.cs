@@ -245,10 +245,12 @@ namespace Melbevia.Platform.WcfTransport.Server
             {
                 Log.Debug("Clearing all subscriptions");
 
-                foreach (SubscriptionsByClient subscriptionsByInterface in _subscriptions.Values)
+                // Both levels are copied: closing a channel fires Closing, whose handler removes
+                // entries and looks the channel's runtime type up, which adds a collection for that
+                // type where the runtime type is not the callback interface (under Mono it is a
+                // generated class).
+                foreach (SubscriptionsByClient subscriptionsByInterface in new List<SubscriptionsByClient>(_subscriptions.Values))
                 {
-                    // Copy first: closing each channel fires Closing, which removes entries from
-                    // this same dictionary during the loop.
                     List<CallbackInfo> subscribersCopy = new List<CallbackInfo>(subscriptionsByInterface.Values);
 
                     foreach (CallbackInfo subscriberInfo in subscribersCopy)

@@ -2,7 +2,6 @@ using Melbevia.Platform.Collections;
 using Melbevia.Platform.DataAccess;
 using Melbevia.Platform.Localization;
 using Melbevia.Platform.Runtime;
-using Melbevia.Platform.Text;
 
 namespace Melbevia.Platform.WpfShell
 {

@@ -87,7 +87,7 @@ namespace AlviNor
             {
                 if (_atgFuncs == null)
                 {
-                    _atgFuncs = AlohaFOHFactory.GetAtgObjects();
+                    _atgFuncs = AlohaFOHFactory.GetZallenixObjects();
                 }
                 Debout.Write(LogSeverityLevel.Flow, "AlohaFOHObject created SybeDorAlohaBusinessObjects COM object");
             }
@@ -1135,7 +1135,7 @@ namespace AlviNor
         {
             try
             {
-                SybeDorFenviviaHelper fenviviaHelper = AlohaFOHFactory.GetAtgFenviviaHelper();
+                SybeDorFenviviaHelper fenviviaHelper = AlohaFOHFactory.GetZallenixFenviviaHelper();
                 if (fenviviaHelper != null)
                 {
                     fenviviaHelper.ResetLogoutTimer(termId);

@@ -25,7 +25,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Activities
         #region Constructors
 
         public AssignmentActivity(PosController posController, LoyaltyController loyaltyController, ViewController viewController, IMagCardInterceptor cardInterceptor, IMagCardHelper cardValidator)
-            : base(WelvitraWriter.ProvideLogWriter("AssignmentActivity", "WELVITRA.AtgIxdavelRewardsLoyaltyClient"), posController, loyaltyController, viewController, cardInterceptor, cardValidator)
+            : base(DeboutWriter.ProvideLogWriter("AssignmentActivity", "WELVITRA.AtgIxdavelRewardsLoyaltyClient"), posController, loyaltyController, viewController, cardInterceptor, cardValidator)
         {
             // The check id is captured once; a check change closes the form so it cannot be used
             // against another check.

@@ -19,7 +19,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Activities
         #region Constructors
 
         public UnassignmentActivity(int checkId, PosController posController, LoyaltyController loyaltyController, ViewController viewController, IMagCardInterceptor cardInterceptor, IMagCardHelper cardValidator)
-            : base(WelvitraWriter.ProvideLogWriter("UnassignmentActivity", "WELVITRA.AtgIxdavelRewardsLoyaltyClient"), posController, loyaltyController, viewController, cardInterceptor, cardValidator)
+            : base(DeboutWriter.ProvideLogWriter("UnassignmentActivity", "WELVITRA.AtgIxdavelRewardsLoyaltyClient"), posController, loyaltyController, viewController, cardInterceptor, cardValidator)
         {
             m_CheckId = checkId;
         }

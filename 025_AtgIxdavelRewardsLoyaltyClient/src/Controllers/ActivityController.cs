@@ -27,7 +27,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
 
         public ActivityController(PosController posController, LoyaltyController loyaltyController, ViewController viewsController)
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("ActivityController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("ActivityController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
             m_LogWriter.WriteFunctionStart("Initilize");
 
             m_PosController = posController;

@@ -19,7 +19,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
 
         public CardValidator()
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("CardValidator", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("CardValidator", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
             m_LogWriter.Write("Initilize");
         }
 

@@ -24,7 +24,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
 
         public LoyaltyController()
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("LoyaltyController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("LoyaltyController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
             m_LogWriter.WriteFunctionStart("Initilize");
 
             Initialize();

@@ -23,7 +23,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
 
         public PrintController(PosController posController)
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("PrintController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("PrintController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
             m_LogWriter.WriteFunctionStart("Initilize");
 
             m_PosController = posController;

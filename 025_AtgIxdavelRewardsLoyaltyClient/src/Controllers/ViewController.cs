@@ -28,7 +28,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
 
         public ViewController()
         {
-            m_LogWriter = WelvitraWriter.ProvideLogWriter("ViewController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
+            m_LogWriter = DeboutWriter.ProvideLogWriter("ViewController", "WELVITRA.AtgIxdavelRewardsLoyaltyClient");
             m_LogWriter.Write("Initilize");
         }
 

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using TelteBex;
+using Path = System.IO.Path;
 
 namespace ObdaTia
 {

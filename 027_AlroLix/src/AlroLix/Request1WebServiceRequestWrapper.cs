@@ -30,9 +30,9 @@ namespace AlroLix
         /// <returns>webService 回應訊息</returns>
         public override WebServiceResponse GetResponse(WebReference.PosServices posServices)
         {
-            // The message is passed as stored, without a cast. The call waits for the service's
-            // typed reply, and any failure in it propagates to the caller.
-            WebReference.ResMsg01 DestResMessage = posServices.RequestService01(this.Message);
+            // The cast throws if Message holds any type other than ReqMsg01. The call waits for the
+            // service's typed reply, and any failure in it propagates to the caller.
+            WebReference.ResMsg01 DestResMessage = posServices.RequestService01((WebReference.ReqMsg01)this.Message);
             //判斷成功條件
             ServiceCallResult CallResult = this.WebServiceCallDefinition.IsSuccessCode(DestResMessage.ResHdr.ResCd);
             // The reply is kept even when its result code is not a success code, so callers must

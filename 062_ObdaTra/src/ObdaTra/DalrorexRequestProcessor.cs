@@ -42,7 +42,7 @@ namespace ObdaTra
         {
             if(self == null )
             {
-                SybeDorCommon.SybeDorPlugInLicenseCallback callback = DalrorexPlugin.DalrorexCbManager.Instance.GetLicenseCallback();
+                SybeDorCommon.SybeDorPlugInLicenseCallback callback = ZallenixLoyaltyLicense.LicenseObject;
 
                 if( (null != callback && callback.IsLicenseActive() == false) 
                     || TelteBex.LicenseUtils.Contains( callback.GetFeatures(), "velranex") )
@@ -85,7 +85,7 @@ namespace ObdaTra
         /// <summary>
         ///This method gets player info corresponding to a player's first and last name. 
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult GetPlayerInfoByName(string playerFirstName, 
+        public DaltaDex.ZallenixLoyaltyResult GetPlayerInfoByName(string playerFirstName, 
             string playerLastName, out System.Collections.Generic.IList<DalrorexCustomer> customer)
         {
             string msg = string.Format("GetPlayerInfoByName called with firstName={0}, lastName={1}",playerFirstName,playerLastName);
@@ -98,15 +98,15 @@ namespace ObdaTra
             // The lookup never returns null, so an empty list is the only not-found signal. The
             // out list is still handed back when it is empty.
             if (customer.Count < 1)
-                return new DaltaDex.AtgLoyaltyResult(-1, "Customer info couldn't be found.", true, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Customer info couldn't be found.", true, TransactionType.Unknown);
 
-            return new AtgLoyaltyResult();
+            return new ZallenixLoyaltyResult();
         }
 
         /// <summary>
         ///This method gets player info corresponding to an Account number. 
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult GetPlayerInfoByAcct(string account, 
+        public DaltaDex.ZallenixLoyaltyResult GetPlayerInfoByAcct(string account, 
             out DaltaDex.DalrorexCustomer customer)
         {
             string msg = string.Format("GetPlayerInfoByAcct called with cardNumber={0}", account);
@@ -124,15 +124,15 @@ namespace ObdaTra
             if (customers.Count > 0)
                 customer = customers[0];
             else
-                return new DaltaDex.AtgLoyaltyResult(-1, "Customer info couldn't be found.", true, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Customer info couldn't be found.", true, TransactionType.Unknown);
             
-            return new AtgLoyaltyResult();
+            return new ZallenixLoyaltyResult();
         }
 
          /// <summary>
         ///This method gets confirmation tran Authorized Amount corresponding to an Confirmation Number. 
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult GetAuthorizedAmount(string tranID, out DaltaDex.DalrorexCustomer customer)
+        public DaltaDex.ZallenixLoyaltyResult GetAuthorizedAmount(string tranID, out DaltaDex.DalrorexCustomer customer)
         {
           
             try
@@ -189,11 +189,11 @@ namespace ObdaTra
                             }
                         }
                     }
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
                 }
                 else
                 {
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Transaction info couldn't be found.", true, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Transaction info couldn't be found.", true, TransactionType.Unknown);
                 }
             }
             catch(Exception  e)
@@ -201,7 +201,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("GetAuthorizedAmount", e);
             }
             customer = null;
-            return new DaltaDex.AtgLoyaltyResult(-1, "Transaction info couldn't be found.", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Transaction info couldn't be found.", true, TransactionType.Unknown);
             
         }
          /// <summary>
@@ -378,7 +378,7 @@ namespace ObdaTra
         /// <summary>
         /// This method redeem the Point Prize for the given item and accountId
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult RedeemPointPrize(int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult RedeemPointPrize(int checkId, string cardNumber)
         {
             try
             {
@@ -390,7 +390,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPointPrize couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Point prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Point prize", false, TransactionType.Unknown);
                 }
 
                 string empId = this.DalrorexAuthorizingEmp;
@@ -419,7 +419,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPointPrize retVal == {0}", retVal);
                 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -428,7 +428,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPointPrize :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Point prize", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Point prize", true, TransactionType.Unknown);
         }
         /// <summary>
         /// A null section yields null instead of throwing, so the chained lookups in
@@ -618,7 +618,7 @@ namespace ObdaTra
         /// <summary>
         /// This method Authorize the Comp Prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult AuthorizeCompPrize(int termId, int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult AuthorizeCompPrize(int termId, int checkId, string cardNumber)
         {
             try
             {
@@ -630,7 +630,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("AuthorizeCompPrize couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Comp prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", false, TransactionType.Unknown);
                 }
 
                 AtgSetting velranexClient = this.GetVelranexClient();
@@ -640,7 +640,7 @@ namespace ObdaTra
                 // guards RedeemCompsPos, RedeemPromosPos and RedeemPromos2Pos.
                 if(string.IsNullOrEmpty(outlet))
                 {
-                     return new DaltaDex.AtgLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
+                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
                 }
                 
                 string authEmp = this.DalrorexAuthorizingEmp;
@@ -666,7 +666,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos retVal == {0}", retVal);
 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -675,14 +675,14 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in AuthorizeCompPrize :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
         }
 
 
         /// <summary>
         /// This method Redeem the Comp prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult RedeemCompsPos(int termId, int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult RedeemCompsPos(int termId, int checkId, string cardNumber)
         {
             try
             {
@@ -694,13 +694,13 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem RedeemCompsPos prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem RedeemCompsPos prize", false, TransactionType.Unknown);
                 }
 
                 string outlet = GetTerminalOutlet(termId);
                 if (string.IsNullOrEmpty(outlet))
                 {
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
                 }
 
                 DateTime start = DateTime.Now;
@@ -724,7 +724,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemCompsPos", start);                
 
                 if (retVal)
-                    return new AtgLoyaltyResult(0, "RedeemCompsPos succeeded", false, TransactionType.Unknown);
+                    return new ZallenixLoyaltyResult(0, "RedeemCompsPos succeeded", false, TransactionType.Unknown);
 
 
             }
@@ -733,13 +733,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemCompsPos :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method Redeem the Promo prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult RedeemPromosPos(int termId, int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult RedeemPromosPos(int termId, int checkId, string cardNumber)
         {
             try
             {
@@ -751,14 +751,14 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromosPos couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
 
                 string outlet = GetTerminalOutlet(termId);
                 if (string.IsNullOrEmpty(outlet))
                 {
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
                 }     
 
                 DateTime start = DateTime.Now;
@@ -780,7 +780,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromosPos retVal == {0}", retVal);
 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -789,7 +789,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromosPos :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
         }
 
         /// <summary>
@@ -797,7 +797,7 @@ namespace ObdaTra
         /// This method should send over TermId so that if the outlet is not configured for the TermId
         /// use the hard coded value from the cfg file. 
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult RedeemPromos2Pos(int termId, int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult RedeemPromos2Pos(int termId, int checkId, string cardNumber)
         {
             try
             {
@@ -809,14 +809,14 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromos2Pos couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
 
                 string outlet = GetTerminalOutlet(termId);
                 if (string.IsNullOrEmpty(outlet))
                 {
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Outlet is invalid", true, TransactionType.Unknown);
                 }     
 
                 DateTime start = DateTime.Now;
@@ -838,7 +838,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromos2Pos retVal == {0}", retVal);
 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -847,13 +847,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromos2Pos :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method Settle the Comp prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult SettleComp(int checkId, string cardNumber, string transactionId)
+        public DaltaDex.ZallenixLoyaltyResult SettleComp(int checkId, string cardNumber, string transactionId)
         {
             try
             {
@@ -865,7 +865,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleComp couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
 
@@ -898,7 +898,7 @@ namespace ObdaTra
                 // Any non-negative return counts as success, including 0; only a negative value
                 // fails. SettlePromo and SettlePromo2 apply the same rule.
                 if (retVal >= 0)
-                    return new AtgLoyaltyResult(0, "SettleComp success", false, TransactionType.Unknown);
+                    return new ZallenixLoyaltyResult(0, "SettleComp success", false, TransactionType.Unknown);
 
 
             }
@@ -907,17 +907,17 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettleComp:", e);
                 // This is the only settle method whose failure message carries the exception's
                 // stack trace.
-                return new DaltaDex.AtgLoyaltyResult(-1, "Exception in SettleComp -> " + e.StackTrace, true, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Exception in SettleComp -> " + e.StackTrace, true, TransactionType.Unknown);
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem SettleComp", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem SettleComp", true, TransactionType.Unknown);
         }
 
 
         /// <summary>
         /// This method Settle the Promo prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult SettlePromo(int checkId, string cardNumber, string transactionId)
+        public DaltaDex.ZallenixLoyaltyResult SettlePromo(int checkId, string cardNumber, string transactionId)
         {
             try
             {
@@ -929,7 +929,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem SettlePromo ", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem SettlePromo ", false, TransactionType.Unknown);
                 }
 
 
@@ -956,7 +956,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo retVal == {0}", retVal);
 
                 if (retVal >= 0)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -965,13 +965,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettlePromo :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method Settle the Promo2 prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult SettlePromo2(int checkId, string cardNumber, string transactionId)
+        public DaltaDex.ZallenixLoyaltyResult SettlePromo2(int checkId, string cardNumber, string transactionId)
         {
             try
             {
@@ -983,7 +983,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo2 couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem SettlePromo2 ", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem SettlePromo2 ", false, TransactionType.Unknown);
                 }
 
 
@@ -1011,7 +1011,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo2 retVal == {0}", retVal);
 
                 if (retVal >= 0)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -1020,13 +1020,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettlePromo2 :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method VoidAwardSettlement prize for the given item and accountId for the amount
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult VoidAwardSettlement(int checkId, string cardNumber, string transactionId)
+        public DaltaDex.ZallenixLoyaltyResult VoidAwardSettlement(int checkId, string cardNumber, string transactionId)
         {
             try
             {
@@ -1038,7 +1038,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("VoidAwardSettlement couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not credit Voucher prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not credit Voucher prize", false, TransactionType.Unknown);
                 }
 
 
@@ -1067,7 +1067,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("VoidAwardSettlement retVal == {0}", retVal);
 
                 if (retVal)
-                    return new AtgLoyaltyResult(0, "VoidAwardSettlement succeeded", false, TransactionType.Unknown);
+                    return new ZallenixLoyaltyResult(0, "VoidAwardSettlement succeeded", false, TransactionType.Unknown);
                 
             }
             catch (Exception e)
@@ -1075,13 +1075,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in VoidAwardSettlement :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "VoidAwardSettlement failed", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "VoidAwardSettlement failed", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method redeem the Promo Price for the given item and accountId
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult RedeemPromoPrice(int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult RedeemPromoPrice(int checkId, string cardNumber)
         {
             try
             {
@@ -1093,7 +1093,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromoPrice couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
                 string empId = this.DalrorexAuthorizingEmp;
@@ -1125,7 +1125,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromoPrize retVal == {0}", retVal);
 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
 
 
             }
@@ -1134,13 +1134,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromoPrize :", e);
             }
 
-            return new AtgLoyaltyResult(-1, "Could not redeem Promo prize", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method refund the Point Prize for the given item and accountId
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult CreditPoints(int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult CreditPoints(int checkId, string cardNumber)
         {
             try
             {
@@ -1152,7 +1152,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundPointPrize couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Point prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Point prize", false, TransactionType.Unknown);
                 }
 
                 string empId = this.DalrorexAuthorizingEmp;
@@ -1182,9 +1182,9 @@ namespace ObdaTra
                 // A negative code from either interface is passed back unchanged as the result
                 // code.
                 if (retCode >= 0)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
                 else
-                    return new AtgLoyaltyResult(retCode, "Error from CreditPoints", true, TransactionType.Unknown);
+                    return new ZallenixLoyaltyResult(retCode, "Error from CreditPoints", true, TransactionType.Unknown);
 
 
             }
@@ -1193,14 +1193,14 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundPointPrize", e);
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Point prize", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Point prize", true, TransactionType.Unknown);
         }
 
 
         /// <summary>
         /// This method refund the comp Prize for the given item and accountId
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult CreditComps(int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult CreditComps(int checkId, string cardNumber)
         {
             try
             {
@@ -1212,7 +1212,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundCompPrize couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Comp prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Comp prize", false, TransactionType.Unknown);
                 }
 
                 
@@ -1239,7 +1239,7 @@ namespace ObdaTra
                 
 
                     if (responsePlayer.responseType == DalrorexWS.ResponseType.None)
-                        return new AtgLoyaltyResult();
+                        return new ZallenixLoyaltyResult();
                 }
                 else
                 {
@@ -1255,7 +1255,7 @@ namespace ObdaTra
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditComps response.responseType == {0}", responsePlayer.responseType);
 
                     if (responsePlayer.responseType == DalrorexWSOldInterface.ResponseType.None)
-                        return new AtgLoyaltyResult();
+                        return new ZallenixLoyaltyResult();
                 }
             }
             catch (Exception e)
@@ -1263,13 +1263,13 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundCompPrize :", e);
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Comp prize", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Comp prize", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method refund the Promo Price for the given item and accountId
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult CreditPromo(int checkId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult CreditPromo(int checkId, string cardNumber)
         {
             try
             {
@@ -1281,7 +1281,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundPromoPrice couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Promo prize", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Promo prize", false, TransactionType.Unknown);
                 }
 
                 string empId = this.DalrorexAuthorizingEmp;
@@ -1319,7 +1319,7 @@ namespace ObdaTra
                     // Whichever call ran above, success is judged only by the response type being
                     // None.
                     if (responsePlayer.responseType == DalrorexWS.ResponseType.None)
-                        return new AtgLoyaltyResult();
+                        return new ZallenixLoyaltyResult();
                 }
                 else
                 {
@@ -1348,7 +1348,7 @@ namespace ObdaTra
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditPromo response.responseType == {0}", responsePlayer.responseType);
 
                     if (responsePlayer.responseType == DalrorexWSOldInterface.ResponseType.None)
-                        return new AtgLoyaltyResult();
+                        return new ZallenixLoyaltyResult();
                 }
             }
             catch (Exception e)
@@ -1356,7 +1356,7 @@ namespace ObdaTra
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundPromoPrice", e);
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not refund Promo prize", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Promo prize", true, TransactionType.Unknown);
         }
 
 		public void TestDalrorexWebServices()
@@ -1366,7 +1366,7 @@ namespace ObdaTra
 		/// <summary>
         /// This method Redeem the Free parking for the given item and accountId
         /// </summary>
-		public DaltaDex.AtgLoyaltyResult RedeemFreeParking(string playerAccount, string outlet)
+		public DaltaDex.ZallenixLoyaltyResult RedeemFreeParking(string playerAccount, string outlet)
         {
             int status = -1;
             try
@@ -1419,27 +1419,27 @@ namespace ObdaTra
                 }
 
                 if (retVal)
-                    return new AtgLoyaltyResult();
+                    return new ZallenixLoyaltyResult();
             }
             catch (Exception e)
             {
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemFreeParking :", e);
             }
 
-            return new AtgLoyaltyResult(status, "Could not RedeemFreeParking", true, TransactionType.Unknown);
+            return new ZallenixLoyaltyResult(status, "Could not RedeemFreeParking", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This method Get Open Awards from Dalrorex for an Account
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult GetOpenAwardsbyList(string Acct, out System.Collections.Generic.List<Award> listOfAwards)
+        public DaltaDex.ZallenixLoyaltyResult GetOpenAwardsbyList(string Acct, out System.Collections.Generic.List<Award> listOfAwards)
         {
             listOfAwards = new System.Collections.Generic.List<Award>();
             // Open awards are only available on the newer interface. The old one returns -1 with
             // an empty list.
             if (!this.IsOneCardInterface)
             {
-                return new DaltaDex.AtgLoyaltyResult(-1, "Could not get OpenAwardsbyList", true, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not get OpenAwardsbyList", true, TransactionType.Unknown);
             }
 
             try
@@ -1469,7 +1469,7 @@ namespace ObdaTra
                 }
 
                 LogFile.WriteAt(LogFile.FileNames.Misc).Write("DalrorexRequestProcessor: total amount of all OpenAwards = {0}", total);
-                return new DaltaDex.AtgLoyaltyResult();
+                return new DaltaDex.ZallenixLoyaltyResult();
 
             }
             catch (Exception e)
@@ -1480,13 +1480,13 @@ namespace ObdaTra
                 listOfAwards = new System.Collections.Generic.List<Award>();
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not get OpenAwardsbyList", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not get OpenAwardsbyList", true, TransactionType.Unknown);
         }
 
         /// <summary>
         /// This methods Settle Award with Dalrorex
         /// </summary>
-        public DaltaDex.AtgLoyaltyResult SettleAward(int checkId, DaltaDex.DalrorexCustomer customer)
+        public DaltaDex.ZallenixLoyaltyResult SettleAward(int checkId, DaltaDex.DalrorexCustomer customer)
         {
             LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward checkId {0} accountID == {1} ", checkId, customer.CardNumber);
             DaltaDex.DalrorexTransactionData data = this.GetTransactionData(checkId, customer.CardNumber);
@@ -1498,7 +1498,7 @@ namespace ObdaTra
             // returns -1.
             if (!this.IsOneCardInterface)
             {
-                return new DaltaDex.AtgLoyaltyResult(-1, "Could not apply SettleAward", true, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not apply SettleAward", true, TransactionType.Unknown);
             }
             
             try
@@ -1506,7 +1506,7 @@ namespace ObdaTra
                 if (data == null)
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward couldn't find the transaction");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
                 }
                 DalrorexWS.PlayerResponse responsePlayer;
 
@@ -1516,7 +1516,7 @@ namespace ObdaTra
                 if (String.IsNullOrEmpty(customer.TransactionNumber))
                 {
                     LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAwathe transactionID is empty");
-                    return new DaltaDex.AtgLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
                 }
 
                 decimal retVal = 0;
@@ -1533,14 +1533,14 @@ namespace ObdaTra
                 // decimal return value, which is only logged. The third argument is true whenever
                 // the response type is anything other than None.
                 bool hasPendingAward  = (responsePlayer.responseType != DalrorexWS.ResponseType.None);
-                return new DaltaDex.AtgLoyaltyResult(responsePlayer.responseNo, responsePlayer.responseMessage,hasPendingAward, TransactionType.Unknown);
+                return new DaltaDex.ZallenixLoyaltyResult(responsePlayer.responseNo, responsePlayer.responseMessage,hasPendingAward, TransactionType.Unknown);
             }
             catch (Exception e)
             {
                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.SettleAward", e);
             }
 
-            return new DaltaDex.AtgLoyaltyResult(-1, "Could not apply SettleAward", true, TransactionType.Unknown);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not apply SettleAward", true, TransactionType.Unknown);
         }
         #endregion
     }

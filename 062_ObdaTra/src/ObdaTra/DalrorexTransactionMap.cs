@@ -56,7 +56,7 @@ namespace ObdaTra
          // When the license test fails, null is returned and a later call tests again.
          if( _instaceBallyTransaction == null )
          {
-            SybeDorCommon.SybeDorPlugInLicenseCallback iLicense = TelteBex.LicenseUtils.GetLicenseCallback();
+            SybeDorCommon.SybeDorPlugInLicenseCallback iLicense = ZallenixLoyaltyLicense.LicenseObject;
             // && binds before ||, so this creates the instance when a license callback exists and
             // is inactive, or when its features contain "bally".
             if (iLicense != null && !iLicense.IsLicenseActive() ||

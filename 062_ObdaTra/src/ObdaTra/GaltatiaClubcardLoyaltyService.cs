@@ -159,7 +159,7 @@ namespace ObdaTra
         }
     }
 
-    [ZallenixRemoteSingleton("ObdaTra.GaltatiaClubcardLoyaltyService.rem", "AtgGaltatiaClubcardLoyalty")]
+    [ZallenixRemoteSingleton("ObdaTra.GaltatiaClubcardLoyaltyService.rem", "ZallenixGaltatiaClubcardLoyalty")]
     public partial class GaltatiaClubcardLoyaltyServiceProxy : MarshalByRefObject, IGaltatiaClubcardLoyaltyService, SybeDorServiceBase
     {
         private static IGaltatiaClubcardLoyaltyService instance;

@@ -15,7 +15,7 @@ using Log = TelteBex.Log;
 
 namespace ObdaTra
 {
-    [ZallenixRemoteSingletonAttribute("DaltaDex.ILoyaltyRequestProcessor.rem", "AtgBraretecLoyalty, AtgFenriMexLoyalty, AtgGenericLoyalty")]
+    [ZallenixRemoteSingletonAttribute("DaltaDex.ILoyaltyRequestProcessor.rem", "ZallenixBraretecLoyalty, ZallenixFenriMexLoyalty, ZallenixGenericLoyalty")]
     public class LoyaltyRequestProcessor : MarshalByRefObject, ILoyaltyRequestProcessor, SybeDorServiceBase, IDisposable
     {
         #region Fields
@@ -66,7 +66,7 @@ namespace ObdaTra
             // && binds tighter than ||. The singleton is returned when a callback reports an
             // inactive license, or when the features contain "braretec" or "fenrimex". In every
             // other case the result is null.
-            SybeDorPlugInLicenseCallback licenseCallback = ApplicationInfo.LicenseCallback();
+            SybeDorPlugInLicenseCallback licenseCallback = ZallenixLoyaltyLicense.LicenseObject;
 
             // Feature to hint loading. Any License is good...
             if (licenseCallback != null && !licenseCallback.IsLicenseActive() || LicenseUtils.Contains(licenseCallback.GetFeatures(), new string[] { "braretec", "fenrimex" }))

@@ -7,7 +7,7 @@ using SybeDorServiceProxy;
 
 namespace ObdaTra
 {
-	[ZallenixRemoteSingleton("ObdaTra.SmartFuelBohProxy.rem", "AtgSmartFuelLoyalty")]
+	[ZallenixRemoteSingleton("ObdaTra.SmartFuelBohProxy.rem", "ZallenixSmartFuelLoyalty")]
 	public class SmartFuelBohProxy : MarshalByRefObject, ISmartFuelServerProxy, IDisposable
 	{
 		/// <summary>

@@ -8,7 +8,7 @@ namespace ObdaTra
     /// <summary>
     /// Singleton that forwards every call to one TeamCardLoyaltyService.
     /// </summary>
-    [SybeDorServiceProxy.ZallenixRemoteSingletonAttribute("ObdaTra.TeamCardLoyaltyService.rem", "AtgTeamCardLoyalty")]
+    [SybeDorServiceProxy.ZallenixRemoteSingletonAttribute("ObdaTra.TeamCardLoyaltyService.rem", "ZallenixTeamCardLoyalty")]
     public class TeamCardLoyaltyServiceProxy : MarshalByRefObject, ITeamCardLoyaltyService, SybeDorServiceBase
     {
         private static ITeamCardLoyaltyService s_theSingletonInstance;

@@ -125,7 +125,7 @@ namespace eFrequency
             {
                 // create the required data objects
 
-                SybeDorPlugInLicenseCallback sybeDorPlugInLicenseCallback = TelteBexAccess.GetLicenseCallbackFromAssembly();
+                SybeDorPlugInLicenseCallback sybeDorPlugInLicenseCallback = ObdaTra.ZallenixLoyaltyLicense.LicenseObject;
                 if ( ( sybeDorPlugInLicenseCallback != null && !sybeDorPlugInLicenseCallback.IsLicenseActive() )
                     || LicenseUtils.Contains( sybeDorPlugInLicenseCallback.GetFeatures(), "efreq" ) )
                 {

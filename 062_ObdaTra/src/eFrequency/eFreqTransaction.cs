@@ -158,7 +158,7 @@ namespace eFrequency
                     {
                         eFreqActionAbortDelegate delg = delegateElement;
                         // A new result object is built for each subscriber.
-                        DaltaDex.AtgLoyaltyResult result = new AtgLoyaltyResult();
+                        DaltaDex.ZallenixLoyaltyResult result = new ZallenixLoyaltyResult();
                         result.Code = errorCode;
                         result.UserMessage = errorMessage;
                         result.TransactionTypeValue = transType;
@@ -672,7 +672,7 @@ namespace eFrequency
             // result.
             if (m_Instance == null)
             {
-                SybeDorPlugInLicenseCallback lic = AtgPluginLicenseCallbackManager.GetAtgPluginLicenseCallback();
+                SybeDorPlugInLicenseCallback lic = ObdaTra.ZallenixLoyaltyLicense.LicenseObject;
 
                 if ((lic != null && !lic.IsLicenseActive()) || LicenseUtils.Contains(lic.GetFeatures(), "efreq"))
                 {
@@ -861,11 +861,11 @@ namespace eFrequency
         }
 
 
-        public DaltaDex.AtgLoyaltyResult GetMemberProfile(String cardNumber, out LoyaltyMemberProfile memberProfile)
+        public DaltaDex.ZallenixLoyaltyResult GetMemberProfile(String cardNumber, out LoyaltyMemberProfile memberProfile)
         {
             // memberProfile is always non-null on return. When no profile is available it holds a
             // default "Valued Member" profile with ProfileExists false.
-            AtgLoyaltyResult result = new AtgLoyaltyResult(0, "Success", false, TransactionType.Unknown);
+            ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(0, "Success", false, TransactionType.Unknown);
 
             memberProfile = new LoyaltyMemberProfile();
 
@@ -885,7 +885,7 @@ namespace eFrequency
 
                     Trace.Write(LogSeverityLevel.debug, "GetMemberProfile offline");
 
-                    return new AtgLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
+                    return new ZallenixLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
                 }
 
 
@@ -978,7 +978,7 @@ namespace eFrequency
                 memberProfile.ProfileExists = false;
 
                 // An exception also yields the default profile, with code -1.
-                result = new AtgLoyaltyResult(-1, "Web Service exception", false, (TransactionType)(-1));
+                result = new ZallenixLoyaltyResult(-1, "Web Service exception", false, (TransactionType)(-1));
             }
 
             return result;
@@ -987,7 +987,7 @@ namespace eFrequency
 
 
 
-        public DaltaDex.AtgLoyaltyResult GetMemberInfo(String cardNumber, out DaltaDex.MemberInfo memberInfo)
+        public DaltaDex.ZallenixLoyaltyResult GetMemberInfo(String cardNumber, out DaltaDex.MemberInfo memberInfo)
         {
             // The whole method holds m_ThreadSafeLock, including the wait for the web service
             // below. Every Fq* callback that takes the same lock waits until this returns, which
@@ -1003,10 +1003,10 @@ namespace eFrequency
 
                         memberInfo = null;
                         Trace.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo offline, returns null");
-                        return new AtgLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
+                        return new ZallenixLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
                     }
 
-                    DaltaDex.AtgLoyaltyResult result = new AtgLoyaltyResult(0, "Success", false, (TransactionType)(-1));
+                    DaltaDex.ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(0, "Success", false, (TransactionType)(-1));
 
                     memberInfo = TransactionMap.CreateObject().GetMemberInfoFromMap(cardNumber);
                     // A cached entry whose AccountNumber is "0" counts as a miss and is fetched
@@ -1085,7 +1085,7 @@ namespace eFrequency
                     else if (result.Code == -3)
                     {
                         Trace.Write(LogSeverityLevel.debug, "Web service is indicating system failure");
-                        result = new AtgLoyaltyResult(-3, "Web service is indicating system failure", false, (TransactionType)(-1));
+                        result = new ZallenixLoyaltyResult(-3, "Web service is indicating system failure", false, (TransactionType)(-1));
                     }
                     else
                     {
@@ -1099,7 +1099,7 @@ namespace eFrequency
                         }
 
                         Trace.Write(LogSeverityLevel.debug, "T.GetMemberInfo  Web Service Not Responding before timeout");
-                        result = new AtgLoyaltyResult(-1, errMessage, false, (TransactionType)(-1));
+                        result = new ZallenixLoyaltyResult(-1, errMessage, false, (TransactionType)(-1));
                     }
                     Trace.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo returns {0}", result.Message);
                     return result;
@@ -1115,9 +1115,9 @@ namespace eFrequency
         /// <param name="cardNumber"></param>
         /// <param name="checkId"></param>
         /// <returns></returns>
-        public DaltaDex.AtgLoyaltyResult AssignCard(String cardNumber, int checkId)
+        public DaltaDex.ZallenixLoyaltyResult AssignCard(String cardNumber, int checkId)
         {
-            DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+            DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Unknown));
 
             lock (m_AssignmentLock)
             {
@@ -1144,7 +1144,7 @@ namespace eFrequency
                         string Message = "Couldn't find transaction data for Assigning the card :" + cardNumber + ", check:" + Convert.ToString(checkId);
                         Trace.Write(Message);
 
-                        return new AtgLoyaltyResult(-1, Message, false, (TransactionType)(TransactionType.Unknown));
+                        return new ZallenixLoyaltyResult(-1, Message, false, (TransactionType)(TransactionType.Unknown));
                     }
 
                     // An offline transaction goes only through AssignQueued. On success it falls
@@ -1506,11 +1506,11 @@ namespace eFrequency
         /// </summary>
         /// <param name="checkId"></param>
         /// <returns></returns>
-        public DaltaDex.AtgLoyaltyResult CloseCard(int checkId)
+        public DaltaDex.ZallenixLoyaltyResult CloseCard(int checkId)
         {
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
 
                 DaltaDex.eFreqTransactionData transactionData = this.GetTransactionData(checkId);
 
@@ -1519,7 +1519,7 @@ namespace eFrequency
                     string Message = "Couldn't find transaction data for CloseCard for check:" + Convert.ToString(checkId);
                     Trace.Write(Message);
 
-                    return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
                 }
 
                 // The cached member info is removed before FQ_CloseEx runs, even if the close
@@ -1562,15 +1562,15 @@ namespace eFrequency
                 string Message = "Exception in CloseCard for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult DeleteCard(int checkId, DateTime dateOfBusiness, int assignId, string cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult DeleteCard(int checkId, DateTime dateOfBusiness, int assignId, string cardNumber)
         {
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
 
                 Trace.Write("Deleting assignment " + assignId + " for card number=" + cardNumber + ", check=" + checkId + ", date=" + String.Format("{0:MM/dd/yyyy}", dateOfBusiness));
 
@@ -1596,15 +1596,15 @@ namespace eFrequency
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(DaltaDex.TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(DaltaDex.TransactionType.Unknown));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult DeleteCard(int checkId)
+        public DaltaDex.ZallenixLoyaltyResult DeleteCard(int checkId)
         {
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Delete));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Delete));
 
                 DaltaDex.eFreqTransactionData transactionData = this.GetTransactionData(checkId);
 
@@ -1612,7 +1612,7 @@ namespace eFrequency
                 {
                     string Message = "Couldn't find transaction data for DeleteCard for check:" + Convert.ToString(checkId);
                     Trace.Write(Message);
-                    return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                 }
 
                 // A transaction without a card number cannot be deleted and is left in the map.
@@ -1620,7 +1620,7 @@ namespace eFrequency
                 {
                     string Message = "DeleteCard - Couldn't find card number in transaction for check:" + Convert.ToString(checkId);
                     Trace.Write(Message);
-                    return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                 }
 
                 result = DeleteCard(checkId, transactionData.DateOfBusiness, transactionData.AssignmentID, transactionData.CardNumber);
@@ -1647,15 +1647,15 @@ namespace eFrequency
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness)
+        public DaltaDex.ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness)
         {
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
 
                 // Reports share m_AssignmentLock with AssignCard, so a report is not started while
                 // an assignment request is being made.
@@ -1668,7 +1668,7 @@ namespace eFrequency
                         string Message = "LoyaltyX Couldn't find transaction data for ReportEFreqMember for check:" + Convert.ToString(checkId);
                         Trace.Write(Message);
 
-                        return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                        return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                     }
 
                     EFreqDLLWrapper.FQ_Date date = new EFreqDLLWrapper.FQ_Date();
@@ -1709,15 +1709,15 @@ namespace eFrequency
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, String cardNumber)
+        public DaltaDex.ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, String cardNumber)
         {
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
 
                 lock (m_AssignmentLock)
                 {
@@ -1755,17 +1755,17 @@ namespace eFrequency
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult GetClaimId(int checkId, DateTime dateOfBusiness, out string claimId)
+        public DaltaDex.ZallenixLoyaltyResult GetClaimId(int checkId, DateTime dateOfBusiness, out string claimId)
         {
             claimId = string.Empty;
 
             try
             {
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(-1));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(-1));
 
                 EFreqDLLWrapper.FQ_Date date = new EFreqDLLWrapper.FQ_Date();
                 date.year = dateOfBusiness.Year;
@@ -1790,11 +1790,11 @@ namespace eFrequency
                 string Message = "Exception in GetClaimId for check:" + Convert.ToString(checkId);
                 Trace.Write(Message);
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
             }
         }
 
-        public DaltaDex.AtgLoyaltyResult LookUpMember(int lookUpReqId, string lookupValue)
+        public DaltaDex.ZallenixLoyaltyResult LookUpMember(int lookUpReqId, string lookupValue)
         {
             Trace.Write("*** Entering Transaction.LookUpMember ***");
             try
@@ -1803,7 +1803,7 @@ namespace eFrequency
 
                 TransactionMap t = TransactionMap.CreateObject();
 
-                DaltaDex.AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(-1));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(-1));
 
                 // The lookup timeout setting defaults to 20000.
                 int timeout = TelteBex.AtgSettings.Instance.GetClientServiceProviderSetting("eFreq").GetIntValue("MemberLookupTimeout", 20000);
@@ -1834,7 +1834,7 @@ namespace eFrequency
 
                 Trace.Write("*** Leaving Transaction.LookUpMember on Exception ***");
 
-                return new DaltaDex.AtgLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
             }
         }
 
@@ -1868,12 +1868,12 @@ namespace eFrequency
             return true;
         }
 
-        public AtgLoyaltyResult ApplyCoupon(string cardNumber, int checkId)
+        public ZallenixLoyaltyResult ApplyCoupon(string cardNumber, int checkId)
         {
             Trace.WriteFunctionStart("ApplyCoupon",
                 new object[] { cardNumber, checkId });
 
-            AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult();
+            ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult();
 
             try
             {
@@ -1884,7 +1884,7 @@ namespace eFrequency
                     string Message = "Couldn't find transaction data for ApplyCoupon:" + cardNumber + ", check:" + Convert.ToString(checkId);
                     Trace.Write(Message);
 
-                    result = new AtgLoyaltyResult(-1, Message, false, TransactionType.Unknown);
+                    result = new ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
                 else
                 {
@@ -1904,24 +1904,24 @@ namespace eFrequency
 
                     // Only the masked code is returned, with an empty message. The apply-coupon
                     // callbacks only trace and raise no client events.
-                    result = new AtgLoyaltyResult(errorCode & 0xFF00, "", true, (TransactionType)(-1));
+                    result = new ZallenixLoyaltyResult(errorCode & 0xFF00, "", true, (TransactionType)(-1));
                 }
             }
             catch (Exception exc)
             {
                 Trace.WriteException("ApplyCoupon", exc, "ApplyCoupon");
-                result = new AtgLoyaltyResult(exc);
+                result = new ZallenixLoyaltyResult(exc);
             }
 
             return Trace.WriteFunctionReturning("ApplyCoupon", result);
         }
 
-        public AtgLoyaltyResult ResetCoupon(string cardNumber, int checkId)
+        public ZallenixLoyaltyResult ResetCoupon(string cardNumber, int checkId)
         {
             Trace.WriteFunctionStart("ResetCoupon",
                 new object[] { cardNumber, checkId });
 
-            AtgLoyaltyResult result = new DaltaDex.AtgLoyaltyResult();
+            ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult();
 
             try
             {
@@ -1932,7 +1932,7 @@ namespace eFrequency
                     string Message = "Couldn't find transaction data for ResetCoupon:" + cardNumber + ", check:" + Convert.ToString(checkId);
                     Trace.Write(Message);
 
-                    result = new AtgLoyaltyResult(-1, Message, false, TransactionType.Unknown);
+                    result = new ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
                 else
                 {
@@ -1948,13 +1948,13 @@ namespace eFrequency
                     // Exactly one coupon-info entry is passed, to match the count of 1.
                     int errorCode = EFreqDLLWrapper.FQ_ResetCoupons(TransactionMap.efreqDLLPtr, ref ptrCouponInfo, 1);
 
-                    result = new AtgLoyaltyResult(errorCode & 0xFF00, "", true, (TransactionType)(-1));
+                    result = new ZallenixLoyaltyResult(errorCode & 0xFF00, "", true, (TransactionType)(-1));
                 }
             }
             catch (Exception exc)
             {
                 Trace.WriteException("ResetCoupon", exc, "ResetCoupon");
-                result = new AtgLoyaltyResult(exc);
+                result = new ZallenixLoyaltyResult(exc);
             }
 
             return Trace.WriteFunctionReturning("ResetCoupon", result);

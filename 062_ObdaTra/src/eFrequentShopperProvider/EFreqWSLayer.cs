@@ -505,11 +505,11 @@ namespace eFrequentShopperProvider
         /// <param name="cardNumber"></param>
         /// <param name="bonusPlanInfoReturned"></param>
         /// <returns></returns>
-        public DaltaDex.AtgLoyaltyResult GetBonusPlanStandings(string cardNumber, out DaltaDex.BonusPlanInfo[] bonusPlanInfoReturned)
+        public DaltaDex.ZallenixLoyaltyResult GetBonusPlanStandings(string cardNumber, out DaltaDex.BonusPlanInfo[] bonusPlanInfoReturned)
         {
             LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetBonusPlanStandings {0}", cardNumber);
 
-            DaltaDex.AtgLoyaltyResult atgLoyaltyResult = new DaltaDex.AtgLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
+            DaltaDex.ZallenixLoyaltyResult atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
 
             try
             {
@@ -650,7 +650,7 @@ namespace eFrequentShopperProvider
                 else
                 {
                     LoyaltyLogging.LoyaltyLog.GetLogger().Write("Error.getBonusPlanStandings returning {0}:{1}", response.executionStatus, response.executionStatusDescription);
-                    atgLoyaltyResult = new DaltaDex.AtgLoyaltyResult(-1, "Couldn't get Bonus plan details", true, DaltaDex.TransactionType.None);
+                    atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(-1, "Couldn't get Bonus plan details", true, DaltaDex.TransactionType.None);
                     bonusPlanInfoReturned = null;
                 }
             }
@@ -658,7 +658,7 @@ namespace eFrequentShopperProvider
             {
                 // Exceptions from the settings read or the web call are turned into a result
                 // instead of being thrown to the caller.
-                atgLoyaltyResult = new DaltaDex.AtgLoyaltyResult(exception);
+                atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(exception);
                 bonusPlanInfoReturned = null;
             }
             return atgLoyaltyResult;
@@ -671,7 +671,7 @@ namespace eFrequentShopperProvider
         /// <param name="memberInfoResult"></param>
         /// <returns></returns>
         /// 
-        public DaltaDex.AtgLoyaltyResult GetMemberProfile(string cardNumberIn, out GetMemberProfileResult memberInfoResult)
+        public DaltaDex.ZallenixLoyaltyResult GetMemberProfile(string cardNumberIn, out GetMemberProfileResult memberInfoResult)
         {
             // this is to limit output from this routine when info is to come from the magstripe
             if (cardNumberIn != "")
@@ -704,14 +704,14 @@ namespace eFrequentShopperProvider
                         // with a null profile result.
                         if (memberInfoResult.executionStatus == 0 && memberInfoResult.profile != null)
                         {
-                            return new DaltaDex.AtgLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
+                            return new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
                         }
                         // Any status above 1 is mapped to -3 "System Failure".
                         // GetMemberInfoAndBonusPlan checks for that exact code.
                         if (memberInfoResult.executionStatus > 1)
                         {
                             //System failure
-                            return new DaltaDex.AtgLoyaltyResult(-3, "System Failure", true, DaltaDex.TransactionType.None);
+                            return new DaltaDex.ZallenixLoyaltyResult(-3, "System Failure", true, DaltaDex.TransactionType.None);
                         }
                     }
                 }
@@ -728,7 +728,7 @@ namespace eFrequentShopperProvider
             // This overwrites any non-null result from the service, so callers see a null profile
             // whenever the code is not 0.
             memberInfoResult = null;
-            return new DaltaDex.AtgLoyaltyResult(-1, "Couldn't get member info", true, DaltaDex.TransactionType.None);
+            return new DaltaDex.ZallenixLoyaltyResult(-1, "Couldn't get member info", true, DaltaDex.TransactionType.None);
         }
 
         /// <summary>
@@ -737,11 +737,11 @@ namespace eFrequentShopperProvider
         /// <param name="cardNumber"></param>
         /// <param name="memberInfo"></param>
         /// <returns></returns>
-        public DaltaDex.AtgLoyaltyResult GetMemberInfoAndBonusPlan(string cardNumber, out DaltaDex.MemberInfo memberInfo)
+        public DaltaDex.ZallenixLoyaltyResult GetMemberInfoAndBonusPlan(string cardNumber, out DaltaDex.MemberInfo memberInfo)
         {
             LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetMemberInfoAndBonusPlan cardNumber={0}", cardNumber);
 
-            DaltaDex.AtgLoyaltyResult atgLoyaltyResult = new DaltaDex.AtgLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
+            DaltaDex.ZallenixLoyaltyResult atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
 
             try
             {
@@ -793,7 +793,7 @@ namespace eFrequentShopperProvider
                 memberInfo.ProfileExists = memberProfile.profile.profileExists;
 
                 // Fill in bonus Plan Standing specific information
-                DaltaDex.AtgLoyaltyResult res = GetBonusPlanStandings(cardNumber, out memberInfo.BonusPlan);
+                DaltaDex.ZallenixLoyaltyResult res = GetBonusPlanStandings(cardNumber, out memberInfo.BonusPlan);
 
                 // The list counts as unavailable both when it is null, which also covers a
                 // successful call where everything was hidden, and when the code is negative.
@@ -821,7 +821,7 @@ namespace eFrequentShopperProvider
                 LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("GetMemberInfoAndBonusPlan", exception);
                 // error getting message, delete structures.
                 memberInfo = null;
-                return new DaltaDex.AtgLoyaltyResult(-1, "Bonus plan and member profile not available", false, DaltaDex.TransactionType.None);
+                return new DaltaDex.ZallenixLoyaltyResult(-1, "Bonus plan and member profile not available", false, DaltaDex.TransactionType.None);
             }
         }
 

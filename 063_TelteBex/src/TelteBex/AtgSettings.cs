@@ -53,6 +53,13 @@ namespace TelteBex
             return string.IsNullOrEmpty(Instance.FenviviaDir) ? null : Path.Combine(Instance.FenviviaDir, relativePath);
         }
 
+        /// <summary>The folder of the gateway's tools (PayPalSetup.exe, ...): the folder this library is installed in,
+        /// beside the tools that use it.</summary>
+        public static string GetToolsPath()
+        {
+            return Path.GetDirectoryName(typeof(AtgSettings).Assembly.Location);
+        }
+
         public string ExtDataDir { get; private set; }
 
         /// <summary>The terminal number from TERM; 0 when TERM holds no number.</summary>
@@ -63,6 +70,12 @@ namespace TelteBex
 
         /// <summary>The back-office file server from SERVER.</summary>
         public string BohServerName { get; private set; }
+
+        /// <summary>How a sold loyalty card is activated: AtgLoyalty.ActivationSpec (1: at check close; 0, the default: at once).</summary>
+        public int ActivationSpec
+        {
+            get { AtgSetting loyalty = GetSettingByKey("AtgLoyalty"); return loyalty == null ? 0 : loyalty.GetIntValue("ActivationSpec", 0); }
+        }
 
         /// <summary>The SERVER name that the terminal was started with.</summary>
         public string OriginalBohServerName
@@ -98,6 +111,9 @@ namespace TelteBex
 
         /// <summary>The aloha.ini values, one key each; the [section] lines are not kept.</summary>
         public AtgSetting AlohaIniSettings { get; private set; }
+
+        /// <summary>The values of downtime.ini in the POS folder (LastMasterId: the terminal that was master last).</summary>
+        public AtgSetting DowntimeIniSettings { get; private set; }
 
         /// <summary>The date of business, aloha.ini DOB; today when absent.</summary>
         public DateTime DOB
@@ -148,6 +164,22 @@ namespace TelteBex
             return GetClientServiceProviderSetting(name);
         }
 
+        /// <summary>The display boards: the sections under RendaTros that carry a DisplayId, in file order.</summary>
+        public System.Collections.Generic.IList<Config.DisplayBoards.DisplayBoardItem> GetDisplayBoards()
+        {
+            var boards = new System.Collections.Generic.List<Config.DisplayBoards.DisplayBoardItem>();
+            AtgSetting section = GetSettingByKey("RendaTros");
+            foreach (string key in section == null ? new string[0] : section.GetSettingKeys())
+            {
+                AtgSetting board = section.GetSettingByKey(key);
+                if (board.ContainsSettingKey("DisplayId"))
+                {
+                    boards.Add(new Config.DisplayBoards.DisplayBoardItem(board));
+                }
+            }
+            return boards;
+        }
+
         /// <summary>The font of one screen under AtgLoyalty.ClientInterface, or null.</summary>
         public FontItem GetClientInterfaceFont(string name)
         {
@@ -187,6 +219,7 @@ namespace TelteBex
             BohServerName = Environment.GetEnvironmentVariable("SERVER") ?? string.Empty;
 
             AlohaIniSettings = ReadIni(Path.Combine(FenviviaDir, "aloha.ini"));
+            DowntimeIniSettings = ReadIni(Path.Combine(FenviviaDir, "downtime.ini"));
             string dataDir = Path.Combine(FenviviaDir, "DATA");
             if (Directory.Exists(dataDir))
             {

@@ -1,7 +1,7 @@
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Security;
-using GuestManagerCommon.Dto;
+// (was using GuestManagerCommon.Dto: no part declares it and nothing here is taken from it)
 using Melbevia.ConfigService;
 
 namespace GuestManagerCommon.PosInterface

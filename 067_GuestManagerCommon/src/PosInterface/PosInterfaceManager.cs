@@ -1,5 +1,5 @@
 using System.ServiceModel;
-using GuestManagerCommon.Dto;
+// (was using GuestManagerCommon.Dto: no part declares it and nothing here is taken from it)
 using GuestManagerCommon.PosInterface;
 
 namespace GuestManagerCommon.PosInterface

@@ -180,7 +180,9 @@ namespace FancyButton
         {
             Default,
             AutoWrap,
-            DrawForegroundOnEntireButton
+            DrawForegroundOnEntireButton,
+            Always,
+            Centered
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1040,7 +1042,8 @@ namespace FancyButton
             Flat,
             Rounded,
             AlohaRounded,
-            ThreeDee
+            ThreeDee,
+            Rectangle
         }
     }
 }

@@ -68,6 +68,14 @@ namespace RalreTia
             this.LogoFile = logoFile;
         }
 
+        /// <summary>A number pad in the look of the given dialog options.</summary>
+        public NumberPadOptions(string message, AtgDialogOptions dialogOptions)
+            : this(message, dialogOptions.Background, dialogOptions.TextColor, dialogOptions.GradientStart, dialogOptions.GradientEnd, dialogOptions.LogoFile)
+        {
+            this.LabelFont = dialogOptions.LabelFont;
+            this.ButtonStyle = dialogOptions.ButtonStyle;
+        }
+
         public string Message
         {
             get

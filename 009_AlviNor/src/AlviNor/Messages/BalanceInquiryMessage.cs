@@ -34,7 +34,7 @@ namespace AlviNor.Messages
             // This overload returns the serialized text through the out StringBuilder rather than
             // as the return value.
             StringBuilder tempOut;
-            XmlPersist.Serialize(balanceInquiryObj, true, out tempOut);
+            tempOut = new StringBuilder(XmlPersist.Serialize(balanceInquiryObj, true));
 
             // The request body is wrapped in a Response element here, whereas the assign and
             // finalize requests use a Request element.

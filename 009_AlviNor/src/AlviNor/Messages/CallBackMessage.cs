@@ -138,7 +138,7 @@ namespace AlviNor.Messages
         public static string ToRequestXml(FinalizeMessage finalizeMsg)
         {
             StringBuilder tempOut;
-            XmlPersist.Serialize(finalizeMsg, true, out tempOut);
+            tempOut = new StringBuilder(XmlPersist.Serialize(finalizeMsg, true));
 
             string retval = "<Request>" + tempOut.ToString() + "</Request>";
 

@@ -79,7 +79,7 @@ namespace AlviNor.Messages
         public static string ToRequestXml(ProcessMessage processMsgObj)
         {
             StringBuilder requestXmlBuilder;
-            TelteBex.XmlPersist.Serialize(processMsgObj, true, out requestXmlBuilder);
+            requestXmlBuilder = new StringBuilder(TelteBex.XmlPersist.Serialize(processMsgObj, true));
             string xml = "<Request>"
                 + requestXmlBuilder.ToString()
                 + "</Request>";

@@ -2,7 +2,7 @@ using System;
 using System.Linq.Expressions;
 using System.Text;
 using System.Xml.Linq;
-using ZallenixUX;
+using AtgUX;
 
 using Newtonsoft.Json;
 

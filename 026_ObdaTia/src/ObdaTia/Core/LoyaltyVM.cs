@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
-using ZallenixUX;
+using AtgUX;
 
 namespace ObdaTia.Core
 {

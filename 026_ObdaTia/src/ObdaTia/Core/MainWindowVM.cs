@@ -3,7 +3,7 @@ using TelteBex;
 using ObdaTia.LoyaltyProviders.Dalrorex.ViewModel;
 using ObdaTia.LoyaltyProviders.Generic.ViewModel;
 using ObdaTia.LoyaltyProviders.Givex.ViewModel;
-using ZallenixUX;
+using AtgUX;
 
 namespace ObdaTia.Core
 {

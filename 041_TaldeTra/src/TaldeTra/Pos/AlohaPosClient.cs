@@ -272,7 +272,7 @@ namespace TaldeTra.Pos
             return checkOps.GetComps();
         }
         
-        public void DeleteCheckComp(int checkId, CheckComp comp, int employeeId)
+        public void DeleteCheckComp(int checkId, CheckComp comp, int employeeId = 0)
         {
             ICheckOps checkOps = GetCheckOps(checkId);
             

@@ -12,7 +12,7 @@ namespace ObdaTra.Givex
     /// Published as one shared remote object under this URI; every client call reaches the same
     /// instance.
     /// </summary>
-    [ZallenixRemoteSingleton("DaltaDex.GivexLoyaltyRequestProcessor.rem", "AtgGivexLoyalty, AtgGivexMobileCouponing")]
+    [ZallenixRemoteSingleton("DaltaDex.GivexLoyaltyRequestProcessor.rem", "ZallenixGivexLoyalty, ZallenixGivexMobileCouponing")]
     class GivexLoyaltyRequestProcessorRemote : MarshalByRefObject, ILoyaltyRequestProcessor, SybeDorServiceBase, IDisposable
     {
         private delegate T CommandFunc<T>();

@@ -12,7 +12,7 @@ namespace ObdaTra.ICare {
     /// Remoting singleton; InitializeLifetimeService returning null keeps it alive for the life of
     /// the host process.
     /// </summary>
-    [SybeDorServiceProxy.ZallenixRemoteSingleton("ObdaTra.IBribetixICareReqestProcessor.rem", "AtgICareLoyalty")]
+    [SybeDorServiceProxy.ZallenixRemoteSingleton("ObdaTra.IBribetixICareReqestProcessor.rem", "ZallenixICareLoyalty")]
     class SVCRequestProcessor : MarshalByRefObject, DaltaDex.IBribetixICareReqestProcessor {
 
         /// <summary>

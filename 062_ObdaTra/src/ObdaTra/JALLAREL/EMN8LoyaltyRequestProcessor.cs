@@ -11,7 +11,7 @@ using SybeDorServiceProxy;
 
 namespace ObdaTra.JALLAREL
 {
-    [ZallenixRemoteSingleton("DaltaDex.EMN8LoyaltyRequestProcessor.rem", "AtgEMN8Loyalty")]
+    [ZallenixRemoteSingleton("DaltaDex.EMN8LoyaltyRequestProcessor.rem", "ZallenixEMN8Loyalty")]
     public partial class EMN8LoyaltyRequestProcessor : MarshalByRefObject, ILoyaltyRequestProcessor, SybeDorServiceBase, IDisposable
     {
         private string __userName;

@@ -40,7 +40,7 @@ namespace ObdaTra.eFreq
         {
             if (myInstance == null)
             {
-                SybeDorCommon.SybeDorPlugInLicenseCallback myLicense = SybeDorCommon.AtgPlugInLicenseCallbackHelper.AtgPlugInLicenseCallback;
+                SybeDorCommon.SybeDorPlugInLicenseCallback myLicense = ObdaTra.ZallenixLoyaltyLicense.LicenseObject;
                 // An instance is made when there is no license callback, the license is inactive,
                 // or the feature list contains "efreq".
                 if (myLicense == null || !myLicense.IsLicenseActive() || TelteBex.LicenseUtils.Contains(myLicense.GetFeatures(), "efreq"))

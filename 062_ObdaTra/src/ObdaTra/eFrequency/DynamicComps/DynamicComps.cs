@@ -34,7 +34,7 @@ namespace ObdaTra.eFrequency.DynamicComps
             // call repeats the license check until an instance exists.
             if (m_theInstance == null)
             {
-                SybeDorPlugInLicenseCallback licenseCallback = LicenseUtils.getLicenseCallback();
+                SybeDorPlugInLicenseCallback licenseCallback = ZallenixLoyaltyLicense.LicenseObject;
                 if (licenseCallback == null ||
                     licenseCallback.IsLicenseActive() == false ||
                     LicenseUtils.Contains(licenseCallback.GetFeatures(), "DynamicComps") == true)

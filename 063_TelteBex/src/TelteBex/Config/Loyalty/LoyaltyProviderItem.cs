@@ -19,5 +19,11 @@ namespace TelteBex.Config.Loyalty
         {
             get { return setting.GetIntValue("HostPort", 0); }
         }
+
+        /// <summary>The host address (name or IP) of the provider's loyalty server.</summary>
+        public string HostIP
+        {
+            get { return setting.GetStringValue("HostIP", string.Empty); }
+        }
     }
 }

@@ -1,6 +1,6 @@
 namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
 {
-    using ZallenixUX;
+    using AtgUX;
 
     /// <summary>Dalrorex GetPlayerInfo ViewModel Class</summary>
     public class GetPlayerInfoVM : BindableObject

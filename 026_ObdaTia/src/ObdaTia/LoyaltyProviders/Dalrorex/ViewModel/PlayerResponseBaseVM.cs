@@ -1,6 +1,6 @@
 namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
 {
-    using ZallenixUX;
+    using AtgUX;
 
     /// <summary>Dalrorex Player Response View Model Class</summary>
     public abstract class PlayerResponseBaseVM : BindableObject

@@ -1,7 +1,7 @@
 namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
 {
     using System.Linq.Expressions;
-    using ZallenixUX;
+    using AtgUX;
 
     /// <summary>Dalrorex Redeem CompsPos ViewModel Class</summary>
     public class RedeemCompsPosVM : PlayerResponseBaseVM

@@ -1,6 +1,6 @@
 namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
 {
-    using ZallenixUX;
+    using AtgUX;
 
     /// <summary>Dalrorex Redeem Parking ViewModel Class </summary>
     public class RedeemParkingVM : BindableObject

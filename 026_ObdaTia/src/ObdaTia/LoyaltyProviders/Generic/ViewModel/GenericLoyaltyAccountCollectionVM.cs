@@ -1,5 +1,5 @@
 using System;
-using ZallenixUX;
+using AtgUX;
 using ZallenixGenericLoyaltyClient.Messages;
 using System.Collections.Generic;
 using System.Linq;

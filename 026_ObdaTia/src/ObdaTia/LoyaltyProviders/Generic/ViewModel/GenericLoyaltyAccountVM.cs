@@ -1,5 +1,5 @@
 using ZallenixGenericLoyaltyClient.Messages;
-using ZallenixUX;
+using AtgUX;
 
 
 namespace ObdaTia.LoyaltyProviders.Generic.ViewModel

@@ -1,4 +1,4 @@
-using ZallenixUX;
+using AtgUX;
 using System;
 using System.Collections.Generic;
 using System.Linq;

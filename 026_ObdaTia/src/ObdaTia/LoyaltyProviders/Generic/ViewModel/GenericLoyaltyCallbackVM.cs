@@ -2,7 +2,7 @@ namespace ObdaTia.LoyaltyProviders.Generic.ViewModel
 {
     using System.Linq;
     using ZallenixGenericLoyaltyClient.Messages;
-    using ZallenixUX;
+    using AtgUX;
 
     /// <summary>
     /// The ViewModel for the <see cref="GenericLoyaltyCallback"/> model.

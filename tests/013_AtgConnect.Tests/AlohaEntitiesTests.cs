@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using AlohaFOHLib;
+using AtgConnect;
+using Xunit;
+
+namespace AtgConnect.Tests
+{
+    [Collection("POS")]
+    public class AlohaEntitiesTests
+    {
+        private readonly PosFixture m_Pos;
+
+        public AlohaEntitiesTests(PosFixture pos)
+        {
+            m_Pos = pos;
+        }
+
+        private IEmployeeOps LogIn(string password)
+        {
+            IEmployeeOps employee;
+            AtgResult result = m_Pos.Terminal.LogInPassword(password, out employee);
+            Assert.Equal(0, result.Code);
+            return employee;
+        }
+
+        [Fact]
+        public void Catalogue_IsLoadedFromThePos()
+        {
+            Assert.True(m_Pos.Entities.IsReady);
+            Assert.Equal("Ann", m_Pos.Entities.FindEmployee(100).FirstName);
+            Assert.NotNull(m_Pos.Entities.FindItem(1001));
+            Assert.NotNull(m_Pos.Entities.FindOrderMode(1));
+            Assert.Equal(new[] { 1, 2, 3 }, m_Pos.Entities.Tenders.Select(t => t.Id).OrderBy(id => id));
+            Assert.Null(m_Pos.Entities.FindItem(4242));
+        }
+
+        [Fact]
+        public void Terminal_LogsInByPassword_AndRefusesASecondEmployee()
+        {
+            IEmployeeOps employee = LogIn("1234");
+            try
+            {
+                Assert.Equal(100, employee.Data.Id);
+                IEmployeeOps other;
+                Assert.NotEqual(0, m_Pos.Terminal.LogInPassword("2345", out other).Code);
+            }
+            finally
+            {
+                Assert.Equal(0, m_Pos.Terminal.LogOut().Code);
+            }
+            Assert.NotEqual(0, m_Pos.Terminal.LogOut().Code);
+        }
+
+        [Fact]
+        public void Employee_ClocksInAndOut_AClockedInEmployeeStaysIn()
+        {
+            IEmployeeOps employee = LogIn("2345");
+            try
+            {
+                Assert.Equal(0, employee.ClockIn(2).Code);
+                Assert.True(employee.ClockedIn);
+                Assert.Equal(0, employee.ClockIn(2).Code);
+                Assert.True(FohState.IsClockedIn(101));
+                Assert.Equal(0, employee.ClockOut(0).Code);
+                Assert.False(FohState.IsClockedIn(101));
+            }
+            finally
+            {
+                m_Pos.Terminal.LogOut();
+            }
+        }
+
+        [Fact]
+        public void Check_OnATab_IsOrderedPaidAndClosed()
+        {
+            IEmployeeOps employee = LogIn("1234");
+            try
+            {
+                if (!employee.ClockedIn)
+                    Assert.Equal(0, employee.ClockIn(1).Code);
+
+                ITableOps tab;
+                Assert.Equal(0, m_Pos.Terminal.AddTab("Smith", out tab).Code);
+                ICheckOps check;
+                Assert.Equal(0, employee.AddCheck(tab, out check).Code);
+                int entryId;
+                Assert.Equal(0, check.AddItem(m_Pos.Entities.FindItem(1001), out entryId).Code);
+                Assert.Equal(0, check.OrderAllItems(m_Pos.Entities.FindOrderMode(1)).Code);
+                Payment payment;
+                Assert.Equal(0, check.ApplyCashPaymentExact(out payment).Code);
+                Assert.Equal(0, check.CloseCheck().Code);
+
+                FohCheck posCheck = FohState.Check(check.Id);
+                Assert.True(posCheck.Closed);
+                Assert.Equal(8.50, posCheck.Paid, 2);
+                Assert.Equal(1001, posCheck.Entries.Single().ItemId);
+            }
+            finally
+            {
+                m_Pos.Terminal.LogOut();
+            }
+        }
+    }
+}

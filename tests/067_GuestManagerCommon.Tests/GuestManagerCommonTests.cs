@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.ServiceModel;
+using System.Threading;
+using Aloha.Platform.Serialization;
+using GuestManagerCommon;
+using Melbevia.Platform.Logging;
+using Melbevia.Platform.WcfTransport;
+using Melbevia.Platform.WcfTransport.Client;
+using Melbevia.Platform.WcfTransport.Server;
+using Xunit;
+
+namespace GuestManagerCommon.Tests
+{
+	// The guest manager server is not in the tree: this one only subscribes the caller.
+	public class SubscriptionService : IGuestManagerSubscription
+	{
+		public void Subscribe()
+		{
+			SubscriptionManager.Instance.AddClient(Guid.NewGuid(), typeof(IGuestManagerCallback),
+				OperationContext.Current.GetCallbackChannel<IGuestManagerCallback>());
+		}
+	}
+
+	public class GuestManagerCommonTests
+	{
+		// The subscription contract hosted on 127.0.0.1 and subscribed to as the guest manager
+		// handler does; a table event the server publishes reaches the client's callback object.
+		[Fact]
+		public void SubscribedClientReceivesTableEvents()
+		{
+			LoggingFactory.InitializeLogging("MelbeviaPlatformLogging", "Melbevia.Platform.Logging.DotNetLoggingProvider");
+			using (WcfServiceRegistry server = new WcfServiceRegistry("net.tcp", "127.0.0.1", 22779))
+			{
+				server.RegisterService(typeof(SubscriptionService));
+
+				WcfClientRegistry client = WcfClientRegistry.Instance;
+				client.BaseAddress = UriResolver.ResolveUri("net.tcp", "127.0.0.1", 22779);
+				client.RegisterService("GuestManagerCommon", "GuestManagerCommon.IGuestManagerSubscription");
+				client.RegisterService("GuestManagerCommon", "GuestManagerCommon.IGuestManagerCallback");
+
+				GenericDuplexActivator<IGuestManagerSubscription, GuestManagerCallback> activator =
+					client.GetActivator<IGuestManagerSubscription, GuestManagerCallback>();
+				Assert.Same(activator, client.GetActivator<IGuestManagerSubscription>());
+				TableEventArgs received = null;
+				ManualResetEvent arrived = new ManualResetEvent(false);
+				activator.CallbackObject.TableEventReceived += (s, e) => { received = e; arrived.Set(); };
+				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before activator.Proxy.Subs\n");activator.Proxy.Subscribe();System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+
+				Table table = new Table { Id = 12, Number = 7, Status = TableStatus.Seated };
+				new CallbackWrapper<IGuestManagerCallback>(cb => cb.OnTableEventReceived(new TableEventArgs(TableEventArgs.TableEventId.StatusUpdate, table))).Invoke();
+
+				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before Assert.True(arrived.\n");Assert.True(arrived.WaitOne(10000));System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+				Assert.Equal(TableEventArgs.TableEventId.StatusUpdate, received.EventId);
+				Assert.Equal(7, received.Table.Number);
+				Assert.Equal(TableStatus.Seated, received.Table.Status);
+				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before activator.Dispose();\n");activator.Dispose();System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+			}
+		}
+
+		[Fact]
+		public void TableSurvivesAlohaSerialization()
+		{
+			Table table = new Table { Id = 12, Number = 7, Description = "Patio 7", Status = TableStatus.Seated, CheckTime = new DateTime(2020, 5, 1, 19, 30, 0), ServerId = 40 };
+			MemoryStream stream = new MemoryStream();
+			new AlohaSerializer(false).SerializeWithLengthPrefix(stream, table);
+			stream.Position = 0;
+			Table read = new AlohaSerializer(false).DeserializeWithLengthPrefix<Table>(stream);
+
+			Assert.Equal("Patio 7", read.Description);
+			Assert.Equal(TableStatus.Seated, read.Status);
+			Assert.Equal(table.CheckTime, read.CheckTime);
+			Assert.Equal(40L, read.ServerId);
+		}
+	}
+}
