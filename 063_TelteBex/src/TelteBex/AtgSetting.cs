@@ -21,6 +21,54 @@ namespace TelteBex
             Value = value;
         }
 
+        /// <summary>A section holding the given key/value pairs.</summary>
+        public AtgSetting(Dictionary<string, string> values)
+            : this(string.Empty, null)
+        {
+            foreach (KeyValuePair<string, string> pair in values)
+            {
+                Add(pair.Key, pair.Value);
+            }
+        }
+
+        /// <summary>
+        /// The settings of a POS .CFG file: each "[NAME]" line opens a section, each "key=value" line
+        /// sets a key of the current section (or of the file, before the first section). A file that
+        /// does not read gives an empty section after logging why, or throws when throwOnError.
+        /// </summary>
+        public AtgSetting(string file, ILogWriter log, bool throwOnError)
+            : this(System.IO.Path.GetFileName(file), null)
+        {
+            try
+            {
+                AtgSetting section = this;
+                foreach (string raw in System.IO.File.ReadAllLines(file))
+                {
+                    string line = raw.Trim();
+                    int equals = line.IndexOf('=');
+                    if (line.StartsWith("[") && line.EndsWith("]"))
+                    {
+                        section = Add(line.Substring(1, line.Length - 2).Trim(), null);
+                    }
+                    else if (equals > 0 && !line.StartsWith(";"))
+                    {
+                        section.Add(line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim());
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                if (log != null)
+                {
+                    log.WriteException("AtgSetting", e);
+                }
+                if (throwOnError)
+                {
+                    throw;
+                }
+            }
+        }
+
         public string Key { get; private set; }
 
         public string Value { get; set; }

@@ -115,6 +115,12 @@ namespace TelteBex
         /// <summary>The values of downtime.ini in the POS folder (LastMasterId: the terminal that was master last).</summary>
         public AtgSetting DowntimeIniSettings { get; private set; }
 
+        /// <summary>How many leading digits of a log-in password are the employee number, aloha.ini NUMEMPDIGITS (4 when absent).</summary>
+        public int NumEmpDigits
+        {
+            get { return AlohaIniSettings.GetIntValue("NUMEMPDIGITS", 4); }
+        }
+
         /// <summary>The date of business, aloha.ini DOB; today when absent.</summary>
         public DateTime DOB
         {

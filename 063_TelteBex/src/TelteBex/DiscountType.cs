@@ -5,6 +5,8 @@ namespace TelteBex
     {
         None = 0,
         Comp = 1,
-        Promo = 2
+        Promo = 2,
+        // An entry that is neither a comp nor a promo.
+        Unknown = 3
     }
 }

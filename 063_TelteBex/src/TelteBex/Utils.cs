@@ -114,6 +114,28 @@ namespace TelteBex
             return count;
         }
 
+        /// <summary>The count elements of a sequence from the start-th on (fewer at its end).</summary>
+        public static IEnumerable<T> Range<T>(IEnumerable<T> sequence, int start, int count)
+        {
+            int index = 0;
+            foreach (T item in sequence)
+            {
+                if (index >= start + count)
+                {
+                    yield break;
+                }
+                if (index++ >= start)
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        public static List<T> ToList<T>(IEnumerable<T> sequence)
+        {
+            return new List<T>(sequence);
+        }
+
         /// <summary>All the bytes of a stream read to its end (for streams whose length is not known).</summary>
         public static byte[] ReadByteStreamFully(Stream stream)
         {

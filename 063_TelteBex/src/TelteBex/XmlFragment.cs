@@ -1,71 +1,66 @@
-using System.Collections.Generic;
+using System;
 using System.IO;
-using System.Security;
 using System.Text;
 using System.Xml;
 
 namespace TelteBex
 {
-    /// <summary>
-    /// Builds an XML fragment (no declaration, no single root needed): nodes opened with StartNode
-    /// are closed by EndNode in reverse order, and Done closes any still open.
-    /// </summary>
+    /// <summary>Builds an XML fragment (no declaration, no single root required) element by element.</summary>
     public class XmlFragmentWriter
     {
-        private readonly StringBuilder _text = new StringBuilder();
-        private readonly Stack<string> _open = new Stack<string>();
+        private readonly StringBuilder text = new StringBuilder();
+        private readonly XmlWriter writer;
+
+        public XmlFragmentWriter()
+        {
+            writer = XmlWriter.Create(text, new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment, OmitXmlDeclaration = true });
+        }
 
         public void StartNode(string name)
         {
-            _text.Append('<').Append(name).Append('>');
-            _open.Push(name);
+            writer.WriteStartElement(name);
         }
 
         public void EndNode()
         {
-            _text.Append("</").Append(_open.Pop()).Append('>');
+            writer.WriteEndElement();
         }
 
-        /// <summary>One element holding data as text (escaped).</summary>
-        public void AddElementAndData(string name, string data)
-        {
-            _text.Append('<').Append(name).Append('>').Append(SecurityElement.Escape(data ?? string.Empty)).Append("</").Append(name).Append('>');
-        }
-
-        /// <summary>Markup written as it is.</summary>
+        /// <summary>Text that is already XML (print commands, for one), written as it is.</summary>
         public void WriteRaw(string xml)
         {
-            _text.Append(xml);
+            writer.WriteRaw(xml);
         }
 
+        public void AddElementAndData(string name, string data)
+        {
+            writer.WriteElementString(name, data);
+        }
+
+        /// <summary>Closes the nodes still open and gives the fragment.</summary>
         public StringBuilder Done()
         {
-            while (_open.Count > 0)
-            {
-                EndNode();
-            }
-            return _text;
+            writer.WriteEndDocument();
+            writer.Flush();
+            return text;
         }
     }
 
-    /// <summary>
-    /// Looks up elements by name anywhere in an XML text or fragment. Text that is not well formed
-    /// counts as not holding the element.
-    /// </summary>
+    /// <summary>Looks up elements by name in an XML fragment.</summary>
     public static class XmlFragmentReader
     {
-        public static bool IsNodeAvailable(string nodeName, string xml)
+        public static bool IsNodeAvailable(string name, string xml)
         {
-            return FindNode(nodeName, xml, false) != null;
+            return Find(name, xml) != null;
         }
 
-        /// <summary>The text of the first element named nodeName, or null when there is none.</summary>
-        public static string GetValueFromNode(string nodeName, string xml)
+        /// <summary>The text of the first element of that name; empty when there is none.</summary>
+        public static string GetValueFromNode(string name, string xml)
         {
-            return FindNode(nodeName, xml, true);
+            return Find(name, xml) ?? string.Empty;
         }
 
-        private static string FindNode(string nodeName, string xml, bool readValue)
+        private static string Find(string name, string xml)
         {
             if (string.IsNullOrEmpty(xml))
             {
@@ -73,14 +68,13 @@ namespace TelteBex
             }
             try
             {
-                XmlReaderSettings settings = new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment };
-                using (XmlReader reader = XmlReader.Create(new StringReader(xml), settings))
+                using (XmlReader reader = XmlReader.Create(new StringReader(xml), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }))
                 {
                     while (reader.Read())
                     {
-                        if (reader.NodeType == XmlNodeType.Element && reader.Name == nodeName)
+                        if (reader.NodeType == XmlNodeType.Element && reader.Name == name)
                         {
-                            return readValue ? reader.ReadString() : string.Empty;
+                            return reader.IsEmptyElement ? string.Empty : reader.ReadElementContentAsString();
                         }
                     }
                 }
