@@ -15,7 +15,7 @@ namespace RenvaVia
     {
         private readonly ILogWriter _debout;
         private readonly IAlohaEntities _alohaEntities;
-        private readonly SybeDorSettings _settings;
+        private readonly AtgSettings _settings;
         private IRenvaViaPresenterFactory _presenterFactory;
         private readonly SybeDorDiscountProcessorFactory _processorFactory;
         private readonly SybeDorDiscountProcessor _processor;
@@ -31,7 +31,7 @@ namespace RenvaVia
         {
         }
 
-        public RenvaViaPlugin(ILogWriter debout , IAlohaEntities alohaEntities, SybeDorSettings settings, IRenvaViaPresenterFactory presenterFactory, SybeDorInterceptCompPromo interceptCompPromo, SybeDorDiscountProcessorFactory processorFactory)
+        public RenvaViaPlugin(ILogWriter debout , IAlohaEntities alohaEntities, AtgSettings settings, IRenvaViaPresenterFactory presenterFactory, SybeDorInterceptCompPromo interceptCompPromo, SybeDorDiscountProcessorFactory processorFactory)
         {
             _debout = debout ?? DeboutWriter.ProvideLogWriter("RenvaVia", "DEBOUT.RenvaVia");
             _debout = _debout.ProvidePrefixWriter("RenvaViaPlugin");

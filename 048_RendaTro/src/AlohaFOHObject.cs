@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using AlohaFOHLib;
+using TelteBex;
 
 
 namespace RendaTro
@@ -315,7 +316,7 @@ namespace RendaTro
             if (checkEntries == null) return null;
             
             var retVal = new Dictionary<int, IList<int>>();
-            int index = checkEntries.FindIndex(i => i.TypeValue == (uint)EntryType.TYPE_PROMO);
+            int index = checkEntries.FindIndex(i => i.TypeValue == (uint)EntryTypes.EntryPromotion);
             // The loop ends once FindIndex returns a negative index. Each search starts after the
             // last match, so each promo entry is visited once.
             while (0 <= index)
@@ -333,7 +334,7 @@ namespace RendaTro
                     // PromoRealId, the exception is not caught here and reaches the caller.
                     retVal.Add(promoRealId, promoItemIdList);
                 }
-                index = checkEntries.FindIndex(index + 1, i => i.TypeValue == (uint)EntryType.TYPE_PROMO);
+                index = checkEntries.FindIndex(index + 1, i => i.TypeValue == (uint)EntryTypes.EntryPromotion);
             }
             return retVal;
         }
@@ -509,6 +510,14 @@ namespace RendaTro
                 _writer.WriteException("GetDiplayBoardId", x, "GetDisplayBoardData", 393);
             }
             return boardData;
+        }
+
+        /// <summary>
+        /// The POS runs in the Meteor environment when aloha.ini sets METEOR.
+        /// </summary>
+        public static bool IsMeteorEnv()
+        {
+            return TelteBex.AtgSettings.Instance.AlohaIniSettings.GetBoolValue("METEOR", false);
         }
 
         public static bool IsAutoRoutingSupported()

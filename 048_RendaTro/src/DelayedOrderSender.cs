@@ -24,6 +24,18 @@ namespace RendaTro
         private readonly Timer m_Timer;
         private MobileOrderReceivedDelegate m_MobileOrderReceived;
 
+        /// <summary>
+        /// Each check waits waitTime; the timer looks for due checks once a second.
+        /// </summary>
+        public DelayedOrderSender(ILogWriter logger, TimeSpan waitTime)
+        {
+            m_Logger = logger;
+            m_WaitTime = waitTime;
+            m_WaitingOrders = new System.Collections.Generic.Dictionary<int, DispInfo>();
+            m_Timer = new Timer(1000);
+            m_Timer.Elapsed += OnTimedEvent;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTimedEvent(object s, ElapsedEventArgs e)
         {

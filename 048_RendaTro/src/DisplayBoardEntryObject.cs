@@ -30,6 +30,50 @@ namespace RendaTro
         public DisplayBoardEntryObject() { }
 
         /// <summary>
+        /// Copies the fields the board shows from a POS entry.
+        /// </summary>
+        public DisplayBoardEntryObject(AlohaFOHLib.EntryObject3 entry)
+        {
+            itChanged = entry.Changed;
+            sDisplayChitName = entry.DisplayChitName;
+            sDisplayLongName = entry.DisplayLongName;
+            sDisplayName = entry.DisplayName;
+            sDisplayPrice = entry.DisplayPrice;
+            uId = entry.Id;
+            uItemId = entry.ItemId;
+            uLevel = entry.Level;
+            uModCode = entry.ModCode;
+            uMode = entry.Mode;
+            sModString = entry.ModString;
+            uNoDisplay = entry.NoDisplay;
+            dPrice = entry.Price;
+            uQuantity = entry.Quantity;
+            uSelected = entry.Selected;
+            uType = entry.TypeValue;
+        }
+
+        public DisplayBoardEntryObject(DisplayBoardEntryObject entry)
+        {
+            itChanged = entry.itChanged;
+            sDisplayChitName = entry.sDisplayChitName;
+            sDisplayLongName = entry.sDisplayLongName;
+            sDisplayName = entry.sDisplayName;
+            sDisplayPrice = entry.sDisplayPrice;
+            uId = entry.uId;
+            uItemId = entry.uItemId;
+            uLevel = entry.uLevel;
+            uModCode = entry.uModCode;
+            uMode = entry.uMode;
+            sModString = entry.sModString;
+            uNoDisplay = entry.uNoDisplay;
+            dPrice = entry.dPrice;
+            uQuantity = entry.uQuantity;
+            uSelected = entry.uSelected;
+            uType = entry.uType;
+            entry_surcharge_units = entry.entry_surcharge_units;
+        }
+
+        /// <summary>
         /// A null array yields an empty list, never null. Otherwise there is one converted entry
         /// per element, in array order.
         /// </summary>

@@ -9,6 +9,12 @@ namespace RendaTro
     public class DisplayBoardInUseException : Exception
     {
         public readonly int ControllingTerminalID;
+
+        public DisplayBoardInUseException(int displayId, int controllingTerminalId)
+            : base(string.Format("Display board {0} is in use by terminal {1}", displayId, controllingTerminalId))
+        {
+            ControllingTerminalID = controllingTerminalId;
+        }
     }
     #endregion
 }

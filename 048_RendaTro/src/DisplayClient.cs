@@ -57,6 +57,14 @@ namespace RendaTro
 			}
 		}
 
+		public DisplayClient(string hostAddress, int portNumber, ILogWriter logWriter)
+		{
+			HostAddress = hostAddress;
+			PortNumber = portNumber;
+			_ipAddress = IPAddress.Parse(hostAddress);
+			Debout = logWriter;
+		}
+
 		private string hostAddress = string.Empty;
 	    public string HostAddress
 		{

@@ -34,7 +34,7 @@ namespace RendaTro {
         /// Provides the mechanism for preventing the dreaded "Updating"
         /// status message from being displayed.
         /// </summary>
-        private readonly DisplayCommandQueue m_DisplayCommandQueue = new DisplayCommandQueue();
+        private readonly DisplayCommandQueue m_DisplayCommandQueue = new DisplayCommandQueue(s_ClassLogger);
 
         /// <summary>
         /// Cached logger for this class
@@ -589,7 +589,7 @@ namespace RendaTro {
                 }
 
                 if (m_DisplayBoard != null) {
-                    if (DisplayRoutes.IsZallenixDisplayType(displayType)) {
+                    if (DisplayRoutes.IsAtgDisplayType(displayType)) {
                         s_ClassLogger.Write("GetDisplayBoard(): OCD processor successfully created on Terminal {0} for OCD type {1}", AtgSettings.Instance.TermNum.ToString(), displayType.ToString("F"));
                     }
                     else {

@@ -15,7 +15,7 @@ using TelteBex;
 using TelteBex.Config;
 using System.Net.Sockets;
 using TelteBex.Config.Loyalty;
-using SybeDorConnect;
+using AtgConnect;
 using System.Windows.Media.Effects;
 
 namespace TalvaTor
@@ -60,7 +60,7 @@ namespace TalvaTor
         {
             if (!AtgSettings.Instance.GetSettingByKey("AtgPlugIns").GetBoolValue("AtgLandaRenLoyalty", false))
             {
-                Logger.Instance.Write("Cannot load AtgHHLoyaltyClient : AtgHHLoyaltyLoyalty is turned off in AtgPlugIns configuration");
+                Logging.LogProvider.GetLogWriter().Write("Cannot load AtgHHLoyaltyClient : AtgHHLoyaltyLoyalty is turned off in AtgPlugIns configuration");
                 throw new Exception("Client Cannot Load because feature is turned off in configuration file");
             }
             TerminalNumber = TelteBex.AtgSettings.Instance.TermNum; 
@@ -159,7 +159,7 @@ namespace TalvaTor
             {
                 //No longer in collection and did not transaction
                 string msg = string.Format("Customer '{0}' is no longer checked in. The transaction will not be processed.", customerName);
-                MessageBoxWindow.Show(msg, "");
+                Dialogs.MessageDialogs.ShowMessage(msg, "");
                 return;
             }
 
@@ -201,7 +201,7 @@ namespace TalvaTor
 
             if (response.ErrorId != 0)
             {
-                MessageBoxWindow.Show("The loyalty request was declined by the server:", response.Message);
+                Dialogs.MessageDialogs.ShowMessage("The loyalty request was declined by the server:", response.Message);
             }
         }
 
@@ -263,7 +263,7 @@ namespace TalvaTor
            }
            catch(Exception ex)
            {
-               Logger.Instance.WriteException("InitMainObjects",ex,"InitMainObjects",188);
+               Logging.LogProvider.GetLogWriter().WriteException("InitMainObjects",ex,"InitMainObjects",188);
            }
         }
 
@@ -289,7 +289,7 @@ namespace TalvaTor
             }
             catch (Exception ex)
             {
-                Logger.Instance.Write("CreateMainWindow: the configuration file is not in order: {0}", ex.Message);
+                Logging.LogProvider.GetLogWriter().Write("CreateMainWindow: the configuration file is not in order: {0}", ex.Message);
                 // Rethrown so InitMainObjects stops before building objects that need the window.
                 throw;
             }
@@ -315,7 +315,7 @@ namespace TalvaTor
             }
             catch (Exception ex)
             {
-                Logger.Instance.Write("CreatePosClient: the configuration file is not in order: {0}", ex.Message);
+                Logging.LogProvider.GetLogWriter().Write("CreatePosClient: the configuration file is not in order: {0}", ex.Message);
                 throw;
             }
 
@@ -338,7 +338,7 @@ namespace TalvaTor
             }
             catch (Exception ex)
             {
-                Logger.Instance.Write("CreateRemoteHost: the configuration file is not in order: {0}", ex.Message);
+                Logging.LogProvider.GetLogWriter().Write("CreateRemoteHost: the configuration file is not in order: {0}", ex.Message);
                 throw;
             }
 
@@ -356,11 +356,11 @@ namespace TalvaTor
         #region Items 
         public void AddItem(int EmployeeId, int QueueId, int TableId, int CheckId, int EntryId)
         {
-            Logger.Instance.WriteFunctionStart("AddItem", new object[] { EmployeeId, QueueId, TableId, CheckId, EntryId });
+            Logging.LogProvider.GetLogWriter().WriteFunctionStart("AddItem", new object[] { EmployeeId, QueueId, TableId, CheckId, EntryId });
 
             controller.OnAddItem(CheckId, EntryId);
 
-            Logger.Instance.WriteFunctionEnd("AddItem");
+            Logging.LogProvider.GetLogWriter().WriteFunctionEnd("AddItem");
         }
 
         public void DeleteItems(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int ReasonId) { }
@@ -522,11 +522,11 @@ namespace TalvaTor
         /// </summary>
         public void CloseCheck(int EmployeeId, int QueueId, int TableId, int CheckId)
         {
-            Logger.Instance.WriteFunctionStart("CloseCheck", new object[] { EmployeeId, QueueId, TableId, CheckId });
+            Logging.LogProvider.GetLogWriter().WriteFunctionStart("CloseCheck", new object[] { EmployeeId, QueueId, TableId, CheckId });
 
             UpdateCustomerRecordAndSendTransactionInfoToServer(CheckId);
 
-            Logger.Instance.WriteFunctionEnd("CloseCheck");
+            Logging.LogProvider.GetLogWriter().WriteFunctionEnd("CloseCheck");
         }
 
         #endregion

@@ -39,6 +39,25 @@ namespace AtgConnect.Tests
         {
             string pos = Path.Combine(Path.GetTempPath(), "atgconnect-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(pos, "TMP"));
+            Directory.CreateDirectory(Path.Combine(pos, "DATA"));
+            // The terminal's REST server and its discovery announcements stay on 127.0.0.1; the
+            // order endpoint orders as employee 950 in job 1, in order mode 1.
+            File.WriteAllText(Path.Combine(pos, "DATA", "AlohaTransactionGateway.cfg"),
+                "<AtgSettings><AtgSetting key=\"AlohaTransactionGateway\">" +
+                "<AtgSetting key=\"LocalInstallationOnlyPort\"><AtgSetting key=\"port\" value=\"" + RestPort + "\"/></AtgSetting>" +
+                "<AtgSetting key=\"RestDiscoveryPort\"><AtgSetting key=\"port\" value=\"45813\"/><AtgSetting key=\"group\" value=\"239.255.77.13\"/><AtgSetting key=\"interface\" value=\"127.0.0.1\"/></AtgSetting>" +
+                "</AtgSetting><AtgSetting key=\"AtgConnect\"><AtgSetting key=\"AlohaOrder\">" +
+                "<AtgSetting key=\"Employee\" value=\"950\"/><AtgSetting key=\"JobCode\" value=\"1\"/>" +
+                "</AtgSetting></AtgSetting></AtgSettings>");
+            File.WriteAllText(Path.Combine(pos, "aloha.ini"), "[Aloha]\r\nDEFAULTORDERMODE=1\r\n");
+            Environment.SetEnvironmentVariable("SERVER", "127.0.0.1");
+
+            // The stand-in's sample POS data, with an employee who logs in without a password, as
+            // the order endpoint does.
+            string data = Path.Combine(pos, "foh-data.txt");
+            File.WriteAllLines(data, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(FohState).Assembly.Location), "foh-data.txt"))
+                .Concat(new[] { "500 950 FIRSTNAME=Web LASTNAME=Order NICKNAME=Web JOBCODES=1 ACCESSLEVEL=1" }));
+            FohState.Load(data);
             Environment.SetEnvironmentVariable("localdir", pos);
             Environment.SetEnvironmentVariable("IBERDIR", pos);
             Environment.SetEnvironmentVariable("TERM", "1");
@@ -47,6 +66,8 @@ namespace AtgConnect.Tests
             AlohaEntitiesFactory.InitializeAlohaEntities();
             Terminal = Entities.FindTerminalOps(1);
         }
+
+        public const int RestPort = 18813;
 
         public IAlohaEntities Entities { get; private set; }
 

@@ -20,6 +20,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Tests
                 "<AtgSetting key=\"CardNumberPrefixes\" value=\"6012,,7777\" /><AtgSetting key=\"OpenItemId\" value=\"9100\" />" +
                 "</AtgSetting></AtgSetting></AtgSetting></AtgSetting></AtgSettings>");
             Environment.SetEnvironmentVariable("iberdir", pos);
+            Environment.SetEnvironmentVariable("IBERDIR", pos);
         }
 
         [Fact]

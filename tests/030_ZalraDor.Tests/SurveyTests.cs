@@ -45,6 +45,7 @@ namespace ZalraDor.Tests
             string pos = Path.Combine(Path.GetTempPath(), "zalrador-tests");
             Directory.CreateDirectory(Path.Combine(pos, "TMP"));
             Environment.SetEnvironmentVariable("iberdir", pos);
+            Environment.SetEnvironmentVariable("IBERDIR", pos);
             Environment.SetEnvironmentVariable("SERVER", "127.0.0.1");
             IDictionary properties = new Hashtable { { "name", "zalrador-tests" }, { "port", 0 }, { "bindTo", "127.0.0.1" } };
             TcpChannel channel = new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });

@@ -20,6 +20,7 @@ namespace TaldeTra.Tests
             Directory.CreateDirectory(Path.Combine(Pos, "TMP"));
             Directory.CreateDirectory(Path.Combine(Pos, "DATA"));
             Environment.SetEnvironmentVariable("iberdir", Pos);
+            Environment.SetEnvironmentVariable("IBERDIR", Pos);
             Environment.SetEnvironmentVariable("LOCALDIR", Pos);
             // The POS table of category points: category 10 awards 2 and redeems 0, category 20
             // awards 0 and redeems 5; the third record is deleted.

@@ -12,12 +12,13 @@ using Xunit;
 
 namespace GuestManagerCommon.Tests
 {
-	// The guest manager server is not in the tree: this one only subscribes the caller.
+	// The guest manager server is not in the tree: this one only subscribes the caller, under the
+	// client id its call carries.
 	public class SubscriptionService : IGuestManagerSubscription
 	{
 		public void Subscribe()
 		{
-			SubscriptionManager.Instance.AddClient(Guid.NewGuid(), typeof(IGuestManagerCallback),
+			SubscriptionManager.Instance.AddClient(ServerTransportOperations.CurrentClientId, typeof(IGuestManagerCallback),
 				OperationContext.Current.GetCallbackChannel<IGuestManagerCallback>());
 		}
 	}
@@ -45,16 +46,16 @@ namespace GuestManagerCommon.Tests
 				TableEventArgs received = null;
 				ManualResetEvent arrived = new ManualResetEvent(false);
 				activator.CallbackObject.TableEventReceived += (s, e) => { received = e; arrived.Set(); };
-				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before activator.Proxy.Subs\n");activator.Proxy.Subscribe();System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+				activator.Proxy.Subscribe();
 
 				Table table = new Table { Id = 12, Number = 7, Status = TableStatus.Seated };
-				new CallbackWrapper<IGuestManagerCallback>(cb => cb.OnTableEventReceived(new TableEventArgs(TableEventArgs.TableEventId.StatusUpdate, table))).Invoke();
+				new CallbackWrapper<IGuestManagerCallback>(cb => cb.OnTableEventReceived(new TableEventArgs(TableEventArgs.TableEventId.StatusUpdate, table))).InvokeClient(client.ClientId);
 
-				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before Assert.True(arrived.\n");Assert.True(arrived.WaitOne(10000));System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+				Assert.True(arrived.WaitOne(10000));
 				Assert.Equal(TableEventArgs.TableEventId.StatusUpdate, received.EventId);
 				Assert.Equal(7, received.Table.Number);
 				Assert.Equal(TableStatus.Seated, received.Table.Status);
-				System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" before activator.Dispose();\n");activator.Dispose();System.IO.File.AppendAllText("/tmp/gmt.log", DateTime.Now.ToString("HH:mm:ss.fff")+" after\n");
+				activator.Dispose();
 			}
 		}
 

@@ -1911,7 +1911,7 @@ namespace AlviNor
 					ThreadPool.QueueUserWorkItem(PrintVoucher, voucher);
                     Debout.Write(LogSeverityLevel.Debug, "SendFinalizeMessage() PrintVoucher thread queued.");
 
-					// An activation waiting on confirmation becomes Confirmed only when finalize
+					// An activation waiting on confirmation (Activated) becomes Finalized only when finalize
 					// is approved.
 					var activationData = GetLoyaltySession().GetActivationData(sessionData.CardNumber);
 					if ((activationData != null) && (activationData.ActivationState == ActivationState.Activated))

@@ -9,11 +9,11 @@ namespace RenvaVia.Presenters {
     /// </summary>
     public class RenvaViaPresenterFactory : IRenvaViaPresenterFactory {
         private readonly ILogWriter _debout;
-        private readonly SybeDorSettings _settings;
+        private readonly AtgSettings _settings;
         private readonly IAlohaEntities _alohaEntities;
         private readonly RECT _alohaRect;
 
-        public RenvaViaPresenterFactory(ILogWriter debout, SybeDorSettings settings, IAlohaEntities alohaEntities, RECT alohaRect) {
+        public RenvaViaPresenterFactory(ILogWriter debout, AtgSettings settings, IAlohaEntities alohaEntities, RECT alohaRect) {
             // The prefixed writer is shared with every presenter this factory creates.
             _debout = debout.ProvidePrefixWriter("RenvaViaPresenterFactory");
 

@@ -25,7 +25,7 @@ namespace RenvaVia.Processor
         #region Data
 
         private readonly ILogWriter Debout;
-        private readonly SybeDorSettings Settings;
+        private readonly AtgSettings Settings;
 
         private SybeDorDiscountProcessor _currentProcessor;
         private readonly IAlohaEntities _alohaEntities;
@@ -35,7 +35,7 @@ namespace RenvaVia.Processor
 
         #region Construction
 
-        public AtgDiscountProcessorFactory(ILogWriter debout, SybeDorSettings settings, IAlohaEntities alohaEntities)
+        public AtgDiscountProcessorFactory(ILogWriter debout, AtgSettings settings, IAlohaEntities alohaEntities)
         {
             Debout = debout.ProvidePrefixWriter("AtgDiscountProcessorFactory");
             Debout.WriteFunctionStart("AtgDiscountProcessorFactory(ctor)");

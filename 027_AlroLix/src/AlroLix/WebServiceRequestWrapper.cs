@@ -7,7 +7,7 @@ namespace AlroLix
     /// definition. It travels to the back office over remoting and may be stored and forwarded.
     /// </summary>
     [Serializable()]
-    public abstract class WebServiceRequestWrapper
+    public abstract class WebServiceRequestWrapper : BraviNor.RequestBase
     {
         protected WebServiceRequestWrapper() { }
 
@@ -23,9 +23,6 @@ namespace AlroLix
 
         /// <summary>Timeout of one web-service call, in milliseconds.</summary>
         public int WebServiceCallTimeoutMs { get; set; }
-
-        /// <summary>Total time for the request in milliseconds; null takes the definition's Timeout (seconds).</summary>
-        public int? RequestTimeout { get; set; }
 
         /// <summary>True once the request has been handed to the store-and-forward store.</summary>
         public bool Stored { get; set; }

@@ -7,7 +7,7 @@ namespace AlroLix
     /// one of the call definition's success codes.
     /// </summary>
     [Serializable()]
-    public class WebServiceResponse
+    public class WebServiceResponse : BraviNor.ResponseBase
     {
         public WebServiceResponse() { }
 

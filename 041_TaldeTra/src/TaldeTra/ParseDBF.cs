@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -25,17 +26,17 @@ namespace TaldeTra
                 reader.ReadBytes(20);
 
                 // Field descriptors of 32 bytes each follow up to the 0x0D terminator.
-                int fieldCount = (headerLength - 33) / 32;
-                char[] types = new char[fieldCount];
-                int[] lengths = new int[fieldCount];
-                for (int i = 0; i < fieldCount; i++)
+                List<char> types = new List<char>();
+                List<int> lengths = new List<int>();
+                while (reader.PeekChar() != 0x0D && reader.BaseStream.Position + 32 <= headerLength)
                 {
                     byte[] field = reader.ReadBytes(32);
                     string name = Encoding.ASCII.GetString(field, 0, 11).Split('\0')[0];
-                    types[i] = (char)field[11];
-                    lengths[i] = field[16];
-                    table.Columns.Add(name, ColumnType(types[i], field[17]));
+                    types.Add((char)field[11]);
+                    lengths.Add(field[16]);
+                    table.Columns.Add(name, ColumnType((char)field[11], field[17]));
                 }
+                int fieldCount = types.Count;
 
                 reader.BaseStream.Seek(headerLength, SeekOrigin.Begin);
                 for (int r = 0; r < recordCount; r++)

@@ -17,7 +17,7 @@ namespace TaldeTra {
         public bool CheckConfig() {
             try {
                 // Make sure the dependent config sections for the TeamCard Client module are setup.
-                return new AtgSettingsSectionValidator(AtgSettings.Instance, "ZallenixLoyalty")
+                return new AtgSettingsSectionValidator(AtgSettings.Instance, "AtgLoyalty")
                      .ValidateSection("LoyaltyProviders")
                          .ValidateSection("TeamCard")
                              .ValidateSection("Client")

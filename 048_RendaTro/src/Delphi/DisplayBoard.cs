@@ -296,7 +296,7 @@ namespace RendaTro.Delphi {
             } // if
 
             // Unchanged entries and the deletes already sent above are skipped.
-            if (entry.SendState == RendaTro.TrackerAction.NONE
+            if (entry.SendState == RendaTro.TrackerAction.DO_NOTHING
                 || entry.SendState == RendaTro.TrackerAction.DELETE_ITEM)
               continue;
 

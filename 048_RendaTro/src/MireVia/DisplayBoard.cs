@@ -411,7 +411,7 @@ namespace RendaTro.MireVia
                                     entry.ParentId.ToString(), entry.ChildId.ToString());
                             }
                         }
-                        else if (entry.SendState != TrackerAction.SENT_ITEM && entry.SendState != TrackerAction.DELETE_ITEM)
+                        else if (entry.SendState != TrackerAction.DO_NOTHING && entry.SendState != TrackerAction.DELETE_ITEM)
                         {
                             // Build the PLU command string
                             uint quantity = (uint)((entry.Quantity > 1u) ? entry.Quantity : 0);

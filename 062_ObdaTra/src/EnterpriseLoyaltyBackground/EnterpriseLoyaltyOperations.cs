@@ -1,5 +1,5 @@
 using DaltaDex;
-using Fenvivia.Ixtafen.Loyalty.Api;
+using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using Fenvivia.Ixtafen.Loyalty.Server.Exceptions;
 using Amib.Threading;
@@ -90,7 +90,7 @@ namespace EnterpriseLoyaltyBackground
         /// </summary>
         public void Finalize(eFreqTransactionData args)
         {
-            LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("FinalizeImpl");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("FinalizeImpl");
             try
             {
                 // Get the open assignments...
@@ -120,7 +120,7 @@ namespace EnterpriseLoyaltyBackground
             }
             finally
             {
-                LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("Finalize", false);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("Finalize", false);
             }
         }
 
@@ -389,7 +389,7 @@ namespace EnterpriseLoyaltyBackground
                             // call the Utils to parse the error and check if we send on the Accept, if it doesn't have these keywords 
                             // send on the Messages that contain Open Assignment to get a list of the open assignments and call Accept on the 
                             // open counts
-                            bool valid = Utils.ParseErrorLoyaltyMultipleAssignments(LoyaltyLogging.LogProvider.GetLogger(), e.Message, ref checkId, ref dateOfBusiness, ref assignId, ref cardNumber);
+                            bool valid = Utils.ParseErrorLoyaltyMultipleAssignments(global::ObdaTra.LoyaltyLog.Writer, e.Message, ref checkId, ref dateOfBusiness, ref assignId, ref cardNumber);
                             // Whether the parse succeeds or not, the open assignments are accepted
                             // and Assign is retried. The original error is rethrown only when the
                             // message parses and names a different check or card.
@@ -680,7 +680,7 @@ namespace EnterpriseLoyaltyBackground
         // Perform an accept and close on a particular assignment
         void AcceptAndCloseImpl(int assignmentId, eFreqTransactionData transactionData)
         {
-            LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("AcceptAndCloseImpl - " + transactionData.CheckID + ", " +
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("AcceptAndCloseImpl - " + transactionData.CheckID + ", " +
                                     transactionData.CardNumber);
             
             try
@@ -745,14 +745,14 @@ namespace EnterpriseLoyaltyBackground
             }
             finally
             {
-                LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("AcceptAndCloseImpl", false);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("AcceptAndCloseImpl", false);
             }
         }
 
         // Close an assignment id without an accept.
         void CloseImpl(int assignmentId, eFreqTransactionData transactionData)
         {
-            LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("CloseImpl - " + transactionData.CheckID + ", " +
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("CloseImpl - " + transactionData.CheckID + ", " +
                                  transactionData.CardNumber);
                 
             try
@@ -782,7 +782,7 @@ namespace EnterpriseLoyaltyBackground
             }
             finally
             {
-                LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("CloseImpl", false);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("CloseImpl", false);
             }
         }
 
@@ -792,11 +792,11 @@ namespace EnterpriseLoyaltyBackground
             // This check comes before logging because the log line dereferences transactionData.
             if (transactionData == null)
             {
-                LoyaltyLogging.LogProvider.GetLogger().Write(LogSeverityLevel.debug, "DeleteImpl called with null transactionData!");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "DeleteImpl called with null transactionData!");
                 throw new ArgumentNullException("transactionData");
             }
 
-            LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("DeleteImpl - " + transactionData.CheckID + ", " +
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("DeleteImpl - " + transactionData.CheckID + ", " +
                                     transactionData.CardNumber);
             try
             {
@@ -846,12 +846,12 @@ namespace EnterpriseLoyaltyBackground
             }
             finally
             {
-                LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("DeleteImpl", false);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("DeleteImpl", false);
             }
         }
         public string GetReport(string cardNumber)
         {
-            LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("GetReport - " + cardNumber);
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("GetReport - " + cardNumber);
 
             try
             {
@@ -866,7 +866,7 @@ namespace EnterpriseLoyaltyBackground
 
                     });
 
-                LoyaltyLogging.LogProvider.GetLogger().Write(3,"Report Text = {0}", response.reportText);
+                global::ObdaTra.LoyaltyLog.Writer.Write(3,"Report Text = {0}", response.reportText);
                 return response.reportText;
 
             }
@@ -877,7 +877,7 @@ namespace EnterpriseLoyaltyBackground
             }
             finally
             {
-                LoyaltyLogging.LogProvider.GetLogger().WriteFunctionEnclosed("GetReport", false);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnclosed("GetReport", false);
             }
         }
     }

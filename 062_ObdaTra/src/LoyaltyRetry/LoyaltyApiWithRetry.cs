@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 
 using Fenvivia.Ixtafen.Loyalty.Server.Api;
-using Fenvivia.Ixtafen.Loyalty.Errors;
+using Fenvivia.Ixtafen.Loyalty.Server.Exceptions;
 using System.Net.Sockets;
 
 using ObdaTra;

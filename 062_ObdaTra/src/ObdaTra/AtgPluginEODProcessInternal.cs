@@ -18,7 +18,7 @@ namespace ObdaTra
                 LoyaltyLog.Writer.Write("EODProcess is called");
                 // Empties the shared Dalrorex check-to-card map, so lookups for earlier checks find
                 // nothing after end of day.
-                ObdaTra.DalrorexTransactionMap.CreateObject().ClearDictionary();
+                global::ObdaTra.DalrorexTransactionMap.CreateObject().ClearDictionary();
                 LoyaltyLog.Writer.Write("EODProcess - Cleared check and card associations");
             }
             catch(Exception e)

@@ -47,7 +47,7 @@ namespace ObdaTra
                 if( (null != callback && callback.IsLicenseActive() == false) 
                     || TelteBex.LicenseUtils.Contains( callback.GetFeatures(), "velranex") )
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("Creating DalrorexRequestProcessor object");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Creating DalrorexRequestProcessor object");
 
                     self = new DalrorexRequestProcessor();
                 }
@@ -75,7 +75,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexTransactionData.GetTransactionData", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("DalrorexTransactionData.GetTransactionData", e);
             }
 
             return null;
@@ -89,11 +89,11 @@ namespace ObdaTra
             string playerLastName, out System.Collections.Generic.IList<DalrorexCustomer> customer)
         {
             string msg = string.Format("GetPlayerInfoByName called with firstName={0}, lastName={1}",playerFirstName,playerLastName);
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+            global::ObdaTra.LoyaltyLog.Writer.Write(msg);
             DateTime start = DateTime.Now;
             customer = GetPlayerInfoFromWebService(string.Empty, playerFirstName, playerLastName);
             
-            LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("GetPlayerInfoByName", start);
+            global::ObdaTra.LoyaltyLog.Writer.WriteTiming("GetPlayerInfoByName", start);
 
             // The lookup never returns null, so an empty list is the only not-found signal. The
             // out list is still handed back when it is empty.
@@ -110,7 +110,7 @@ namespace ObdaTra
             out DaltaDex.DalrorexCustomer customer)
         {
             string msg = string.Format("GetPlayerInfoByAcct called with cardNumber={0}", account);
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+            global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
             customer = null;
             
@@ -118,7 +118,7 @@ namespace ObdaTra
 
             IList<DalrorexCustomer> customers = GetPlayerInfoFromWebService(account, string.Empty, string.Empty);
 
-            LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("GetPlayerInfoByAcct", start);
+            global::ObdaTra.LoyaltyLog.Writer.WriteTiming("GetPlayerInfoByAcct", start);
 
             // Only the first match is returned; any further rows for the same account are dropped.
             if (customers.Count > 0)
@@ -139,7 +139,7 @@ namespace ObdaTra
             {
               
                 string msg = string.Format("GetAuthorizedAmount called with tranID={0}",tranID);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 // The customer is built before the web call. If no amount column is present, a
                 // successful call returns it with VoucherSlip left at its default.
@@ -198,7 +198,7 @@ namespace ObdaTra
             }
             catch(Exception  e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("GetAuthorizedAmount", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetAuthorizedAmount", e);
             }
             customer = null;
             return new DaltaDex.ZallenixLoyaltyResult(-1, "Transaction info couldn't be found.", true, TransactionType.Unknown);
@@ -211,7 +211,7 @@ namespace ObdaTra
          /// </summary>
          private IList<DalrorexCustomer> GetPlayerInfoFromWebService(string account, string FirstName, string LastName)
         {
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write("GetPlayerInfoFromWebService called.");
+            global::ObdaTra.LoyaltyLog.Writer.Write("GetPlayerInfoFromWebService called.");
             IList<DalrorexCustomer> customers = new List<DalrorexCustomer>();
             
             try
@@ -242,16 +242,16 @@ namespace ObdaTra
                 }
                 
                 
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("GetPlayerInfo", start);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("GetPlayerInfo", start);
 
                 if (playerData == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write(LogSeverityLevel.ERROR, "Dalrorex Web Service returned Null dataset");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.ERROR, "Dalrorex Web Service returned Null dataset");
                 }
 
                 foreach (DataTable table in playerData.Tables)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("Received {0} rows.", table.Rows.Count); 
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Received {0} rows.", table.Rows.Count); 
                     
                     foreach (DataRow r in table.Rows)
                     {
@@ -369,7 +369,7 @@ namespace ObdaTra
             }
              catch (Exception e)
             {
-                 LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in GetPlayerInfoFromWebService : ", e);
+                 global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in GetPlayerInfoFromWebService : ", e);
             }
 
             return customers;
@@ -383,13 +383,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemPointPrize called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPointPrize couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPointPrize couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Point prize", false, TransactionType.Unknown);
                 }
 
@@ -415,8 +415,8 @@ namespace ObdaTra
                     }
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemPointPrize", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPointPrize retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemPointPrize", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPointPrize retVal == {0}", retVal);
                 
                 if (retVal)
                     return new ZallenixLoyaltyResult();
@@ -425,7 +425,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPointPrize :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemPointPrize :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Point prize", true, TransactionType.Unknown);
@@ -446,7 +446,7 @@ namespace ObdaTra
                 catch (Exception e)
                 {
                     string msg = string.Format("DalrorexRequestProcessor.GetSettingByKey({0})", key);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteException(msg, e);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException(msg, e);
                 }
             }
 
@@ -466,7 +466,7 @@ namespace ObdaTra
             catch (Exception e)
             {
                 string msg = string.Format("DalrorexRequestProcessor.GetStringValue({0})", key);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException(msg, e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException(msg, e);
             }
 
             return string.Empty;
@@ -487,7 +487,7 @@ namespace ObdaTra
                 }
                 catch (Exception e)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteException( "DalrorexRequestProcessor.GetVelranexClient()", e);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException( "DalrorexRequestProcessor.GetVelranexClient()", e);
                 }
 
                 AtgSetting loyaltyProviders = GetSettingByKey(loyalty, "LoyaltyProviders");
@@ -578,7 +578,7 @@ namespace ObdaTra
                     if (detail.TermId == termId)
                     {
                         string dbg = string.Format("(GetTerminalOutlet) The terminal [ {0} ] is using the outlet [ {1} ]", detail.TermId, detail.Outlet);
-                        LogFile.WriteAt(LogFile.FileNames.Misc).Write(dbg);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(dbg);
 
                         ret = detail.Outlet;
                         bFound = true;
@@ -592,13 +592,13 @@ namespace ObdaTra
                     {
                         string dbg = string.Format("(GetTerminalOutlet) The terminal [ {0} ] is using the outlet [ {1} ]" +
                             ", since we could not find the configured value for this terminal", termId, detail.Outlet);
-                        LogFile.WriteAt(LogFile.FileNames.Misc).Write(dbg);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(dbg);
 
                         ret = detail.Outlet;
                     }
                     else
                     {
-                        LogFile.WriteAt(LogFile.FileNames.Misc).Write(
+                        global::ObdaTra.LoyaltyLog.Writer.Write(
                             "GetTerminalOutlet returning [empty] outlet value for Term {0} " +
                             "since there are no values found in VelranexOutlets section in the cfg file", termId);
                     }
@@ -606,10 +606,10 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(
+                global::ObdaTra.LoyaltyLog.Writer.Write(
                     "GetTerminalOutlet returning [empty] outlet value for Term {0} " +
                     "since there are no values found in VelranexOutlets section in the cfg file", termId);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("GetTerminalOutlet", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetTerminalOutlet", e);
             }
 
             return ret;
@@ -623,13 +623,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("AuthorizeCompPrize called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("AuthorizeCompPrize couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("AuthorizeCompPrize couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", false, TransactionType.Unknown);
                 }
 
@@ -662,8 +662,8 @@ namespace ObdaTra
                     retVal = this.ws.RedeemCompsPos(cardNumber, data.Amount, outlet, out responsePlayer);
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemCompsPos", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemCompsPos", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemCompsPos retVal == {0}", retVal);
 
                 if (retVal)
                     return new ZallenixLoyaltyResult();
@@ -672,7 +672,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in AuthorizeCompPrize :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in AuthorizeCompPrize :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
@@ -687,13 +687,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemCompsPos called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemCompsPos couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem RedeemCompsPos prize", false, TransactionType.Unknown);
                 }
 
@@ -710,18 +710,18 @@ namespace ObdaTra
                 {
                     DalrorexWS.PlayerResponse responsePlayer = new DalrorexWS.PlayerResponse();
                     retVal = this.AlohaWS.RedeemCompsPos(cardNumber, data.Amount, outlet, out responsePlayer);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos retVal == {0}, PlayerResponse Type = {1}, PlayerResponse Message = {2}", 
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemCompsPos retVal == {0}, PlayerResponse Type = {1}, PlayerResponse Message = {2}", 
                         retVal, responsePlayer.responseType, responsePlayer.responseMessage);
                 }
                 else
                 {
                     DalrorexWSOldInterface.PlayerResponse responsePlayer = new DalrorexWSOldInterface.PlayerResponse();
                     retVal = this.ws.RedeemCompsPos(cardNumber, data.Amount, outlet, out responsePlayer);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos retVal == {0}, PlayerResponse Type = {1}, PlayerResponse Message = {2}", 
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemCompsPos retVal == {0}, PlayerResponse Type = {1}, PlayerResponse Message = {2}", 
                         retVal, responsePlayer.responseType, responsePlayer.responseMessage);
                 }
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemCompsPos Amount={0}", data.Amount);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemCompsPos", start);                
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemCompsPos Amount={0}", data.Amount);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemCompsPos", start);                
 
                 if (retVal)
                     return new ZallenixLoyaltyResult(0, "RedeemCompsPos succeeded", false, TransactionType.Unknown);
@@ -730,7 +730,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemCompsPos :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemCompsPos :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Comp prize", true, TransactionType.Unknown);
@@ -744,13 +744,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemPromosPos called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromosPos couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromosPos couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
@@ -775,9 +775,9 @@ namespace ObdaTra
                     retVal = this.ws.RedeemPromosPos(cardNumber, data.Amount, outlet, out responsePlayer);
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromosPos Amount={0}", data.Amount);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemPromosPos", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromosPos retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromosPos Amount={0}", data.Amount);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemPromosPos", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromosPos retVal == {0}", retVal);
 
                 if (retVal)
                     return new ZallenixLoyaltyResult();
@@ -786,7 +786,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromosPos :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemPromosPos :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
@@ -802,13 +802,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemPromos2Pos called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromos2Pos couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromos2Pos couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
@@ -833,9 +833,9 @@ namespace ObdaTra
                     retVal = this.ws.RedeemPromos2Pos(cardNumber, data.Amount, outlet, out responsePlayer);
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromos2Pos Amount={0}", data.Amount);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemPromos2Pos", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromos2Pos retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromos2Pos Amount={0}", data.Amount);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemPromos2Pos", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromos2Pos retVal == {0}", retVal);
 
                 if (retVal)
                     return new ZallenixLoyaltyResult();
@@ -844,7 +844,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromos2Pos :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemPromos2Pos :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
@@ -858,13 +858,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("SettleComp called with checkId = {0}, cardNumber={1}, transactionId={2}", checkId, cardNumber, transactionId);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleComp couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("SettleComp couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
@@ -891,9 +891,9 @@ namespace ObdaTra
                     retVal = this.ws.SettleComp(transactionId, cardNumber, Convert.ToDecimal(data.Amount), out responsePlayer);
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleComp Amount={0}", Convert.ToDecimal(data.Amount));
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("SettleComp", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleComp retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettleComp Amount={0}", Convert.ToDecimal(data.Amount));
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("SettleComp", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettleComp retVal == {0}", retVal);
 
                 // Any non-negative return counts as success, including 0; only a negative value
                 // fails. SettlePromo and SettlePromo2 apply the same rule.
@@ -904,7 +904,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettleComp:", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in SettleComp:", e);
                 // This is the only settle method whose failure message carries the exception's
                 // stack trace.
                 return new DaltaDex.ZallenixLoyaltyResult(-1, "Exception in SettleComp -> " + e.StackTrace, true, TransactionType.Unknown);
@@ -922,13 +922,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("SettlePromo called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem SettlePromo ", false, TransactionType.Unknown);
                 }
 
@@ -951,9 +951,9 @@ namespace ObdaTra
                     retVal = this.ws.SettlePromo(transactionId, cardNumber, Convert.ToDecimal(data.Amount), out responsePlayer);
 
                 }
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo Amount={0}", Convert.ToDecimal(data.Amount));
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("SettlePromo", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo Amount={0}", Convert.ToDecimal(data.Amount));
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("SettlePromo", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo retVal == {0}", retVal);
 
                 if (retVal >= 0)
                     return new ZallenixLoyaltyResult();
@@ -962,7 +962,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettlePromo :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in SettlePromo :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
@@ -976,13 +976,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("SettlePromo2 called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo2 couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo2 couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem SettlePromo2 ", false, TransactionType.Unknown);
                 }
 
@@ -1006,9 +1006,9 @@ namespace ObdaTra
 
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo2 Amount={0}", Convert.ToDecimal(data.Amount));
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("SettlePromo2", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettlePromo2 retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo2 Amount={0}", Convert.ToDecimal(data.Amount));
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("SettlePromo2", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettlePromo2 retVal == {0}", retVal);
 
                 if (retVal >= 0)
                     return new ZallenixLoyaltyResult();
@@ -1017,7 +1017,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in SettlePromo2 :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in SettlePromo2 :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Promo POS", true, TransactionType.Unknown);
@@ -1031,13 +1031,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("VoidAwardSettlement called with checkId = {0}, cardNumber={1}, transactionId={2}", checkId, cardNumber, transactionId);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("VoidAwardSettlement couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("VoidAwardSettlement couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not credit Voucher prize", false, TransactionType.Unknown);
                 }
 
@@ -1063,8 +1063,8 @@ namespace ObdaTra
                     retVal = this.ws.VoidAwardSettlement(Convert.ToInt32(transactionId), Convert.ToInt32(cardNumber), out responsePlayer);
 
                 }
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("VoidAwardSettlement", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("VoidAwardSettlement retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("VoidAwardSettlement", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("VoidAwardSettlement retVal == {0}", retVal);
 
                 if (retVal)
                     return new ZallenixLoyaltyResult(0, "VoidAwardSettlement succeeded", false, TransactionType.Unknown);
@@ -1072,7 +1072,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in VoidAwardSettlement :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in VoidAwardSettlement :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "VoidAwardSettlement failed", true, TransactionType.Unknown);
@@ -1086,13 +1086,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemPromoPrice called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromoPrice couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromoPrice couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", false, TransactionType.Unknown);
                 }
 
@@ -1121,8 +1121,8 @@ namespace ObdaTra
                     }
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemPromoPrize", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemPromoPrize retVal == {0}", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemPromoPrize", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("RedeemPromoPrize retVal == {0}", retVal);
 
                 if (retVal)
                     return new ZallenixLoyaltyResult();
@@ -1131,7 +1131,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemPromoPrize :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemPromoPrize :", e);
             }
 
             return new ZallenixLoyaltyResult(-1, "Could not redeem Promo prize", true, TransactionType.Unknown);
@@ -1145,13 +1145,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RefundPointPrize called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundPointPrize couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RefundPointPrize couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Point prize", false, TransactionType.Unknown);
                 }
 
@@ -1176,8 +1176,8 @@ namespace ObdaTra
                 }
 
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("CreditPoints", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditPoints retVal == {0}", retCode);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("CreditPoints", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("CreditPoints retVal == {0}", retCode);
 
                 // A negative code from either interface is passed back unchanged as the result
                 // code.
@@ -1190,7 +1190,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundPointPrize", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("DalrorexRequestProcessor.RefundPointPrize", e);
             }
 
             return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Point prize", true, TransactionType.Unknown);
@@ -1205,13 +1205,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RefundCompPrize called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundCompPrize couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RefundCompPrize couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Comp prize", false, TransactionType.Unknown);
                 }
 
@@ -1232,10 +1232,10 @@ namespace ObdaTra
                                     DalrorexWS.AwardBy.Dollar,
                                     Convert.ToDouble(data.Amount),
                                     out responsePlayer);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditComps for {0} by Dollar Amount: ${1} response.responseType == {0}", 
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditComps for {0} by Dollar Amount: ${1} response.responseType == {0}", 
                                 cardNumber, Convert.ToString(data.Amount));
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("CreditComps", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditComps response.responseType == {0}", responsePlayer.responseType);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("CreditComps", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditComps response.responseType == {0}", responsePlayer.responseType);
                 
 
                     if (responsePlayer.responseType == DalrorexWS.ResponseType.None)
@@ -1249,10 +1249,10 @@ namespace ObdaTra
                                     DalrorexWSOldInterface.AwardBy.Dollar,
                                     Convert.ToDouble(data.Amount),
                                     out responsePlayer);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditComps for {0} by Dollar Amount: ${1} response.responseType == {0}", 
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditComps for {0} by Dollar Amount: ${1} response.responseType == {0}", 
                                 cardNumber, Convert.ToString(data.Amount));
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("CreditComps", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditComps response.responseType == {0}", responsePlayer.responseType);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("CreditComps", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditComps response.responseType == {0}", responsePlayer.responseType);
 
                     if (responsePlayer.responseType == DalrorexWSOldInterface.ResponseType.None)
                         return new ZallenixLoyaltyResult();
@@ -1260,7 +1260,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundCompPrize :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("DalrorexRequestProcessor.RefundCompPrize :", e);
             }
 
             return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Comp prize", true, TransactionType.Unknown);
@@ -1274,13 +1274,13 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RefundPromoPrice called with checkId = {0}, cardNumber={1}", checkId, cardNumber);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 DalrorexTransactionData data = this.GetTransactionData(checkId, cardNumber);
 
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RefundPromoPrice couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RefundPromoPrice couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Promo prize", false, TransactionType.Unknown);
                 }
 
@@ -1313,8 +1313,8 @@ namespace ObdaTra
                                                 out responsePlayer);
                     }
 
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("CreditPromo", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditPromo response.responseType == {0}", responsePlayer.responseType);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("CreditPromo", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditPromo response.responseType == {0}", responsePlayer.responseType);
 
                     // Whichever call ran above, success is judged only by the response type being
                     // None.
@@ -1344,8 +1344,8 @@ namespace ObdaTra
                                                     out responsePlayer);
                     }
 
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("CreditPromo", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("CreditPromo response.responseType == {0}", responsePlayer.responseType);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("CreditPromo", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("CreditPromo response.responseType == {0}", responsePlayer.responseType);
 
                     if (responsePlayer.responseType == DalrorexWSOldInterface.ResponseType.None)
                         return new ZallenixLoyaltyResult();
@@ -1353,7 +1353,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.RefundPromoPrice", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("DalrorexRequestProcessor.RefundPromoPrice", e);
             }
 
             return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not refund Promo prize", true, TransactionType.Unknown);
@@ -1372,7 +1372,7 @@ namespace ObdaTra
             try
             {
                 string msg = string.Format("RedeemFreeParking called with playerAccount = {0}", playerAccount);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write(msg);
+                global::ObdaTra.LoyaltyLog.Writer.Write(msg);
 
                 
                 DateTime start = DateTime.Now;
@@ -1396,8 +1396,8 @@ namespace ObdaTra
                     {
                         retVal = true;
                     }
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemFreeParking", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemFreeParking retVal == {0} RedeemParkingStatus status Code = {1}", retVal, returnRedeemParkingStatus.Response.StatusCode);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemFreeParking", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemFreeParking retVal == {0} RedeemParkingStatus status Code = {1}", retVal, returnRedeemParkingStatus.Response.StatusCode);
                 }
                 else
                 {
@@ -1414,8 +1414,8 @@ namespace ObdaTra
                     {
                         retVal = true;
                     }
-                    LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("RedeemFreeParking", start);
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("RedeemFreeParking retVal == {0} RedeemParkingStatus status Code = {1}", retVal, returnRedeemParkingStatus.Response.StatusCode);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteTiming("RedeemFreeParking", start);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("RedeemFreeParking retVal == {0} RedeemParkingStatus status Code = {1}", retVal, returnRedeemParkingStatus.Response.StatusCode);
                 }
 
                 if (retVal)
@@ -1423,7 +1423,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in RedeemFreeParking :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in RedeemFreeParking :", e);
             }
 
             return new ZallenixLoyaltyResult(status, "Could not RedeemFreeParking", true, TransactionType.Unknown);
@@ -1444,7 +1444,7 @@ namespace ObdaTra
 
             try
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("GetOpenAwardsbyList Account == {0} ", Acct);
+                global::ObdaTra.LoyaltyLog.Writer.Write("GetOpenAwardsbyList Account == {0} ", Acct);
                 listOfAwards.Clear();
                 DalrorexWS.PlayerOpenAwardResponse OpenAwards = this.AlohaWS.GetOpenAwardsbyList(Acct);
                 decimal total = 0;
@@ -1452,7 +1452,7 @@ namespace ObdaTra
                 // total is only written to the log.
                 if (OpenAwards.StatusMsgs.StatusCode == 0)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("GetOpenAwardsbyList List count == {0} ", OpenAwards.AwardRespList.Length);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("GetOpenAwardsbyList List count == {0} ", OpenAwards.AwardRespList.Length);
                     int i = 0;
                     foreach (DalrorexWS.PlayerAward openAward in OpenAwards.AwardRespList)
                     {
@@ -1462,19 +1462,19 @@ namespace ObdaTra
                         retAward.PrizeValue = openAward.PrizeValue; 
                         total += openAward.PrizeValue; 
                         listOfAwards.Add(retAward);
-                        LogFile.WriteAt(LogFile.FileNames.Misc).Write("GetOpenAwardsbyList OpenAwards == {0} TransId {1}, PrizeCode {2} PrizeValue {3}", i++, 
+                        global::ObdaTra.LoyaltyLog.Writer.Write("GetOpenAwardsbyList OpenAwards == {0} TransId {1}, PrizeCode {2} PrizeValue {3}", i++, 
                             retAward.TransactionId, retAward.PrizeCode,  retAward.PrizeValue);
                     
                     };
                 }
 
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("DalrorexRequestProcessor: total amount of all OpenAwards = {0}", total);
+                global::ObdaTra.LoyaltyLog.Writer.Write("DalrorexRequestProcessor: total amount of all OpenAwards = {0}", total);
                 return new DaltaDex.ZallenixLoyaltyResult();
 
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("Exception in GetOpenAwardsbyList :", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in GetOpenAwardsbyList :", e);
                 // On failure the caller gets a fresh empty list, not the awards added before the
                 // exception.
                 listOfAwards = new System.Collections.Generic.List<Award>();
@@ -1488,10 +1488,10 @@ namespace ObdaTra
         /// </summary>
         public DaltaDex.ZallenixLoyaltyResult SettleAward(int checkId, DaltaDex.DalrorexCustomer customer)
         {
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward checkId {0} accountID == {1} ", checkId, customer.CardNumber);
+            global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward checkId {0} accountID == {1} ", checkId, customer.CardNumber);
             DaltaDex.DalrorexTransactionData data = this.GetTransactionData(checkId, customer.CardNumber);
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward customer transactionID {0} TransactionData transactionID {1}", customer.TransactionNumber, data != null ? data.TransactionNumber : null);
-            LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward awardUsed {0}", data != null ? (object)data.Amount : null);
+            global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward customer transactionID {0} TransactionData transactionID {1}", customer.TransactionNumber, data != null ? data.TransactionNumber : null);
+            global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward awardUsed {0}", data != null ? (object)data.Amount : null);
             
             // Settling a single award is only offered on the newer interface. The transaction
             // lookup and its logging above still run first on the old interface, and then this
@@ -1505,7 +1505,7 @@ namespace ObdaTra
             {
                 if (data == null)
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward couldn't find the transaction");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward couldn't find the transaction");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
                 }
                 DalrorexWS.PlayerResponse responsePlayer;
@@ -1515,7 +1515,7 @@ namespace ObdaTra
                 // below. A non-numeric one still throws there and ends in the catch.
                 if (String.IsNullOrEmpty(customer.TransactionNumber))
                 {
-                    LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAwathe transactionID is empty");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("SettleAwathe transactionID is empty");
                     return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not settle award", false, TransactionType.Unknown);
                 }
 
@@ -1525,10 +1525,10 @@ namespace ObdaTra
                 // transaction id and card number come from the customer passed in, not from the
                 // stored transaction.
                 retVal = this.AlohaWS.SettleAward(lTransactionId, customer.CardNumber, Convert.ToDecimal(data.Amount), out responsePlayer);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward decimal retVal == {0} (if retVal >= 0 ==> Applied successfully)", retVal);
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteTiming("SettleAward", start);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward presponse.responseType = {0}", responsePlayer.responseType);
-                LogFile.WriteAt(LogFile.FileNames.Misc).Write("SettleAward presponse.responseMessage = {0} presponse.responseNo = {1}", responsePlayer.responseMessage, responsePlayer.responseNo);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward decimal retVal == {0} (if retVal >= 0 ==> Applied successfully)", retVal);
+                global::ObdaTra.LoyaltyLog.Writer.WriteTiming("SettleAward", start);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward presponse.responseType = {0}", responsePlayer.responseType);
+                global::ObdaTra.LoyaltyLog.Writer.Write("SettleAward presponse.responseMessage = {0} presponse.responseNo = {1}", responsePlayer.responseMessage, responsePlayer.responseNo);
                 // The result's code and message come from the service response, not from the
                 // decimal return value, which is only logged. The third argument is true whenever
                 // the response type is anything other than None.
@@ -1537,7 +1537,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                LogFile.WriteAt(LogFile.FileNames.Misc).WriteException("DalrorexRequestProcessor.SettleAward", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("DalrorexRequestProcessor.SettleAward", e);
             }
 
             return new DaltaDex.ZallenixLoyaltyResult(-1, "Could not apply SettleAward", true, TransactionType.Unknown);

@@ -72,16 +72,16 @@ namespace ObdaTra
       {
          try
          {
-            Logger.FileLog.Write("ClearDictionary called");
+            global::ObdaTra.LoyaltyLog.Writer.Write("ClearDictionary called");
 
             if( ballyTransactionMap != null )
                ballyTransactionMap.Clear();
 
-            Logger.FileLog.Write("ClearDictionary cleared the dictionary");
+            global::ObdaTra.LoyaltyLog.Writer.Write("ClearDictionary cleared the dictionary");
          }
          catch( System.Exception ex )
          {
-            Logger.FileLog.WriteException("Error in ClearDictionary ", ex);
+            global::ObdaTra.LoyaltyLog.Writer.WriteException("Error in ClearDictionary ", ex);
          }
       }
 
@@ -171,7 +171,7 @@ namespace ObdaTra
             }
             catch (System.Exception ex)
             {
-               Logger.FileLog.WriteException("Error in AddTransaction ", ex);
+               global::ObdaTra.LoyaltyLog.Writer.WriteException("Error in AddTransaction ", ex);
             }
          }
       }

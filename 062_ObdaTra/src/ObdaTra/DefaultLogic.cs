@@ -22,7 +22,7 @@ namespace ObdaTra
         private ILogWriter _debout;
         private ConfigurationManager _configurationManager;
 
-        public ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement.CardSeriesConfig CardSeriesConfiguration;
+        public global::ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement.CardSeriesConfig CardSeriesConfiguration;
 
         public event NewInitConfiguration InitConfig;
         private IOrderedEnumerable<KeyValuePair<string, string>> _lastKnownConfigCopy;

@@ -114,7 +114,7 @@ namespace ObdaTra
                     String termName = Environment.GetEnvironmentVariable("TERMSTR") + AtgSettings.Instance.TermNum;
                     // The install folder is passed with a trailing backslash.
                     String fenviviaDir  = AtgSettings.Instance.FenviviaDir + "\\";
-                    Logger.GetInstance().Write("Calling EFreqDLLWrapper.FQ_StartEx with termName={0}, fenviviaDir={1}", termName, fenviviaDir);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Calling EFreqDLLWrapper.FQ_StartEx with termName={0}, fenviviaDir={1}", termName, fenviviaDir);
                     _DllHanlde = EFreqDLLWrapper.FQ_StartEx((int)FqModuleTypeEnum.e_FqModuleNetConnect, 
                                                             UI_Log,
                                                             UI_Notify,
@@ -132,12 +132,12 @@ namespace ObdaTra
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteException("eFreqDllHandle.Start", ex);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqDllHandle.Start", ex);
                 }
             }
             else
             {
-                Logger.GetInstance().Write("Start called but EFreqLoyalty already has an active " + "start handle");
+                global::ObdaTra.LoyaltyLog.Writer.Write("Start called but EFreqLoyalty already has an active " + "start handle");
             }
         }
 
@@ -159,7 +159,7 @@ namespace ObdaTra
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteException("eFreqDllHandle.Stop", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqDllHandle.Stop", ex);
             }
         }
 
@@ -172,13 +172,13 @@ namespace ObdaTra
             // Exceptions are logged here rather than passed back into the native caller.
             try
             {
-                Logger.GetInstance().Write("Notify callback called.  Calling dispatch...");
+                global::ObdaTra.LoyaltyLog.Writer.Write("Notify callback called.  Calling dispatch...");
 
                 Dispatch();
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteException("eFreqDllHandle.Notify", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqDllHandle.Notify", ex);
             }
         }
 
@@ -195,7 +195,7 @@ namespace ObdaTra
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteException("eFreqDllHandle.Dispatch", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqDllHandle.Dispatch", ex);
             }
         }
 
@@ -227,7 +227,7 @@ namespace ObdaTra
                     logMessage = "[Efreq.dll] Error " + errorCode + " - " + errorMessage;
                     break;
             }
-            Logger.GetInstance().Write(logMessage);
+            global::ObdaTra.LoyaltyLog.Writer.Write(logMessage);
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace ObdaTra
         /// </summary>
         public void FqUpdateStoreConfiguration(IntPtr moduleParam, ref EFreqDLLWrapper.FQ_StoreConfiguration storeConfiguration)
         {
-            Logger.GetInstance().Write("Update Store Configuration Called");
+            global::ObdaTra.LoyaltyLog.Writer.Write("Update Store Configuration Called");
             try
             {
                 // With no subscribers, the update is only logged.
@@ -248,7 +248,7 @@ namespace ObdaTra
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteException("FqUpdateStoreConfiguration", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("FqUpdateStoreConfiguration", ex);
             }
         }
 

@@ -35,18 +35,18 @@ namespace ObdaTra
 
         public GaltatiaClubcardLoyaltyService()
         {
-            log.WriteFunctionStart("TeamCardLoyaltyService: Initializing");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("TeamCardLoyaltyService: Initializing");
 
             // A database failure here never throws from the constructor; EnsureTableExists logs it
             // and returns false.
             tableCreated = EnsureTableExists();
 
-            log.WriteFunctionEnd("TeamCardLoyaltyService: Initializing");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("TeamCardLoyaltyService: Initializing");
         }
 
         public ServiceResponse AddCardToCheck(string cardNumber, int checkId)
         {
-            log.Write("GaltatiaClubcardLoyaltyService: AddCardToCheck (cardNumber={0}, checkId={1})", cardNumber, checkId);
+            global::ObdaTra.LoyaltyLog.Writer.Write("GaltatiaClubcardLoyaltyService: AddCardToCheck (cardNumber={0}, checkId={1})", cardNumber, checkId);
 
             try
             {
@@ -83,14 +83,14 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                log.WriteException("GaltatiaClubcardLoyaltyService: AddCardToCheck", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GaltatiaClubcardLoyaltyService: AddCardToCheck", e);
                 return new ServiceResponse { Success = false, Message = "Error processing request" };
             }
         }
 
         public ServiceResponse RemoveCardFromCheck(int checkId)
         {
-            log.Write("GaltatiaClubcardLoyaltyService: RemoveCardFromCheck (checkId={0})", checkId);
+            global::ObdaTra.LoyaltyLog.Writer.Write("GaltatiaClubcardLoyaltyService: RemoveCardFromCheck (checkId={0})", checkId);
 
             try
             {
@@ -120,14 +120,14 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                log.WriteException("GaltatiaClubcardLoyaltyService: RemoveCardFromCheck", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GaltatiaClubcardLoyaltyService: RemoveCardFromCheck", e);
                 return new ServiceResponse { Success = false, Message = "Error processing request" };
             }
         }
 
         private bool EnsureTableExists()
         {
-            log.Write("GaltatiaClubcardLoyaltyService: EnsureTableExists");
+            global::ObdaTra.LoyaltyLog.Writer.Write("GaltatiaClubcardLoyaltyService: EnsureTableExists");
 
             try
             {
@@ -146,7 +146,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                log.WriteException("GaltatiaClubcardLoyaltyService: EnsureTableExists", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GaltatiaClubcardLoyaltyService: EnsureTableExists", e);
                 return false;
             }
         }
@@ -171,11 +171,11 @@ namespace ObdaTra
         {
             if (instance == null)
             {
-                log.WriteFunctionStart("GaltatiaClubcardLoyaltyServiceProxy: CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("GaltatiaClubcardLoyaltyServiceProxy: CreateObject");
 
                 instance = new GaltatiaClubcardLoyaltyServiceProxy();
 
-                log.WriteFunctionEnd("GaltatiaClubcardLoyaltyServiceProxy: CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("GaltatiaClubcardLoyaltyServiceProxy: CreateObject");
             }
 
             return instance;
@@ -202,7 +202,7 @@ namespace ObdaTra
         /// </summary>
         protected GaltatiaClubcardLoyaltyServiceProxy()
         {
-            log.Write("GaltatiaClubcardLoyaltyServiceProxy: Initialize");
+            global::ObdaTra.LoyaltyLog.Writer.Write("GaltatiaClubcardLoyaltyServiceProxy: Initialize");
 
             service = new GaltatiaClubcardLoyaltyService();
         }

@@ -84,7 +84,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession.CreateSession", e, "CreateSession", 73);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession.CreateSession", e, "CreateSession", 73);
             }
             return false;
         }
@@ -101,7 +101,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession RemoveSession", e, "RemoveSession", 90);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession RemoveSession", e, "RemoveSession", 90);
             }
 
             return false;
@@ -120,7 +120,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetTransactionState", e, "SetTransactionState", 107);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetTransactionState", e, "SetTransactionState", 107);
             }
         }
 
@@ -137,7 +137,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetTransactionState(int checkId)", e, "GetTransactionState", 123);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetTransactionState(int checkId)", e, "GetTransactionState", 123);
             }
 
             // Unknown is returned both for a missing check and after a logged exception, so
@@ -159,7 +159,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetSessionInfo", e, "SetSessionInfo", 140);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetSessionInfo", e, "SetSessionInfo", 140);
             }
             return false;
         }
@@ -175,7 +175,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetSessionInfo(int checkId)", e, "GetSessionInfo", 156);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetSessionInfo(int checkId)", e, "GetSessionInfo", 156);
             }
             return null;
         }
@@ -195,7 +195,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetSessionInfo(string transactionId)", e, "GetSessionInfo", 175);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetSessionInfo(string transactionId)", e, "GetSessionInfo", 175);
             }
             return null;
         }
@@ -228,7 +228,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetNewPOSTransactionID", e, "GetNewPOSTransactionID", 201);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetNewPOSTransactionID", e, "GetNewPOSTransactionID", 201);
             }
 
             return null;
@@ -259,7 +259,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetNewTransactionId", e, "GetNewTransactionId", 226);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetNewTransactionId", e, "GetNewTransactionId", 226);
             }
 
             return null;
@@ -283,7 +283,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetActivationIds", e, "SetActivationIds", 247);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetActivationIds", e, "SetActivationIds", 247);
             }
         }
 
@@ -300,7 +300,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetPOSTransactionID(int checkId)", e, "GetPOSTransactionID", 263);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetPOSTransactionID(int checkId)", e, "GetPOSTransactionID", 263);
             }
             return null;
         }
@@ -318,7 +318,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetTransactionId(int checkId)", e, "GetTransactionId", 280);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetTransactionId(int checkId)", e, "GetTransactionId", 280);
             }
             return null;
         }
@@ -340,7 +340,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetCheckInfoInSession", e, "SetCheckInfoInSession", 299);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetCheckInfoInSession", e, "SetCheckInfoInSession", 299);
             }
             return false;
         }
@@ -358,7 +358,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetCheckInfoFromSession", e, "GetCheckInfoFromSession",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetCheckInfoFromSession", e, "GetCheckInfoFromSession",
                                       316);
             }
             return null;
@@ -388,7 +388,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetLastProcessTransactionID", e, "SetLastProcessTransactionID",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetLastProcessTransactionID", e, "SetLastProcessTransactionID",
                                       341);
             }
         }
@@ -406,7 +406,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetLastProcessTransactionID(int checkId)", e, "GetLastProcessTransactionID",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetLastProcessTransactionID(int checkId)", e, "GetLastProcessTransactionID",
                                       357);
             }
             return null;
@@ -452,7 +452,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetGivenActivationTableXml", e, "ResetActivationTableXml",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetGivenActivationTableXml", e, "ResetActivationTableXml",
                                       424);
             }
             return activationTable;
@@ -476,7 +476,7 @@ namespace ObdaTra
                 // duplicated.
                 if (activationData.ActivationState != DaltaDex.ActivationState.Activated)
                 {
-                    Log.Instance().Write(LogSeverityLevel.Warning, "LoyaltySession SaveActivationData - You can only save card data with Activated state");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warning, "LoyaltySession SaveActivationData - You can only save card data with Activated state");
                 }
                 else
                 {
@@ -494,7 +494,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SaveActivationData", e, "SaveActivationData",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SaveActivationData", e, "SaveActivationData",
                                       482);
             }
             return false;
@@ -515,7 +515,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetActivationData(string cardNumber)", e, "GetActivationData_",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetActivationData(string cardNumber)", e, "GetActivationData_",
                                       501);
             }
             return null;
@@ -553,7 +553,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession RemoveActivationData", e, "RemoveActivationData_",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession RemoveActivationData", e, "RemoveActivationData_",
                                       538);
             }
             return false;
@@ -583,7 +583,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession SetActivationDataState", e, "SetActivationDataState_",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession SetActivationDataState", e, "SetActivationDataState_",
                                       573);
             }
             return false;
@@ -642,7 +642,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession AddPromo", e, "AddPromo",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession AddPromo", e, "AddPromo",
                                       634);
             }
         }
@@ -664,7 +664,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession RemovePromo", e, "RemovePromo",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession RemovePromo", e, "RemovePromo",
                                       655);
             }
         }
@@ -680,7 +680,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession DeletePromo", e, "DeletePromo",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession DeletePromo", e, "DeletePromo",
                                       671);
             }
             return null;
@@ -697,7 +697,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetPromoFromEntryId", e, "GetPromoFromEntryId",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetPromoFromEntryId", e, "GetPromoFromEntryId",
                                       688);
             }
             return null;
@@ -714,7 +714,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetPromoFromSequenceId", e, "GetPromoFromSequenceId",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetPromoFromSequenceId", e, "GetPromoFromSequenceId",
                                       705);
             }
             return null;
@@ -735,7 +735,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Log.Instance().WriteException("LoyaltySession GetPromo", e, "GetPromo",
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltySession GetPromo", e, "GetPromo",
                                       726);
             }
             return null;

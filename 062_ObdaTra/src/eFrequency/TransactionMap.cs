@@ -75,7 +75,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                BaseLog.Instance.WriteException("Error Loading eFreq DLL", e, "LoadEFreqDLL", 101);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Error Loading eFreq DLL", e, "LoadEFreqDLL", 101);
             }
         }
 
@@ -129,7 +129,7 @@ namespace eFrequency
                 if ( ( sybeDorPlugInLicenseCallback != null && !sybeDorPlugInLicenseCallback.IsLicenseActive() )
                     || LicenseUtils.Contains( sybeDorPlugInLicenseCallback.GetFeatures(), "efreq" ) )
                 {
-                    BaseLog.Instance.Write("TranactionMap CreateObject called");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("TranactionMap CreateObject called");
                     _theOneAndOnlyEfreqObject = new TransactionMap();
                     LoadEFreqDLL(_theOneAndOnlyEfreqObject);
                 }
@@ -158,23 +158,23 @@ namespace eFrequency
         {
             try
             {
-                BaseLog.Instance.Write("ClearDictionary called");
+                global::ObdaTra.LoyaltyLog.Writer.Write("ClearDictionary called");
                 if (m_transactionMap != null)
                 {
                     m_transactionMap.Clear();
-                    BaseLog.Instance.Write("ClearDictionary cleared the Transaction dictionary");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("ClearDictionary cleared the Transaction dictionary");
                 }
                 if (m_storedMemberMap != null)
                 {
                     m_storedMemberMap.Clear();
-                    BaseLog.Instance.Write("ClearDictionary cleared the MemberInfo map");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("ClearDictionary cleared the MemberInfo map");
                 }
             }
             catch (Exception ex)
             {
                 // The error is logged and not rethrown, so a remote caller always sees the call
                 // succeed.
-                BaseLog.Instance.WriteException("Error in ClearDictionary ", ex, "ClearDictionary", 161);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Error in ClearDictionary ", ex, "ClearDictionary", 161);
             }
         }
 
@@ -202,7 +202,7 @@ namespace eFrequency
             bool foundIt = m_storedMemberMap.TryGetValue(cardNumber, out memberInfo);
             if ( !foundIt )
             {
-                BaseLog.Instance.Write("Could not find MemberInfo for card " + cardNumber + " in the stored member map.");
+                global::ObdaTra.LoyaltyLog.Writer.Write("Could not find MemberInfo for card " + cardNumber + " in the stored member map.");
             }
             // When the card is missing, the map's default value is returned and the miss is only
             // logged.
@@ -221,7 +221,7 @@ namespace eFrequency
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool IsCardAssignedInThisStore(string cardNumber, out int checkId)
         {
-            BaseLog.Instance.Write(LogSeverityLevel.TRACE, "IsCardAssignedInThisStore cardNumber = {0}", cardNumber);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.TRACE, "IsCardAssignedInThisStore cardNumber = {0}", cardNumber);
             bool isAssigned = false;
             // Stays 0 whenever no open check holds the card.
             checkId = 0;
@@ -235,19 +235,19 @@ namespace eFrequency
                     {
                         isAssigned = true;
                         checkId = (int)transData.CheckID;
-                        BaseLog.Instance.Write("IsCardAssignedInThisStore for card={0}, check={1}, returning = {2} ", cardNumber, checkId, isAssigned);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("IsCardAssignedInThisStore for card={0}, check={1}, returning = {2} ", cardNumber, checkId, isAssigned);
                         return isAssigned;
                     }
                 }
             }
-            BaseLog.Instance.Write(LogSeverityLevel.TRACE, "IsCardAssignedInThisStore for returning = {0} ", isAssigned);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.TRACE, "IsCardAssignedInThisStore for returning = {0} ", isAssigned);
             return isAssigned;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AddTransaction(uint checkID, eFreqTransactionData transactionData)
         {
-            BaseLog.Instance.Write(LogSeverityLevel.DEBUG, "AddTransaction checkId == {0}, transactionData.AssignmentID == {1}", checkID, transactionData.AssignmentID);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.DEBUG, "AddTransaction checkId == {0}, transactionData.AssignmentID == {1}", checkID, transactionData.AssignmentID);
             lock (m_transactionMap)
             {
                 // key already exists -- update the status not the previous info?
@@ -262,7 +262,7 @@ namespace eFrequency
                         if (transactionData.AssignmentID < m_transactionMap[checkID].AssignmentID)
                         {
                             // transaction with invalid assignment ID is found
-                            BaseLog.Instance.Write(LogSeverityLevel.ERROR,
+                            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.ERROR,
                                                    "Transaction with Invalid Assignment ID found, incoming == {0} and existing == {1} for check={2}, cardNum ={3}",
                                                    transactionData.AssignmentID,
                                                    m_transactionMap[checkID].AssignmentID,
@@ -289,11 +289,11 @@ namespace eFrequency
             {
                 if (!m_transactionMap.TryGetValue(checkID, out eFreqTrans))
                 {
-                    BaseLog.Instance.Write(LogSeverityLevel.TRACE, "Unable to retrieve transaction - Could not find transaction for checkID {0} in the transaction map.", checkID);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.TRACE, "Unable to retrieve transaction - Could not find transaction for checkID {0} in the transaction map.", checkID);
                 }
                 else
                 {
-                    BaseLog.Instance.Write(LogSeverityLevel.DEBUG, "Returning transaction for CheckId == {0}, card number {1}, AssignmentId == {2}", checkID, eFreqTrans.CardNumber, eFreqTrans.AssignmentID);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.DEBUG, "Returning transaction for CheckId == {0}, card number {1}, AssignmentId == {2}", checkID, eFreqTrans.CardNumber, eFreqTrans.AssignmentID);
                 }
             }
 
@@ -307,7 +307,7 @@ namespace eFrequency
             // remove it
             if (m_transactionMap.ContainsKey(checkID))
             {
-                BaseLog.Instance.Write(LogSeverityLevel.DEBUG, "RemoveTransaction checkId == {0}", checkID);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.DEBUG, "RemoveTransaction checkId == {0}", checkID);
                 m_transactionMap.Remove(checkID);
             }
         }
@@ -315,7 +315,7 @@ namespace eFrequency
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateTransactionStatus(TransactionStatus status, uint checkID)
         {
-            BaseLog.Instance.Write(LogSeverityLevel.DEBUG, "UpdateTransactionStatus checkId == {0}", checkID);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.DEBUG, "UpdateTransactionStatus checkId == {0}", checkID);
 
             // add it to the list
             eFreqTransactionData transData = GetTransaction(checkID);
@@ -358,8 +358,8 @@ namespace eFrequency
                                 // A handler that throws is dropped, so it is never called again on
                                 // later updates.
                                 StoreConfigurationUpdated -= handler;
-                                BaseLog.Instance.Write("Exception in event call: {0}", ex.Message);
-                                BaseLog.Instance.Write("Likely client disconnected from server");
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Exception in event call: {0}", ex.Message);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                             }
                         }
                     }
@@ -367,7 +367,7 @@ namespace eFrequency
             }
             catch (Exception ex)
             {
-                BaseLog.Instance.WriteException("OnStoreConfigurationUpdated", ex, "OnStoreConfigurationUpdated", 327);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("OnStoreConfigurationUpdated", ex, "OnStoreConfigurationUpdated", 327);
             }
         }
     }

@@ -12,7 +12,7 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using efreqWrapper;
-using ObdaTra.EnterpriseMemberService;
+using ObdaTra.MemberLink_v14_5;
 
 namespace eFrequency
 {
@@ -85,7 +85,7 @@ namespace eFrequency
         /// <summary>
         /// Web service object for all web service calls 
         /// </summary>
-        private EFreqWSLayer.EFreqWSLayer eFreqWSObj;
+        private eFrequentShopperProvider.EFreqWSLayer eFreqWSObj;
 
         /// <summary>
         /// Track if dispose is called
@@ -172,8 +172,8 @@ namespace eFrequency
                             // Removing the delegate stops later broadcasts from calling a client
                             // that has already failed.
                             eFreqActionAbortEvent -= delg;
-                            Trace.Write("Exception in event call: {0}", exc.Message);
-                            Trace.Write("Likely client disconnected from server");
+                            global::ObdaTra.LoyaltyLog.Writer.Write("Exception in event call: {0}", exc.Message);
+                            global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                         }
                     }
                 }
@@ -191,7 +191,7 @@ namespace eFrequency
         {
             lock (m_ThreadSafeLock)
             {
-                Trace.Write("Aborting assignment - " + errorCode + " - " + errorMessage);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Aborting assignment - " + errorCode + " - " + errorMessage);
 
                 // callbackParam holds the internal check id that Assign passed to FQ_Assign. With
                 // no transaction for the check, the abort is only logged.
@@ -250,7 +250,7 @@ namespace eFrequency
                     StringBuilder sb = new StringBuilder();
                     sb.Append("Rejected proposed discounts since Card doesn't exist for the checkId: " + Convert.ToString(checkId));
                     refRejectionReason = sb.ToString();
-                    Trace.Write(sb.ToString());
+                    global::ObdaTra.LoyaltyLog.Writer.Write(sb.ToString());
                     return false;
                 }
 
@@ -258,7 +258,7 @@ namespace eFrequency
                 // marked Rejected before any client is asked.
                 if (!transaction.Redeem)
                 {
-                    Trace.Write("Customer doesn't want to use proposed rewards.");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Customer doesn't want to use proposed rewards.");
 
                     transaction.RejectReason = "Customer doesn't want to use proposed rewards.";
                     refRejectionReason = transaction.RejectReason;
@@ -337,7 +337,7 @@ namespace eFrequency
                     transaction.Status = TransactionStatus.Success;
                 }
 
-                Trace.Write(debugMessage.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(debugMessage.ToString());
 
                 return result;
             }
@@ -359,10 +359,10 @@ namespace eFrequency
 
                 if (transaction == null)
                 {
-                    Trace.Write("FqCompleteAssign, couldn't find transaction data");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("FqCompleteAssign, couldn't find transaction data");
                     return;
                 }
-                Trace.Write("Complete Assign Called for check={0}", checkId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Complete Assign Called for check={0}", checkId);
 
                 // The status is set before the client event, so a client reading the transaction
                 // during the event already sees Success.
@@ -389,7 +389,7 @@ namespace eFrequency
                 debugMessage.AppendLine(Convert.ToString(checkId));
                 debugMessage.AppendLine("*****************************************************************************************");
 
-                Trace.Write(debugMessage.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(debugMessage.ToString());
 
                 // Clients always receive an empty return-parameter dictionary.
                 Dictionary<string, List<string>> returnParameters = new Dictionary<string, List<string>>();
@@ -415,7 +415,7 @@ namespace eFrequency
                 debugMessage.AppendLine("Report aborted...");
                 debugMessage.AppendLine(errorMessage);
 
-                Trace.Write(debugMessage.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(debugMessage.ToString());
 
                 // A report abort reaches clients through the general abort event, tagged
                 // TransactionType.Report.
@@ -433,7 +433,7 @@ namespace eFrequency
         {
             lock (m_ThreadSafeLock)
             {
-                Trace.Write("Report Complete ");
+                global::ObdaTra.LoyaltyLog.Writer.Write("Report Complete ");
 
                 StringBuilder debugMessage = new StringBuilder();
                 debugMessage.AppendLine("Report Text: ");
@@ -441,7 +441,7 @@ namespace eFrequency
                 debugMessage.AppendLine(voucherText);
                 debugMessage.AppendLine("*****************************************************************************************");
 
-                Trace.Write(4, debugMessage.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(4, debugMessage.ToString());
 
                 if (eFreqMemberReportEvent != null)
                 {
@@ -463,8 +463,8 @@ namespace eFrequency
                             catch (Exception exc)
                             {
                                 eFreqMemberReportEvent -= delg;
-                                Trace.Write("Exception in event call: {0}", exc.Message);
-                                Trace.Write("Likely client disconnected from server");
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Exception in event call: {0}", exc.Message);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                             }
                         }
                     }
@@ -493,7 +493,7 @@ namespace eFrequency
                 // to their request.
                 int checkId = (int)callbackParam;
 
-                Trace.Write("Aborting Lookup - " + errorCode + " - " + errorMessage);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Aborting Lookup - " + errorCode + " - " + errorMessage);
 
                 if (LookupAbortEvent != null)
                 {
@@ -514,8 +514,8 @@ namespace eFrequency
                             catch (Exception exc)
                             {
                                 LookupAbortEvent -= delg;
-                                Trace.Write("Exception in event call: {0}", exc.Message);
-                                Trace.Write("Likely client disconnected from server");
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Exception in event call: {0}", exc.Message);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                             }
                         }
                     }
@@ -535,7 +535,7 @@ namespace eFrequency
         {
             lock (m_ThreadSafeLock)
             {
-                Trace.Write(LogSeverityLevel.debug,
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug,
                     "********Entering efreqCallbacks.FqCompleteLookup *******");
 
                 // An empty lookup is reported to clients as an aborted lookup with code 0, not as
@@ -616,14 +616,14 @@ namespace eFrequency
                             catch (Exception exc)
                             {
                                 LookupCompleteEvent -= delg;
-                                Trace.Write("Exception in event call: {0}", exc.Message);
-                                Trace.Write("Likely client disconnected from server");
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Exception in event call: {0}", exc.Message);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                             }
                         }
                     }
                 }
 
-                Trace.Write(LogSeverityLevel.debug,
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug,
                     "********Leaving efreqCallbacks.FqCompleteLookup *******");
             }
         }
@@ -636,12 +636,12 @@ namespace eFrequency
         /// <param name="errorMessage"></param>
         public void FqAbortApplyCoupon(IntPtr callbackParam, int errorCode, string errorMessage)
         {
-            Trace.WriteFunctionStart("FqAbortApplyCoupon",
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("FqAbortApplyCoupon",
                 new object[] { errorCode, errorMessage });
 
             //Dont fire any events here since the client haven't requested a event yet. 
 
-            Trace.WriteFunctionEnd("FqAbortApplyCoupon");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("FqAbortApplyCoupon");
         }
 
         /// <summary>
@@ -651,11 +651,11 @@ namespace eFrequency
         /// <param name="couponApplied"></param>
         public void FqCompleteApplyCoupon(IntPtr callbackParam, Boolean couponApplied)
         {
-            Trace.WriteFunctionStart("FqCompleteApplyCoupon", new object[] { ((int)callbackParam), couponApplied });
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("FqCompleteApplyCoupon", new object[] { ((int)callbackParam), couponApplied });
 
             //Dont fire any events here since the client haven't requested a event yet. 
 
-            Trace.WriteFunctionEnd("FqCompleteApplyCoupon");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("FqCompleteApplyCoupon");
         }
         #endregion  Callback Functions
 
@@ -716,7 +716,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("eFreqTransaction.GetTransactionDataFromHumanReadableCheckId", e, "GetTransactionDataFromHumanReadableCheckId");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqTransaction.GetTransactionDataFromHumanReadableCheckId", e, "GetTransactionDataFromHumanReadableCheckId");
             }
 
             return null;
@@ -738,7 +738,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("eFreqTransaction.GetTransactionData", e, "GetTransactionData");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqTransaction.GetTransactionData", e, "GetTransactionData");
             }
 
             return null;
@@ -757,7 +757,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("eFreqTransaction.SetTransaction", e, "SetTransaction");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqTransaction.SetTransaction", e, "SetTransaction");
             }
         }
 
@@ -824,7 +824,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.GetVersion", e, "GetVersion");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.GetVersion", e, "GetVersion");
             }
         }
 
@@ -838,7 +838,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.GetStoreConfiguration", e, "GetStoreConfiguration");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.GetStoreConfiguration", e, "GetStoreConfiguration");
             }
         }
 
@@ -856,7 +856,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.RemoveMemberInfoRelatedToCheck", e, "RemoveMemberInfoRelatedToCheck");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.RemoveMemberInfoRelatedToCheck", e, "RemoveMemberInfoRelatedToCheck");
             }
         }
 
@@ -874,7 +874,7 @@ namespace eFrequency
                 // When offline, the default profile is returned with code -1.
                 if (!TransactionMap.CreateObject().ConnectionStatus)
                 {
-                    Trace.Write(LogSeverityLevel.debug, "Connection Status is false");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "Connection Status is false");
 
                     memberProfile.MemberAccountId = 0;
                     memberProfile.CardNumber = cardNumber;
@@ -883,7 +883,7 @@ namespace eFrequency
                     memberProfile.LastName = " Member";
                     memberProfile.ProfileExists = false;
 
-                    Trace.Write(LogSeverityLevel.debug, "GetMemberProfile offline");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "GetMemberProfile offline");
 
                     return new ZallenixLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
                 }
@@ -893,7 +893,7 @@ namespace eFrequency
 
                 result = eFreqWSObj.GetMemberProfile(cardNumber, out result1);
 
-                Trace.Write("eFreqWSLayer.GetMemberProfile returned {0}",
+                global::ObdaTra.LoyaltyLog.Writer.Write("eFreqWSLayer.GetMemberProfile returned {0}",
                                 result.Message);
 
                 // The profile is copied only when the call succeeded and returned a profile.
@@ -968,7 +968,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("GetMemberProfile", e, "GetMemberProfile");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetMemberProfile", e, "GetMemberProfile");
 
                 memberProfile.MemberAccountId = 0;
                 memberProfile.CardNumber = cardNumber;
@@ -994,15 +994,15 @@ namespace eFrequency
             // can take up to the configured timeout.
             lock (m_ThreadSafeLock)
             {
-                Trace.Write(LogSeverityLevel.debug, "/------- GetMemberInfo");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "/------- GetMemberInfo");
 
                 {
                     if (!TransactionMap.CreateObject().ConnectionStatus)
                     {
-                        Trace.Write(LogSeverityLevel.debug, "Connection Status is false");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "Connection Status is false");
 
                         memberInfo = null;
-                        Trace.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo offline, returns null");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo offline, returns null");
                         return new ZallenixLoyaltyResult(-1, "Web Service  Offline", false, (TransactionType)(-1));
                     }
 
@@ -1013,7 +1013,7 @@ namespace eFrequency
                     // again from the web service.
                     if (memberInfo != null && memberInfo.AccountNumber != "0")
                     {
-                        Trace.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo - GetMemberInfoFromMap, returns {0}", memberInfo.AccountNumber);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo - GetMemberInfoFromMap, returns {0}", memberInfo.AccountNumber);
                         return result;
                     }
 
@@ -1026,7 +1026,7 @@ namespace eFrequency
                         {
                             try
                             {
-                                Trace.Write(LogSeverityLevel.debug, "GetMemberInforThread started");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "GetMemberInforThread started");
                                 // m_WSMutex is static, so only one GetMemberInfoAndBonusPlan call
                                 // runs at a time in the process, even across callers.
                                 m_WSMutex.WaitOne();
@@ -1034,18 +1034,18 @@ namespace eFrequency
                                 result = eFreqWSObj.GetMemberInfoAndBonusPlan
                                     (cardNumber, out tempMemberInfo);
 
-                                Trace.WriteCustom("LoyaltyX"
+                                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX"
                                     , "T.GetMemberInfo GetMemberInfoAndBonusPlan returned " + result.Code + " " + result.Message);
 
                                 m_WSMutex.ReleaseMutex();
 
                                 threadComplete = true;
 
-                                Trace.Write(LogSeverityLevel.debug, "GetMemberInforThread complete. ReleaseMutex done");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "GetMemberInforThread complete. ReleaseMutex done");
                             }
                             catch (Exception e)
                             {
-                                Trace.WriteException("getMemberInfoThread", e, "GetMemberInfo");
+                                global::ObdaTra.LoyaltyLog.Writer.WriteException("getMemberInfoThread", e, "GetMemberInfo");
                             }
                         }
                     );
@@ -1084,7 +1084,7 @@ namespace eFrequency
                     }
                     else if (result.Code == -3)
                     {
-                        Trace.Write(LogSeverityLevel.debug, "Web service is indicating system failure");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "Web service is indicating system failure");
                         result = new ZallenixLoyaltyResult(-3, "Web service is indicating system failure", false, (TransactionType)(-1));
                     }
                     else
@@ -1094,14 +1094,14 @@ namespace eFrequency
                         string errMessage = TelteBex.AtgSettings.Instance.GetClientServiceProviderSetting("eFreq").GetStringValue("TimeoutForWebServiceCallMsg", "Enter value for TimeoutForWebServiceCallMsg in config file");
                         if (string.IsNullOrEmpty(errMessage) || errMessage == "false")
                         {
-                            Trace.Write(LogSeverityLevel.debug, "T.GetMemberInfo Using Web Service Timeout Message...");
+                            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "T.GetMemberInfo Using Web Service Timeout Message...");
                             errMessage = "we could not retrieve the member information within a reasonable amount of time";
                         }
 
-                        Trace.Write(LogSeverityLevel.debug, "T.GetMemberInfo  Web Service Not Responding before timeout");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "T.GetMemberInfo  Web Service Not Responding before timeout");
                         result = new ZallenixLoyaltyResult(-1, errMessage, false, (TransactionType)(-1));
                     }
-                    Trace.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo returns {0}", result.Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "\\------- GetMemberInfo returns {0}", result.Message);
                     return result;
                 }
             }
@@ -1130,10 +1130,10 @@ namespace eFrequency
                     bool bRet = m_AssignmentDoneEvent.WaitOne(m_AssignTimeout, false);
                     if (!bRet)
                     {
-                        Trace.Write("Transaction.AssignCard continuing after _AssignTimeout");
+                        global::ObdaTra.LoyaltyLog.Writer.Write("Transaction.AssignCard continuing after _AssignTimeout");
                     }
 
-                    Trace.WriteFunctionStart("AssignCard - checkId={0}, card={1}", new object[] { checkId, cardNumber });
+                    global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("AssignCard - checkId={0}, card={1}", new object[] { checkId, cardNumber });
 
                     // The transaction must already be in the map, through SetTransaction;
                     // otherwise the assignment fails with -1.
@@ -1142,7 +1142,7 @@ namespace eFrequency
                     if (efreqTransactionObj == null)
                     {
                         string Message = "Couldn't find transaction data for Assigning the card :" + cardNumber + ", check:" + Convert.ToString(checkId);
-                        Trace.Write(Message);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                         return new ZallenixLoyaltyResult(-1, Message, false, (TransactionType)(TransactionType.Unknown));
                     }
@@ -1152,7 +1152,7 @@ namespace eFrequency
                     // including its AssignmentID.
                     if (efreqTransactionObj.IsOfflineTransaction)
                     {
-                        Trace.WriteCustom("LoyaltyX", "T.AssignCard IsOfflineTransaction true for  " + cardNumber);
+                        global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.AssignCard IsOfflineTransaction true for  " + cardNumber);
 
                         // A nonzero code is turned into a message through EFreqDLLWrapper.Errors
                         // and returned at once.
@@ -1161,7 +1161,7 @@ namespace eFrequency
                         if (offlineAssignmentResult != 0)
                         {
                             string StrError = new EFreqDLLWrapper.Errors(offlineAssignmentResult).GetErrorMessage();
-                            Trace.Write("T.AssignCard - AssignQueued -" + StrError);
+                            global::ObdaTra.LoyaltyLog.Writer.Write("T.AssignCard - AssignQueued -" + StrError);
 
                             result.Code = offlineAssignmentResult;
                             result.Message = StrError;
@@ -1177,13 +1177,13 @@ namespace eFrequency
                         // through to SetTransaction, like the offline path.
                         if (efreqTransactionObj.IsClaimID)
                         {
-                            Trace.WriteCustom("LoyaltyX", "T.AssignCard IsClaimID Forgotten " + cardNumber);
+                            global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.AssignCard IsClaimID Forgotten " + cardNumber);
 
                             if (assignmentResult != 0)
                             {
                                 string StrError = new EFreqDLLWrapper.Errors(assignmentResult).GetErrorMessage();
 
-                                Trace.Write("T.AssignCard " + StrError);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("T.AssignCard " + StrError);
 
                                 result.Code = assignmentResult;
                                 result.Message = StrError;
@@ -1195,7 +1195,7 @@ namespace eFrequency
                         {
                             // In this branch the method returns here whatever the result, so
                             // SetTransaction below is not reached.
-                            Trace.WriteCustom("LoyaltyX", "T AssignCard : " + cardNumber + ";" + efreqTransactionObj.AssignmentID);
+                            global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T AssignCard : " + cardNumber + ";" + efreqTransactionObj.AssignmentID);
 
                             string Message1 = "Card assigned successfully.";
                             if (assignmentResult != 0)
@@ -1205,7 +1205,7 @@ namespace eFrequency
                                 // "12345", and "123" stays "123".
                                 Message1 = string.Format(new EFreqDLLWrapper.Errors(assignmentResult).GetErrorMessage(), cardNumber.Substring(0, Math.Min(5, cardNumber.Length)));
                             }
-                            Trace.Write(Message1);
+                            global::ObdaTra.LoyaltyLog.Writer.Write(Message1);
                             result.Code = assignmentResult;
                             result.Message = Message1;
 
@@ -1213,7 +1213,7 @@ namespace eFrequency
                         }
                     }
 
-                    Trace.WriteCustom("LoyaltyX", "T.AssignCard succeeded");
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.AssignCard succeeded");
 
                     SetTransaction(checkId, efreqTransactionObj);
                 }
@@ -1230,7 +1230,7 @@ namespace eFrequency
                         m_AssignmentDoneEvent.Set();
                     }
 
-                    Trace.WriteFunctionEnd("AssignCard");
+                    global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("AssignCard");
                 }
             }
             return result;
@@ -1240,33 +1240,33 @@ namespace eFrequency
         {
             try
             {
-                Trace.Write("Check Details being sent : ");
-                Trace.Write("\t\t CheckId:{0}", checkDtl.CheckId);
-                Trace.Write("\t\t OpenTime:{0}", checkDtl.OpenTime);
-                Trace.Write("\t\t DayPart:{0}", checkDtl.DayPart);
-                Trace.Write("\t\t RevenueCenter:{0}", checkDtl.RevenueCenter);
-                Trace.Write("\t\t TableDefId:{0}", checkDtl.TableDefId);
-                Trace.Write("\t\t TableId:{0}", checkDtl.TableId);
-                Trace.Write("\t\t QueueId:{0}", checkDtl.QueueId);
-                Trace.Write("\t\t EmpId:{0}", checkDtl.EmpId);
-                Trace.Write("\t\t EmpName:{0}", checkDtl.EmpName);
-                Trace.Write("\t\t CheckTotal:{0}", checkDtl.CheckTotal);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Check Details being sent : ");
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t CheckId:{0}", checkDtl.CheckId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t OpenTime:{0}", checkDtl.OpenTime);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t DayPart:{0}", checkDtl.DayPart);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t RevenueCenter:{0}", checkDtl.RevenueCenter);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t TableDefId:{0}", checkDtl.TableDefId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t TableId:{0}", checkDtl.TableId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t QueueId:{0}", checkDtl.QueueId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t EmpId:{0}", checkDtl.EmpId);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t EmpName:{0}", checkDtl.EmpName);
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\t CheckTotal:{0}", checkDtl.CheckTotal);
 
-                Trace.Write("\t\tCheck items :");
+                global::ObdaTra.LoyaltyLog.Writer.Write("\t\tCheck items :");
                 foreach (DaltaDex.eFreqItem checkItem in checkDtl.CheckItems)
                 {
                     if (checkItem != null)
                     {
-                        Trace.Write("\t\t\t CheckItemEntryID:{0}", checkItem.CheckItemEntryID);
-                        Trace.Write("\t\t\t ParentCheckItemEntryId:{0}", checkItem.ParentCheckItemEntryId);
-                        Trace.Write("\t\t\t Item Id:{0}", checkItem.ItemId);
-                        Trace.Write("\t\t\t ItemType:{0}", checkItem.ItemType);
-                        Trace.Write("\t\t\t Price:{0}", checkItem.Price);
-                        Trace.Write("\t\t\t Discount Price:{0}", checkItem.DiscountedPrice);
-                        Trace.Write("\t\t\t CompOrPromo:{0}", checkItem.CompOrPromo);
-                        Trace.Write("\t\t\t OrderMode:{0}", checkItem.OrderMode);
-                        Trace.Write("\t\t\t DiscountedByCompOrPromo:{0}", checkItem.DiscountedByCompOrPromo);
-                        Trace.Write(" ");
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t CheckItemEntryID:{0}", checkItem.CheckItemEntryID);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t ParentCheckItemEntryId:{0}", checkItem.ParentCheckItemEntryId);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t Item Id:{0}", checkItem.ItemId);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t ItemType:{0}", checkItem.ItemType);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t Price:{0}", checkItem.Price);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t Discount Price:{0}", checkItem.DiscountedPrice);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t CompOrPromo:{0}", checkItem.CompOrPromo);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t OrderMode:{0}", checkItem.OrderMode);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("\t\t\t DiscountedByCompOrPromo:{0}", checkItem.DiscountedByCompOrPromo);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(" ");
                     }
                 }
             }
@@ -1293,12 +1293,12 @@ namespace eFrequency
 
                 if (efreqTransactionObj.IsClaimID)
                 {
-                    Trace.Write(methodName + " Forgotten card called with CheckDetails for card: " + efreqTransactionObj.CardNumber);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(methodName + " Forgotten card called with CheckDetails for card: " + efreqTransactionObj.CardNumber);
 
                 }
                 else
                 {
-                    Trace.Write(methodName + " called with CheckDetails for card: " + efreqTransactionObj.CardNumber);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(methodName + " called with CheckDetails for card: " + efreqTransactionObj.CardNumber);
                 }
 
                 EFreqDLLWrapper.FQ_CheckDetail checkDetail = checkDetails.GetFQCheckDetail();
@@ -1309,14 +1309,14 @@ namespace eFrequency
                 efreqTransactionObj.EmployeeID = (int)checkDetail.employeeID;
 
 
-                Trace.Write("Assigning card number " + efreqTransactionObj.CardNumber);
-                Trace.Write("magStripe == '{0}'", magStripe);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Assigning card number " + efreqTransactionObj.CardNumber);
+                global::ObdaTra.LoyaltyLog.Writer.Write("magStripe == '{0}'", magStripe);
 
                 // assignID goes in by ref and comes back from FQ_Assign. It is written back to
                 // AssignmentID, which CloseCard and DeleteCard later pass to FQ_CloseEx and
                 // FQ_Delete.
                 int assignID = efreqTransactionObj.AssignmentID;
-                Trace.Write("LoyaltyX T Assigning card number AssignmentId before-- " + assignID);
+                global::ObdaTra.LoyaltyLog.Writer.Write("LoyaltyX T Assigning card number AssignmentId before-- " + assignID);
 
                 // FQ_Assign receives the human-readable check id, but callbackParam carries the
                 // internal CheckID. The delegates in AssignLive and AssignQueued compare
@@ -1340,13 +1340,13 @@ namespace eFrequency
                                           );
 
                 efreqTransactionObj.AssignmentID = assignID;
-                Trace.Write("LoyaltyX T Assigning card number AssignmentId After-- " + assignID);
+                global::ObdaTra.LoyaltyLog.Writer.Write("LoyaltyX T Assigning card number AssignmentId After-- " + assignID);
 
                 return retVal;
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.Assign", e, "Assign");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.Assign", e, "Assign");
                 // Any exception becomes -1, and AssignmentID keeps its earlier value.
                 return -1;
             }
@@ -1399,7 +1399,7 @@ namespace eFrequency
 
                     if (transCheckId == checkId)
                     {
-                        Trace.Write("AssignQueued - FqCompleteAssign returning false");
+                        global::ObdaTra.LoyaltyLog.Writer.Write("AssignQueued - FqCompleteAssign returning false");
                     }
 
                     // A queued assignment always rejects proposed rewards, so rewards are never
@@ -1413,7 +1413,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.AssignQueued", e, "AssignQueued");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.AssignQueued", e, "AssignQueued");
                 // Any exception here becomes 0xF100, which AssignCard turns into a message through
                 // EFreqDLLWrapper.Errors.
                 assignReturnValue = 0xF100;
@@ -1494,7 +1494,7 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.AssignLive", e, "AssignLive");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.AssignLive", e, "AssignLive");
                 assignReturnValue = 0xF100;
             }
             return assignReturnValue;
@@ -1517,7 +1517,7 @@ namespace eFrequency
                 if (transactionData == null)
                 {
                     string Message = "Couldn't find transaction data for CloseCard for check:" + Convert.ToString(checkId);
-                    Trace.Write(Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                     return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
                 }
@@ -1528,8 +1528,8 @@ namespace eFrequency
 
                 CheckDetailOps checkDetails = new CheckDetailOps(transactionData.CheckDetailInfo);
 
-                Trace.Write("Closing assignment " + transactionData.AssignmentID + " for card number " + transactionData.CardNumber);
-                Trace.Write("Revised Check Total: {0}, GiftCardTenderAmount: {1}",
+                global::ObdaTra.LoyaltyLog.Writer.Write("Closing assignment " + transactionData.AssignmentID + " for card number " + transactionData.CardNumber);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Revised Check Total: {0}, GiftCardTenderAmount: {1}",
                     checkDetails.GetDiscountedTotal(), transactionData.GiftCardTenderAmount);
 
                 EFreqDLLWrapper.FQ_Date dateOfBusiness = new EFreqDLLWrapper.FQ_Date();
@@ -1537,7 +1537,7 @@ namespace eFrequency
                 dateOfBusiness.month = (System.Byte)transactionData.DateOfBusiness.Month;
                 dateOfBusiness.day = (System.Byte)transactionData.DateOfBusiness.Day;
 
-                Trace.WriteCustom("LoyaltyX", "T.CloseCard EFreqDLLWrapper.FQ_Close " + checkId + " card " + transactionData.CardNumber);
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.CloseCard EFreqDLLWrapper.FQ_Close " + checkId + " card " + transactionData.CardNumber);
 
                 EFreqDLLWrapper.FQ_CloseEx(TransactionMap.efreqDLLPtr,
                                            dateOfBusiness,
@@ -1557,10 +1557,10 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.CloseCard", e, "CloseCard");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.CloseCard", e, "CloseCard");
 
                 string Message = "Exception in CloseCard for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
             }
@@ -1572,7 +1572,7 @@ namespace eFrequency
             {
                 DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
 
-                Trace.Write("Deleting assignment " + assignId + " for card number=" + cardNumber + ", check=" + checkId + ", date=" + String.Format("{0:MM/dd/yyyy}", dateOfBusiness));
+                global::ObdaTra.LoyaltyLog.Writer.Write("Deleting assignment " + assignId + " for card number=" + cardNumber + ", check=" + checkId + ", date=" + String.Format("{0:MM/dd/yyyy}", dateOfBusiness));
 
                 // This overload works only on the values passed in and leaves the transaction map
                 // untouched. The single-argument DeleteCard removes the entry afterwards.
@@ -1583,7 +1583,7 @@ namespace eFrequency
                 date.month = (System.Byte)dateOfBusiness.Month;
                 date.day = (System.Byte)dateOfBusiness.Day;
 
-                Trace.WriteCustom("LoyaltyX", "T.DeleteCard EFreqDLLWrapper.FQ_Delete " + checkId);
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.DeleteCard EFreqDLLWrapper.FQ_Delete " + checkId);
 
                 EFreqDLLWrapper.FQ_Delete(TransactionMap.efreqDLLPtr, date, (uint)Utils.GetHumanReadableId(checkId), cardNumber, assignId);
 
@@ -1591,10 +1591,10 @@ namespace eFrequency
             }
             catch (Exception exc)
             {
-                Trace.WriteException("Transaction.DeleteCard", exc, "DeleteCard");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.DeleteCard", exc, "DeleteCard");
 
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(DaltaDex.TransactionType.Unknown));
             }
@@ -1611,7 +1611,7 @@ namespace eFrequency
                 if (transactionData == null)
                 {
                     string Message = "Couldn't find transaction data for DeleteCard for check:" + Convert.ToString(checkId);
-                    Trace.Write(Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(Message);
                     return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                 }
 
@@ -1619,7 +1619,7 @@ namespace eFrequency
                 if (string.IsNullOrEmpty(transactionData.CardNumber))
                 {
                     string Message = "DeleteCard - Couldn't find card number in transaction for check:" + Convert.ToString(checkId);
-                    Trace.Write(Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(Message);
                     return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                 }
 
@@ -1629,23 +1629,23 @@ namespace eFrequency
                 // inner call returns 0 or -1.
                 if (result.Code >= 0)
                 {
-                    Trace.WriteCustom("LoyaltyX", "T DeleteCard succceeded " + checkId);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T DeleteCard succceeded " + checkId);
 
                     TransactionMap.CreateObject().RemoveTransaction((uint)checkId);
                 }
                 else
                 {
-                    Trace.WriteCustom("LoyaltyX", "DeleteCard failed " + checkId);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "DeleteCard failed " + checkId);
                 }
 
                 return result;
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.DeleteCard", e, "DeleteCard");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.DeleteCard", e, "DeleteCard");
 
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
@@ -1666,7 +1666,7 @@ namespace eFrequency
                     if (transactionData == null)
                     {
                         string Message = "LoyaltyX Couldn't find transaction data for ReportEFreqMember for check:" + Convert.ToString(checkId);
-                        Trace.Write(Message);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                         return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
                     }
@@ -1676,7 +1676,7 @@ namespace eFrequency
                     date.month = (System.Byte)dateOfBusiness.Month;
                     date.day = (System.Byte)dateOfBusiness.Day;
 
-                    Trace.WriteCustom("LoyaltyX", "T ReportEFreqMember EFreqDLLWrapper.FQ_Report: " + transactionData.CardNumber);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T ReportEFreqMember EFreqDLLWrapper.FQ_Report: " + transactionData.CardNumber);
 
                     // checkId is passed as callbackParam, but FqAbortReport and FqCompleteReport
                     // ignore it. Report text is broadcast to every eFreqMemberReportEvent
@@ -1689,7 +1689,7 @@ namespace eFrequency
                                                             this.FqCompleteReport,
                                                             new IntPtr(checkId));
 
-                    Trace.Write("ReportEFreqMember : " + transactionData.CardNumber + " Return:" + new EFreqDLLWrapper.Errors(retVal).GetErrorMessage());
+                    global::ObdaTra.LoyaltyLog.Writer.Write("ReportEFreqMember : " + transactionData.CardNumber + " Return:" + new EFreqDLLWrapper.Errors(retVal).GetErrorMessage());
 
                     if (retVal != 0)
                     {
@@ -1704,10 +1704,10 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.ReportEFreqMember", e, "ReportEFreqMember");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.ReportEFreqMember", e, "ReportEFreqMember");
 
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
@@ -1727,7 +1727,7 @@ namespace eFrequency
                     date.day = (System.Byte)dateOfBusiness.Day;
                     // Here checkId is used only for logging and as callbackParam. The card comes
                     // from the caller, so no transaction needs to be in the map.
-                    Trace.Write("Report for eFreq member : " + cardNumber + " Check Id (or EmpId) = " + checkId);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Report for eFreq member : " + cardNumber + " Check Id (or EmpId) = " + checkId);
 
                     int retVal = EFreqDLLWrapper.FQ_Report(TransactionMap.efreqDLLPtr,
                                                             date,
@@ -1737,7 +1737,7 @@ namespace eFrequency
                                                             this.FqCompleteReport,
                                                             new IntPtr(checkId));
 
-                    Trace.Write("Report for eFreq member : " + cardNumber + " Return:" + new EFreqDLLWrapper.Errors(retVal).GetErrorMessage());
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Report for eFreq member : " + cardNumber + " Return:" + new EFreqDLLWrapper.Errors(retVal).GetErrorMessage());
 
                     if (retVal != 0)
                     {
@@ -1750,10 +1750,10 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.ReportEFreqMember", e, "ReportEFreqMember");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.ReportEFreqMember", e, "ReportEFreqMember");
 
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
             }
@@ -1772,7 +1772,7 @@ namespace eFrequency
                 date.month = (System.Byte)dateOfBusiness.Month;
                 date.day = (System.Byte)dateOfBusiness.Day;
 
-                Trace.WriteCustom("LoyaltyX", "T.GetClaimId check=" + checkId);
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("LoyaltyX", "T.GetClaimId check=" + checkId);
 
                 // The 1024-character builder is the output buffer that FQ_GetClaimID fills. On an
                 // exception claimId stays empty.
@@ -1785,10 +1785,10 @@ namespace eFrequency
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.GetClaimId", e, "GetClaimId");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.GetClaimId", e, "GetClaimId");
 
                 string Message = "Exception in GetClaimId for check:" + Convert.ToString(checkId);
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
             }
@@ -1796,10 +1796,10 @@ namespace eFrequency
 
         public DaltaDex.ZallenixLoyaltyResult LookUpMember(int lookUpReqId, string lookupValue)
         {
-            Trace.Write("*** Entering Transaction.LookUpMember ***");
+            global::ObdaTra.LoyaltyLog.Writer.Write("*** Entering Transaction.LookUpMember ***");
             try
             {
-                Trace.Write("Member Lookupstring- {0}", lookupValue);
+                global::ObdaTra.LoyaltyLog.Writer.Write("Member Lookupstring- {0}", lookupValue);
 
                 TransactionMap t = TransactionMap.CreateObject();
 
@@ -1821,18 +1821,18 @@ namespace eFrequency
                     result.Message = output;
                 }
 
-                Trace.Write("*** Leaving Transaction.LookUpMember ***");
+                global::ObdaTra.LoyaltyLog.Writer.Write("*** Leaving Transaction.LookUpMember ***");
 
                 return result;
             }
             catch (Exception e)
             {
-                Trace.WriteException("Transaction.LookUpMember Exception", e, "LookUpMember");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Transaction.LookUpMember Exception", e, "LookUpMember");
 
                 string Message = "Exception in LookUpMember for value:" + lookupValue;
-                Trace.Write(Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                Trace.Write("*** Leaving Transaction.LookUpMember on Exception ***");
+                global::ObdaTra.LoyaltyLog.Writer.Write("*** Leaving Transaction.LookUpMember on Exception ***");
 
                 return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(-1));
             }
@@ -1840,7 +1840,7 @@ namespace eFrequency
 
         private bool LoadTranAsOfflineTranInfoFromDisk(string filePath, out DaltaDex.eFreqTransactionData efreqTransactionObj)
         {
-            Trace.Write("Enter LoadTranAsOfflineTranInfoFromDisk");
+            global::ObdaTra.LoyaltyLog.Writer.Write("Enter LoadTranAsOfflineTranInfoFromDisk");
 
             efreqTransactionObj = null;
 
@@ -1861,7 +1861,7 @@ namespace eFrequency
             }
             catch (Exception exc)
             {
-                Trace.WriteException("Exception in TransactionThread.LoadTranAsOfflineTranInfoFromDisk", exc, "LoadTranAsOfflineTranInfoFromDisk");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in TransactionThread.LoadTranAsOfflineTranInfoFromDisk", exc, "LoadTranAsOfflineTranInfoFromDisk");
                 return false;
             }
 
@@ -1870,7 +1870,7 @@ namespace eFrequency
 
         public ZallenixLoyaltyResult ApplyCoupon(string cardNumber, int checkId)
         {
-            Trace.WriteFunctionStart("ApplyCoupon",
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("ApplyCoupon",
                 new object[] { cardNumber, checkId });
 
             ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult();
@@ -1882,7 +1882,7 @@ namespace eFrequency
                 if (transactionData == null)
                 {
                     string Message = "Couldn't find transaction data for ApplyCoupon:" + cardNumber + ", check:" + Convert.ToString(checkId);
-                    Trace.Write(Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                     result = new ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
@@ -1909,16 +1909,16 @@ namespace eFrequency
             }
             catch (Exception exc)
             {
-                Trace.WriteException("ApplyCoupon", exc, "ApplyCoupon");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("ApplyCoupon", exc, "ApplyCoupon");
                 result = new ZallenixLoyaltyResult(exc);
             }
 
-            return Trace.WriteFunctionReturning("ApplyCoupon", result);
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning("ApplyCoupon", result);
         }
 
         public ZallenixLoyaltyResult ResetCoupon(string cardNumber, int checkId)
         {
-            Trace.WriteFunctionStart("ResetCoupon",
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("ResetCoupon",
                 new object[] { cardNumber, checkId });
 
             ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult();
@@ -1930,7 +1930,7 @@ namespace eFrequency
                 if (transactionData == null)
                 {
                     string Message = "Couldn't find transaction data for ResetCoupon:" + cardNumber + ", check:" + Convert.ToString(checkId);
-                    Trace.Write(Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
                     result = new ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
@@ -1953,11 +1953,11 @@ namespace eFrequency
             }
             catch (Exception exc)
             {
-                Trace.WriteException("ResetCoupon", exc, "ResetCoupon");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("ResetCoupon", exc, "ResetCoupon");
                 result = new ZallenixLoyaltyResult(exc);
             }
 
-            return Trace.WriteFunctionReturning("ResetCoupon", result);
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning("ResetCoupon", result);
         }
         #endregion Member functions
     }

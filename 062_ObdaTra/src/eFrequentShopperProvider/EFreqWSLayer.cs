@@ -4,6 +4,7 @@ using TelteBex;
 using CookComputing.XmlRpc;
 using System.Reflection;
 using System.Collections.Generic;
+using ObdaTra.MemberLink_v14_5;
 
 namespace eFrequentShopperProvider
 {
@@ -103,24 +104,24 @@ namespace eFrequentShopperProvider
         /// <returns></returns>
         public static EFreqWSLayer GetInstance()
         {
-            LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "eFreqWSLayer GetInstance called");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "eFreqWSLayer GetInstance called");
             // The instance is created lazily on first call.
             if (eFreqWSLayer != null)
             {
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "Returning static instance");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Returning static instance");
                 return eFreqWSLayer;
             }
 
             try
             {
                 eFreqWSLayer = new EFreqWSLayer();
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "Returning new instance");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Returning new instance");
                 return eFreqWSLayer;
             }
             catch (System.Exception e)
             {
-                LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("eFreqWSLayer GetInstance ->", e);
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "Returning null instance");
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("eFreqWSLayer GetInstance ->", e);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Returning null instance");
                 return null;
             }
         }
@@ -426,7 +427,7 @@ namespace eFrequentShopperProvider
                         }
 
                     }
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write(sb.ToString());
+                    global::ObdaTra.LoyaltyLog.Writer.Write(sb.ToString());
                 }
 
             }
@@ -447,13 +448,13 @@ namespace eFrequentShopperProvider
                 // SmartPlanIDsToHide to list the plan IDs.
                 bool hideSmartPlanIfNoReward = efreqSetting.GetBoolValue("HideSmartPlanIfNoReward", true);
 
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write("BonusPlan GetListOfIdsToHide hideSmartPlanIfNoReward ={0}", hideSmartPlanIfNoReward);
+                global::ObdaTra.LoyaltyLog.Writer.Write("BonusPlan GetListOfIdsToHide hideSmartPlanIfNoReward ={0}", hideSmartPlanIfNoReward);
 
                 if (hideSmartPlanIfNoReward)
                 {    //Get list of Bonusplan ids to check
                     string smartBonusPlanIdsString = efreqSetting.GetStringValue("SmartPlanIDsToHide", "");
 
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetListOfIdsToHide ids are: {0}", smartBonusPlanIdsString);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("GetListOfIdsToHide ids are: {0}", smartBonusPlanIdsString);
 
                     // IDs may be separated by spaces or commas, and tokens that are not integers
                     // are skipped. For example, "12, 40 x7" gives [12, 40], and "" gives an empty
@@ -471,14 +472,14 @@ namespace eFrequentShopperProvider
                 }
                 else
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("Will not be hiding smart plans if no rewards exist.");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Will not be hiding smart plans if no rewards exist.");
                 }
             }
             catch (Exception ex)
             {
                 // On a settings error, the IDs parsed so far are returned. That may be none, which
                 // then hides no plans.
-                LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("GetListOfIdsToHide", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetListOfIdsToHide", ex);
             }
 
             return idsToHide;
@@ -507,7 +508,7 @@ namespace eFrequentShopperProvider
         /// <returns></returns>
         public DaltaDex.ZallenixLoyaltyResult GetBonusPlanStandings(string cardNumber, out DaltaDex.BonusPlanInfo[] bonusPlanInfoReturned)
         {
-            LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetBonusPlanStandings {0}", cardNumber);
+            global::ObdaTra.LoyaltyLog.Writer.Write("GetBonusPlanStandings {0}", cardNumber);
 
             DaltaDex.ZallenixLoyaltyResult atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
 
@@ -550,7 +551,7 @@ namespace eFrequentShopperProvider
                     //We have the data, load it into our own structures
                     List<DaltaDex.BonusPlanInfo> bonusPlanList = new List<DaltaDex.BonusPlanInfo>();
 
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("_____ Looking at All BonusPlans _____");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("_____ Looking at All BonusPlans _____");
 
                     for (int i = 0; i < response.bonusPlanStanding.Length; i++)
                     {
@@ -586,7 +587,7 @@ namespace eFrequentShopperProvider
                                     bonusPlanInfo.QueuedRewards[j] = new DaltaDex.QueuedRewardInfo();
                                     bonusPlanInfo.QueuedRewards[j].RewardName = bps.availableSmartReward[j].tierName;
                                 }
-                                LoyaltyLogging.LoyaltyLog.GetLogger().Write("------> SmartBonusPlan ID:{0} Name:{1}", bps.BPID, bps.BPName);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("------> SmartBonusPlan ID:{0} Name:{1}", bps.BPID, bps.BPName);
                                 bonusPlanList.Add(bonusPlanInfo);
                             }
                             else
@@ -597,12 +598,12 @@ namespace eFrequentShopperProvider
                                 bool showBonusPlan = ShowBonusPlan(response.bonusPlanStanding[i].BPID);
                                 if (showBonusPlan)
                                 {
-                                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("SmartBonusPlan {0}  type {1} has no queued rewards -- but showing anyway", bps.BPID, bonusPlanType);
+                                    global::ObdaTra.LoyaltyLog.Writer.Write("SmartBonusPlan {0}  type {1} has no queued rewards -- but showing anyway", bps.BPID, bonusPlanType);
                                     bonusPlanList.Add(bonusPlanInfo);
                                 }
                                 else
                                 {
-                                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("Hiding Smart BonusPlan {0} {1} type {2} since there are no queued rewards. ", bps.BPID, bps.BPName, bonusPlanType);
+                                    global::ObdaTra.LoyaltyLog.Writer.Write("Hiding Smart BonusPlan {0} {1} type {2} since there are no queued rewards. ", bps.BPID, bps.BPName, bonusPlanType);
                                 }
                             }
                         }
@@ -617,11 +618,11 @@ namespace eFrequentShopperProvider
                                     bonusPlanInfo.QueuedRewards[j] = new DaltaDex.QueuedRewardInfo();
                                     bonusPlanInfo.QueuedRewards[j].RewardName = bps.queuedReward[j].tierName;
                                 }
-                                LoyaltyLogging.LoyaltyLog.GetLogger().Write("------> BonusPlan {2} ID:{0} Name:{1} has rewards", bps.BPID, bps.BPName, bonusPlanType);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("------> BonusPlan {2} ID:{0} Name:{1} has rewards", bps.BPID, bps.BPName, bonusPlanType);
                             }
                             else
                             {
-                                LoyaltyLogging.LoyaltyLog.GetLogger().Write("BonusPlan {2} ID:{0} Name:{1} has no rewards", bps.BPID, bps.BPName, bonusPlanType);
+                                global::ObdaTra.LoyaltyLog.Writer.Write("BonusPlan {2} ID:{0} Name:{1} has no rewards", bps.BPID, bps.BPName, bonusPlanType);
                             }
 
                             // Regular plans are always returned, whether or not they have queued
@@ -649,7 +650,7 @@ namespace eFrequentShopperProvider
                 }
                 else
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("Error.getBonusPlanStandings returning {0}:{1}", response.executionStatus, response.executionStatusDescription);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Error.getBonusPlanStandings returning {0}:{1}", response.executionStatus, response.executionStatusDescription);
                     atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(-1, "Couldn't get Bonus plan details", true, DaltaDex.TransactionType.None);
                     bonusPlanInfoReturned = null;
                 }
@@ -697,7 +698,7 @@ namespace eFrequentShopperProvider
 
                     if (memberInfoResult != null)
                     {
-                        LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetMemberProfile for card={0} returned executionStatus={1} and executionStatusDescription={2}", cardNumberIn, memberInfoResult.executionStatus, memberInfoResult.executionStatusDescription);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("GetMemberProfile for card={0} returned executionStatus={1} and executionStatusDescription={2}", cardNumberIn, memberInfoResult.executionStatus, memberInfoResult.executionStatusDescription);
 
                         // Success needs both status 0 and a profile. Status 0 with a null profile,
                         // status 1, or a negative status all fall through to the -1 result below,
@@ -717,12 +718,12 @@ namespace eFrequentShopperProvider
                 }
                 catch (System.Exception exception)
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("GetMemberProfile", exception);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("GetMemberProfile", exception);
                 }
             }
             else
             {
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetMemberProfile no cardNumber");
+                global::ObdaTra.LoyaltyLog.Writer.Write("GetMemberProfile no cardNumber");
             }
 
             // This overwrites any non-null result from the service, so callers see a null profile
@@ -739,7 +740,7 @@ namespace eFrequentShopperProvider
         /// <returns></returns>
         public DaltaDex.ZallenixLoyaltyResult GetMemberInfoAndBonusPlan(string cardNumber, out DaltaDex.MemberInfo memberInfo)
         {
-            LoyaltyLogging.LoyaltyLog.GetLogger().Write("GetMemberInfoAndBonusPlan cardNumber={0}", cardNumber);
+            global::ObdaTra.LoyaltyLog.Writer.Write("GetMemberInfoAndBonusPlan cardNumber={0}", cardNumber);
 
             DaltaDex.ZallenixLoyaltyResult atgLoyaltyResult = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, DaltaDex.TransactionType.None);
 
@@ -756,7 +757,7 @@ namespace eFrequentShopperProvider
                 // e-mail, ProfileExists false. The bonus plan lookup is never attempted.
                 if (atgLoyaltyResult.Code == -3)
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("eFreqTransaction.GetMemberInfoAndBonusPlan -> GetMemberProfile returned system failure");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("eFreqTransaction.GetMemberInfoAndBonusPlan -> GetMemberProfile returned system failure");
                     memberInfo.AccountNumber = "0";
                     memberInfo.CardNumber = cardNumber;
                     memberInfo.eMailAddress = "";
@@ -772,7 +773,7 @@ namespace eFrequentShopperProvider
                 // non-null, which the dereferences below rely on.
                 if (atgLoyaltyResult.Code != 0 && memberProfile == null)
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("eFreqTransaction.GetMemberInfoAndBonusPlan -> GetMemberProfile returned null profile");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("eFreqTransaction.GetMemberInfoAndBonusPlan -> GetMemberProfile returned null profile");
                     memberInfo.AccountNumber = "0";
                     memberInfo.CardNumber = cardNumber;
                     memberInfo.eMailAddress = "";
@@ -799,7 +800,7 @@ namespace eFrequentShopperProvider
                 // successful call where everything was hidden, and when the code is negative.
                 if (memberInfo.BonusPlan == null || res.Code < 0)
                 {
-                    LoyaltyLogging.LoyaltyLog.GetLogger().Write("eFreqTransaction.GetMemberInfo -> GetBonusPlanStanding returned null bonusplan with error code {0}", res.Code);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("eFreqTransaction.GetMemberInfo -> GetBonusPlanStanding returned null bonusplan with error code {0}", res.Code);
 
                     if (res.Code == -3)
                     {
@@ -818,7 +819,7 @@ namespace eFrequentShopperProvider
             {
                 // Errors here return -1, and the member info is set to null rather than left
                 // partly filled.
-                LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("GetMemberInfoAndBonusPlan", exception);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetMemberInfoAndBonusPlan", exception);
                 // error getting message, delete structures.
                 memberInfo = null;
                 return new DaltaDex.ZallenixLoyaltyResult(-1, "Bonus plan and member profile not available", false, DaltaDex.TransactionType.None);
@@ -833,7 +834,7 @@ namespace eFrequentShopperProvider
         {
             try
             {
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "TestWebServiceConnection called");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "TestWebServiceConnection called");
 
                 // The network check request is sent without any user, company or time fields set.
                 CheckNetworkRequest request = new CheckNetworkRequest();
@@ -849,15 +850,15 @@ namespace eFrequentShopperProvider
                 // exception, gives false.
                 bool retVal = (checkNetworkResult.executionStatus == 0);
 
-                LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "TestWebServiceConnection returning {0}", retVal.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "TestWebServiceConnection returning {0}", retVal.ToString());
 
                 return retVal;
             }
             catch (System.Exception exception)
             {
-                LoyaltyLogging.LoyaltyLog.GetLogger().WriteException("TestWebServiceConnection -> ", exception);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("TestWebServiceConnection -> ", exception);
             }
-            LoyaltyLogging.LoyaltyLog.GetLogger().Write(Logger.LogLevels.logDEBUG, "TestWebServiceConnection returning false");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "TestWebServiceConnection returning false");
             return false;
         }
     }

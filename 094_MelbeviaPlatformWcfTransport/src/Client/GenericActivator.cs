@@ -1,4 +1,5 @@
 using System;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
@@ -68,7 +69,20 @@ namespace Melbevia.Platform.WcfTransport.Client
 						CloseChannel();
 						Binding binding = _registry.CreateBinding(typeof(T));
 						_factory = CreateChannelFactory(binding, new EndpointAddress(_endpointUri));
-						T channel = _factory.CreateChannel();
+						_factory.Endpoint.Behaviors.Add(new ClientSessionBehavior(_registry.ClientId));
+						T channel;
+						try
+						{
+							channel = _factory.CreateChannel();
+						}
+						catch (SocketException ex)
+						{
+							// Mono's net.tcp connects as the channel is made and fails with the
+							// socket's error, where .NET fails the first call as endpoint not found.
+							EndpointNotFoundException notFound = new EndpointNotFoundException(ex.Message, ex);
+							_registry.OnInvokeServiceException(typeof(T), _endpointUri, _tracked, notFound);
+							throw notFound;
+						}
 						_channel = (ICommunicationObject)channel;
 						_channel.Faulted += Channel_Faulted;
 						_channel.Closed += Channel_Closed;
@@ -104,6 +118,12 @@ namespace Melbevia.Platform.WcfTransport.Client
 			_proxy = default(T);
 		}
 
+		/// <summary>
+		/// Three seconds, as ServiceRegistry gives its own closes; a peer that does not answer the
+		/// close then gets the channel aborted.
+		/// </summary>
+		private static readonly TimeSpan CloseTimeout = new TimeSpan(0, 0, 3);
+
 		private static void Close(ICommunicationObject communicationObject)
 		{
 			try
@@ -111,7 +131,7 @@ namespace Melbevia.Platform.WcfTransport.Client
 				if (communicationObject.State == CommunicationState.Faulted)
 					communicationObject.Abort();
 				else if (communicationObject.State != CommunicationState.Closed)
-					communicationObject.Close();
+					communicationObject.Close(CloseTimeout);
 			}
 			catch (Exception)
 			{
@@ -172,7 +192,7 @@ namespace Melbevia.Platform.WcfTransport.Client
 				catch (TargetInvocationException ex)
 				{
 					Exception inner = ex.InnerException;
-					if ((inner is CommunicationException && !(inner is FaultException)) || inner is TimeoutException)
+					if ((inner is CommunicationException && !(inner is FaultException)) || inner is TimeoutException || inner is SocketException)
 						_owner._registry.OnInvokeServiceException(typeof(T), _owner._endpointUri, _owner._tracked, inner);
 					return new ReturnMessage(inner, call);
 				}

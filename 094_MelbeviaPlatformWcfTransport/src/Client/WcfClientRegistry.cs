@@ -18,6 +18,7 @@ namespace Melbevia.Platform.WcfTransport.Client
 
 		private readonly Dictionary<Type, ClientService> _services = new Dictionary<Type, ClientService>();
 		private Uri _baseAddress;
+		private readonly Guid _clientId = Guid.NewGuid();
 
 		private class ClientService
 		{
@@ -40,6 +41,14 @@ namespace Melbevia.Platform.WcfTransport.Client
 		{
 			get { return _baseAddress; }
 			set { _baseAddress = value; }
+		}
+
+		/// <summary>
+		/// This client's id, sent with every call (see ClientSessionBehavior).
+		/// </summary>
+		public Guid ClientId
+		{
+			get { return _clientId; }
 		}
 
 		public override ServiceAssemblyRegistryUsage RegistryUsage

@@ -8,7 +8,7 @@ namespace Aloha
     [Serializable]
     public partial class EmployeeDto : ProtoBufferIdDto<EmployeeDto>
     {
-        public IList<System.String> Addresses { get; set; }
+        public IList<string> Addresses { get; set; }
         public List<uint> AvailableJobcodeIds { get; set; }
         public bool CanHaveMealDiscount { get; set; }
         public string City { get; set; }
@@ -115,7 +115,7 @@ namespace Aloha
         public int BackgroundColorRed { get; set; }
         public string BitmapFilename { get; set; }
         public bool CanShowIndependently { get; set; }
-        public IList<System.String> ChitNames { get; set; }
+        public IList<string> ChitNames { get; set; }
         public uint ConceptId { get; set; }
         public uint ContextPanelId { get; set; }
         public long DelayTimeInSeconds { get; set; }
@@ -137,7 +137,7 @@ namespace Aloha
         public bool IsRefill { get; set; }
         public bool IsTopping { get; set; }
         public bool IsUnavailable { get; set; }
-        public IList<System.String> LongNames { get; set; }
+        public IList<string> LongNames { get; set; }
         public List<uint> ModifierGroupIds { get; set; }
         public uint Multiplier { get; set; }
         public bool MustAutoDisplayRecipe { get; set; }
@@ -153,7 +153,7 @@ namespace Aloha
         public bool ShouldAskForPrice { get; set; }
         public bool ShouldBeCombinedOnCheck { get; set; }
         public bool ShouldDisplayBitmap { get; set; }
-        public IList<System.String> Sku { get; set; }
+        public IList<string> Sku { get; set; }
         public int TextColorBlue { get; set; }
         public int TextColorGreen { get; set; }
         public int TextColorRed { get; set; }
@@ -616,7 +616,7 @@ namespace Aloha
         public uint MaxItemsPerCheck { get; set; }
         public string Name { get; set; }
         public string Parent { get; set; }
-        public List<System.String> Users { get; set; }
+        public List<string> Users { get; set; }
     }
 
     [Serializable]

@@ -65,8 +65,6 @@ namespace AlviNor.Messages
         /// <returns></returns>
         public static string ToRequestXml(AssignMessage assignObj)
         {
-            // This Serialize overload returns the text directly, unlike the out-parameter form
-            // used by the balance and finalize messages.
             string retval = "<Request>" + XmlPersist.Serialize(assignObj, true) + "</Request>";
 
             return retval;

@@ -31,7 +31,7 @@ namespace ObdaTra.Givex
             }
         }
 
-        private ObdaTra.Givex.GivexLoyaltyRequestProcessor m_processMe;
+        private global::ObdaTra.Givex.GivexLoyaltyRequestProcessor m_processMe;
         private CommandQueueProcessor m_commandQueue;
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace ObdaTra.Givex
         private GivexLoyaltyRequestProcessorRemote()
             : base()
         {
-            m_processMe = new ObdaTra.Givex.GivexLoyaltyRequestProcessor();
+            m_processMe = new global::ObdaTra.Givex.GivexLoyaltyRequestProcessor();
             // All commands except Ping run one at a time on this queue's thread.
             m_commandQueue = new CommandQueueProcessor(AtgLogging.Instance, "Givex Loyalty Request Queue");
         }

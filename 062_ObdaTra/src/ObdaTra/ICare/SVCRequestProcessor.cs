@@ -59,7 +59,7 @@ namespace ObdaTra.ICare {
             // Processor stays null while the license condition is not met, so callers can get null
             // and a later call tries again.
             if (Processor == null) {
-                SybeDorCommon.SybeDorPlugInLicenseCallback LicenseCallback = dZfu1CQI9lMCFQQhL4.e7t80nlYpRiZmvElX4.MGVqjfuoaK();
+                SybeDorCommon.SybeDorPlugInLicenseCallback LicenseCallback = ZallenixLoyaltyLicense.LicenseObject;
                 if (((LicenseCallback != null) && (!LicenseCallback.IsLicenseActive())) || (TelteBex.LicenseUtils.Contains(LicenseCallback.GetFeatures(), "icare"))) {
                     mXZWUnOhRNpmRWD4AT.CANJKPFLcMfSYVXPaR.FIsZ4BZvt().Write("Creating SVCRequestProcessor object");
                     Processor = new SVCRequestProcessor();
@@ -196,7 +196,7 @@ namespace ObdaTra.ICare {
                 // Validate request before sending to iCare
                 string message = SVCRequest.iCareRequest(requestMessage);
 
-                ObdaTra.CRC32 crc = new ObdaTra.CRC32();
+                global::ObdaTra.CRC32 crc = new global::ObdaTra.CRC32();
                 // The checksum covers the ASCII bytes, so any non-ASCII character is hashed as
                 // '?'.
                 uint CRC = crc.GetCrc32(new System.IO.MemoryStream(System.Text.ASCIIEncoding.ASCII.GetBytes(message)));

@@ -1,4 +1,5 @@
 using System;
+using ObdaTra.MemberLink_v14_5;
 using System.CodeDom.Compiler;
 using System.Xml.Serialization;
 

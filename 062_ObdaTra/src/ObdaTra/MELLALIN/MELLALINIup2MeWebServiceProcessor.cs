@@ -25,9 +25,9 @@ namespace ObdaTra.MELLALIN
         {
             if (instance == null)
             {
-                log.WriteFunctionStart("MELLALINIup2MeWebServiceProcessor.CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("MELLALINIup2MeWebServiceProcessor.CreateObject");
                 instance = new MELLALINIup2MeWebServiceProcessor();
-                log.WriteFunctionEnd("MELLALINIup2MeWebServiceProcessor.CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("MELLALINIup2MeWebServiceProcessor.CreateObject");
             }
             return instance;
         }
@@ -39,7 +39,7 @@ namespace ObdaTra.MELLALIN
 
         protected MELLALINIup2MeWebServiceProcessor() 
         {
-            log.Write("MELLALINIup2MeWebServiceProcessor.MELLALINIup2MeWebServiceProcessor");
+            global::ObdaTra.LoyaltyLog.Writer.Write("MELLALINIup2MeWebServiceProcessor.MELLALINIup2MeWebServiceProcessor");
         }
 
         #region SybeDorServiceBase
@@ -77,11 +77,11 @@ namespace ObdaTra.MELLALIN
 					(ex is InvalidOperationException) ||
                     (ex is XmlRpcServerException && ex.Message == "Not Found"))
 				{				
-					log.WriteException("MELLALINIup2MeWebServiceProcessor.ExecuteRequest -> OfflineException", ex);
+					global::ObdaTra.LoyaltyLog.Writer.WriteException("MELLALINIup2MeWebServiceProcessor.ExecuteRequest -> OfflineException", ex);
 					throw new OfflineException();
 				}
 
-				log.WriteException("MELLALINIup2MeWebServiceProcessor.ExecuteRequest", ex);
+				global::ObdaTra.LoyaltyLog.Writer.WriteException("MELLALINIup2MeWebServiceProcessor.ExecuteRequest", ex);
 				throw;
 			}
 		}

@@ -1,4 +1,4 @@
-namespace ObdaTra.MemberLinkService_14 {
+namespace ObdaTra.MemberLink_v14_5 {
     using System.Diagnostics;
     using System.Xml.Serialization;
     using System;

@@ -1,4 +1,4 @@
-namespace ObdaTra.Service_Reference {
+namespace ObdaTra.MemberLink_v14_5 {
     using System;
     using System.Xml.Serialization;
     using System.Web.Services;

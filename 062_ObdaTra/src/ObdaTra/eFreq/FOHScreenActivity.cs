@@ -40,7 +40,7 @@ namespace ObdaTra.eFreq
         {
             if (myInstance == null)
             {
-                SybeDorCommon.SybeDorPlugInLicenseCallback myLicense = ObdaTra.ZallenixLoyaltyLicense.LicenseObject;
+                SybeDorCommon.SybeDorPlugInLicenseCallback myLicense = ZallenixLoyaltyLicense.LicenseObject;
                 // An instance is made when there is no license callback, the license is inactive,
                 // or the feature list contains "efreq".
                 if (myLicense == null || !myLicense.IsLicenseActive() || TelteBex.LicenseUtils.Contains(myLicense.GetFeatures(), "efreq"))
@@ -92,7 +92,7 @@ namespace ObdaTra.eFreq
             }
             catch (Exception e)
             {
-                LogManager.Instance.WriteException("FOHScreenActivity.NotifyScreenState", e);                
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("FOHScreenActivity.NotifyScreenState", e);                
             }
         }
         private void NotifyThread(eFreqFOHActivityArgs notifyParam)
@@ -127,8 +127,8 @@ namespace ObdaTra.eFreq
                                         // A client whose callback throws is unsubscribed and gets
                                         // no further notifications.
                                         eFreqFOHScreenChangeEvent -= del;
-                                        LogManager.Instance.Write("Exception in NotifyScreenState event call: {0}", ex.Message);
-                                        LogManager.Instance.Write("Likely client disconnected from server");
+                                        global::ObdaTra.LoyaltyLog.Writer.Write("Exception in NotifyScreenState event call: {0}", ex.Message);
+                                        global::ObdaTra.LoyaltyLog.Writer.Write("Likely client disconnected from server");
                                     }
                                 }
                         , eventDel);
@@ -138,7 +138,7 @@ namespace ObdaTra.eFreq
                 }
                 catch (Exception e)
                 {
-                    LogManager.Instance.WriteException("FOHScreenActivity.NotifyThread", e);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("FOHScreenActivity.NotifyThread", e);
                 }
             }
         }

@@ -1,4 +1,4 @@
-namespace ZallenixMemberlink.ws
+namespace ObdaTra.MemberLink_v14_5
 {
     using System;
     using System.CodeDom.Compiler;

@@ -4,7 +4,7 @@ using TelteBex;
 using SybeDorCommon;
 using SybeDorServiceProxy;
 using DaltaDex;
-using BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink;
+using ObdaTra.MemberLink_v14_5;
 
 namespace ObdaTra.eFrequency.DynamicComps
 {
@@ -54,11 +54,11 @@ namespace ObdaTra.eFrequency.DynamicComps
             m_Cookie = Guid.NewGuid();
             try
             {
-                DiagnosticWrapper.DefaultLogger().Write("DynamicComps created...");
+                global::ObdaTra.LoyaltyLog.Writer.Write("DynamicComps created...");
             }
             catch (Exception)
             {
-                DiagnosticWrapper.DefaultLogger().Write("DynamicComps creation failed...");
+                global::ObdaTra.LoyaltyLog.Writer.Write("DynamicComps creation failed...");
             }
         }
 
@@ -103,9 +103,9 @@ namespace ObdaTra.eFrequency.DynamicComps
             DynamicCompConfig[] configList = null;
             try
             {
-                BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
+                global::ObdaTra.MemberLink_v14_5.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
 
-                GetDynamicCompConfigRequest request = new BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.GetDynamicCompConfigRequest
+                GetDynamicCompConfigRequest request = new global::ObdaTra.MemberLink_v14_5.GetDynamicCompConfigRequest
                 {
                     storeID = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetStoreID(),
                     companyID = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetCompanyID(),
@@ -122,7 +122,7 @@ namespace ObdaTra.eFrequency.DynamicComps
                     // The output array has one entry per returned card, in the service's order.
                     int cardN = result.dynamicCards.Length;
                     configList = new DynamicCompConfig[cardN];
-                    DiagnosticWrapper.DefaultLogger().Write("GetDynamicCompConfigForStore num of CardSeries = {0}", cardN);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("GetDynamicCompConfigForStore num of CardSeries = {0}", cardN);
                     // loop on any configured cards / series
                     for (int i = 0; i < cardN; i++)
                     {
@@ -160,13 +160,13 @@ namespace ObdaTra.eFrequency.DynamicComps
                 }
                 else
                 {
-                    DiagnosticWrapper.DefaultLogger().Write(LogSeverityLevel.Debug,
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug,
                                "GetDynamicCompConfigForStore - result has not cards configured");
                 }
             }
             catch (Exception exc)
             {
-                DiagnosticWrapper.DefaultLogger().WriteException("GetDynamicCompConfigForStore", exc,
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetDynamicCompConfigForStore", exc,
                                     "GetDynamicCompConfigForStore", 151);
                 configList = null;
             }
@@ -190,11 +190,11 @@ namespace ObdaTra.eFrequency.DynamicComps
                 {
                     // Only the first five characters are logged, never the full card number; the
                     // length check above keeps Substring in range.
-                    DiagnosticWrapper.DefaultLogger().Write("ProcessDynamicCompRequest called for series={0}, activationId={1}, amountToAdd={2}",
+                    global::ObdaTra.LoyaltyLog.Writer.Write("ProcessDynamicCompRequest called for series={0}, activationId={1}, amountToAdd={2}",
                                     cardNumber.Substring(0, 5), activationId, amountToAdd);
-                    BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
+                    global::ObdaTra.MemberLink_v14_5.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
 
-                    BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.ProcessDynamicCompDepositRequest request = new BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.ProcessDynamicCompDepositRequest
+                    global::ObdaTra.MemberLink_v14_5.ProcessDynamicCompDepositRequest request = new global::ObdaTra.MemberLink_v14_5.ProcessDynamicCompDepositRequest
                     {
                         cardNumber = cardNumber,
                         activationID = activationId,
@@ -205,12 +205,12 @@ namespace ObdaTra.eFrequency.DynamicComps
                         userID = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetUserID(),
                         requestTime = DateTime.Now
                     };
-                    BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.ProcessDynamicCompDepositResult brilarexResult = memberLinkWS.processDynamicCompDeposit(request);
+                    global::ObdaTra.MemberLink_v14_5.ProcessDynamicCompDepositResult brilarexResult = memberLinkWS.processDynamicCompDeposit(request);
                     // A reply without a balance is treated as a failed deposit; only its status
                     // code and description are logged.
                     if (!brilarexResult.dynamicCompBalanceSpecified)
                     {
-                        DiagnosticWrapper.DefaultLogger().Write("ProcessDynamicCompRequest returned error #{0}, desc={1}",
+                        global::ObdaTra.LoyaltyLog.Writer.Write("ProcessDynamicCompRequest returned error #{0}, desc={1}",
                                         brilarexResult.executionStatus, brilarexResult.executionStatusDescription);
                     }
                     else
@@ -224,7 +224,7 @@ namespace ObdaTra.eFrequency.DynamicComps
             }
             catch (Exception exc)
             {
-                DiagnosticWrapper.DefaultLogger().WriteException("ProcessDynamicCompRequest", exc,
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("ProcessDynamicCompRequest", exc,
                                     "ProcessDynamicCompRequest", 203);
                 // Restores the sentinels so a failure never returns partly filled values.
                 result.CardNumber = cardNumber;
@@ -242,11 +242,11 @@ namespace ObdaTra.eFrequency.DynamicComps
             double result = 0.0;
             try
             {
-                DiagnosticWrapper.DefaultLogger().Write("GetDynamicCompBalanceRequest called");
+                global::ObdaTra.LoyaltyLog.Writer.Write("GetDynamicCompBalanceRequest called");
 
-                BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
+                global::ObdaTra.MemberLink_v14_5.MemberLinkWS memberLinkWS = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetMemberLinkWebService();
 
-                BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.GetDynamicCompBalanceRequest request = new BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.GetDynamicCompBalanceRequest
+                global::ObdaTra.MemberLink_v14_5.GetDynamicCompBalanceRequest request = new global::ObdaTra.MemberLink_v14_5.GetDynamicCompBalanceRequest
                 {
                     cardNumber = cardNumber,
                     companyID = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetCompanyID(),
@@ -254,12 +254,12 @@ namespace ObdaTra.eFrequency.DynamicComps
                     userID = Proxy.EnterpriseLoyaltyProxy.GetInstance().GetUserID(),
                     requestTime = DateTime.Now
                 };
-                BRILAREX.Eclipse.EFreqEngine.Loyalty.MemberLink.GetDynamicCompBalanceResult brilarexResult = memberLinkWS.getDynamicCompBalance(request);
+                global::ObdaTra.MemberLink_v14_5.GetDynamicCompBalanceResult brilarexResult = memberLinkWS.getDynamicCompBalance(request);
                 result = (double)brilarexResult.cardBalance;
             }
             catch (Exception exc)
             {
-                DiagnosticWrapper.DefaultLogger().WriteException("GetDynamicCompBalanceRequest", exc,
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetDynamicCompBalanceRequest", exc,
                                     "GetDynamicCompBalanceRequest", 233);
                 result = -1;
             }

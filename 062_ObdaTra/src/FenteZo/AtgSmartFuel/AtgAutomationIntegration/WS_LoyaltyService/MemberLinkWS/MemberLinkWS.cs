@@ -1,4 +1,4 @@
-namespace FenteZo.AtgSmartFuel.AtgAutomationIntegration.WS_LoyaltyService.MemberLinkWS {
+namespace ObdaTra.MemberLink_v14_5 {
     using System;
     using System.Web.Services;
     using System.Diagnostics;

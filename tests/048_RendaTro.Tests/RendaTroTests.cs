@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Xml;
+using Aloha.Databus;
+using DraneLor;
+using RendaTro;
+using SyveTix.Http;
+using SyveTix.REST;
+using TelteBex;
+using Xunit;
+
+namespace RendaTro.Tests
+{
+	// The POS folder of terminal 2: the order point REST server's port and discovery, one board
+	// with its check-in summary (DATA\AlohaTransactionGateway.cfg) and the online orders' databus
+	// discovery port (aloha.ini), all on 127.0.0.1. The handler the POS creates starts the REST
+	// server; the order point's client is made by discovery, as on the order point device.
+	public class PosFixture : IDisposable
+	{
+		public const int DatabusDiscoveryPort = 21348;
+		public readonly ZallenixAlohaActivityHandler Handler;
+		public readonly RESTClientDiscovery Discovery;
+		private readonly string dir;
+
+		public PosFixture()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "RendaTroTests" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(dir, "DATA"));
+			File.WriteAllText(Path.Combine(dir, "DATA", "AlohaTransactionGateway.cfg"),
+				"<AtgSettings><AtgSetting key=\"AlohaTransactionGateway\">" +
+				"<AtgSetting key=\"ZallenixFenviviaProcessPort\"><AtgSetting key=\"port\" value=\"18948\"/></AtgSetting>" +
+				"<AtgSetting key=\"RestDiscoveryPort\"><AtgSetting key=\"port\" value=\"45948\"/><AtgSetting key=\"group\" value=\"239.255.77.48\"/><AtgSetting key=\"interface\" value=\"127.0.0.1\"/></AtgSetting>" +
+				"</AtgSetting><AtgSetting key=\"RendaTros\">" +
+				"<AtgSetting key=\"Board1\"><AtgSetting key=\"DisplayId\" value=\"1\"/><AtgSetting key=\"IPAddress\" value=\"127.0.0.1\"/></AtgSetting>" +
+				"<AtgSetting key=\"CheckInSummary\"><AtgSetting key=\"1\" value=\"Curbside\"/></AtgSetting>" +
+				"</AtgSetting></AtgSettings>");
+			File.WriteAllText(Path.Combine(dir, "aloha.ini"), "ATODATABUSDISCOVERYPORT=" + DatabusDiscoveryPort + "\r\n");
+			Environment.SetEnvironmentVariable("IBERDIR", dir);
+			Environment.SetEnvironmentVariable("TERM", "TERM2");
+			// Databus discovery stays on this machine: loopback sockets, TTL 0 multicast.
+			Environment.SetEnvironmentVariable("ALOHAMULTICASTADDRESS", "239.255.13.33");
+			Environment.SetEnvironmentVariable("ALOHAUSELOCALADDRESS", "127.0.0.1");
+			Environment.SetEnvironmentVariable("ALOHAMULTICASTTTL", "0");
+
+			Handler = new ZallenixAlohaActivityHandler();
+			Discovery = new RESTClientDiscovery(AtgRestServer.Instance, new HttpProducerFactory(new NullLogWriter()), new NullLogWriter());
+			Discovery.Factories.Add(new ZallenixOrderPointClientHandlerFactory());
+			Discovery.Start();
+		}
+
+		public void Dispose()
+		{
+			Discovery.Dispose();
+			AtgRestServer.Instance.Stop();
+			try { Directory.Delete(dir, true); } catch (IOException) { }
+		}
+	}
+
+	public class RendaTroTests : IClassFixture<PosFixture>
+	{
+		private readonly PosFixture fixture;
+
+		public RendaTroTests(PosFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		private static CybeLor.DisplayUpdateData Order(int checkId)
+		{
+			return new CybeLor.DisplayUpdateData(null, null, null, null, 12.5, 1.0, checkId, 2, 100);
+		}
+
+		[Fact]
+		public void OrderSentToOrderPointBoardReachesItsClient()
+		{
+			var client = fixture.Discovery.WaitForClient<ZallenixOrderPointClientHandler>(20000);
+			Assert.NotNull(client);
+			var orders = new BlockingCollection<SybeDorDisplayBoard.DisplayUpdateData>();
+			client.StartOrderEvent += data => orders.Add(data);
+
+			// The client the routes make for an order point board at 127.0.0.1.
+			new DisplayRoutes(ZallenixAlohaActivityHandler.RestServerHandler, new NullLogWriter());
+			IClient board = DisplayRoutes.CreateOrderPointClient("127.0.0.1");
+			Assert.True(board.Connect());
+			Assert.True(board.SendObject("StartOrder", Order(20001)));
+
+			SybeDorDisplayBoard.DisplayUpdateData order;
+			Assert.True(orders.TryTake(out order, 10000), "the order did not reach the order point");
+			Assert.Equal(20001, order.CheckId);
+			Assert.Equal(12.5, order.SubTotal);
+			// The client reads the terminal's state from the server.
+			Assert.Equal(2, client.TerminalId);
+			Assert.False(client.DrivesDisplayBoard);
+		}
+
+		[Fact]
+		public void OrderPointClientSendsNothingUnknownClosedOrWithoutServer()
+		{
+			IClient board = new OrderPointClient(ZallenixAlohaActivityHandler.RestServerHandler, "127.0.0.1", new NullLogWriter());
+			Assert.True(board.Connect());
+			Assert.False(board.SendObject("Reprint", Order(20010)));
+			board.Close();
+			Assert.False(board.SendObject("StartOrder", Order(20010)));
+			Assert.False(new OrderPointClient(null, "127.0.0.1", new NullLogWriter()).Connect());
+		}
+
+		private static DatabusMessage Message(string xml)
+		{
+			var document = new XmlDocument();
+			document.LoadXml(xml);
+			return new DatabusMessage(document);
+		}
+
+		[Fact]
+		public void OnlineOrderFromDatabusIsShownOnItsBoard()
+		{
+			var shown = new BlockingCollection<Tuple<int, int>>();
+			var handler = new MobileOrderHandler(new NullLogWriter(), MobileOrderHandler.GetDiscoveryPort(AtgSettings.Instance));
+			handler.MobileOrderReceived += (checkId, board) => shown.Add(Tuple.Create(checkId, board));
+			var publisher = new DatabusPublisher(AtgSettings.Instance.TermStr, "AlohaTakeout", IPAddress.Loopback, PosFixture.DatabusDiscoveryPort, PosFixture.DatabusDiscoveryPort + 1, null);
+			publisher.Start();
+			bool running = true;
+			var publisherThread = new Thread(() => { while (running) { publisher.ProcessMessages(); Thread.Sleep(20); } });
+			publisherThread.Start();
+			try
+			{
+				handler.Start(TimeSpan.FromSeconds(1));
+
+				// Released with its check: shown on the board of its check-in summary once the
+				// subscriber has found the publisher.
+				Tuple<int, int> item = null;
+				for (int i = 0; i < 60 && item == null; i++)
+				{
+					publisher.Publish(Message("<OrderReleased AlohaCheckId=\"20001\" CheckInSummary=\"Curbside\"/>"));
+					shown.TryTake(out item, 500);
+				}
+				Assert.Equal(Tuple.Create(20001, 1), item);
+				Thread.Sleep(2500);
+				while (shown.TryTake(out item)) { }
+
+				// A check-in is shown only for an order released earlier without its check.
+				publisher.Publish(Message("<OrderCheckedIn ReferenceId=\"8\" AlohaCheckId=\"20003\" CheckInSummary=\"Curbside\"/>"));
+				publisher.Publish(Message("<OrderReleased ReferenceId=\"7\"/>"));
+				publisher.Publish(Message("<OrderCheckedIn ReferenceId=\"7\" AlohaCheckId=\"20002\" CheckInSummary=\"Curbside\"/>"));
+				Assert.True(shown.TryTake(out item, 10000), "the checked-in order was not shown");
+				Assert.Equal(Tuple.Create(20002, 1), item);
+				Assert.False(shown.TryTake(out item, 1500));
+			}
+			finally
+			{
+				handler.Dispose();
+				running = false;
+				publisherThread.Join();
+				publisher.Shutdown();
+			}
+		}
+
+		[Fact]
+		public void OnlineOrderWaitGrowsWithTerminalsAheadOnOneBoard()
+		{
+			var terms = new[]
+			{
+				new DisplayTerminalData { DisplayID = 1, InitCtrlTerm = 7 },
+				new DisplayTerminalData { DisplayID = 1, InitCtrlTerm = 3 },
+				new DisplayTerminalData { DisplayID = 1, InitCtrlTerm = 9 }
+			};
+			Assert.Equal(TimeSpan.FromSeconds(4), MobileOrderHandler.CalculateWaitTime(terms, 9));
+			Assert.Equal(TimeSpan.Zero, MobileOrderHandler.CalculateWaitTime(terms, 3));
+			Assert.Throws<Exception>(() => MobileOrderHandler.CalculateWaitTime(terms, 5));
+			var twoBoards = new[] { terms[0], new DisplayTerminalData { DisplayID = 2, InitCtrlTerm = 4 } };
+			Assert.Throws<Exception>(() => MobileOrderHandler.CalculateWaitTime(twoBoards, 7));
+		}
+	}
+}
