@@ -1,8 +1,8 @@
 using System.IO;
 using System.Linq;
-using AlohaFOHLib;
 using System.Net;
 using System.Text;
+using AlohaFOHLib;
 using AtgConnect;
 using Newtonsoft.Json.Linq;
 using Xunit;

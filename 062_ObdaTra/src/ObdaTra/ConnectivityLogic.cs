@@ -4,7 +4,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Timers;
 
 using TelteBex;
-using Zallenix.Loyalty.Server;
+using Fenvivia.Ixtafen.Loyalty.Server;
 using DaltaDex;
 
 namespace ObdaTra
@@ -37,7 +37,7 @@ namespace ObdaTra
         {
             try
             {
-                Debugger.Instance.Write("Creating MonitorWebServiceConnThreadProc");
+                global::ObdaTra.LoyaltyLog.Writer.Write("Creating MonitorWebServiceConnThreadProc");
                 Thread wsConnThread = new Thread(new ThreadStart(MonitorWebServiceConnThreadProc));
                 wsConnThread.Name = "MonitorWebServiceThread";
                 // A background thread does not keep the process alive at shutdown.
@@ -46,7 +46,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                Debugger.Instance.WriteException("StartWSConnectionThread", e, "StartWSConnectionThread", 41);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("StartWSConnectionThread", e, "StartWSConnectionThread", 41);
             }
         }
 
@@ -77,21 +77,21 @@ namespace ObdaTra
                 while (true)
                 {
                     serviceConsecutiveMsgCntLock.WaitOne();
-                    Debugger.Instance.WriteCustom("Connectivity", "MonitorWebServiceConnThreadProc Get WebService Connection ");
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("Connectivity", "MonitorWebServiceConnThreadProc Get WebService Connection ");
                     
                     ConnectionStatus = EFreqLib.GetInstance().TestWebServiceConnection();
                     
                     if (ConnectionStatus && lastWebServiceConnStatusSent != EnumWebServiceConnStatus.Online)
                     {
                         lastWebServiceConnStatusSent = EnumWebServiceConnStatus.Online;
-                        Debugger.Instance.Write("MonitorWebServiceConnThreadProc->ConnectionStatus == True");
+                        global::ObdaTra.LoyaltyLog.Writer.Write("MonitorWebServiceConnThreadProc->ConnectionStatus == True");
                     }
                     if (!ConnectionStatus && lastWebServiceConnStatusSent != EnumWebServiceConnStatus.Offline)
                     {
                         lastWebServiceConnStatusSent = EnumWebServiceConnStatus.Offline;
-                        Debugger.Instance.Write("MonitorWebServiceConnThreadProc->ConnectionStatus == False");
+                        global::ObdaTra.LoyaltyLog.Writer.Write("MonitorWebServiceConnThreadProc->ConnectionStatus == False");
                     }
-                    Debugger.Instance.WriteCustom("Connectivity", "MonitorWebServiceConnThreadProc->Status: " + ConnectionStatus.ToString());
+                    global::ObdaTra.LoyaltyLog.Writer.WriteCustom("Connectivity", "MonitorWebServiceConnThreadProc->Status: " + ConnectionStatus.ToString());
                     // The mutex is released before sleeping, so it is not held through the wait.
                     serviceConsecutiveMsgCntLock.ReleaseMutex();
 
@@ -108,7 +108,7 @@ namespace ObdaTra
             }
             catch (Exception ex)
             {
-                Debugger.Instance.WriteException("MonitorWebServiceConnThreadProc Cannot Load -> ", ex, "MonitorWebServiceConnThreadProc", 100);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("MonitorWebServiceConnThreadProc Cannot Load -> ", ex, "MonitorWebServiceConnThreadProc", 100);
                 Thread.Sleep(30000);
                 // After an exception, the loop waits 30 seconds and then starts again, rereading
                 // both sleep settings.

@@ -45,14 +45,14 @@ namespace ObdaTra
             UseFenriMexTransforms = false;
             string loyalty_provider = "Kobie";
             TelteBex.AtgSetting setting = TelteBex.AtgSettings.Instance.GetClientServiceProviderSetting(loyalty_provider);
-            AtgTrace.Write(LogSeverityLevel.debug, "XsltUtilities loyalty provider is {0}", loyalty_provider);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "XsltUtilities loyalty provider is {0}", loyalty_provider);
             if (setting != null)
             {
                 AtgSetting setting_name = setting.GetSettingByKey("Name");
                 if (setting_name != null)
                 {
                     string name = setting_name.GetStringValue();
-                    AtgTrace.Write(LogSeverityLevel.debug, "XsltUtilities loyalty provider name is {0}", name);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "XsltUtilities loyalty provider name is {0}", name);
                     // Case-insensitive comparison, so "fenriMex" or "FENRIMEX" also select the
                     // FenriMex stylesheets.
                     if ( 0 == String.Compare(name, "FenriMex", true))
@@ -61,7 +61,7 @@ namespace ObdaTra
                     }
                 }
             }
-            AtgTrace.Write(LogSeverityLevel.debug, "XsltUtilities Use FenriMex transforms is {0}", UseFenriMexTransforms ? "true" : "false");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "XsltUtilities Use FenriMex transforms is {0}", UseFenriMexTransforms ? "true" : "false");
         }
 
         /// <summary>

@@ -252,12 +252,16 @@ public enum COMErrorCode
     ErrCOM_FailedGetRecordInfoFromGuids = 337,
     ErrCOM_FailedSafeArrayPutElement = 338,
     /// <summary>
-    /// The highest number is 341. A new code must take a number not already used anywhere in this
+    /// The highest number is 344. A new code must take a number not already used anywhere in this
     /// list, including in the gaps.
     /// </summary>
     ErrCOM_FailedSafeArrayAccessData = 339,
     // The result of a discount call before the POS has answered: no item, or nothing found, to apply it to.
     FbNOITEM = 340,
-    FbNotFound = 341
+    FbNotFound = 341,
+    // Codes that the automation API (013) reports of its own.
+    OpsCannotStoreItem = 342,
+    ISPE_INVALIDTABLE = 343,
+    FAIL = 344
 }  
 }

@@ -13,6 +13,7 @@ namespace TelteBex
         private const int CodeOffset = 0x100;
 
         /// <summary>The COMErrorCode that the exception carries; 0 when it is no COM exception.</summary>
+        public static int GetHResult(Exception ex) { return System.Runtime.InteropServices.Marshal.GetHRForException(ex); }
         public static COMErrorCode ParseHResult(Exception ex)
         {
             COMException comEx = ex as COMException;

@@ -4,6 +4,14 @@ namespace TelteBex
     public enum CardType
     {
         Unknown = 0,
-        UNKNOWN = Unknown
+        UNKNOWN = Unknown,
+        // The credit card brands, numbered as the automation SDK's CreditCardType.
+        MasterCard = 1,
+        Visa = 2,
+        Amex = 3,
+        Discover = 4,
+        Diners = 5,
+        Enroute = 6,
+        Jcb = 7
     }
 }

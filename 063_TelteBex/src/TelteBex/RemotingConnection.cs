@@ -69,6 +69,8 @@ namespace TelteBex
             }
         }
 
+        public void ResetRemoteObject() { remote = default(T); }
+        public void Abort(bool stopMonitor) { if (stopMonitor) StopMonitor(); remote = default(T); }
         public void StartMonitor()
         {
             if (MonitorRunning)

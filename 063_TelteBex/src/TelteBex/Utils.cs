@@ -56,6 +56,51 @@ namespace TelteBex
             return data.TrimEnd('?').Trim();
         }
 
+        /// <summary>The credit card brand of a card number by its number ranges; Unknown when none matches.</summary>
+        public static CardType FindCardTypeFromCardNumber(string cardNumber)
+        {
+            Aloha.Automation.Integration.Magcards.CardType known = string.IsNullOrEmpty(cardNumber) ? null : Aloha.Automation.Integration.Magcards.CardType.FromCardNumber(cardNumber);
+            return known == null ? CardType.Unknown : (CardType)(int)known.CreditCardType;
+        }
+
+        /// <summary>
+        /// The expiry date (YYMM) of a magnetic track: the four digits after the name on track 1
+        /// ("%B&lt;number&gt;^name^YYMM...") or after the '=' on track 2 (";&lt;number&gt;=YYMM..."); empty when absent.
+        /// </summary>
+        public static string GetExpDateFromTrack(string track)
+        {
+            if (string.IsNullOrEmpty(track))
+            {
+                return string.Empty;
+            }
+            string[] trackOne = track.Split('^');
+            string rest = trackOne.Length >= 3 ? trackOne[2] : (track.IndexOf('=') >= 0 ? track.Substring(track.IndexOf('=') + 1) : string.Empty);
+            return rest.Length >= 4 && IsDigits(rest.Substring(0, 4)) ? rest.Substring(0, 4) : string.Empty;
+        }
+
+        private static bool IsDigits(string text)
+        {
+            foreach (char c in text)
+            {
+                if (!char.IsDigit(c))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The number a file holds (a terminal id in a lock file, for one).</summary>
+        public static int ReadIntFromFile(string path, ILogWriter log)
+        {
+            string text = File.ReadAllText(path).Trim();
+            if (log != null)
+            {
+                log.Write("{0} holds {1}", path, text);
+            }
+            return int.Parse(text);
+        }
+
         /// <summary>All but the last four characters become '*'. Null stays null.</summary>
         public static string MaskCreditCardNumber(this string cardNumber)
         {

@@ -94,7 +94,7 @@ namespace AtgConnect
         public double Amount { get; set; }
         public double Tip { get; set; }
         public string CustomerName { get; set; }
-        public int PaymentTime { get; set; }
+        public DateTime PaymentTime { get; set; }
     }
 
     /// <summary>

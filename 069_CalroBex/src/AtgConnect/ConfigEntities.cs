@@ -352,7 +352,7 @@ namespace AtgConnect
         public int BackGreen { get; set; }
         public int BackRed { get; set; }
         public int Blue { get; set; }
-        public int[] Color { get; set; }
+        public List<int> Color { get; set; }
         public ButtonFunctions Function { get; set; }
         public int Green { get; set; }
         public int Height { get; set; }

@@ -35,12 +35,12 @@ namespace AtgConnect
     [Serializable]
     public class PaymentDeleteCompleteArgs : EventArgs
     {
-        public PaymentDeleteCompleteArgs(int paymentId)
+        public PaymentDeleteCompleteArgs(long paymentId)
         {
             PaymentId = paymentId;
         }
 
-        public int PaymentId { get; set; }
+        public long PaymentId { get; set; }
     }
 
     /// <summary>

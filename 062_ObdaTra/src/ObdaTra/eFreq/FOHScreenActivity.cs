@@ -1,6 +1,6 @@
 using System;
 using DaltaDex;
-using ObdaTra.Logging;
+using ObdaTra;
 using SybeDorServiceProxy;
 using Amib.Threading;
 using System.Threading;

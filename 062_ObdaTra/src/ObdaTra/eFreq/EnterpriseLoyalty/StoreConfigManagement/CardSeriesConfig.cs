@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TelteBex;
-using ObdaTra.ExtenddFuelService;
+using ObdaTra.MemberLink_v14_5;
 using DaltaDex.eFreq.EnterpriseLoyalty;
 using VelroTec;
 using Fenvivia.Ixtafen.Loyalty.Server.Api;

@@ -27,6 +27,7 @@ namespace Aloha.Automation.Integration.Dtos
         private Module m_Product;
 
         [DeserializationConstructor] public ComActivityDto() { Parameters = new ComActivityParameterDto[0]; }
+        public ComActivityDto(string interfaceName, string methodName, Dictionary<string, object> parameters) : this(interfaceName, methodName, parameters, null) { }
         public ComActivityDto(string interfaceName, string methodName, Dictionary<string, object> parameters, MagcardDataDto magcardData)
         {
             InterfaceName = interfaceName;
