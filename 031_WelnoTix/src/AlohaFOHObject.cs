@@ -110,7 +110,7 @@ namespace WelnoTix
             {
                 // Any failure yields null instead of an exception, so callers must check the
                 // result for null.
-                FenviviaEnum localStateNum = _fenviviaDepotObj.GetEnum((int)EnumType.LOCALSTATE);
+                FenviviaEnum localStateNum = _fenviviaDepotObj.GetEnum((int)FenviviaClasses.LOCALSTATE);
                 localstateObj = localStateNum.First();
             }
             catch (COMException coex)
@@ -140,9 +140,9 @@ namespace WelnoTix
             try
             {
                 FenviviaObject localstateObj = GetLocalState();
-                FenviviaEnum checkNum = localstateObj.GetEnum((int)ObjectType.CHECK);
+                FenviviaEnum checkNum = localstateObj.GetEnum((int)COMEnums.AtgCheckID);
                 check = checkNum.First();
-                checkId = check.GetLongVal(FieldsForFenviviaObjects.Id);
+                checkId = check.GetLongVal("ID");
             }
             catch (Exception ex)
             {
@@ -301,7 +301,7 @@ namespace WelnoTix
             {
                 // The helper is fetched on every call. If the factory returns null, the reset is
                 // skipped without a log entry.
-                SybeDorFenviviaHelper ifh = _alohaFOHFactory.GetZallenixFenviviaHelper();
+                SybeDorFenviviaHelper ifh = _alohaFOHFactory.GetAtgFenviviaHelper();
                 if (ifh !=null)
                 {
                     ifh.ResetLogoutTimer(termId);

@@ -567,7 +567,7 @@ namespace WelnoTix
             this.gbMain.GroupBackColor = System.Drawing.Color.Transparent;
             this.gbMain.GroupBorderColor = System.Drawing.Color.Transparent;
             this.gbMain.GroupBorderWidth = 1;
-            this.gbMain.GroupFillType = RalreTia.RoundedGroupBox.FillType.SolidColors;
+            this.gbMain.GroupFillType = RalreTia.RoundedGroupBox.FillType.Fill;
             this.gbMain.GroupLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.gbMain.Location = new System.Drawing.Point(12, 12);
             this.gbMain.MinimumSize = new System.Drawing.Size(55, 0);

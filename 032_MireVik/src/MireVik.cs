@@ -10,6 +10,7 @@ using TelteBex;
 using AtgConnect;
 using ZallenixResult = AtgConnect.AtgResult;
 using SybeDorPayPalServer;
+using Item = SybeDorPayPalServer.Item;
 using MireVik.Forms;
 using Amib.Threading;
 using Amib.Threading.Internal;

@@ -412,7 +412,7 @@ namespace TelvaFen
 				if (this.m_magCardInterceptor == null)
 				{
 					MagCardListener listener = new MagCardListener(new MagCardListener.MagCardValueReceive(this.MagCardEventHandler));
-					this.m_magCardInterceptor = new ZallenixLoyaltyInterceptor(this.m_alohaFohFactory.GetInterceptPeripherals());
+					this.m_magCardInterceptor = new AtgLoyaltyInterceptor(this.m_alohaFohFactory.GetInterceptPeripherals());
 					this.m_magCardInterceptor.RegisterMagcardInterceptor(listener);
 				}
 				this.ClientName = "SmartFuelLoyaltyClient";

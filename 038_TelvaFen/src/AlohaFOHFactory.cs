@@ -189,7 +189,7 @@ namespace TelvaFen
         /// <summary>
         /// Same object as GetARadAPI returns for SybeDorFenviviaHelper, without the type chain.
         /// </summary>
-        public override SybeDorFenviviaHelper GetZallenixFenviviaHelper() 
+        public override SybeDorFenviviaHelper GetAtgFenviviaHelper() 
         {
             return ComUtils.GetLicensedComObject<SybeDorFenviviaHelper, AlohaFOHLib.CARadApiClass>(RadApiLicenseString);
         }

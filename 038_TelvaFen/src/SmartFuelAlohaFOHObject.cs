@@ -63,7 +63,7 @@ namespace TelvaFen
             catch (Exception ex)
             {
                 string exceptionMessage = string.Empty;
-                COMErrorCodeClass.ParseHResult(ex, out exceptionMessage);
+                COMErrorCodeClass.ParseHResult(ex, ref exceptionMessage);
                 Debout.Log.WriteException("IsInterfaceServer", ex, "IsInterfaceServer", 54);
                 Debout.Log.Write(LogSeverityLevel.Error, "IsInterfaceServer Error -> " + exceptionMessage);
             }
@@ -85,8 +85,8 @@ namespace TelvaFen
             }
             catch (Exception e)
             {
-                string exceptionMessage;
-                COMErrorCodeClass.ParseHResult(e, out exceptionMessage);
+                string exceptionMessage = null;
+                COMErrorCodeClass.ParseHResult(e, ref exceptionMessage);
 
                 Debout.Log.Write(LogSeverityLevel.Error, "SetDataOnCheckEx(SetObjectAttribute) Error -> " + exceptionMessage);
                 retValue = false;
@@ -107,8 +107,8 @@ namespace TelvaFen
             }
             catch (Exception e)
             {
-                string exceptionMessage;
-                COMErrorCodeClass.ParseHResult(e, out exceptionMessage);
+                string exceptionMessage = null;
+                COMErrorCodeClass.ParseHResult(e, ref exceptionMessage);
                 Debout.Log.Write(LogSeverityLevel.Error, "GetDataFromCheckEx Error -> " + exceptionMessage);
             }
             return "";
@@ -187,7 +187,7 @@ namespace TelvaFen
             catch (Exception ex)
             {
                 string exceptionMessage = string.Empty;
-                COMErrorCodeClass.ParseHResult(ex, out exceptionMessage);
+                COMErrorCodeClass.ParseHResult(ex, ref exceptionMessage);
 
                 Debout.Log.Write(LogSeverityLevel.Error, "Error in Setting the openItem message on check ->" + exceptionMessage + ", " + ex.Message);
             }
@@ -210,8 +210,8 @@ namespace TelvaFen
             }
             catch (System.Runtime.InteropServices.COMException cex)
             {
-                string exceptionMessage;
-                COMErrorCodeClass.ParseHResult(cex, out exceptionMessage);
+                string exceptionMessage = null;
+                COMErrorCodeClass.ParseHResult(cex, ref exceptionMessage);
                 Debout.Log.Write(LogSeverityLevel.Error, "GetTotal Error -> " + exceptionMessage);
             }
         }
@@ -225,7 +225,7 @@ namespace TelvaFen
             catch (Exception ex)
             {
                 string exceptionMessage = string.Empty;
-                COMErrorCodeClass.ParseHResult(ex, out exceptionMessage);
+                COMErrorCodeClass.ParseHResult(ex, ref exceptionMessage);
 
                 m_debout.Write(LogSeverityLevel.Error, "Error in Setting check info on check ->" + exceptionMessage + ", " + ex.Message);
             }
@@ -246,8 +246,8 @@ namespace TelvaFen
             }
             catch (System.Runtime.InteropServices.COMException cex)
             {
-                string exceptionMessage;
-                COMErrorCodeClass.ParseHResult(cex, out exceptionMessage);
+                string exceptionMessage = null;
+                COMErrorCodeClass.ParseHResult(cex, ref exceptionMessage);
                 Debout.Log.Write(LogSeverityLevel.Error, "GetCheckEntries Error -> " + exceptionMessage);
             }
             return entries;

@@ -41,7 +41,7 @@ namespace TelvaFen
         /// </summary>
         protected override SmartFuelTxnResult LocalQueuedStatus 
         { 
-            get { return SmartFuelTxnResult.STATUS_QUEUED_LOCALLY; } 
+            get { return SmartFuelTxnResult.QueuedFoh; } 
         }
 
 
@@ -132,7 +132,7 @@ namespace TelvaFen
                 var errorMessage = "";
                 // COM errors are logged as warnings and printing is not retried. The file is still
                 // moved afterwards.
-                COMErrorCodeClass.ParseHResult(ce, out errorMessage);
+                COMErrorCodeClass.ParseHResult(ce, ref errorMessage);
                 var debugString = "SmartFuel - PrintToFenvivia Error -> " + errorMessage;
                 m_debout.Write(LogSeverityLevel.OPERATIONAL_WARNING, debugString);
             }
@@ -164,19 +164,18 @@ namespace TelvaFen
 
             // Evaluate the destination directory for this receipt xml file.
             var dir = String.Empty;
-            // Success and partial results go to the receipt directory and queue results to the
+            // Success results go to the receipt directory and queue results to the
             // queued directory. A failure or any other status leaves the file in the local queue
             // folder.
             switch (result.Result)
             {
-                case SmartFuelTxnResult.STATUS_SUCCESS:
-                case SmartFuelTxnResult.STATUS_PARTIAL:
+                case SmartFuelTxnResult.Success:
                     dir = m_pathToBohDataReceiptDir;
                     break;
-                case SmartFuelTxnResult.STATUS_QUEUE:
+                case SmartFuelTxnResult.QueuedBoh:
                     dir = m_pathToBohQueuedDir;
                     break;
-                case SmartFuelTxnResult.STATUS_FAILURE:
+                case SmartFuelTxnResult.Declined:
                 default:
                     break;
             }

@@ -90,7 +90,7 @@ namespace AtgChitPrinting.Tests
             string kitchenChit = Program.Receipt(m_check, (int)DOCTYPES.denCHIT, 3, (int)EnumChitType.KitchenChit, 0);
 
             Assert.Equal(kitchenChit, interceptor.PrintXML(2, kitchenChit));
-            Assert.Equal("<PRINTJOB>", interceptor.PrintXML(1, "<PRINTJOB>"));
+            Assert.Equal("<PRINT>", interceptor.PrintXML(1, "<PRINT>"));
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace MireVik.Forms
 
     private Panel panel1;
 
-    private RalreTia.Controls.Keyboard keyboard1;
+    private RalreTia.Keyboard_Symbols keyboard1;
 
     private FlowLayoutPanel flowLayoutPanel1;
 
@@ -31,7 +31,7 @@ namespace MireVik.Forms
       this.flowLayoutPanel1 = new FlowLayoutPanel();
       this.alohaFancyButton3 = new FancyButton.AlohaFancyButton();
       this.alohaFancyButton2 = new FancyButton.AlohaFancyButton();
-      this.keyboard1 = new RalreTia.Controls.Keyboard();
+      this.keyboard1 = new RalreTia.Keyboard_Symbols();
       this.panel3 = new Panel();
       this.panel1.SuspendLayout();
       this.panel2.SuspendLayout();
@@ -83,7 +83,7 @@ namespace MireVik.Forms
       this.alohaFancyButton3.ButtonImage = null;
       this.alohaFancyButton3.CornerRadius = 10;
       this.alohaFancyButton3.DarkColorFactor = 0.25D;
-      this.alohaFancyButton3.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+      this.alohaFancyButton3.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
       this.alohaFancyButton3.DrawWhenDisabled = true;
       this.alohaFancyButton3.EndColor = Color.Empty;
       this.alohaFancyButton3.Font = new Font("Arial", 18F, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -112,7 +112,7 @@ namespace MireVik.Forms
       this.alohaFancyButton2.ButtonImage = null;
       this.alohaFancyButton2.CornerRadius = 10;
       this.alohaFancyButton2.DarkColorFactor = 0.25D;
-      this.alohaFancyButton2.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+      this.alohaFancyButton2.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
       this.alohaFancyButton2.DrawWhenDisabled = true;
       this.alohaFancyButton2.EndColor = Color.Empty;
       this.alohaFancyButton2.Font = new Font("Arial", 18F, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -143,7 +143,7 @@ namespace MireVik.Forms
       this.keyboard1.ButtonProperties.ButtonImage = null;
       this.keyboard1.ButtonProperties.CornerRadius = 6;
       this.keyboard1.ButtonProperties.DarkColorFactor = 0.25D;
-      this.keyboard1.ButtonProperties.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+      this.keyboard1.ButtonProperties.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
       this.keyboard1.ButtonProperties.DrawWhenDisabled = true;
       this.keyboard1.ButtonProperties.EndColor = Color.DarkGray;
       this.keyboard1.ButtonProperties.LightColorFactor = 0.75D;

@@ -256,7 +256,7 @@ namespace MireVik.Forms
             continue;
           }
 
-          var ctrl = new MireVik.Controls.TabControl();
+          var ctrl = new global::MireVik.Controls.TabControl();
           ctrl.Click += this.ctrl_Click;
           try
           {
@@ -287,7 +287,7 @@ namespace MireVik.Forms
 
     private void ctrl_Click(object sender, EventArgs e)
     {
-      var ctrl = sender as MireVik.Controls.TabControl;
+      var ctrl = sender as global::MireVik.Controls.TabControl;
       if (ctrl == null)
       {
         return;

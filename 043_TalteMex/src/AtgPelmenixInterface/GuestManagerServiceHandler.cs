@@ -13,6 +13,7 @@ using System.Threading;
 using System.ServiceModel;
 using TelteBex;
 using GuestManagerServices;
+using Melbevia.Platform.Logging;
 
 namespace AtgPelmenixInterface
 {
@@ -81,6 +82,8 @@ namespace AtgPelmenixInterface
             bool rval = false;
             try
             {
+                // The transport logs through the Melbevia logging factory, which needs a provider first.
+                LoggingFactory.InitializeLogging( "MelbeviaPlatformLogging", "Melbevia.Platform.Logging.DotNetLoggingProvider" );
                 Uri uri = UriResolver.ResolveUri( serverTransport, nicAddress, serverDiscoveryPort );
                 if ( uri != null )
                 {
@@ -153,7 +156,7 @@ namespace AtgPelmenixInterface
                     serviceRegistry =
                         new WcfServiceRegistry(serverTransport, nicAddress, serverDiscoveryPort);
                     serviceRegistry.AssemblySearchPath = codebase;
-                    serviceRegistry.RegisterAssembly("Melbevia.Platform.WcfTransport.Management",
+                    serviceRegistry.RegisterAssembly("094_MelbeviaPlatformWcfTransport",
                         Melbevia.Platform.WcfTransport.ServiceRegistryFilter.FilterNone);
                     rval = true;
                 }
@@ -509,13 +512,13 @@ namespace AtgPelmenixInterface
         void HandleTableEvents(Table t)
         {
             // Open Table
-            TableStatus oldStatus = Statuses.ContainsKey((int)t.Number) ? Statuses[ (int)t.Number ] : TableStatus.Unavailable;
+            TableStatus oldStatus = Statuses.ContainsKey((int)t.Number) ? Statuses[ (int)t.Number ] : TableStatus.Unknown;
             Statuses[ (int)t.Number ] = t.Status;
 
             // This is a move: the opened table holds a party already recorded at a different table
             // number. It raises only the move event and skips the open/close checks, so the party
             // is not announced a second time.
-            if ((t.Status == TableStatus.Opened) && (t.CurrentPartyId != 0L)&& GuestTables.ContainsKey( t.CurrentPartyId ) && GuestTables[t.CurrentPartyId] != t.Number)
+            if ((t.Status == TableStatus.Seated) && (t.CurrentPartyId != 0L)&& GuestTables.ContainsKey( t.CurrentPartyId ) && GuestTables[t.CurrentPartyId] != t.Number)
             {
                 int oldTable = GuestTables[t.CurrentPartyId];
                 // Record the new table before building the event, so any later report for this
@@ -541,14 +544,14 @@ namespace AtgPelmenixInterface
                 // Open fires only on a transition into Opened while no check time has been set. A
                 // table reported again while already open, or one that already has a check, raises
                 // nothing.
-                if ((t.Status == TableStatus.Opened) && (oldStatus != TableStatus.Opened) && EmptyDate( t.CheckTime ) && serverActivator.Proxy != null)
+                if ((t.Status == TableStatus.Seated) && (oldStatus != TableStatus.Seated) && EmptyDate( t.CheckTime ) && serverActivator.Proxy != null)
                 {
                     OpenTableEventArgs args = ExtractTableEventArgs( t );
                     if (OpenTableEvent != null)
                         OpenTableEvent(this, args);
                 }
                 // Close Table
-                if ((t.Status == TableStatus.Available) && (oldStatus == TableStatus.Opened) && RemoveTableEvent != null)
+                if ((t.Status == TableStatus.Open) && (oldStatus == TableStatus.Seated) && RemoveTableEvent != null)
                     RemoveTableEvent( (int)t.Number );
             }
         }

@@ -15,7 +15,7 @@ namespace AtgPelmenixInterface
     /// connections.
     /// </summary>
     public class GuestManagerSim
-    : MarshalByRefObject, IGuestModuleSim
+    : MarshalByRefObject, IGuestModuleSim, IGuestModuleInterface
     {
         private ILogWriter debout;
         private AtgSetting settings;

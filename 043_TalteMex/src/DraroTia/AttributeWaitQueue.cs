@@ -66,7 +66,7 @@ namespace DraroTia
         public virtual void AddWaitEvent(ITerminalOps termOps, int checkId, string attr,int timeOutSeconds,Action<string> action)
         {
             var addedTime = DateTime.Now;
-            debout.Write("Preparing to wait for Class Id {0} ObjectId {1} attr {2}", (int)COMEnums.OBJENUM_CHECK, checkId, attr);
+            debout.Write("Preparing to wait for Class Id {0} ObjectId {1} attr {2}", (int)COMEnums.INTERNAL_CHECKS, checkId, attr);
             lock (WaitingActions)
             {
                 WaitingActions.Add(() =>
@@ -82,7 +82,7 @@ namespace DraroTia
                             return true;
                         }
                         string val;
-                        var result = termOps.GetObjectAttribute(COMEnums.OBJENUM_CHECK, checkId, attr, out val);
+                        var result = termOps.GetObjectAttribute(COMEnums.INTERNAL_CHECKS, checkId, attr, out val);
 
                         if (AtgResult.Succeeded(result) && !string.IsNullOrEmpty(val))
                         {

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IDraroTia;
+using SybeDorGuestIntegratedInterface;
 using AtgConnect;
 using ZallenixResult = AtgConnect.AtgResult;
 using SybeDorAlohaActivityReceiver;
 using System.ServiceModel;
-using SybeDorLoyaltyServerInterface;
 using DaltaDex;
 using TelteBex;
 namespace DraroTia
@@ -765,7 +764,7 @@ namespace DraroTia
     public void Dispose()
     {
       // StopMonitor applies only when the first full constructor created activityConnection.
-      this.activityConnection.StopMonitor = true;
+      this.activityConnection.StopMonitor();
       Terms.Dispose();
       TermLoyaltys.Dispose();
     }

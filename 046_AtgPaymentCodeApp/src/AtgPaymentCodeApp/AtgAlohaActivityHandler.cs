@@ -10,6 +10,7 @@ using System.Runtime.Remoting.Channels;
 using INTERCEPTACTIVITYLib;
 using TelteBex;
 using BradeVex;
+using MagCardData;
 
 namespace AtgPaymentCodeApp
 {
@@ -61,6 +62,11 @@ namespace AtgPaymentCodeApp
                 if (null == m_alohaFOHMethodsObj) { m_alohaFOHMethodsObj = new AlohaFOHMethods(); }
                 return m_alohaFOHMethodsObj;
             }
+        }
+
+        public AtgAlohaActivityHandler()
+        {
+            lw = DeboutWriter.ProvideLogWriter("AtgPaymentCodeApp", "DEBOUT.AtgPaymentCodeApp");
         }
 
         [ComRegisterFunction()]

@@ -9,6 +9,7 @@ using BradeVex;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using TelteBex;
+using RalreTia;
 
 
 namespace AtgPaymentCodeApp
@@ -38,6 +39,22 @@ namespace AtgPaymentCodeApp
         #endregion
         
         #region Constructor / Destructor
+
+        /// <summary>
+        /// Builds the dialog over the back-office code handler and the POS methods, and loads the
+        /// codes and nicknames from the back office.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MainForm(SybeDorMobilePayCodeHandler paymentCodeHandler, AlohaFOHMethods alohaMethods)
+        {
+            m_paymentCodeHandler = paymentCodeHandler;
+            m_alohaMethods = alohaMethods;
+            m_logger = DeboutWriter.ProvideLogWriter("AtgPaymentCodeApp", "DEBOUT.AtgPaymentCodeApp");
+            m_AddDataToList = new List<TrackData>();
+            InitializeComponent();
+            SetColumnHeadersOfTheListView();
+            GetCheckInfofromBOH();
+        }
 
         /// <summary>
         /// Destructor
@@ -736,19 +753,19 @@ namespace AtgPaymentCodeApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
-				this.btnScrollUp = new AtgPaymentCodeApp.GradientButton();
-				this.btnScrollDown = new AtgPaymentCodeApp.GradientButton();
+				this.btnScrollUp = new RalreTia.GradientButton();
+				this.btnScrollDown = new RalreTia.GradientButton();
 				this.groupBox1 = new RoundedGroupBox();
 				System.Windows.Forms.Label label1 = new System.Windows.Forms.Label();
-				this.btnCancel = new AtgPaymentCodeApp.GradientButton();
+				this.btnCancel = new RalreTia.GradientButton();
 				this.pictureBox2 = new System.Windows.Forms.PictureBox();
 				this.groupBox3 = new RoundedGroupBox();
 				this.listViewAssigned = new System.Windows.Forms.ListView();
-				this.btnUnAssign = new AtgPaymentCodeApp.GradientButton();
+				this.btnUnAssign = new RalreTia.GradientButton();
 				this.groupBox2 = new RoundedGroupBox();
 				this.listViewUnAssigned = new System.Windows.Forms.ListView();
-				this.btnRefresh = new AtgPaymentCodeApp.GradientButton();
-				this.btnAssign = new AtgPaymentCodeApp.GradientButton();
+				this.btnRefresh = new RalreTia.GradientButton();
+				this.btnAssign = new RalreTia.GradientButton();
 				this.pictureBox1 = new System.Windows.Forms.PictureBox();
 				this.groupBox1.SuspendLayout();
 				((System.ComponentModel.ISupportInitialize)(this.pictureBox2)).BeginInit();

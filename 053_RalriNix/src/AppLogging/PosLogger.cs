@@ -35,7 +35,7 @@ namespace AppLogging
 		public static void LogException(string source, Exception ex)
 		{
 			// When flag 144 is set, nothing is logged.
-			if (!ExecutionGuard.FeatureFlags.IsSet(144))
+			if (!FeatureFlags.FeatureFlags.IsEnabled(144))
 			{
 				PosLogger.GetLogWriter().Write(LogSeverityLevel.Error, "{0} Threw Exception : {1}", new object[]
 				{

@@ -6,14 +6,14 @@ namespace CardReading
 {
 	internal class MagCardInterceptor : IMagCardHelper
 	{
-		private readonly SybeDorSettings settings;
+		private readonly AtgSettings settings;
 
 		/// <summary>
 		/// Static, so one switch covers every instance.
 		/// </summary>
 		public static bool IsEnabled = false;
 
-		public MagCardInterceptor(SybeDorSettings atgSettings)
+		public MagCardInterceptor(AtgSettings atgSettings)
 		{
 			this.settings = atgSettings;
 		}

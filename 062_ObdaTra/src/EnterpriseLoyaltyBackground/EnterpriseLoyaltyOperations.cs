@@ -222,8 +222,8 @@ namespace EnterpriseLoyaltyBackground
                 if (transData != null)
                 {
                     // Assemble the output text for printing.
-                    CheckTextProcessor.AssignmentText assignmentText 
-                        = CheckTextProcessor.AssembleFrom(transData.Request, transData.Response,
+                    global::ObdaTra.eFreq.EnterpriseLoyalty.CheckTextProcessor.AssignmentText assignmentText 
+                        = global::ObdaTra.eFreq.EnterpriseLoyalty.CheckTextProcessor.AssembleFrom(transData.Request, transData.Response,
                             // For Assign, only the newly assigned vouchers will be in the response.
                             // For Accept/Close, we need the previously stored vouchers & the newly issued ones.
                             transData.Response.rewards,

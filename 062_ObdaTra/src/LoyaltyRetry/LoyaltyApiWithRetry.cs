@@ -30,7 +30,7 @@ namespace LoyaltyRetry
             this._debug = debout;
             // After this, _debug is never null, so the retry path logs without null checks.
             if(this._debug == null)
-                this._debug = new TelteBex.NiceLogger();
+                this._debug = new TelteBex.NullLogWriter();
 
         }
 

@@ -1302,7 +1302,7 @@ namespace ObdaTra
                         this.AlohaWS.CreditPromo(0,
                                         cardNumber,
                                         DalrorexWS.AwardBy.Dollar,
-                                        Convert.ToDecimal(data.Amount),
+                                        Convert.ToDouble(data.Amount),
                                         out responsePlayer);
                     }
                     else

@@ -20,11 +20,11 @@ namespace ObdaTra
 
         private Fenvivia.Ixtafen.Loyalty.Server.Api.ILoyaltyApi _api;
         private ILogWriter _debout;
-        private ConfigurationManager _configurationManager;
+        private eFreq.EnterpriseLoyalty.StoreConfigManagement.StoreConfigurationRequester _configurationManager;
 
         public global::ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement.CardSeriesConfig CardSeriesConfiguration;
 
-        public event NewInitConfiguration InitConfig;
+        public event EnterpriseLoyaltyBackground.EnterpriseLoyaltyOperations.LoyaltyConfigDelegate InitConfig;
         private IOrderedEnumerable<KeyValuePair<string, string>> _lastKnownConfigCopy;
 
         private IConfigSaver _defaultConfigSaver;
@@ -45,7 +45,7 @@ namespace ObdaTra
 
             _api = api;
             _debout = debout;
-            _configurationManager = new ConfigurationManager(api);
+            _configurationManager = new eFreq.EnterpriseLoyalty.StoreConfigManagement.StoreConfigurationRequester(api);
             _defaultConfigSaver = defaultConfig;
             _defaultSTP =stp;
         }
@@ -199,7 +199,7 @@ namespace ObdaTra
             {
                 // Unsubscribing in finally removes the handler even if card series initialization
                 // or saving throws.
-                _configurationManager.ConfigurationLoaded -= ConfigurationLoaded;
+                _configurationManager.SuccessfulConfigFound -= ConfigurationLoaded;
             }
         }
 
@@ -210,7 +210,7 @@ namespace ObdaTra
         {
             // The handler is subscribed before the request starts so an early result is not
             // missed.
-            _configurationManager.ConfigurationLoaded += ConfigurationLoaded;
+            _configurationManager.SuccessfulConfigFound += ConfigurationLoaded;
             _configurationManager.BeginConfigurationRequest();
         }
 

@@ -20,13 +20,13 @@ namespace ObdaTra
 			if (!SecretStuff.DumpBuffers)
 				return true;
 
-            TelteBex.CrindsomLogFile.Instance.Log.Trace(".......................................");
-            TelteBex.CrindsomLogFile.Instance.Log.Trace("Begin ObdaTra.Dumplet");
-            TelteBex.CrindsomLogFile.Instance.Log.Trace(".......................................");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, ".......................................");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, "Begin ObdaTra.Dumplet");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, ".......................................");
 			StringBuilder sbHex  = new StringBuilder();
 			StringBuilder sbText = new StringBuilder();
 
-            TelteBex.CrindsomLogFile.Instance.Log.Trace(Title);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, Title);
 		
 			// Each UTF-16 unit above 0xFF prints more than two hex digits and shifts that line's
 			// columns.
@@ -52,7 +52,7 @@ namespace ObdaTra
 					// using two spaces as a separator between Hex and Text
 					sbHex.AppendFormat("  {0}", sbText);
 					// Log our combined line and reset our 2 line strings
-                    TelteBex.CrindsomLogFile.Instance.Log.Trace(sbHex.ToString());
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, sbHex.ToString());
 					// Clearing both builders starts the next 16-character line.
 					sbHex.Length = 0;
 					sbText.Length = 0;
@@ -69,10 +69,10 @@ namespace ObdaTra
 				string toLog = sbHex.ToString().PadRight(m_nChars * 2) + "  " + sbText;
                 // Example: 5 leftover characters give 10 hex digits, padded to 32 so the text
                 // column lines up.
-                TelteBex.CrindsomLogFile.Instance.Log.Trace(toLog);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, toLog);
 			}
 
-            TelteBex.CrindsomLogFile.Instance.Log.Trace(" ");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, " ");
 			return true;
 		}
 	 

@@ -19,7 +19,7 @@ namespace ObdaTra
         public LoyaltyRequest(string message)
         {
             this.message = message;
-            TelteBex.Log.FileLogHelper.Instance.Write(TelteBex.LogSeverityLevel.Debug,"LoyaltyRequest created ");
+            global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Debug,"LoyaltyRequest created ");
 
         }
 
@@ -96,7 +96,7 @@ namespace ObdaTra
         /// </summary>
         private string AppendTransID(ref StringBuilder input)
         {
-            TelteBex.Log.FileLogHelper.Instance.WriteFunctionStart("AppendTransID");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("AppendTransID");
             StringBuilder builder = new StringBuilder();
             string trimmedSB = input.ToString().Trim();
 
@@ -114,7 +114,7 @@ namespace ObdaTra
                 }
                 builder.AppendFormat("{0}{1}", initialTransactionIdSubstring, trimmedSB);
             }
-            return TelteBex.Log.FileLogHelper.Instance.WriteFunctionReturning("AppendTransID", builder.ToString());
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning("AppendTransID", builder.ToString());
         }
 
         public string Transform()
@@ -126,11 +126,11 @@ namespace ObdaTra
             try
             {
                 xdoc.LoadXml(message);
-                TelteBex.Log.FileLogHelper.Instance.Write(TelteBex.LogSeverityLevel.Info, "AtgLoyaltyRequest, loaded xml = {0}", xdoc.OuterXml);
+                global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Info, "AtgLoyaltyRequest, loaded xml = {0}", xdoc.OuterXml);
             }
             catch (Exception e)
             {
-                TelteBex.Log.FileLogHelper.Instance.Write(TelteBex.LogSeverityLevel.Error, String.Format("Internal error with input data: {0}", e.Message));
+                global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Error, String.Format("Internal error with input data: {0}", e.Message));
                 // Only the message text is carried over into the new exception.
                 throw new Exception(String.Format("Internal error with input data: {0}", e.Message));
             }
@@ -147,10 +147,10 @@ namespace ObdaTra
             settings.OmitXmlDeclaration = true;
             using (XmlWriter w = XmlWriter.Create(resultBuilder, settings))
             {
-                TelteBex.Log.FileLogHelper.Instance.Write(TelteBex.LogSeverityLevel.Debug, "Begin AtgLoyaltyRequest transforming");
+                global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Debug, "Begin AtgLoyaltyRequest transforming");
                 XsltArgumentList args = new XsltArgumentList();
                 XsltUtilities.RequestTransform.Transform(xdoc, args, w);
-                TelteBex.Log.FileLogHelper.Instance.Write(TelteBex.LogSeverityLevel.Debug, "AtgLoyaltyRequest, transformed request = {0}", resultBuilder.ToString());
+                global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Debug, "AtgLoyaltyRequest, transformed request = {0}", resultBuilder.ToString());
             }
 
             return AppendTransID(ref resultBuilder);

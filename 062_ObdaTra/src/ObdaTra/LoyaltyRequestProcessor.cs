@@ -9,9 +9,7 @@ using System.Collections.Generic;
 using TelteBex;
 using SybeDorCommon;
 using SybeDorServiceProxy;
-using TelteBex.Log;
 using DaltaDex;
-using Log = TelteBex.Log;
 
 namespace ObdaTra
 {
@@ -170,14 +168,14 @@ namespace ObdaTra
         /// <param name="timeout">Optional timeout in milliseconds</param>
         public bool Connect(string providerName, int timeout = Timeout.Infinite)
         {
-            Log.FileLogHelper.Instance.WriteFunctionStart((int)LogSeverityLevel.Error, "Connect", providerName, timeout);
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart((int)LogSeverityLevel.Error, "Connect", providerName, timeout);
             bool result = false;
             try
             {
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Before lockObject Connect");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Before lockObject Connect");
                 lock (this.lockObject)
                 {
-                    Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Begin lockObject Connect");
+                    global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Begin lockObject Connect");
 
                     // A handler is only created and connected when none is held. CloseConnections
                     // clears it, so the next Connect or HandleRequest creates a new one.
@@ -189,20 +187,20 @@ namespace ObdaTra
                         // This makes the call to the external loyalty processor.
                         result = this.commHandler.Connect(providerName, timeout);
 
-                        Log.FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "LoyaltyRequestProcessor Connect returned");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "LoyaltyRequestProcessor Connect returned");
                     }
-                    Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "End lockObject Connect");
+                    global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "End lockObject Connect");
                 }
 
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "After lockObject Connect");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "After lockObject Connect");
             }
             catch (Exception ex)
             {
                 // Any failure, including one from the factory, is logged and reported as false
                 // instead of being thrown.
-                Log.FileLogHelper.Instance.WriteException("LoyaltyRequestProcessor.Connect", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltyRequestProcessor.Connect", ex);
             }
-            return Log.FileLogHelper.Instance.WriteFunctionReturning((int)LogSeverityLevel.Error, "Connect", result);
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning((int)LogSeverityLevel.Error, "Connect", result);
         }
 
         /// <summary>
@@ -210,13 +208,13 @@ namespace ObdaTra
         /// </summary>
         public bool CloseConnections()
         {
-            Log.FileLogHelper.Instance.WriteFunctionStart((int)LogSeverityLevel.Error, "CloseConnections");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart((int)LogSeverityLevel.Error, "CloseConnections");
             bool result = false;
 
-            Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Before lockObject CloseConnections");
+            global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Before lockObject CloseConnections");
             lock (this.lockObject)
             {
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Begin lockObject CloseConnections");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Begin lockObject CloseConnections");
 
                 if (this.commHandler != null)
                 {
@@ -225,11 +223,11 @@ namespace ObdaTra
                     // new handler.
                     this.commHandler = null;
                 }
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "End lockObject CloseConnections");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "End lockObject CloseConnections");
             }
-            Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "After lockObject CloseConnections");
+            global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "After lockObject CloseConnections");
         
-            return Log.FileLogHelper.Instance.WriteFunctionReturning((int)LogSeverityLevel.Error, "CloseConnections", result);
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning((int)LogSeverityLevel.Error, "CloseConnections", result);
         }
 
         /// <summary>
@@ -239,15 +237,15 @@ namespace ObdaTra
         /// <returns></returns>
         public HandleRequestResult HandleRequest(string providerName, string messageLoyalty)
         {
-            FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "HandleRequest: message = {0}", messageLoyalty);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "HandleRequest: message = {0}", messageLoyalty);
             HandleRequestResult requestResult = new HandleRequestResult();
-            Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Before lockObject HandleRequest");
+            global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Before lockObject HandleRequest");
             lock (this.lockObject)
             {
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "Begin lockObject HandleRequest");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "Begin lockObject HandleRequest");
                 LoyaltyRequest handler = new LoyaltyRequest(messageLoyalty);
 
-                Log.FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "Begin HandleRequest");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Begin HandleRequest");
 
                 try
                 {
@@ -261,7 +259,7 @@ namespace ObdaTra
                         int timeout = Timeout.Infinite;
                         bool connectedOk = this.commHandler.Connect(providerName, timeout);
 
-                        Log.FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "HandleRequest Connect returned");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "HandleRequest Connect returned");
                         if (!connectedOk)
                         {
                             requestResult.Message = BuildErrorResponse("<ResponseText>HandleRequest Connect returned Error.</ResponseText>");
@@ -301,12 +299,12 @@ namespace ObdaTra
                     // reply. The details only go to the log.
                     requestResult.Message = BuildErrorResponse("<ResponseText>Loyalty processor is not available at this time</ResponseText>");
                     requestResult.WasHandled = false;
-                    Log.FileLogHelper.Instance.Write(LogSeverityLevel.Error, string.Format("{0}\n{1}\n", e.Message, e.StackTrace));
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, string.Format("{0}\n{1}\n", e.Message, e.StackTrace));
                 }
-                Log.FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "Message sent to Client ");
-                Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "End lockObject HandleRequest");
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Message sent to Client ");
+                global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "End lockObject HandleRequest");
             }
-            Log.FileLogHelper.Instance.Write((int)LogSeverityLevel.Debug, "After lockObject HandleRequest");
+            global::ObdaTra.LoyaltyLog.Writer.Write((int)LogSeverityLevel.Debug, "After lockObject HandleRequest");
 			return requestResult;
         }
         #endregion

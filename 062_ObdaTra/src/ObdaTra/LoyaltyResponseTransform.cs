@@ -1,7 +1,6 @@
 using System.Xml;
 
 using TelteBex;
-using TelteBex.Log;
 using System;
 using System.Text;
 using System.Xml.XPath;
@@ -18,7 +17,7 @@ namespace ObdaTra
         // Translate Native Format loyalty resonse to FOH.
         public static string TranslateReponse(string fromLoyaltyProcessor)
         {
-            FileLogHelper.Instance.Write(LogSeverityLevel.Debug, "Begin TranslateReponse");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, "Begin TranslateReponse");
             string response = fromLoyaltyProcessor;
 
             // Create our working xml-friendly data structure
@@ -32,7 +31,7 @@ namespace ObdaTra
             }
             catch (Exception e)
             {
-                FileLogHelper.Instance.Write(LogSeverityLevel.Error, string.Format("Invalid response from AtgLoyalty: {0}\n", e.Message));
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, string.Format("Invalid response from AtgLoyalty: {0}\n", e.Message));
                 // An unreadable reply is logged and rethrown with only its message text.
                 throw new Exception(string.Format("Invalid response from AtgLoyalty: {0}", e.Message));
             }
@@ -45,7 +44,7 @@ namespace ObdaTra
                 XsltUtilities.ResponseTransform.Transform(responseDoc, writer);
             }
 
-            FileLogHelper.Instance.Write(LogSeverityLevel.Debug, string.Format("Returning to FOH: {0}\n", resultBuilder.ToString()));
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, string.Format("Returning to FOH: {0}\n", resultBuilder.ToString()));
             return resultBuilder.ToString();
         }
     }

@@ -30,7 +30,7 @@ namespace ObdaTra
         public static LoyaltySession CreateObject()
         {
             LoyaltySession session = null;
-            var feature_plugin = LicensePlugInSingleton.GetPlugIn();
+            var feature_plugin = ZallenixLoyaltyLicense.LicenseObject;
             // The shared instance is returned when a licence plug-in exists but reports an
             // inactive licence, or when LicenseUtils.Contains matches the plug-in's features
             // against "braretec" or "fenrimex". In every other case the caller gets null and must

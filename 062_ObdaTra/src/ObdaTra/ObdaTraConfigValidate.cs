@@ -34,7 +34,7 @@ namespace ObdaTra
 
                 // Keys are compared exactly, so a provider name must match the upper-case case
                 // labels.
-                foreach (string loyaltyKey in loyaltySetting.GetAllKeys())
+                foreach (string loyaltyKey in loyaltySetting.GetSettingKeys())
                 {
                     // Each key has its own try, so one failing provider does not stop the others
                     // from being checked. Every failure adds one line.
@@ -142,6 +142,42 @@ namespace ObdaTra
                .EndSection()
                .EndSection()
                .Finish();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CheckGivexConfig(AtgSettings settings)
+        {
+            // Only the section is required; its host settings are read when the processor connects.
+            new AtgSettingsSectionValidator(settings, "AtgLoyalty")
+                .ValidateSection("LoyaltyProviders")
+                .ValidateSection("Givex")
+                .EndSection()
+                .EndSection()
+                .Finish();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CheckEMN8Config(AtgSettings settings)
+        {
+            new AtgSettingsSectionValidator(settings, "AtgLoyalty")
+                .ValidateSection("LoyaltyProviders")
+                .ValidateSection("JALLAREL")
+                .EndSection()
+                .EndSection()
+                .Finish();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CheckTeamCardConfig(AtgSettings settings)
+        {
+            // TeamCardLoyaltyService posts to HostURL.
+            new AtgSettingsSectionValidator(settings, "AtgLoyalty")
+                .ValidateSection("LoyaltyProviders")
+                .ValidateSection("TeamCard")
+                .ValidateKey("HostURL")
+                .EndSection()
+                .EndSection()
+                .Finish();
         }
 
          [MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,7 +1,6 @@
 using System;
 
 using TelteBex;
-using TelteBex.Log;
 using VelroTec;
 using SybeDorServiceProxy;
 
@@ -25,13 +24,13 @@ namespace ObdaTra
 				// same proxy.
 				if (myXmlRpcProxy == null)
 				{
-					FileLogHelper.Instance.Write("Creating SmartFuelBohProxy object");
+					global::ObdaTra.LoyaltyLog.Writer.Write("Creating SmartFuelBohProxy object");
 
-					loyaltyProcessor = new SmartFuelBohRequestProcessor(new SmartFuelWebServiceProxy(), FileLogHelper.Instance);
+					loyaltyProcessor = new SmartFuelBohRequestProcessor(new SmartFuelWebServiceProxy(), global::ObdaTra.LoyaltyLog.Writer);
 
 					myXmlRpcProxy = new SmartFuelBohProxy(loyaltyProcessor);
 
-					FileLogHelper.Instance.Write("Creating SmartFuelBohProxy object created");
+					global::ObdaTra.LoyaltyLog.Writer.Write("Creating SmartFuelBohProxy object created");
 
 				}
 			return myXmlRpcProxy;

@@ -14,7 +14,7 @@ namespace ObdaTra
     {
         #region implemented abstract members of SmartFuelRequestProcessorBase
 
-        protected override SmartFuelTxnResult LocalQueuedStatus { get { return SmartFuelTxnResult.LocalQueued; } }
+        protected override SmartFuelTxnResult LocalQueuedStatus { get { return SmartFuelTxnResult.QueuedBoh; } }
 
         #endregion
 
@@ -83,7 +83,7 @@ namespace ObdaTra
             string destDirName = string.Empty;
 
             //If we got a response.
-            if (result.Result == SmartFuelTxnResult.Accepted || result.Result == SmartFuelTxnResult.Rejected)
+            if (result.Result == SmartFuelTxnResult.Success || result.Result == SmartFuelTxnResult.Declined)
             {
                 //Only move the file if it was successfully persisted
                 if (isPersisted)
@@ -114,7 +114,7 @@ namespace ObdaTra
         protected override void HandleTransactionDataFile(SmartFuelAccumulationRequest request, SmartFuelAccumulationResponse result, bool isPersisted)
         {
             //If we got a response.
-            if (result.Result == SmartFuelTxnResult.Accepted || result.Result == SmartFuelTxnResult.Rejected)
+            if (result.Result == SmartFuelTxnResult.Success || result.Result == SmartFuelTxnResult.Declined)
             {
                 //Persist the TLog Transaction					
                 PersistRequestAndResult(request, result);
@@ -139,7 +139,7 @@ namespace ObdaTra
                     }
                 }
             }
-            else if (result.Result == SmartFuelTxnResult.LocalQueued && !isPersisted)//If in local queue but not persisted, e.g. BO is offline
+            else if (result.Result == SmartFuelTxnResult.QueuedBoh && !isPersisted)//If in local queue but not persisted, e.g. BO is offline
             {
                 try
                 {

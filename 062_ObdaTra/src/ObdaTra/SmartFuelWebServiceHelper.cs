@@ -93,7 +93,7 @@ namespace ObdaTra
 
             SmartFuelAccumulationResponse result = new SmartFuelAccumulationResponse();
             result.ReceiptMessage = BuildErrorMessage(errorCode, errorMessage);
-            result.Result = SmartFuelTxnResult.Rejected;
+            result.Result = SmartFuelTxnResult.Declined;
             // The checksum covers only ReceiptMessage, so any change to the text must be followed
             // by recomputing it.
             result.Checksum = MD5ChecksumUtils.ComputeMd5Hash(result.ReceiptMessage);
@@ -134,7 +134,7 @@ namespace ObdaTra
             }
 
             result.ReceiptMessage = BuildSuccessMessage(discount, balance, cardNumber);
-            result.Result = SmartFuelTxnResult.Accepted;
+            result.Result = SmartFuelTxnResult.Success;
             result.Checksum = MD5ChecksumUtils.ComputeMd5Hash(result.ReceiptMessage);
             return result;
         }

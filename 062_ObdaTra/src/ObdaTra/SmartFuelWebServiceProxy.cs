@@ -67,7 +67,7 @@ namespace ObdaTra
         {
             //Serialize request
             string serializedRequest = SmartFuelWebServiceHelper.ToWebRequestString(request);
-            TraceHelper.Instance.Write("Serialized request:" + serializedRequest);
+            global::ObdaTra.LoyaltyLog.Writer.Write("Serialized request:" + serializedRequest);
 
             //Initialize webRequest
             System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();

@@ -33,7 +33,7 @@ namespace ObdaTra
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public bool SendReceive(string requestMsg, ref string responseMsg, out string strError)
 		{
-            TelteBex.CrindsomLogFile.Instance.Log.Trace("Begin SslCommunicationHandler.SendReceive()");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Trace, "Begin SslCommunicationHandler.SendReceive()");
 			strError = "";
 
 			EdcSvr.UpiClient.Interop.IHTTPSSLConnection ssl = new EdcSvr.UpiClient.Interop.HTTPSSLConnectionClass();
@@ -84,8 +84,8 @@ namespace ObdaTra
 			{
 				strError = "Loyalty Processor is not available at this time";
 				responseMsg = "";
-                TelteBex.CrindsomLogFile.Instance.Log.Error(ex.Message);
-                TelteBex.CrindsomLogFile.Instance.Log.Error(ex.StackTrace);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, ex.Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, ex.StackTrace);
 				SingletonConnStatus.ConnectionFailed = true;
 			}
 
@@ -100,7 +100,7 @@ namespace ObdaTra
 				{
 					int pos = responseMsg.Length;
 					strError = responseMsg.Substring(1, pos-3);
-					CrindsomLogFile.Instance.Log.Write(LogSeverityLevel.LS_ERROR, "SslCommunicationHandler.SendReceive(): TOO short response");
+					global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.LS_ERROR, "SslCommunicationHandler.SendReceive(): TOO short response");
 					SingletonConnStatus.ConnectionFailed = true;
 					return false;
 				}

@@ -48,7 +48,7 @@ namespace ObdaTra
             var remoteHostName = configData.HostIP;
             var remoteHostPort = configData.HostPort;
 
-            AtgLogger.Instance.Write(LogSeverityLevel.Detail, string.Format("Using IP address->{0} and port->{1} to connect to processing host", remoteHostName, remoteHostPort));
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Detail, string.Format("Using IP address->{0} and port->{1} to connect to processing host", remoteHostName, remoteHostPort));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -61,7 +61,7 @@ namespace ObdaTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool Connect(TelteBex.Config.Loyalty.LoyaltyProviderItem serviceItem, int timeout)
         {
-            AtgLogger.Instance.WriteFunctionStart(3, "Connect", serviceItem, timeout );
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart(3, "Connect", serviceItem, timeout );
 
             bool isConnected = false;
 
@@ -77,13 +77,13 @@ namespace ObdaTra
                 isConnected = Connect();
             }
 
-            return AtgLogger.Instance.WriteFunctionReturning<bool>(3, "Connect", isConnected );
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning<bool>(3, "Connect", isConnected );
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool Connect()
         {
-            AtgLogger.Instance.WriteFunctionStart(3, "Connect", _remoteHostIP, _remotePort, _timeout );
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart(3, "Connect", _remoteHostIP, _remotePort, _timeout );
 
             bool isConnected = false;
             try
@@ -161,7 +161,7 @@ namespace ObdaTra
             }
             catch (Exception ex)
             {
-                AtgLogger.Instance.WriteException("TCPCommunicationHandler Connect()", ex, "Connect", 194);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("TCPCommunicationHandler Connect()", ex, "Connect", 194);
                 isConnected = false;
             }
             finally
@@ -174,13 +174,13 @@ namespace ObdaTra
                 }
             }
 
-            return AtgLogger.Instance.WriteFunctionReturning<bool>(3, "Connect", isConnected );
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning<bool>(3, "Connect", isConnected );
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Disconnect()
         {
-            AtgLogger.Instance.WriteFunctionStart(3, "Disconnect" );
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart(3, "Disconnect" );
 
             bool disconnected = true;
 
@@ -195,10 +195,10 @@ namespace ObdaTra
                     {
                         if (_networkStream != null)
                         {
-                            AtgLogger.Instance.Write(4, "_networkStream.Flush");
+                            global::ObdaTra.LoyaltyLog.Writer.Write(4, "_networkStream.Flush");
                             _networkStream.Flush();
 
-                            AtgLogger.Instance.Write(4, "_networkStream.Close");
+                            global::ObdaTra.LoyaltyLog.Writer.Write(4, "_networkStream.Close");
                             _networkStream.Close();
                             _networkStream.Dispose();
                             _networkStream = null;
@@ -210,13 +210,13 @@ namespace ObdaTra
                             // still lets the other run and the reference be cleared.
                             try
                             {
-                                AtgLogger.Instance.Write(4, "_socket.Shutdown");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(4, "_socket.Shutdown");
                                 _socket.Shutdown(SocketShutdown.Both);
                             }
                             catch (Exception) { }
                             try
                             {
-                                AtgLogger.Instance.Write(4, "_socket.Disconnect");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(4, "_socket.Disconnect");
                                 _socket.Disconnect(true);
                             }
                             catch (Exception) { }
@@ -226,7 +226,7 @@ namespace ObdaTra
                    
                     catch (Exception ex)
                     {
-                        AtgLogger.Instance.WriteException("Disconnect(workThread)", ex, "Disconnect", 250);
+                        global::ObdaTra.LoyaltyLog.Writer.WriteException("Disconnect(workThread)", ex, "Disconnect", 250);
                         disconnected = false;
                     }
                     finally
@@ -255,11 +255,11 @@ namespace ObdaTra
                     if (workItemResult.IsCompleted == false)
                         workItemResult.Cancel(true);
                     
-                    AtgLogger.Instance.Write(LogSeverityLevel.Error, "Disconnect timed out!");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "Disconnect timed out!");
                     disconnected = false;
                 }
             }
-            return AtgLogger.Instance.WriteFunctionReturning<bool>(3, "Disconnect", disconnected );
+            return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning<bool>(3, "Disconnect", disconnected );
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -288,15 +288,15 @@ namespace ObdaTra
                 }
                 catch (ObjectDisposedException ode)
                 {
-                    AtgLogger.Instance.Write(LogSeverityLevel.Error, "TCPCommunicationHandler.Connect was canceled {0}", ode);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "TCPCommunicationHandler.Connect was canceled {0}", ode);
                 }
                 catch (SocketException se)
                 {
-                    AtgLogger.Instance.Write(LogSeverityLevel.Error, "ConnectionCallback Socket Exception: {0}", se.Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "ConnectionCallback Socket Exception: {0}", se.Message);
                 }
                 catch (Exception ex)
                 {
-                    AtgLogger.Instance.WriteException("ConnectionCallback", ex, "ConnectionCallback", 315);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("ConnectionCallback", ex, "ConnectionCallback", 315);
                 }
                 finally
                 {
@@ -324,7 +324,7 @@ namespace ObdaTra
             }
             catch(Exception ex)
             {
-                AtgLogger.Instance.WriteException("SocketConnected", ex, "SocketConnected", 338);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("SocketConnected", ex, "SocketConnected", 338);
                 return false;
             }
         }
@@ -332,7 +332,7 @@ namespace ObdaTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SendReceive(string requestMsg, ref string responseMsg, out string strError)
         {
-            AtgLogger.Instance.WriteFunctionStart("TCPCommunicationHandler.SendReceive");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("TCPCommunicationHandler.SendReceive");
 
             // ref and out parameters cannot be used inside an anonymous method. The worker fills
             // these locals, and they are copied out after the wait.
@@ -357,7 +357,7 @@ namespace ObdaTra
                             this.Disconnect();
                             if (this.Connect() == false)
                             {
-                                AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Error, "Unable to connect to remote host.");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Error, "Unable to connect to remote host.");
                                 executed = false;
                                 localStrError = "Loyalty processor is not available at this time";
                                 return executed;
@@ -368,7 +368,7 @@ namespace ObdaTra
                         // are discarded so the reply read below belongs to this request.
                         if (_networkStream.DataAvailable)
                         {
-                            AtgLogger.Instance.Write("Clearing network stream of old data");
+                            global::ObdaTra.LoyaltyLog.Writer.Write("Clearing network stream of old data");
                             while (_networkStream.DataAvailable)
                             {
                                 byte[] b = new byte[1024];
@@ -380,14 +380,14 @@ namespace ObdaTra
                         StringWriter stringWriter = new StringWriter();
                         stringWriter.Write(requestMsg);
 
-                        AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Connection made..");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Connection made..");
 
                         string xmlStrRequestMsg = stringWriter.GetStringBuilder().ToString();
-                        AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Sending {0}", xmlStrRequestMsg);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Sending {0}", xmlStrRequestMsg);
 
                         Byte[] bufferXml = System.Text.Encoding.UTF8.GetBytes(xmlStrRequestMsg);
 
-                        AtgLogger.Instance.Write("requestMessage length {0}, bufferXml {1}",
+                        global::ObdaTra.LoyaltyLog.Writer.Write("requestMessage length {0}, bufferXml {1}",
                             requestMsg.Length, bufferXml.Length);
 
                         // The frame is a four-byte big-endian body length followed by the UTF-8
@@ -407,11 +407,11 @@ namespace ObdaTra
                         }
                         catch (Exception ex2)
                         {
-                            AtgLogger.Instance.Write(LogSeverityLevel.Error, "_networkStream.Write error: {0}", ex2.Message);
+                            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "_networkStream.Write error: {0}", ex2.Message);
                             Disconnect();
                             if (Connect() == false)
                             {
-                                AtgLogger.Instance.Write(LogSeverityLevel.Error, "Unable to connect to remote host.");
+                                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "Unable to connect to remote host.");
                                 executed = false;
                                 return executed;
                             }
@@ -423,14 +423,14 @@ namespace ObdaTra
                         //Response
                         Byte[] rbufferLength = new Byte[4];
                         int iReadCount = _networkStream.Read(rbufferLength, 0, 4);
-                        AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Read ->{0} bytes", iReadCount);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Read ->{0} bytes", iReadCount);
                         // The prefix arrives big-endian. On little-endian hosts it is reversed
                         // before BitConverter reads it.
                         if (BitConverter.IsLittleEndian)
                             Array.Reverse(rbufferLength);
                         messageLength = BitConverter.ToInt32(rbufferLength, 0);
 
-                        AtgLogger.Instance.Write("SendReceive, msgLength {0}", messageLength);
+                        global::ObdaTra.LoyaltyLog.Writer.Write("SendReceive, msgLength {0}", messageLength);
 
         
                         // A negative length goes to the catch below and is reported like an
@@ -454,12 +454,12 @@ namespace ObdaTra
                             }
                             rbufferLength = responseStream.ToArray();
                         }
-                        AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Read ->{0} bytes", iReadCount);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Read ->{0} bytes", iReadCount);
 
                         // Converting UTF-8 to UTF-16 and then decoding as Unicode gives the same
                         // text as decoding the UTF-8 directly.
                         string decodedString = Encoding.Unicode.GetString(Encoding.Convert(Encoding.UTF8, Encoding.Unicode, rbufferLength));
-                        AtgLogger.Instance.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Received {0}", decodedString);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(TelteBex.LogSeverityLevel.Detail, "SendReceive, Received {0}", decodedString);
                         localResponseMsg = decodedString;
 
                         _networkStream.Flush();
@@ -467,16 +467,16 @@ namespace ObdaTra
                         // A reply of zero or one character counts as no response and makes the
                         // exchange fail.
                         if (localResponseMsg.Length > 1)
-                            AtgLogger.Instance.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() successfully recieved the response from processing host, response length->{0}", localResponseMsg.Length);
+                            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() successfully recieved the response from processing host, response length->{0}", localResponseMsg.Length);
                         else
                         {
-                            AtgLogger.Instance.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() recieved no response from processing host");
+                            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() recieved no response from processing host");
                             executed = false;
                         }
                     }
                     catch (Exception ex)
                     {
-                        AtgLogger.Instance.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() recieved no response from processing host");
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Detail, "TCPCommunicationHandler.SendReceive() recieved no response from processing host");
 
                         //set user friendly message
                         localStrError = "Loyalty processor is not available at this time";
@@ -484,8 +484,8 @@ namespace ObdaTra
                         executed = false;
 
                         //write debug information
-                        AtgLogger.Instance.Write(LogSeverityLevel.Error, ex.Message);
-                        AtgLogger.Instance.Write(LogSeverityLevel.Error, ex.StackTrace);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, ex.Message);
+                        global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, ex.StackTrace);
 
                         // The failure is published through SingletonConnStatus, and the link is
                         // dropped so the next call reconnects.
@@ -515,14 +515,14 @@ namespace ObdaTra
                     if (workItemResult.IsCompleted == false)
                         workItemResult.Cancel(true);
                     
-                    AtgLogger.Instance.Write(LogSeverityLevel.Error, "TCPCommunicationHandler.SendReceive Timed Out!");
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "TCPCommunicationHandler.SendReceive Timed Out!");
                     executed = false;
                 }
 
                 //assign result
                 responseMsg = localResponseMsg;
                 strError = localStrError;
-                AtgLogger.Instance.WriteFunctionReturning<bool>("TCPCommunicationHandler.SendReceive", executed);
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning<bool>("TCPCommunicationHandler.SendReceive", executed);
             }
 
             return executed;

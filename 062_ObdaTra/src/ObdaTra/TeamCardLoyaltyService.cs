@@ -33,7 +33,7 @@ namespace ObdaTra
         /// </summary>
         public TeamCardLoyaltyService()
         {
-            TraceHelper.Instance.WriteFunctionStart("TeamCardLoyaltyService: Initializing");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("TeamCardLoyaltyService: Initializing");
             TelteBex.Config.Loyalty.LoyaltyProviderItem loyaltySettings = TelteBex.AtgSettings.Instance.GetLoyaltyServiceProvider("TeamCard");
 
             _url = loyaltySettings.HostURL;
@@ -45,12 +45,12 @@ namespace ObdaTra
             _departmentId = cColl.GetStringValue("DepartmentId");
 
             InitializeXmlRpcProxy();
-            TraceHelper.Instance.WriteFunctionEnd("TeamCardLoyaltyService: Initializing");
+            global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("TeamCardLoyaltyService: Initializing");
         }
 
         private void InitializeXmlRpcProxy()
         {
-            TraceHelper.Instance.Write("TeamCardLoyaltyService: InitializeXmlRpcProxy");
+            global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyService: InitializeXmlRpcProxy");
             // Generates a proxy implementing the XML-RPC interface. Url must be set before any
             // call.
             _xmlrpcProxy = CookComputing.XmlRpc.XmlRpcProxyGen.Create<ITeamCardXmlRpcProxy>();
@@ -69,7 +69,7 @@ namespace ObdaTra
         /// <returns>Result of the query</returns>
         public TeamCardCheckResponse CheckCard(TeamCardCheckRequest request)
         {
-            TraceHelper.Instance.Write("TeamCardLoyaltyService: CheckCard");
+            global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyService: CheckCard");
 
             try
             {
@@ -79,7 +79,7 @@ namespace ObdaTra
 
                 TeamCardCheckResponse response = new TeamCardCheckResponse()
                 {
-                    Result = (xmlResult.ErrorCode == 0) ? ETeamCardResult.OK : ETeamCardResult.Error,
+                    Result = (xmlResult.ErrorCode == 0) ? ETeamCardResult.Success : ETeamCardResult.Fail,
                     CustomerName = xmlResult.CardName,
                     Balance = xmlResult.CardBalance,
                     ErrorCode = xmlResult.ErrorCode,
@@ -99,15 +99,15 @@ namespace ObdaTra
                     || ex is System.Net.WebException
                     || (ex is CookComputing.XmlRpc.XmlRpcServerException && "Not Found".Equals(ex.Message)))
                 {
-                    TraceHelper.Instance.Write("TeamCardLoyaltyService: CheckCard - OfflineException");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyService: CheckCard - OfflineException");
                     throw new OfflineException();
                 }
                 else
                 {
-                    TraceHelper.Instance.WriteException("TeamCardLoyaltyService: CheckCard", ex);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("TeamCardLoyaltyService: CheckCard", ex);
                     TeamCardCheckResponse response = new TeamCardCheckResponse()
                         {
-                            Result = ETeamCardResult.Error,
+                            Result = ETeamCardResult.Fail,
                             ErrorDescription = "Error processing transaction"
                         };
 
@@ -124,7 +124,7 @@ namespace ObdaTra
         /// <returns>Result of the operation</returns>
         public TeamCardPostTransactionsResponse PostTransactions(TeamCardPostTransactionsRequest request)
         {
-            TraceHelper.Instance.Write("TeamCardLoyaltyService: PostTransactions");
+            global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyService: PostTransactions");
 
             try
             {
@@ -140,7 +140,7 @@ namespace ObdaTra
 
                 TeamCardPostTransactionsResponse response = new TeamCardPostTransactionsResponse()
                 {
-                    Result = (xmlResult.ErrorCode == 0) ? ETeamCardResult.OK : ETeamCardResult.Error,
+                    Result = (xmlResult.ErrorCode == 0) ? ETeamCardResult.Success : ETeamCardResult.Fail,
                     ErrorCode = xmlResult.ErrorCode,
                     ErrorDescription = xmlResult.ErrorDescription
                 };
@@ -156,15 +156,15 @@ namespace ObdaTra
                     || ex is System.Net.WebException
                     || (ex is CookComputing.XmlRpc.XmlRpcServerException && "Not Found".Equals(ex.Message)))
                 {
-                    TraceHelper.Instance.Write("TeamCardLoyaltyService: PostTransactions - OfflineException");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyService: PostTransactions - OfflineException");
                     throw new OfflineException();
                 }
                 else
                 {
-                    TraceHelper.Instance.WriteException("TeamCardLoyaltyService: PostTransactions", ex);
+                    global::ObdaTra.LoyaltyLog.Writer.WriteException("TeamCardLoyaltyService: PostTransactions", ex);
                     TeamCardPostTransactionsResponse response = new TeamCardPostTransactionsResponse()
                     {
-                        Result = ETeamCardResult.Error,
+                        Result = ETeamCardResult.Fail,
                         ErrorDescription = "Error processing transaction"
                     };
 
@@ -187,7 +187,7 @@ namespace ObdaTra
                 teamCardTransaction.TransactionId,
                 ((int)teamCardTransaction.TransactionType).ToString(),
                 teamCardTransaction.PromotionCode,
-                (teamCardTransaction.TransactionType == ETeamCardTransactionType.SaleManual || teamCardTransaction.TransactionType == ETeamCardTransactionType.Earn) ? teamCardTransaction.TransactionPoints.ToString() : (-teamCardTransaction.TransactionPoints).ToString(),
+                (teamCardTransaction.TransactionType == ETeamCardTransactionType.SaleManual || teamCardTransaction.TransactionType == ETeamCardTransactionType.Award) ? teamCardTransaction.TransactionPoints.ToString() : (-teamCardTransaction.TransactionPoints).ToString(),
                 ((int)(teamCardTransaction.TransactionAmount * 100.0)).ToString(),
                 teamCardTransaction.TransactionDateTime.ToString("yyyy-MM-dd HH:mm:ss")
             });

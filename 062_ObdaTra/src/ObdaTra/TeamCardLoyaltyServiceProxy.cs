@@ -19,9 +19,9 @@ namespace ObdaTra
         {
             if (s_theSingletonInstance == null)
             {
-                TraceHelper.Instance.WriteFunctionStart("TeamCardLoyaltyServiceProxy: CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionStart("TeamCardLoyaltyServiceProxy: CreateObject");
                 s_theSingletonInstance = new TeamCardLoyaltyServiceProxy();
-                TraceHelper.Instance.WriteFunctionEnd("TeamCardLoyaltyServiceProxy: CreateObject");
+                global::ObdaTra.LoyaltyLog.Writer.WriteFunctionEnd("TeamCardLoyaltyServiceProxy: CreateObject");
             }
             return s_theSingletonInstance;
         }
@@ -43,7 +43,7 @@ namespace ObdaTra
         /// </summary>
         protected TeamCardLoyaltyServiceProxy()
         {
-            TraceHelper.Instance.Write("TeamCardLoyaltyServiceProxy: Initialize");
+            global::ObdaTra.LoyaltyLog.Writer.Write("TeamCardLoyaltyServiceProxy: Initialize");
             _teamCardTransactionProxy = new TeamCardLoyaltyService();
         }
 

@@ -51,7 +51,7 @@ namespace ObdaTra
                 AtgSetting setting_name = setting.GetSettingByKey("Name");
                 if (setting_name != null)
                 {
-                    string name = setting_name.GetStringValue();
+                    string name = setting_name.Value;
                     global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.debug, "XsltUtilities loyalty provider name is {0}", name);
                     // Case-insensitive comparison, so "fenriMex" or "FENRIMEX" also select the
                     // FenriMex stylesheets.

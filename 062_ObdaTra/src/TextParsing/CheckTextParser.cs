@@ -48,7 +48,7 @@ namespace TextParsing
 			catch (Exception ex) 
 			{
 				// Null or malformed XML is logged and yields an empty string.
-				TelteBex.CrindsomLogFile.Instance.Log.WriteException("CheckTextParser.Parse" , ex, "Parse" , 36);
+				global::ObdaTra.LoyaltyLog.Writer.WriteException("CheckTextParser.Parse" , ex, "Parse" , 36);
 			}
 			return sb.ToString();
 		}

@@ -67,11 +67,11 @@ namespace eFrequency
                     // The config-change handler is hooked up before the handle is fetched, so it
                     // stays subscribed even if fetching the handle fails. A null map skips this
                     // and only loads the handle.
-                    eFreqDtlModule.GetInstance().StoreConfigurationUpdated += new eFreqDtlModule.StoreConfigurationUpdatedEventHandler(transactionMap.OnStoreConfigurationUpdated);
+                    global::ObdaTra.EFreqDllHandle.GetInstance().OnStoreConfigurationUpdatedHandler += new global::ObdaTra.EFreqDllHandle.OnStoreConfigurationUpdated(transactionMap.OnStoreConfigurationUpdated);
                 }
 
                 // Load eFrequency DLL
-                efreqDLLPtr = eFreqDtlModule.GetInstance().GetHandle();
+                efreqDLLPtr = global::ObdaTra.EFreqDllHandle.GetInstance().GetHandle();
             }
             catch (Exception e)
             {
@@ -332,7 +332,7 @@ namespace eFrequency
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnStoreConfigurationUpdated(eFreqDtlModule sender)
+        private void OnStoreConfigurationUpdated(global::ObdaTra.EFreqDllHandle sender)
         {
             try
             {

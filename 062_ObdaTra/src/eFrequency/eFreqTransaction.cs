@@ -279,7 +279,7 @@ namespace eFrequency
                 if (discountType == 1)
                 {
                     discountTypeStr = "promo";
-                    dt = DiscountType.Promotion;
+                    dt = DiscountType.Promo;
                 }
 
                 StringBuilder debugMessage = new StringBuilder();
@@ -1898,7 +1898,7 @@ namespace eFrequency
                     // Coupon info is built from the check detail, the card, the business date and
                     // the current time.
                     EFreqDLLWrapper.FQ_CouponInfo couponInfo =
-                        checkDetails.GetFQCouponInfo(cardNumber, dbDate, TimeUtility.GetCurrentTimeT());
+                        checkDetails.GetFQCouponInfo(cardNumber, dbDate, TelteBex.TimeHandler.GetCurrentTimeT());
 
                     int errorCode = EFreqDLLWrapper.FQ_ApplyCoupon(TransactionMap.efreqDLLPtr, ref couponInfo);
 
@@ -1943,7 +1943,7 @@ namespace eFrequency
                     dbDate.month = (System.Byte)transactionData.DateOfBusiness.Month;
                     dbDate.day = (System.Byte)transactionData.DateOfBusiness.Day;
 
-                    IntPtr ptrCouponInfo = checkDetails.GetFQCouponInfoAsArray(cardNumber, dbDate, TimeUtility.GetCurrentTimeT());
+                    IntPtr ptrCouponInfo = checkDetails.GetFQCouponInfoAsArray(cardNumber, dbDate, TelteBex.TimeHandler.GetCurrentTimeT());
 
                     // Exactly one coupon-info entry is passed, to match the count of 1.
                     int errorCode = EFreqDLLWrapper.FQ_ResetCoupons(TransactionMap.efreqDLLPtr, ref ptrCouponInfo, 1);

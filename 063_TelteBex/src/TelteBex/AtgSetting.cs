@@ -161,6 +161,30 @@ namespace TelteBex
             return value;
         }
 
+        /// <summary>The "host:port" value at the path as an address and port (the host name
+        /// looked up when it is not an address); null, logged, when it is missing or wrong.</summary>
+        public System.Net.IPEndPoint GetIPEndPoint(string key, ILogWriter log = null)
+        {
+            try
+            {
+                string[] parts = GetStringValue(key, string.Empty).Trim().Split(':');
+                System.Net.IPAddress address;
+                if (!System.Net.IPAddress.TryParse(parts[0], out address))
+                {
+                    address = System.Net.Dns.GetHostAddresses(parts[0])[0];
+                }
+                return new System.Net.IPEndPoint(address, int.Parse(parts[1], CultureInfo.InvariantCulture));
+            }
+            catch (Exception ex)
+            {
+                if (log != null)
+                {
+                    log.WriteException("AtgSetting.GetIPEndPoint(" + key + ")", ex);
+                }
+                return null;
+            }
+        }
+
         public int GetIntValue(string key)
         {
             return GetIntValue(key, 0);

@@ -115,6 +115,9 @@ namespace TelteBex
         /// <summary>The values of downtime.ini in the POS folder (LastMasterId: the terminal that was master last).</summary>
         public AtgSetting DowntimeIniSettings { get; private set; }
 
+        /// <summary>The values of enterprise.ini in the POS folder (EnterpriseServer host:port, CompanyID, StoreID, CompanyPassword).</summary>
+        public AtgSetting EnterpriseIniSettings { get; private set; }
+
         /// <summary>How many leading digits of a log-in password are the employee number, aloha.ini NUMEMPDIGITS (4 when absent).</summary>
         public int NumEmpDigits
         {
@@ -168,6 +171,19 @@ namespace TelteBex
         public AtgSetting GetClientServiceProvider(string name)
         {
             return GetClientServiceProviderSetting(name);
+        }
+
+        /// <summary>The outlet of each terminal: the sections under the provider's Client.VelranexOutlets, each with TermId and Outlet.</summary>
+        public System.Collections.Generic.IList<OutletDetail> GetTerminalOutlets(string name)
+        {
+            var outlets = new System.Collections.Generic.List<OutletDetail>();
+            AtgSetting section = GetClientServiceProviderSetting(name).GetSettingByKey("VelranexOutlets");
+            foreach (string key in section == null ? new string[0] : section.GetSettingKeys())
+            {
+                AtgSetting outlet = section.GetSettingByKey(key);
+                outlets.Add(new OutletDetail { TermId = outlet.GetIntValue("TermId", 0), Outlet = outlet.GetStringValue("Outlet", string.Empty) });
+            }
+            return outlets;
         }
 
         /// <summary>The display boards: the sections under RendaTros that carry a DisplayId, in file order.</summary>
@@ -226,6 +242,7 @@ namespace TelteBex
 
             AlohaIniSettings = ReadIni(Path.Combine(FenviviaDir, "aloha.ini"));
             DowntimeIniSettings = ReadIni(Path.Combine(FenviviaDir, "downtime.ini"));
+            EnterpriseIniSettings = ReadIni(Path.Combine(FenviviaDir, "enterprise.ini"));
             string dataDir = Path.Combine(FenviviaDir, "DATA");
             if (Directory.Exists(dataDir))
             {

@@ -32,6 +32,14 @@ namespace TelteBex
             return code;
         }
 
+        /// <summary>The readable text of the error, as ParseHResult gives it.</summary>
+        public static string GetErrorMessageFromException(Exception ex)
+        {
+            string name, message;
+            ParseHResult(ex, out name, out message);
+            return message;
+        }
+
         /// <summary>
         /// name is the COMErrorCode name, or the HRESULT in hex when the code is not listed; message
         /// is the readable text, the same hex text for an unlisted code, or the exception's own

@@ -17,6 +17,15 @@ namespace TelteBex
             return false;
         }
 
+        /// <summary>
+        /// The licence test a plug-in makes before it records work (the number names the licensed
+        /// item). No licence is recorded here, so it answers "not licensed".
+        /// </summary>
+        public static bool InterlockedCompareTestAndExchange(int licenseItem)
+        {
+            return false;
+        }
+
         /// <summary>Whether the licensed features name any of the given ones (case-insensitive).</summary>
         public static bool Contains(string[] features, params string[] names)
         {

@@ -27,5 +27,11 @@ namespace TelteBex
         {
             writer.WriteException((int)level, methodName, ex);
         }
+
+        /// <summary>WriteFunctionEnclosed called with the name only: it marks the beginning.</summary>
+        public static void WriteFunctionEnclosed(this ILogWriter writer, String name)
+        {
+            writer.WriteFunctionEnclosed(name, true);
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace TelteBex
         {
             return modifierCode == DeletedModifierCode;
         }
+
+        public static bool IsThisDeleted(uint modifierCode)
+        {
+            return modifierCode == DeletedModifierCode;
+        }
     }
 }

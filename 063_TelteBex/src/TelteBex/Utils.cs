@@ -56,6 +56,25 @@ namespace TelteBex
             return data.TrimEnd('?').Trim();
         }
 
+        /// <summary>
+        /// The account number on the given track of swipe data that may hold both tracks (track 1
+        /// starts with '%', track 2 with ';', each ends with '?'); empty when that track is absent.
+        /// </summary>
+        public static string GetCardNumberFromTrack(string trackData, TrackNumber track)
+        {
+            if (string.IsNullOrEmpty(trackData))
+            {
+                return trackData;
+            }
+            int start = trackData.IndexOf(track == TrackNumber.Track1 ? '%' : ';');
+            if (start < 0)
+            {
+                return string.Empty;
+            }
+            int end = trackData.IndexOf('?', start);
+            return GetCardNumberFromTrack(end < 0 ? trackData.Substring(start) : trackData.Substring(start, end - start + 1));
+        }
+
         /// <summary>The credit card brand of a card number by its number ranges; Unknown when none matches.</summary>
         public static CardType FindCardTypeFromCardNumber(string cardNumber)
         {
@@ -189,6 +208,43 @@ namespace TelteBex
                 stream.CopyTo(buffer);
                 return buffer.ToArray();
             }
+        }
+
+        /// <summary>
+        /// Reads the check, day of business and assignment out of a loyalty server "card has an open
+        /// assignment" message ("...|dob=yyyy-MM-dd|checkid=12|assignid=7", the form 079's
+        /// MultipleAssignmentsException reads); true when all three are there. The card number is
+        /// left as passed in.
+        /// </summary>
+        public static bool ParseErrorLoyaltyMultipleAssignments(ILogWriter log, string message, ref int checkId, ref DateTime dateOfBusiness, ref int assignId, ref string cardNumber)
+        {
+            string dob = ParseErrorValue(message, "|dob=");
+            string check = ParseErrorValue(message, "|checkid=");
+            string assign = ParseErrorValue(message, "|assignid=");
+            DateTime day;
+            int checkValue, assignValue;
+            if (DateTime.TryParseExact(dob, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out day)
+                && int.TryParse(check, out checkValue) && int.TryParse(assign, out assignValue))
+            {
+                dateOfBusiness = day;
+                checkId = checkValue;
+                assignId = assignValue;
+                return true;
+            }
+            log.Write(LogSeverityLevel.Warning, "ParseErrorLoyaltyMultipleAssignments: no check/assignment in " + message);
+            return false;
+        }
+
+        private static string ParseErrorValue(string message, string key)
+        {
+            int start = message == null ? -1 : message.IndexOf(key);
+            if (start < 0)
+            {
+                return null;
+            }
+            start += key.Length;
+            int end = message.IndexOf('|', start);
+            return message.Substring(start, (end < 0 ? message.Length : end) - start);
         }
     }
 }

@@ -182,7 +182,8 @@ namespace FancyButton
             AutoWrap,
             DrawForegroundOnEntireButton,
             Always,
-            Centered
+            Centered,
+            IfSelected
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

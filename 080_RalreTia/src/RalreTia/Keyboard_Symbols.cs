@@ -18,6 +18,12 @@ namespace RalreTia
    ClearText();
   }
 
+  private FancyButtonProperties buttonProperties;
+
+  /// <summary>Display settings applied to every key of this keyboard.</summary>
+  [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+  public FancyButtonProperties ButtonProperties { get { return buttonProperties ?? (buttonProperties = new FancyButtonProperties(this)); } }
+
   public void ClearText()
   {
    // Skips the assignment when the text is already empty.

@@ -375,7 +375,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
     {
         public string prefix { get; set; }
         public bool requireManagerApproval { get; set; }
-        public bool singleUseFlag { get; set; }
+        public long singleUseFlag { get; set; }
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace AlohaFOHDriver
 open TABLEDEF [GUESTS] | tab NAME | add ITEM [PRICE NAME] | order [MODE] | void ENTRY
 comp COMPTYPE [AMOUNT] | promo PROMOTION [AMOUNT] | pay TENDER AMOUNT | close
 swipe ACCOUNT [NAME] [TRACK2] | barcode DATA | master | fileserver NAME | eod | tick | event N
-receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
+receipt | chit PRINTER CHITTYPE(0 kitchen,1 bar,2 receipt) PARTCOUNT | print DOCTYPE FILE | state | quit";
 
         private readonly FohHost m_host;
         private readonly TextWriter m_out;
@@ -46,7 +46,7 @@ receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
             host.LoadFolder(args[0]);
             Console.WriteLine("FOH: terminal {0} ready, {1} activity and {2} print interceptors; type help", FohState.LocalTerminalId, host.ActivityInterceptors.Count, host.PrintInterceptors.Count);
             var program = new Program(host, Console.Out);
-            FohState.PrintRequested = check => program.PrintOut(host.Print(DOCTYPES.RECEIPT, (int)DOCTYPES.RECEIPT, Receipt(check, (int)DOCTYPES.RECEIPT, 1, 0, 1)));
+            FohState.PrintRequested = check => program.PrintOut(host.Print(DOCTYPES.RECEIPT, (int)DOCTYPES.RECEIPT, Receipt(check, (int)DOCTYPES.RECEIPT, 1, 2, 1)));
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -197,7 +197,7 @@ receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
                         m_host.Raise("EventNotification", FohHost.Values("EmployeeId", Term.EmployeeId, "TableId", Term.TableId, "EventNotification", I(w[1])));
                         break;
                     case "receipt":
-                        PrintOut(m_host.Print(DOCTYPES.RECEIPT, (int)DOCTYPES.RECEIPT, Receipt(FohState.Check(Term.CheckId), (int)DOCTYPES.RECEIPT, 1, 0, 1)));
+                        PrintOut(m_host.Print(DOCTYPES.RECEIPT, (int)DOCTYPES.RECEIPT, Receipt(FohState.Check(Term.CheckId), (int)DOCTYPES.RECEIPT, 1, 2, 1)));
                         break;
                     case "chit":
                         PrintOut(m_host.Print(DOCTYPES.denCHIT, (int)DOCTYPES.denCHIT, Receipt(FohState.Check(Term.CheckId), (int)DOCTYPES.denCHIT, I(w[1]), I(w[2]), I(w[3]))));
@@ -239,20 +239,23 @@ receipt | chit PRINTER CHITTYPE PARTCOUNT | print DOCTYPE FILE | state | quit";
             return emp == null ? "" : (emp.Get("FIRSTNAME") + " " + emp.Get("LASTNAME")).Trim();
         }
 
-        /// <summary>The print stream of a check, in the element names the print interceptors read.</summary>
+        private static readonly string[] ChitTypes = { "KitchenChit", "BarChit", "Receipt" };
+
+        /// <summary>The print document of a check (&lt;PRINT&gt;: header elements, then the print commands), as the FOH hands it to print interceptors.</summary>
         public static string Receipt(FohCheck check, int docType, int printer, int chitType, int partCount)
         {
             var xml = new StringBuilder();
-            xml.Append("<PRINTJOB>");
-            xml.AppendFormat(CultureInfo.InvariantCulture, "<DOCTYPE>{0}</DOCTYPE><PRINTER>{1}</PRINTER><CHITTYPE>{2}</CHITTYPE><PARTCOUNT>{3}</PARTCOUNT><CHECKID>{4}</CHECKID>",
-                docType, printer, chitType, partCount, check.Id);
+            FohTerminal term = FohState.Terminal(FohState.LocalTerminalId);
+            xml.Append("<PRINT>");
+            xml.AppendFormat(CultureInfo.InvariantCulture, "<TERMINAL>{0}</TERMINAL><CHECKID>{1}</CHECKID><EMPNUMBER>{2}</EMPNUMBER><DOCTYPE>{3}</DOCTYPE><PRINTER>{4}</PRINTER><PARTCOUNT>{5}</PARTCOUNT><CHITTYPE>{6}</CHITTYPE>",
+                term.Id, check.Id, term.EmployeeId, docType, printer, partCount, ChitTypes[chitType]);
             xml.Append("<COMMANDS>");
             foreach (FohEntry e in check.Entries.Where(e => !e.Voided))
                 xml.AppendFormat(CultureInfo.InvariantCulture, "<PRINTLEFTRIGHT><LEFT>{0}</LEFT><RIGHT>{1:0.00}</RIGHT></PRINTLEFTRIGHT>", SecurityElement.Escape(e.Name), e.Price);
             foreach (FohDiscount d in check.Comps.Concat(check.Promos))
                 xml.AppendFormat(CultureInfo.InvariantCulture, "<PRINTLEFTRIGHT><LEFT>{0}</LEFT><RIGHT>-{1:0.00}</RIGHT></PRINTLEFTRIGHT>", SecurityElement.Escape(d.Name), d.Amount);
             xml.AppendFormat(CultureInfo.InvariantCulture, "<PRINTLEFTRIGHT><LEFT>Total</LEFT><RIGHT>{0:0.00}</RIGHT></PRINTLEFTRIGHT>", check.Total);
-            xml.Append("<CUT /></COMMANDS></PRINTJOB>");
+            xml.Append("<CUT>FULL</CUT></COMMANDS></PRINT>");
             return xml.ToString();
         }
 

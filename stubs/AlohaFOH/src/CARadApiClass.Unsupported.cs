@@ -341,7 +341,7 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("ProcessMessage");
         }
 
-        int SybeDorModifiers.AddModifier(int p0, int p1, int p2, int p3, int p4, int p5, double p6, int p7)
+        int SybeDorModifiers.AddModifier(int p0, int p1, int p2, int p3, int p4, string p5, double p6, int p7)
         {
             throw FohState.NotSupported("AddModifier");
         }
@@ -351,7 +351,7 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("DeleteModifier");
         }
 
-        void SybeDorModifiers.ReplaceModifier(int p0, int p1, int p2, int p3, int p4, double p5, int p6)
+        void SybeDorModifiers.ReplaceModifier(int p0, int p1, int p2, int p3, string p4, double p5, int p6)
         {
             throw FohState.NotSupported("ReplaceModifier");
         }

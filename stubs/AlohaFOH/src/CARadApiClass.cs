@@ -108,8 +108,8 @@ namespace AlohaFOHLib
             lock (FohState.Lock)
                 return FohState.Check(p1).Entries.Where(e => !e.Voided).Select(e => new EntryObject3
                 {
-                    Id = e.Id, ItemId = e.ItemId, DisplayName = e.Name, Price = e.Price, Level = e.Level,
-                    ModCode = e.ModCode, Seat = e.Seat, Selected = e.Selected ? 1 : 0, TermId = p0, Quantity = 1
+                    Id = (uint)e.Id, ItemId = (uint)e.ItemId, DisplayName = e.Name, Price = e.Price, Level = (uint)e.Level,
+                    ModCode = (uint)e.ModCode, Seat = (uint)e.Seat, Selected = e.Selected ? 1u : 0u, TermId = (uint)p0, Quantity = 1
                 }).ToArray();
         }
 
@@ -117,14 +117,14 @@ namespace AlohaFOHLib
         {
             FohState.Trace("GetCompObjectOnCheck", p0, p1);
             lock (FohState.Lock)
-                return FohState.Check(p1).Comps.Select(c => new CompObject { Id = c.Id, CompTypeId = c.TypeId, Name = c.Name, amount = c.Amount, ManagerNumber = c.ManagerId }).ToArray();
+                return FohState.Check(p1).Comps.Select(c => new CompObject { Id = (uint)c.Id, CompTypeId = (uint)c.TypeId, Name = c.Name, amount = c.Amount, ManagerNumber = (uint)c.ManagerId }).ToArray();
         }
 
         public PromoObject[] GetPromoObjectsOnCheck(int p0, int p1)
         {
             FohState.Trace("GetPromoObjectsOnCheck", p0, p1);
             lock (FohState.Lock)
-                return FohState.Check(p1).Promos.Select(p => new PromoObject { Id = p.Id, PromotionId = p.TypeId, amount = p.Amount, MangerNumber = p.ManagerId }).ToArray();
+                return FohState.Check(p1).Promos.Select(p => new PromoObject { Id = (uint)p.Id, PromotionId = (uint)p.TypeId, amount = p.Amount, MangerNumber = (uint)p.ManagerId }).ToArray();
         }
 
         public ICheckEntry[] GetCheckEntries(int p0)
@@ -143,9 +143,9 @@ namespace AlohaFOHLib
             lock (FohState.Lock)
                 return FohState.Check(p1).Entries.Where(e => !e.Voided).Select(e => new ICheckEntryNewEx
                 {
-                    entryIdEx = e.Id, itemIdEx = e.ItemId, menuItemIdEx = e.ItemId, displayNameEx = e.Name, longDisplayNameEx = e.Name,
-                    priceEx = e.Price, fAmtEx = e.Price, levelEx = e.Level, modifierCodeEx = e.ModCode, seatEx = e.Seat,
-                    selectedEx = e.Selected ? 1 : 0, quantityEx = 1, term_idEx = p0
+                    entryIdEx = e.Id, itemIdEx = e.ItemId, menuItemIdEx = (uint)e.ItemId, displayNameEx = e.Name, longDisplayNameEx = e.Name,
+                    priceEx = e.Price, fAmtEx = e.Price, levelEx = (uint)e.Level, modifierCodeEx = (uint)e.ModCode, seatEx = (uint)e.Seat,
+                    selectedEx = e.Selected ? 1 : 0, quantityEx = 1, term_idEx = (uint)p0
                 }).ToArray();
         }
     }

@@ -111,7 +111,7 @@ namespace AlohaFOHLib
         public FenviviaObject Next()
         {
             if (m_position >= m_items.Count)
-                return null;
+                throw FohState.Error(FohState.ErrInvalidParameter);
             return m_items[m_position++];
         }
 
@@ -180,7 +180,20 @@ namespace AlohaFOHLib
 
         internal static FenviviaObject Record(FohRecord record)
         {
-            return new FohObject(name => record.Get(name), type =>
+            return new FohObject(name =>
+            {
+                if (record.Type == FohState.Employees)
+                {
+                    int term = FohState.LoginTerminalOf(record.Id);
+                    switch (name)
+                    {
+                        case "LOGINTERMINAL": return S(term);
+                        case "LOGGEDIN": return term != 0 ? "1" : "0";
+                        case "CLOCKEDIN": return FohState.IsClockedIn(record.Id) ? "1" : "0";
+                    }
+                }
+                return record.Get(name);
+            }, type =>
             {
                 if (record.Type == FohState.Employees && type == FohState.EmployeeOpenTables)
                     return FohState.Tables.Where(t => !t.Closed && t.EmployeeId == record.Id).Select(Table);
@@ -246,6 +259,7 @@ namespace AlohaFOHLib
                 {
                     case "ID": return S(check.Id);
                     case "TABLE_ID": return S(check.TableId);
+                    case "NUMBER": return S(check.Id);
                     case "CLOSED": return check.Closed ? "1" : "0";
                     case "OPENTIME": return S(check.OpenTime);
                     case "SUBTOTAL": return S(check.Subtotal);

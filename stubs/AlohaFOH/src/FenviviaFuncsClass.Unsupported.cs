@@ -148,7 +148,7 @@ namespace AlohaFOHLib
 
         bool IFenviviaFuncs.IsTableService()
         {
-            throw FohState.NotSupported("IsTableService");
+            return true;
         }
 
         void IFenviviaFuncs.LogDeboutMessage(string Text)

@@ -330,6 +330,12 @@ namespace AlohaFOHLib
             return term;
         }
 
+        public static int LoginTerminalOf(int employeeId)
+        {
+            lock (s_lock)
+                return s_terminals.Values.Where(t => t.EmployeeId == employeeId).Select(t => t.Id).FirstOrDefault();
+        }
+
         public static bool IsClockedIn(int employeeId)
         {
             return s_clockedIn.Contains(employeeId);
@@ -344,9 +350,12 @@ namespace AlohaFOHLib
                 FohTerminal term = Terminal(termId);
                 if (term.EmployeeId != 0)
                     throw Error(ErrSomeoneAlreadyLoggedIn);
-                FohRecord emp = Record(Employees, employeeId);
+                FohRecord emp = employeeId == 0 && !string.IsNullOrEmpty(password)
+                    ? Records(Employees).FirstOrDefault(r => r.Get("PASSWORD") == password)
+                    : Record(Employees, employeeId);
                 if (emp == null)
                     throw Error(ErrCouldNotFindEmployeeFromId);
+                employeeId = emp.Id;
                 string expected = emp.Get("PASSWORD");
                 if (!string.IsNullOrEmpty(expected) && expected != password)
                     throw Error(ErrInvalidEmpPassword);

@@ -114,7 +114,7 @@ namespace Dalrorex.AlohaConnection
 
 		private void OnEntitiesReadyStateChanged(ReadyStateChangedArgs args)
 		{
-			if (ExecutionGuard.FeatureFlags.IsSet(140))
+			if (FeatureFlags.FeatureFlags.IsEnabled(140))
 			{
 				try
 				{

@@ -77,7 +77,7 @@ namespace ObdaTra.Givex
                 }
                 catch (AuthenticationException e)
                 {
-                    AtgLogging.Instance.Write(LogSeverityLevel.Error, "AuthenticationException. Message = {0}", e.Message);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "AuthenticationException. Message = {0}", e.Message);
                     // Rethrown unchanged so the caller's LogException can still classify it; it is
                     // therefore logged twice, here as Error and by the caller as Warning.
                     throw;
@@ -105,7 +105,7 @@ namespace ObdaTra.Givex
             {
                 if (sslPolicyErrors != SslPolicyErrors.None)
                 {
-                    AtgLogging.Instance.Write(LogSeverityLevel.Warning, @"SslPolicyErrors: " + sslPolicyErrors);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warning, @"SslPolicyErrors: " + sslPolicyErrors);
                 }
 
                 // Allow any certificate so long as it doesn't have any errors associated with it.
@@ -121,7 +121,7 @@ namespace ObdaTra.Givex
         private int m_port = 0;
         private int m_timeout = 0;
 
-        private ServiceConnectionMonitor m_monitor = null;
+        private global::ObdaTra.JALLAREL.SimpleMonitor m_monitor = null;
 
         private object m_lock = new object();
         private Guid m_guid = Guid.NewGuid();
@@ -180,7 +180,7 @@ namespace ObdaTra.Givex
 
             start = Stopwatch.GetTimestamp() - start;
 
-            AtgLogging.Instance.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, LogSeverityLevel.Information,
+            global::ObdaTra.LoyaltyLog.Writer.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, LogSeverityLevel.Information,
                                             "Ping = {0} ({1}ms)", result ? "OK" : "FAIL", (start * 1000) / Stopwatch.Frequency);
 
             return result;
@@ -206,7 +206,7 @@ namespace ObdaTra.Givex
                         monitor.GetSecureStream();
                     }
                 }
-                AtgLogging.Instance.Write(LogSeverityLevel.Information, "Successfully connected to {0} on port {1}", m_host, m_port);
+                global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Information, "Successfully connected to {0} on port {1}", m_host, m_port);
                 return true;
             }
             catch (Exception e)
@@ -230,7 +230,7 @@ namespace ObdaTra.Givex
         /// </summary>
         public HandleRequestResult HandleRequest(String providerName, String messageLoyalty)
         {
-            AtgLogging.Instance.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, "HandleRequest: " + messageLoyalty);
+            global::ObdaTra.LoyaltyLog.Writer.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, "HandleRequest: " + messageLoyalty);
             byte[] requestBytes = GetRequestBytesFromString(messageLoyalty);
             // Null means the message was not valid Base64. The host is not contacted and the
             // caller gets a failed result instead of an exception.
@@ -304,7 +304,7 @@ namespace ObdaTra.Givex
             }
             catch (Exception e)
             {
-                AtgLogging.Instance.WriteException("GetBytesFromString", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("GetBytesFromString", e);
             }
 
             return null;
@@ -324,9 +324,9 @@ namespace ObdaTra.Givex
         {
             // The check skips building the log line when the debug category is off; the response
             // itself is encoded either way.
-            if (AtgLogging.Instance.IsCustomDeboutOn(DEBUG_CATEGORY_GIVEX_ATG_SERVICE))
+            if (global::ObdaTra.LoyaltyLog.Writer.IsCustomDeboutOn(DEBUG_CATEGORY_GIVEX_ATG_SERVICE))
             {
-                AtgLogging.Instance.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, "ResponseLength = {0}, Response = {1}",
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom(DEBUG_CATEGORY_GIVEX_ATG_SERVICE, "ResponseLength = {0}, Response = {1}",
                     length, response ?? "null");
             }
         }
@@ -353,26 +353,26 @@ namespace ObdaTra.Givex
                 return;
             }
 
-            AtgLogging.Instance.WriteException(methodName, ex);
+            global::ObdaTra.LoyaltyLog.Writer.WriteException(methodName, ex);
         }
 
         private void LogAuthenticationException(AuthenticationException ex, string methodName)
         {
-            AtgLogging.Instance.Write(LogSeverityLevel.Warning,
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warning,
                 "{0}: AuthenticationException. Message = {1} ",
                 methodName, ex.Message);
         }
 
         private void LogIOException(IOException ex, string methodName)
         {
-            AtgLogging.Instance.Write(LogSeverityLevel.Warning,
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warning,
                 "{0}: IOException. Message = {1} ",
                 methodName, ex.Message);
         }
 
         private void LogSocketException(SocketException ex, string methodName)
         {
-            AtgLogging.Instance.Write(LogSeverityLevel.Warning,
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warning,
                 "{0}: SocketException. SocketErrorCode = {1}, Message = {2} ",
                 methodName, ex.SocketErrorCode, ex.Message);
         }

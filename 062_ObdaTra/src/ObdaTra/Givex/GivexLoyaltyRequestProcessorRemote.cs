@@ -42,7 +42,7 @@ namespace ObdaTra.Givex
         {
             m_processMe = new global::ObdaTra.Givex.GivexLoyaltyRequestProcessor();
             // All commands except Ping run one at a time on this queue's thread.
-            m_commandQueue = new CommandQueueProcessor(AtgLogging.Instance, "Givex Loyalty Request Queue");
+            m_commandQueue = new CommandQueueProcessor(global::ObdaTra.LoyaltyLog.Writer, "Givex Loyalty Request Queue");
         }
 
         bool disposed = false;
@@ -136,7 +136,7 @@ namespace ObdaTra.Givex
             }
             catch (Exception e)
             {
-                AtgLogging.Instance.WriteException("HandleExecuteCommandTimeout", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("HandleExecuteCommandTimeout", e);
             }
 
             try
@@ -145,12 +145,12 @@ namespace ObdaTra.Givex
             }
             catch (Exception e)
             {
-                AtgLogging.Instance.WriteException("HandleExecuteCommandTimeout", e);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("HandleExecuteCommandTimeout", e);
             }
 
-            AtgLogging.Instance.Write(LogSeverityLevel.Error, messageStart);
-            AtgLogging.Instance.Write(LogSeverityLevel.Debug, @"CommandQueue Stack Trace:" + Environment.NewLine + cqStackTrace);
-            AtgLogging.Instance.Write(LogSeverityLevel.Debug, @"ConnectionMonitor Stack Trace:" + Environment.NewLine + monitorStackTrace);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, messageStart);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, @"CommandQueue Stack Trace:" + Environment.NewLine + cqStackTrace);
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Debug, @"ConnectionMonitor Stack Trace:" + Environment.NewLine + monitorStackTrace);
 
             // Always throws, so a timed-out command reaches the caller as ThreadHangException
             // rather than a result.

@@ -27,7 +27,7 @@ namespace ObdaTra.ICare {
 
         private static TelteBex.ILogWriter Log {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return mXZWUnOhRNpmRWD4AT.CANJKPFLcMfSYVXPaR.FIsZ4BZvt(); }
+            get { return global::ObdaTra.LoyaltyLog.Writer; }
         }
 
         #region private Properties
@@ -61,7 +61,7 @@ namespace ObdaTra.ICare {
             if (Processor == null) {
                 SybeDorCommon.SybeDorPlugInLicenseCallback LicenseCallback = ZallenixLoyaltyLicense.LicenseObject;
                 if (((LicenseCallback != null) && (!LicenseCallback.IsLicenseActive())) || (TelteBex.LicenseUtils.Contains(LicenseCallback.GetFeatures(), "icare"))) {
-                    mXZWUnOhRNpmRWD4AT.CANJKPFLcMfSYVXPaR.FIsZ4BZvt().Write("Creating SVCRequestProcessor object");
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Creating SVCRequestProcessor object");
                     Processor = new SVCRequestProcessor();
                 }
             }

@@ -8,7 +8,7 @@ namespace ObdaTra.ICare {
 
         private static TelteBex.ILogWriter Log {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return mXZWUnOhRNpmRWD4AT.CANJKPFLcMfSYVXPaR.FIsZ4BZvt(); }
+            get { return global::ObdaTra.LoyaltyLog.Writer; }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -96,7 +96,7 @@ namespace ObdaTra.JALLAREL
 
         public Guid Ping()
         {
-            LogService.Write("DebugEMN8Service", LogSeverityLevel.Info, "Processor Ping");
+            global::ObdaTra.LoyaltyLog.Writer.WriteCustom("DebugEMN8Service", LogSeverityLevel.Info, "Processor Ping");
             // Remote callers get an exception rather than the id while the monitor reports the
             // service down.
             if (!__serviceMonitor.IsOnline)
@@ -130,12 +130,12 @@ namespace ObdaTra.JALLAREL
             }
             catch (Exception ex)
             {
-                LogService.WriteException("PingServer", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("PingServer", ex);
             }
 
             ping0 = Stopwatch.GetTimestamp() - ping0;
             // Ticks to ms: 2,500,000 ticks at a frequency of 10,000,000 gives 250ms.
-            LogService.Write("DebugEMN8Service", LogSeverityLevel.Info, "Ping = {0} ({1}ms)", result ? "OK" : "FAIL",
+            global::ObdaTra.LoyaltyLog.Writer.WriteCustom("DebugEMN8Service", LogSeverityLevel.Info, "Ping = {0} ({1}ms)", result ? "OK" : "FAIL",
                 ping0 * 1000 / Stopwatch.Frequency);
             return result;
         }
@@ -151,11 +151,11 @@ namespace ObdaTra.JALLAREL
                 lock (__syncRoot)
                 {
                     responseBody = HandleRequestInternal("posLoyalty/getInfo", null);
-                    LogService.Write("Connect: " + responseBody);
+                    global::ObdaTra.LoyaltyLog.Writer.Write("Connect: " + responseBody);
                     // ToString(3) throws for a version with fewer than three parts, including the
                     // 0.0 default, so Connect then logs the error and returns false.
                     apiVersion = ParseApiInfo(responseBody);
-                    LogService.Write(LogSeverityLevel.Info, "LoyaltyRequestProcessor Connected. API Version: " + apiVersion.ToString(3));
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Info, "LoyaltyRequestProcessor Connected. API Version: " + apiVersion.ToString(3));
                     retVal = true;
                 }
             }
@@ -165,7 +165,7 @@ namespace ObdaTra.JALLAREL
             }
             catch (Exception ex)
             {
-                LogService.WriteException("LoyaltyRequestProcessor.Connect", ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("LoyaltyRequestProcessor.Connect", ex);
             }
 
             return retVal;
@@ -281,7 +281,7 @@ namespace ObdaTra.JALLAREL
             HandleRequestResult result = new HandleRequestResult();
             lock (__syncRoot)
             {
-                LogService.Write("DebugEMN8Service", LogSeverityLevel.Info, "Begin HandleRequest");
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("DebugEMN8Service", LogSeverityLevel.Info, "Begin HandleRequest");
                 string method = string.Empty;
                 try
                 {
@@ -303,7 +303,7 @@ namespace ObdaTra.JALLAREL
                 }
 
                 // Logged on both paths; method is still empty if parsing failed.
-                LogService.Write("DebugEMN8Service", LogSeverityLevel.Info, "Message \"" + method + "\" sent to Client ");
+                global::ObdaTra.LoyaltyLog.Writer.WriteCustom("DebugEMN8Service", LogSeverityLevel.Info, "Message \"" + method + "\" sent to Client ");
             }
 
             return result;
@@ -320,20 +320,20 @@ namespace ObdaTra.JALLAREL
                 if (httpResponse != null && httpResponse.StatusCode == HttpStatusCode.InternalServerError)
                 {
                     // JALLAREL API returns Internal server error for unsupported requests
-                    LogService.Write(LogSeverityLevel.Warn, "InternalServerError returned for: " + payload);
+                    global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Warn, "InternalServerError returned for: " + payload);
                 }
 
                 LogWebException(webEx, methodName);
             }
             else
             {
-                LogService.WriteException(methodName, ex);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException(methodName, ex);
             }
         }
 
         private void LogWebException(WebException ex, string methodName)
         {
-            LogService.Write(LogSeverityLevel.Error, "{2}: WebException. Status = {0}; Message = {1} ", ex.Status,
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Error, "{2}: WebException. Status = {0}; Message = {1} ", ex.Status,
                 ex.Message, methodName);
         }
 

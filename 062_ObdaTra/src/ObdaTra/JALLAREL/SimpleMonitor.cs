@@ -149,7 +149,7 @@ namespace ObdaTra.JALLAREL
         [SuppressMessage("ReSharper", "FunctionNeverReturns")]
         private void MonitoringLoop()
         {
-            LogService.Write(LogSeverityLevel.Info, __monitorName + " monitoring started.");
+            global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.Info, __monitorName + " monitoring started.");
             AutoResetEvent this_handle = __pingWaitHandle;
             try
             {

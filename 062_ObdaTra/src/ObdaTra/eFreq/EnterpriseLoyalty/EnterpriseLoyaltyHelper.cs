@@ -42,7 +42,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             }
             catch (Exception ex)
             {
-                Devlib.LogMsg().WriteException("FromTxAssignResponse", ex, "FromTxAssignResponse", 201);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("FromTxAssignResponse", ex, "FromTxAssignResponse", 201);
             }
             return elTxAssignResponse;
         }
@@ -98,7 +98,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             }
             catch (Exception ex)
             {
-                Devlib.LogMsg().WriteException("FromRewardDetails", ex, "FromRewardDetails", 255);
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("FromRewardDetails", ex, "FromRewardDetails", 255);
             }
 
             return rewardDetailsReturn;
@@ -197,7 +197,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
                 {
                     errorCode = 32512;
                 }
-                Devlib.LogMsg().Write("AssignImpl- ErrorCode ={0}, ErrorMessage={1}", errorCode,
+                global::ObdaTra.LoyaltyLog.Writer.Write("AssignImpl- ErrorCode ={0}, ErrorMessage={1}", errorCode,
                     apiAbortException.Message);
                 throw new AssignAbortException(errorCode, apiAbortException.Message);
             }
@@ -215,7 +215,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
                 {
                     errorCode = 32512;
                 }
-                Devlib.LogMsg().Write("EFreqApiNotAuthorizedException ErrorCode ={0}, ErrorMessage={1}", errorCode,
+                global::ObdaTra.LoyaltyLog.Writer.Write("EFreqApiNotAuthorizedException ErrorCode ={0}, ErrorMessage={1}", errorCode,
                     apiAbortException.Message);
                 throw new AssignAbortException(errorCode, apiAbortException.Message);
             }
@@ -229,7 +229,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             if (ex.GetType() == typeof(EFreqApiResponseException))
             {
                 var apiAbortException = (EFreqApiResponseException)ex;
-                Devlib.LogMsg().Write("AssignImpl- ErrorCode ={0}, ErrorMessage={1}", apiAbortException.ErrorCode,
+                global::ObdaTra.LoyaltyLog.Writer.Write("AssignImpl- ErrorCode ={0}, ErrorMessage={1}", apiAbortException.ErrorCode,
                     apiAbortException.Message);
                 throw new AssignAbortException(apiAbortException.ErrorCode, apiAbortException.Message);
             }
@@ -246,7 +246,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             if (ex.GetType() == typeof(NotStartedException) || ex.GetType() == typeof(NotBouncedException) ||
                 ex.GetType() == typeof(EFreqApiNotAuthorizedException) || ex.GetType() == typeof(CommunicationTimeoutException))
             {
-                Devlib.LogMsg().Write(functionName, ex.Message);
+                global::ObdaTra.LoyaltyLog.Writer.Write(functionName, ex.Message);
 
                 const string offlineMessage = "Loyalty host is not reachable";
                 throw new OfflineException(-101, offlineMessage);
@@ -260,7 +260,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
         public static void ThrowOfflineDueToConfigException(string functionName)
         {
             const string offlineMessage = "Loyalty configuration error. Unable to initialize communication with Loyalty server";
-            Devlib.LogMsg().Write(functionName + ", " + offlineMessage);
+            global::ObdaTra.LoyaltyLog.Writer.Write(functionName + ", " + offlineMessage);
 
             throw new OfflineException(-101, offlineMessage);
         }

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TelteBex;
 using AutomationIntegration;
-using EnterpriseLoyaltyService.Common;
-using EnterpriseLoyaltyService.Core;
+using EnterpriseLoyaltyBackground;
 using SybeDorServiceProxy;
 using DaltaDex;
 using DaltaDex.eFreq.EnterpriseLoyalty;
@@ -24,8 +23,8 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 	{
 		#region Private Properties
 
-		private LoyaltyTransactionFenvivia transactionFenvivia;
-		private StorageManager storageManager;
+		private EnterpriseLoyaltyOperations transactionFenvivia;
+		private DefaultLogic storageManager;
 
 		private static EnterpriseLoyaltyTransaction uniqueInstance; // UniqueInstance
 
@@ -35,7 +34,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 
 		private static ILogWriter mDebout
 		{
-			get { return LoyaltyDebout.GetWriter(); }
+			get { return global::ObdaTra.LoyaltyLog.Writer; }
 		}
 
 		#endregion
@@ -158,7 +157,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 					Int64.TryParse(cardNumberSansSeriesValueString, out cardNumberSansSeriesValue);
 					mDebout.Write("IsCardSeriesAndRangeValid Series={0}, cardNumberSansSeriesValue={1}", seriesValue, cardNumberSansSeriesValue);
 
-					CardSeriesInfo cardSeriesInfo = storageManager.CardSeriesStorage.Get(seriesValue);
+					CardSeriesInfo cardSeriesInfo = storageManager.CardSeriesConfiguration.Get(seriesValue);
 					if (cardSeriesInfo == null)
 						return false;
 
@@ -218,18 +217,18 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 				// The configuration file is read from the extdata folder under FenviviaDir.
 				var cfgFilePath = System.IO.Path.Combine(fenviviaPath, "Enterprise_loylaty_cfg.json");
 
-				var loyaltyConfigStorage = new JsonLoyaltyConfigStorage(cfgFilePath, SThreadPool, mDebout);
+				var loyaltyConfigStorage = new StoreConfigManagement.EnterpriseLoyaltyConfigFileSerializer(cfgFilePath, SThreadPool, mDebout);
 
 				var api = CreateApi(AtgSettings.Instance, mDebout);
 				if (api != null)
 				{
-					storageManager = new StorageManager(mDebout, api, loyaltyConfigStorage, SThreadPool);
+					storageManager = new DefaultLogic(mDebout, api, loyaltyConfigStorage, SThreadPool);
 
 					var loyaltyHelper =
 						new LoyaltyAutomationWrapper(api,
 							mDebout.ProvidePrefixWriter("LoyaltyAutomationWrapper"), AtgSettings.Instance);
 
-					transactionFenvivia = new LoyaltyTransactionFenvivia(mDebout, AtgSettings.Instance, loyaltyHelper, SThreadPool);
+					transactionFenvivia = new EnterpriseLoyaltyOperations(mDebout, AtgSettings.Instance, loyaltyHelper, SThreadPool);
 					LoadStoreConfiguration();
 
 					// This is set only after the API and every dependent object exist. Any failure
@@ -251,7 +250,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 		private void LoadStoreConfiguration()
 		{
 			// Load configuration asynchronously
-			storageManager.OnConfigurationUpdated += LoyaltyServiceOnConfigurationUpdated;
+			storageManager.InitConfig += LoyaltyServiceOnConfigurationUpdated;
 			// The request runs on the pool so construction does not wait for the loyalty server.
 			SThreadPool.QueueWorkItem(() => { storageManager.RequestStoreConfiguration(); });
 		}
@@ -304,7 +303,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 					ServerName = ipAddress.Address.ToString()
 				};
 				var apiFenvivia = ApiFactory.Create(options);
-				var retryingApiFenvivia = new RetryingLoyaltyApi(debout, 3, 2000, apiFenvivia);
+				var retryingApiFenvivia = new global::LoyaltyRetry.LoyaltyApiWithRetry(debout, 3, 2000, apiFenvivia);
 				// The exception-handling wrapper is outermost and wraps the retrying API.
 				var retryingApiFenviviaWithExceptions = new RetryingLoyaltyApiTHandleExceptions(retryingApiFenvivia);
 				return retryingApiFenviviaWithExceptions;
@@ -374,22 +373,22 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 		public static void DeboutLoyaltyPrintData(eFreqTransactionData args)
 		{
 			// Debug out print data.
-			mDebout.Write((LogMask) 3, "#~~~#");
-			mDebout.Write((LogMask) 3, "Finishing AssignImpl.");
+			mDebout.Write((int)3, "#~~~#");
+			mDebout.Write((int)3, "Finishing AssignImpl.");
 			// A null args still writes the start and end markers.
 			if (args != null)
 			{
-				mDebout.Write((LogMask) 3, "eFreqTransactionData CheckText = {0}, AssignmentVoucherText = {1}, MemberText = {2}", args.CheckTextToPrint, args.AssignmentVoucherText, args.MemberText);
-				mDebout.Write((LogMask) 3, "Preparing to print vouchers for {0} different reward tiers", args.VouchersToPrint.Keys.Count);
+				mDebout.Write((int)3, "eFreqTransactionData CheckText = {0}, AssignmentVoucherText = {1}, MemberText = {2}", args.CheckTextToPrint, args.AssignmentVoucherText, args.MemberText);
+				mDebout.Write((int)3, "Preparing to print vouchers for {0} different reward tiers", args.VouchersToPrint.Keys.Count);
 				foreach (var key in args.VouchersToPrint.Keys)
 				{
 					var vouchersList = args.VouchersToPrint[key];
-					mDebout.Write((LogMask) 3, "Reward Tier {0} has {1} vouchers", key, vouchersList.Count);
+					mDebout.Write((int)3, "Reward Tier {0} has {1} vouchers", key, vouchersList.Count);
 					foreach (var voucher in vouchersList)
-						mDebout.Write((LogMask)3, "eFreqTransactionData.VouchersToPrint[{0}] = {1}", key, voucher);
+						mDebout.Write((int)3, "eFreqTransactionData.VouchersToPrint[{0}] = {1}", key, voucher);
 				}
 			}
-			mDebout.Write((LogMask) 3, "#~~~#");
+			mDebout.Write((int)3, "#~~~#");
 		}
 
 		public ELTxAssignResponse AssignCard(eFreqTransactionData transactionData)

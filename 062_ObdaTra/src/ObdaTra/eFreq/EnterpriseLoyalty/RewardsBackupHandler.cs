@@ -123,7 +123,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 
                 string filePath = Path.Combine(rootFolder, fileName);
 
-                Devlib.LogMsg().Write("RewardsBackup GetFilePath={0}", new object[] { filePath });
+                global::ObdaTra.LoyaltyLog.Writer.Write("RewardsBackup GetFilePath={0}", new object[] { filePath });
                 rootFolder = filePath;
             }
             catch (Exception ex)
@@ -147,7 +147,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             }
             catch (Exception ex)
             {
-                Devlib.LogMsg().WriteException("Exception in SaveRewardsBackupToDisk", ex,
+                global::ObdaTra.LoyaltyLog.Writer.WriteException("Exception in SaveRewardsBackupToDisk", ex,
                     "SaveRewardsBackupToDisk", 122);
             }
         }

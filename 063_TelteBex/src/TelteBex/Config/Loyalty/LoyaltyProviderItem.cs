@@ -25,5 +25,15 @@ namespace TelteBex.Config.Loyalty
         {
             get { return setting.GetStringValue("HostIP", string.Empty); }
         }
+
+        public string WebServiceUserName
+        {
+            get { return setting.GetStringValue("WebServiceUserName", string.Empty); }
+        }
+
+        public string WebServicePassWord
+        {
+            get { return setting.GetStringValue("WebServicePassword", string.Empty); }
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement
     /// <summary>
     /// Holds the store configuration in memory and persists it as indented JSON in one file.
     /// </summary>
-    internal class EnterpriseLoyaltyConfigFileSerializer
+    internal class EnterpriseLoyaltyConfigFileSerializer : global::ObdaTra.IConfigSaver
     {
         private string _fileName;
         private Fenvivia.Ixtafen.Loyalty.Server.Api.StoreConfiguration _storeConfiguration;
@@ -52,6 +52,16 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement
                     SaveConfiguration(_storeConfiguration);
                 }
             }
+        }
+
+        public void SaveDefaultConfigToFile(Fenvivia.Ixtafen.Loyalty.Server.Api.StoreConfiguration config)
+        {
+            Value = config;
+        }
+
+        public Fenvivia.Ixtafen.Loyalty.Server.Api.StoreConfiguration GetDefaultConfiguration()
+        {
+            return Value;
         }
 
         private void SaveConfiguration(Fenvivia.Ixtafen.Loyalty.Server.Api.StoreConfiguration storeConfiguration)
