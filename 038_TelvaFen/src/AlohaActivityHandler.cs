@@ -55,7 +55,7 @@ namespace TelvaFen
 
 		public AlohaActivityHandler()
 		{
-			bool zallenixSetting = AtgSettings.Instance.GetSettingByKey("ZallenixPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
+			bool zallenixSetting = AtgSettings.Instance.GetSettingByKey("AtgPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
 			// The constructor throws to refuse loading when the plug-in is disabled or this
 			// terminal is the interface server.
 			if (!zallenixSetting)

@@ -26,7 +26,7 @@ namespace TalvaTor
    /// </summary>
    [Guid("D72319F1-49BD-49EA-A351-51D4BFC203A2"),ComVisible(true)]
     
-    public class AlohaActivityHandler : Atg.IInterceptAlohaActivity10, Atg.IActivityLicense
+    public class AlohaActivityHandler : Atg::IInterceptAlohaActivity10, Atg::IActivityLicense
     {
 
         #region Private members
@@ -282,7 +282,7 @@ namespace TalvaTor
                 window.Top = posSettings.GetIntValue("PosY");
                 // Stretches the window from PosY to the bottom of the primary screen; PosY 200 on
                 // a 1080-pixel screen gives height 880.
-                window.Height = Screen.PrimaryScreen.Bounds.Height - window.Top;
+                window.Height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - window.Top;
 
          
                 window.Visibility = System.Windows.Visibility.Visible;
@@ -431,7 +431,7 @@ namespace TalvaTor
 
         public void IAmMaster() { }
 
-        public void EventNotification(int EmployeeId, int TableId, Atg.ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification) { }
+        public void EventNotification(int EmployeeId, int TableId, Atg::ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification) { }
 
         public void ApplyPromo(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId) { }
 

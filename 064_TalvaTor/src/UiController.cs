@@ -214,7 +214,7 @@ namespace TalvaTor
                 return;
             }
 
-            bool usualOrderAssigned = this.posClient.ApplyEmployeeDiscountToNewlyAddedItems();
+            bool usualOrderAssigned = this.posClient.ApplyEmployeeDiscountIfApplicable();
             // Details are stored only when the POS reports something applied.
             if(usualOrderAssigned)
             {
@@ -262,7 +262,7 @@ namespace TalvaTor
 
                 if(customer.IsEmployee)
                 {
-                    this.posClient.ApplyEmployeeDiscountToNewlyAddedItems();
+                    this.posClient.ApplyEmployeeDiscountIfApplicable();
                 }
 
                 this.OpenCustomerProfile(customer);

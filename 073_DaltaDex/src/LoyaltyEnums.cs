@@ -30,6 +30,8 @@ namespace DaltaDex
         /// </summary>
         Authcomp = 11,
         Authpromo = 14,
-        Authpromo2 = 15
+        Authpromo2 = 15,
+        /// <summary>An account entered by customer number; numbered after the codes above.</summary>
+        CUSTNumber
     }
 }

@@ -20,9 +20,9 @@ namespace TalteMex.Tests
 	// The guest manager server is not in the tree: this one on 127.0.0.1 answers the calls the
 	// handler makes for a seated party (party 55: Smith, 4 guests) and subscribes its callback.
 	// Discovery asks the announced port for the server's services and the handler wants the guest
-	// manager service on that same port; Mono's net.tcp opens one listener per endpoint, so one
-	// endpoint answers both contracts. Its class is built from the contracts, each operation
-	// handing over to Answer.
+	// manager service on that same port; Mono's net.tcp opens one listener per endpoint and matches
+	// its path, so one endpoint, at the registry contract's address, answers both contracts. Its
+	// class is built from the contracts, each operation handing over to Answer.
 	[ServiceContract(Namespace = "net.tcp://GuestManagerServices")]
 	public interface IGuestManagerServer : IGuestManagerService, IRegistryServices
 	{
@@ -104,7 +104,7 @@ namespace TalteMex.Tests
 		public void PartySeatedByTheGuestManagerOpensItsTable()
 		{
 			AtgSetting settings = new AtgSetting(new Dictionary<string, string> { { "GMService.ip", "127.0.0.1" }, { "GMService.port", "22769" } });
-			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(DeboutWriter.ProvideLogWriter("GM", "/tmp/guest-dbg/", "DEBOUT.txt"), settings); System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(Console.Out));
+			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(new NullLogWriter(), settings);
 			OpenTableEventArgs opened = null;
 			ManualResetEvent arrived = new ManualResetEvent(false);
 			handler.OpenTableEvent += (s, e) => { opened = e; arrived.Set(); };
@@ -114,10 +114,11 @@ namespace TalteMex.Tests
 			using (ServiceHost guestManager = new ServiceHost(GuestManagerCalls.Create()))
 			using (WcfServiceRegistry subscriptions = new WcfServiceRegistry("net.tcp", "127.0.0.1", 22889))
 			{
-				guestManager.AddServiceEndpoint(typeof(IGuestManagerServer), new MyNetTcpBinding(), "net.tcp://127.0.0.1:22880/");
+				Uri both = new Uri("net.tcp://127.0.0.1:22880/" + typeof(IRegistryServices).FullName);
+				guestManager.AddServiceEndpoint(typeof(IGuestManagerServer), new MyNetTcpBinding(), both);
 				guestManager.Open();
 				subscriptions.RegisterService(typeof(SubscriptionService));
-				GuestManagerCalls.Services.Add(new SupportedService(new Uri("net.tcp://127.0.0.1:22880/GuestManagerCommon.IGuestManagerService"),
+				GuestManagerCalls.Services.Add(new SupportedService(both,
 					typeof(IGuestManagerService).FullName, typeof(IGuestManagerService).AssemblyQualifiedName));
 				foreach (SupportedService service in subscriptions.GetSupportedServices())
 					GuestManagerCalls.Services.Add(service);
@@ -126,15 +127,46 @@ namespace TalteMex.Tests
 					new ServerAvailableEventArgs(new Uri("net.tcp://127.0.0.1:22879"), ServerRole.Primary, Guid.NewGuid()));
 				Assert.True(SubscriptionService.Subscribed.WaitOne(20000));
 
-				Table table = new Table { Number = 7, Status = TableStatus.Seated, CurrentPartyId = 55 };
-				new CallbackWrapper<IGuestManagerCallback>(cb => cb.OnTableEventReceived(new TableEventArgs(TableEventArgs.TableEventId.StatusUpdate, table))).InvokeClient(WcfClientRegistry.Instance.ClientId);
+				Publish(new Table { Number = 7, Status = TableStatus.Seated, CurrentPartyId = 55 });
 
 				Assert.True(arrived.WaitOne(10000));
 				Assert.Equal(7, opened.TableId);
 				Assert.Equal("Smith", opened.GuestName);
 				Assert.Equal(4, opened.PartySize);
 				Assert.Equal("7001", opened.LoyaltyCard);
+
+				// the same party seated at table 9 is a move; table 9 open again removes its table
+				MoveTableEventArgs moved = null;
+				int removed = 0;
+				ManualResetEvent done = new ManualResetEvent(false);
+				handler.MoveTableEvent += (s, e) => moved = e;
+				handler.RemoveTableEvent += n => { removed = n; done.Set(); };
+				Publish(new Table { Number = 9, Status = TableStatus.Seated, CurrentPartyId = 55 });
+				Publish(new Table { Number = 9, Status = TableStatus.Open, CurrentPartyId = 55 });
+				Assert.True(done.WaitOne(10000));
+				Assert.Equal(7, moved.OldTableId);
+				Assert.Equal(9, moved.NewTableInfo.TableId);
+				Assert.Equal(9, removed);
 			}
+		}
+
+		static void Publish(Table table)
+		{
+			new CallbackWrapper<IGuestManagerCallback>(cb => cb.OnTableEventReceived(new TableEventArgs(TableEventArgs.TableEventId.StatusUpdate, table))).InvokeClient(WcfClientRegistry.Instance.ClientId);
+		}
+
+		// The simulator is published for remoting on port 6633; a table opened through it there is
+		// raised to the plug-in as the guest manager's would be.
+		[Fact]
+		public void TableOpenedThroughTheSimulatorIsRaised()
+		{
+			GuestManagerSim sim = new GuestManagerSim(new NullLogWriter(), new AtgSetting("AtgWaitlist", null));
+			OpenTableEventArgs opened = null;
+			sim.OpenTableEvent += (s, e) => opened = e;
+			IGuestModuleSim remote = (IGuestModuleSim)Activator.GetObject(typeof(IGuestModuleSim), "tcp://127.0.0.1:6633/GuestManagerSim.rem");
+			remote.RaiseOpenTableEvent(new OpenTableEventArgs { TableId = 12, GuestName = "Jones", PartySize = 2 });
+			Assert.Equal(12, opened.TableId);
+			Assert.Equal("Jones", opened.GuestName);
 		}
 	}
 }

@@ -11,6 +11,11 @@ namespace PosApprovalBinding {
     {
         private AlohaConnector terminalContext;
 
+        public PosApprovalVerifier(TelteBex.ManagerFunctionTypes type, AlohaConnector terminalContext, TelteBex.ILogWriter debout)
+            : base(type, terminalContext.GetTerminalOps(), debout) {
+            SetTerminalContext(terminalContext);
+        }
+
         public AlohaConnector GetTerminalContext() {
             return terminalContext;
         }

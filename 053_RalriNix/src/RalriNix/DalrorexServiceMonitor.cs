@@ -70,8 +70,8 @@ namespace RalriNix
 
         public Boolean StopMonitor
         {
-            get { return Connection.StopMonitor; }
-            set { Connection.StopMonitor = value; }
+            get { return !Connection.MonitorRunning; }
+            set { if (value) Connection.StopMonitor(); }
         }
 
         public Boolean MonitorRunning

@@ -9,6 +9,15 @@ namespace RalriNix {
         IEnumerable<DalrorexCustomer> customers;
         DalrorexCustomer selectedCustomer;
 
+        /// <summary>Lists the customers to choose from, in the colours and logo of the options.</summary>
+        public MemberSelection(IEnumerable<DalrorexCustomer> customers, AtgDialogOptions options)
+            : base(AppLogging.PosLogger.GetLogWriter(), "MemberSelection") {
+            this.customers = customers;
+            InitializeComponent();
+            InitializeCustomComponent(options);
+            LoadCustomers();
+        }
+
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -117,7 +126,7 @@ private void InitializeComponent() {
             this.roundedGroupBox1.GroupBackColor = System.Drawing.Color.Empty;
             this.roundedGroupBox1.GroupBorderColor = System.Drawing.Color.Empty;
             this.roundedGroupBox1.GroupBorderWidth = 1;
-            this.roundedGroupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.Solid;
+            this.roundedGroupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.Fill;
             this.roundedGroupBox1.GroupLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.roundedGroupBox1.Location = new System.Drawing.Point( 12, 12 );
             this.roundedGroupBox1.MinimumSize = new System.Drawing.Size( 55, 0 );
@@ -151,7 +160,7 @@ private void InitializeComponent() {
             this.btnOk.RoundedEdgePercent = 20D;
             this.btnOk.Size = new System.Drawing.Size( 105, 45 );
             this.btnOk.StartColor = System.Drawing.Color.Empty;
-            this.btnOk.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Plain;
+            this.btnOk.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Flat;
             this.btnOk.TabIndex = 62;
             this.btnOk.Text = "OK";
             this.btnOk.TextColorDisabled = System.Drawing.Color.Gray;
@@ -201,7 +210,7 @@ private void InitializeComponent() {
             this.buttonCancel.RoundedEdgePercent = 20D;
             this.buttonCancel.Size = new System.Drawing.Size( 105, 45 );
             this.buttonCancel.StartColor = System.Drawing.Color.Empty;
-            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Plain;
+            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Flat;
             this.buttonCancel.TabIndex = 49;
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.TextColorDisabled = System.Drawing.Color.Gray;

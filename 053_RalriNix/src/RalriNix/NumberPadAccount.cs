@@ -165,7 +165,7 @@ namespace RalriNix
 
                 if ( ! string.IsNullOrEmpty( o.Default1 ) ) 
                 {
-                    if ( o.Type1 == NumberPadOptions.NumberPadTypes.Cost ) 
+                    if ( o.Type1 == NumberPadOptions.NumberPadTypes.Currency ) 
                     {
                         // A default for a Cost entry must parse as a number in the current
                         // culture, or the constructor throws. For example "12.5" shows as
@@ -193,7 +193,7 @@ namespace RalriNix
 
                 if ( ! string.IsNullOrEmpty( o.Default2 ) ) 
                 {
-                    if ( o.Type2 == NumberPadOptions.NumberPadTypes.Cost ) 
+                    if ( o.Type2 == NumberPadOptions.NumberPadTypes.Currency ) 
                     {
                         double cost = Convert.ToDouble( o.Default2 );
                         lblValue2.Text = string.Format("${0:0.00}", cost );                
@@ -218,7 +218,7 @@ namespace RalriNix
                 
                 if ( ! string.IsNullOrEmpty( o.Default3 ) ) 
                 {
-                    if ( o.Type3 == NumberPadOptions.NumberPadTypes.Cost ) 
+                    if ( o.Type3 == NumberPadOptions.NumberPadTypes.Currency ) 
                     {
                         double cost = Convert.ToDouble( o.Default3 );
                         lblValue3.Text = string.Format("${0:0.00}", cost );                                
@@ -243,7 +243,7 @@ namespace RalriNix
                 
                 if ( ! string.IsNullOrEmpty( o.Default4 ) ) 
                 {
-                    if ( o.Type4 == NumberPadOptions.NumberPadTypes.Cost ) 
+                    if ( o.Type4 == NumberPadOptions.NumberPadTypes.Currency ) 
                     {
                         double cost = Convert.ToDouble( o.Default4 );
                         lblValue4.Text = string.Format("${0:0.00}", cost );                            
@@ -269,7 +269,7 @@ namespace RalriNix
                 
                 if ( ! string.IsNullOrEmpty( o.Default5 ) ) 
                 {
-                    if ( o.Type5 == NumberPadOptions.NumberPadTypes.Cost ) 
+                    if ( o.Type5 == NumberPadOptions.NumberPadTypes.Currency ) 
                     {
                         double cost = Convert.ToDouble( o.Default5 );
                         lblValue5.Text = string.Format("${0:0.00}", cost );                                        
@@ -414,7 +414,7 @@ namespace RalriNix
 
         private void fixTextDisplay()
         {
-            if ( numberPadTypes[currentTextEntryBox] == NumberPadOptions.NumberPadTypes.Cost ) 
+            if ( numberPadTypes[currentTextEntryBox] == NumberPadOptions.NumberPadTypes.Currency ) 
             {   
                 targetTextBoxes[currentTextEntryBox].Text = string.Format("${0:0.00}", calculatorValue );                
             } 
@@ -431,7 +431,7 @@ namespace RalriNix
                     autoClearTextBox = false;
                 }
                 FancyButton.AlohaFancyButton button = ( FancyButton.AlohaFancyButton ) o;
-                if ( numberPadTypes[currentTextEntryBox] == NumberPadOptions.NumberPadTypes.Cost ) 
+                if ( numberPadTypes[currentTextEntryBox] == NumberPadOptions.NumberPadTypes.Currency ) 
                 {
                     // Cost entry shifts digits in from the right as cents: from 0.00, pressing 1,
                     // 2, 5 gives 0.01, then 0.12, then 1.25, shown as "$1.25<<".
@@ -662,7 +662,7 @@ namespace RalriNix
 			this.groupBox1.GroupBackColor = System.Drawing.Color.Empty;
 			this.groupBox1.GroupBorderColor = System.Drawing.Color.Empty;
 			this.groupBox1.GroupBorderWidth = 1;
-			this.groupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.Gradient;
+			this.groupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.LinearGradient;
 			this.groupBox1.GroupLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 			this.groupBox1.Location = new System.Drawing.Point(12, 4);
 			this.groupBox1.MinimumSize = new System.Drawing.Size(55, 0);
@@ -685,7 +685,7 @@ namespace RalriNix
 			this.alohaFancyManualEntry.CornerRadius = 6;
 			this.alohaFancyManualEntry.DarkColorFactor = 0.25;
 			this.alohaFancyManualEntry.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.alohaFancyManualEntry.DrawWhenDisabled = true;
 			this.alohaFancyManualEntry.EndColor = System.Drawing.Color.Empty;
 			this.alohaFancyManualEntry.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold,
@@ -694,11 +694,11 @@ namespace RalriNix
 			this.alohaFancyManualEntry.LightColorFactor = 0.75;
 			this.alohaFancyManualEntry.Location = new System.Drawing.Point(34, 329);
 			this.alohaFancyManualEntry.Name = "alohaFancyManualEntry";
-			this.alohaFancyManualEntry.NumberOfSteps = ((uint) (1));
+			this.alohaFancyManualEntry.NumberOfSteps = 1;
 			this.alohaFancyManualEntry.RoundedEdgePercent = 20;
 			this.alohaFancyManualEntry.Size = new System.Drawing.Size(233, 65);
 			this.alohaFancyManualEntry.StartColor = System.Drawing.Color.Empty;
-			this.alohaFancyManualEntry.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.alohaFancyManualEntry.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.alohaFancyManualEntry.TabIndex = 65;
 			this.alohaFancyManualEntry.Text = "Enter Voucher Manually";
 			this.alohaFancyManualEntry.TextColorDisabled = System.Drawing.Color.Gray;
@@ -718,7 +718,7 @@ namespace RalriNix
 			this.alohaFancyNameSearch.CornerRadius = 6;
 			this.alohaFancyNameSearch.DarkColorFactor = 0.25;
 			this.alohaFancyNameSearch.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.alohaFancyNameSearch.DrawWhenDisabled = true;
 			this.alohaFancyNameSearch.EndColor = System.Drawing.Color.Empty;
 			this.alohaFancyNameSearch.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold,
@@ -727,11 +727,11 @@ namespace RalriNix
 			this.alohaFancyNameSearch.LightColorFactor = 0.75;
 			this.alohaFancyNameSearch.Location = new System.Drawing.Point(34, 263);
 			this.alohaFancyNameSearch.Name = "alohaFancyNameSearch";
-			this.alohaFancyNameSearch.NumberOfSteps = ((uint) (1));
+			this.alohaFancyNameSearch.NumberOfSteps = 1;
 			this.alohaFancyNameSearch.RoundedEdgePercent = 20;
 			this.alohaFancyNameSearch.Size = new System.Drawing.Size(233, 60);
 			this.alohaFancyNameSearch.StartColor = System.Drawing.Color.Empty;
-			this.alohaFancyNameSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.alohaFancyNameSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.alohaFancyNameSearch.TabIndex = 64;
 			this.alohaFancyNameSearch.Text = "Enter Name";
 			this.alohaFancyNameSearch.TextColorDisabled = System.Drawing.Color.Gray;
@@ -878,7 +878,7 @@ namespace RalriNix
 			this.buttonCellOK.CornerRadius = 6;
 			this.buttonCellOK.DarkColorFactor = 0.25;
 			this.buttonCellOK.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.buttonCellOK.DrawWhenDisabled = true;
 			this.buttonCellOK.EndColor = System.Drawing.Color.Empty;
 			this.buttonCellOK.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -887,11 +887,11 @@ namespace RalriNix
 			this.buttonCellOK.LightColorFactor = 0.75;
 			this.buttonCellOK.Location = new System.Drawing.Point(426, 456);
 			this.buttonCellOK.Name = "buttonCellOK";
-			this.buttonCellOK.NumberOfSteps = ((uint) (1));
+			this.buttonCellOK.NumberOfSteps = 1;
 			this.buttonCellOK.RoundedEdgePercent = 20;
 			this.buttonCellOK.Size = new System.Drawing.Size(65, 65);
 			this.buttonCellOK.StartColor = System.Drawing.Color.Empty;
-			this.buttonCellOK.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.buttonCellOK.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.buttonCellOK.TabIndex = 50;
 			this.buttonCellOK.Text = "OK";
 			this.buttonCellOK.TextColorDisabled = System.Drawing.Color.Gray;
@@ -908,7 +908,7 @@ namespace RalriNix
 			this.buttonClear.CornerRadius = 6;
 			this.buttonClear.DarkColorFactor = 0.25;
 			this.buttonClear.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.buttonClear.DrawWhenDisabled = true;
 			this.buttonClear.EndColor = System.Drawing.Color.Empty;
 			this.buttonClear.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -917,11 +917,11 @@ namespace RalriNix
 			this.buttonClear.LightColorFactor = 0.75;
 			this.buttonClear.Location = new System.Drawing.Point(284, 456);
 			this.buttonClear.Name = "buttonClear";
-			this.buttonClear.NumberOfSteps = ((uint) (1));
+			this.buttonClear.NumberOfSteps = 1;
 			this.buttonClear.RoundedEdgePercent = 20;
 			this.buttonClear.Size = new System.Drawing.Size(65, 65);
 			this.buttonClear.StartColor = System.Drawing.Color.Empty;
-			this.buttonClear.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.buttonClear.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.buttonClear.TabIndex = 49;
 			this.buttonClear.Text = "Clear";
 			this.buttonClear.TextColorDisabled = System.Drawing.Color.Gray;
@@ -941,7 +941,7 @@ namespace RalriNix
 			this.buttonCancel.CornerRadius = 6;
 			this.buttonCancel.DarkColorFactor = 0.25;
 			this.buttonCancel.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.buttonCancel.DrawWhenDisabled = true;
 			this.buttonCancel.EndColor = System.Drawing.Color.Empty;
 			this.buttonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold,
@@ -950,11 +950,11 @@ namespace RalriNix
 			this.buttonCancel.LightColorFactor = 0.75;
 			this.buttonCancel.Location = new System.Drawing.Point(335, 522);
 			this.buttonCancel.Name = "buttonCancel";
-			this.buttonCancel.NumberOfSteps = ((uint) (1));
+			this.buttonCancel.NumberOfSteps = 1;
 			this.buttonCancel.RoundedEdgePercent = 20;
 			this.buttonCancel.Size = new System.Drawing.Size(105, 45);
 			this.buttonCancel.StartColor = System.Drawing.Color.Empty;
-			this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.buttonCancel.TabIndex = 47;
 			this.buttonCancel.Text = "Cancel";
 			this.buttonCancel.TextColorDisabled = System.Drawing.Color.Gray;
@@ -971,7 +971,7 @@ namespace RalriNix
 			this.button0.CornerRadius = 6;
 			this.button0.DarkColorFactor = 0.25;
 			this.button0.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button0.DrawWhenDisabled = true;
 			this.button0.EndColor = System.Drawing.Color.Empty;
 			this.button0.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -979,11 +979,11 @@ namespace RalriNix
 			this.button0.LightColorFactor = 0.75;
 			this.button0.Location = new System.Drawing.Point(355, 456);
 			this.button0.Name = "button0";
-			this.button0.NumberOfSteps = ((uint) (1));
+			this.button0.NumberOfSteps = 1;
 			this.button0.RoundedEdgePercent = 20;
 			this.button0.Size = new System.Drawing.Size(65, 65);
 			this.button0.StartColor = System.Drawing.Color.Empty;
-			this.button0.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button0.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button0.TabIndex = 9;
 			this.button0.Text = "0";
 			this.button0.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1000,7 +1000,7 @@ namespace RalriNix
 			this.button9.CornerRadius = 6;
 			this.button9.DarkColorFactor = 0.25;
 			this.button9.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button9.DrawWhenDisabled = true;
 			this.button9.EndColor = System.Drawing.Color.Empty;
 			this.button9.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1008,11 +1008,11 @@ namespace RalriNix
 			this.button9.LightColorFactor = 0.75;
 			this.button9.Location = new System.Drawing.Point(426, 390);
 			this.button9.Name = "button9";
-			this.button9.NumberOfSteps = ((uint) (1));
+			this.button9.NumberOfSteps = 1;
 			this.button9.RoundedEdgePercent = 20;
 			this.button9.Size = new System.Drawing.Size(65, 65);
 			this.button9.StartColor = System.Drawing.Color.Empty;
-			this.button9.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button9.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button9.TabIndex = 8;
 			this.button9.Text = "9";
 			this.button9.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1029,7 +1029,7 @@ namespace RalriNix
 			this.button8.CornerRadius = 6;
 			this.button8.DarkColorFactor = 0.25;
 			this.button8.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button8.DrawWhenDisabled = true;
 			this.button8.EndColor = System.Drawing.Color.Empty;
 			this.button8.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1037,11 +1037,11 @@ namespace RalriNix
 			this.button8.LightColorFactor = 0.75;
 			this.button8.Location = new System.Drawing.Point(355, 390);
 			this.button8.Name = "button8";
-			this.button8.NumberOfSteps = ((uint) (1));
+			this.button8.NumberOfSteps = 1;
 			this.button8.RoundedEdgePercent = 20;
 			this.button8.Size = new System.Drawing.Size(65, 65);
 			this.button8.StartColor = System.Drawing.Color.Empty;
-			this.button8.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button8.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button8.TabIndex = 7;
 			this.button8.Text = "8";
 			this.button8.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1058,7 +1058,7 @@ namespace RalriNix
 			this.button7.CornerRadius = 6;
 			this.button7.DarkColorFactor = 0.25;
 			this.button7.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button7.DrawWhenDisabled = true;
 			this.button7.EndColor = System.Drawing.Color.Empty;
 			this.button7.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1066,11 +1066,11 @@ namespace RalriNix
 			this.button7.LightColorFactor = 0.75;
 			this.button7.Location = new System.Drawing.Point(284, 390);
 			this.button7.Name = "button7";
-			this.button7.NumberOfSteps = ((uint) (1));
+			this.button7.NumberOfSteps = 1;
 			this.button7.RoundedEdgePercent = 20;
 			this.button7.Size = new System.Drawing.Size(65, 65);
 			this.button7.StartColor = System.Drawing.Color.Empty;
-			this.button7.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button7.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button7.TabIndex = 6;
 			this.button7.Text = "7";
 			this.button7.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1087,7 +1087,7 @@ namespace RalriNix
 			this.button6.CornerRadius = 6;
 			this.button6.DarkColorFactor = 0.25;
 			this.button6.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button6.DrawWhenDisabled = true;
 			this.button6.EndColor = System.Drawing.Color.Empty;
 			this.button6.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1095,11 +1095,11 @@ namespace RalriNix
 			this.button6.LightColorFactor = 0.75;
 			this.button6.Location = new System.Drawing.Point(426, 324);
 			this.button6.Name = "button6";
-			this.button6.NumberOfSteps = ((uint) (1));
+			this.button6.NumberOfSteps = 1;
 			this.button6.RoundedEdgePercent = 20;
 			this.button6.Size = new System.Drawing.Size(65, 65);
 			this.button6.StartColor = System.Drawing.Color.Empty;
-			this.button6.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button6.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button6.TabIndex = 5;
 			this.button6.Text = "6";
 			this.button6.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1116,7 +1116,7 @@ namespace RalriNix
 			this.button5.CornerRadius = 6;
 			this.button5.DarkColorFactor = 0.25;
 			this.button5.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button5.DrawWhenDisabled = true;
 			this.button5.EndColor = System.Drawing.Color.Empty;
 			this.button5.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1124,11 +1124,11 @@ namespace RalriNix
 			this.button5.LightColorFactor = 0.75;
 			this.button5.Location = new System.Drawing.Point(355, 324);
 			this.button5.Name = "button5";
-			this.button5.NumberOfSteps = ((uint) (1));
+			this.button5.NumberOfSteps = 1;
 			this.button5.RoundedEdgePercent = 20;
 			this.button5.Size = new System.Drawing.Size(65, 65);
 			this.button5.StartColor = System.Drawing.Color.Empty;
-			this.button5.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button5.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button5.TabIndex = 4;
 			this.button5.Text = "5";
 			this.button5.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1145,7 +1145,7 @@ namespace RalriNix
 			this.button4.CornerRadius = 6;
 			this.button4.DarkColorFactor = 0.25;
 			this.button4.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button4.DrawWhenDisabled = true;
 			this.button4.EndColor = System.Drawing.Color.Empty;
 			this.button4.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1153,11 +1153,11 @@ namespace RalriNix
 			this.button4.LightColorFactor = 0.75;
 			this.button4.Location = new System.Drawing.Point(284, 324);
 			this.button4.Name = "button4";
-			this.button4.NumberOfSteps = ((uint) (1));
+			this.button4.NumberOfSteps = 1;
 			this.button4.RoundedEdgePercent = 20;
 			this.button4.Size = new System.Drawing.Size(65, 65);
 			this.button4.StartColor = System.Drawing.Color.Empty;
-			this.button4.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button4.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button4.TabIndex = 3;
 			this.button4.Text = "4";
 			this.button4.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1174,7 +1174,7 @@ namespace RalriNix
 			this.button3.CornerRadius = 6;
 			this.button3.DarkColorFactor = 0.25;
 			this.button3.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button3.DrawWhenDisabled = true;
 			this.button3.EndColor = System.Drawing.Color.Empty;
 			this.button3.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1182,11 +1182,11 @@ namespace RalriNix
 			this.button3.LightColorFactor = 0.75;
 			this.button3.Location = new System.Drawing.Point(426, 258);
 			this.button3.Name = "button3";
-			this.button3.NumberOfSteps = ((uint) (1));
+			this.button3.NumberOfSteps = 1;
 			this.button3.RoundedEdgePercent = 20;
 			this.button3.Size = new System.Drawing.Size(65, 65);
 			this.button3.StartColor = System.Drawing.Color.Empty;
-			this.button3.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button3.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button3.TabIndex = 2;
 			this.button3.Text = "3";
 			this.button3.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1203,7 +1203,7 @@ namespace RalriNix
 			this.button2.CornerRadius = 6;
 			this.button2.DarkColorFactor = 0.25;
 			this.button2.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button2.DrawWhenDisabled = true;
 			this.button2.EndColor = System.Drawing.Color.Empty;
 			this.button2.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -1211,11 +1211,11 @@ namespace RalriNix
 			this.button2.LightColorFactor = 0.75;
 			this.button2.Location = new System.Drawing.Point(355, 258);
 			this.button2.Name = "button2";
-			this.button2.NumberOfSteps = ((uint) (1));
+			this.button2.NumberOfSteps = 1;
 			this.button2.RoundedEdgePercent = 20;
 			this.button2.Size = new System.Drawing.Size(65, 65);
 			this.button2.StartColor = System.Drawing.Color.Empty;
-			this.button2.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button2.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button2.TabIndex = 1;
 			this.button2.Text = "2";
 			this.button2.TextColorDisabled = System.Drawing.Color.Gray;
@@ -1232,7 +1232,7 @@ namespace RalriNix
 			this.button1.CornerRadius = 6;
 			this.button1.DarkColorFactor = 0.25;
 			this.button1.DrawForegroundMode =
-				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.CompleteText;
+				FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
 			this.button1.DrawWhenDisabled = true;
 			this.button1.EndColor = System.Drawing.Color.Empty;
 			this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold,
@@ -1242,11 +1242,11 @@ namespace RalriNix
 			this.button1.LightColorFactor = 0.75;
 			this.button1.Location = new System.Drawing.Point(284, 258);
 			this.button1.Name = "button1";
-			this.button1.NumberOfSteps = ((uint) (1));
+			this.button1.NumberOfSteps = 1;
 			this.button1.RoundedEdgePercent = 20;
 			this.button1.Size = new System.Drawing.Size(65, 65);
 			this.button1.StartColor = System.Drawing.Color.Empty;
-			this.button1.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.FourGradients;
+			this.button1.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
 			this.button1.TabIndex = 0;
 			this.button1.Text = "1";
 			this.button1.TextColorDisabled = System.Drawing.Color.Gray;

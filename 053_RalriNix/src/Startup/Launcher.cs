@@ -153,15 +153,15 @@ namespace Startup
                 System.Drawing.Color.FromArgb(backArgb), System.Drawing.Color.FromArgb(backArgb), logoFile);
 
             options.Label1 = "Test Int";
-            options.Type1 = NumberPadOptions.NumberPadTypes.Int;
+            options.Type1 = NumberPadOptions.NumberPadTypes.Integer;
             options.Default1 = "23";
 
             options.Label3 = "Test Dollars";
-            options.Type3 = NumberPadOptions.NumberPadTypes.Dollars;
+            options.Type3 = NumberPadOptions.NumberPadTypes.Currency;
             options.Default3 = "123.45";
 
             options.Label5 = "Test CreditCard";
-            options.Type5 = NumberPadOptions.NumberPadTypes.CardNumber;
+            options.Type5 = NumberPadOptions.NumberPadTypes.CreditCard;
             options.Default5 = "1111222233334444";
 
             var keyboard = new Keyboard(options, logWriter, "NumberPad");

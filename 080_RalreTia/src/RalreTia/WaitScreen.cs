@@ -70,7 +70,7 @@ namespace RalreTia
         /// <param name="logWriter">Log Writer</param>
         /// <param name="backColorKey">Back color Key name</param>
         /// <param name="waitScreenTimeoutMs">Wait Screen TImeout MS</param>
-        public WaitScreen(string providerName, ILogWriter logWriter, string backColorKey, int waitScreenTimeoutMs)
+        public WaitScreen(string providerName, ILogWriter logWriter, string backColorKey, int waitScreenTimeoutMs = 35 * 1000)
             : base(logWriter, "WaitScreen") 
         {
 			// The timeout parameter goes to InitializeWaitScreen; the field waitScreenTimeoutMs

@@ -8,17 +8,17 @@ namespace Aloha
     internal interface IWorkstation
     {
         int GetEmployeeId(Configuration.TerminalSettings settings, string value);
-        void TransferItems(int sourceId, int targetId, int itemId);
+        void DeletePromotion(int sourceId, int targetId, int itemId);
         bool IsTableOpen(int tableId);
         bool IsLocked(int checkId);
-        int GetTerminalId();
+        int GetCurrentCheck();
         void ClearTable(int tableId);
         string GetTableName(int tableId, string defaultName);
         void SetTableName(int tableId, string name, string text);
         /// <summary>
         /// Registers a handler for manager confirmations of the given approval kind.
         /// </summary>
-        void RegisterHandler(ManagerDialogs.IManagerConfirmationHandler handler, M6sB0cGMatXFgQRi4tl.ApprovalKind kind);
+        void RegisterHandler(ManagerDialogs.IManagerConfirmationHandler handler, Approvals.ApprovalKind kind);
         void DisplayMessage(string message);
         void Lock();
         bool IsAuthorized(int employeeId);

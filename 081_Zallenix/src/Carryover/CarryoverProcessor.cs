@@ -164,7 +164,7 @@ namespace Carryover
                 datafile.Id = id;
                 datafile.Elements = new System.Collections.Generic.List<ObjectAttributeElement>();
 
-                var attributes = storage.GetAttributes(id);
+                var attributes = storage.GetExtensionData(id);
                 foreach (var item in attributes)
                 {
                     var element = new ObjectAttributeElement(item.Key, item.Value);

@@ -5,9 +5,15 @@ namespace ConnectErrors
     /// <summary>
     /// Carries a numeric return code alongside the base connect exception data.
     /// </summary>
-    internal class CodedConnectException : ZallenixConnectException
+    internal class CodedConnectException : AtgConnectException
     {
         private int returnCode;
+
+        public CodedConnectException(int returnCode)
+            : base(new AtgConnect.AtgResult(returnCode, null, null))
+        {
+            this.SetReturnCode(returnCode);
+        }
 
         /// <summary>Gets the return code.</summary>
         public int ReturnCode()

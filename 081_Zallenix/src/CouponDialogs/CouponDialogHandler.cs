@@ -18,7 +18,7 @@ using KeypadScreen;
 using LogoutHost;
 using ManagerDialogs;
 using RequestModels;
-using ScreenControllers;
+using Zallenix.Loyalty.Givex.Views;
 
 namespace CouponDialogs
 {
@@ -53,7 +53,7 @@ namespace CouponDialogs
             get
             {
                 return mobileIdNumberPad ??
-                       (mobileIdNumberPad = GetUiProvider().CreateMobileNumberPad(messageProvider.KeypadText,
+                       (mobileIdNumberPad = GetUiProvider().ShowMobileIdNumberPad(messageProvider.KeypadText,
                                                                                   "Enter: ",
                                                                                   " Redeem\nMobile ID",
                                                                                   true));
@@ -70,7 +70,7 @@ namespace CouponDialogs
             get
             {
                 return voidMobileIdNumberPad ??
-                       (voidMobileIdNumberPad = GetUiProvider().CreateMobileNumberPad(messageProvider.KeypadText,
+                       (voidMobileIdNumberPad = GetUiProvider().ShowMobileIdNumberPad(messageProvider.KeypadText,
                                                                                       "Void: ",
                                                                                       "    Void\nMobile ID",
                                                                                       false));
@@ -350,7 +350,7 @@ namespace CouponDialogs
             {
                 this.owner = owner;
                 context = requestInfo.Session;
-                couponCode = requestInfo.MobileId;
+                couponCode = requestInfo.Label;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

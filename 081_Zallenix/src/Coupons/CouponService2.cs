@@ -53,7 +53,7 @@ namespace Coupons
 
         private PromoTable GetRcaInquiry(CheckContext context, int tableId)
         {
-            return m_FohReceiptContextStorage.Participate(tableId,
+            return m_FohReceiptContextStorage.GetOrCreateTable(tableId,
                 table => StoreReceiptContext(context, tableId, table));
         }
 
@@ -75,7 +75,7 @@ namespace Coupons
             {
                 // Removal runs before acceptance; the check's values are then overwritten by the
                 // kept coupon's data.
-                RemoveCoupons(Utils.Skip(transactions, 1), context);
+                RemoveCoupons(System.Linq.Enumerable.Skip(transactions, 1), context);
                 AcceptCoupon(transactions[0], context);
             }
         }
@@ -98,7 +98,7 @@ namespace Coupons
                     try
                     {
                         m_Log.Write("RemoveCoupon: Context={0}, Coupon={1}", context, coupon);
-                        m_AlohaController.RemoveCoupon(context.GetCheckId(), coupon.approval_id, context.GetManagerId());
+                        m_AlohaController.DeletePromotion(context.GetCheckId(), coupon.PromoId, context.GetManagerId());
                     }
                     catch (Exception ex)
                     {

@@ -12,7 +12,7 @@ namespace DialogFactory
         /// <summary>
         /// When allowEmpty is false, the pad is expected to demand a value.
         /// </summary>
-        MobileIdNumberPad CreateMobileIdPad(IList<string> headerLines, string caption, string initialValue, bool allowEmpty);
+        MobileIdNumberPad ShowMobileIdNumberPad(IList<string> headerLines, string caption, string initialValue, bool allowEmpty);
         ConfirmDialog CreateConfirmDialog(IList<string> message, string caption);
         NumberPad CreateKeypad(string caption, string initialValue);
         void ShowForm(AtgFormBase form);

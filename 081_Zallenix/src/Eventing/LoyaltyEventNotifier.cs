@@ -196,7 +196,7 @@ namespace Eventing {
         /// subscribed.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected void RequestManagerApproval(CheckContexts.CheckContext context, M6sB0cGMatXFgQRi4tl.ApprovalKind kind, string label) {
+        protected void RequestManagerApproval(CheckContexts.CheckContext context, Approvals.ApprovalKind kind, string label) {
             RequestModels.RequestInfo request = new RequestModels.RequestInfo();
             request.Session = context;
             request.Options = kind;

@@ -11,5 +11,10 @@ namespace Exceptions
 			: base(message)
 		{
 		}
+
+		public ProviderException(AtgConnect.AtgResult result)
+			: base(result.Message)
+		{
+		}
 	}
 }

@@ -24,6 +24,19 @@ namespace GivexClient
     protected IRemoteConnection Connector { get; private set; }
     protected ILogWriter Logger { get; private set; }
 
+    /// <summary>
+    /// The web service user name and password come from the screen settings (GetFooter holds the
+    /// password).
+    /// </summary>
+    public GivexLoyaltyClient2(KeypadScreen.IKeypadScreen settings, IResponseParser serializer, IRemoteConnection connector, ILogWriter logger)
+    {
+      UserId = settings.GetWebServiceUserName();
+      Password = settings.GetFooter();
+      Serializer = serializer;
+      Connector = connector;
+      Logger = logger;
+    }
+
     public CouponValidateResponse ValidateCoupon(string givexNumber, int checkNumber)
     {
       var request = new CouponValidateRequest

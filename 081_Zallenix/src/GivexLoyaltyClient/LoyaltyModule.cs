@@ -233,7 +233,7 @@ namespace GivexLoyaltyClient
         private CheckContext CreateFohContext()
         {
             CheckContext fohContext = new CheckContext {Employee = loggedInEmployee};
-            fohContext.SetCheckId(atgStatus.GetWorkstation().GetSiteStatus());
+            fohContext.SetCheckId(atgStatus.GetWorkstation().GetCurrentCheck());
             GetLogWriter().Write(fohContext.ToString());
             return fohContext;
         }

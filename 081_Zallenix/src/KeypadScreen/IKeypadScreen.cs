@@ -8,7 +8,7 @@ namespace KeypadScreen
     /// </summary>
     internal interface IKeypadScreen : ScreenLayout.IScreenElement
     {
-        string GetHeader();
+        string GetWebServiceUserName();
         string GetFooter();
         int ScreenTop { get; }
         int ScreenLeft { get; }

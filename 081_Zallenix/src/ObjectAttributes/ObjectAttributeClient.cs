@@ -12,10 +12,10 @@ namespace ObjectAttributes
     /// </summary>
     internal class ObjectAttributeClient
     {
-        private ZallenixConnectProvider zallenixConnect;
+        private AtgConnectProvider zallenixConnect;
         private ILogWriter logWriter;
 
-        public ObjectAttributeClient(ZallenixConnectProvider zallenixConnect, ILogWriter logWriter)
+        public ObjectAttributeClient(AtgConnectProvider zallenixConnect, ILogWriter logWriter)
         {
             // Both dependencies are checked here so later calls can use them without null checks.
             if (zallenixConnect == null)
@@ -88,7 +88,7 @@ namespace ObjectAttributes
             Zallenix.Loyalty.Givex.Connect.StorageObject storageClass = storageClassId;
             if (storageClass == Zallenix.Loyalty.Givex.Connect.StorageObject.Check)
             {
-                return COMEnums.COM_CATTRIB_CHECK;
+                return COMEnums.INTERNAL_CHECKS;
             }
 
             // Only checks map to a COM attribute class; any other storage object throws.

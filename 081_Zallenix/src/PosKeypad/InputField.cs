@@ -31,10 +31,10 @@ namespace PosKeypad {
                                       string value, NumberPadOptions.NumberPadTypes numberPadType, int maxLength) {
          InputField result = null;
          switch(numberPadType) {
-            case NumberPadOptions.NumberPadTypes.Limited:
+            case NumberPadOptions.NumberPadTypes.Currency:
                result = new CurrencyInputField();
             break;
-            case NumberPadOptions.NumberPadTypes.Secure:
+            case NumberPadOptions.NumberPadTypes.Password:
                result = new MaskedInputField();
                break;
             default:

@@ -8,6 +8,8 @@ using AtgConnect.Helpers;
 using RalreTia.POS.UI;
 using Zallenix.Loyalty.Givex.Connect;
 using Aloha;
+using Approvals;
+using ObjectAttributes;
 using CheckItems;
 using CheckOps;
 using Configuration;
@@ -107,14 +109,14 @@ namespace Promotions
 
                             // Least takes the first eligible entry in check order, whatever its
                             // price.
-                            entry = entries.FindFirst(p => IsEntryEligibleForPromo(p, eligibleCategory));
+                            entry = Utils.FindFirst(entries, p => IsEntryEligibleForPromo(p, eligibleCategory));
                             break;
 
                         case CheckPromotionEntrySelection.LeastIfEqualPrice:
 
                             // Chooses the cheapest eligible entry among those with a positive
                             // amount.
-                            entry = FindLeastExpensiveEntry(entries.Find(p => IsEntryEligibleForPromo(p, eligibleCategory)));
+                            entry = FindLeastExpensiveEntry(System.Linq.Enumerable.Where(entries, p => IsEntryEligibleForPromo(p, eligibleCategory)));
                             break;
                     }
                     
@@ -299,7 +301,7 @@ namespace Promotions
             {
                 var entries = m_employeePOSContext.GetLocalTerminalOps().GetCheckEntries(checkNumber);
                 // True when the check has no entries. Failing to read the entries yields false.
-                return entries.IsNullOrEmpty();
+                return Utils.IsNullOrEmpty(entries);
             }
             catch (Exception e)
             {
@@ -439,7 +441,7 @@ namespace Promotions
             // and the employee lacks the minimum level. Otherwise it is reported as missing items.
             // ThrowMissingItemsException always throws, so control never falls through to the next
             // check.
-            if (IsAlohaApiErrorCode(result, COMErrorCode.MgrNeeded))
+            if (IsAlohaApiErrorCode(result, COMErrorCode.ErrCOM_RequiresMgrOverride))
             {
                 if (promo.Mgrneeded && CheckMinAccessLevel(authorizingEmployee) == false)
                 {
@@ -451,7 +453,7 @@ namespace Promotions
 
             // A bad-parameter result is also reported to the caller as a missing-items failure,
             // not as a generic error.
-            if (IsAlohaApiErrorCode(result, COMErrorCode.BadParam))
+            if (IsAlohaApiErrorCode(result, COMErrorCode.ErrCOM_InvalidParameter))
             {
                 ThrowMissingItemsException(result, promo, checkNumber);
             }
@@ -484,7 +486,7 @@ namespace Promotions
             // reports 2 missing.
             if (requiredNumber > 0 && requiredCategory > 0)
             {
-                var requiredEntries = entries.Find(e => IsEntryEligibleForPromo(e, requiredCategory));
+                var requiredEntries = System.Linq.Enumerable.Where(entries, e => IsEntryEligibleForPromo(e, requiredCategory));
 
                 var count = Utils.Count(requiredEntries);
 
@@ -499,7 +501,7 @@ namespace Promotions
             // Reached when the required rule is absent or satisfied. Finding eligible items here
             // only adds an error log line; the exception still reports 1 missing item of the
             // eligible category.
-            var items = Utils.Count(entries.Find(e => IsEntryEligibleForPromo(e, eligibleCategory)));
+            var items = Utils.Count(System.Linq.Enumerable.Where(entries, e => IsEntryEligibleForPromo(e, eligibleCategory)));
 
             if (items > 0)
             {

@@ -2,7 +2,7 @@ namespace RequestModels
 {
   using CheckContexts;
   using System.Runtime.CompilerServices;
-  using M6sB0cGMatXFgQRi4tl;
+  using Approvals;
 
   /// <summary>
   /// Carries the check session, approval kind and label for one request.

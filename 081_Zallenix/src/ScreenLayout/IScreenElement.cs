@@ -10,7 +10,7 @@ namespace ScreenLayout
     {
         int Priority();
         string Name { get; }
-        string GetTitle();
+        string GetLabel();
         DateTime GetTimestamp();
         bool IsVisible();
         Color BackColor { get; }

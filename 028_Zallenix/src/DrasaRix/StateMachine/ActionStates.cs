@@ -5,7 +5,7 @@ using AlroLix;
 using FenbeRia;
 using Newtonsoft.Json;
 using Item = AlroLix.Item;
-using PaymentRequest = AlroLix.PaymentRequest;
+using PaymentRequest = Zallenix.Loyalty.TelteTor.PaymentRequest;
 using AlroLix.CampaignData;
 
 namespace DrasaRix.StateMachine

@@ -7,7 +7,7 @@ using RalreTia.Controls.MultiTypeInput;
 using AlroLix;
 using FenbeRia;
 using AtgConnect;
-using PaymentRequest = AlroLix.PaymentRequest;
+using PaymentRequest = Zallenix.Loyalty.TelteTor.PaymentRequest;
 
 namespace DrasaRix.StateMachine
 {

@@ -5,7 +5,7 @@ using Zallenix.Loyalty.TelteTor.QRCode;
 using AlroLix;
 using FenbeRia;
 using Newtonsoft.Json;
-using PaymentRequest = AlroLix.PaymentRequest;
+using PaymentRequest = Zallenix.Loyalty.TelteTor.PaymentRequest;
 
 namespace DrasaRix.StateMachine
 {

@@ -71,7 +71,7 @@ namespace App.Coupons {
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.TRACE, "InsufficientAccessLevelException");
                     // Approval is requested instead of reporting a failure; the early return skips
                     // both the ended event and the error report.
-                    this.RaiseApprovalRequired(check, M6sB0cGMatXFgQRi4tl.ApprovalKind.COUPON, couponCode);
+                    this.RequestManagerApproval(check, Approvals.ApprovalKind.COUPON, couponCode);
                     return;
                 }
             }
@@ -118,7 +118,7 @@ namespace App.Coupons {
                                 missingItems.PromoType});
                 }
             }
-            catch (VuL0WOg3TuOmrrtSt2.CodedConnectException connectException) {
+            catch (ConnectErrors.CodedConnectException connectException) {
                 {
                     errorMessage = "Item not located on the check\nplease enter item and try again.";
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.INFO, "Could not apply promo to empty check {0}", new object[] {
@@ -172,7 +172,7 @@ namespace App.Coupons {
             catch (Zallenix.Loyalty.Givex.Connect.InsufficientAccessLevelException _) {
                 {
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.TRACE, "InsufficientAccessLevelException");
-                    this.RaiseApprovalRequired(check, M6sB0cGMatXFgQRi4tl.ApprovalKind.VOID, null);
+                    this.RequestManagerApproval(check, Approvals.ApprovalKind.VOID, null);
                 }
             }
             catch (Exception ex) {
@@ -216,7 +216,7 @@ namespace App.Coupons {
         }
 
         public void UpdateItemsOnSplitCheck(CheckContexts.CheckContext check, int sourceCheckId) {
-            this.splitCheckCoupons.UpdateItemsOnSplitCheck(check, sourceCheckId);
+            this.splitCheckCoupons.OnCoupons(check, sourceCheckId);
         }
 
         public void ApplyPayment(CheckContexts.CheckContext check, string cardNumber) {
@@ -229,7 +229,7 @@ namespace App.Coupons {
         public void SetCouponAsTenderCardNumber(CheckContexts.CheckContext check) {
             int checkId = check.GetCheckId();
             this.workstation.Lock();
-            int currentCheckId = this.workstation.GetCurrentCheckId();
+            int currentCheckId = this.workstation.GetCurrentCheck();
             if ((currentCheckId != checkId)) { {
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.NOTICE, "SetCouponAsTenderCardNumber: current check changed. Assuming the new one is correct: {0}. Old check ID: {1}", new object[] {
                                 currentCheckId,
@@ -313,7 +313,7 @@ namespace App.Coupons {
         private decimal ProbeCouponValue(Redemption.CouponRedemption redemption) {
             int itemId = this.AddCouponItem(redemption, "TEST_COUPON:" + redemption.GetCouponCode());
             decimal amount = this.workstation.GetBalance(redemption.GetStoreNumber(), itemId);
-            this.workstation.DeleteItem(redemption.GetStoreNumber(), itemId, redemption.GetTerminalNumber());
+            this.workstation.DeletePromotion(redemption.GetStoreNumber(), itemId, redemption.GetTerminalNumber());
             return amount;
         }
 
@@ -362,7 +362,7 @@ namespace App.Coupons {
         private void RemoveCouponItems(int checkId, int managerId) {
             int promoId = this.storage.GetPromoId(checkId);
             if (promoId > 0) { {
-                    this.workstation.DeleteItem(checkId, promoId, managerId);
+                    this.workstation.DeletePromotion(checkId, promoId, managerId);
                     this.workstation.ClearTable(checkId);
                 }
             }
@@ -390,7 +390,7 @@ namespace App.Coupons {
         /// </summary>
         private void EnsureCheckHasItems(CheckContexts.CheckContext check) {
             if (this.workstation.IsAuthorized(check.GetCheckId())) { {
-                    throw new VuL0WOg3TuOmrrtSt2.CodedConnectException(check.GetCheckId());
+                    throw new ConnectErrors.CodedConnectException(check.GetCheckId());
                 }
             }
         }

@@ -14,6 +14,23 @@ namespace App.Coupons.Threading {
 
         private readonly ActivityInvocations.ActivityInvoker<CheckContexts.CheckContext> invoker;
 
+        /// <summary>
+        /// Queues onto a work group of concurrency one, so the operations run one at a time in the
+        /// order they came; the inner activity's events are raised again as this object's.
+        /// </summary>
+        public QueuedLoyaltyActivity(Zallenix.Loyalty.Givex.Interfaces.ILoyaltyActivity innerActivity, Amib.Threading.SmartThreadPool threadPool, TelteBex.ILogWriter logWriter) {
+            this.innerActivity = innerActivity;
+            this.threadPool = threadPool;
+            this.logWriter = logWriter;
+            this.workItemsGroup = threadPool.CreateWorkItemsGroup(1);
+            this.invoker = new ActivityInvocations.ActivityInvoker<CheckContexts.CheckContext>(logWriter);
+            innerActivity.OperationFailed += this.RaiseOperationFailed;
+            innerActivity.ApplyCouponEnded += this.RaiseApplyCouponEnded;
+            innerActivity.LengthyOperationStarted += this.RaiseLengthyOperationStarted;
+            innerActivity.LengthyOperationEnded += this.RaiseLengthyOperationEnded;
+            innerActivity.ManagerApprovalRequired += this.RaiseManagerApprovalRequired;
+        }
+
         public void ApplyCoupon(CheckContexts.CheckContext check, string couponCode) {
             Commands.ICommand<CheckContexts.CheckContext> command = this.invoker.CreateInvocation<string>(new ActivityInvocations.ActivityInvoker<CheckContexts.CheckContext>.ContextAction<string>(this.innerActivity.ApplyCoupon), check, couponCode);
             this.Enqueue(command);

@@ -9,7 +9,7 @@ using FancyButton;
 using TelteBex;
 using DialogFactory;
 using KeypadScreen;
-using MessageBoxHosting;
+using Zallenix.Loyalty.Givex.Views;
 using UserInterface;
 
 namespace Givex.Ui.Prompts
@@ -20,7 +20,7 @@ namespace Givex.Ui.Prompts
             : base(controls,traceCallback)
         {
             // The rounded style is set once here, before any prompt is created.
-            SetButtonStyle(FancyButton.AlohaFancyButton.FancyButtonStyle.RoundedCorner);
+            SetButtonStyle(FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded);
         }
 
         private GivexFormsOptions GetGivexFormsOptions(IList<string> headerLines)

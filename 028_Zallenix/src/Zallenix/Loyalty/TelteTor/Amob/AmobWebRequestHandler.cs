@@ -56,7 +56,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
             return false;
         }
 
-        public override RESTResponse Handle(GalviVik.SybeDorWebServerContext context, RequestType type, HttpRequest request, int termId, string parameter)
+        public override RESTResponse Handle(GalviVik.IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)
         {
             if (type == RequestType.Serve)
             {
@@ -80,7 +80,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// Starts a workflow for the page and blocks until the workflow pushes HTML or the tracker
         /// times out.
         /// </summary>
-        private RESTResponse HandleCustomActivity(GalviVik.SybeDorWebServerContext context, HttpRequest request, int termId, string actionName)
+        private RESTResponse HandleCustomActivity(GalviVik.IGalviVikContext context, HttpRequest request, int termId, string actionName)
         {
             m_Debout.Write("CustomActivity received termId:{0}, activity name:{1}", termId, actionName);
 
@@ -163,7 +163,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         }
 
         // cancel pending user input requests workflows
-        private void CancelPendingUserInputHandlers(GalviVik.SybeDorWebServerContext webServer, int termId)
+        private void CancelPendingUserInputHandlers(GalviVik.IGalviVikContext webServer, int termId)
         {
             // Every registered handler is checked, but only POST and event handlers bound to this
             // terminal are cancelled; other terminals keep their pending input.

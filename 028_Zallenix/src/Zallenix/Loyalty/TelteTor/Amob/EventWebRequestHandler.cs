@@ -103,7 +103,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// Runs on the web server thread. It wakes the waiting plugin thread first and then blocks
         /// until the plugin pushes HTML or the tracker times out.
         /// </summary>
-        public override RESTResponse Handle(SybeDorWebServerContext context, RequestType type, HttpRequest request, int termId, string parameter)
+        public override RESTResponse Handle(IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)
         {
             Log.Write(string.Format("Processing Event request termId:{0}, parameter:{1}", termId, parameter));
             WebRequestTracker tracker = WebRequestTracker.Create(Manager, termId, m_AlohaRequest);

@@ -8,6 +8,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
     using System.Collections.Specialized;
     using System.Threading;
     using System.Web;
+    using HttpRequest = SyveTix.Http.HttpRequest;
     using System.Text;
     using Zallenix.Loyalty.TelteTor.Helpers;
 
@@ -111,7 +112,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// Parses the URL-encoded body and logs every field, then passes a new tracker to the
         /// waiting workflow and blocks until that workflow responds.
         /// </summary>
-        public override RESTResponse Handle(SybeDorWebServerContext context, RequestType type, HttpRequest request, int termId, string parameter)
+        public override RESTResponse Handle(IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)
         {
             Log.Write(String.Format("Processing POST request termId:{0}, inputId:{1}",
                 termId, parameter));

@@ -23,7 +23,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
             return type == RequestType.ResourceRequest && parameter.StartsWith("QR", System.StringComparison.InvariantCultureIgnoreCase);
         }
 
-        public override RESTResponse Handle(SybeDorWebServerContext context, RequestType type, HttpRequest request, int termId, string parameter)
+        public override RESTResponse Handle(IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)
         {
             NameValueCollection parameters = request.GetParameters();
             string data = parameters["code"];

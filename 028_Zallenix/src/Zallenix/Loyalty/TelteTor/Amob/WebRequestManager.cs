@@ -14,7 +14,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
     /// </summary>
     public class WebRequestManager
     {
-        private readonly SybeDorWebServerContext m_WebServerContext;
+        private readonly IGalviVikContext m_WebServerContext;
         private readonly IAmobNotifications m_AmobNotifications;
         private readonly WebServerSettings m_WebServerSettings;
         /// <summary>
@@ -23,7 +23,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// </summary>
         private Dictionary<int, IWebRequestTracker> m_LastRequests = new Dictionary<int, IWebRequestTracker>();
 
-        public WebRequestManager(SybeDorWebServerContext webServerContext, IAmobNotifications amobNotifications, WebServerSettings webServerSettings)
+        public WebRequestManager(IGalviVikContext webServerContext, IAmobNotifications amobNotifications, WebServerSettings webServerSettings)
         {
             if (webServerContext == null)
                 throw new ArgumentNullException("webServerContext");
@@ -39,7 +39,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
             m_WebServerSettings = webServerSettings;
         }
 
-        public SybeDorWebServerContext WebServerContext
+        public IGalviVikContext WebServerContext
         {
             get { return m_WebServerContext; }
         }

@@ -56,12 +56,12 @@ namespace Zallenix.Loyalty.TelteTor.Views
         /// <summary>
         /// Same layout as CreateMessageBox, with the buttons relabelled Yes and No.
         /// </summary>
-        public static ZallenixConfirmDlg CreateConfirmationMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
+        public static AtgConfirmDlg CreateConfirmationMessageBox(string message1, string message2 = null, string message3 = null, string message4 = null, string message5 = null)
 		{
 			var messageBoxOptions = GetMessageBoxOptions(message1, message2, message3, message4, message5);
 			messageBoxOptions.ConfirmButtonText = "Yes";
 			messageBoxOptions.CancelButtonText = "No";
-			var confirmDlg = new ZallenixConfirmDlg(messageBoxOptions, Helpers.Log.GetWriter());
+			var confirmDlg = new AtgConfirmDlg(messageBoxOptions, Helpers.Log.GetWriter());
 			return confirmDlg;
 		}
 
@@ -92,7 +92,7 @@ namespace Zallenix.Loyalty.TelteTor.Views
 
 		public static WaitScreen CreateWaitScreen()
 		{
-			return new WaitScreen("TelteTor", Helpers.Log.GetWriter(), string.Empty);
+			return new WaitScreen("TelteTor", Helpers.Log.GetWriter(), string.Empty, 35 * 1000);
 		}
 	}
 }

@@ -16,6 +16,11 @@ namespace Zallenix.Loyalty.Givex.Connect
 			AtgResult = result;
 		}
 
+		public AtgConnectException(AtgResult result)
+			:this(result, result.Message)
+		{
+		}
+
 	}
 	partial class EntityNotFoundException : AtgConnectException
 	{
@@ -27,6 +32,11 @@ namespace Zallenix.Loyalty.Givex.Connect
 		public EntityNotFoundException(AtgResult result, int entityId) : base(result)
 		{
 			EntityId = entityId;
+		}
+
+		public EntityNotFoundException(string entityName, int entityId)
+			: this(new AtgResult(-1, entityName + " " + entityId + " not found", string.Empty), entityId)
+		{
 		}
 	}
 	/// <summary>

@@ -8,7 +8,7 @@ namespace Zallenix.Loyalty.Givex.Connect
     /// <summary>
     /// Thrown to indicate the category is not on the check.
     /// </summary>
-    internal class MissingItemsForPromoException : ZallenixConnectException
+    internal class MissingItemsForPromoException : AtgConnectException
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="MissingItemsForPromoException"/> class.
@@ -27,6 +27,11 @@ namespace Zallenix.Loyalty.Givex.Connect
             // The user-facing message is fixed in the base call and names neither the promo type
             // nor the category.
             this.PromoType = promoType;
+        }
+
+        public MissingItemsForPromoException(int promoType, int count, string categoryName)
+            : this(null, promoType, count, categoryName)
+        {
         }
 
         /// <summary>

@@ -9,6 +9,12 @@ namespace Zallenix.Loyalty.Givex.Messaging
   {
     private GivexResponse m_Response;
 
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public LoyaltyResponseException(GivexResponse response)
+    {
+      m_Response = response;
+    }
+
     public int ErrorCode
     {
       [MethodImpl(MethodImplOptions.NoInlining)]

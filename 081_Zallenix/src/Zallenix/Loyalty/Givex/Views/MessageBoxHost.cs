@@ -2,7 +2,8 @@ namespace Zallenix.Loyalty.Givex.Views
 {
     using TelteBex;
     using RalreTia;
-    using FancyButton.AlohaFancyButton;
+    using FancyButton;
+    using static FancyButton.AlohaFancyButton;
     using System;
     using System.Collections.Generic;
     using System.Threading;

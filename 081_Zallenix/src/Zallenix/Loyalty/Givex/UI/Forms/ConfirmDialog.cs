@@ -254,7 +254,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             this.GroupBoxMain.GroupBackColor = System.Drawing.Color.Transparent;
             this.GroupBoxMain.GroupBorderColor = System.Drawing.Color.Transparent;
             this.GroupBoxMain.GroupBorderWidth = 1;
-            this.GroupBoxMain.GroupFillType = RalreTia.RoundedGroupBox.FillType.GradientFill;
+            this.GroupBoxMain.GroupFillType = RalreTia.RoundedGroupBox.FillType.LinearGradient;
             this.GroupBoxMain.GroupLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.GroupBoxMain.Location = new System.Drawing.Point(12, 12);
             this.GroupBoxMain.MinimumSize = new System.Drawing.Size(55, 0);
@@ -286,7 +286,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             this.buttonConfirm.ButtonImage = null;
             this.buttonConfirm.CornerRadius = 6;
             this.buttonConfirm.DarkColorFactor = 0.25D;
-            this.buttonConfirm.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawAlways;
+            this.buttonConfirm.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Always;
             this.buttonConfirm.DrawWhenDisabled = true;
             this.buttonConfirm.EndColor = System.Drawing.Color.Empty;
             this.buttonConfirm.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold);
@@ -298,7 +298,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             this.buttonConfirm.RoundedEdgePercent = 20D;
             this.buttonConfirm.Size = new System.Drawing.Size(105, 45);
             this.buttonConfirm.StartColor = System.Drawing.Color.Empty;
-            this.buttonConfirm.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Confirm;
+            this.buttonConfirm.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonConfirm.TabIndex = 70;
             this.buttonConfirm.Text = "OK";
             this.buttonConfirm.TextColorDisabled = System.Drawing.Color.Gray;
@@ -376,7 +376,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             this.buttonCancel.ButtonImage = null;
             this.buttonCancel.CornerRadius = 6;
             this.buttonCancel.DarkColorFactor = 0.25D;
-            this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawAlways;
+            this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Always;
             this.buttonCancel.DrawWhenDisabled = true;
             this.buttonCancel.EndColor = System.Drawing.Color.Empty;
             this.buttonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -388,7 +388,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             this.buttonCancel.RoundedEdgePercent = 20D;
             this.buttonCancel.Size = new System.Drawing.Size(105, 45);
             this.buttonCancel.StartColor = System.Drawing.Color.Empty;
-            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Confirm;
+            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonCancel.TabIndex = 51;
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.TextColorDisabled = System.Drawing.Color.Gray;

@@ -13,6 +13,25 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         private GivexFormsOptions _extended;
 
         /// <summary>
+        /// Takes the message, colours, labels and layout flags of the given options and adds the
+        /// Givex forms options.
+        /// </summary>
+        public ExtendedNumberPadOptions(NumberPadOptions options, GivexFormsOptions extended)
+            : base(options.Message, options.Background, options.TextColor, options.GradientStart, options.GradientEnd, options.LogoFile)
+        {
+            LabelFont = options.LabelFont;
+            Label1 = options.Label1;
+            Label2 = options.Label2;
+            Label3 = options.Label3;
+            Label4 = options.Label4;
+            Label5 = options.Label5;
+            ShowKeypad = options.ShowKeypad;
+            ButtonStyle = options.ButtonStyle;
+            AdjustLabels = options.AdjustLabels;
+            Extended = extended;
+        }
+
+        /// <summary>
         /// The setter is private and nothing in this class assigns it, so callers can only read
         /// this value.
         /// </summary>

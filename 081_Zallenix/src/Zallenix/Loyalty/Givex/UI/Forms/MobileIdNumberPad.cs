@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TelteBex;
 using RalreTia;
-using RalreTia.FOHStartup;
-using RalreTia.IO;
 using FancyButton;
 using LayoutHelpers;
 
@@ -333,7 +331,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._groupBox1.GroupBackColor = System.Drawing.Color.Transparent;
       this._groupBox1.GroupBorderColor = System.Drawing.Color.Transparent;
       this._groupBox1.GroupBorderWidth = 1;
-      this._groupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.HorizontalGradient;
+      this._groupBox1.GroupFillType = RalreTia.RoundedGroupBox.FillType.LinearGradient;
       this._groupBox1.GroupLineStyle = System.Drawing.Drawing2D.DashStyle.Solid;
       this._groupBox1.Location = new System.Drawing.Point(12, 12);
       this._groupBox1.MinimumSize = new System.Drawing.Size(55, 0);
@@ -373,7 +371,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button1.ButtonImage = null;
       this.button1.CornerRadius = 6;
       this.button1.DarkColorFactor = 0.25D;
-      this.button1.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button1.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button1.DrawWhenDisabled = true;
       this.button1.EndColor = System.Drawing.Color.Empty;
       this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -386,7 +384,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button1.RoundedEdgePercent = 20D;
       this.button1.Size = new System.Drawing.Size(65, 65);
       this.button1.StartColor = System.Drawing.Color.Empty;
-      this.button1.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button1.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button1.TabIndex = 0;
       this.button1.Text = "1";
       this.button1.TextColorDisabled = System.Drawing.Color.Gray;
@@ -402,7 +400,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button2.ButtonImage = null;
       this.button2.CornerRadius = 6;
       this.button2.DarkColorFactor = 0.25D;
-      this.button2.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button2.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button2.DrawWhenDisabled = true;
       this.button2.EndColor = System.Drawing.Color.Empty;
       this.button2.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -414,7 +412,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button2.RoundedEdgePercent = 20D;
       this.button2.Size = new System.Drawing.Size(65, 65);
       this.button2.StartColor = System.Drawing.Color.Empty;
-      this.button2.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button2.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button2.TabIndex = 1;
       this.button2.Text = "2";
       this.button2.TextColorDisabled = System.Drawing.Color.Gray;
@@ -430,7 +428,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button3.ButtonImage = null;
       this.button3.CornerRadius = 6;
       this.button3.DarkColorFactor = 0.25D;
-      this.button3.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button3.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button3.DrawWhenDisabled = true;
       this.button3.EndColor = System.Drawing.Color.Empty;
       this.button3.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -442,7 +440,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button3.RoundedEdgePercent = 20D;
       this.button3.Size = new System.Drawing.Size(65, 65);
       this.button3.StartColor = System.Drawing.Color.Empty;
-      this.button3.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button3.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button3.TabIndex = 2;
       this.button3.Text = "3";
       this.button3.TextColorDisabled = System.Drawing.Color.Gray;
@@ -458,7 +456,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.buttonBackspace.ButtonImage = null;
       this.buttonBackspace.CornerRadius = 6;
       this.buttonBackspace.DarkColorFactor = 0.25D;
-      this.buttonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.buttonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.buttonBackspace.DrawWhenDisabled = true;
       this.buttonBackspace.EndColor = System.Drawing.Color.Empty;
       this.buttonBackspace.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -470,7 +468,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.buttonBackspace.RoundedEdgePercent = 20D;
       this.buttonBackspace.Size = new System.Drawing.Size(65, 65);
       this.buttonBackspace.StartColor = System.Drawing.Color.Empty;
-      this.buttonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.buttonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.buttonBackspace.TabIndex = 20;
       this.buttonBackspace.Text = " Back\r\nspace";
       this.buttonBackspace.TextColorDisabled = System.Drawing.Color.Gray;
@@ -486,7 +484,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button4.ButtonImage = null;
       this.button4.CornerRadius = 6;
       this.button4.DarkColorFactor = 0.25D;
-      this.button4.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button4.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button4.DrawWhenDisabled = true;
       this.button4.EndColor = System.Drawing.Color.Empty;
       this.button4.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -498,7 +496,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button4.RoundedEdgePercent = 20D;
       this.button4.Size = new System.Drawing.Size(65, 65);
       this.button4.StartColor = System.Drawing.Color.Empty;
-      this.button4.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button4.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button4.TabIndex = 3;
       this.button4.Text = "4";
       this.button4.TextColorDisabled = System.Drawing.Color.Gray;
@@ -514,7 +512,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button5.ButtonImage = null;
       this.button5.CornerRadius = 6;
       this.button5.DarkColorFactor = 0.25D;
-      this.button5.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button5.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button5.DrawWhenDisabled = true;
       this.button5.EndColor = System.Drawing.Color.Empty;
       this.button5.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -526,7 +524,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button5.RoundedEdgePercent = 20D;
       this.button5.Size = new System.Drawing.Size(65, 65);
       this.button5.StartColor = System.Drawing.Color.Empty;
-      this.button5.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button5.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button5.TabIndex = 4;
       this.button5.Text = "5";
       this.button5.TextColorDisabled = System.Drawing.Color.Gray;
@@ -542,7 +540,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button6.ButtonImage = null;
       this.button6.CornerRadius = 6;
       this.button6.DarkColorFactor = 0.25D;
-      this.button6.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button6.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button6.DrawWhenDisabled = true;
       this.button6.EndColor = System.Drawing.Color.Empty;
       this.button6.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -554,7 +552,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button6.RoundedEdgePercent = 20D;
       this.button6.Size = new System.Drawing.Size(65, 65);
       this.button6.StartColor = System.Drawing.Color.Empty;
-      this.button6.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button6.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button6.TabIndex = 5;
       this.button6.Text = "6";
       this.button6.TextColorDisabled = System.Drawing.Color.Gray;
@@ -570,7 +568,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button7.ButtonImage = null;
       this.button7.CornerRadius = 6;
       this.button7.DarkColorFactor = 0.25D;
-      this.button7.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button7.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button7.DrawWhenDisabled = true;
       this.button7.EndColor = System.Drawing.Color.Empty;
       this.button7.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -582,7 +580,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button7.RoundedEdgePercent = 20D;
       this.button7.Size = new System.Drawing.Size(65, 65);
       this.button7.StartColor = System.Drawing.Color.Empty;
-      this.button7.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button7.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button7.TabIndex = 6;
       this.button7.Text = "7";
       this.button7.TextColorDisabled = System.Drawing.Color.Gray;
@@ -599,7 +597,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._okBtn.CornerRadius = 6;
       this._okBtn.DarkColorFactor = 0.25D;
       this._okBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
-      this._okBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this._okBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this._okBtn.DrawWhenDisabled = true;
       this._okBtn.EndColor = System.Drawing.Color.Empty;
       this._okBtn.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -612,7 +610,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._okBtn.RoundedEdgePercent = 20D;
       this._okBtn.Size = new System.Drawing.Size(105, 45);
       this._okBtn.StartColor = System.Drawing.Color.Empty;
-      this._okBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this._okBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this._okBtn.TabIndex = 30;
       this._okBtn.Text = " Redeem\r\nMobile ID";
       this._okBtn.TextColorDisabled = System.Drawing.Color.Gray;
@@ -628,7 +626,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button8.ButtonImage = null;
       this.button8.CornerRadius = 6;
       this.button8.DarkColorFactor = 0.25D;
-      this.button8.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button8.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button8.DrawWhenDisabled = true;
       this.button8.EndColor = System.Drawing.Color.Empty;
       this.button8.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -640,7 +638,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button8.RoundedEdgePercent = 20D;
       this.button8.Size = new System.Drawing.Size(65, 65);
       this.button8.StartColor = System.Drawing.Color.Empty;
-      this.button8.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button8.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button8.TabIndex = 7;
       this.button8.Text = "8";
       this.button8.TextColorDisabled = System.Drawing.Color.Gray;
@@ -656,7 +654,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._clearBtn.ButtonImage = null;
       this._clearBtn.CornerRadius = 6;
       this._clearBtn.DarkColorFactor = 0.25D;
-      this._clearBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this._clearBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this._clearBtn.DrawWhenDisabled = true;
       this._clearBtn.EndColor = System.Drawing.Color.Empty;
       this._clearBtn.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -669,7 +667,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._clearBtn.RoundedEdgePercent = 20D;
       this._clearBtn.Size = new System.Drawing.Size(65, 65);
       this._clearBtn.StartColor = System.Drawing.Color.Empty;
-      this._clearBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this._clearBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this._clearBtn.TabIndex = 10;
       this._clearBtn.Text = "Clear";
       this._clearBtn.TextColorDisabled = System.Drawing.Color.Gray;
@@ -685,7 +683,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button9.ButtonImage = null;
       this.button9.CornerRadius = 6;
       this.button9.DarkColorFactor = 0.25D;
-      this.button9.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.button9.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.button9.DrawWhenDisabled = true;
       this.button9.EndColor = System.Drawing.Color.Empty;
       this.button9.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -697,7 +695,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.button9.RoundedEdgePercent = 20D;
       this.button9.Size = new System.Drawing.Size(65, 65);
       this.button9.StartColor = System.Drawing.Color.Empty;
-      this.button9.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.button9.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.button9.TabIndex = 8;
       this.button9.Text = "9";
       this.button9.TextColorDisabled = System.Drawing.Color.Gray;
@@ -716,7 +714,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.buttonCancel.CornerRadius = 6;
       this.buttonCancel.DarkColorFactor = 0.25D;
       this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-      this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this.buttonCancel.DrawWhenDisabled = true;
       this.buttonCancel.EndColor = System.Drawing.Color.Empty;
       this.buttonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -729,7 +727,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this.buttonCancel.RoundedEdgePercent = 20D;
       this.buttonCancel.Size = new System.Drawing.Size(105, 45);
       this.buttonCancel.StartColor = System.Drawing.Color.Empty;
-      this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this.buttonCancel.TabIndex = 40;
       this.buttonCancel.Text = "Cancel";
       this.buttonCancel.TextColorDisabled = System.Drawing.Color.Gray;
@@ -745,7 +743,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._zeroBtn.ButtonImage = null;
       this._zeroBtn.CornerRadius = 6;
       this._zeroBtn.DarkColorFactor = 0.25D;
-      this._zeroBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+      this._zeroBtn.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.DrawForegroundOnEntireButton;
       this._zeroBtn.DrawWhenDisabled = true;
       this._zeroBtn.EndColor = System.Drawing.Color.Empty;
       this._zeroBtn.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold);
@@ -757,7 +755,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
       this._zeroBtn.RoundedEdgePercent = 20D;
       this._zeroBtn.Size = new System.Drawing.Size(65, 65);
       this._zeroBtn.StartColor = System.Drawing.Color.Empty;
-      this._zeroBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Emphasized;
+      this._zeroBtn.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
       this._zeroBtn.TabIndex = 15;
       this._zeroBtn.Text = "0";
       this._zeroBtn.TextColorDisabled = System.Drawing.Color.Gray;

@@ -6,12 +6,8 @@ using Printing;
 
 namespace Zallenix.Loyalty.Givex.UI.Forms
 {
-    /// <summary>
-    /// Raised when the current input of the number pad changes
-    /// </summary>
-    /// <param name="sender">sender</param>
-    /// <param name="input">input</param>
-    public delegate void InputChangedEvent(object sender, InputField input);
+    // InputChangedEvent (raised when the current input of the number pad changes) is the one
+    // declared in IInputLine.cs.
     #region Classes
 
     /// <summary>
@@ -247,7 +243,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
                 this.isCurrentValueNew = false;
             }
 
-            this.FetchCurrentNumber().OnClick(buttonText);
+            this.FetchCurrentNumber().FillInWith(buttonText);
             this.RefreshPoundKey();
         }
 
@@ -270,7 +266,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             // instead of moving on, and the caption goes back to "OK".
             if (this.isWithPoundKey && this.wasCurrentInputLineFilled)
             {
-                this.FetchCurrentNumber().OnClick(senderText);
+                this.FetchCurrentNumber().FillInWith(senderText);
                 this.wasCurrentInputLineFilled = false;
                 OnTogglePoundKey(PoundKeyMode.OK);
             }
