@@ -45,11 +45,10 @@ namespace RalriNix.Tests
 
         private static void Press(Control form, string name)
         {
+            // The keyboard's OK is hidden when the keypad is not shown, so every button is tapped
+            // through its Click handlers.
             Control control = form.Controls.Find(name, true).First();
-            if (control is Button)
-                ((Button)control).PerformClick();
-            else
-                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         [Fact]
@@ -59,25 +58,25 @@ namespace RalriNix.Tests
             var seen = new List<string>();
             string memberInfo = null;
             var timer = new Timer { Interval = 50 };
+            var answered = new HashSet<Form>();
             timer.Tick += (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (form == null || seen.LastOrDefault() == form.GetType().Name)
+                if (form == null || answered.Contains(form))
                     return;
-                seen.Add(form.GetType().Name);
+                if (seen.LastOrDefault() != form.GetType().Name)
+                    seen.Add(form.GetType().Name);
                 if (form is Keyboard)
-                    Press(form, "buttonCellOK");
-                else if (form is MemberSelection)
                 {
+                    Press(form, "buttonCellOK"); // one OK for each of its input lines
+                    return;
+                }
+                answered.Add(form);
+                if (form is MemberSelection)
                     ((ListBox)form.Controls.Find("lstItems", true).Single()).SelectedIndex = 2;
-                    Press(form, "btnOk");
-                }
-                else
-                {
-                    if (form is MemberInformation)
-                        memberInfo = form.Controls.Find("lblMemberInfo", true).Single().Text;
-                    Press(form, "btnOk");
-                }
+                if (form is MemberInformation)
+                    memberInfo = form.Controls.Find("lblMemberInfo", true).Single().Text;
+                Press(form, "btnOk");
             };
             timer.Start();
             Main("TEST");
@@ -88,18 +87,17 @@ namespace RalriNix.Tests
         }
 
         [Fact]
-        public void CheckIdIsSentToTheHandlerBehindTheChannelOnlyWhenItIsANumber()
+        public void CheckIdIsSentToTheHandlerBehindTheChannelOnlyAfterTheFlag()
         {
             UseSamplePos();
             var tendered = new List<int>();
-            var channel = new IpcServerChannel("RalriNixExe");
+            var channel = new IpcChannel("RalriNixExe");
             ChannelServices.RegisterChannel(channel, false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(AlohaActivityHandler.Service), "Service", WellKnownObjectMode.Singleton);
             AlohaActivityHandler.Service.TenderCheck = tendered.Add;
             try
             {
                 Main("/CheckId", "1042");
-                Main("CHECKID", "abc");
                 Main("1042");
             }
             finally

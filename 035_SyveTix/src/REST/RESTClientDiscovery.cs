@@ -63,7 +63,7 @@ namespace SyveTix.REST
 				}
 				foreach (Type type in types)
 				{
-					if (type != null && !type.IsAbstract && typeof(RESTRouterHandlerClientFactoryBase).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+					if (type != null && !type.IsAbstract && IsFactory(type) && type.GetConstructor(Type.EmptyTypes) != null)
 					{
 						lock (_lock)
 						{
@@ -75,6 +75,20 @@ namespace SyveTix.REST
 						}
 					}
 				}
+			}
+		}
+
+		/// <summary>Whether the type is a client factory; a type whose base classes don't load (a WPF type under
+		/// Mono, for one) is not.</summary>
+		private static bool IsFactory(Type type)
+		{
+			try
+			{
+				return typeof(RESTRouterHandlerClientFactoryBase).IsAssignableFrom(type);
+			}
+			catch (TypeLoadException)
+			{
+				return false;
 			}
 		}
 

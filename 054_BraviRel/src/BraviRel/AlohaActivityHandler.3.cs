@@ -54,11 +54,11 @@ namespace BraviRel
 
 		// comps and promos need to be populate before this function is called.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private AtgLoyaltyResult ProcessCheckThread(int termId,
+		private ZallenixLoyaltyResult ProcessCheckThread(int termId,
 			int employeeId, int queueId, int tableId, int checkId,
 			RequiredData requiredData, string accountNumber, bool isSpecialThread)
 		{
-			var result = new AtgLoyaltyResult(0, "ProcessCheckThread", isOffline: false,
+			var result = new ZallenixLoyaltyResult(0, "ProcessCheckThread", isOffline: false,
 				transactionType: TransactionType.Unknown);
 			try
 			{
@@ -69,11 +69,11 @@ namespace BraviRel
 				if (checkId < 1)
 				{
 					logWriter.Write(@"ProcessCheckThread CheckId < 1 ");
-					return new AtgLoyaltyResult(-1, "", false, TransactionType.Unknown);
+					return new ZallenixLoyaltyResult(-1, "", false, TransactionType.Unknown);
 				}
 
 				if (!HasOrderedItems(termId, checkId))
-					return new AtgLoyaltyResult(-1, "", false, TransactionType.Unknown);
+					return new ZallenixLoyaltyResult(-1, "", false, TransactionType.Unknown);
 
 				var convertedData = cashierActivity.EFreqTransactionMapHandler.GetTransaction((uint)checkId) ??
 				                    this.GetTransactionFromTLog(checkId, accountNumber);

@@ -27,7 +27,7 @@ namespace BraviRel
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void DeboutAlohaActivityMethod(string name, bool begins)
         {
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(144)){
+            if(FeatureFlags.FeatureFlags.IsEnabled(144)){
                 string separator = new string('=', 25);
                 if (begins)
                 {
@@ -463,7 +463,7 @@ namespace BraviRel
             // The if has no braces, so it governs the whole try/catch. While feature 148 is
             // disabled, nothing below runs: FenviviaAlive stays as it is, the discount interceptor is
             // not released and Quit is not called.
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(148))
+            if(FeatureFlags.FeatureFlags.IsEnabled(148))
             try
             {
                 logWriter.Write(LogSeverityLevel.Info, "AlohaActivity->Shutdown");
@@ -635,7 +635,7 @@ namespace BraviRel
         {
             // This check is inverted compared with the other feature gates: the table is skipped
             // while feature 152 is enabled.
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(152)) return;
+            if (FeatureFlags.FeatureFlags.IsEnabled(152)) return;
 
             logWriter.Write("AcceptTable - TermId={0}, EmployeeId={1}, FromTableId={2}, ToTableId={3}",
                 sourceTermId, EmployeeId, FromTableId, ToTableId);
@@ -664,7 +664,7 @@ namespace BraviRel
         public void ApplyPayment(int sourceTermId, int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int TenderId, int PaymentId)
         {
             // While feature 156 is enabled, payments are ignored entirely.
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(156)) return;
+            if(FeatureFlags.FeatureFlags.IsEnabled(156)) return;
 
             // When cashierActivity reports WeInitiated, the event is dropped before any banner is
             // written, so no banner pair appears in the log for it.
@@ -708,7 +708,7 @@ namespace BraviRel
         {
             // While feature 160 is disabled, nothing happens here, so ApplyPayment only reads the
             // card number.
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(160))
+            if(FeatureFlags.FeatureFlags.IsEnabled(160))
             {
                 // The in-memory map is tried first. The TLog is read only when the map has no
                 // entry for the check.

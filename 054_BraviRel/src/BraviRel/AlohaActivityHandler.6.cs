@@ -72,7 +72,7 @@ namespace BraviRel
                     DeleteLoyaltyMemberCore(requiredInfo, loyaltyCard, sourceTermId);
                     if (IsBOHLoyaltyServerOnline())
                     {
-                        DaltaDex.AtgLoyaltyResult results = cashierActivity.AssignLoyaltyCardWithoutJITScreens(sourceTermId, ToTableId,
+                        DaltaDex.ZallenixLoyaltyResult results = cashierActivity.AssignLoyaltyCardWithoutJITScreens(sourceTermId, ToTableId,
                                                                         ToCheckId, loyaltyCard, string.Empty, EmployeeId, ToQueueId, true, requiredInfo);
                         // Any nonzero result code counts as a failed assignment.
                         if (results.Code != 0L)

@@ -245,7 +245,7 @@ namespace BraviRel
 
         private void PrintCouponVoucher(EFreqCouponResponse response, RequiredData requiredData)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(200))
+            if (FeatureFlags.FeatureFlags.IsEnabled(200))
                 return;
 
             logWriter.WriteFunctionStart(nameof(PrintCouponVoucher), response, requiredData);
@@ -328,7 +328,7 @@ namespace BraviRel
 
         private void DeleteCouponData(int checkId, int serialNum, int stateId)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(204))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(204))
                 return;
             logWriter.WriteFunctionStart(nameof(DeleteCouponData), checkId, serialNum);
             try
@@ -429,7 +429,7 @@ namespace BraviRel
         {
             int? terminalId = null;
 
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(208))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(208))
             {
                 if (cachedTerminalId.HasValue)
                     return cachedTerminalId.GetValueOrDefault();

@@ -188,7 +188,7 @@ namespace BraviRel
 	    {
 	        // With feature 36 off the activity is ignored entirely, including the working-screen
 	        // calls.
-	        if(FeatureFlags.FeatureFlags.IsFeatureEnabled(36))
+	        if(FeatureFlags.FeatureFlags.IsEnabled(36))
 	        { 
 			    try
 			    {
@@ -418,7 +418,7 @@ namespace BraviRel
 
         private void DynamicCompWorkerFunction()
         {
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(40))
+            if(FeatureFlags.FeatureFlags.IsEnabled(40))
             { 
 	        try
 	        {
@@ -479,7 +479,7 @@ namespace BraviRel
 
         private void _membRwdInfoEx_DialogDone(AtgDialogDoneArgs e)
         {
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(44))
+            if(FeatureFlags.FeatureFlags.IsEnabled(44))
             {	
 			logWriter.Write(3, "// _____________________________ MemRwdDlg_Done _____________________________");
 
@@ -543,7 +543,7 @@ namespace BraviRel
 
         private void NumberPad_DialogDone(AtgDialogDoneArgs e)
         {
-            if(FeatureFlags.FeatureFlags.IsFeatureEnabled(48))
+            if(FeatureFlags.FeatureFlags.IsEnabled(48))
             { 
 			/*Display the "Working Screen" all over the POS*/
             DeboutAlohaActivityMethod("NumberPad_DialogDone", true);

@@ -36,7 +36,7 @@ namespace BraviRel
 		}
 		public string LastErrorMessage;
 		private ILogWriter _deboutObject;
-		private AlohaFOHFactoryBase _alohaFOHFactory;
+		private RalreTia.AlohaFOHFactoryBase _alohaFOHFactory;
 		private IFenviviaFuncs17 _fenviviaFuncsObj;
 		private FenviviaDepot _fenviviaDepotObj;
 		private IARadFenviviaFuncs21 _fenviviaRadFuncsObj;
@@ -81,7 +81,7 @@ namespace BraviRel
 		#region Customer Methods
 
 		//Returns an instance of AlohaFOHObject
-		public static AlohaFOHObject CreateObject(AlohaFOHFactoryBase factory, ILogWriter deboutObject)
+		public static AlohaFOHObject CreateObject(RalreTia.AlohaFOHFactoryBase factory, ILogWriter deboutObject)
 		{
 			// Only the first call builds the instance. Later calls return it and ignore the
 			// factory and log writer passed in.

@@ -161,7 +161,7 @@ namespace BraviRel
         /// <returns></returns>
         public eFreqTransactionData PopulateNewEFreqTransactionData(bool redeem, string cardNumber, string magCard, RequiredData reqData, bool isClaimId, bool isOffline)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(304))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(304))
             {
                 DeboutObj.Write("PopulateNewEFreqTransactionData: RequiredData:{0}", (reqData != null ? "is populated" : " is {null}"));
 
@@ -252,7 +252,7 @@ namespace BraviRel
         /// Uses cached check and queue Id values
         /// </summary>
         /// <param name="eFreqTransData"></param>
-        public AtgLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, int termId)
+        public ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, int termId)
         {
             CachedLoyaltyInfo cli = AlohaFOHObj.CachedLoyalty.GetLoyaltyInfoFromCheck(reqData.CheckId, cardNumber, termId);
 
@@ -264,9 +264,9 @@ namespace BraviRel
         /// With feature 308 on, the max-visit and series fallbacks are skipped; the manual-entry
         /// fallback always runs. The passed cachedLoyaltyInfo is changed in place.
         /// </summary>
-        public AtgLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, CachedLoyaltyInfo cachedLoyaltyInfo, int termId)
+        public ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, CachedLoyaltyInfo cachedLoyaltyInfo, int termId)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(308))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(308))
             {
                 // These seem to be 0 from POS at this point so fall back
                 if (0 == cachedLoyaltyInfo.ManagerMaxUse && 0 != eFreqTransData.ManagerOverrideForMaxVisits)
@@ -287,16 +287,16 @@ namespace BraviRel
             // Argument order is manual entry, max use, series use.
             ManagerOverrides mo = new ManagerOverrides(cachedLoyaltyInfo.ManagerManualEntry, cachedLoyaltyInfo.ManagerMaxUse, cachedLoyaltyInfo.ManagerSeriesUse);
 
-            AtgLoyaltyResult result = PopulateEFreqCheckDetails(ref eFreqTransData, redeem, cardNumber, magCard, reqData, mo, termId);
+            ZallenixLoyaltyResult result = PopulateEFreqCheckDetails(ref eFreqTransData, redeem, cardNumber, magCard, reqData, mo, termId);
 
             return result;
         }
 
-        public AtgLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData rd, ManagerOverrides managerOverrides, int termId)
+        public ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData rd, ManagerOverrides managerOverrides, int termId)
         {
             CashierActivityBase.DeboutObj.Write(3, "PopulateEFreqCheckDetails redeem={0} cardNumber={1}", redeem, cardNumber);
 
-            AtgLoyaltyResult retVal = new AtgLoyaltyResult(0, "Success", false, TransactionType.LOYALTY_STATUS);
+            ZallenixLoyaltyResult retVal = new ZallenixLoyaltyResult(0, "Success", false, TransactionType.LOYALTY_STATUS);
 
             DateTime start = DateTime.Now;
             try
@@ -345,7 +345,7 @@ namespace BraviRel
                     CashierActivityBase.DeboutObj.Write(LogSeverityLevel.error, "GetOrderInfoEx failed, returned {0}", iRes);
                     // On failure, AssignmentID and Redeem have already been set on the
                     // transaction, but the items and the check fields have not.
-                    return new AtgLoyaltyResult(iRes, "GetOrderInfoEx Failed!", false, TransactionType.NONE);
+                    return new ZallenixLoyaltyResult(iRes, "GetOrderInfoEx Failed!", false, TransactionType.NONE);
                 }
 
                 CashierActivityBase.DeboutObj.Write("PopulateEFreqCheckDetails - Items on check={0}", checkItems.Count);
@@ -407,7 +407,7 @@ namespace BraviRel
             {
                 CashierActivityBase.DeboutObj.WriteException("PopulateEFreqCheckDetails threw exception : ", ex, "PopulateEFreqCheckDetails", 325);
                 // Exceptions are returned as the result rather than thrown.
-                retVal = new AtgLoyaltyResult(ex);
+                retVal = new ZallenixLoyaltyResult(ex);
             }
             CashierActivityBase.DeboutObj.WriteTiming("PopulateEFreqCheckDetails", start);
 
@@ -440,7 +440,7 @@ namespace BraviRel
         /// <param name="termId"></param>
         public void UpdateAssignmentIdForCard(int checkId, string cardnumber, ref eFreqTransactionData transactionData, int termId)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(312))
+            if (FeatureFlags.FeatureFlags.IsEnabled(312))
             {
                 try
                 {
@@ -531,9 +531,9 @@ namespace BraviRel
             return posVersion;
         }
   
-        public AtgLoyaltyResult ApplyEFreqDiscounts(ProposedRewardsArgs rewardsDetail, eFreqTransactionData eFreqTransData, int employeeId)
+        public ZallenixLoyaltyResult ApplyEFreqDiscounts(ProposedRewardsArgs rewardsDetail, eFreqTransactionData eFreqTransData, int employeeId)
         {
-            AtgLoyaltyResult retVal = new AtgLoyaltyResult(0, "Success", false, TransactionType.LOYALTY_STATUS);
+            ZallenixLoyaltyResult retVal = new ZallenixLoyaltyResult(0, "Success", false, TransactionType.LOYALTY_STATUS);
             DeboutObj.Write("Entering ApplyEFreqDiscounts");
 
             try
@@ -542,7 +542,7 @@ namespace BraviRel
                 {
                     // -1 means no transaction. -2 means the discount is not eFreq or the POS
                     // refused to apply it.
-                    return new AtgLoyaltyResult(-1, "ApplyEFreqDiscounts: Couldn't find transactionData", false, TransactionType.LOYALTY_STATUS);
+                    return new ZallenixLoyaltyResult(-1, "ApplyEFreqDiscounts: Couldn't find transactionData", false, TransactionType.LOYALTY_STATUS);
                 }
 
                 int termId = eFreqTransData.TermId;
@@ -566,7 +566,7 @@ namespace BraviRel
                 if (IsDiscountEFreqType(dt, rewardsDetail.DiscountId) == false)
                 {
                     string msg = string.Format("DiscountType {0} DiscountId {1} is not eFreq", dt, rewardsDetail.DiscountId);
-                    return new AtgLoyaltyResult(-2, msg, false, TransactionType.LOYALTY_STATUS);
+                    return new ZallenixLoyaltyResult(-2, msg, false, TransactionType.LOYALTY_STATUS);
                 }
 
                 // Exactly one of comp and promo is non-zero when the POS call is made.
@@ -593,14 +593,14 @@ namespace BraviRel
                 bool retValDisc = AlohaFOHObj.ApplyRealTimeEFreqDiscounts(termId, employeeId, rewardsDetail.CheckId, comp, promo, rewardsDetail.PriceChangeCount, ref priceChanges);
                 if (!retValDisc)
                 {
-                    retVal = new AtgLoyaltyResult(-2, "ApplyEFreqDiscounts: eFreq discounts couldn't be applied", false, TransactionType.LOYALTY_STATUS);
+                    retVal = new ZallenixLoyaltyResult(-2, "ApplyEFreqDiscounts: eFreq discounts couldn't be applied", false, TransactionType.LOYALTY_STATUS);
                 }
             }
             catch (Exception ex)
             {
                 DeboutObj.Write(LogSeverityLevel.error, "Attempt to Apply comp or promo failed");
                 DeboutObj.WriteException("ApplyEFreqDiscounts threw exception : ", ex, "ApplyEFreqDiscounts", 510);
-                retVal = new AtgLoyaltyResult(ex);
+                retVal = new ZallenixLoyaltyResult(ex);
             }
 
             return retVal;
@@ -611,7 +611,7 @@ namespace BraviRel
             bool searchPromo = true;
             // With feature 316 on, the comp table is never searched and every type is looked up in
             // the promo table.
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(316))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(316))
             {
                 CashierActivityBase.DeboutObj.Write(3, "IsDiscountEFreqType - DiscountType={0}, DiscountDBId={1}", dt, discountDBId);
 
@@ -666,7 +666,7 @@ namespace BraviRel
             // With feature 320 on, the lookup below runs without the presence checks, so the id
             // must then be a key in CompDataFromDB. The stored record must also carry the same id
             // and be flagged for validation through eFrequency.
-            bool checkCoupon = FeatureFlags.FeatureFlags.IsFeatureEnabled(320)
+            bool checkCoupon = FeatureFlags.FeatureFlags.IsEnabled(320)
                 || (dt == DiscountType.COMP && AlohaFOHObj.CompDataFromDB != null && AlohaFOHObj.CompDataFromDB.ContainsKey(discountDBId));
 
             if (checkCoupon)
@@ -703,7 +703,7 @@ namespace BraviRel
 
         internal void RemoveEFreqDiscounts(int checkId, eFreqTransactionData eFreqTransData)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(324))
+            if (FeatureFlags.FeatureFlags.IsEnabled(324))
             {
                 DeboutObj.Write(3, "/--------------- RemoveEFreqDiscounts {0}", checkId);
 
@@ -877,7 +877,7 @@ namespace BraviRel
         internal int ResolveAssignErrorCode(int errorCode, string message)
         {
             // With feature 328 on, the raw code is returned unmasked.
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(328))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(328))
             {
                 // Mask the errorCode to the service call level
                 errorCode &= 0xFF00;
@@ -910,12 +910,12 @@ namespace BraviRel
             return ResolveAssignErrorCode(e.ErrorCode, e.ErrorMessage);
         }
 
-        internal AtgLoyaltyResult DeleteCardOnError256(IeFreqTransaction transactionProcessor, AssignAbortArgs e, out int assignmentId)
+        internal ZallenixLoyaltyResult DeleteCardOnError256(IeFreqTransaction transactionProcessor, AssignAbortArgs e, out int assignmentId)
         {
             // The result stays "Success" when parsing fails or an exception is caught, so it does
             // not show on its own whether DeleteCard ran. assignmentId holds whatever
             // ParseError256 set, -1 if it found none.
-            AtgLoyaltyResult deleteCardResult = new AtgLoyaltyResult(0, "Success", false, TransactionType.DELETE);
+            ZallenixLoyaltyResult deleteCardResult = new ZallenixLoyaltyResult(0, "Success", false, TransactionType.DELETE);
             assignmentId = -1;
 
             try

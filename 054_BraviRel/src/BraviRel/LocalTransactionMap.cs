@@ -168,6 +168,23 @@ namespace BraviRel
         }
 
         /// <summary>
+        /// The first check in this terminal's map that holds the card; checkId is 0 when none does.
+        /// </summary>
+        public bool IsCardAssignedInThisStore( string cardNumber, out int checkId )
+        {
+            checkId = 0;
+            foreach( eFreqTransactionData transData in transactions.Values )
+            {
+                if( transData != null && transData.CardNumber == cardNumber )
+                {
+                    checkId = (int)transData.CheckID;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// An unknown check is ignored here beyond the log line from GetTransaction.
         /// </summary>
         public void UpdateTransactionStatus(TransactionStatus status, uint checkID)
@@ -180,7 +197,7 @@ namespace BraviRel
 
         public void SaveTranAsOfflineTranToDisk(ref eFreqTransactionData efreqTransactionObj)
         {
-            if ( FeatureFlags.FeatureFlags.IsFeatureEnabled(580) ) return;   // Never save for loyaltyX, too risky
+            if ( FeatureFlags.FeatureFlags.IsEnabled(580) ) return;   // Never save for loyaltyX, too risky
 
             try
             {

@@ -362,7 +362,7 @@ namespace BraviRel
                                         case TransactionStatus.StartCheckCallbackSuccess:
                                         case TransactionStatus.StartCheckCallbackFailed:
                                         {
-                                            AtgLoyaltyResult AtgLoyaltyOfflineCheckResult = _cashierActivity.AssignOfflineCardToCheck(offlineEfreqTransactionData);
+                                            ZallenixLoyaltyResult AtgLoyaltyOfflineCheckResult = _cashierActivity.AssignOfflineCardToCheck(offlineEfreqTransactionData);
                                             errValue = (int)AtgLoyaltyOfflineCheckResult.Code;
                                             _dWriter.Write("LoyaltyX AssignOfflineCardToCheck returned value: " + errValue.ToString());
                                             // Both 0 and 4176 count as a successful assign and
@@ -379,7 +379,7 @@ namespace BraviRel
                                                 bool halt = false;
                                                 Utils.WaitForDuration(iWaitTimeToCloseAfterAssignQueued, ref halt);
 
-                                                AtgLoyaltyResult closeResult = _cashierActivity.SendCloseLoyalty((int)offlineEfreqTransactionData.CheckID, offlineEfreqTransactionData);
+                                                ZallenixLoyaltyResult closeResult = _cashierActivity.SendCloseLoyalty((int)offlineEfreqTransactionData.CheckID, offlineEfreqTransactionData);
                                                 _dWriter.WriteCustom("LoyaltyX", "OfflineProcessingThread Assign _cashierActivity.SendCloseLoyalty check=" + offlineEfreqTransactionData.CheckID + " result = " + closeResult.Code);
                                                 if (closeResult.Code == 0)
                                                 {
@@ -410,7 +410,7 @@ namespace BraviRel
                                         {
                                             _dWriter.Write("OfflineProcessing CASE: TransactionStatus.AssignCallbackSuccess");
 
-                                            AtgLoyaltyResult closeResultCallback = _cashierActivity.SendCloseLoyalty((int)offlineEfreqTransactionData.CheckID, offlineEfreqTransactionData);
+                                            ZallenixLoyaltyResult closeResultCallback = _cashierActivity.SendCloseLoyalty((int)offlineEfreqTransactionData.CheckID, offlineEfreqTransactionData);
                                             _dWriter.WriteCustom("LoyaltyX", "OfflineProcessingThread AssignCallbackSuccess _cashierActivity.SendCloseLoyalty check=" + offlineEfreqTransactionData.CheckID + " result = " + closeResultCallback.Code);
 
                                             errValue = (int)closeResultCallback.Code;

@@ -28,9 +28,9 @@ namespace BraviRel
         /// returned in the result rather than thrown, so a failure after the server write leaves
         /// the local map stale.
         /// </summary>
-        public AtgLoyaltyResult UpdateEFreqTransctionDetails(eFreqTransactionData eFreqTransData)
+        public ZallenixLoyaltyResult UpdateEFreqTransctionDetails(eFreqTransactionData eFreqTransData)
         {
-            AtgLoyaltyResult result = new AtgLoyaltyResult(AtgLoyaltyResult.NO_ERROR, "Success", false, TransactionType.NONE);
+            ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(ZallenixLoyaltyResult.NO_ERROR, "Success", false, TransactionType.NONE);
 
             try
             {
@@ -55,7 +55,7 @@ namespace BraviRel
             catch (Exception ex)
             {
                 mDebout.WriteException("TMH.UpdateEFreqTransctionDetails threw exception : ", ex);
-                result = new AtgLoyaltyResult(ex);
+                result = new ZallenixLoyaltyResult(ex);
             }
 
             return result;

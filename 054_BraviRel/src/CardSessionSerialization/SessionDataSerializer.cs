@@ -31,7 +31,7 @@ namespace CardSessionSerialization
         public static void Deserialize(ManagerState memberInformation_, string cardData_)
         {
             // When flag 528 is on, the target is left exactly as the caller built it.
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(528))
+            if (FeatureFlags.FeatureFlags.IsEnabled(528))
             {
                 return;
             }

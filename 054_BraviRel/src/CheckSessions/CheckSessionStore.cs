@@ -40,7 +40,7 @@ namespace CheckSessions
         /// </summary>
         public void SetCardSessionsOnCheck(int checkId_, ManagerState[] memberInformation_,int termNum_ )
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(504)) // Check to ignore all
+            if (!FeatureFlags.FeatureFlags.IsEnabled(504)) // Check to ignore all
                 return;
 
             // A null memberInformation_ array throws inside the try and is only logged, so nothing
@@ -117,7 +117,7 @@ namespace CheckSessions
         /// </summary>
         public void UpdateCardSessionOnCheck(int checkId_, string cardNumber_, ManagerOverrides managerOvverdes_)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(508)) // Check to ignore all
+            if (!FeatureFlags.FeatureFlags.IsEnabled(508)) // Check to ignore all
                 return;
 
             try
@@ -160,7 +160,7 @@ namespace CheckSessions
         /// </summary>
         public void UpdateMemberSessionData(int checkId_, string cardNumber_, ManagerState memberInformation_)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(512)) // Check to ignore all
+            if (FeatureFlags.FeatureFlags.IsEnabled(512)) // Check to ignore all
                 return;
 
             try
@@ -286,7 +286,7 @@ namespace CheckSessions
         /// </summary>
         public void DeleteCardFromCheck(ManagerState memberInformation_,int termNum_)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(516))
+            if (FeatureFlags.FeatureFlags.IsEnabled(516))
                 return;
 
             if (memberInformation_ == null)
@@ -379,7 +379,7 @@ namespace CheckSessions
         /// </summary>
         private void SetDataOnCheck(int checkId_, string key_, string value_)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(520)) // Check to ignore all
+            if (FeatureFlags.FeatureFlags.IsEnabled(520)) // Check to ignore all
                 return;
 
             try
@@ -509,7 +509,7 @@ namespace CheckSessions
             string lvalue;
 
             // Flag 524 only silences logging and the key length check; the read always happens.
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(524))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(524))
             {
                 Logger.Write(3, "GetSessionDataFromCheck(checkId={0}, name={1}) called", checkId_, key_);
                 if (key_.Length > 12)

@@ -79,7 +79,7 @@ namespace EFreqDllWrapping
 
 		private void Start()
 		{
-			if (FeatureFlags.FeatureFlags.IsFeatureEnabled(500))
+			if (FeatureFlags.FeatureFlags.IsEnabled(500))
 			{
 				if (!this.IsStarted())
 				{

@@ -5,6 +5,11 @@ namespace EFreqManagerState
 {
 	internal partial class ManagerState
 	{
+		// How the card came on the check and its status; stored as numbers in the check session data.
+		public enum CardMode { }
+
+		public enum CardStatus { }
+
 		public ManagerState.CardMode mode;
 
 		public ManagerOverrides overrides;

@@ -12,6 +12,7 @@ using DaltaDex;
 using System.Threading;
 
 using BraviRel;
+using AlohaFOHObject = BraviRel.AlohaFOHObject;
 
 #endregion
 
@@ -101,7 +102,7 @@ namespace LoyaltyServices
 
         public void SearchMemberOnFrequencyServer(MemberEntryScreen memberEntry, memberLookupType memberLookupType_i, int checkID)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(628))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(628))
                 return;
             if (AlohaActivityHandler.IsBOHLoyaltyServerOnline())
             {
@@ -137,7 +138,7 @@ namespace LoyaltyServices
 
                 // This call only starts the lookup. The outcome arrives through the complete and
                 // abort handlers attached just before it.
-                AtgLoyaltyResult at_i = remoteInterfaces.GetNewEFreqTransactionObject().LookUpMember(tranID, data);
+                ZallenixLoyaltyResult at_i = remoteInterfaces.GetNewEFreqTransactionObject().LookUpMember(tranID, data);
                 
                 //LookUpMember is asynchronous, wait until the complete event or the timeout to get the result
                 int timeoutVal = AtgSettings.Instance.GetClientServiceProviderSetting("Efreq").GetIntValue("WaitScreenTimeout", 30);
@@ -215,7 +216,7 @@ namespace LoyaltyServices
         /// </summary>
         public void DisplayMemberEntryDialog(int numRedeemValue, memberLookupType memLookupType_i, bool displayRI_i, int revenueCenter)
         {
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(632))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(632))
                 return;
             try
             {
@@ -259,7 +260,7 @@ namespace LoyaltyServices
         {
             // Unlike the other gates in this class, this handler does nothing when its flag is
             // enabled.
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(636)) return;
+            if (FeatureFlags.FeatureFlags.IsEnabled(636)) return;
             logWriter.Write("DisplayMemberEntryDialog_Done DialogResult={0}", new object[] { dialogDoneArg.DialogResult });
             // Unsubscribes the PosForcedLogOff
             this.alohaActivityHandler.ExitOnPosForcedLogOut -= new PosForcedLogOut(this.memberEntry.PosForcedTimeOut);
@@ -347,7 +348,7 @@ namespace LoyaltyServices
         {
             DaltaDex.IeFreqTransaction _efTrans = null;
 
-            if (!FeatureFlags.FeatureFlags.IsFeatureEnabled(640))
+            if (!FeatureFlags.FeatureFlags.IsEnabled(640))
             {
                 logWriter.Write("_eFreqTransaction_LookupCompleteEvent called");
 
@@ -398,7 +399,7 @@ namespace LoyaltyServices
         /// </summary>
         private void _eFreqTransaction_LookupAbortEvent(LookupAbortArgs lookupAbortEventArgs)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(644)) return;
+            if (FeatureFlags.FeatureFlags.IsEnabled(644)) return;
             logWriter.Write("***_eFreqTransaction_LookupAbortEvent called***");
 
             logWriter.Write("Lookup Abort Message: " + lookupAbortEventArgs.ErrorMessage);
@@ -483,7 +484,7 @@ namespace LoyaltyServices
         // Method gets called after complete of the Calling
         private void _displayMemberSelectDialog_Done(AtgDialogDoneArgs dialogDoneArgs)
         {
-            if (FeatureFlags.FeatureFlags.IsFeatureEnabled(648)) return;
+            if (FeatureFlags.FeatureFlags.IsEnabled(648)) return;
             logWriter.Write(TelteBex.LogSeverityLevel.Debug, "/-------------- AAH _displayMemberSelectDialog_Done ");
 
             // Unbscribed the PosForceLogOff

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TelteBex;
 using BraviRel;
+using AlohaFOHObject = BraviRel.AlohaFOHObject;
 using RalreTia;
 using DaltaDex;
 

@@ -6,7 +6,6 @@ using TelteBex;
 using AtgConnect;
 using RalreTia;
 using RalreTia.View;
-using ZallenixAlohaAPI;
 using SybeDorEnterpriseLoyaltyClient;
 using DrariRio;
 using Loyalty;

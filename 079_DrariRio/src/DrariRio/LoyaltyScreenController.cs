@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using TelteBex;
-using DrariRio.UiControllers.MemberLookup;
 using CardNumberMasking;
 using SybeDorEnterpriseLoyaltyClient;
 using ManagerApprovals;
-using WindowHelpers;
 using ILogWriter = TelteBex.ILogWriter;
 
 namespace DrariRio
@@ -671,13 +669,20 @@ namespace DrariRio
         protected abstract void OnLookupFinished (SelectedMember member);
 
         /// <summary>
+        /// Assigns the card to the member; the controllers that assign cards override it, the
+        /// others assign nothing.
+        /// </summary>
+        protected virtual void DoAssignCard(AssignCardArgs args, MemberListItem member)
+        {}
+
+        /// <summary>
         /// Called when member lookup is canceled
         /// </summary>
-        protected virtual void OnLookupCanceled(MemberEntryScreenController.CancelType cancelType)
+        protected virtual void OnLookupCanceled(CancelType cancelType)
         {
             // Only the return-to-previous-screen cancel brings back the view hidden by OnLookup.
             // Other cancel types leave it hidden.
-            if ( cancelType == MemberEntryScreenController.CancelType.ReturnToPreviousScreen)
+            if ( cancelType == CancelType.ReturnToPreviousScreen)
             {
                 ShowView();
             }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using RalreTia;
 using RalreTia.Controls;
-using AlohaPOS;
 using TelteBex;
 
 namespace DrariRio

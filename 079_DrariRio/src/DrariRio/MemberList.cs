@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.ComponentModel;
 using TelteBex;
-using ZallenixAlohaAPI;
 
 namespace DrariRio
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TelteBex;
-using SybeDorConnect;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ConnectCaching;

@@ -1,6 +1,5 @@
 using TelteBex;
 using SybeDorAlohaActivityReceiver;
-using SybeDorConnect;
 using SybeDorCommon;
 
 namespace DrariRio

@@ -1,12 +1,5 @@
 using System;
-using Zallenix.OrderEntity.Customer;
 using TelteBex;
-using TelteBex.Authentication;
-using TelteBex.Ordering;
-using ObdaTraApiV2.Types;
-using ZallenixWorkstationInfo;
-using AutomationUtility;
-using Translation;
 
 namespace DrariRio
 {

@@ -10,7 +10,7 @@ namespace DrariRio
 	/// Interface defines methods that implement/encapsulate/hold object that
 	/// implement ATG Connect.
 	/// </summary>
-	public interface SybeDorConnectProvider
+	public partial interface SybeDorConnectProvider
 	{
 		event ReadyStateChangedDel ReadyStateChanged;
 

@@ -11,28 +11,24 @@ namespace EnterpriseLoyaltyUi {
 	using System.Windows.Forms;
 	using Amib.Threading;
 	using Aloha.Translation;
-	using ZallenixAlohaAPI;
 	using TelteBex;
 	using AtgConnect;
 	using DrariRio;
 	using RalreTia;
-	using H4A584cw2kbThFgjSJ;
 	using LoyaltyScreens;
 	using SybeDorAlohaActivityReceiver;
-	using SybeDorConnect;
 	using SybeDorCommon;
 	using SybeDorEnterpriseLoyaltyClient;
 	using Newtonsoft.Json;
 	using CompCoupons;
-	using xTRibYTknKtambuPUj;
 	using LoyaltyConnect;
 
 	/// <summary>
 	/// Main plugin class
 	/// </summary>
 	internal class LoyaltyUiPlugin :
-		SybeDorAlohaActivityReceiver.SybeDorAlohaActivityPluginBase,
-		SybeDorAlohaActivityReceiver.ILoyaltyIntegrationClient<SybeDorEnterpriseLoyaltyClient.InternalLoyaltyInterface> {
+		SybeDorAlohaActivityPluginBase,
+		ILoyaltyIntegrationClient<SybeDorEnterpriseLoyaltyClient.InternalLoyaltyInterface> {
 
 		/// <summary>
 		/// Current cashier employee ID (0 if not logged in).
@@ -132,7 +128,7 @@ namespace EnterpriseLoyaltyUi {
 		/// </summary>
 		public void Startup(int terminalId, int reason) { }
 
-		private void InitializePlugin(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityPluginHost host) {
+		private void InitializePlugin(SybeDorAlohaActivityPluginHost host) {
 			// Translation is set up before the localizable strings, which depend on the active
 			// language.
 			InitializeAlohaTranslation();
@@ -186,9 +182,9 @@ namespace EnterpriseLoyaltyUi {
 		/// <summary>
 		/// SybeDorAlohaActivityPlugin interface implementation
 		/// </summary>
-		public void Shutdown(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityPluginHost host) { }
+		public void Shutdown(SybeDorAlohaActivityPluginHost host) { }
 
-		private void SubscribeToHostEvents(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityPluginHost pluginHost) {
+		private void SubscribeToHostEvents(SybeDorAlohaActivityPluginHost pluginHost) {
 			pluginHost.CustomActivity += OnCustomActivity;
 			pluginHost.LogInEvent += OnLogIn;
 			pluginHost.LogOutEvent += OnLogOut;
@@ -328,7 +324,7 @@ namespace EnterpriseLoyaltyUi {
 			return true;
 		}
 
-		public void LoyaltyCardDetected(Aloha.Loyalty.CardDetectedArgs args, SybeDorAlohaActivityReceiver.LoyaltyCardProcessedDelegate callback) {
+		public void LoyaltyCardDetected(Aloha.Loyalty.CardDetectedArgs args, LoyaltyCardProcessedDelegate callback) {
 			Log.Write(
 				LogSeverityLevel.Info, 
 				"LoyaltyCardDetected: {0}, CheckId={1}, EmployeeId={2}", 
@@ -389,7 +385,7 @@ namespace EnterpriseLoyaltyUi {
 			}
 		}
 
-		private void HandleStoredValueGiftCard(Aloha.Loyalty.CardDetectedArgs args, SybeDorAlohaActivityReceiver.LoyaltyCardProcessedDelegate callback) {
+		private void HandleStoredValueGiftCard(Aloha.Loyalty.CardDetectedArgs args, LoyaltyCardProcessedDelegate callback) {
 			try {
 				LoyaltyAssignmentScreen screen = new LoyaltyAssignmentScreen(Log, ScreenPresenter, PluginSettings);
 				LoyaltyContext context = CreateContext(args.CheckId, args.EmployeeId);

@@ -1,6 +1,5 @@
 using System;
 using TelteBex;
-using SybeDorConnect;
 using System.Windows.Forms;
 using AtgConnect;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ namespace Approvals
     internal enum ApprovalKind
     {
         Min,
-        COUPON,
         REDEEM,
         VOID,
         Max

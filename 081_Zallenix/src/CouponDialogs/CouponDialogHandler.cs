@@ -31,6 +31,23 @@ namespace CouponDialogs
         private MobileIdNumberPad mobileIdNumberPad;
         private MobileIdNumberPad voidMobileIdNumberPad;
 
+        /// <summary>
+        /// Shows the activity's failures, wait screens, payment confirmations and manager approvals
+        /// on the UI provider.
+        /// </summary>
+        public CouponDialogHandler(ILoyaltyActivity activity, IDialogFactory uiProvider, IWorkstation workerDelegates, IKeypadScreen messageProvider, ILogWriter logWriter)
+            : base(uiProvider, logWriter)
+        {
+            this.activity = activity;
+            this.workerDelegates = workerDelegates;
+            this.messageProvider = messageProvider;
+            activity.OperationFailed += WorkerDialogManagerConfirmationIfNeeded;
+            activity.LengthyOperationStarted += WaitScreenStart;
+            activity.LengthyOperationEnded += WaitScreenEnd;
+            activity.ApplyCouponEnded += ShowPaymentConfirmationForm;
+            activity.ManagerApprovalRequired += WorkerDialogManagerVoidConfirmationIfNeeded;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WaitScreenEnd(string message)
         {

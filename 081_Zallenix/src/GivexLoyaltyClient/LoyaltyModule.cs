@@ -44,6 +44,17 @@ namespace GivexLoyaltyClient
         private int loggedInEmployee;
         private ILogWriter logWriter;
 
+        public LoyaltyModule(IKeypadScreen messageProvider, ICheckHandler dialogController, IRemoteConnection loyaltyStatus, IConnectionStatus atgStatus, ILoyaltyActivity activity, IProcessLifecycle atgLoyaltyConfig, ILogWriter logWriter)
+        {
+            this.messageProvider = messageProvider;
+            this.dialogController = dialogController;
+            this.loyaltyStatus = loyaltyStatus;
+            this.atgStatus = atgStatus;
+            this.activity = activity;
+            this.atgLoyaltyConfig = atgLoyaltyConfig;
+            SetLogWriter(logWriter);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ILogWriter GetLogWriter()
         {

@@ -57,6 +57,36 @@ namespace LoyaltyScreens
 
 		private string prompt;
 
+		/// <summary>
+		/// Reads the Givex provider's Client section: service credentials, carry-over switch and
+		/// folder, colours, font, screen area and the keypad and confirmation texts. The terminal
+		/// number and the date of business come from the POS environment.
+		/// </summary>
+		public LoyaltyScreen(AtgSettings settings)
+		{
+			AtgSetting client = settings.GetClientServiceProviderSetting("Givex");
+			this.Name = "AtgGivexLoyalty";
+			this.SetPriority(settings.TermNum);
+			this.SetTimestamp(settings.DOB);
+			this.SetVisible(client.GetBoolValue("Carryover", false));
+			this.SetPrompt(client.GetStringValue("CarryoverPath", settings.ExtDataDir));
+			this.SetLabel(client.GetStringValue("Title", "Givex"));
+			this.SetWebServiceUserName(client.GetStringValue("WebServiceUserName", null));
+			this.SetFooter(client.GetStringValue("WebServicePassword", null));
+			this.BackColor = client.GetColorValue("BackColor", Color.RoyalBlue);
+			this.TextColor = client.GetColorValue("TextColor", Color.White);
+			this.GradientStart = client.GetColorValue("GradientStart", Color.RoyalBlue);
+			this.GradientEnd = client.GetColorValue("GradientEnd", Color.Navy);
+			this.Font = LoyaltyScreen.ReadFont(client, "Font");
+			this.UseWaitScreen = client.GetBoolValue("UseWaitScreen", true);
+			this.ScreenTop = client.GetIntValue("ScreenTop", 0);
+			this.ScreenLeft = client.GetIntValue("ScreenLeft", 0);
+			this.ScreenWidth = client.GetIntValue("ScreenWidth", 800);
+			this.ScreenHeight = client.GetIntValue("ScreenHeight", 600);
+			this.KeypadText = LoyaltyScreen.ReadStringList(client, "KeypadText", 5);
+			this.ConfirmationText = LoyaltyScreen.ReadStringList(client, "ConfirmationText", 5);
+		}
+
 		public string Name
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -39,9 +39,9 @@ namespace BraviRel.ClientIntegration
 
         #region public properties BraviRel::ClientIntegration::LoyaltyClientIntegration
 
-        internal static RestRouterHandlerWrapper GetRouterHandler() => ms_RESTLoyaltyHandler;
+        internal static LoyaltyRestHost.LoyaltyIntegrationRestBuilder GetRouterHandler() => ms_RESTLoyaltyHandler;
 
-        private static void SetRouterHandler(RestRouterHandlerWrapper value) => ms_RESTLoyaltyHandler = value;
+        private static void SetRouterHandler(LoyaltyRestHost.LoyaltyIntegrationRestBuilder value) => ms_RESTLoyaltyHandler = value;
 
         /// <summary>
         /// The writer is created on first access with fixed names; the setter lets a caller replace
@@ -75,7 +75,7 @@ namespace BraviRel.ClientIntegration
             };
 
             HttpProducerFactory httpProducerFactory = new HttpProducerFactory(Debout);
-            SetRouterHandler(new RestRouterHandlerWrapper(httpProducerFactory, loyaltyClientIntegration, termNum.ToString()));
+            SetRouterHandler(new LoyaltyRestHost.LoyaltyIntegrationRestBuilder(httpProducerFactory, loyaltyClientIntegration, termNum.ToString()));
 
             bool startServer = false;
 
@@ -126,7 +126,7 @@ namespace BraviRel.ClientIntegration
         public void AssignCardEnterpriseLoyalty(string reqId, int checkId, string cardNumber, string magCard, int employeeId,
                                                 LoyaltyManagerOverride managerOverride, IList<int> entries, bool redeem)
         {
-            AtgLoyaltyResult result = new AtgLoyaltyResult(0, "Success", false);
+            ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(0, "Success", false);
             ;
 
             try
@@ -308,7 +308,7 @@ namespace BraviRel.ClientIntegration
         public void AssignCard(string reqId, int checkId, string cardNumber, string magCard, int employeeId,
                                LoyaltyManagerOverride managerOverride, IList<int> entries)
         {
-            AtgLoyaltyResult result = new AtgLoyaltyResult(0, "Success", false);
+            ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(0, "Success", false);
             ;
 
             try
@@ -434,7 +434,7 @@ namespace BraviRel.ClientIntegration
         public void AssignMagCard(string reqId, int checkId, string magCard, int employeeId, LoyaltyManagerOverride managerOverride,
                                   IList<int> entries)
         {
-            AtgLoyaltyResult result = new AtgLoyaltyResult(0, "Success", false);
+            ZallenixLoyaltyResult result = new ZallenixLoyaltyResult(0, "Success", false);
             ;
 
             try
@@ -546,7 +546,7 @@ namespace BraviRel.ClientIntegration
                                                               "lookupType was not a valid memberLookupType value");
                 }
 
-                AtgLoyaltyResult result = m_CashAct.PerformLookUp(lookupCriteria, out DataTable lookupResults);
+                ZallenixLoyaltyResult result = m_CashAct.PerformLookUp(lookupCriteria, out DataTable lookupResults);
                 // Only code 0 counts as success here. Any other code, positive ones included, is
                 // reported as a failure.
                 if (result.Code == 0)
@@ -1027,7 +1027,7 @@ namespace BraviRel.ClientIntegration
         private Guid m_handle;
         private static bool s_isRemotingOn;
         private static readonly object s_lockIsRemoting = new object();
-        private static RestRouterHandlerWrapper ms_RESTLoyaltyHandler;
+        private static LoyaltyRestHost.LoyaltyIntegrationRestBuilder ms_RESTLoyaltyHandler;
         private static LoyaltyOperationResult LoyaltyOperationResultEventTarget;
         private static OpenUrlDelegate OpenUrlEventTarget;
         private static RefreshCheckDelegate RefreshCheckEventTarget;

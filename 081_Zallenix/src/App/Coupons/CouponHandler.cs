@@ -71,7 +71,7 @@ namespace App.Coupons {
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.TRACE, "InsufficientAccessLevelException");
                     // Approval is requested instead of reporting a failure; the early return skips
                     // both the ended event and the error report.
-                    this.RequestManagerApproval(check, Approvals.ApprovalKind.COUPON, couponCode);
+                    this.RequestManagerApproval(check, Approvals.ApprovalKind.REDEEM, couponCode);
                     return;
                 }
             }
