@@ -107,6 +107,7 @@ namespace AtgConnect
         /// </summary>
         public static TelteBex.RemotingConnection<SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver> ActivityConnection = null;
         private static SyveTix.REST.AtgRestServer _restServer = null;
+        private static SyveTix.REST.RESTClientDiscovery _restDiscovery = null;
 
         internal static AlohaEntitiesServerHandler AlohaEntitiesRestHandler;
         internal static CheckOpsServerHandler CheckOpsServerRestHandler;
@@ -226,6 +227,11 @@ namespace AtgConnect
                     }
 
                     _restServer.Start();
+
+                    // The clients of the REST servers that announce themselves come from discovery.
+                    _restDiscovery = new RESTClientDiscovery(_restServer, hfp, _deboutObj);
+                    _restDiscovery.AddLoadedFactories();
+                    _restDiscovery.Start();
                 }
             }
             catch (Exception ex)
@@ -1876,6 +1882,10 @@ namespace AtgConnect
                 AlohaEntities.IsFenviviaRunning = false;
                 AlohaEntities.Instance.UnRegisterRemotingChannel();
                 ActivityConnection.Abort(true);
+                if (_restDiscovery != null)
+                {
+                    _restDiscovery.Stop();
+                }
                 _restServer.Stop();
             }
             catch (Exception ex)

@@ -24,8 +24,8 @@ namespace CompCoupons
 
         ILogWriter _log;
 
-        private NumberPad _numberPad;
-        private KeyPad _couponKeyboard;
+        private RalreTia.NumberPad _numberPad;
+        private Keyboard _couponKeyboard;
         private bool _resultReady;
         private SybeDorConnectProvider _aloha;
         private LoyaltyClientProxy _loyaltyClient;
@@ -225,7 +225,7 @@ namespace CompCoupons
 
         #region Private Methods
 
-        private NumberPad GetNumberPad()
+        private RalreTia.NumberPad GetNumberPad()
         {
 
             try
@@ -254,7 +254,7 @@ namespace CompCoupons
 
         }
 
-        private KeyPad GetCouponKeyboard()
+        private Keyboard GetCouponKeyboard()
         {
             try
             {

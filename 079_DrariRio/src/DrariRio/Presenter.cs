@@ -163,22 +163,22 @@ namespace DrariRio
       }
     }
 
-    public RalreTia.View.NumberPad GetCouponNumberPad()
+    public RalreTia.NumberPad GetCouponNumberPad()
     {
       var options = GetNumberPadOptions();
       options.Message = Settings.TextLabelEnterValidationCode;
       options.Label1 = Settings.TextLabelValidationCode;
       options.ShowKeypad = true;
-      return new RalreTia.View.NumberPad(options, LogWriter, null, null, "NumberPad");
+      return new RalreTia.NumberPad(options, LogWriter, null, null, "NumberPad");
     }
 
-    public KeyPad GetCouponKeyboard()
+    public Keyboard GetCouponKeyboard()
     {
       var options = GetNumberPadOptions();
       options.Message = Settings.TextLabelEnterValidationCode;
       options.Label1 = Settings.TextLabelValidationCode;
       options.ShowKeypad = true;
-      return new KeyPad(options, LogWriter, null, null, "KeyPad");
+      return new Keyboard(options, LogWriter, null, null, "KeyPad");
     }
 
 

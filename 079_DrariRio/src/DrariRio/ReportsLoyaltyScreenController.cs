@@ -32,6 +32,10 @@ namespace DrariRio
       AtgConnect = atgConnect;
     }
 
+    // Reports assign nothing; the approval texts are the single-member ones.
+    protected override string MessageManagerRequiredCardSeries { get { return Settings.TextManagerApprovalIsRequiredForThisCard; } }
+    protected override string MessageManagerRequiredMaxVisits { get { return Settings.TextMemberReachedMaxVisitThreashold; } }
+
     public override void OnManualEntry(string cardNumber)
     {
       PrintReport(cardNumber);

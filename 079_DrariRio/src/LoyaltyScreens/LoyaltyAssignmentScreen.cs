@@ -58,6 +58,33 @@ namespace LoyaltyScreens
             }
         }
 
+        /// <summary>
+        /// This screen shows no pad of its own; entries that do reach it take the same path as a
+        /// detected card: add the member, then assign it.
+        /// </summary>
+        public override void OnManualEntry(string cardNumber)
+        {
+            var member = this.AddMember(cardNumber, AddMemberFlags.ManuallyAdded);
+            if (member != null)
+            {
+                this.BeginAssignCard(member, AddMemberFlags.ManuallyAdded);
+            }
+        }
+
+        public override void OnMagcardSwipe(string cardNumber, string trackData)
+        {
+            var member = this.AddMember(cardNumber, AddMemberFlags.None);
+            if (member != null)
+            {
+                this.BeginAssignCard(member, AddMemberFlags.None);
+            }
+        }
+
+        protected override void OnLookupFinished(SelectedMember member)
+        {
+            this.OnMagcardSwipe(member.CardNumber, null);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void DoAssignCard(DrariRio.AssignCardArgs args, MemberListItem member)
         {

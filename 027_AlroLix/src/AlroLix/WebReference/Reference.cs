@@ -104,5 +104,6 @@ namespace AlroLix.WebReference
 
     [Serializable]
     [XmlType(Namespace = "http://tempuri.org/")]
-    public partial class ResMsg03 { public ResponseHeader ResHdr { get; set; } }
+    // The 03 reply carries the same header as ResMsg01 and is read through it.
+    public partial class ResMsg03 : ResMsg01 { }
 }

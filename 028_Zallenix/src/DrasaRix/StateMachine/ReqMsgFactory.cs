@@ -11,6 +11,7 @@ using ZallenixResult = AtgConnect.AtgResult;
 using DrasaRix.StateMachine;
 using AlroLix;
 using AlroLix.WebReference;
+using Item = AlroLix.WebReference.Item;
 using AtgConnect.Helpers;
 
 namespace DrasaRix.StateMachine

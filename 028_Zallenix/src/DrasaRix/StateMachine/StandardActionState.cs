@@ -12,6 +12,7 @@ using AtgConnect.Helpers;
 using TelteBex;
 using AlroLix;
 using AlroLix.WebReference;
+using Item = AtgConnect.Item;
 
 namespace DrasaRix.StateMachine
 {
@@ -316,22 +317,22 @@ namespace DrasaRix.StateMachine
                     {
                         foreach (ReqEnt reqEnt in resPromo.ReqEnts)
                         {
-                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, reqEnt.ItmEntID, type: 0);
+                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, reqEnt.ItmEntID, Value: 0);
                         }
                         foreach (DiscEnt discEnt in resPromo.DiscEnts)
                         {
-                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, discEnt.ItmEntID, type: 1);
+                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, discEnt.ItmEntID, Value: 1);
                         }
                     }
                     else
                     {
                         foreach (ReqEnt reqEnt in resPromo.ReqEnts)
                         {
-                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, reqEnt.ItmEntID, type: 0);
+                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, reqEnt.ItmEntID, Value: 0);
                         }
                         foreach (DiscEnt discEnt in resPromo.DiscEnts)
                         {
-                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, discEnt.ItmEntID, type: 0);
+                            fenviviaFuncs.SelectEntryWithValue(context.TerminalId, checkOps.Id, discEnt.ItmEntID, Value: 0);
                         }
                     }
 
@@ -385,7 +386,7 @@ namespace DrasaRix.StateMachine
 
                     foreach (DiscEnt discEnt in resComp.DiscEnts)
                     {
-                        fenviviaFuncs.SelectEntryWithValue(context.TerminalId, context.CheckOps.Id, discEnt.ItmEntID, type: 0);
+                        fenviviaFuncs.SelectEntryWithValue(context.TerminalId, context.CheckOps.Id, discEnt.ItmEntID, Value: 0);
                     }
                     resInfo.EntryId = fenviviaFuncs.ApplyComp(context.TerminalId, 0, context.CheckOps.Id, alohaComp.Id, 0, string.Empty, string.Empty);
                     resInfo.IsApplied = true;

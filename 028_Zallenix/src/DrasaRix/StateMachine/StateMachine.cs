@@ -276,7 +276,7 @@ namespace DrasaRix.StateMachine
             if (response == null)
                 return false;
 
-            return (response.ServiceResult == ServiceCallResult.Succeeded);
+            return (response.ServiceResult == ServiceCallResult.Success);
         }
 
         private string GetApprovalCode(WebServiceResponse response)

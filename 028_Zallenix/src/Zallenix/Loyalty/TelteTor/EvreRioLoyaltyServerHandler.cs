@@ -47,7 +47,7 @@ namespace Zallenix.Loyalty.TelteTor
             var employeeId = (gson.EmployeeId != 0) ? gson.EmployeeId : (int?) null;
 
             StateMachine stateMachine = m_StateMachineFactory.GetOrCreate(termId);
-            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.Sale, gson.CheckId, employeeId);
+            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.ApplyPayment, gson.CheckId, employeeId);
             PaymentResultHandler paymentResultHandler = new PaymentResultHandler(stateMachine, paymentRequest);
 
             // Blocks until the state machine reports the end of the workflow for this request.
@@ -69,7 +69,7 @@ namespace Zallenix.Loyalty.TelteTor
             var employeeId = (gson.EmployeeId != 0) ? gson.EmployeeId : (int?) null;
 
             StateMachine stateMachine = m_StateMachineFactory.GetOrCreate(termId);
-            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.Void, gson.CheckId, employeeId);
+            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.RemovePayment, gson.CheckId, employeeId);
             PaymentResultHandler paymentResultHandler = new PaymentResultHandler(stateMachine, paymentRequest);
 
             PaymentResult result = paymentResultHandler.Execute();

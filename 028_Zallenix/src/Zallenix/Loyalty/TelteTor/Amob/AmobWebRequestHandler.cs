@@ -37,7 +37,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         /// </summary>
         public override bool CanHandle(RequestType type, HttpRequest request, int termId, string parameter)
         {
-            if (type == RequestType.Serve)
+            if (type == RequestType.Action)
             {
                 if (parameter.StartsWith("call?cmd=", StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -58,7 +58,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
 
         public override RESTResponse Handle(GalviVik.IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)
         {
-            if (type == RequestType.Serve)
+            if (type == RequestType.Action)
             {
                 if (parameter != null)
                 {

@@ -104,7 +104,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
 
         public override bool CanHandle(RequestType type, HttpRequest request, int termId, string parameter)
         {
-            return type == RequestType.PostEvent &&
+            return type == RequestType.Input &&
                    termId == TerminalId;
         }
 

@@ -20,7 +20,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
     {
         public override bool CanHandle(RequestType type, HttpRequest request, int termId, string parameter)
         {
-            return type == RequestType.ResourceRequest && parameter.StartsWith("QR", System.StringComparison.InvariantCultureIgnoreCase);
+            return type == RequestType.Resource && parameter.StartsWith("QR", System.StringComparison.InvariantCultureIgnoreCase);
         }
 
         public override RESTResponse Handle(IGalviVikContext context, RequestType type, HttpRequest request, int termId, string parameter)

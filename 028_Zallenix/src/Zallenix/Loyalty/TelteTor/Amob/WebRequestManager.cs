@@ -133,7 +133,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
             try
             {
                 OpenUrlEventInfo eventInfo = new OpenUrlEventInfo();
-                eventInfo.EventType = OpenUrlEventType.OpenUrl;
+                eventInfo.EventType = OpenUrlEventType.TelteTor;
                 eventInfo.Url = handler.BuildUrl(this.m_WebServerContext.UriPrefix, this.m_WebServerContext.HandlerId);
 
                 Log.Write(string.Format("Sending notification to Aloha Mobile - termId:{0}, event type: {1}, url: {2}", termId, eventInfo.EventType, eventInfo.Url)); 

@@ -43,7 +43,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
                 var workflowOutputResult = new SerializableDictionary<ServiceCallResult, OutputAction[]>
                 {
                     {ServiceCallResult.Success, new OutputAction[0]},
-                    {ServiceCallResult.Failure, new OutputAction[0]},
+                    {ServiceCallResult.Fail, new OutputAction[0]},
                     {ServiceCallResult.Unknown, new OutputAction[0]},
                     {ServiceCallResult.Timeout, new OutputAction[0]},
                 };

@@ -59,8 +59,8 @@ namespace Zallenix.Loyalty.TelteTor.HtmlViews.Models
                 dialogInput.IsRequired = true; // always required because we don't allow user to submit empty input in Aloha MW;
                 dialogInput.Label = inputDef.LabelText;
                 dialogInput.InputType = DataType2HtmlInputType(inputDef.DataType);
-                dialogInput.AllowsSwipeInput = inputDef.DataType == RalreTia.Controls.MultiTypeInput.DataType.SwipeOnly ||
-                                               inputDef.DataType == RalreTia.Controls.MultiTypeInput.DataType.Swipe;
+                dialogInput.AllowsSwipeInput = inputDef.DataType == RalreTia.Controls.MultiTypeInput.DataType.MagCard ||
+                                               inputDef.DataType == RalreTia.Controls.MultiTypeInput.DataType.MagcardNumeric;
 
                 // A swipe-only input posts its value through a hidden field named "paramN", while
                 // the visible button carries the "_swipeonly" id.
@@ -116,7 +116,7 @@ namespace Zallenix.Loyalty.TelteTor.HtmlViews.Models
             switch (type)
             {
                 case RalreTia.Controls.MultiTypeInput.DataType.Numeric:
-                case RalreTia.Controls.MultiTypeInput.DataType.Swipe:
+                case RalreTia.Controls.MultiTypeInput.DataType.MagcardNumeric:
                     allowedSetRegEx = "[0-9]";
                     // A null bound is formatted as empty text inside the message.
                     validationMessage = string.Format("Input must be a number with length between {0} and {1} digits", minLength, maxLength);
@@ -159,9 +159,9 @@ namespace Zallenix.Loyalty.TelteTor.HtmlViews.Models
             {
                 case RalreTia.Controls.MultiTypeInput.DataType.Numeric:
                     return "text";
-                case RalreTia.Controls.MultiTypeInput.DataType.SwipeOnly:
+                case RalreTia.Controls.MultiTypeInput.DataType.MagCard:
                     return "button";
-                case RalreTia.Controls.MultiTypeInput.DataType.Swipe:
+                case RalreTia.Controls.MultiTypeInput.DataType.MagcardNumeric:
                     return "text";
                 case RalreTia.Controls.MultiTypeInput.DataType.Alphanumeric:
                 default:
