@@ -166,7 +166,9 @@ namespace AlohaTransactionGateway
 
         private void StartWorkers(PlugInAssembly plugIn)
         {
-            foreach (SybeDorServiceProxy.SybeDorServiceProxy proxy in Create<SybeDorServiceProxy.SybeDorServiceProxy>(plugIn))
+            // Only public workers: an internal one is the plug-in's own helper, which the plug-in starts itself
+            // (AtgConnect's heartbeat wrapper runs inside the FOH's AlohaEntities, not in the host).
+            foreach (SybeDorServiceProxy.SybeDorServiceProxy proxy in Create<SybeDorServiceProxy.SybeDorServiceProxy>(plugIn).Where(w => w.GetType().IsPublic))
             {
                 SybeDorServiceProxy.SybeDorServiceProxy worker = proxy;
                 Thread thread = new Thread(() => Run(worker.GetType().FullName + ".WorkerMethod", worker.WorkerMethod));

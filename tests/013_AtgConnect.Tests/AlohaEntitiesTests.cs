@@ -60,10 +60,48 @@ namespace AtgConnect.Tests
             {
                 Assert.Equal(0, employee.ClockIn(2).Code);
                 Assert.True(employee.ClockedIn);
+                Assert.True(employee.CurrentShift.Used);
+                Assert.Equal(1, employee.CurrentShift.TermId);
                 Assert.Equal(0, employee.ClockIn(2).Code);
                 Assert.True(FohState.IsClockedIn(101));
                 Assert.Equal(0, employee.ClockOut(0).Code);
                 Assert.False(FohState.IsClockedIn(101));
+            }
+            finally
+            {
+                m_Pos.Terminal.LogOut();
+            }
+        }
+
+        [Fact]
+        public void Table_OpensFromItsDefinitionOnce()
+        {
+            LogIn("1234");
+            try
+            {
+                ITableOps table, again;
+                Assert.Equal(0, m_Pos.Terminal.AddTable(m_Pos.Entities.FindTableDefinition(2), 4, out table).Code);
+                Assert.NotEqual(0, m_Pos.Terminal.AddTable(m_Pos.Entities.FindTableDefinition(2), 2, out again).Code);
+                Assert.Contains(FohState.Tables, t => t.Id == table.Id && t.TableDefId == 2 && t.Guests == 4);
+            }
+            finally
+            {
+                m_Pos.Terminal.LogOut();
+            }
+        }
+
+        [Fact]
+        public void Queue_TakesANewOrder_AndAnUnknownQueueIsRefused()
+        {
+            LogIn("1234");
+            try
+            {
+                IQueueOps queue;
+                Assert.Equal(-1, m_Pos.Terminal.GetQueue(9, out queue).Code);
+                Assert.Equal(0, m_Pos.Terminal.GetQueue(1, out queue).Code);
+                ITableOps order;
+                Assert.Equal(0, queue.AddOrder("Drive 1", 1, out order).Code);
+                Assert.Contains(FohState.Tables, t => t.Id == order.Id && t.Name == "Drive 1");
             }
             finally
             {

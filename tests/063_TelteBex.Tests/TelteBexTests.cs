@@ -130,7 +130,9 @@ namespace TelteBex.Tests
             Assert.Equal("FOHCOM Currently Busy", message);
             Assert.False(LicenseUtils.IsActive("{3818BCAC-61D4-4D08-84B7-FB7048B9B854}"));
             Assert.True(LicenseUtils.Contains(new[] { "EFREQ" }, "braretec", "efreq"));
-            Assert.ThrowsAny<Exception>(() => ComUtils.GetLicensedComObject<IDisposable, object>("key"));
+            // Without COM a class is created only when its own licence provider takes the key; the FOH's refuses every key.
+            Assert.Equal(unchecked((int)0x80040154), Assert.Throws<COMException>(() => ComUtils.GetLicensedComObject<IDisposable, object>("key")).ErrorCode);
+            Assert.Equal(unchecked((int)0x80040112), Assert.Throws<COMException>(() => ComUtils.GetLicensedComObject<AlohaFOHLib.IFenviviaDepot, AlohaFOHLib.FenviviaDepotClass>("key")).ErrorCode);
         }
     }
 }

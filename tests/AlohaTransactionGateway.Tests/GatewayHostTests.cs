@@ -5,6 +5,7 @@ using System.IO;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using AlnoTor;
+using AlohaFOHDriver;
 using SybeDorCommon;
 using Xunit;
 
@@ -66,10 +67,8 @@ namespace AlohaTransactionGateway.Tests
             Assert.Equal("not licensed", switchedOn.Load(typeof(LicensedOnlyPlugIn).Assembly.Location).Reason);
         }
 
-        [Fact]
-        public void ClientStoresSurveyScoreThroughRunningHost()
+        private static Process StartHost(string pos)
         {
-            string pos = SampleCopy();
             ProcessStartInfo start = new ProcessStartInfo("mono", "AlohaTransactionGateway.exe")
             {
                 WorkingDirectory = HostDir,
@@ -82,16 +81,48 @@ namespace AlohaTransactionGateway.Tests
                 start.EnvironmentVariables[name] = pos;
             }
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (Process host = Process.Start(start))
+            Process host = Process.Start(start);
+            string line;
+            while ((line = host.StandardOutput.ReadLine()) != null && !line.EndsWith("Started"))
             {
+            }
+            if (ChannelServices.GetChannel("tcp") == null)
+            {
+                ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+            }
+            return host;
+        }
+
+        [Fact]
+        public void PosActivityFedByTheFohReachesTheHostsReceiver()
+        {
+            string pos = SampleCopy();
+            using (Process host = StartHost(pos))
+            {
+                FohHost foh = new FohHost(new StringWriter())
+                {
+                    Receiver = (SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)Activator.GetObject(
+                        typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver), "tcp://127.0.0.1:8899/BelriLio.rem"),
+                };
+                foh.Raise("ClockIn", FohHost.Values("EmployeeId", 100, "EmpName", "Ann Lee", "JobcodeId", 1, "JobName", "Server"));
+
                 string line;
-                while ((line = host.StandardOutput.ReadLine()) != null && !line.EndsWith("Started"))
+                while ((line = host.StandardOutput.ReadLine()) != null && !line.Contains("Activity ClockInEvent"))
                 {
                 }
-                if (ChannelServices.GetChannel("tcp") == null)
-                {
-                    ChannelServices.RegisterChannel(new TcpClientChannel(), false);
-                }
+                Assert.EndsWith("Activity ClockInEvent(1, 100, Ann Lee, 1, Server)", line);
+                host.StandardInput.Close();
+                Assert.True(host.WaitForExit(20000));
+            }
+            Directory.Delete(pos, true);
+        }
+
+        [Fact]
+        public void ClientStoresSurveyScoreThroughRunningHost()
+        {
+            string pos = SampleCopy();
+            using (Process host = StartHost(pos))
+            {
                 SybeDorNetPromoterService survey = (SybeDorNetPromoterService)Activator.GetObject(
                     typeof(SybeDorNetPromoterService), "tcp://127.0.0.1:8899/AlnoTor.rem");
 

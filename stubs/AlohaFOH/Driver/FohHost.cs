@@ -3,6 +3,8 @@
 // the FOH does, raises activity events on them by name (the arguments are matched to the interface
 // method's parameters by name, so both activity interface families are served), asks the registered
 // discount, card and barcode interceptors, and sends print streams through the print interceptors.
+// Like the FOH, it also feeds every activity event to the back office's activity receiver
+// (BelriLio.rem on the SERVER machine), which re-raises it to its subscribers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,6 +32,9 @@ namespace AlohaFOHDriver
         public IList<object> ActivityInterceptors { get { return m_activity; } }
 
         public IList<IInterceptAlohaPrinting> PrintInterceptors { get { return m_printing; } }
+
+        /// <summary>The back office's activity receiver that the FOH feeds; null when there is no back office.</summary>
+        public SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver Receiver { get; set; }
 
         public static bool IsActivityInterface(Type i)
         {
@@ -127,6 +132,27 @@ namespace AlohaFOHDriver
         {
             foreach (object interceptor in m_activity.ToList())
                 Raise(interceptor, eventName, values);
+            if (Receiver != null)
+                Forward(eventName, values);
+        }
+
+        /// <summary>Hands an activity event to the back office's receiver: its method of the same name, termId being the source terminal.</summary>
+        private void Forward(string eventName, Dictionary<string, object> values)
+        {
+            MethodInfo method = typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver).GetMethods()
+                .FirstOrDefault(m => m.Name == eventName && m.GetParameters().All(p => p.Name == "termId" || values.ContainsKey(p.Name)));
+            if (method == null)
+                return;
+            object[] args = method.GetParameters().Select(p => Convert(values[p.Name == "termId" ? "SourceTermId" : p.Name], p.ParameterType)).ToArray();
+            try
+            {
+                method.Invoke(Receiver, args);
+                m_out.WriteLine("FOH => BelriLio.{0}({1})", eventName, string.Join(", ", args));
+            }
+            catch (TargetInvocationException ex)
+            {
+                m_out.WriteLine("FOH: the back office did not take {0}: {1}", eventName, ex.InnerException.Message);
+            }
         }
 
         private void Raise(object interceptor, string eventName, Dictionary<string, object> values)
@@ -152,6 +178,8 @@ namespace AlohaFOHDriver
         {
             if (type.IsEnum)
                 return Enum.ToObject(type, value);
+            if (type == typeof(bool))
+                return System.Convert.ToInt32(value, CultureInfo.InvariantCulture) != 0;
             return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
 

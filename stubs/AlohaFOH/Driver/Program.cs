@@ -1,12 +1,15 @@
 // Stand-in for the POS front-of-house program (FOH): a console that plays the terminal. It loads the
 // interceptor plug-ins from a folder, then reads typed commands from stdin, carries them out on the
 // stand-in's POS state (AlohaFOHLib.FohState) and raises the activity events the FOH raises for them.
-// Usage: AlohaFOHDriver.exe <plug-in folder> [data file]; "help" lists the commands.
+// Usage: AlohaFOHDriver.exe <plug-in folder> [data file]; "help" lists the commands. With SERVER set, the
+// activity events also go to the back office's receiver, tcp://SERVER:8899/BelriLio.rem.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.Security;
 using System.Text;
 using AlohaFOHLib;
@@ -43,6 +46,12 @@ receipt | chit PRINTER CHITTYPE(0 kitchen,1 bar,2 receipt) PARTCOUNT | print DOC
                 FohState.Load(args[1]);
             FohState.EnsureLoaded();
             var host = new FohHost(Console.Out);
+            string server = Environment.GetEnvironmentVariable("SERVER");
+            if (!string.IsNullOrEmpty(server))
+            {
+                ChannelServices.RegisterChannel(new TcpClientChannel(), false);
+                host.Receiver = (SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)Activator.GetObject(typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver), "tcp://" + server + ":8899/BelriLio.rem");
+            }
             host.LoadFolder(args[0]);
             Console.WriteLine("FOH: terminal {0} ready, {1} activity and {2} print interceptors; type help", FohState.LocalTerminalId, host.ActivityInterceptors.Count, host.PrintInterceptors.Count);
             var program = new Program(host, Console.Out);

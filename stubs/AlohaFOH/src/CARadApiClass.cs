@@ -9,6 +9,7 @@ namespace AlohaFOHLib
 {
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D07")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class CARadApiClass
     {
         public CARadApiClass()

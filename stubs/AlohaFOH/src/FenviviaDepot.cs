@@ -47,6 +47,7 @@ namespace AlohaFOHLib
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D01")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public class FenviviaDepotClass : FenviviaDepot
     {
         public FenviviaDepotClass()
@@ -83,6 +84,7 @@ namespace AlohaFOHLib
     /// <summary>A snapshot list of POS objects, walked with First/Next or foreach.</summary>
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D02")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public class FenviviaEnumClass : FenviviaEnum
     {
         private readonly List<FenviviaObject> m_items;
@@ -190,6 +192,7 @@ namespace AlohaFOHLib
                         case "LOGINTERMINAL": return S(term);
                         case "LOGGEDIN": return term != 0 ? "1" : "0";
                         case "CLOCKEDIN": return FohState.IsClockedIn(record.Id) ? "1" : "0";
+                        case "NUMSHIFTS": return S(FohState.Shifts(record.Id).Count());
                     }
                 }
                 return record.Get(name);

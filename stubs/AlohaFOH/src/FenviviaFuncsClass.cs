@@ -10,6 +10,7 @@ namespace AlohaFOHLib
 {
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D03")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class FenviviaFuncsClass : FenviviaFuncs, IFenviviaGiftCardActivation
     {
         public FenviviaFuncsClass()

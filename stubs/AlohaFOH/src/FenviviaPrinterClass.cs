@@ -8,6 +8,7 @@ namespace AlohaFOHLib
 {
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D08")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class FenviviaPrinterClass
     {
         public void PrintStream(string bszStream)
@@ -18,18 +19,21 @@ namespace AlohaFOHLib
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D09")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class FenviviaTransLogClass
     {
     }
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D0A")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class CUpiFohUtilClass
     {
     }
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D0B")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public partial class AlohaDataFOHClass
     {
     }

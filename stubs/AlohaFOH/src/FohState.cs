@@ -153,7 +153,7 @@ namespace AlohaFOHLib
         // Depot type numbers, as the callers use them.
         public const int AccessLevels = 1, Comps = 5, Items = 12, JobCodes = 13, OrderModes = 17, Promos = 21,
             Reasons = 24, Menus = 26, Submenus = 27, SubmenuKeys = 28, Tenders = 32, Employees = 500, EmployeeOpenTables = 501,
-            TableDefs = 520, TableChecks = 526, Checks = 540, CheckEntries = 542, CheckPayments = 543,
+            ShiftBase = 510, TableDefs = 520, TableChecks = 526, Checks = 540, CheckEntries = 542, CheckPayments = 543,
             CheckPromos = 544, CheckComps = 545, ActiveTerminal = 720, LocalChecks = 722, LocalEmployee = 723,
             LocalTables = 728, LocalQueues = 730, Terminals = 780, LocalState = 800;
 
@@ -267,6 +267,12 @@ namespace AlohaFOHLib
         }
 
         // ---------------- lookups ----------------
+
+        /// <summary>An employee's shifts, in clock-in order.</summary>
+        public static IEnumerable<FohRecord> Shifts(int employeeId)
+        {
+            return s_records.Where(r => r.Type > ShiftBase && r.Type < TableDefs && r.GetInt("PARENT_ID") == employeeId).OrderBy(r => r.Id);
+        }
 
         public static IEnumerable<FohRecord> Records(int type)
         {
@@ -390,6 +396,15 @@ namespace AlohaFOHLib
                     throw Error(ErrEmpInvalidJobcode);
                 s_clockedIn.Add(term.EmployeeId);
                 emp.Fields["JOBCODE"] = jobCode.ToString(CultureInfo.InvariantCulture);
+                // Each clock-in opens the employee's next shift, an object of type ShiftBase + its 1-based number.
+                int shift = Shifts(term.EmployeeId).Count() + 1;
+                var record = new FohRecord { Type = ShiftBase + shift, Id = shift };
+                record.Fields["PARENT_ID"] = emp.Id.ToString(CultureInfo.InvariantCulture);
+                record.Fields["JOBCODE"] = jobCode.ToString(CultureInfo.InvariantCulture);
+                record.Fields["USED"] = "1";
+                record.Fields["IN"] = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
+                record.Fields["TERM_ID"] = termId.ToString(CultureInfo.InvariantCulture);
+                s_records.Add(record);
             }
         }
 
@@ -400,6 +415,7 @@ namespace AlohaFOHLib
                 FohTerminal term = LoggedIn(termId);
                 if (!s_clockedIn.Remove(term.EmployeeId))
                     throw Error(ErrEmpNotClockedIn);
+                Shifts(term.EmployeeId).Last().Fields["OUT"] = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
             }
         }
 

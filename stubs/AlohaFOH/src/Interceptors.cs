@@ -33,6 +33,7 @@ namespace AlohaFOHLib
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D04")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public class InterceptAlohaPeripheralsClass : InterceptAlohaPeripherals, IInterceptAlohaPeripherals2
     {
         public void RegisterMagcardInterceptor(IInterceptMagcard pIInterceptMagcard)
@@ -68,6 +69,7 @@ namespace AlohaFOHLib
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D05")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public class InterceptAlohaDiscountsClass : InterceptAlohaDiscounts
     {
         public void RegisterAlohaDiscountInterceptor(IInterceptCompPromo pIInterceptCompPromo)
@@ -83,6 +85,7 @@ namespace AlohaFOHLib
 
     [ComVisible(true)]
     [Guid("9E4D4E44-0E2B-4C57-9A1D-3F4C1E6A0D06")]
+    [System.ComponentModel.LicenseProvider(typeof(FohClassFactory))]
     public class InterceptLoyaltyStateRegisterClass : InterceptLoyaltyStateRegister
     {
     }
