@@ -231,8 +231,18 @@ namespace AlohaFOHDriver
                 DOCTYPES[] subscribed = printing2 == null ? null : printing2.GetSubscribeOptions();
                 if (subscribed != null && !subscribed.Contains(docType) && !subscribed.Contains(DOCTYPES.ALL_DOC_TYPES))
                     continue;
-                interceptor.PrePrint(docType, xml);
-                string result = interceptor.PrintXML(fohDocumentType, xml);
+                string result = xml;
+                try
+                {
+                    interceptor.PrePrint(docType, xml);
+                    result = interceptor.PrintXML(fohDocumentType, xml);
+                }
+                catch (Exception ex)
+                {
+                    // As the FOH does with a failed COM call: the document goes on as it was.
+                    m_out.WriteLine("FOH: {0}.PrintXML failed: {1}", interceptor.GetType().Name, ex.Message);
+                    continue;
+                }
                 m_out.WriteLine("FOH -> {0}.PrintXML({1}) = {2}", interceptor.GetType().Name, fohDocumentType, result == null ? "suppressed" : result.Length + " chars");
                 interceptor.PostPrint(docType, result ?? xml);
                 if (result == null)
