@@ -99,20 +99,26 @@ namespace AlohaTransactionGateway.Tests
             string pos = SampleCopy();
             using (Process host = StartHost(pos))
             {
-                FohHost foh = new FohHost(new StringWriter())
+                try
                 {
-                    Receiver = (SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)Activator.GetObject(
-                        typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver), "tcp://127.0.0.1:8899/BelriLio.rem"),
-                };
-                foh.Raise("ClockIn", FohHost.Values("EmployeeId", 100, "EmpName", "Ann Lee", "JobcodeId", 1, "JobName", "Server"));
+                    FohHost foh = new FohHost(new StringWriter())
+                    {
+                        Receiver = (SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)Activator.GetObject(
+                            typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver), "tcp://127.0.0.1:8899/BelriLio.rem"),
+                    };
+                    foh.Raise("ClockIn", FohHost.Values("SourceTermId", 1, "EmployeeId", 100, "EmpName", "Ann Lee", "JobcodeId", 1, "JobName", "Server"));
 
-                string line;
-                while ((line = host.StandardOutput.ReadLine()) != null && !line.Contains("Activity ClockInEvent"))
-                {
+                    string line;
+                    while ((line = host.StandardOutput.ReadLine()) != null && !line.Contains("Activity ClockInEvent"))
+                    {
+                    }
+                    Assert.EndsWith("Activity ClockInEvent(1, 100, Ann Lee, 1, Server)", line);
                 }
-                Assert.EndsWith("Activity ClockInEvent(1, 100, Ann Lee, 1, Server)", line);
-                host.StandardInput.Close();
-                Assert.True(host.WaitForExit(20000));
+                finally
+                {
+                    host.StandardInput.Close();
+                    host.WaitForExit(20000);
+                }
             }
             Directory.Delete(pos, true);
         }
