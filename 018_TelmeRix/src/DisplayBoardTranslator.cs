@@ -130,7 +130,7 @@ namespace TelmeRix
             
             // Bursts of events for the same check end up as CheckUpdated calls through the
             // debouncer, so one check is diffed once per burst instead of once per event.
-            _updateFunc = debouncer.Debounce<int, int>(CheckUpdated);
+            _updateFunc = debouncer.Debounce(CheckUpdated);
 
             // Runs in array order, and each processor receives the list the previous one returned.
             // Reordering changes the final messages.
@@ -695,7 +695,7 @@ namespace TelmeRix
             private void SetAttribute(int checkId)
             {
                 _debout.Write("Storing OCD flag on check");
-                _ops.SetObjectAttribute(COMEnums.ct_che, checkId, FlagName, bool.TrueString);
+                _ops.SetObjectAttribute(COMEnums.INTERNAL_CHECKS, checkId, FlagName, bool.TrueString);
             }
 
             /// <summary>
@@ -705,7 +705,7 @@ namespace TelmeRix
             private bool IsAttributeSet(int checkId)
             {
                 string value;
-                _ops.GetObjectAttribute(COMEnums.ct_che, checkId, FlagName, out value);
+                _ops.GetObjectAttribute(COMEnums.INTERNAL_CHECKS, checkId, FlagName, out value);
 
                 bool result;
                 var success = bool.TryParse(value, out result);

@@ -8,6 +8,8 @@ namespace SyvaTix
         Award = 17,
         Redeem = 18,
         Promotion = 19,
-        Reversal = 20
+        Reversal = 20,
+        // 062 sends it with positive points like Award; its number is given nowhere, so it takes the next one.
+        SaleManual = 21
     }
 }

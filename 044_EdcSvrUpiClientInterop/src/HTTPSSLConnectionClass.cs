@@ -11,8 +11,14 @@ namespace EdcSvr.UpiClient.Interop
     [ClassInterface(ClassInterfaceType.None), Guid("EC1D46A8-412E-454A-AE86-D52379431C4C"), TypeLibType(TypeLibTypeFlags.FCanCreate), ComImport]
     public class HTTPSSLConnectionClass : IHTTPSSLConnection, HTTPSSLConnection
     {
+        [DispId(1)]
+        public virtual extern string Host { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(2)]
+        public virtual extern int IPPort { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         [DispId(3), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void AddRequestHeader([In, MarshalAs(UnmanagedType.BStr)] string newHeader, [In, MarshalAs(UnmanagedType.BStr)] string newVal);
+        [DispId(4)]
+        public virtual extern int timeout { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
         [MethodImpl(MethodImplOptions.InternalCall), DispId(5)]
         public virtual extern void SetHttpVersion([MarshalAs(UnmanagedType.BStr), In] string MajorVersionNumber, [MarshalAs(UnmanagedType.BStr)] string MinorVersionNumber);
         /// <summary>

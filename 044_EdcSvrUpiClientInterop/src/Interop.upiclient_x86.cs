@@ -483,11 +483,30 @@ namespace EdcSvr.UpiClient.Interop {
     public interface IHTTPSSLConnection {
         
         /// <summary>
+        /// Host the request goes to. Host, IPPort and timeout are the properties 062 sets; their
+        /// DispIds are not given anywhere, so they take the free numbers 1, 2 and 4 in order.
+        /// </summary>
+        [System.Runtime.InteropServices.DispId(1)]
+        string Host { [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get; [param: System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+        
+        /// <summary>
+        /// Port on the host
+        /// </summary>
+        [System.Runtime.InteropServices.DispId(2)]
+        int IPPort { get; set; }
+        
+        /// <summary>
         /// Adds a header to the HTTPS request
         /// </summary>
         [System.Runtime.InteropServices.DispId(3)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void AddRequestHeader([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string newHeader, [System.Runtime.InteropServices.In(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string newVal);
+        
+        /// <summary>
+        /// Time to wait for the host (062 sets 60)
+        /// </summary>
+        [System.Runtime.InteropServices.DispId(4)]
+        int timeout { get; set; }
         
         /// <summary>
         /// Sets the HTTP version to use when sending the https request

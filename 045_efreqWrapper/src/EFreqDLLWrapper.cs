@@ -397,6 +397,47 @@ namespace efreqWrapper
 			);
 		
 		// ********************************************************************
+		// The text of a result code, as the callers log it and show it to the POS. A card text
+		// carries {0}, which 062 fills with the first digits of the card. The texts are written
+		// from the code names; the library's own wording is not known.
+		public class Errors
+		{
+			private readonly int code;
+
+			public Errors(int code)
+			{
+				this.code = code;
+			}
+
+			public string GetErrorMessage()
+			{
+				// Only the high byte names the error class; the low byte carries parameter flags.
+				switch ((Error_Codes)(code & (int)Error_Codes.FQ_MASK_ERROR))
+				{
+					case Error_Codes.FQ_OK:								return "OK";
+					case Error_Codes.FQ_ERROR_CARD_NUMBER:				return "Invalid card number {0}";
+					case Error_Codes.FQ_ERROR_CARD_NUMBER_NOT_YET_ACTIVE:	return "Card {0} is not yet active";
+					case Error_Codes.FQ_ERROR_CARD_NUMBER_CARD_EXPIRED:	return "Card {0} has expired";
+					case Error_Codes.FQ_ERROR_SERIES:					return "Card series {0} is not valid here";
+					case Error_Codes.FQ_ERROR_MANAGER:					return "Manager approval is required";
+					case Error_Codes.FQ_ERROR_NOT_LICENSED:				return "Loyalty is not licensed";
+					case Error_Codes.FQ_ERROR_IMMEDIATE_UNKNOWN:		return "Unknown error";
+					case Error_Codes.FQ_ERROR_TIMEOUT:					return "Loyalty request timed out";
+					case Error_Codes.FQ_ERROR_CANCEL:					return "Loyalty request cancelled";
+					case Error_Codes.FQ_ERROR_CONNECTION:				return "Loyalty host connection error";
+					case Error_Codes.FQ_ERROR_DISK:						return "Loyalty disk error";
+					case Error_Codes.FQ_ERROR_OS:						return "Loyalty operating system error";
+					case Error_Codes.FQ_ERROR_AUTHORIZATION:			return "Loyalty authorization error";
+					case Error_Codes.FQ_ERROR_MANUAL_ENTRY:				return "Manual entry of card {0} is not allowed";
+					case Error_Codes.FQ_ERROR_INACTIVE:					return "Card {0} is inactive";
+					case Error_Codes.FQ_ERROR_OVERFLOW:					return "Loyalty overflow error";
+					case Error_Codes.FQ_ERROR_DELAYED_UNKNOWN:			return "Unknown delayed error";
+					default:											return "Error " + code;
+				}
+			}
+		}
+
+		// ********************************************************************
 		public static void LoadDll(string pathToDLL)
 		{
 			// The library is loaded by full path before any call to it. Later DllImport calls for
@@ -409,6 +450,27 @@ namespace efreqWrapper
 			LoadLibrary(pathToEFreqDLL);
 		}
 
+	}
+
+	// ********************************************************************
+	// The codes the library hands to its FQ_Log callback. OkInfo and LogInfo are FQ_OK and
+	// FQ_LOG_INFO; the three fatal causes have no number anywhere in the tree, so they take the
+	// next parameter values under FQ_LOG_FATAL_DEFECT.
+	public enum FQ_ErrorCode : int
+	{
+		OkInfo					= 0x0000,
+		LogInfo					= 0xF000,
+		FatalOutdatedLib		= 0xF101,
+		FatalWrongReceiptAppId	= 0xF102,
+		FatalMultipleInit		= 0xF103
+	}
+
+	// ********************************************************************
+	// The module kinds FQ_StartEx takes; only the network-connected module is started, and its
+	// number is not given anywhere in the tree, so it is the first value.
+	public enum FqModuleTypeEnum : int
+	{
+		e_FqModuleNetConnect	= 0
 	}
 
 	// ********************************************************************
@@ -444,7 +506,8 @@ namespace efreqWrapper
         );
 
     // ********************************************************************
-    public delegate void FQ_Propose(
+    // Returns whether the proposed rewards are accepted (062's callbacks answer true or false).
+    public delegate bool FQ_Propose(
         [In]                                                IntPtr                                                      callbackParam,
         [In]                                                int                                                         discountType,
         [In]                                                uint                                                        discountID,

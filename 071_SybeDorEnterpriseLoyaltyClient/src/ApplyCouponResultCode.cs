@@ -38,6 +38,12 @@ namespace SybeDorEnterpriseLoyaltyClient
         /// Implicitly 5.
         /// </summary>
         Invalid,
+
+        /// <summary>The coupon may not be used on this check.</summary>
+        CouponNotAllowed,
+
+        /// <summary>The check already has a coupon.</summary>
+        OneCouponPerCheck,
     }
 
     [Serializable]

@@ -105,6 +105,15 @@ namespace SybeDorEnterpriseLoyaltyClient
         /// </summary>
         DuplicateCardUsage = 32256,
 
+        /// <summary>
+        /// Coupon refusals of the loyalty server. Their values are chosen here (the server's own
+        /// numbering is not in the project), each in its own 0xFF00 family.
+        /// </summary>
+        CouponAlreadyUsedForStore = 31488,
+        NoCouponMatches = 31744,
+        CouponNotAllowed = 32000,
+        OneCouponPerCheck = 32512,
+
 
         /// <summary>
         /// Unknown error occured

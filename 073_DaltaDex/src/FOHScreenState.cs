@@ -13,6 +13,9 @@ namespace DaltaDex
         KeypadDialogEntered = 4,
         KeypadDialogExited = 5,
         OtherPanelEntered = 6,
-        OtherPanelExited = 7
+        OtherPanelExited = 7,
+        Detail = 8,
+        MemberDetailScreen = 9,
+        OverlayScreenOpen = 10
     }
 }

@@ -18,7 +18,8 @@ namespace DaltaDex
     public enum RemotingServerStatusType
     {
         Disconnected = 0,
-        Connected = 1
+        Connected = 1,
+        NOT_AVAILABLE = Disconnected, AVAILABLE = Connected
     }
 
     [System.Serializable]

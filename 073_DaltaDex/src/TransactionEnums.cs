@@ -60,6 +60,10 @@ namespace DaltaDex
         general = 0,
         name = 1,
         phone = 2,
-        email = 3
+        email = 3,
+        // The loyalty client's spellings of the same four, and the integration lookups by part of a name or by custom criteria.
+        Account = general, Name = name, Phone = phone, Email = email,
+        memberLookupCardNumber = general, memberLookupName = name, memberLookupPhone = phone, memberLookupEmail = email,
+        MEMBER_FULLNAME = name, MEMBER_PHONE = phone, MEMBER_EMAIL = email, MEMBER_FIRST = 4, MEMBER_LAST = 5, MEMBER_CUSTOM = 6
     }
 }

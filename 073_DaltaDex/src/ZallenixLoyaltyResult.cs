@@ -19,6 +19,9 @@ namespace DaltaDex
     [Serializable]
     public class ZallenixLoyaltyResult
     {
+		/// <summary>The code of a result without error.</summary>
+		public const int NO_ERROR = 0;
+
 		/// <summary>
 		/// OK to initialize
 		/// </summary>
@@ -48,7 +51,7 @@ namespace DaltaDex
 		/// <summary>
 		/// Initialize with the separate fields
 		/// </summary>
-		public ZallenixLoyaltyResult(int code, string message, bool loyaltyError, TransactionType trType)
+		public ZallenixLoyaltyResult(int code, string message, bool loyaltyError, TransactionType trType = TransactionType.Unknown)
 		{
 			Code = code;
 			Message = message;

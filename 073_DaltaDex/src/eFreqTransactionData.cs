@@ -62,6 +62,9 @@ namespace DaltaDex
 		// Used to determine that the transaction should not be processed
 		public bool IsOfflineTransaction { get; set; }
 
+		/// <summary>An offline transaction already stored as an offline check.</summary>
+		public bool IsOfflineComplete { get { return IsOfflineTransaction && Status == TransactionStatus.OfflineCheck; } }
+
 		/// <summary>
 		/// Time in seconds to wait for user to accept a proposal
 		/// </summary>

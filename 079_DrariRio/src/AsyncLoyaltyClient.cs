@@ -360,23 +360,23 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
         // it is.
         switch (originalException.ErrorCode)
         {
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidManualEntry:
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.CardLost:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.CardNumberNotYetActive:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.CardNumberExpired:
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidCardNumber:
                 // Invalid-card errors keep the original exception as the inner exception but carry
                 // no member name.
                 return new InvalidCardException(originalException.Message, originalException);
 
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MaximumCardsAssigned:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredMaxChecks:
                 return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.MaximumVisits);
 
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidCardSeries:
                 return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.CardSeries);
 
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidManualNumbers:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredManualEntry:
                 return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.ManualEntry);                    
             
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MultipleMemberAssignments:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MultipleOpenAssignments:
                 return new MultipleAssignmentsException(originalException.Message, trainModeMemberName);
         }
 
@@ -391,10 +391,10 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
             // Keep this list in step with the manager-approval and multiple-assignment cases in
             // ConvertLoyaltyException, because those are the exceptions that carry the name.
             // Invalid-card codes are left out, so they never cause a profile lookup.
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidManualNumbers:
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MaximumCardsAssigned:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredManualEntry:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredMaxChecks:
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidCardSeries:
-            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MultipleMemberAssignments:
+            case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MultipleOpenAssignments:
                 return true;
         }
 
@@ -441,6 +441,15 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
     /// </summary>
     class LoyaltyExceptionWithMember : SybeDorEnterpriseLoyaltyClient.LoyaltyException
     {
+        /// <summary>
+        /// Keeps the message and error code of the wrapped exception.
+        /// </summary>
+        public LoyaltyExceptionWithMember(SybeDorEnterpriseLoyaltyClient.LoyaltyException inner, string memberName)
+            : base(inner.Message, inner.ErrorCode, inner)
+        {
+            SetMemberName(memberName);
+        }
+
         #region MemberName
 
         string memberName;

@@ -73,8 +73,9 @@ namespace AlohaTransactionGateway
             foreach (PlugInAssembly plugIn in PlugIns.Where(p => p.Loaded))
             {
                 CheckConfig(plugIn);
-                Publish(plugIn, loader);
+                // The workers first: a plug-in's worker may set up what its published objects use (062's log writer).
                 StartWorkers(plugIn);
+                Publish(plugIn, loader);
                 m_EODProcesses.AddRange(Create<SybeDorPlugInEODProcess>(plugIn));
                 m_EventHandlers.AddRange(Create<SybeDorPlugInFenviviaEventHandler>(plugIn));
             }

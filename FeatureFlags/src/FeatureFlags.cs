@@ -15,7 +15,8 @@ namespace FeatureFlags
             360, 364,    // BaseForm: scale a control, check its scaled bounds
             0, 4,        // BradeRio Communicator: save routes, reroute
             224,         // RendaTro DelayedOrderSender: send the due mobile orders (204/208/216 stay off: their work is in the off branch)
-            140          // RalriNix AlohaConnector: entities ready-state change (144 stays off: PosLogger logs in the off branch)
+            140,         // RalriNix AlohaConnector: entities ready-state change (144 stays off: PosLogger logs in the off branch)
+            40, 176      // IxtaRo: load a check's loyalty flags, write a failed queued action's .fai (168/172 stay off: their file names are in the off branch)
         };
 
         public static bool IsEnabled(int id)

@@ -104,7 +104,7 @@ namespace TalteMex.Tests
 		public void PartySeatedByTheGuestManagerOpensItsTable()
 		{
 			AtgSetting settings = new AtgSetting(new Dictionary<string, string> { { "GMService.ip", "127.0.0.1" }, { "GMService.port", "22769" } });
-			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(new NullLogWriter(), settings);
+			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(DeboutWriter.ProvideLogWriter("T", "DEBOUT.T"), settings);
 			OpenTableEventArgs opened = null;
 			ManualResetEvent arrived = new ManualResetEvent(false);
 			handler.OpenTableEvent += (s, e) => { opened = e; arrived.Set(); };

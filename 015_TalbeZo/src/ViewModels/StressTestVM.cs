@@ -9,7 +9,7 @@ using System.Diagnostics;
 using AtgConnect;
 using TalbeZo.Commands;
 using TalbeZo.UserControls;
-using ZallenixUX;
+using AtgUX;
 using TelteBex;
 using TalbeZo.Connections;
 

@@ -1,5 +1,5 @@
 using System;
-using ZallenixUX;
+using AtgUX;
 using AtgConnect;
 
 namespace TalbeZo.ViewModels

@@ -134,7 +134,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleAddItem", displayId, addItemDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleAddItem", displayId, addItemDto);
 
                 var checkTree = GetCheckTree(addItemDto);
                 checkTree.Add(addItemDto.Entry);
@@ -156,7 +156,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleCancelOrder", displayId, cancelOrderDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleCancelOrder", displayId, cancelOrderDto);
 
                 CommandInfo cmd = CommandInfo.CancelCommand();
                 // Removing state before sending means a send failure still leaves no stale tree
@@ -179,7 +179,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleDeleteItem", displayId, deleteItemDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleDeleteItem", displayId, deleteItemDto);
 
                 var checkTree = GetCheckTree(deleteItemDto);
                 checkTree.Delete(deleteItemDto.Entry);
@@ -200,7 +200,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleFinishOrder", displayId, finishOrderDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleFinishOrder", displayId, finishOrderDto);
 
                 var cmdEnd = CommandInfo.EndCommand(finishOrderDto);
                 Cleanup(finishOrderDto);
@@ -222,7 +222,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleStartOrder", displayId, startOrderDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleStartOrder", displayId, startOrderDto);
 
                 // Replaces any state left for this check so a restarted order starts empty.
                 _checkTrees[startOrderDto.CheckId] = new CheckTree();
@@ -269,7 +269,7 @@ namespace TelmeRix.Consumers
         {
             try
             {
-                _debout.WriteFunctionStart(DebugLevel.Trace, "HandleUpdateItem", displayId, updateItemDto);
+                _debout.WriteFunctionStart(LogSeverityLevel.Trace, "HandleUpdateItem", displayId, updateItemDto);
 
                 var checkTree = GetCheckTree(updateItemDto);
                 checkTree.Modify(updateItemDto.OriginalEntry, updateItemDto.ChangedEntry);

@@ -2,7 +2,8 @@ namespace TelmeRix.Consumers
 {
     using TelmeRix.Data;
 
-    using ITelmeRix;
+    using SybeDorDisplayBoard;
+    using DisplayEntryObject2 = CybeLor.DisplayEntryObject2;
 
     using System.Collections.Generic;
     using System.Linq;

@@ -7,7 +7,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Aloha.Loyalty;
 using TelteBex;
-using IIxtaRo;
+using SybeDorEnterpriseLoyaltyClient;
 using Fenvivia.Ixtafen.Loyalty.Common;
 using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using Newtonsoft.Json.Converters;
@@ -21,7 +21,7 @@ namespace EfreqIntegration
         private Fenvivia.Ixtafen.Loyalty.Server.Api.ILoyaltyApi m_loyaltyApi;
         private Amib.Threading.SmartThreadPool m_smartThreadPool;
         private LoyaltyIntegration.LoyaltyDataAccess m_databaseHandler;
-        private IIxtaRo.InternalLoyaltyInterface m_loyaltyInterface;
+        private SybeDorEnterpriseLoyaltyClient.InternalLoyaltyInterface m_loyaltyInterface;
 
         [Serializable]
         public enum DiscountType
@@ -123,11 +123,11 @@ namespace EfreqIntegration
                         foreach (var reward in response.rewards)
                         {
                             var discount = new ProposedDiscount();
-                            if (reward.rewardType == (int)RewardType.PROMO)
+                            if (reward.rewardType == (int)DiscountType.PROMO)
                             {
                                 discount.PromoTypeId = (uint)reward.discountID;
                             }
-                            else if (reward.rewardType == (int)RewardType.COMP)
+                            else if (reward.rewardType == (int)DiscountType.COMP)
                             {
                                 discount.CompTypeId = (uint)reward.discountID;
                             }

@@ -2,11 +2,10 @@ namespace IxtaRo
 {
     using Aloha;
     using Amib.Threading;
-    using AtgAlohaAPI;
     using AutomationIntegration;
     using TelteBex;
     using AtgConnect;
-    using IxtaRo.OfflineManagement;
+    using global::IxtaRo.OfflineManagement;
     using RalreTia;
     using SyveTix.Http;
     using SyveTix.REST;
@@ -57,6 +56,16 @@ namespace IxtaRo
         /// regardless of dictionary order.
         /// </summary>
         private IOrderedEnumerable<KeyValuePair<string, string>> loyaltyConfig;
+
+        /// <summary>
+        /// The host creates its activity plug-ins without arguments: the plug-in then writes its
+        /// own debout and reads the shared settings.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IxtaRo()
+            : this(DeboutWriter.ProvideLogWriter("IxtaRo", "DEBOUT.IxtaRo"), AtgSettings.Instance)
+        {
+        }
 
         /// <summary>
         /// Stores settings only; no loyalty service exists until Initialize runs and the entities

@@ -29,6 +29,7 @@ namespace IxtaRo
             // for as long as the wrapped interface lives.
             api.LoyaltyOperationResultEvent += resultHandler ?? (resultHandler = new LoyaltyOperationResult(this.LoyaltyOperationResultHandler));
             api.ConfigurationUpdated += configHandler ?? (configHandler = new ConfigurationUpdated(this.ConfigurationUpdatedHandler));
+            api.LoyaltyCallbackEvent += request => _LoyaltyCallbackEvent?.Invoke(request);
 
         }
 
@@ -179,6 +180,23 @@ namespace IxtaRo
             this.EmployeeValidation(employeeId);
 
             m_api.AssignMemberless(reqId, checkId, employeeId);
+        }
+
+        /// <summary>
+        /// Synchronous, so the check is validated the same way before the wrapped interface is
+        /// asked.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LoyaltyMemberCheckInfo[] GetLoyaltyCheckInfo(int checkId, int empId)
+        {
+            this.CheckValidation(checkId);
+            return m_api.GetLoyaltyCheckInfo(checkId, empId);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void LoyaltyCallbackComplete(LoyaltyCallbackResponse response)
+        {
+            m_api.LoyaltyCallbackComplete(response);
         }
 
         public event LoyaltyCallbackDelegate LoyaltyCallbackEvent { add { LoyaltyCallbackDelegate current = _LoyaltyCallbackEvent; LoyaltyCallbackDelegate previous; do { previous = current; current = System.Threading.Interlocked.CompareExchange<LoyaltyCallbackDelegate>(ref _LoyaltyCallbackEvent, (LoyaltyCallbackDelegate)System.Delegate.Combine(previous, value), previous); } while (current != previous); } remove { LoyaltyCallbackDelegate current = _LoyaltyCallbackEvent; LoyaltyCallbackDelegate previous; do { previous = current; current = System.Threading.Interlocked.CompareExchange<LoyaltyCallbackDelegate>(ref _LoyaltyCallbackEvent, (LoyaltyCallbackDelegate)System.Delegate.Remove(previous, value), previous); } while (current != previous); } }

@@ -27,6 +27,18 @@ namespace LoyaltyApiLogging
         private bool tracingEnabled;
 
         /// <summary>
+        /// Logs to the plug-in's debout; the request and response objects are dumped in full only
+        /// when the custom debout "LoggingLoyaltyApi" is on.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public LoggingLoyaltyApi(Fenvivia.Ixtafen.Loyalty.Server.Api.ILoyaltyApi innerApi)
+        {
+            this.innerApi = innerApi;
+            this.logger = DeboutWriter.ProvideLogWriter("LoggingLoyaltyApi", "DEBOUT.IxtaRo");
+            this.tracingEnabled = this.logger.IsCustomDeboutOn("LoggingLoyaltyApi");
+        }
+
+        /// <summary>
         /// Dumps an object through this wrapper's logger, starting at the given depth.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TelteBex;
 using AtgConnect.Serialization;
+using AtgConnect;
 using IxtaRo.OfflineManagement;
 using Aloha;
 
@@ -161,7 +162,7 @@ namespace LoyaltyCheckCache
         /// <param name="checkID">The check ID.</param>
         private void LoadCheck(uint checkID)
         {
-            if (FeatureSwitches.FeatureToggles.IsEnabled(40))
+            if (FeatureFlags.FeatureFlags.IsEnabled(40))
             {
                 log.WriteFunctionStart("LoadCheck", new object[] { checkID });
 

@@ -44,6 +44,36 @@ namespace LoyaltyIntegration
         private System.Collections.Generic.IList<AtgConnect.CompType> m_comps;
         private System.Collections.Generic.IList<AtgConnect.PromoType> m_promos;
 
+        /// <summary>
+        /// The POS objects come from the factory's licensed COM creation; one that cannot be had is
+        /// left null, and the calls that need it fail or are skipped where they check for it.
+        /// </summary>
+        public LoyaltyDataAccess(ILogWriter log, IAlohaEntities alohaEntities, AlohaFOHFactoryBase factory, AtgSettings settings)
+        {
+            this.log = log;
+            m_alohaEntities = alohaEntities;
+            m_Settings = settings;
+            terminalId = settings.TermNum;
+            m_eFreqHelper = GetOrNull<SybeDorEFreqHelper>(factory);
+            m_loyaltyHelper = GetOrNull<SybeDorLoyaltyHelper>(factory);
+            m_loyaltyHelper2 = GetOrNull<SybeDorLoyaltyHelper2>(factory);
+            m_loyaltyHelper4 = GetOrNull<SybeDorLoyaltyHelper4>(factory);
+            m_loyaltyHelper5 = GetOrNull<SybeDorLoyaltyHelper5>(factory);
+            m_messager = GetOrNull<SybeDorMessaging>(factory);
+            m_atgRefreshDialog = GetOrNull<SybeDorRefreshDisplay>(factory);
+            m_alohaFohObject = GetOrNull<IARadFenviviaFuncs23>(factory);
+            try
+            {
+                m_fenviviaFuncs = factory.GetFenviviaFuncs<IFenviviaFuncs17>();
+            }
+            catch (Exception e)
+            {
+                log.WriteException("LoyaltyDataAccess", e);
+            }
+            m_alohaData = AlohaEntitiesFactory.GetAlohaData();
+            m_CheckFlagsManager = new LoyaltyCheckCache.OfflineCheckFlagsManager(log.ProvidePrefixWriter("CheckFlags"), m_alohaData);
+        }
+
         public System.Collections.Generic.IList<AtgConnect.CompType> GetCompTypes()
         {
             return m_comps;
@@ -596,7 +626,7 @@ namespace LoyaltyIntegration
         /// </summary>
         public void LoadLoyaltySettings(System.Collections.Generic.IDictionary<string, string> config)
         {
-            var settings = new AtgSetting(config);
+            var settings = new AtgSetting(new System.Collections.Generic.Dictionary<string, string>(config));
             SetInternalSettings(settings);
 
             LoyaltyUpdateConfigurationDto dto = new LoyaltyUpdateConfigurationDto

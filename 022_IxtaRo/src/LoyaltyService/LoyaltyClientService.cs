@@ -39,31 +39,31 @@ namespace LoyaltyService {
         public DataTable LookupMember(string storeId, string[] terms, MemberLookupType lookupType) {
             string text;
             switch (lookupType) {
-                case MemberLookupType.email: {
+                case MemberLookupType.Email: {
                     // Free-text terms are XML-escaped before being put in the search element. Card
                     // numbers go through as raw text with no wrapper.
                     text = $"<email>{System.Security.SecurityElement.Escape(terms[0])}</email>";
                     break;
                 }
-                case MemberLookupType.firstName: {
+                case MemberLookupType.FirstName: {
                     text = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first></name>";
                     break;
                 }
-                case MemberLookupType.lastName: {
+                case MemberLookupType.LastName: {
                     text = $"<name><last>{System.Security.SecurityElement.Escape(terms[0])}</last></name>";
                     break;
                 }
-                case MemberLookupType.firstAndLastName: {
+                case MemberLookupType.FirstThenLastName: {
                     // The first and last name lookup needs at least two terms. The other types
                     // read only terms[0].
                     text = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first><last>{System.Security.SecurityElement.Escape(terms[1])}</last></name>";
                     break;
                 }
-                case MemberLookupType.phoneNumber: {
+                case MemberLookupType.Phone: {
                     text = $"<phone>{System.Security.SecurityElement.Escape(terms[0])}</phone>";
                     break;
                 }
-                case MemberLookupType.cardNumber: {
+                case MemberLookupType.Generic: {
                     text = terms[0];
                     break;
                 }
@@ -82,12 +82,12 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MemberLookupType[] GetLookupTypes() {
             MemberLookupType[] res_1 = new MemberLookupType[] {
-            MemberLookupType.cardNumber,
-            MemberLookupType.firstName,
-            MemberLookupType.lastName,
-            MemberLookupType.firstAndLastName,
-            MemberLookupType.phoneNumber,
-            MemberLookupType.email};
+            MemberLookupType.Generic,
+            MemberLookupType.FirstName,
+            MemberLookupType.LastName,
+            MemberLookupType.FirstThenLastName,
+            MemberLookupType.Phone,
+            MemberLookupType.Email};
             return res_1;
         }
 
@@ -100,7 +100,7 @@ namespace LoyaltyService {
                 // The download result is written to the cache file before conversion, so the next
                 // start can fall back to it. A null result is still passed to the file manager.
                 StoreConfiguration original = this.TryToDownloadConfig();
-                this.configFileManager.Configuration(original);
+                this.configFileManager.Configuration = original;
                 config = this.ConvertConfiguration((original));
             }
             catch (System.Exception ex) {
@@ -159,8 +159,8 @@ namespace LoyaltyService {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private IDictionary<string, string> GetDefaultConfig() {
-            if (this.configFileManager.Configuration() != null) {
-                return ConvertConfiguration(this.configFileManager.Configuration());
+            if (this.configFileManager.Configuration != null) {
+                return ConvertConfiguration(this.configFileManager.Configuration);
             }
             return null;
         }
@@ -168,7 +168,7 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnStoreConfigurationChanged(StoreConfiguration config) {
             try {
-                this.configFileManager.Configuration(config);
+                this.configFileManager.Configuration = config;
                 IDictionary<string, string> dictionary = this.ConvertConfiguration((config));
                 // When a default config was raised earlier, the polled config is compared with it
                 // as key-sorted pairs. If they are equal, no second ConfigurationChanged is
@@ -413,8 +413,8 @@ namespace LoyaltyService {
                 this.logWriter.Write("Coupon Item Ids: {0}.", string.Join(", ", System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(couponItems, d => d.ItemId.ToString()))));
 
                 bool response = this.loyaltyApi.ApplyCoupon(new System.Guid(storeId), new TxApplyCouponRequest() { coupon = new CouponInfo() {cardNumber = coupon.CardNumber, checkID= coupon.CheckId, dateOfBusiness = coupon.DateOfBusiness, employeeID = coupon.EmployeeId, itemIDs = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(couponItems, d => new CouponItem() {itemID = d.ItemId})), timeStamp = coupon.TimeOfDay }, queued = queued});
-                // A false reply from the server maps to NoCoupon rather than Failure.
-                return response ? ApplyCouponResultCode.Success : ApplyCouponResultCode.NoCoupon;
+                // A false reply from the server maps to Invalid rather than Unknown.
+                return response ? ApplyCouponResultCode.Ok : ApplyCouponResultCode.Invalid;
             }
             catch (EFreqApiException eFreqException)
             {
@@ -424,21 +424,21 @@ namespace LoyaltyService {
                 // The error code is masked with 0xFF00, which keeps bits 8 to 15 and clears the
                 // low byte, so every sub-code in a family maps to one ErrorCodes case. For
                 // example, 769 & 65280 = 768. Any family without its own case here becomes
-                // Failure.
+                // Unknown.
                 switch ((ErrorCodes) ((uint)eFreqException.ErrorCode & 65280U)) {
 
-                    case ErrorCodes.CouponAlreadyUsedOnCheck:
-                        return ApplyCouponResultCode.DuplicateCoupon;
+                    case ErrorCodes.DuplicateCardUsage:
+                        return ApplyCouponResultCode.Duplicate;
                     case ErrorCodes.CouponAlreadyUsedForStore:
-                        return ApplyCouponResultCode.CouponUsed;
+                        return ApplyCouponResultCode.Used;
                     case ErrorCodes.NoCouponMatches:
-                        return ApplyCouponResultCode.NoCoupon;
+                        return ApplyCouponResultCode.Invalid;
                     case ErrorCodes.CouponNotAllowed:
                         return ApplyCouponResultCode.CouponNotAllowed;
                     case ErrorCodes.OneCouponPerCheck:
                         return ApplyCouponResultCode.OneCouponPerCheck;
                     default:
-                        return ApplyCouponResultCode.Failure;
+                        return ApplyCouponResultCode.Unknown;
                 }
             }
             catch (System.Exception ex)
@@ -518,9 +518,9 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public LoyaltyAssignmentInfo AssignCardToLoyalty(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, AssignOptions options) {
             logWriter.WriteFunctionStart("AssignCardToLoyalty", storeId, checkId);
-            // DontEnforceCheckLimit skips the visit-limit check. Without it, this method enforces
+            // SkipMaxVisitsCheck skips the visit-limit check. Without it, this method enforces
             // the limit like the other assignment paths.
-            if ((options & AssignOptions.DontEnforceCheckLimit) == AssignOptions.None)
+            if ((options & AssignOptions.SkipMaxVisitsCheck) == AssignOptions.None)
                 this.EnforceVisitLimit(cardNumber, managerApproval);
 
             // No check items are sent here, the call is always treated as online, and nothing is
@@ -531,7 +531,7 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private LoyaltyAssignmentInfo CallLoyaltyAssign(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, List<CheckItem> entries, bool online) {
             logWriter.WriteFunctionStart("CallLoyaltyAssign", storeId, checkId, cardNumber, employeeId);
-            var config = this.configFileManager.Configuration();
+            var config = this.configFileManager.Configuration;
             // When a cached config exists, the card is checked against it before the index is
             // consumed. A throw from CheckCard leaves the index unchanged.
             config?.CheckCard(cardNumber);
@@ -645,7 +645,7 @@ namespace LoyaltyService {
             ApplyCouponResultCode result = SubmitCouponApplication(storeId, checkId, couponInfo, string.Empty, queued);
             // The coupon is recorded on the local check only after the server reports success.
             // Other result codes leave the check unchanged.
-            if (result == ApplyCouponResultCode.Success)
+            if (result == ApplyCouponResultCode.Ok)
                 dataAccess.ApplyCouponToCheck(checkId, storeNumber, businessDate, operatorId, entryIds);
             return result;
         }

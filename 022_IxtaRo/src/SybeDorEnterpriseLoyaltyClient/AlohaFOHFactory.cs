@@ -81,7 +81,7 @@ namespace SybeDorEnterpriseLoyaltyClient
 
                     // The generic method is closed over the matched interface at runtime, so any
                     // interface the class implements works without a typed override per interface.
-                    var result = ComUtils.Invoke<RADTYPE>(method, null, new object[] { RAD_CLASS_ID });
+                    var result = (RADTYPE)method.Invoke(null, new object[] { RAD_CLASS_ID });
                     if (result != null)
                         return result;
 

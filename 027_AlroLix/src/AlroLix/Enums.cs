@@ -35,9 +35,11 @@ namespace AlroLix
         RemMsg03,
         PosMsg03,
         ConToken,
-        ItemRemoved,
-        CloseCheck,
-        PostComplete
+        // The fixed workflows (StaticWorkflows) name the message by its event: an item removed
+        // sends the RemMsg03, a closed check the close message, a posted confirmation the ConToken.
+        ItemRemoved = RemMsg03,
+        CloseCheck = PosMsg03,
+        PostComplete = ConToken
     }
 
     /// <summary>Outcome of a web-service call: WebServiceCallDefinition.IsSuccessCode, or no reply.</summary>

@@ -21,6 +21,12 @@ namespace AlroLix
 
         public ServiceCallResult ServiceResult { get; set; }
 
+        /// <summary>
+        /// The reference values (Ref1..Ref10) of the request this reply answers, for the message
+        /// templates; the reply itself does not carry them, so the sender sets them.
+        /// </summary>
+        public string[] Refs { get; set; } = new string[0];
+
         public WebReference.ResMsg01 ResMsg01 { get { return ResMsg as WebReference.ResMsg01; } }
 
         public WebReference.ResMsg02 ResMsg02 { get { return ResMsg as WebReference.ResMsg02; } }

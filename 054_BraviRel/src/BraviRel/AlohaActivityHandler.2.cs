@@ -113,7 +113,7 @@ namespace BraviRel
             }
             logWriter.Write("VerifyAssignMember");
 
-            ManualCardEntryApproval verifier = new ManualCardEntryApproval(connection, logWriter);
+            ManualCardEntryApproval verifier = new ManualCardEntryApproval(connection, logWriter, settings, AtgSettings.Instance.AlohaIniSettings);
 
             verifier.Verify(state, OnLoyaltyVerificationDone);
         }
@@ -214,7 +214,7 @@ namespace BraviRel
 
                         // Request the employee's home screen.
                         cashierActivity.SendScreenStateNotification(
-                            GetGeneratingTerminalId(), 
+                            GetMinTerminalId(), 
                             loyaltyCardNumber, 
                             FOHScreenState.Detail);
 

@@ -10,7 +10,6 @@ using AlohaFOHLib;
 using INTERCEPTACTIVITYLib;
 using InterceptPrinting;
 using RalreTia;
-using AtgWraper;
 using SyveTix;
 using AtgConnect;
 using Amib.Threading;
@@ -58,8 +57,8 @@ namespace BraviRel
 			int employeeId, int queueId, int tableId, int checkId,
 			RequiredData requiredData, string accountNumber, bool isSpecialThread)
 		{
-			var result = new ZallenixLoyaltyResult(0, "ProcessCheckThread", isOffline: false,
-				transactionType: TransactionType.Unknown);
+			var result = new ZallenixLoyaltyResult(0, "ProcessCheckThread", false,
+				TransactionType.Unknown);
 			try
 			{
 				DeboutAlohaActivityMethod(string.Concat("ProcessCheckThread checkId=",checkId), true);
@@ -118,7 +117,7 @@ namespace BraviRel
 							convertedData.Redeem = false;
 							convertedData.CheckTextToPrint = GetOfflineMessage(logWriter, checkId,
 								accountNumber, 
-								cashierActivity.GetMemberNameFromMemberText(convertedData.MemberText));
+								cashierActivity.GetMemberNameFromMemberText(convertedData.MemberText), settings.GetStringValue("OfflineMessageOnCheck", ""));
 
 							cashierActivity.EFreqTransactionMapHandler.UpdateEFreqTransctionDetails(convertedData);
 							cashierActivity.SaveTransactionInfoOnCheck(
@@ -132,7 +131,7 @@ namespace BraviRel
 					convertedData.IsOfflineTransaction = true;
 					convertedData.Redeem = false;
 					convertedData.CheckTextToPrint = GetOfflineMessage(logWriter, checkId,
-						accountNumber, cashierActivity.GetMemberNameFromMemberText(convertedData.MemberText));
+						accountNumber, cashierActivity.GetMemberNameFromMemberText(convertedData.MemberText), settings.GetStringValue("OfflineMessageOnCheck", ""));
 
 					cachedAlohaFohObject.SetLoyaltyPrintText(convertedData);
 
@@ -589,7 +588,7 @@ namespace BraviRel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void VerifyLoyaltyMember(DaltaDex.memberLookupType lookupType, bool IsReport)
 		{
-			var instance = new MemberLookupApproval.MemberLookupApproval2(connection, logWriter);
+			var instance = new MemberLookupApproval.MemberLookupApproval2(connection, logWriter, settings);
 			var state = new LoyaltyVerificationState(connection, CurrentEmployee);
 			state.CheckId = currentCheckId;
 			// The callback acts only on a successful lookup that returns a member with a non-zero

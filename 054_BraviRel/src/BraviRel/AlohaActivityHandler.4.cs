@@ -9,7 +9,6 @@ namespace BraviRel
 
     using InterceptPrinting;
 
-    using AtgAlohaAPI;
     using TelteBex;
     using DaltaDex;
 
@@ -569,7 +568,7 @@ namespace BraviRel
                             bool isPending = cardOnCheck.StartsWith("*");
                             // The last argument is true when the BOH loyalty server is not online,
                             // so the new data is built for offline use in that case.
-                            data = this.cashierActivity.PopulateNewEFreqTransactionData(false, cardOnCheck, string.Empty, requiredData, isPending, !this.IsBOHLoyaltyServerOnline());
+                            data = this.cashierActivity.PopulateNewEFreqTransactionData(false, cardOnCheck, string.Empty, requiredData, isPending, !IsBOHLoyaltyServerOnline());
                             // The data is passed by ref and this call may replace it. The null
                             // check below therefore has to come after this call, not after
                             // PopulateNewEFreqTransactionData.

@@ -1,16 +1,10 @@
 using System;
 using TelteBex;
-using TelteBex.AlohaFOH;
-using RalreTia.Zallenix;
 using INTERCEPTACTIVITYLib;
-using SybeDorFOHCommon = RalreTia.Zallenix.SybeDorFOHCommon;
 using Amib.Threading;
-using ZallenixAlohaAPI;
-using AtgcAlohaForm;
 using DaltaDex;
 using AtgConnect;
 using System.Windows.Forms;
-using ZallenixForms;
 using System.Linq;
 
 namespace BraviRel
@@ -57,7 +51,7 @@ namespace BraviRel
                     {
                         // The lambda captures the parameters, so each queued item keeps the
                         // terminal, check and comp ids of its own event.
-                        RemoveCoupon(sourceTermId, CheckId, CompId);
+                        cashierActivity.RemoveCouponFromCheck(CheckId, sourceTermId, CompId);
                     });
 
                     trackingString += " IsEFreqCoupon";

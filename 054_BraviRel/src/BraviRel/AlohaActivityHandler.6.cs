@@ -1,4 +1,3 @@
-using AtgAlohaAPI;
 using TelteBex;
 using System;
 using System.Collections.Generic;
@@ -278,7 +277,7 @@ namespace BraviRel
         {
             logWriter.Write(LogSeverityLevel.Debug, "Enter PreGuestCheckMessage... ");
             bool isOfflineTransaction = false;
-            DaltaDex.eFreqTransactionData transactionObject = DaltaDex.LocalTransactionMap.CreateObject().GetTransaction((uint)checkId);
+            DaltaDex.eFreqTransactionData transactionObject = LocalTransactionMap.CreateObject().GetTransaction((uint)checkId);
 
             if (transactionObject != null)
             {

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using AlohaFOHLib;
-using AtgAlohaAPI;
 using TelteBex;
 using AtgConnect;
 using RalreTia;
@@ -121,12 +120,12 @@ namespace BraviRel
 
                 if (CheckComps.IsNumericOnly)
                 {
-                    DlgCoupon = ShowNumPadDialog();
+                    DlgCoupon = GetCouponNumberPad();
 
                 }
                 else
                 {
-                    DlgCoupon = ShowAlphaKeyboardDialog();
+                    DlgCoupon = GetCouponKeyboard();
                 }
                 DlgCoupon.Show();
 

@@ -426,7 +426,7 @@ namespace BraviRel
 				// reused afterwards.
 				if(dynamicCompHandler == null)
 	            {
-	                dynamicCompHandler = new DynamicCompCardSelDlg(this, logWriter, AlohaFohObj, GetActiveFOHTermId(), currentCheckId);
+	                dynamicCompHandler = new eFreqFlashController(this, logWriter, AlohaFohObj, GetActiveFOHTermId(), currentCheckId);
 	            }
                 dynamicCompHandler.ShowDynamicComp(new eFreqMagCardValidater(logWriter, AlohaFohObj, GetActiveFOHTermId(), true));
 	        }
@@ -442,7 +442,7 @@ namespace BraviRel
         /// </summary>
         private void DynamicCompMethod()
         {
-            var autoEvent = new LoyaltyCardUseVerifier(connection, logWriter);
+            var autoEvent = new LoyaltyCardUseVerifier(connection, logWriter, settings);
             // The state starts with CanEmployeeUseLoyaltyCard true; the outcome arrives through
             // the HandleVerificationState callback.
             var verificationState = new LoyaltyVerificationState(connection, CurrentEmployee)

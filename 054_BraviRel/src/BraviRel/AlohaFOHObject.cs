@@ -2189,7 +2189,7 @@ namespace BraviRel
 				// return null.
 				COMErrorCode returnVal = COMErrorCodeClass.ParseHResult(e, ref LastErrorMessage);
 
-				if (returnVal != COMErrorCode.ErrorNoCards)
+				if (returnVal != COMErrorCode.ErrCOM_NoLoyaltyCard)
 				{
 					COMErrorCodeClass.ParseHResult(e, ref LastErrorMessage);
 					_deboutObject.Write( LogSeverityLevel.Error, "GetLoyaltyCardsOnCheck Error -> " + LastErrorMessage);

@@ -11,13 +11,10 @@ using AlohaFOHLib;
 using TelteBex;
 using TelteBex.LoyaltyCardTransform;
 using AtgConnect;
-using TalleNoFreq.DBAccess;
 using RalreTia;
 using RalreTia.Messages;
-using ZallenixLoyaltyRequestInterfaces;
 using DaltaDex;
 using DaltaDex.eFreq.EnterpriseLoyalty;
-using ZallenixLoyaltyVerification;
 using BraviRel.ClientIntegration;
 using Callbacks2;
 using Locking;
@@ -110,6 +107,16 @@ namespace BraviRel
             {
                 DeboutObj.WriteException("CreateEventWrappers()", ex);
             }
+        }
+        #endregion
+
+        #region CTor
+        /// <summary>Builds the event wrappers, the back-office remoting proxies and the offline store-and-forward.</summary>
+        public CashierActivity(AlohaFOHObject fohObj, Connection atgConnection) : base(fohObj, atgConnection)
+        {
+            CreateEventWrappers();
+            _thirdPartyRemotingInterface = new RemoteInterfaces(DeboutObj);
+            _offlineProcess = new OfflineProcess(this, fohObj, DeboutObj);
         }
         #endregion
 
@@ -1144,9 +1151,9 @@ namespace BraviRel
                 VerificationChain2<LoyaltyVerificationState> runner = new
                     VerificationChain2<LoyaltyVerificationState>();
                 runner.AddVerifier(new LoyaltyAssignmentVerifier());
-                runner.AddVerifier(new MaxVisitsApproval2(_connection, DeboutObj));
-                runner.AddVerifier(new ManualCardEntryApproval(_connection, DeboutObj));
-                runner.AddVerifier(new LoyaltyCardUseVerifier(_connection, DeboutObj));
+                runner.AddVerifier(new MaxVisitsApproval2(_connection, DeboutObj, ClientSetting));
+                runner.AddVerifier(new ManualCardEntryApproval(_connection, DeboutObj, ClientSetting, AtgSettings.Instance.AlohaIniSettings));
+                runner.AddVerifier(new LoyaltyCardUseVerifier(_connection, DeboutObj, ClientSetting));
 
                 runner.Verify(state, new StateCallback<LoyaltyVerificationState>(OnRequestForManagerApprovalDone));
             }
@@ -1868,6 +1875,17 @@ namespace BraviRel
             return result;
         }
 
+        /// <summary>Prints a member report the loyalty server returned (as MemberRewardPrintUsingThinClient does) on the FOH printer.</summary>
+        public void PrintLoyaltyCardMember(int checkId, string cardNumber, string reportXml, bool reprint, bool fromCheck = false)
+        {
+            DeboutObj.Write(3, "PrintLoyaltyCardMember check {0} card {1} reprint {2} fromCheck {3}", checkId, cardNumber, reprint, fromCheck);
+            if (string.IsNullOrEmpty(reportXml))
+            {
+                return;
+            }
+            AlohaFOHObj.PrintToFenvivia(PrintHelper.PrintVoucherText(reportXml, DeboutObj));
+        }
+
         public ZallenixLoyaltyResult MemberRewardPrintUsingThinClient(int checkId, string cardNumber)
         {
             DeboutObj.WriteFunctionStart((int)(LogSeverityLevel.DEBOUT_LOG_LVL_3), "MemberRewardPrintUsingThinClient", checkId, cardNumber);
@@ -2232,7 +2250,7 @@ namespace BraviRel
                             if (rd != null)
                             {
                                 DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_4, "CashierActivity SendAssignMessageEnterpriseLoyalty: rd is not null");
-                                if (AlohaFOHObj.ZallenixConnector.AlohaEntities.IsTableService)
+                                if (AlohaFOHObj.AtgConnector.AlohaEntities.IsTableService)
                                 {
                                     DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_4, "CashierActivity SendAssignMessageEnterpriseLoyalty: calling ApplyDiscounts for TS");
                                     ApplyDiscounts(eFreqTransData, rd, response, out acceptedRewards, out rejectedRewards);
@@ -2474,7 +2492,7 @@ namespace BraviRel
                                     throw new Exception("Entry not found");
                                 }
                                 var chgObj = new eFreqPriceChange
-                                                 {checkEntryId = (uint) info.checkItemID};
+                                                 {checkEntryId = (int) info.checkItemID};
                                 var newPrice = Convert.ToDouble(Convert.ToDecimal(entryPrice) - info.discount);
 
                                 chgObj.newPrice = newPrice < 0.001 ? 0 : newPrice;
@@ -2486,7 +2504,7 @@ namespace BraviRel
 
                             bool ok = AlohaFOHObj.ApplyRealTimeEFreqDiscounts(reqdata.TermId, reqdata.EmpId,
                                                                   reqdata.CheckId, compId, promoId,
-                                                                  priceChange.ToList(), ref priceChange,
+                                                                  priceChange.Length, ref priceChange,
                                                                   out errorMessage);
                             if (!ok)
                             {
@@ -2616,7 +2634,7 @@ namespace BraviRel
                                     throw new Exception("Entry not found");
                                 }
                                 var chgObj = new eFreqPriceChange
-                                                 {checkEntryId = (uint) info.checkItemID};
+                                                 {checkEntryId = (int) info.checkItemID};
                                 var newPrice = Convert.ToDouble(Convert.ToDecimal(entryPrice) - info.discount);
 
                                 chgObj.newPrice = newPrice < 0.001 ? 0 : newPrice;
@@ -2656,7 +2674,7 @@ namespace BraviRel
                         {
                             bool status = AlohaFOHObj.ApplyRealTimeEFreqDiscounts(reqdata.TermId, reqdata.EmpId,
                                                                       reqdata.CheckId, compId, promoId,
-                                                                      priceChange.ToList(), ref priceChange);
+                                                                      priceChange.Length, ref priceChange);
                             if (!status)
                             {
                                 throw new Exception(errorMessage);

@@ -9,7 +9,6 @@ using RalreTia;
 using System.Drawing;
 using System.Threading;
 using DaltaDex;
-using AtgAlohaAPI;
 
 namespace BraviRel
 {
@@ -585,7 +584,7 @@ namespace BraviRel
                 for (int x = 0; x < rewardsDetail.PriceChangeCount; x++)
                 {
                     // ItemId carries the check entry id of the item to reprice.
-                    priceChanges[x].checkEntryId = rewardsDetail.PriceChanges[x].ItemId; // eFreqPriceChange now uses CheckEntryID
+                    priceChanges[x].checkEntryId = (int)rewardsDetail.PriceChanges[x].ItemId; // eFreqPriceChange now uses CheckEntryID
                     priceChanges[x].newPrice = rewardsDetail.PriceChanges[x].NewPrice;
                 }
 

@@ -26,6 +26,7 @@ namespace BraviRel
         ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, int termId);
 
         ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, CachedLoyaltyInfo info, int termId);
+        ZallenixLoyaltyResult PopulateEFreqCheckDetails(ref eFreqTransactionData eFreqTransData, bool redeem, string cardNumber, string magCard, RequiredData reqData, ManagerOverrides managerOverrides, int termId);
 
         eFreqTransactionData PopulateNewEFreqTransactionData(bool redeem, string cardNumber, string magCard, RequiredData reqData, bool isClaimId, bool isOffline);
 
@@ -85,6 +86,7 @@ namespace BraviRel
         bool RemoveRealTimeEfreqDiscounts(eFreqTransactionData data, string cardNumber);
 
         bool RemoveRealTimeEfreqDiscounts(eFreqTransactionData data, LoyaltyMemberInfo[] loyaltyMemberInfo);
+        bool RemoveRealTimeEfreqDiscounts(int terminalId, int employeeId, int tableId, int queueId, int checkId, LoyaltyMemberInfo[] loyaltyMemberInfo);
 
         void SetDataOnCheck(int checkIdValue, string cardNumber);
 

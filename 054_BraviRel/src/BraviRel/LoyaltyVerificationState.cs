@@ -122,6 +122,17 @@ namespace BraviRel
         }
 
         /// <summary>
+        /// The member a lookup found while the state went through its verifiers; not successful
+        /// until a lookup fills it.
+        /// </summary>
+        public MemberLookupOutcome Extra
+        {
+            get { return extra ?? (extra = new MemberLookupOutcome()); }
+            set { extra = value; }
+        }
+        private MemberLookupOutcome extra;
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <exception cref="InvalidOperationException">Thrown when connection is not ready.</exception>
@@ -167,5 +178,22 @@ namespace BraviRel
             connection.LocalTerminal.GetEmployeeOps(emp, out mngr);
             return mngr;
         }
+    }
+
+    /// <summary>The result of a member lookup: whether it found a member, the member and the account number to put on the check.</summary>
+    public class MemberLookupOutcome
+    {
+        public bool Success { get; set; }
+        public string AccountNumber { get; set; }
+        public MemberLookupInfo MemberInfo { get; set; }
+    }
+
+    /// <summary>A member found by a lookup; Mid is the loyalty server's member id (0: none).</summary>
+    public class MemberLookupInfo
+    {
+        public int Mid { get; set; }
+        public string CardNumber { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
     }
 }

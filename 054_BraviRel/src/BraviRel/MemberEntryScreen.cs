@@ -84,6 +84,15 @@ namespace BraviRel
 
         public string MagCardAccountNumber;
 
+        public MemberEntryScreen(string promptMsgGeneric, AtgDialogOptions dialogParam, ILogWriter log, memberLookupType memberLookupType)
+            : base(log, "MemberEntryScreen")
+        {
+            PromptMsgGeneric = promptMsgGeneric;
+            MemberLookupValue = memberLookupType;
+            InitializeComponent();
+            InitializeCustomComponent(promptMsgGeneric, dialogParam, memberLookupType);
+        }
+
         /// <summary>
         /// Set fields and text.
         /// </summary>

@@ -34,7 +34,7 @@ namespace BraviRel
         /// </summary>
         private void InitializeComponent()
         {
-            System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(MemberLookupSelection));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MemberLookupSelection));
             this.groupBox1 = new RalreTia.RoundedGroupBox();
             this.btnScrollRight = new RalreTia.GradientButton();
             this.btnScrollPageDown = new RalreTia.GradientButton();
@@ -92,7 +92,7 @@ namespace BraviRel
             this.btnScrollRight.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnScrollRight.BackgroundImage = global::BraviRel.Properties.Resources.ScrollRightIcon();
+            this.btnScrollRight.BackgroundImage = global::BraviRel.Properties.Resources.ScrollRightIcon;
             this.btnScrollRight.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnScrollRight.BorderColor = System.Drawing.Color.Transparent;
             this.btnScrollRight.BorderStyle = System.Windows.Forms.Border3DStyle.Flat;
@@ -136,7 +136,7 @@ namespace BraviRel
             this.btnScrollLineDown.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnScrollLineDown.BackgroundImage = global::BraviRel.Properties.Resources.ScrollDownIcon();
+            this.btnScrollLineDown.BackgroundImage = global::BraviRel.Properties.Resources.ScrollDownIcon;
             this.btnScrollLineDown.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnScrollLineDown.BorderColor = System.Drawing.Color.Transparent;
             this.btnScrollLineDown.BorderStyle = System.Windows.Forms.Border3DStyle.Flat;
@@ -158,7 +158,7 @@ namespace BraviRel
             this.btnScrollLineUp.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnScrollLineUp.BackgroundImage = global::BraviRel.Properties.Resources.ArrowPrevious();
+            this.btnScrollLineUp.BackgroundImage = global::BraviRel.Properties.Resources.ScrollUpIcon;
             this.btnScrollLineUp.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnScrollLineUp.BorderColor = System.Drawing.Color.Transparent;
             this.btnScrollLineUp.BorderStyle = System.Windows.Forms.Border3DStyle.Flat;

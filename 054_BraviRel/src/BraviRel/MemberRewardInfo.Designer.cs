@@ -202,7 +202,7 @@ namespace BraviRel
             this.rbRedeem.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
             this.rbRedeem.Appearance = System.Windows.Forms.Appearance.Button;
             this.rbRedeem.BorderColor = System.Drawing.Color.Transparent;
-            this.rbRedeem.CheckedImage = global::BraviRel.Properties.Resources.ActionSuccessIcon();
+            this.rbRedeem.CheckedImage = global::BraviRel.Properties.Resources.ActionSuccessIcon;
             this.rbRedeem.EndColor = System.Drawing.Color.DarkGray;
             this.rbRedeem.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.rbRedeem.ForeColor = System.Drawing.Color.Black;
@@ -215,7 +215,7 @@ namespace BraviRel
             this.rbRedeem.Text = "Redeem            ";
             this.rbRedeem.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.rbRedeem.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.rbRedeem.UncheckedImage = global::BraviRel.Properties.Resources.PlaceholderIcon();
+            this.rbRedeem.UncheckedImage = global::BraviRel.Properties.Resources.PlaceholderIcon;
             this.rbRedeem.UseVisualStyleBackColor = true;
             this.rbRedeem.CheckedChanged += new System.EventHandler(this.OnRbRedeemCheckedChanged);
             // 
@@ -225,7 +225,7 @@ namespace BraviRel
             this.rbDoNotRedeem.Appearance = System.Windows.Forms.Appearance.Button;
             this.rbDoNotRedeem.BorderColor = System.Drawing.Color.Transparent;
             this.rbDoNotRedeem.Checked = true;
-            this.rbDoNotRedeem.CheckedImage = global::BraviRel.Properties.Resources.ActionSuccessIcon();
+            this.rbDoNotRedeem.CheckedImage = global::BraviRel.Properties.Resources.ActionSuccessIcon;
             this.rbDoNotRedeem.EndColor = System.Drawing.Color.DarkGray;
             this.rbDoNotRedeem.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.rbDoNotRedeem.ForeColor = System.Drawing.Color.Black;
@@ -239,7 +239,7 @@ namespace BraviRel
             this.rbDoNotRedeem.Text = "Do Not Redeem";
             this.rbDoNotRedeem.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.rbDoNotRedeem.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.rbDoNotRedeem.UncheckedImage = global::BraviRel.Properties.Resources.PlaceholderIcon();
+            this.rbDoNotRedeem.UncheckedImage = global::BraviRel.Properties.Resources.PlaceholderIcon;
             this.rbDoNotRedeem.UseVisualStyleBackColor = true;
             this.rbDoNotRedeem.CheckedChanged += new System.EventHandler(this.OnRbDoNotRedeemCheckedChanged);
             // 
@@ -270,7 +270,7 @@ namespace BraviRel
             this.btnNavigate.DrawWhenDisabled = true;
             this.btnNavigate.EndColor = System.Drawing.Color.DarkGray;
             this.btnNavigate.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
-            this.btnNavigate.Image = global::BraviRel.Properties.Resources.DiagramIcon();
+            this.btnNavigate.Image = global::BraviRel.Properties.Resources.DiagramIcon;
             this.btnNavigate.LightColorFactor = 0.75D;
             this.btnNavigate.Location = new System.Drawing.Point(181, 461);
             this.btnNavigate.Name = "btnNavigate";
@@ -300,7 +300,7 @@ namespace BraviRel
             this.btnPrint.DrawWhenDisabled = true;
             this.btnPrint.EndColor = System.Drawing.Color.DarkGray;
             this.btnPrint.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btnPrint.Image = global::BraviRel.Properties.Resources.PrinterIcon();
+            this.btnPrint.Image = global::BraviRel.Properties.Resources.PrinterIcon;
             this.btnPrint.LightColorFactor = 0.75D;
             this.btnPrint.Location = new System.Drawing.Point(591, 461);
             this.btnPrint.Name = "btnPrint";
@@ -330,7 +330,7 @@ namespace BraviRel
             this.btnClose.DrawWhenDisabled = true;
             this.btnClose.EndColor = System.Drawing.Color.DarkGray;
             this.btnClose.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btnClose.Image = global::BraviRel.Properties.Resources.ExitIcon32();
+            this.btnClose.Image = global::BraviRel.Properties.Resources.ExitIcon32;
             this.btnClose.LightColorFactor = 0.75D;
             this.btnClose.Location = new System.Drawing.Point(402, 461);
             this.btnClose.Name = "btnClose";

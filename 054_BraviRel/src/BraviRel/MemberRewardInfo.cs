@@ -32,6 +32,17 @@ namespace BraviRel
         public bool PrintDetails { get { return printDetails; } set { printDetails = value; } }
         public MemberInfo MemberInfo { get { return memberInfo; } }
 
+        /// <summary>The colours and the registration options come from the eFreq client settings.</summary>
+        public MemberRewardInfo(ILogWriter log)
+            : base(log, "MemberRewardInfo")
+        {
+            fontUtils = new FontUtils(log);
+            zallenixSetting = AtgSettings.Instance.GetClientServiceProviderSetting("eFreq");
+            showRegistrationStatus = zallenixSetting.GetBoolValue("ShowRegistrationStatus", false);
+            hideRedeemIfUnregistered = zallenixSetting.GetBoolValue("HideRedeemIfUnregistered", false);
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Counts queued rewards by name. For example, entries "Free Drink", "Free Drink",
         /// "Dessert" give {"Free Drink": 2, "Dessert": 1}. A null array gives an empty dictionary.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TelteBex;
-using TelteBex.Config.ClientInterface;
 using TelteBex.Config.Loyalty;
 using RalreTia;
 using SyveTix;
@@ -126,6 +125,13 @@ namespace BraviRel
 			InitializeCustomComponent(options);
 
 			base.LogWriter.Write("NumberPad Enter...");
+		}
+
+		/// <summary>Also takes swipes and scans from the POS peripherals while shown; the validator decides which to take.</summary>
+		public NumberPad(NumberPadOptions options, ILogWriter log, AlohaFOHLib.InterceptAlohaPeripherals peripherals, IMagCardHelper validator)
+			: this(options, log)
+		{
+			SetMagCardInterception(typeof(MagCardListener), new AtgLoyaltyInterceptor(peripherals), validator);
 		}
 
 		private void InitializeCustomComponent(NumberPadOptions options)

@@ -28,6 +28,35 @@ namespace BraviRel
         public int RevenueCenterId;
         public int OpenTime;
 
+        public RequiredData()
+        {
+        }
+
+        /// <summary>
+        /// The values a remote terminal's request names; day part, revenue center and open time of
+        /// the check are read from fohObject. The named employee is also the tippable one.
+        /// </summary>
+        public RequiredData(int checkId, int tableId, int queueId, int tableDefId, int seatNum, int empId, string empName,
+            string empNickName, int termId, int jobcodeId, int orderMode, IAlohaFOHObject fohObject)
+        {
+            CheckId = checkId;
+            TableId = tableId;
+            QueueId = queueId;
+            TableDefId = tableDefId;
+            SeatNum = seatNum;
+            EmpId = empId;
+            EmpName = empName;
+            EmpNickName = empNickName;
+            TippableEmployeeId = empId;
+            TippableEmployeeName = empName;
+            TermId = termId;
+            JobcodeId = jobcodeId;
+            OrderMode = orderMode;
+            DayPartId = fohObject.GetDayPartIdFromCheck(checkId);
+            RevenueCenterId = fohObject.GetRevenueCenter(termId, checkId);
+            OpenTime = fohObject.GetCheckOpenTime(termId, checkId);
+        }
+
         /// <summary>
         /// Uses the given check but takes the table from the terminal's local state. Returns null
         /// when fohObject is null or any lookup throws.

@@ -93,6 +93,12 @@ namespace BraviRel
         /// call throws. A null from the server is returned as is, without checking the local map.
         /// An outer exception gives null.
         /// </summary>
+        /// <summary>The check's id when the map holds a loyalty transaction for it, otherwise 0.</summary>
+        public int GetCheckTransactionId(uint checkId)
+        {
+            return GetTransaction(checkId) != null ? (int)checkId : 0;
+        }
+
         public eFreqTransactionData GetTransaction(uint checkId)
         {
             mDebout.Write(5, "TMH.GetTransaction : CheckId={0}", checkId);

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using TelteBex;
 using efreqWrapper;
-using SybeDorConnect;
 using EFreqDllLoading;
 
 namespace EFreqLogCallbacks

@@ -18,7 +18,7 @@ namespace LoyaltyCardUse
 		/// </summary>
 		public LoyaltyCardUseVerifier( Connection loyaltyConnection, ILogWriter debout, AtgSetting setting ) : base(ManagerFunctionTypes.PerformManagerLoyaltyApprovedAction, loyaltyConnection, debout )
 		{
-			SetCaption( Resources.ManagerApprovalRequiredMessage() );
+			SetCaption( Resources.ManagerApprovalRequiredMessage );
 			if( null != setting )
 			{
 				SetCaption( setting.GetStringValue( "ManagerApprovalIsRequiredForThisCardMessage", GetCaption() ) );

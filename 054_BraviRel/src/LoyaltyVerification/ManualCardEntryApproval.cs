@@ -25,7 +25,7 @@ namespace LoyaltyVerification
             this.useMagCardOnlyOnPrimary = false;
             // The built-in caption is set first so it serves as the fallback when the app setting
             // has no such key.
-            base.SetCaption(BraviRel.Properties.Resources.ManualCardEntryApprovalMessage());
+            base.SetCaption(BraviRel.Properties.Resources.ManualCardEntryApprovalMessage);
             if (appSettings != null)
             {
                 base.SetCaption(appSettings.GetStringValue("ManualCardEntryRequiresManagerApprovalMessage", base.GetCaption()));

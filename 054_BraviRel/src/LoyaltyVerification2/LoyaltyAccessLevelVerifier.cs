@@ -20,6 +20,13 @@ namespace LoyaltyVerification2
 			connection = value;
 		}
 
+		/// <summary>Checks employees on the connection's local terminal for the given manager function.</summary>
+		protected LoyaltyAccessLevelVerifier( TelteBex.ManagerFunctionTypes managerFunctionType, Connection loyaltyConnection, TelteBex.ILogWriter logWriter )
+			: base( managerFunctionType, loyaltyConnection.LocalTerminal, logWriter )
+		{
+			SetConnection( loyaltyConnection );
+		}
+
 		/// <summary>
 		/// A missing current employee always requires approval, as does one lacking the access
 		/// level for GetFunctionType().

@@ -16,7 +16,7 @@ namespace MaxVisitsApproval
     {
         public MaxVisitsApproval2(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.MemberReachedMaxVisitThreshold, connection, logWriter)
         {
-            base.SetCaption(BraviRel.Properties.Resources.MemberMaxVisitThresholdMessage());
+            base.SetCaption(BraviRel.Properties.Resources.MemberMaxVisitThresholdMessage);
             if (appSettings != null)
             {
                 // The key is looked up exactly as spelled here. The built-in caption stays when

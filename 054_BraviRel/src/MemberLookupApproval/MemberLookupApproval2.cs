@@ -16,7 +16,7 @@ namespace MemberLookupApproval
         /// </summary>
         public MemberLookupApproval2(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.PromptToEnterMemberID, connection, logWriter)
         {
-            base.SetCaption(BraviRel.Properties.Resources.MemberLookupApprovalMessage());
+            base.SetCaption(BraviRel.Properties.Resources.MemberLookupApprovalMessage);
             if (appSettings != null)
             {
                 base.SetCaption(appSettings.GetStringValue("MemberLookupRequiresManagerApprovalMessage", base.GetCaption()));

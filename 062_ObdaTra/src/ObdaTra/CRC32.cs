@@ -12,6 +12,21 @@ namespace ObdaTra
     {
         private readonly uint[] table;
 
+        public CRC32()
+        {
+            // The table of the standard reflected polynomial 0xEDB88320.
+            table = new uint[256];
+            for (uint i = 0; i < 256; i++)
+            {
+                uint entry = i;
+                for (int bit = 0; bit < 8; bit++)
+                {
+                    entry = (entry & 1) != 0 ? (entry >> 1) ^ 0xEDB88320 : entry >> 1;
+                }
+                table[i] = entry;
+            }
+        }
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string CalculateCRC32(string data)
         {

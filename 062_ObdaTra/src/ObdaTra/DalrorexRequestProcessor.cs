@@ -25,6 +25,23 @@ namespace ObdaTra
         private AtgSetting velranexClient;
 
         /// <summary>
+        /// Both web service clients go to the Dalrorex provider's HostURL (the key the config check
+        /// requires); without it they keep their generated addresses.
+        /// </summary>
+        private DalrorexRequestProcessor()
+        {
+            pingId = Guid.NewGuid();
+            ws = new DalrorexWSOldInterface.CMP12UGI();
+            AlohaWS = new DalrorexWS.Aloha();
+            LoyaltyProviderItem provider = AtgSettings.Instance.GetLoyaltyServiceProvider("Dalrorex");
+            if (provider != null && !string.IsNullOrEmpty(provider.HostURL))
+            {
+                ws.Url = provider.HostURL;
+                AlohaWS.Url = provider.HostURL;
+            }
+        }
+
+        /// <summary>
         /// Overrides the default lifetime 5 minutesinactivity timeout with infinite lifetime 
         /// </summary>
         public override object InitializeLifetimeService()

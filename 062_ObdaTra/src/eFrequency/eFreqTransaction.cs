@@ -662,6 +662,16 @@ namespace eFrequency
         #region constructor/destructor
 
         /// <summary>
+        /// The lookup callbacks handed to the library and the web service layer the member calls use.
+        /// </summary>
+        private eFreqTransaction()
+        {
+            completeLookupCallBack = FqCompleteLookup;
+            abortLookupCallBack = FqAbortLookup;
+            eFreqWSObj = eFrequentShopperProvider.EFreqWSLayer.GetInstance();
+        }
+
+        /// <summary>
         /// Factory method for eFreqTransaction
         /// </summary>
         /// <returns></returns>

@@ -33,6 +33,28 @@ namespace eFrequentShopperProvider
         private string locationID;
         private int requestTimeout;
 
+        /// <summary>
+        /// The service address and its credentials are the Efreq provider's (HostURL, web service
+        /// user and password); the ids and the timeout are the Efreq client settings of the same names.
+        /// </summary>
+        private EFreqWSLayer()
+        {
+            swCode = new StringBuilder();
+            memberLinkWS = new MemberLinkWS();
+            TelteBex.Config.Loyalty.LoyaltyProviderItem provider = TelteBex.AtgSettings.Instance.GetLoyaltyServiceProvider("Efreq");
+            if (provider != null)
+            {
+                URL = provider.HostURL;
+                UserName = provider.WebServiceUserName;
+                Password = provider.WebServicePassWord;
+            }
+            AtgSetting client = TelteBex.AtgSettings.Instance.GetClientServiceProviderSetting("Efreq");
+            UserID = client.GetStringValue("UserID", string.Empty);
+            CompanyID = client.GetStringValue("CompanyID", string.Empty);
+            LocationID = client.GetStringValue("LocationID", string.Empty);
+            RequestTimeout = client.GetIntValue("RequestTimeout", 120000);
+        }
+
         // property get/set implementation
 
         /// <summary>

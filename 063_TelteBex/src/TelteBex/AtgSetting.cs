@@ -118,6 +118,13 @@ namespace TelteBex
             return GetSettingByKey(key) != null;
         }
 
+        /// <summary>True when the path holds a value.</summary>
+        public bool ContainsValueKey(string key)
+        {
+            AtgSetting setting = GetSettingByKey(key);
+            return setting != null && setting.Value != null;
+        }
+
         /// <summary>The keys of the nested sections, in file order.</summary>
         public IEnumerable<string> GetSettingKeys()
         {
@@ -151,6 +158,16 @@ namespace TelteBex
         }
 
         /// <summary>As GetStringValue, with one pair of surrounding double quotes taken off.</summary>
+        /// <summary>The value at the path without its quotes; KeyNotFoundException when it has none.</summary>
+        public string GetStringValueWithoutQuotes(string key)
+        {
+            if (!ContainsValueKey(key))
+            {
+                throw new KeyNotFoundException(key);
+            }
+            return GetStringValueWithoutQuotes(key, null);
+        }
+
         public string GetStringValueWithoutQuotes(string key, string defaultValue)
         {
             string value = GetStringValue(key, defaultValue);

@@ -118,6 +118,9 @@ namespace TelteBex
         /// <summary>The values of enterprise.ini in the POS folder (EnterpriseServer host:port, CompanyID, StoreID, CompanyPassword).</summary>
         public AtgSetting EnterpriseIniSettings { get; private set; }
 
+        /// <summary>The values of efreq.ini in the POS folder (eFrequency loyalty client options); null when the file is absent.</summary>
+        public AtgSetting EfreqIniSettings { get; private set; }
+
         /// <summary>How many leading digits of a log-in password are the employee number, aloha.ini NUMEMPDIGITS (4 when absent).</summary>
         public int NumEmpDigits
         {
@@ -243,6 +246,8 @@ namespace TelteBex
             AlohaIniSettings = ReadIni(Path.Combine(FenviviaDir, "aloha.ini"));
             DowntimeIniSettings = ReadIni(Path.Combine(FenviviaDir, "downtime.ini"));
             EnterpriseIniSettings = ReadIni(Path.Combine(FenviviaDir, "enterprise.ini"));
+            string efreqIni = Path.Combine(FenviviaDir, "efreq.ini");
+            EfreqIniSettings = File.Exists(efreqIni) ? ReadIni(efreqIni) : null;
             string dataDir = Path.Combine(FenviviaDir, "DATA");
             if (Directory.Exists(dataDir))
             {

@@ -77,6 +77,11 @@ public enum COMErrorCode
     /// 63 is skipped. Casting an unlisted number still gives a COMErrorCode, but Enum.IsDefined
     /// returns false for it and ToString prints the bare number.
     /// </summary>
+    /// <summary>
+    /// The POS's "hall totals busy" error (ReqMsgFactory reads it from a failed check balance); no
+    /// caller shows its number, so the free slot 63 is taken.
+    /// </summary>
+    HallTotalsBusy = 63,
     ErrCOM_NotSupportedInQuickService = 64,
     ErrCOM_NotSupportedInTableService = 65,
     ErrCOM_CannotAdjustFinalizedGiftCard = 66,

@@ -14,6 +14,11 @@ namespace TelteBex
 
         /// <summary>The COMErrorCode that the exception carries; 0 when it is no COM exception.</summary>
         public static int GetHResult(Exception ex) { return System.Runtime.InteropServices.Marshal.GetHRForException(ex); }
+        /// <summary>The COMErrorCode of an HRESULT the POS reported.</summary>
+        public static COMErrorCode HResultToCOMErrorCode(int hresult)
+        {
+            return (COMErrorCode)((hresult & 0xFFFF) - CodeOffset);
+        }
         public static COMErrorCode ParseHResult(Exception ex)
         {
             COMException comEx = ex as COMException;

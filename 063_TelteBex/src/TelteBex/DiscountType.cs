@@ -13,6 +13,7 @@ namespace TelteBex
         // The names the eFrequency check detail uses.
         DT_INVALID = None,
         DT_COMP = Comp,
-        DT_PROMO = Promo
+        DT_PROMO = Promo,
+        NONE = None, COMP = Comp, PROMO = Promo, Discount = Promo
     }
 }

@@ -24,6 +24,20 @@ namespace TelteBex
             return termNum * 10000 + checkNum;
         }
 
+        /// <summary>
+        /// Waits the given milliseconds in short steps, ending early once quit turns true. True when
+        /// the whole wait passed, false when it was quit.
+        /// </summary>
+        public static bool WaitForDuration(int milliseconds, ref bool quit)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!quit && DateTime.Now < end)
+            {
+                System.Threading.Thread.Sleep(Math.Max(1, Math.Min(100, (int)(end - DateTime.Now).TotalMilliseconds)));
+            }
+            return !quit;
+        }
+
         /// <summary>The reverse of GetHumanReadableId.</summary>
         public static ulong GetAlohaIdFromHumanReadableId(int humanReadableId)
         {

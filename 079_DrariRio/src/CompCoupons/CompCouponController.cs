@@ -146,7 +146,7 @@ namespace CompCoupons
                             }
                             switch (results)
                             {
-                                case ApplyCouponResultCode.Valid:
+                                case ApplyCouponResultCode.Ok:
                                     ReadyToApplyCoupon(checkId, couponInfo);
                                     retval = 1;
                                     break;
@@ -164,12 +164,12 @@ namespace CompCoupons
                                     retval = PromptForCompSerialNumber(compType, employeeId);
                                     break;
 
-                                case ApplyCouponResultCode.MaximumUsesReached:
+                                case ApplyCouponResultCode.Used:
                                     _presenter.ShowMessageAndWait(_settings.TextCouponUsed);
                                     retval = PromptForCompSerialNumber(compType, employeeId);
                                     break;
 
-                                case ApplyCouponResultCode.CouponInUseOnAnotherCheck:
+                                case ApplyCouponResultCode.Duplicate:
                                     _presenter.ShowMessageAndWait(_settings.TextCouponDuplicate);
                                     retval = PromptForCompSerialNumber(compType, employeeId);
                                     break;
@@ -186,7 +186,7 @@ namespace CompCoupons
                             _presenter.ShowMessageAndWait(_settings.TextCouponInvalidCode);
                             if (compType.PrintVoucherForInvalidCard)
                             {
-                                PrintCouponVoucher(ApplyCouponResultCode.InvalidCard, checkOps, employee);
+                                PrintCouponVoucher(ApplyCouponResultCode.Invalid, checkOps, employee);
                             }
                             retval = PromptForCompSerialNumber(compType, employeeId);
                         }
@@ -197,7 +197,7 @@ namespace CompCoupons
                         _presenter.ShowMessageAndWait(_settings.TextCouponInvalidCode);
                         if (compType.PrintVoucherForInvalidCard)
                         {
-                            PrintCouponVoucher(ApplyCouponResultCode.InvalidCard, checkOps, employee);
+                            PrintCouponVoucher(ApplyCouponResultCode.Invalid, checkOps, employee);
                         }
                         retval = PromptForCompSerialNumber(compType, employeeId);
                     }
@@ -284,10 +284,10 @@ namespace CompCoupons
             try
             {
                 // Coupons in use on another check and unknown results get no voucher.
-                if ((result == ApplyCouponResultCode.MaximumUsesReached) ||
+                if ((result == ApplyCouponResultCode.Used) ||
                     (result == ApplyCouponResultCode.Expired) ||
                     (result == ApplyCouponResultCode.NotYetActive) ||
-                    (result == ApplyCouponResultCode.InvalidCard))
+                    (result == ApplyCouponResultCode.Invalid))
                 {
                     _log.Write("Printing the Voucher");
                     StringBuilder sbPrintXML = new StringBuilder();
@@ -346,7 +346,7 @@ namespace CompCoupons
         {
             switch (result)
             {
-                case ApplyCouponResultCode.InvalidCard:
+                case ApplyCouponResultCode.Invalid:
                     voucherTitle = this._settings.TextCouponInvalidCodeTitle;
                     message = this._settings.TextCouponInvalidCode;
                     break;
@@ -358,7 +358,7 @@ namespace CompCoupons
                     voucherTitle = this._settings.TextCouponNotYetActiveTitle;
                     message = this._settings.TextCouponNotYetActive;
                     break;
-                case ApplyCouponResultCode.MaximumUsesReached:
+                case ApplyCouponResultCode.Used:
                     voucherTitle = this._settings.TextCouponUsedTitle;
                     message = this._settings.TextCouponUsed;
                     break;

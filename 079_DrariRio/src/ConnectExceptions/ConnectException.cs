@@ -15,6 +15,14 @@ namespace ConnectExceptions
 		public ConnectException (string message) : base (message)
 		{
 		}
+
+		/// <summary>
+		/// A failed ATG Connect call; the message carries the result's code and text (a null
+		/// result reads "null").
+		/// </summary>
+		public ConnectException (AtgConnect.AtgResult result) : base (result == null ? "null" : result.ToString ())
+		{
+		}
 		#endregion methods
 	}
 }

@@ -62,6 +62,19 @@ namespace DrariRio
         }
 
         /// <summary>
+        /// As above, and takes card swipes from the POS through the connection's interceptors.
+        /// </summary>
+        public DynamicCompDlg(NumberPadOptions options, DynamicCompController controller, ILogWriter log,
+            AtgConnect.IPeripheralInterceptorContainer peripheralInterceptor, IMagCardHelper magCardHelper)
+            : base(log, "DynamicCompDlg", typeof(MagCardListenerWithAtgConnect), new MagcardInterception.MagcardInterceptor(peripheralInterceptor, log), magCardHelper)
+        {
+            InitializeComponent();
+            _fontUtils = new FontUtils(log);
+            InitializeDialog(options, controller);
+            LogWriter.Write("DynamicCompDlg Enter...");
+        }
+
+        /// <summary>
         /// Initializes the dialog.
         /// </summary>
         /// <param name="options"></param>
@@ -361,7 +374,7 @@ namespace DrariRio
             {
                 // Backspace is switched to draw both image and text, overriding the designer's
                 // text-only mode.
-                fancyButtonBackspace.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.ImageAndText;
+                fancyButtonBackspace.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
 
                 // The configured font is applied only when an entry exists and has a name.
                 // Otherwise the designer fonts remain.
@@ -563,7 +576,7 @@ namespace DrariRio
             this.fancyButtonCancel.ButtonImage = null;
             this.fancyButtonCancel.CornerRadius = 20;
             this.fancyButtonCancel.DarkColorFactor = 0.25D;
-            this.fancyButtonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Text;
+            this.fancyButtonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.fancyButtonCancel.DrawWhenDisabled = true;
             this.fancyButtonCancel.EndColor = System.Drawing.Color.DarkGray;
             this.fancyButtonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -576,7 +589,7 @@ namespace DrariRio
             this.fancyButtonCancel.RoundedEdgePercent = 20D;
             this.fancyButtonCancel.Size = new System.Drawing.Size(115, 75);
             this.fancyButtonCancel.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.fancyButtonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Button;
+            this.fancyButtonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
             this.fancyButtonCancel.TabIndex = 47;
             this.fancyButtonCancel.Text = "Cancel";
             this.fancyButtonCancel.TextColorDisabled = System.Drawing.Color.Gray;
@@ -594,7 +607,7 @@ namespace DrariRio
             this.fancyButtonBackspace.ButtonImage = null;
             this.fancyButtonBackspace.CornerRadius = 20;
             this.fancyButtonBackspace.DarkColorFactor = 0.25D;
-            this.fancyButtonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Text;
+            this.fancyButtonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.fancyButtonBackspace.DrawWhenDisabled = true;
             this.fancyButtonBackspace.EndColor = System.Drawing.Color.DarkGray;
             this.fancyButtonBackspace.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -607,7 +620,7 @@ namespace DrariRio
             this.fancyButtonBackspace.RoundedEdgePercent = 20D;
             this.fancyButtonBackspace.Size = new System.Drawing.Size(116, 75);
             this.fancyButtonBackspace.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.fancyButtonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Button;
+            this.fancyButtonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Normal;
             this.fancyButtonBackspace.TabIndex = 50;
             this.fancyButtonBackspace.Text = "Backspace";
             this.fancyButtonBackspace.TextColorDisabled = System.Drawing.Color.Gray;

@@ -98,6 +98,25 @@ namespace DrariRio
         /// </summary>
         protected abstract string MessageManagerRequiredCardSeries { get; }
 
+        /// <summary>
+        /// Starts with an empty member list; the forgotten-card, memberless and button-delay
+        /// options come from the plugin settings, and lookups go through one lookup controller.
+        /// </summary>
+        protected LoyaltyScreenController(ILogWriter logWriter, IPresenter presenter, Settings settings)
+            : base(logWriter, presenter, settings)
+        {
+            CardMaskService = new CardNumberMasker();
+            MemberList = new MemberList(logWriter, CardMaskService, new LoyaltyMember[0]);
+            AllowForgottenCard = settings.ForgottenCardEnabled;
+            AllowMemberlessAssignment = settings.MemberlessAssignmentEnabled;
+            PrefixForMemberlessAssign = settings.MemberlessAssignmentPrefix;
+            ButtonEnableDelay = settings.ButtonEnableDelay;
+
+            m_LookupController = new MemberEntryScreenController(logWriter, presenter, settings);
+            m_LookupController.Finished += OnLookupFinished;
+            m_LookupController.Canceled += OnLookupCanceled;
+        }
+
         #region INTERFACE METHODS
         /// <summary>
         /// Called when a card number is entered manually.

@@ -78,8 +78,8 @@ namespace DrariRio
 				// Input lines are registered between BeginInitialize and EndInitialize. The order
 				// of the SetupInputLine calls sets the order in which OK steps through the lines.
 				_numberPad.BeginInitialize ();
-				_numberPad.SetupInputLine (inputLabels[0], label1, lblDisplayValue1, NumberPadOptions.NumberPadTypes.ALP_LOYALALPHANUMERIC, null);
-				_numberPad.SetupInputLine (inputLabels[1], label2, lblDisplayValue2, NumberPadOptions.NumberPadTypes.ALP_LOYALALPHANUMERIC, null);
+				_numberPad.SetupInputLine (inputLabels[0], label1, lblDisplayValue1, NumberPadOptions.NumberPadTypes.Text, null);
+				_numberPad.SetupInputLine (inputLabels[1], label2, lblDisplayValue2, NumberPadOptions.NumberPadTypes.Text, null);
 				_numberPad.EndInitialize ();
 
 				// These texts replace the designer defaults, so the captions come from the
@@ -250,7 +250,7 @@ namespace DrariRio
 			this.btnReturnPreviousDialogue.RoundedEdgePercent = 20;
 			this.btnReturnPreviousDialogue.Size = new System.Drawing.Size(185, 57);
 			this.btnReturnPreviousDialogue.StartColor = System.Drawing.Color.WhiteSmoke;
-			this.btnReturnPreviousDialogue.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Round;
+			this.btnReturnPreviousDialogue.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded;
 			this.btnReturnPreviousDialogue.TabIndex = 57;
 			// Placeholder caption: InitializeCustomComponent replaces it with
 			// dt.ReturnToPreviousPage.
@@ -351,7 +351,7 @@ namespace DrariRio
 			this.buttonCancel.RoundedEdgePercent = 20;
 			this.buttonCancel.Size = new System.Drawing.Size(155, 58);
 			this.buttonCancel.StartColor = System.Drawing.Color.WhiteSmoke;
-			this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Round;
+			this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded;
 			this.buttonCancel.TabIndex = 47;
 			// Default caption, overwritten at runtime from dt.CancelButton.
 			this.buttonCancel.Text = "Cancel";
@@ -384,7 +384,7 @@ namespace DrariRio
 			this.buttonOK.RoundedEdgePercent = 20;
 			this.buttonOK.Size = new System.Drawing.Size(155, 58);
 			this.buttonOK.StartColor = System.Drawing.Color.WhiteSmoke;
-			this.buttonOK.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Round;
+			this.buttonOK.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded;
 			this.buttonOK.TabIndex = 46;
 			// Default caption, overwritten at runtime from dt.OkButton.
 			this.buttonOK.Text = "OK";

@@ -27,6 +27,16 @@ namespace DrariRio
 
         public event LookupFinishedDelegate Finished;
 
+        public MemberEntryScreenController(ILogWriter logWriter, IPresenter presenter, Settings settings)
+            : base(logWriter, presenter, settings)
+        {
+            // A member picked in the selection list finishes this lookup; cancelling the list
+            // goes back like this screen's own cancel.
+            _memberSelectionController = new MemberSelectionController(logWriter, presenter, settings);
+            _memberSelectionController.Finished += RaiseFinished;
+            _memberSelectionController.Canceled += RaiseCanceled;
+        }
+
         /// <summary>
         /// This is the type of lookup (settings) that will be used.
         /// </summary>
@@ -40,11 +50,11 @@ namespace DrariRio
             // Returns two labels; a null second entry means only one input field is used.
             switch (LookupType)
             {
-                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.AccountNumber:
+                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.Generic:
                     return new string[] { _labelMainPrompt, null };
-                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.NameAndPhone:
-                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstNameAndPhone:
-                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.LastNameAndPhone:
+                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstThenLastName:
+                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstName:
+                case SybeDorEnterpriseLoyaltyClient.MemberLookupType.LastName:
                     // All name-and-phone variants show the first and last name labels, not the
                     // phone label.
                     return new string[] { _labelFirstNameText, _labelLastNameText };

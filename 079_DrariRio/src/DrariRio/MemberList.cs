@@ -33,6 +33,28 @@ namespace DrariRio
         private List<MemberListItem> _onCheckList = new List<MemberListItem>();
         
 
+        /// <summary>
+        /// Holds the members already on the check; they are marked as on the check and assigned.
+        /// </summary>
+        public MemberList(ILogWriter logWriter, ICardMask cardMask, LoyaltyMember[] members)
+        {
+            this.logWriter = logWriter;
+            _cardMask = cardMask;
+            m_CheckProcess = true;
+            foreach (LoyaltyMember member in members)
+            {
+                Add(new MemberListItem(cardMask)
+                {
+                    CardNumber = member.CardNumber,
+                    CardName = member.CardName,
+                    IsForgottenCard = member.IsForgottenCard,
+                    IsOnCheck = true,
+                    IsAssignedToLoyalty = true
+                });
+            }
+            m_CheckProcess = false;
+        }
+
         public MemberListItem this[int index]
         {
             get

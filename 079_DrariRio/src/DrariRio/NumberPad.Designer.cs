@@ -112,7 +112,7 @@ namespace DrariRio
             this.btnGenericSearch.ButtonImage = null;
             this.btnGenericSearch.CornerRadius = 20;
             this.btnGenericSearch.DarkColorFactor = 0.25D;
-            this.btnGenericSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.btnGenericSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.btnGenericSearch.DrawWhenDisabled = true;
             this.btnGenericSearch.Enabled = false;
             this.btnGenericSearch.EndColor = System.Drawing.Color.DarkGray;
@@ -125,7 +125,7 @@ namespace DrariRio
             this.btnGenericSearch.RoundedEdgePercent = 20D;
             this.btnGenericSearch.Size = new System.Drawing.Size(171, 53);
             this.btnGenericSearch.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.btnGenericSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.btnGenericSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.btnGenericSearch.TabIndex = 64;
             this.btnGenericSearch.Text = "Generic\r\nSearch";
             this.btnGenericSearch.TextColorDisabled = System.Drawing.Color.Gray;
@@ -145,7 +145,7 @@ namespace DrariRio
             this.btnNameSearch.ButtonImage = null;
             this.btnNameSearch.CornerRadius = 20;
             this.btnNameSearch.DarkColorFactor = 0.25D;
-            this.btnNameSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.btnNameSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.btnNameSearch.DrawWhenDisabled = true;
             this.btnNameSearch.Enabled = false;
             this.btnNameSearch.EndColor = System.Drawing.Color.DarkGray;
@@ -158,7 +158,7 @@ namespace DrariRio
             this.btnNameSearch.RoundedEdgePercent = 20D;
             this.btnNameSearch.Size = new System.Drawing.Size(171, 53);
             this.btnNameSearch.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.btnNameSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.btnNameSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.btnNameSearch.TabIndex = 65;
             this.btnNameSearch.Text = "Search by\r\nName";
             this.btnNameSearch.TextColorDisabled = System.Drawing.Color.Gray;
@@ -178,7 +178,7 @@ namespace DrariRio
             this.btnPhoneSearch.ButtonImage = null;
             this.btnPhoneSearch.CornerRadius = 20;
             this.btnPhoneSearch.DarkColorFactor = 0.25D;
-            this.btnPhoneSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.btnPhoneSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.btnPhoneSearch.DrawWhenDisabled = true;
             this.btnPhoneSearch.Enabled = false;
             this.btnPhoneSearch.EndColor = System.Drawing.Color.DarkGray;
@@ -191,7 +191,7 @@ namespace DrariRio
             this.btnPhoneSearch.RoundedEdgePercent = 20D;
             this.btnPhoneSearch.Size = new System.Drawing.Size(171, 53);
             this.btnPhoneSearch.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.btnPhoneSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.btnPhoneSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.btnPhoneSearch.TabIndex = 66;
             this.btnPhoneSearch.Text = "Search by\r\nPhone";
             this.btnPhoneSearch.TextColorDisabled = System.Drawing.Color.Gray;
@@ -211,7 +211,7 @@ namespace DrariRio
             this.btnEmailSearch.ButtonImage = null;
             this.btnEmailSearch.CornerRadius = 20;
             this.btnEmailSearch.DarkColorFactor = 0.25D;
-            this.btnEmailSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.btnEmailSearch.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.btnEmailSearch.DrawWhenDisabled = true;
             this.btnEmailSearch.Enabled = false;
             this.btnEmailSearch.EndColor = System.Drawing.Color.DarkGray;
@@ -224,7 +224,7 @@ namespace DrariRio
             this.btnEmailSearch.RoundedEdgePercent = 20D;
             this.btnEmailSearch.Size = new System.Drawing.Size(171, 53);
             this.btnEmailSearch.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.btnEmailSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.btnEmailSearch.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.btnEmailSearch.TabIndex = 67;
             this.btnEmailSearch.Text = "Search by\r\nEmail";
             this.btnEmailSearch.TextColorDisabled = System.Drawing.Color.Gray;
@@ -244,7 +244,7 @@ namespace DrariRio
             this.btnForgot.ButtonImage = null;
             this.btnForgot.CornerRadius = 20;
             this.btnForgot.DarkColorFactor = 0.25D;
-            this.btnForgot.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.btnForgot.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.btnForgot.DrawWhenDisabled = true;
             this.btnForgot.Enabled = false;
             this.btnForgot.EndColor = System.Drawing.Color.DarkGray;
@@ -257,7 +257,7 @@ namespace DrariRio
             this.btnForgot.RoundedEdgePercent = 20D;
             this.btnForgot.Size = new System.Drawing.Size(171, 53);
             this.btnForgot.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.btnForgot.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.btnForgot.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.btnForgot.TabIndex = 63;
             this.btnForgot.Text = "Forgotten\r\nCard";
             this.btnForgot.TextColorDisabled = System.Drawing.Color.Gray;
@@ -276,7 +276,7 @@ namespace DrariRio
             this.buttonBackspace.ButtonImage = null;
             this.buttonBackspace.CornerRadius = 20;
             this.buttonBackspace.DarkColorFactor = 0.25D;
-            this.buttonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.buttonBackspace.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonBackspace.DrawWhenDisabled = true;
             this.buttonBackspace.EndColor = System.Drawing.Color.DarkGray;
             this.buttonBackspace.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -289,7 +289,7 @@ namespace DrariRio
             this.buttonBackspace.RoundedEdgePercent = 20D;
             this.buttonBackspace.Size = new System.Drawing.Size(64, 52);
             this.buttonBackspace.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.buttonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.buttonBackspace.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonBackspace.TabIndex = 50;
             this.buttonBackspace.Text = "Back";
             this.buttonBackspace.TextColorDisabled = System.Drawing.Color.Gray;
@@ -309,7 +309,7 @@ namespace DrariRio
             this.buttonCancel.ButtonImage = null;
             this.buttonCancel.CornerRadius = 20;
             this.buttonCancel.DarkColorFactor = 0.25D;
-            this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.buttonCancel.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonCancel.DrawWhenDisabled = true;
             this.buttonCancel.EndColor = System.Drawing.Color.DarkGray;
             this.buttonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -322,7 +322,7 @@ namespace DrariRio
             this.buttonCancel.RoundedEdgePercent = 20D;
             this.buttonCancel.Size = new System.Drawing.Size(171, 46);
             this.buttonCancel.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.buttonCancel.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonCancel.TabIndex = 47;
             this.buttonCancel.Text = "Cancel";
             this.buttonCancel.TextColorDisabled = System.Drawing.Color.Gray;
@@ -341,7 +341,7 @@ namespace DrariRio
             this.buttonNonMemberPromo.ButtonImage = null;
             this.buttonNonMemberPromo.CornerRadius = 20;
             this.buttonNonMemberPromo.DarkColorFactor = 0.25D;
-            this.buttonNonMemberPromo.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.buttonNonMemberPromo.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonNonMemberPromo.DrawWhenDisabled = true;
             this.buttonNonMemberPromo.Enabled = false;
             this.buttonNonMemberPromo.EndColor = System.Drawing.Color.DarkGray;
@@ -354,7 +354,7 @@ namespace DrariRio
             this.buttonNonMemberPromo.RoundedEdgePercent = 20D;
             this.buttonNonMemberPromo.Size = new System.Drawing.Size(171, 53);
             this.buttonNonMemberPromo.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.buttonNonMemberPromo.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.buttonNonMemberPromo.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonNonMemberPromo.TabIndex = 73;
             this.buttonNonMemberPromo.Text = "Non-Member\r\nPromotion";
             this.buttonNonMemberPromo.TextColorDisabled = System.Drawing.Color.Gray;
@@ -375,7 +375,7 @@ namespace DrariRio
             this.buttonContinue.ButtonImage = null;
             this.buttonContinue.CornerRadius = 20;
             this.buttonContinue.DarkColorFactor = 0.25D;
-            this.buttonContinue.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.buttonContinue.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonContinue.DrawWhenDisabled = true;
             this.buttonContinue.EndColor = System.Drawing.Color.DarkGray;
             this.buttonContinue.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -388,7 +388,7 @@ namespace DrariRio
             this.buttonContinue.RoundedEdgePercent = 20D;
             this.buttonContinue.Size = new System.Drawing.Size(171, 46);
             this.buttonContinue.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.buttonContinue.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.buttonContinue.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonContinue.TabIndex = 74;
             this.buttonContinue.Text = "Continue";
             this.buttonContinue.TextColorDisabled = System.Drawing.Color.Gray;
@@ -423,7 +423,7 @@ namespace DrariRio
             this.buttonDelete.ButtonImage = null;
             this.buttonDelete.CornerRadius = 20;
             this.buttonDelete.DarkColorFactor = 0.25D;
-            this.buttonDelete.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Normal;
+            this.buttonDelete.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonDelete.DrawWhenDisabled = true;
             this.buttonDelete.EndColor = System.Drawing.Color.DarkGray;
             this.buttonDelete.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -436,7 +436,7 @@ namespace DrariRio
             this.buttonDelete.RoundedEdgePercent = 20D;
             this.buttonDelete.Size = new System.Drawing.Size(166, 46);
             this.buttonDelete.StartColor = System.Drawing.Color.WhiteSmoke;
-            this.buttonDelete.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Custom2;
+            this.buttonDelete.Style = FancyButton.AlohaFancyButton.FancyButtonStyle.AlohaRounded;
             this.buttonDelete.TabIndex = 76;
             this.buttonDelete.Text = "Delete";
             this.buttonDelete.TextColorDisabled = System.Drawing.Color.Gray;
@@ -450,7 +450,7 @@ namespace DrariRio
             // 
             this.numberPadControl1.BackColor = System.Drawing.Color.Transparent;
             this.numberPadControl1.FormatCurrencyValue = "${0:0.00}";
-            inputLineItem1.InputType = RalreTia.NumberPadOptions.NumberPadTypes.PersonalIdentificationNumberType;
+            inputLineItem1.InputType = RalreTia.NumberPadOptions.NumberPadTypes.Password;
             inputLineItem1.Label = this.lblLabel1;
             inputLineItem1.UseInputType = true;
             inputLineItem1.Value = this.lblValue1;

@@ -44,6 +44,20 @@ namespace DrariRio
             LogWriter.Write("NumberPad Enter...");
         }
 
+        /// <summary>
+        /// As above, and takes card swipes from the POS through the connection's interceptors.
+        /// </summary>
+        public NumberPad(RalreTia.NumberPadOptions options, LoyaltyScreenController controller, ILogWriter log,
+            AtgConnect.IPeripheralInterceptorContainer peripheralInterceptor, IMagCardHelper magCardHelper)
+            : base(log, "NumberPad", typeof(MagCardListenerWithAtgConnect), new MagcardInterception.MagcardInterceptor(peripheralInterceptor, log), magCardHelper)
+        {
+            controller.Initialize();
+            fontUtils = new RalreTia.FontUtils(log);
+            InitializeComponent();
+            Internals(options, controller);
+            LogWriter.Write("NumberPad Enter...");
+        }
+
         private void Internals(RalreTia.NumberPadOptions options, LoyaltyScreenController controller)
         {
             // Fonts are applied before the controller texts are set. Setting the font does not
@@ -271,14 +285,14 @@ namespace DrariRio
             try
             {
                 // These buttons are Aloha'esque
-                btnEmailSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                btnForgot.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                btnEmailSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                btnPhoneSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                btnNameSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                btnGenericSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                buttonBackspace.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
-                buttonNonMemberPromo.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.AlohaFancyButtonControl;
+                btnEmailSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                btnForgot.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                btnEmailSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                btnPhoneSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                btnNameSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                btnGenericSearch.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                buttonBackspace.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
+                buttonNonMemberPromo.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
 
                 FontItem fontSetting = AtgSettings.Instance.GetClientInterfaceFont("NumberPad", string.Empty);
 
@@ -405,7 +419,7 @@ namespace DrariRio
 
         private void btnNameSearch_Click(object sender, EventArgs e)
         {
-            _numberPadController.OnLookup(SybeDorEnterpriseLoyaltyClient.MemberLookupType.Name);
+            _numberPadController.OnLookup(SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstThenLastName);
         }
 
         private void buttonNonMemberPromo_Click(object sender, EventArgs e)

@@ -68,14 +68,14 @@ namespace DrariRio
 
     public void ShowMemberSelectionDialog(MemberSelectionController controller)
     {
-      var options = Settings.LoyaltyScreenSetting.ToAtgDialogOptions();
+      var options = Settings.LoyaltyScreenSetting.ToZallenixDialogOptions();
       var memberSelection = new MemberLookupSelection(controller, options, LogWriter) {HideDontClose = false};
       memberSelection.Show();
     }
 
     public void ShowMemberEntryDialog(MemberEntryScreenController controller)
     {
-      var options = Settings.LoyaltyScreenSetting.ToAtgDialogOptions();
+      var options = Settings.LoyaltyScreenSetting.ToZallenixDialogOptions();
       new MemberEntryScreen(controller, options, LogWriter) {HideDontClose = false}.Show();
     }
 
@@ -145,7 +145,7 @@ namespace DrariRio
 
     private NumberPadOptions GetNumberPadOptions()
     {
-      return new NumberPadOptions(string.Empty, Settings.LoyaltyScreenSetting.ToAtgDialogOptions());
+      return new NumberPadOptions(string.Empty, Settings.LoyaltyScreenSetting.ToZallenixDialogOptions());
     }
 
     public void ShowMessageAndWait(string msg)

@@ -186,5 +186,26 @@ namespace DrariRio
         protected Settings()
         {
         }
+
+        /// <summary>
+        /// Reads the plugin's options from the Client section of its loyalty provider ("IxtaRo");
+        /// an absent key keeps the default given here. The texts still need
+        /// InitializeLocalizableStrings.
+        /// </summary>
+        public Settings(AtgSettings settings)
+        {
+            AtgSetting client = settings.GetClientServiceProviderSetting("IxtaRo");
+            MultimemberEnabled = client.GetBoolValue("MultimemberEnabled", false);
+            ForgottenCardEnabled = client.GetBoolValue("ForgottenCardEnabled", false);
+            MemberlessAssignmentEnabled = client.GetBoolValue("MemberlessAssignmentEnabled", false);
+            AcceptLoyaltyCardsFromOrderScreen = client.GetBoolValue("AcceptLoyaltyCardsFromOrderScreen", false);
+            MemberlessAssignmentPrefix = client.GetStringValue("MemberlessAssignmentPrefix", string.Empty);
+            Language = client.GetStringValue("Language", string.Empty);
+            ButtonEnableDelay = client.GetIntValue("ButtonEnableDelay", 0);
+            UseWaitScreen = client.GetBoolValue("UseWaitScreen", true);
+            MessageBoxSetting = new DialogSettings(client, "MessageBox");
+            LoyaltyScreenSetting = new DialogSettings(client, "LoyaltyScreen");
+            DOB = settings.DOB;
+        }
     }
 }

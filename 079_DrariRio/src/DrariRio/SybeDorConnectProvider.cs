@@ -67,5 +67,32 @@ namespace DrariRio
 			// The ObjectAttributes collection must be case insensitive
 			ObjectAttributes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		}
+
+		/// <summary>
+		/// The check's loyalty members (their card number and name) and object attributes, as
+		/// the POS returns the check; a null attribute set leaves the collection empty.
+		/// </summary>
+		public CheckData(IEnumerable<Aloha.LoyaltyMemberDto> members, IDictionary<string, string> attributes)
+			: this()
+		{
+			var list = new List<LoyaltyMember>();
+			foreach (var member in members)
+			{
+				list.Add(new LoyaltyMember
+				{
+					CardNumber = member.CardInfo == null ? null : member.CardInfo.CardNumber,
+					CardName = member.CardInfo == null ? null : member.CardInfo.CardName,
+					IsForgottenCard = member.IsForgottenCard
+				});
+			}
+			Members = list.ToArray();
+			if (attributes != null)
+			{
+				foreach (var attribute in attributes)
+				{
+					ObjectAttributes[attribute.Key] = attribute.Value;
+				}
+			}
+		}
 	}
 }

@@ -11,6 +11,15 @@ namespace EmployeeExceptions
 		/// </summary>
 		public int EmployeeId { get; private set; }
 
+		/// <summary>
+		/// objectName names what was looked up, for the message.
+		/// </summary>
+		public EmployeeNotFoundException (string objectName, int employeeId)
+			: base (string.Format ("{0} {1} not found", objectName, employeeId))
+		{
+			EmployeeId = employeeId;
+		}
+
 		#endregion properties
 	}
 }

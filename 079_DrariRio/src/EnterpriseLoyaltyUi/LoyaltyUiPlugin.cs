@@ -189,7 +189,7 @@ namespace EnterpriseLoyaltyUi {
 			pluginHost.LogInEvent += OnLogIn;
 			pluginHost.LogOutEvent += OnLogOut;
 
-			var host = pluginHost.Get<SybeDorAlohaActivityReceiver.ILoyaltyIntegrationManager>();
+			var host = pluginHost.Get<ILoyaltyIntegrationManager>();
 			host.AddClient(this);
 		}
 
@@ -462,7 +462,7 @@ namespace EnterpriseLoyaltyUi {
 		private void OnStoreConfigurationUpdate(IDictionary<string, string> config) {
 			try {
 				DumpConfiguration(config);
-				var setting = new AtgSetting(config);
+				var setting = new AtgSetting(new Dictionary<string, string>(config));
 				LoyaltyController.UpdateConfiguration(setting);
 				ReportsController.UpdateConfiguration(setting);
 				Log.Write(LogSeverityLevel.Info, "Store configuration updated");

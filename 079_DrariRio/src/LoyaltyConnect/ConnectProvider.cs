@@ -378,7 +378,7 @@ namespace LoyaltyConnect
 			switch (storageClassId)
 			{
 				case StorageObject.Check:
-					return COMEnums.CH_CID_CHECK;
+					return COMEnums.INTERNAL_CHECKS;
 				default:
 					// Only checks are mapped; any other storage object throws.
 					throw new NotSupportedException ("storageClassId");
@@ -393,7 +393,7 @@ namespace LoyaltyConnect
 
 		public void SetDataOnCheck (int checkId, string name, string value)
 		{
-			LocalTerminal.SetObjectAttribute (COMEnums.CH_CID_CHECK, checkId, name, value);
+			LocalTerminal.SetObjectAttribute (COMEnums.INTERNAL_CHECKS, checkId, name, value);
 		}
 
 		/// <summary>

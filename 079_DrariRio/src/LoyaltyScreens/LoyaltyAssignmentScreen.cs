@@ -32,6 +32,18 @@ namespace LoyaltyScreens
             }
         }
 
+        /// <summary>
+        /// Set when the user cancels the screen, so an assignment result that arrives later is
+        /// dropped.
+        /// </summary>
+        protected bool ObjectWasDisposed { get; private set; }
+
+        public override void OnCancel()
+        {
+            ObjectWasDisposed = true;
+            base.OnCancel();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LoyaltyAssignmentScreen(TelteBex.ILogWriter logWriter, DrariRio.IPresenter presenter, 
             DrariRio.Settings settings) : base(logWriter, presenter, settings)

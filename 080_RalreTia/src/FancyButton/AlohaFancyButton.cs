@@ -183,7 +183,8 @@ namespace FancyButton
             DrawForegroundOnEntireButton,
             Always,
             Centered,
-            IfSelected
+            IfSelected,
+            ForeColor = Default, Aloha = Default
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1044,7 +1045,8 @@ namespace FancyButton
             Rounded,
             AlohaRounded,
             ThreeDee,
-            Rectangle
+            Rectangle,
+            AlohaRectangle = Rectangle, Highlighted_And_Shaded = ThreeDee
         }
     }
 }

@@ -50,5 +50,16 @@ namespace RalreTia
         public abstract InterceptAlohaPeripherals GetInterceptPeripherals();
 
         public abstract FenviviaPrinter GetFenviviaPrinter();
+
+        /// <summary>Factories of the eFrequency client override these two; the others do not create them.</summary>
+        public virtual SybeDorEFreqHelper GetTalleNoFreqHelper()
+        {
+            throw new NotSupportedException("GetTalleNoFreqHelper");
+        }
+
+        public virtual IAlohaData GetAlohaData()
+        {
+            throw new NotSupportedException("GetAlohaData");
+        }
     }
 }

@@ -419,7 +419,8 @@ namespace RalreTia
             Currency,
             CreditCard,
             Password,
-            Text
+            Text,
+            CURRENCY = Currency, NUMPAD_CURRENCY = Currency
         }
     }
 

@@ -149,6 +149,8 @@ namespace RalreTia
   {
     Track2Info,
     CardNumber,
+    // The id track of the card; the pads read it as they read any field but CardNumber.
+    IdTrack,
   }
 
   public delegate void MessageBoxPrintDel();

@@ -2,8 +2,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.DataTypes
 {
     /// <summary>
     /// A time of day as hour, minute and second. No range check here; PropertyBagDefinition checks
-    /// the ranges.
+    /// the ranges. Serializable, so the queued offline loyalty actions that carry it can be stored.
     /// </summary>
+    [System.Serializable]
     public class TimeOfDay
     {
         private int m_hour;

@@ -387,6 +387,7 @@ namespace Melbevia.Platform.WcfTransport.Management
 
             _monitorRunning = true;
             _monitorThread = new System.Threading.Thread(new System.Threading.ThreadStart(MonitorThreadProcess));
+            _monitorThread.IsBackground = true;
             _monitorThread.Start();
 
             _masterCandidacyInitialDelayTimeToWait = new TimeSpan(0, 0, _masterCandidacyInitialDelaySeconds);

@@ -20,9 +20,11 @@ namespace AlohaTransactionGateway.ActivityHost
     /// remoting channel, opens the IPC server "TalroNexExe" for TalroNex's custom calls, hands the
     /// receiver to the SybeDorActivityEventHandler plug-ins, and is the SybeDorAlohaActivityPluginHost
     /// of the activity plug-ins: every receiver event is logged and raised to the plug-ins that
-    /// subscribed to it here.
+    /// subscribed to it here. It is also the plug-ins' loyalty integration manager: a loyalty provider
+    /// registers its integration with the interface its clients use, and each client of that interface
+    /// is handed it.
     /// </summary>
-    public class ActivityPluginHost : MarshalByRefObject, SybeDorAlohaActivityPluginHost
+    public class ActivityPluginHost : MarshalByRefObject, SybeDorAlohaActivityPluginHost, ILoyaltyIntegrationManager
     {
         /// <summary>The receiver the host publishes, by assembly-qualified type name.</summary>
         public const string ReceiverTypeName = "BelriLio.BelriLio, BelriLio";
@@ -37,6 +39,8 @@ namespace AlohaTransactionGateway.ActivityHost
         private readonly List<object> m_Registered = new List<object>();
         private readonly List<SybeDorAlohaActivityPluginBase> m_PlugIns = new List<SybeDorAlohaActivityPluginBase>();
         private readonly List<KeyValuePair<EventInfo, Delegate>> m_Hooks = new List<KeyValuePair<EventInfo, Delegate>>();
+        private readonly List<KeyValuePair<ILoyaltyIntegration, object>> m_Integrations = new List<KeyValuePair<ILoyaltyIntegration, object>>();
+        private readonly List<object> m_LoyaltyClients = new List<object>();
         private readonly MasterTracker m_Master;
         private SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver m_Receiver;
         private IpcServerChannel m_TalroNexChannel;
@@ -275,6 +279,58 @@ namespace AlohaTransactionGateway.ActivityHost
             lock (m_Registered)
             {
                 m_Registered.Add(handler);
+            }
+        }
+
+        public void Register<TClientInterface>(ILoyaltyIntegration integration, TClientInterface clientInterface)
+        {
+            List<ILoyaltyIntegrationClient<TClientInterface>> clients;
+            lock (m_Integrations)
+            {
+                m_Integrations.Add(new KeyValuePair<ILoyaltyIntegration, object>(integration, clientInterface));
+                clients = m_LoyaltyClients.OfType<ILoyaltyIntegrationClient<TClientInterface>>().ToList();
+            }
+            m_Log(string.Format("Loyalty integration {0} registered, {1} client(s)", integration.ProviderIdentifier, clients.Count));
+            foreach (ILoyaltyIntegrationClient<TClientInterface> client in clients)
+            {
+                client.SetIntegration(clientInterface);
+            }
+        }
+
+        public void Unregister(ILoyaltyIntegration integration)
+        {
+            List<object> clientInterfaces;
+            List<object> clients;
+            lock (m_Integrations)
+            {
+                clientInterfaces = m_Integrations.Where(i => i.Key == integration).Select(i => i.Value).ToList();
+                m_Integrations.RemoveAll(i => i.Key == integration);
+                clients = m_LoyaltyClients.ToList();
+            }
+            // The clients of a removed integration's interface are reset: they have no integration any more.
+            foreach (object client in clients)
+            {
+                foreach (Type clientType in client.GetType().GetInterfaces().Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(ILoyaltyIntegrationClient<>)))
+                {
+                    if (clientInterfaces.Any(i => clientType.GetGenericArguments()[0].IsInstanceOfType(i)))
+                    {
+                        clientType.GetMethod("Reset").Invoke(client, null);
+                    }
+                }
+            }
+        }
+
+        public void AddClient<TClientInterface>(ILoyaltyIntegrationClient<TClientInterface> client)
+        {
+            List<TClientInterface> integrations;
+            lock (m_Integrations)
+            {
+                m_LoyaltyClients.Add(client);
+                integrations = m_Integrations.Select(i => i.Value).OfType<TClientInterface>().ToList();
+            }
+            foreach (TClientInterface integration in integrations)
+            {
+                client.SetIntegration(integration);
             }
         }
 

@@ -299,6 +299,8 @@ namespace Aloha
         public uint PromoTypeId { get; set; }
         public int QuickComboLevel { get; set; }
         public uint Time { get; set; }
+        public PromoTypeDto PromoType { get; set; }
+        public UpsellDto EffectiveUpsell { get; set; }
     }
 
     [Serializable]
@@ -798,6 +800,11 @@ namespace Aloha
     public partial class EntryDto : ProtoBufferIdDto<EntryDto>
     {
         public bool IsHeld { get; set; }
+        public bool IsSentToKitchen { get; set; }
+        public uint ItemId { get; set; }
+        public string DisplayName { get; set; }
+        public double Price { get; set; }
+        public List<EntryDto> Children { get; set; }
     }
 
     [Serializable]
@@ -854,6 +861,28 @@ namespace Aloha
         public List<EntryDto> Entries { get; set; }
         public List<PaymentDto> Payments { get; set; }
         public List<PromoDto> Promos { get; set; }
+        public List<CompDto> Comps { get; set; }
+        public double Subtotal { get; set; }
+        public double Tax { get; set; }
+        public double Total { get; set; }
+    }
+
+    /// <summary>A comp applied on a check, to the entries EntryIds names (none: to the whole check).</summary>
+    [Serializable]
+    public partial class CompDto : ProtoBufferIdDto<CompDto>
+    {
+        public double Amount { get; set; }
+        public string Name { get; set; }
+        public List<uint> EntryIds { get; set; }
+        public CompTypeDto EffectiveCompType { get; set; }
+    }
+
+    /// <summary>The upsell (quick combo upsize) in effect on a promo.</summary>
+    [Serializable]
+    public partial class UpsellDto : ProtoBufferIdDto<UpsellDto>
+    {
+        public string Name { get; set; }
+        public double Price { get; set; }
     }
 
     [Serializable]

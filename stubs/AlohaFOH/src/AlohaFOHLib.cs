@@ -29,14 +29,6 @@ namespace AlohaFOHLib
         CASH_DROP_NOT_AVAILABLE,
     }
 
-    /// <summary>Screens the FOH reports to a loyalty interceptor.</summary>
-    public enum FOHScreenState
-    {
-        Detail = 0,
-        MemberDetailScreen = 1,
-        OverlayScreenOpen = 2,
-    }
-
     /// <summary>Depot enum numbers of the FOH's settings object.</summary>
     public enum AlohaEnumC
     {
@@ -1024,6 +1016,13 @@ namespace AlohaFOHLib
         public double SeatOrderModeCharge;
         public double SeatAdditionalCharge;
         public double SeatTotal;
+    }
+
+    /// <summary>The loyalty state a loyalty-status interceptor reports for a check: cleared, or work still pending.</summary>
+    public enum LoyaltyStates
+    {
+        Cleared = 0,
+        Pending = 1,
     }
 
     public struct LoyaltyStateResult

@@ -37,14 +37,20 @@ namespace CookComputing.XmlRpc
         public string Member { get; private set; }
     }
 
+    // Serializable: a call's exception leaves the transparent proxy through serialization under Mono.
+    [Serializable]
     public class XmlRpcServerException : Exception
     {
         public XmlRpcServerException(string message) : base(message) { }
+        protected XmlRpcServerException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
     }
 
+    [Serializable]
     public class XmlRpcFaultException : Exception
     {
         public XmlRpcFaultException(int faultCode, string faultString) : base(faultString) { FaultCode = faultCode; FaultString = faultString; }
+        protected XmlRpcFaultException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { FaultCode = info.GetInt32("FaultCode"); FaultString = info.GetString("FaultString"); }
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) { base.GetObjectData(info, context); info.AddValue("FaultCode", FaultCode); info.AddValue("FaultString", FaultString); }
         public int FaultCode { get; private set; }
         public string FaultString { get; private set; }
     }

@@ -3,7 +3,7 @@ using System.Net;
 using System.Security.Cryptography;
 using SyveTix.Http;
 using SyveTix.REST;
-using ITelmeRix;
+using SybeDorDisplayBoard;
 using Newtonsoft.Json.Linq;
 
 namespace TelmeRix.Consumers.Utils
@@ -143,9 +143,9 @@ namespace TelmeRix.Consumers.Utils
 
         private void AddEvent(string evtName, string name, object data)
         {
-            // Events are posted to "/ZALLENIXOrderPointClient/{HandlerId}/{evtName}", e.g.
-            // "/ZALLENIXOrderPointClient/7/LogInEvent" for terminal 7.
-            var url = string.Format("/{0}/{1}/{2}", ClientUriPrefix, HandlerId, evtName);
+            // Events are posted to "/ZALLENIXOrderPointClient/{HandlerId}/{name}", e.g.
+            // "/ZALLENIXOrderPointClient/7/LogIn" for terminal 7, the route the order point client serves.
+            var url = string.Format("/{0}/{1}/{2}", ClientUriPrefix, HandlerId, name);
             var eventRequest = new HttpRequest("POST", url, data, false);
             SendBroadcastEvent(eventRequest);
         }

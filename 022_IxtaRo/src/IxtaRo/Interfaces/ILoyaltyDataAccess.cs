@@ -24,13 +24,13 @@ namespace IxtaRo.Interfaces
         void ResetAssignmentIndex(int checkId, string cardNumber);
         TxAssignRequest GetAssignmentDetails(int checkId, int employeeId, string cardNumber);
         int GetStoreId();
-        void AssignCards(int checkId, int empId, IIxtaRo.LoyaltyAssignmentInfo[] cardInfos);
+        void AssignCards(int checkId, int empId, SybeDorEnterpriseLoyaltyClient.LoyaltyAssignmentInfo[] cardInfos);
         /// <summary>
         /// Entries lists the check entry ids the assignment covers; manager approval travels with
         /// it for audit.
         /// </summary>
-        void AssignCard(int checkId, int empId, IIxtaRo.LoyaltyManagerApproval mgrApproval, string memberId, string memberName, IList<int> entries, IIxtaRo.LoyaltyAssignmentInfo data);
-        void DeleteCard(int checkId, int empId, IIxtaRo.LoyaltyManagerApproval mgrApproval, string memberId);
+        void AssignCard(int checkId, int empId, SybeDorEnterpriseLoyaltyClient.LoyaltyManagerApproval mgrApproval, string memberId, string memberName, IList<int> entries, SybeDorEnterpriseLoyaltyClient.LoyaltyAssignmentInfo data);
+        void DeleteCard(int checkId, int empId, SybeDorEnterpriseLoyaltyClient.LoyaltyManagerApproval mgrApproval, string memberId);
         bool ReachedMaximumVisitsLimit(string cardId);
         TerminalCheck GetCheckOps(int checkId);
         Aloha.LoyaltyMemberDto[] GetLoyaltyMemberInfos(int checkId);
@@ -40,7 +40,7 @@ namespace IxtaRo.Interfaces
         /// </summary>
         void ApplyCouponToCheck(int checkId, double amount, int compTypeId, int employeeId, IEnumerable<int> entryIds);
         IList<int> ItemIdsFromCheckEntries(int checkId, IList<int> entryIds);
-        IIxtaRo.LoyaltyCouponInfo GetLoyaltyCouponInfoFromCheck(int checkId);
+        SybeDorEnterpriseLoyaltyClient.LoyaltyCouponInfo GetLoyaltyCouponInfoFromCheck(int checkId);
         string GetMemberlessCard();
         string GetEmployeeNicknameFromId(uint empId);
         TxAssignRequest BuildRequest(Aloha.Loyalty.UpdateArgs args);

@@ -193,7 +193,7 @@ namespace IxtaRo.OfflineManagement
                         break;
 
                     case LoyaltyActionEnum.TxAcceptClose:
-                        api.TxAcceptClose(ActionGuid[0], acceptRequest, ActionGuid[1], closeRequest);
+                        api.TxAcceptClose(ActionGuid[0], this.acceptRequest, ActionGuid[1], closeRequest);
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

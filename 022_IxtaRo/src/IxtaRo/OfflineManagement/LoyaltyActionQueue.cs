@@ -74,7 +74,7 @@ namespace IxtaRo.OfflineManagement
             string ret;
             int index;
 
-            if (FeatureSwitches.FeatureToggles.IsEnabled(168))
+            if (FeatureFlags.FeatureFlags.IsEnabled(168))
             {
                 return null;
             }
@@ -100,7 +100,7 @@ namespace IxtaRo.OfflineManagement
             int index;
             string ret;
 
-            if (FeatureSwitches.FeatureToggles.IsEnabled(172))
+            if (FeatureFlags.FeatureFlags.IsEnabled(172))
             {
                 return null;
             }
@@ -156,7 +156,7 @@ namespace IxtaRo.OfflineManagement
         {
             // The two lists are paired by position. The accept guid goes with the accept request
             // and the close guid with the close request, so the order must stay the same in both.
-            QueueAction(new LoyaltyAction(LoyaltyActionEnum.AcceptPlusClose, new List<Guid> { acceptTransactionId, closeTransactionId }, new List<IBagExportable> { acceptRequest, closeRequest }));
+            QueueAction(new LoyaltyAction(LoyaltyActionEnum.TxAcceptClose, new List<Guid> { acceptTransactionId, closeTransactionId }, new List<IBagExportable> { acceptRequest, closeRequest }));
         }
 
         public virtual void QueueTransfer(Guid transactionId, TxTransferRequest request)
@@ -214,7 +214,7 @@ namespace IxtaRo.OfflineManagement
         {
             // The failure file is written only when this toggle is on. Otherwise nothing is
             // recorded, and the queued file is still deleted once processing moves on.
-            if (FeatureSwitches.FeatureToggles.IsEnabled(176))
+            if (FeatureFlags.FeatureFlags.IsEnabled(176))
             {
                 using (StreamWriter writer = new StreamWriter(getFailFilename(failfiledir, action, getExceptionCode(e))))
                 {

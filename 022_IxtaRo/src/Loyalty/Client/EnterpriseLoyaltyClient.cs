@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using TelteBex;
-using s39Ye2xxangSgnqCfo;
+using LoyaltyService;
 using IxtaRo.Interfaces;
 using SybeDorEnterpriseLoyaltyClient;
 using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using Amib.Threading;
-using Fenvivia.Ixtafen.Loyalty.Common.Constants;
 using Fenvivia.Ixtafen.Loyalty.Server.Exceptions;
+using Fenvivia.Ixtafen.Loyalty.Common.Constants;
 using StoreConfigFile;
 
 namespace Loyalty.Client
@@ -43,7 +43,7 @@ namespace Loyalty.Client
         /// Returns as soon as the lookup is queued. The matches arrive later through
         /// LoyaltyOperationResultEvent under the same requestId.
         /// </summary>
-        public void PerformLookUp(string requestId, string[] searchText, MemberLookupType lookupType = MemberLookupType.Undefined)
+        public void PerformLookUp(string requestId, string[] searchText, MemberLookupType lookupType = MemberLookupType.Generic)
         {
             m_oLog.WriteFunctionStart("PerformLookUp", requestId, searchText);
 
@@ -114,7 +114,7 @@ namespace Loyalty.Client
             QueueAsyncWorkItem(
                 "AssignCard",
                 requestId,
-                reqId => m_oService.AssignCard(reqId, checkId, cardId, empId, mgrApproval, entries, redeemRewards));
+                reqId => m_oService.AssignCardByNumber(reqId, checkId, cardId, empId, mgrApproval, entries, redeemRewards));
 
             m_oLog.WriteFunctionEnd("AssignCard");
         }
@@ -498,7 +498,7 @@ namespace Loyalty.Client
         /// </summary>
         private static ErrorCodes GetErrorCodeFromException(Exception exception)
         {
-            if (exception == null) return ErrorCodes.None;
+            if (exception == null) return ErrorCodes.OK;
 
             if (exception is EFreqApiException)
             {
@@ -511,13 +511,13 @@ namespace Loyalty.Client
 
                 // An API exception with code 0 is still a failure, so it is given the first
                 // application error code rather than None.
-                return ErrorCodes.AtgApiApplicationErrorFirst;
+                return ErrorCodes.UnknownLoyaltyError;
             }
 
 
             // Any exception that did not come from the loyalty API is reported as the first system
             // error code.
-            return ErrorCodes.AtgApiSystemErrorFirst;
+            return ErrorCodes.ZallenixError;
         }
 
         /// <summary>

@@ -48,6 +48,12 @@ namespace DrasaRix.StateMachine
 
         public bool IsAlohaMobile { get; private set; }
 
+        /// <summary>
+        /// False for a request the state machine pushed for itself (a confirmation), which runs
+        /// without a logged-in employee.
+        /// </summary>
+        public bool NeedsAuthentication { get; set; }
+
         #endregion // Properties
 
         #region Operations

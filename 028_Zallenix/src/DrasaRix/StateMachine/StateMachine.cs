@@ -48,6 +48,7 @@ namespace DrasaRix.StateMachine
         private bool m_Stopping;
         private Thread m_Thread;
         private Queue<IRequest> m_requestQueue = new Queue<IRequest>();
+        private HashSet<IRequest> m_NoAuthenticationRequests = new HashSet<IRequest>();
         private IRequest m_CurrentRequest;
         private IRequest m_ProcessedRequest;
         private readonly Configuration m_Configuration;
@@ -92,7 +93,7 @@ namespace DrasaRix.StateMachine
         /// With preventMultiple, a BasicRequest whose Id matches the one being processed or any
         /// queued one is dropped silently. Payment requests are never treated as duplicates.
         /// </summary>
-        public void PushRequest(IRequest request, bool preventMultiple = false)
+        public void PushRequest(IRequest request, bool preventMultiple = false, bool needsAuthentication = true)
         {
             Helpers.Log.Write(TelteBex.LogSeverityLevel.Info, string.Format("BasicRequest '{0}' arrived", request));
 
@@ -108,6 +109,8 @@ namespace DrasaRix.StateMachine
                 }
 
                 m_requestQueue.Enqueue(request);
+                if (!needsAuthentication)
+                    m_NoAuthenticationRequests.Add(request);
                 // Wakes the worker if it is blocked in Monitor.Wait; without the pulse a request
                 // pushed to an empty queue would sit until the next push.
                 Monitor.Pulse(m_Lock);
@@ -222,6 +225,7 @@ namespace DrasaRix.StateMachine
                         // Set under the lock so the duplicate check in PushRequest sees the
                         // request from the moment it leaves the queue.
                         this.m_ProcessedRequest = this.m_CurrentRequest;
+                        this.m_StateContext.NeedsAuthentication = !this.m_NoAuthenticationRequests.Remove(this.m_CurrentRequest);
                     }
 
                     this.m_StateContext.Workflow = this.FindCurrentWorkflow();

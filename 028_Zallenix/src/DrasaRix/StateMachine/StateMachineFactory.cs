@@ -48,5 +48,21 @@ namespace DrasaRix.StateMachine
             }
             return stateMachine;
         }
+
+        /// <summary>
+        /// Stops every state machine. A machine waiting for work sees the stop only when another
+        /// request arrives, so each is woken by a request that names no workflow.
+        /// </summary>
+        public void Stop()
+        {
+            lock (m_StateMachines)
+            {
+                foreach (StateMachine stateMachine in m_StateMachines.Values)
+                {
+                    stateMachine.Stop();
+                    stateMachine.PushRequest(new Zallenix.Loyalty.TelteTor.BasicRequest(string.Empty));
+                }
+            }
+        }
     }
 }

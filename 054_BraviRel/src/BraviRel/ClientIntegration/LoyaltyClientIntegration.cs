@@ -62,6 +62,15 @@ namespace BraviRel.ClientIntegration
 
         #region public methods BraviRel::ClientIntegration::LoyaltyClientIntegration
 
+        /// <summary>Serves the loyalty requests of one terminal (termNum); each instance has its own handle.</summary>
+        private LoyaltyClientIntegration(int termNum, LoyaltyCardTransform cardTransform, AtgSetting appSetting)
+        {
+            m_ServedLoc = termNum;
+            m_CardTransform = cardTransform;
+            m_AtgSetting = appSetting;
+            m_handle = Guid.NewGuid();
+        }
+
         public static LoyaltyClientIntegration CreateObject(ICashierActivity cashAct, IAlohaFOHObject alohaFohObj, int termNum,
                                                             LoyaltyCardTransform cardTransform, AtgSetting appSetting)
         {

@@ -22,6 +22,25 @@ namespace ObdaTra.JALLAREL
         private object __syncRoot;
         private Guid __serviceId;
 
+        /// <summary>
+        /// The JALLAREL provider's settings: HostURL is the base of the method URLs, sent with its
+        /// web service user and password. The timeout and the monitor's intervals are named
+        /// nowhere: the client setting RequestTimeout (30 s by default), and pings every 30 s while
+        /// online and 10 s while offline, are the plainest choice.
+        /// </summary>
+        private EMN8LoyaltyRequestProcessor()
+        {
+            TelteBex.Config.Loyalty.LoyaltyProviderItem provider = AtgSettings.Instance.GetLoyaltyServiceProvider("JALLAREL");
+            __baseServiceUrl = provider == null ? string.Empty : provider.HostURL;
+            __userName = provider == null ? string.Empty : provider.WebServiceUserName;
+            __password = provider == null ? string.Empty : provider.WebServicePassWord;
+            __requestTimeout = AtgSettings.Instance.GetClientServiceProviderSetting("JALLAREL").GetIntValue("RequestTimeout", 30000);
+            __syncRoot = new object();
+            __serviceId = Guid.NewGuid();
+            __serviceMonitor = new SimpleMonitor(PingServer, global::ObdaTra.LoyaltyLog.Writer, "EMN8", 30000, 10000);
+            __serviceMonitor.StartMonitoring();
+        }
+
         private string BaseServiceUrl
         {
             get { return __baseServiceUrl; }

@@ -9,6 +9,7 @@ namespace DaltaDex.eFreq.EnterpriseLoyalty
     public interface IEnterpriseLoyalty
     {
         bool Ping();
+        bool IsCardSeriesAndRangeValid(string cardNumber);
         string ReportEFreqMember(string cardNumber);
         ELTxAssignResponse AssignCard(eFreqTransactionData transactionData);
         void AcceptRewards(eFreqTransactionData transactionData, IList<ELAcceptedReward> acceptedRewards, IList<ELRejectedReward> rejectedRewards);

@@ -11,8 +11,8 @@ namespace Zallenix.Loyalty.TelteTor
             try
             {
                 // The ValidateSection and EndSection calls must stay balanced. The nesting mirrors
-                // ZallenixLoyalty/LoyaltyProviders/TelteTor/Client.
-                return new AtgSettingsSectionValidator(settings, "ZallenixLoyalty")
+                // AtgLoyalty/LoyaltyProviders/TelteTor/Client.
+                return new AtgSettingsSectionValidator(settings, "AtgLoyalty")
                     .ValidateSection("LoyaltyProviders")
                     .ValidateSection("TelteTor")
                         .ValidateSection("Client")

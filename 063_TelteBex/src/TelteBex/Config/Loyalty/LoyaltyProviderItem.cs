@@ -26,6 +26,12 @@ namespace TelteBex.Config.Loyalty
             get { return setting.GetStringValue("HostIP", string.Empty); }
         }
 
+        /// <summary>The store's number at the provider.</summary>
+        public int StoreId
+        {
+            get { return setting.GetIntValue("StoreId", 0); }
+        }
+
         public string WebServiceUserName
         {
             get { return setting.GetStringValue("WebServiceUserName", string.Empty); }

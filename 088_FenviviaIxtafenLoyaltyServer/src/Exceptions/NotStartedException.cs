@@ -1,0 +1,21 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Fenvivia.Ixtafen.Loyalty.Server.Exceptions
+{
+    /// <summary>
+    /// The loyalty API was called before it was started (062 counts it, by exact type, as the host
+    /// being offline); nothing in the tree raises it yet.
+    /// </summary>
+    [Serializable]
+    public class NotStartedException : EFreqException
+    {
+        protected NotStartedException(SerializationInfo info, StreamingContext ctx) : base(info, ctx)
+        {
+        }
+
+        public NotStartedException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AlohaFOHDriver;
+using AlohaFOHLib;
+using BraviRel;
+using DaltaDex;
+using TelteBex;
+using Xunit;
+
+namespace BraviRel.Tests
+{
+    /// <summary>
+    /// The eFrequency loyalty interceptor as the FOH stand-in creates and starts it, its comp-code
+    /// interception and its offline guest-check text.
+    /// </summary>
+    public class BraviRelTests
+    {
+        /// <summary>A copy of the sample POS folder, as the terminal's IBERDIR.</summary>
+        private static void UseSamplePos()
+        {
+            string dir = Path.GetDirectoryName(typeof(BraviRelTests).Assembly.Location);
+            while (!Directory.Exists(Path.Combine(dir, "samples")))
+                dir = Path.GetDirectoryName(dir);
+            string sample = Path.Combine(dir, "samples", "AlohaPOS", "Aloha");
+            string pos = Path.Combine(Path.GetTempPath(), "bravirel-pos-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+            {
+                string target = pos + file.Substring(sample.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            Environment.SetEnvironmentVariable("IBERDIR", pos);
+            Environment.SetEnvironmentVariable("iberdir", pos);
+            Environment.SetEnvironmentVariable("TERM", "1");
+        }
+
+        [Fact]
+        public void FohStartsTheInterceptorBehindTheRefusedLicence()
+        {
+            UseSamplePos();
+            FohState.EnsureLoaded();
+            var fohLog = new StringWriter();
+            FohState.Log = fohLog;
+            var host = new FohHost(TextWriter.Null);
+
+            // Startup asks for the licensed FOH objects; the FOH refuses them, so the interceptor
+            // stays loaded without its POS objects and the loyalty server is not reached.
+            Assert.NotNull(host.Create(typeof(AlohaActivityHandler)));
+            Assert.Contains("CreateInstanceLic(\"FenviviaFuncsClass\", \"refused: no licence\")", fohLog.ToString());
+            Assert.False(AlohaActivityHandler.IsBOHLoyaltyServerOnline());
+        }
+
+        [Fact]
+        public void OnlyCompsValidatedThroughEFrequencyAskForTheirCode()
+        {
+            var comps = new List<DiscountData>
+            {
+                new DiscountData { DiscountDBId = 7, ValidateThroughEfrequency = true },
+                new DiscountData { DiscountDBId = 8, ValidateThroughEfrequency = false }
+            };
+            var asked = new List<int>();
+            var interceptor = new InterceptCompPromo(comps, new List<DiscountData>(), new NullLogWriter(), d => { asked.Add(d.DiscountDBId); return 0; });
+
+            Assert.Equal(0, interceptor.InterceptDiscount(DISCOUNTTYPE.DISCOUNTTYPE_ITEM, 0, 100, 1, 1, 2, 7));
+            Assert.Equal(1, interceptor.InterceptDiscount(DISCOUNTTYPE.DISCOUNTTYPE_ITEM, 0, 100, 1, 1, 2, 8));
+            Assert.Equal(new[] { 7 }, asked);
+
+            // A failing code prompt lets the discount through.
+            var failing = new InterceptCompPromo(comps, new List<DiscountData>(), new NullLogWriter(), d => { throw new InvalidOperationException(); });
+            Assert.Equal(1, failing.InterceptDiscount(DISCOUNTTYPE.DISCOUNTTYPE_ITEM, 0, 100, 1, 1, 2, 7));
+        }
+
+        [Fact]
+        public void OfflineGuestCheckTextMasksTheCardAndWrapsTheMessage()
+        {
+            string text = AlohaActivityHandler.GetOfflineMessage(new NullLogWriter(), 2, "1234567890123456", null, "Your visit is logged and will be counted later");
+
+            Assert.StartsWith("<PRINTLINE>Valued Member</PRINTLINE><PRINTLINE>Loyalty Card</PRINTLINE><PRINTLINE>12345*******3456</PRINTLINE>", text);
+            Assert.Contains("<PRINTCENTERED>", text);
+            Assert.DoesNotContain("1234567890123456", text);
+        }
+    }
+}

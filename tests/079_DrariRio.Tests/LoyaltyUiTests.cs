@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using System.Windows.Forms;
+using Aloha.Loyalty;
+using AlohaTransactionGateway.ActivityHost;
+using RalreTia;
+using Amib.Threading;
+using CardNumberMasking;
+using ConfigValidation;
+using EnterpriseLoyaltyUi;
+using SybeDorAlohaActivityReceiver;
+using SybeDorEnterpriseLoyaltyClient;
+using TelteBex;
+using Xunit;
+
+namespace DrariRio.Tests
+{
+    public class LoyaltyUiTests
+    {
+        private static readonly string Pos = Path.Combine(Path.GetTempPath(), "drariRio-tests");
+        private static readonly ILogWriter Log = new NullLogWriter();
+
+        static LoyaltyUiTests()
+        {
+            Directory.CreateDirectory(Path.Combine(Pos, "TMP"));
+            Directory.CreateDirectory(Path.Combine(Pos, "DATA"));
+            foreach (string file in Directory.GetFiles(Path.Combine(Pos, "TMP"), "DEBOUT.IxtaRo*"))
+            {
+                File.Delete(file);
+            }
+            // Loyalty Revisit is switched on, eFrequency is not.
+            File.WriteAllText(Path.Combine(Pos, "aloha.ini"), "[Aloha]\r\nDOB=12/13/2026\r\nLOYALTYREVISIT=TRUE\r\n");
+            foreach (string name in new[] { "iberdir", "IBERDIR", "LOCALDIR" })
+            {
+                Environment.SetEnvironmentVariable(name, Pos);
+            }
+            Aloha.Translation.LanguageManager.Instance.AddLanguage("en");
+        }
+
+        /// <summary>
+        /// An interface whose calls are recorded by name; as the enterprise loyalty service it answers
+        /// each request by method name through its result event.
+        /// </summary>
+        private class Fake : RealProxy
+        {
+            public readonly Dictionary<string, LoyaltyResult> Answers = new Dictionary<string, LoyaltyResult>();
+            public readonly List<string> Calls = new List<string>();
+            private LoyaltyOperationResult m_Results;
+
+            public Fake(Type type) : base(type) { }
+
+            public InternalLoyaltyInterface Service { get { return (InternalLoyaltyInterface)GetTransparentProxy(); } }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                LoyaltyResult answer;
+                lock (Calls) Calls.Add(call.MethodName);
+                if (call.MethodName == "add_LoyaltyOperationResultEvent")
+                    m_Results += (LoyaltyOperationResult)call.Args[0];
+                else if (call.MethodName == "remove_LoyaltyOperationResultEvent")
+                    m_Results -= (LoyaltyOperationResult)call.Args[0];
+                else if (call.ArgCount > 0 && call.Args[0] is string && m_Results != null)
+                    m_Results((string)call.Args[0], Answers.TryGetValue(call.MethodName, out answer) ? answer : new LoyaltyResult());
+                Type type = ((MethodInfo)call.MethodBase).ReturnType;
+                object value = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private class RecordingPresenter : IPresenter
+        {
+            public readonly List<string> Calls = new List<string>();
+            public readonly ManualResetEvent Done = new ManualResetEvent(false);
+            public SynchronizationContext SynchronizationContext { get { return new SynchronizationContext(); } }
+            private void Add(string call) { lock (Calls) Calls.Add(call); }
+            public void WaitScreenStart() { Add("wait"); }
+            public void WaitScreenEnd() { Add("end"); Done.Set(); }
+            public void ShowMessage(string message) { Add("message: " + message); }
+            public void ShowManagerApprovalDialog(IManagerApprovalController controller) { Add("approval"); }
+            public void ShowLoyaltyDialog(LoyaltyScreenController controller) { Add("loyalty"); }
+            public void ShowMemberSelectionDialog(MemberSelectionController controller) { Add("selection"); }
+            public void ShowMemberEntryDialog(MemberEntryScreenController controller) { Add("entry"); }
+        }
+
+        private class RecordingManager : ILoyaltyIntegrationManager
+        {
+            public readonly List<object> Clients = new List<object>();
+            public void Register<T>(ILoyaltyIntegration integration, T clientInterface) { }
+            public void Unregister(ILoyaltyIntegration integration) { }
+            public void AddClient<T>(ILoyaltyIntegrationClient<T> client) { Clients.Add(client); }
+        }
+
+        private static Settings NewSettings()
+        {
+            Settings settings = new Settings(AtgSettings.Instance);
+            settings.InitializeLocalizableStrings();
+            return settings;
+        }
+
+        private static AsyncLoyaltyClient Client(Fake service, Fake connection)
+        {
+            return new AsyncLoyaltyClient(service.Service, (SybeDorConnectProvider)connection.GetTransparentProxy(), new SynchronizationContext(), new SmartThreadPool(), Log);
+        }
+
+        [Fact]
+        public void PlugInJoinsTheLoyaltyManagerAndLeavesSwipesUntilThePosIsReady()
+        {
+            List<string> hostLog = new List<string>();
+            ActivityPluginHost host = new ActivityPluginHost(hostLog.Add, Log, 1);
+            RecordingManager manager = new RecordingManager();
+            host.Register<ILoyaltyIntegrationManager>(manager);
+
+            host.Load(new[] { typeof(LoyaltyUiPlugin) });
+
+            Assert.Contains("Activity plug-in started: EnterpriseLoyaltyUi.LoyaltyUiPlugin", hostLog);
+            var client = (ILoyaltyIntegrationClient<InternalLoyaltyInterface>)Assert.Single(manager.Clients);
+            client.SetIntegration(new Fake(typeof(InternalLoyaltyInterface)).Service);
+            bool processed = false;
+            client.LoyaltyCardDetected(new CardDetectedArgs { CardNumber = "AE12345678901234", CheckId = 5, EmployeeId = 100 }, args => processed = true);
+
+            // The POS objects are licensed COM objects this machine does not get, so the connection
+            // never becomes ready and the swipe is left alone.
+            Assert.False(processed);
+            string debout = null;
+            for (int i = 0; i < 50 && (debout == null || !debout.Contains("LoyaltyCardDetected: ZallenixConnect is not ready yet.")); i++)
+            {
+                Thread.Sleep(200);
+                foreach (string file in Directory.GetFiles(Path.Combine(Pos, "TMP"), "DEBOUT.IxtaRo*"))
+                    using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                        debout = reader.ReadToEnd();
+            }
+            Assert.Contains("LoyaltyCardDetected: ZallenixConnect is not ready yet.", debout);
+        }
+
+        [Fact]
+        public void ManualEntryAssignsThePaddedCardAndShowsWhatTheServiceRefuses()
+        {
+            var cases = new[]
+            {
+                new { Answer = new LoyaltyResult { data = new LoyaltyAssignmentInfo { MemberId = "7", MemberName = "Ann Lee" } }, Message = (string)null },
+                new { Answer = new LoyaltyResult { failureReason = "bad card", errorCode = ErrorCodes.InvalidCardNumber }, Message = "message: The card number is invalid." },
+                new { Answer = new LoyaltyResult { failureReason = "in use", errorCode = ErrorCodes.MultipleOpenAssignments }, Message = "message: This card is being used by another check" },
+            };
+            foreach (var c in cases)
+            {
+                Fake service = new Fake(typeof(InternalLoyaltyInterface));
+                service.Answers["AssignCard"] = c.Answer;
+                RecordingPresenter presenter = new RecordingPresenter();
+                SingleMemberLoyaltyScreenController controller = new SingleMemberLoyaltyScreenController(Log, presenter, NewSettings());
+                CheckData check = new CheckData { Members = new[] { new LoyaltyMember { CardNumber = "11111000000001", CardName = "Bob" } } };
+                controller.SetContext(new LoyaltyContext { CheckId = 5, EmployeeId = 100, CheckData = check });
+                Fake connection = new Fake(typeof(SybeDorConnectProvider));
+                controller.SetLoyalty(Client(service, connection));
+
+                controller.OnManualEntry("22222333");
+
+                Assert.True(presenter.Done.WaitOne(10000));
+                Assert.True(controller.MemberList[0].IsOnCheck);
+                Assert.Equal("22222000000333", controller.MemberList.Last.CardNumber);
+                Assert.Equal("wait", presenter.Calls[0]);
+                Assert.Equal("end", presenter.Calls[presenter.Calls.Count - 1]);
+                // Only an assignment the service took refreshes the check.
+                Assert.Equal(c.Message == null, connection.Calls.Contains("RefreshCheck"));
+                if (c.Message == null)
+                    Assert.Equal(2, presenter.Calls.Count);
+                else
+                    Assert.StartsWith(c.Message, presenter.Calls[1]);
+            }
+        }
+
+        [Fact]
+        public void LoyaltyScreenTakesTheTypedCardAndShowsOnlyTheSearchesConfigured()
+        {
+            RecordingPresenter presenter = new RecordingPresenter();
+            SingleMemberLoyaltyScreenController controller = new SingleMemberLoyaltyScreenController(Log, presenter, NewSettings());
+            controller.UpdateConfiguration(new AtgSetting(new Dictionary<string, string> { { "alternateEntryNameButtonText", "Name" } }));
+            controller.SetContext(new LoyaltyContext { CheckId = 5, EmployeeId = 100, CheckData = new CheckData() });
+            Fake service = new Fake(typeof(InternalLoyaltyInterface));
+            service.Answers["AssignCard"] = new LoyaltyResult { data = new LoyaltyAssignmentInfo { MemberId = "7", MemberName = "Ann Lee" } };
+            controller.SetLoyalty(Client(service, new Fake(typeof(SybeDorConnectProvider))));
+
+            using (NumberPad pad = new NumberPad(new NumberPadOptions(string.Empty, Color.RoyalBlue, Color.White, Color.RoyalBlue, Color.RoyalBlue), controller, Log))
+            {
+                ((ILoyaltyDialog)pad).Show();
+                Control nameSearch = pad.Controls.Find("btnNameSearch", true)[0];
+                for (int i = 0; i < 300 && !nameSearch.Enabled; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal("Name", nameSearch.Text);
+                Assert.True(nameSearch.Visible);
+                Assert.False(pad.Controls.Find("btnPhoneSearch", true)[0].Visible);
+                Assert.False(pad.Controls.Find("btnForgot", true)[0].Visible);
+
+                foreach (string key in new[] { "2", "2", "2", "2", "2", "3", "3", "3", "OK" })
+                {
+                    ((Button)pad.Controls.Find("button" + key, true)[0]).PerformClick();
+                    Application.DoEvents();
+                }
+
+                Assert.True(presenter.Done.WaitOne(10000));
+                Assert.Equal("22222000000333", controller.MemberList.Last.CardNumber);
+                Assert.Equal(new[] { "wait", "end" }, presenter.Calls);
+            }
+        }
+
+        [Fact]
+        public void LookupAsksForTheNamesAndGoesBackWhenNoMemberMatches()
+        {
+            RecordingPresenter presenter = new RecordingPresenter();
+            MemberEntryScreenController lookup = new MemberEntryScreenController(Log, presenter, NewSettings());
+            lookup.UpdateConfiguration(new AtgSetting(new Dictionary<string, string>
+            {
+                { "alternateEntryPromptText", "Card" }, { "alternateEntryFirstNamePromptText", "First" }, { "alternateEntryLastNamePromptText", "Last" }
+            }));
+            lookup.LookupType = MemberLookupType.FirstThenLastName;
+            Assert.Equal(new[] { "First", "Last" }, lookup.GetInputLabelTexts());
+            lookup.LookupType = MemberLookupType.Generic;
+            Assert.Equal(new[] { "Card", null }, lookup.GetInputLabelTexts());
+
+            Fake service = new Fake(typeof(InternalLoyaltyInterface));
+            service.Answers["PerformLookUp"] = new LoyaltyResult { data = new DataTable() };
+            CancelType? canceled = null;
+            lookup.Canceled += type => canceled = type;
+            lookup.SetLoyalty(Client(service, new Fake(typeof(SybeDorConnectProvider))));
+            lookup.OnOK(new[] { "Ann", "Lee" });
+
+            Assert.True(presenter.Done.WaitOne(10000));
+            Assert.Equal(CancelType.ReturnToPreviousScreen, canceled);
+            Assert.Contains("message: There are no members that match the information entered", presenter.Calls);
+        }
+
+        [Fact]
+        public void CheckMembersKeepTheirPlaceOnTheCheckWhenRemovedAndAddedAgain()
+        {
+            CardNumberMasker mask = new CardNumberMasker();
+            MemberList list = new MemberList(Log, mask, new[] { new LoyaltyMember { CardNumber = "AB12", CardName = "Ann" } });
+            Assert.True(list[0].IsOnCheck);
+
+            list.Remove(list[0]);
+            list.Add(new MemberListItem(mask) { CardNumber = "ab12" });
+            Assert.True(list[0].IsOnCheck);
+
+            // Clearing the list forgets the check's members.
+            list.Clear();
+            list.Add(new MemberListItem(mask) { CardNumber = "AB12" });
+            Assert.False(list[0].IsOnCheck);
+        }
+
+        [Fact]
+        public void ConfigCheckNeedsEFrequencyBesideLoyaltyRevisit()
+        {
+            ConfigValidator validator = new ConfigValidator();
+
+            Assert.False(validator.CheckConfig());
+            Assert.Equal("EFREQUENCY must be TRUE in Aloha.ini.", validator.GetErrorMessage());
+        }
+    }
+}
