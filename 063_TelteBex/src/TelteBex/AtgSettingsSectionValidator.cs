@@ -17,7 +17,8 @@ namespace TelteBex
 
         public AtgSettingsSectionValidator(AtgSetting settings, string section)
         {
-            AtgSetting start = settings == null ? null : settings.GetSettingByKey(section);
+            // The section under the gateway's settings, or a settings file of its own (an ini file's values), which is the section itself.
+            AtgSetting start = settings == null ? null : settings.GetSettingByKey(section) ?? (settings is AtgSettings ? null : settings);
             if (start == null)
             {
                 throw new ConfigurationErrorsException(string.Format("Missing settings section {0}", section));
