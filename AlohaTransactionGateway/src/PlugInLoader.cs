@@ -133,7 +133,20 @@ namespace AlohaTransactionGateway
         /// <summary>The classes of the plug-in that the host creates for the interface T.</summary>
         public static IEnumerable<Type> Implementing<T>(IEnumerable<Type> types)
         {
-            return types.Where(t => t.IsClass && !t.IsAbstract && typeof(T).IsAssignableFrom(t));
+            return types.Where(t => t.IsClass && !t.IsAbstract && Is<T>(t));
+        }
+
+        /// <summary>False also for a class that cannot be loaded here (a WPF window's type under Mono).</summary>
+        public static bool Is<T>(Type type)
+        {
+            try
+            {
+                return typeof(T).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
     }
 }

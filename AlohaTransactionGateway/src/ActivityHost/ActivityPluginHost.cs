@@ -146,7 +146,7 @@ namespace AlohaTransactionGateway.ActivityHost
         {
             foreach (Type type in types.Where(t => t.IsClass && !t.IsAbstract))
             {
-                if (typeof(SybeDorAlohaActivityPluginBase).IsAssignableFrom(type))
+                if (PlugInLoader.Is<SybeDorAlohaActivityPluginBase>(type))
                 {
                     Run(type.FullName + ".Initialize", () =>
                     {
@@ -157,7 +157,7 @@ namespace AlohaTransactionGateway.ActivityHost
                         m_Log("Activity plug-in started: " + type.FullName);
                     });
                 }
-                if (typeof(SybeDorActivityEventHandler).IsAssignableFrom(type))
+                if (PlugInLoader.Is<SybeDorActivityEventHandler>(type))
                 {
                     Run(type.FullName + ".SetActivityObject", () =>
                     {
