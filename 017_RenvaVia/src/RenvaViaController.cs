@@ -28,7 +28,7 @@ namespace RenvaVia
         {
             Debout.WriteFunctionStart("ValidiateDiscount",typeOfDiscount,managerId,employeeId,queueId,tableId,checkId,discountDatabaseId);
             //approved by default
-            DiscountApprovalState approvalState = DiscountApprovalState.Accepted;
+            DiscountApprovalState approvalState = DiscountApprovalState.Approved;
             try
             {
                 //discounts might require barcode validation
@@ -36,7 +36,7 @@ namespace RenvaVia
                 {
                     //get the barcode
                     var result = await _presenter.GetBarcode(checkId);
-                    if (result.Status == BarcodeResult.BarcodeState.Read)
+                    if (result.Status == BarcodeResult.BarcodeStatus.Ok)
                     {
                         //validate/process discount
                         var ret = await _processor.ValidiateDiscount(typeOfDiscount,discountDatabaseId, result.Barcode, employeeId , checkId, _presenter);
@@ -50,14 +50,14 @@ namespace RenvaVia
                     }
                     else
                     {
-                        approvalState = DiscountApprovalState.Rejected;
+                        approvalState = DiscountApprovalState.NotApproved;
                     }
                 }
             }
             catch (Exception ex)
             {
                 Debout.WriteException("ValidiateDiscount", ex);
-                approvalState = DiscountApprovalState.Accepted;
+                approvalState = DiscountApprovalState.Approved;
             }
             return Debout.WriteFunctionReturning("ValidiateDiscount",approvalState);
         }

@@ -39,7 +39,7 @@ namespace RenvaVia
             _alohaEntities = alohaEntities ?? AlohaEntitiesFactory.GetAlohaEntities();
             _settings = settings ?? AtgSettings.Instance;
             _presenterFactory = presenterFactory;
-            _processorFactory = processorFactory ?? new ZallenixDiscountProcessorFactory(_debout, _settings, _alohaEntities);
+            _processorFactory = processorFactory ?? new AtgDiscountProcessorFactory(_debout, _settings, _alohaEntities);
             _processor = _processorFactory.GetCurrentProcessor();
             _interceptCompPromo = interceptCompPromo ?? new ZallenixInterceptCompPromo(_debout);
             _debout.WriteFunctionEnd("RenvaViaPlugin(ctor)");
@@ -146,7 +146,7 @@ namespace RenvaVia
                                 checkId: checkId, discountDatabaseId: promotionId);
                             _debout.Write("ValidateDiscount returned "+approvalState);
                             //if discount wasn't honored -> delete the promotion
-                            if (approvalState != DiscountApprovalState.Accepted)
+                            if (approvalState != DiscountApprovalState.Approved)
                             {
                                 DeletePromo(termId, _zallenixUserNumber, checkId, promoId);
                             }
@@ -240,7 +240,7 @@ namespace RenvaVia
                 _debout.WriteFunctionEnd("Startup");
                 if (_presenterFactory == null)
                 {
-                    WindowHelper.RECT windowRect;
+                    AlviNor.AlohaActivityHandler.RECT windowRect;
                     WindowHelper.GetWindowRect(new HandleRef(this, (IntPtr)mainWindowHandle), out windowRect);
                     _presenterFactory = new RenvaViaPresenterFactory(_debout, _settings, _alohaEntities, windowRect);
                 }

@@ -3,7 +3,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using TelteBex;
 using RenvaVia.Presenters.BRARETEC;
-using WindowHelper;
+using RECT = AlviNor.AlohaActivityHandler.RECT;
+using MessageBoxType = AlviNor.MessageBoxType;
 
 namespace RenvaVia.Presenters
 {

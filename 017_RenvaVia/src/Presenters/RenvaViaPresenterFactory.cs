@@ -1,6 +1,6 @@
 using TelteBex;
 using AtgConnect;
-using WindowHelper;
+using RECT = AlviNor.AlohaActivityHandler.RECT;
 
 namespace RenvaVia.Presenters {
     /// <summary>

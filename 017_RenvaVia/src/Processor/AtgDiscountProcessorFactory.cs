@@ -77,7 +77,7 @@ namespace RenvaVia.Processor
                 if (ProcessorEnabled("RenvaVia.BRARETEC"))
                 {
                     Debout.Write("Creating BRARETEC Processor");
-                    _currentProcessor = new AtgBraretecDiscountProcessor(_alohaEntities, Debout);
+                    _currentProcessor = new ZallenixBraretecDiscountProcessor(_alohaEntities, Debout);
                 }
                 if (_currentProcessor == null)
                 {

@@ -57,6 +57,27 @@ namespace AlohaLoyaltyClient
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ILogWriter GetLogWriter() { return logWriter; }
+
+        /// <summary>
+        /// The receipt printer is built here from the settings' accrual messages; order results
+        /// and balance inquiries go to it.
+        /// </summary>
+        public AlohaLoyaltyActivity(ILogWriter logWriter, IPosConfiguration posConfiguration, IConnectionHost alohaConnection, IRequestProcessorHost requestProcessorHost,
+            IProviderHub providerHub, ILoyaltyCheckout checkout, IUiActions uiActions, ILoyaltyHandling loyaltyHandling, ILifecycle lifecycle)
+        {
+            SetLogWriter(logWriter);
+            this.posConfiguration = posConfiguration;
+            this.alohaConnection = alohaConnection;
+            this.requestProcessorHost = requestProcessorHost;
+            this.providerHub = providerHub;
+            this.checkout = checkout;
+            this.uiActions = uiActions;
+            this.loyaltyHandling = loyaltyHandling;
+            this.lifecycle = lifecycle;
+            checkPrinter = new LoyaltyCheckPrinter(alohaConnection, posConfiguration.GetMessages(), logWriter);
+            checkout.SubmitOrderCompleted += OnOrderSubmitted;
+            checkout.BalanceInquiryCompleted += PrintCardDetail;
+        }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetLogWriter(ILogWriter a) { logWriter = a; }
 
@@ -115,7 +136,7 @@ namespace AlohaLoyaltyClient
                     uiActions.OpenCheckScreen(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_CARD":
-                    uiActions.ShowCardScreen(GetOperationContext());
+                    uiActions.AssignByLoyaltyCard(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_REDEEMMP":
                     uiActions.CloseCheckScreen(GetOperationContext());
@@ -142,7 +163,7 @@ namespace AlohaLoyaltyClient
         {
             LogStartup();
 
-            posConfiguration.Initialize(GetLogWriter());
+            posConfiguration.CheckWarnings(GetLogWriter());
 
             Application.EnableVisualStyles();
             // Handlers are attached before Reconnect so a connection made during that call still
@@ -202,7 +223,7 @@ namespace AlohaLoyaltyClient
 
             GetLogWriter().WriteFunctionStart("CloseCheck", a.CheckId, a.TableId, a.EmployeeId);
 
-            checkPrinter.ClearPendingPrint(a.TableId);
+            checkPrinter.DelayCheckPrint(a.TableId);
 
             checkout.SubmitOrder(new MemberCheckInfo(a.TableId, a.EmployeeId));
 
@@ -216,7 +237,7 @@ namespace AlohaLoyaltyClient
 
             GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", a.CheckId, a.EmployeeId, a.TableId, a.ItemCount);
 
-            checkout.OrderItems(new MemberCheckInfo(a.EmployeeId, a.TableId));
+            checkout.UpdateDiscounts(new MemberCheckInfo(a.EmployeeId, a.TableId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -236,7 +257,7 @@ namespace AlohaLoyaltyClient
 
             GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", a.compId, a.customerId, a.points, a.amount, a.oldStatus, a.newStatus);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateCompRemoval(a.newStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateActiveComp(a.newStatus));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -295,9 +316,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", a.EmployeeId, a.CheckId, a.StaffId, a.ManagerId, a.PaymentAmount, a.TenderId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", a.EmployeeId, a.CheckId, a.PaymentId, a.TableId, a.PaymentAmount, a.TenderId);
 
-            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.StaffId);
+            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.PaymentId);
 
             c.SetTableId(a.CheckId);
             checkout.VoidPayment(c, a.PaymentAmount);
@@ -334,7 +355,7 @@ namespace AlohaLoyaltyClient
             // details.
             if (checkout.CanSplit(ctx))
             {
-                LoyaltyCheckPrinter.PendingPrint container = checkPrinter.CreatePendingPrint((int)checkId.Value, xmlPrinterData, null);
+                LoyaltyCheckPrinter.PendingPrint container = checkPrinter.InterceptPrint((int)checkId.Value, xmlPrinterData, null);
 
                 // The callback runs later. It stores the member details on the held print, then
                 // posts the print to the UI context so printing runs there rather than on the

@@ -27,7 +27,7 @@ namespace AsynchronousLoyalty
 			});
 			// The stale handling runs before the event is raised, so any queued or upcoming
 			// command for the same change is dealt with before subscribers react.
-			this.OnDiscountChanged(checkId, discountId, change, DiscountTypes.DiscountKind.Promo);
+			this.OnDiscountChanged(checkId, discountId, change, App.DiscountKinds.DiscountKind.Promo);
 			this.RaisePromotionChanged(checkId, discountId, change);
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.OnPromotionChanged");
 		}
@@ -40,12 +40,12 @@ namespace AsynchronousLoyalty
 				discountId,
 				change
 			});
-			this.OnDiscountChanged(checkId, discountId, change, DiscountTypes.DiscountKind.Comp);
+			this.OnDiscountChanged(checkId, discountId, change, App.DiscountKinds.DiscountKind.Comp);
 			this.RaiseCompensationChanged(checkId, discountId, change);
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.OnCompensationChanged");
 		}
 
-		private void OnDiscountChanged(int checkId, int discountId, DiscountRules.DiscountChange change, DiscountTypes.DiscountKind discountType)
+		private void OnDiscountChanged(int checkId, int discountId, DiscountRules.DiscountChange change, App.DiscountKinds.DiscountKind discountType)
 		{
 			AsynchronousLoyaltyActivity.DiscountChangeArgs args = new AsynchronousLoyaltyActivity.DiscountChangeArgs();
 			args.checkId = checkId;
@@ -326,7 +326,12 @@ namespace AsynchronousLoyalty
 
 		public bool HasMember(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.HasMember(check);
+			return this.inner.CanSplit(check);
+		}
+
+		public bool IsRefund(MemberCheck.MemberCheckInfo check)
+		{
+			return this.inner.IsRefund(check);
 		}
 
 		public bool IsMemberAssigned(MemberCheck.MemberCheckInfo check)
@@ -413,6 +418,33 @@ namespace AsynchronousLoyalty
 		private readonly object syncRoot;
 
 		private readonly ActivityInvoker<MemberCheck.MemberCheckInfo> invoker;
+
+		/// <summary>
+		/// Commands for a check are queued on the pool; the inner client's events are raised again
+		/// from here, the discount changes after their stale commands are dropped.
+		/// </summary>
+		public AsynchronousLoyaltyActivity(SmartThreadPool threadPool, Checkout.Contracts.ILoyaltyCheckout inner)
+		{
+			this.threadPool = threadPool;
+			this.inner = inner;
+			this.commandQueues = new Dictionary<int, AsynchronousLoyaltyActivity.CommandQueue>();
+			this.syncRoot = new object();
+			this.invoker = new ActivityInvoker<MemberCheck.MemberCheckInfo>(this.Logger());
+			inner.OperationFailed += this.RaiseOperationFailed;
+			inner.LoyaltyCardNotRegistered += this.RaiseLoyaltyCardNotRegistered;
+			inner.LengthyOperationBegan += this.RaiseLengthyOperationBegan;
+			inner.LengthyOperationEnded += this.RaiseLengthyOperationEnded;
+			inner.MemberAssignCompleted += this.RaiseMemberAssignCompleted;
+			inner.PromotionChanged += this.OnPromotionChanged;
+			inner.CompensationChanged += this.OnCompensationChanged;
+			inner.ApplyOffersCompleted += this.RaiseApplyOffersCompleted;
+			inner.SubmitOrderCompleted += this.RaiseSubmitOrderCompleted;
+			inner.BalanceInquiryCompleted += this.RaiseBalanceInquiryCompleted;
+			inner.RequestPaymentAuthorizationCompleted += this.RaiseRequestPaymentAuthorizationCompleted;
+			inner.ApplyPaymentFailed += this.RaiseApplyPaymentFailed;
+			inner.MobileAssignmentReopenCompleted += this.RaiseMobileAssignmentReopenCompleted;
+			inner.VoidOrderCompleted += this.RaiseVoidOrderCompleted;
+		}
 
 		/// <summary>
 		/// Per-check FIFO of commands. At most one pool work item drains a queue at a time, so
@@ -720,7 +752,7 @@ namespace AsynchronousLoyalty
 
 			public DiscountRules.DiscountChange change;
 
-			public DiscountTypes.DiscountKind discountType;
+			public App.DiscountKinds.DiscountKind discountType;
 		}
 
 		/// <summary>

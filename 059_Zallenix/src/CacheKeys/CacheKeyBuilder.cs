@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using App.DiscountKinds;
-using App.DiscountScopes;
-using App.PriceModes;
 using Zallenix.Loyalty.JALLAREL;
 using HexCodec;
 using LineKeys;

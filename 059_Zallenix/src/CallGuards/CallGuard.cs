@@ -97,7 +97,7 @@ namespace CallGuards
         {
             // While feature flag 252 is set, results are not checked at all: failures are neither
             // logged nor recorded, and the guard stays valid.
-            if (Configuration.FeatureFlags.QwGHSJpmjW(252))
+            if (global::FeatureFlags.FeatureFlags.IsEnabled(252))
             {
                 return;
             }

@@ -16,7 +16,6 @@ using App.LoyaltyRules;
 using App.PosConfiguration;
 using CheckSession;
 using Loyalty.AtgAttributes;
-using SRkGkp2V0ripKDegd7b;
 using Terminal.Entries;
 
 namespace CarryoverProcessing
@@ -389,12 +388,12 @@ namespace CarryoverProcessing
         {
             // Only an empty emn8EODCO value lets this till try to claim the check. Any other
             // value, even this till's own slot id, returns false and is logged.
-            string temp = attributeAccess.jTeqcUlaDD(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO");
+            string temp = attributeAccess.GetObjectAttribute(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO");
             if (String.IsNullOrEmpty(temp))
             {
                 //"read" the value on the check
                 attributeAccess.IsMatch(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO", slotIdString);
-                temp = attributeAccess.jTeqcUlaDD(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO");
+                temp = attributeAccess.GetObjectAttribute(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO");
                 // The claim holds only if the value read after the write equals this till's slot
                 // id.
                 if (slotIdString == temp)

@@ -4,7 +4,6 @@ using System.Globalization;
 using App.DiscountStorage;
 using App.ItemMatching;
 using App.Serialization;
-using App.StorageClasses;
 using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.Client;
 using Zallenix.Loyalty.JALLAREL.WebService;
@@ -57,7 +56,7 @@ namespace CheckSession
             // A new serializer is created per call because the serializer reuses one buffer
             // between Serialize calls.
             DiscountSerializer serializer = new DiscountSerializer();
-            return _scheduler.EnumerateStoredObjects<DiscountSession>(check, removed, discounts, serializer);
+            return _scheduler.UpdateEntries<DiscountSession>(check, removed, discounts, serializer);
         }
 
         /// <summary>
@@ -129,7 +128,7 @@ namespace CheckSession
                 , new object[] {check, value, key});
 
             /* If data not supported, ignore silently */
-            if (!_alohaModel.IsEnabled())
+            if (!_alohaModel.IsEnabled)
                 return;
             
             string attributeName = GetAttributeName(key);
@@ -179,13 +178,13 @@ namespace CheckSession
         {
             // If data not supported, ignore silently.
             // Return default value.
-            if (!_alohaModel.IsEnabled())
+            if (!_alohaModel.IsEnabled)
                 return defaultValue;
 
             string attributeName = GetAttributeName(key);
 
             // If non-defined, return default value ignoring silently.
-            string converted = _alohaModel.GetAttributeOrEmpty
+            string converted = _alohaModel.GetObjectAttribute
                 (
                     StorageClassId.EMN8Session,
                     check,

@@ -61,6 +61,33 @@ namespace CheckSnapshots
             }
         }
 
+        /// <summary>
+        /// Takes the check's id, order mode, closed flag and totals from the ops, and the tax and
+        /// order mode tables from the entities.
+        /// </summary>
+        public CheckSnapshot(ICheckOps checkOps, IAlohaEntities entities, ILogWriter logWriter)
+        {
+            LogWriter = logWriter;
+            SetCheckOps(checkOps);
+            SetOrderCount(checkOps.Id);
+            SetLineCount(checkOps.OrderMode);
+            SetIsLoaded(checkOps.Closed);
+            double tax, subtotal, total;
+            if (AtgResult.Succeeded(checkOps.GetCheckTotals(out tax, out subtotal, out total)))
+            {
+                SetSubtotal(subtotal);
+                SetTaxTotal(tax);
+                SetGrandTotal(total);
+            }
+            if (entities != null)
+            {
+                taxes = entities.Taxes;
+                orderModes = entities.OrderModes;
+            }
+            LogIfEmpty(taxes, "Taxes");
+            LogIfEmpty(orderModes, "OrderModes");
+        }
+
         public CheckSnapshot LoadEntries()
         {
             if (GetCheckOps() == null)

@@ -10,7 +10,6 @@ using AtgConnect;
 using CheckSession;
 using CheckSnapshots;
 using EntryPredicates;
-using LoyaltyCaching;
 using LoyaltyDiscounts;
 using LoyaltyDiscounts2;
 using LoyaltyIntegration.Logging;
@@ -180,7 +179,7 @@ namespace Checkout
             {
                 if (!OrderItemHelper.IsDiscount(item))
                 {
-                    accEntries[item.GetLinkedRecord().LaneTransactionItemId] = item;
+                    accEntries[item.GetLinkedRecord().ActiveValue()] = item;
                     AddAchievements(item.ChildItems, accEntries);
                 }
             }
@@ -376,7 +375,7 @@ namespace Checkout
                 order.Payments = this.OrderBuilder.BuildPayments(order.Payments, checkSnapshot);
             }
 
-            SetAllValuesToCheckSession(order);
+            SetAllValuesToOrderCheckSession(order);
             SetAllValuesFromOrderToCheckSession(order);
 
             return order;
@@ -446,7 +445,7 @@ namespace Checkout
             {
                 foreach (var item in removedDiscounts)
                 {
-                    if (appliedDiscounts[i].GetDiscountId() == item.GetLinkedRecord().DiscountId)
+                    if (appliedDiscounts[i].GetDiscountId() == item.GetLinkedRecord().ActiveValue())
                     {
                         removed.Add(this.appliedDiscounts[i]);
                         this.appliedDiscounts[i] = null;

@@ -40,11 +40,11 @@ namespace CompDiscounts {
             if (compType.MustEnterAmount) {
                 compDiscount = discount.GetTotal();
             }
-            return check.GetPosCheck().ApplyComp(compType, employee, compDiscount, compReason, discount.GetCode2(), entryList, out clientNumber);
+            return check.GetCheckOps().ApplyComp(compType, employee, compDiscount, compReason, discount.GetCode2(), entryList, out clientNumber);
         }
 
         protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckComp posDiscount, Employee employee) {
-            return check.GetPosCheck().DeleteComp(posDiscount, employee);
+            return check.GetCheckOps().DeleteComp(posDiscount, employee);
         }
 
         public override string DiscountTypeName { get { return "Comp"; } }

@@ -5,9 +5,9 @@ namespace DiscountAppliers {
     using App.DiscountAddedEvents;
     using App.DiscountChecks;
     using App.DiscountKinds;
+    using Zallenix.Loyalty.JALLAREL;
     using App.DiscountRemovedEvents;
     using App.Discounts;
-    using App.DiscountScopes;
     using App.PosConfiguration;
     using TelteBex;
     using AtgConnect;
@@ -170,7 +170,7 @@ namespace DiscountAppliers {
             AtgResult result = this.ApplyDiscountToCheck(check, discountType, discount, employee, entryList, out clientNumber);
             if (AtgResult.Succeeded(result)) {
                 discount.SetEntries(entryList);
-                discount.SetClientNumber(clientNumber);
+                discount.SetDiscountId(clientNumber);
                 return true;
             }
             LogApplyFailed(discountType, entryList[0], result);

@@ -25,7 +25,7 @@ namespace EntryDiscounts {
         /// </summary>
         protected override IList<Entry> FindEntriesOnCheck(CheckSnapshot check, DiscountSession discount)
         {
-            if (discount.Links == null) {
+            if (discount.OrderItems == null) {
                 if (discount.DiscountItem != null) {
                     return new Entry[0];
                 }
@@ -45,8 +45,8 @@ namespace EntryDiscounts {
             // single entry id. Entries are not de-duplicated.
             return discount.Aggregate<List<Entry>>((list, item) => {
                 if (item.Item.Price > 0) {
-                    int entryId = item.Key.ActiveValue();
-                    if (HasPercentValue(item.Key)) {
+                    int entryId = item.ParentRef.ActiveValue();
+                    if (HasPercentValue(item.ParentRef)) {
                         IList<Entry> group = FindEntryGroup(check, entryId);
                         if (group != null) {
                             list.AddRange(group);

@@ -20,6 +20,12 @@ namespace Errors
             result = value;
         }
 
+        public ServiceResultException(EMN8Result result)
+            : base(result == null ? null : result.ResultDescription)
+        {
+            SetResult(result);
+        }
+
         /// <summary>
         /// Returns true if the error with the specified code was thrown.
         /// </summary>

@@ -12,8 +12,6 @@ using App.AccrualMessages;
 using App.DiscountKinds;
 using App.PosConfiguration;
 using App.Texts;
-using M2DktbUWgla6gUITso;
-using y8dLo7Qi0n7000Kvbej;
 
 namespace LoyaltyClient
 {
@@ -25,6 +23,84 @@ namespace LoyaltyClient
 	/// </remarks>
 	internal class LoyaltySettings : IPosConfiguration
 	{
+		/// <summary>
+		/// The provider's name in AtgLoyalty.LoyaltyProviders; its Client section holds these settings.
+		/// </summary>
+		private const string ProviderName = "JALLAREL";
+
+		/// <summary>
+		/// Reads the JALLAREL client section. The terminal number and business date come from the
+		/// POS; a missing key keeps its default.
+		/// </summary>
+		public LoyaltySettings(AtgSettings atgSettings)
+		{
+			AtgSetting client = atgSettings.GetClientServiceProviderSetting(ProviderName);
+			SetConfigVersion(atgSettings.TermNum);
+			SetLastUpdated(atgSettings.DOB);
+			SetOfflineAllowed(client.GetBoolValue("OfflineAllowed", false));
+			SetTrainingMode(client.GetBoolValue("TrainingMode", false));
+			SetTerminalName(client.GetStringValue("CarryoverPath", atgSettings.ExtDataDir));
+			SetHasOpenItem(client.GetBoolValue("HasOpenItem", true));
+			SetUiOps(client.GetStringValue("UiOps", string.Empty));
+			SetDefaultText(client.GetStringValue("DefaultText", string.Empty));
+			SetBorderColor(GetInputType("PhoneNumber", DialogMode.Numeric, client));
+			SetButtonColor(GetInputType("Coupon", DialogMode.AlphaNumeric, client));
+			SetTexts(new LoyaltyMessages.PosLoyaltyMessages(GetChildSetting(client, "Texts")));
+			SetMessages(new ReceiptLayouts.ReceiptLayout(GetChildSetting(client, "ReceiptMessages")));
+			OfflineMessages = new OfflineLoyaltyMessages.OfflineLoyaltyMessageSource(GetChildSetting(client, "OfflineMessages"));
+			AllowRegistrationOnBalanceInquiry = client.GetBoolValue("AllowRegistrationOnBalanceInquiry", false);
+			SiteId = client.GetStringValue("SiteId", string.Empty);
+			Name = client.GetStringValue("Name", string.Empty);
+			PosGroup = client.GetStringValue("PosGroup", string.Empty);
+			OpenItemId = client.GetIntValue("OpenItemId", 0);
+			OpenItemText = client.GetStringValue("OpenItemText", string.Empty);
+			OrderDiscountCompId = client.GetIntValue("OrderDiscountCompId", 0);
+			ItemDiscountCompId = client.GetIntValue("ItemDiscountCompId", 0);
+			MaskLoyaltyCards = client.GetBoolValue("MaskLoyaltyCards", false);
+			UseWaitScreen = client.GetBoolValue("UseWaitScreen", true);
+			WaitScreenTimeout = client.GetDoubleValue("WaitScreenTimeout", 30);
+			WaitScreenText = client.GetStringValue("WaitScreenText", string.Empty);
+			BackColor = client.GetColorValue("BackColor", Color.White);
+			TextColor = client.GetColorValue("TextColor", Color.Black);
+			GradientStart = client.GetColorValue("GradientStart", Color.White);
+			GradientEnd = client.GetColorValue("GradientEnd", Color.LightGray);
+			Font = GetFont(client, "Font");
+			ItemIdColumn itemIdColumn;
+			ItemIdColumn = Enum.TryParse(client.GetStringValue("ItemIdColumn", string.Empty), true, out itemIdColumn) ? itemIdColumn : ItemIdColumn.Id;
+			ComboIdColumn comboIdColumn;
+			ComboIdColumn = Enum.TryParse(client.GetStringValue("ComboIdColumn", string.Empty), true, out comboIdColumn) ? comboIdColumn : ComboIdColumn.Id;
+			RewardsOnPhoneNumberEnabled = client.GetBoolValue("RewardsOnPhoneNumberEnabled", false);
+			PromotionMapping = GetItemsAsInt32(client, "PromotionMapping");
+			DiscountCodeMapping = GetItemsAsInt32(client, "DiscountCodeMapping");
+			MobileAppPaymentTenderId = client.GetIntValue("MobileAppPaymentTenderId", 0);
+			AutoCloseOnMobileAppPayment = client.GetBoolValue("AutoCloseOnMobileAppPayment", false);
+			ShowMessageWhenAccrualLimitReached = client.GetBoolValue("ShowMessageWhenAccrualLimitReached", false);
+			ExcludeCategories = client.GetStringValue("ExcludeCategories", string.Empty);
+			IncludeCategories = client.GetStringValue("IncludeCategories", string.Empty);
+			AdditionalCategoryDefinition = GetItems(client, "AdditionalCategoryDefinition");
+			DebugCategoryMapping = client.GetStringValue("Debug_CategoryMapping", string.Empty);
+			RemoteConnStatusOnlineSleepTime = client.GetIntValue("RemoteConnStatusOnlineSleepTime", 10000);
+			RemoteConnStatusOfflineSleepTime = client.GetIntValue("RemoteConnStatusOfflineSleepTime", 2000);
+			AllowMobilePayments = client.GetBoolValue("AllowMobilePayments", false);
+			offlineTransactionsPath = client.GetStringValue("OfflineTransactionsPath", System.IO.Path.Combine(atgSettings.ExtDataDir, "BelmeRio"));
+		}
+
+		private string offlineTransactionsPath;
+
+		/// <summary>
+		/// The folder where orders submitted while offline wait to be sent.
+		/// </summary>
+		public string GetOfflineTransactionsPath()
+		{
+			return offlineTransactionsPath;
+		}
+
+		/// <summary>
+		/// Debug_CategoryMapping: a JSON map of category id to loyalty item ids that replaces the
+		/// POS categories.
+		/// </summary>
+		public string DebugCategoryMapping { get; private set; }
+
 		#region CLIENT SETTINGS
 
 		/// <summary>

@@ -254,7 +254,7 @@ namespace LoyaltyDiscounts
             foreach (OrderItem newItem in newItemList)
             {
                 // Only loyalty discounts whose linked record is still unassigned are grouped.
-                if (newItem.GetLinkedRecord().IsUnassigned() && OrderItemHelper.IsLoyaltyDiscount(newItem))
+                if (newItem.GetLinkedRecord().IsEmpty() && OrderItemHelper.IsLoyaltyDiscount(newItem))
                 {
                     // A discount at the top level has no parent to attach the entry to.
                     if (parent == null)
@@ -303,7 +303,7 @@ namespace LoyaltyDiscounts
             foreach (OrderItem item in itemList)
             {
                 // Discounts with entry id 0 are ignored.
-                if (item.GetLinkedRecord().LoyaltyItemId != 0 && OrderItemHelper.IsLoyaltyDiscount(item))
+                if (item.GetLinkedRecord().ActiveValue() != 0 && OrderItemHelper.IsLoyaltyDiscount(item))
                 {
                     if (!parentValid)
                     {
@@ -312,7 +312,7 @@ namespace LoyaltyDiscounts
                             throw new NotSupportedException("FindAllLoyaltyDiscounts found discount but parent is null.");
                         }
 
-                        if (parent.GetLinkedRecord().LoyaltyItemId == 0)
+                        if (parent.GetLinkedRecord().ActiveValue() == 0)
                         {
                             throw new NotSupportedException("FindAllLoyaltyDiscounts found discount but parent has entryId = 0.");
                         }
@@ -321,7 +321,7 @@ namespace LoyaltyDiscounts
 
                     // Including the parent id keeps the same discount under different parents
                     // apart.
-                    long entryId = ConvertEntryIdsToLongOneDirection(item.GetLinkedRecord().LoyaltyItemId, parent.GetLinkedRecord().LoyaltyItemId);
+                    long entryId = ConvertEntryIdsToLongOneDirection(item.GetLinkedRecord().ActiveValue(), parent.GetLinkedRecord().ActiveValue());
 
                     switch (mode)
                     {
@@ -358,7 +358,7 @@ namespace LoyaltyDiscounts
         private static DiscountSession CreateDiscountHelper(OrderItem newItem)
         {
             var result = new DiscountSession();
-            result.SetRecordId(newItem.GetLinkedRecord().RecordId);
+            result.SetDiscountId(newItem.GetLinkedRecord().ActiveValue());
             result.SetDiscountCode(newItem.DiscountCode);
             result.SetCode(newItem.Description);
             result.LoyaltyCost = newItem.LoyaltyCost;

@@ -17,10 +17,7 @@ namespace LoyaltyDiscounts2 {
     using LineKeys;
     using ItemIdentityComparers;
     using DiscountLinks;
-    using YHHQ9AxGlt6Y7RBFjm8;
-    using NDsKJSb3o8ggfwutbuJ;
-    using Ea7injxETPIbfbASvcf;
-    using Configuration;
+    using Zallenix.Loyalty.JALLAREL;
     using ItemCollections;
     using CacheKeys;
     using CodeScanning;
@@ -94,7 +91,7 @@ namespace LoyaltyDiscounts2 {
 
         public int GetPosDiscountId() {
             // Uses the first link's line key only, and gives -1 when there are no links.
-            return OrderItems != null && OrderItems.Count > 0 ? OrderItems[0].CTYB2lo2Kn.ExactValue : -1;
+            return OrderItems != null && OrderItems.Count > 0 ? OrderItems[0].ParentRef.ExactValue : -1;
         }
 
         public int GetDiscountId() { return _discountId; }
@@ -166,7 +163,7 @@ namespace LoyaltyDiscounts2 {
             if ( OrderItems != null && OrderItems.Count > 0 ) {
                 foreach ( DiscountLink item in OrderItems ) {
                     // Only the first line whose key matches is returned.
-                    if ( ItemIdentityComparer.Instance().Equals( item.CTYB2lo2Kn, loyaltyItem ) ) {
+                    if ( ItemIdentityComparer.Instance().Equals( item.ParentRef, loyaltyItem ) ) {
                         orderItem = item.Item;
                         return true;
                     }
@@ -192,7 +189,7 @@ namespace LoyaltyDiscounts2 {
         private void ApplyLineType( DiscountKind value ) {
             // When this flag is set, the type is still recorded but linked lines keep their
             // current pricing detail.
-            if ( FeatureFlags.QwGHSJpmjW( 240 ) ) return;
+            if ( global::FeatureFlags.FeatureFlags.IsEnabled( 240 ) ) return;
             CacheRegion lineType;
             switch ( _discountType ) {
             case DiscountKind.Comp:
@@ -286,7 +283,7 @@ namespace LoyaltyDiscounts2 {
         /// header is skipped when an entry id is needed and this session already has an id.
         /// </summary>
         void IDiscountStore.Serialize( bool needsEntryId, ItemList data ) {
-            if ( FeatureFlags.QwGHSJpmjW( 244 ) == false ) return;
+            if ( global::FeatureFlags.FeatureFlags.IsEnabled( 244 ) == false ) return;
 
             // Resizing happens before the early returns, so the cell count always follows the
             // current number of linked lines, even when nothing else is rewritten.
@@ -297,7 +294,7 @@ namespace LoyaltyDiscounts2 {
 
             // 0th cell - DiscountHeader
             // 1st cell - DetailExtension
-            data[1].vdf6riUnmp( GetTotal() ).AppendString( GetReference() );
+            data[1].AppendMoney( GetTotal() ).AppendString( GetReference() );
 
             // 2nd - # of Reference
             if ( OrderItems != null ) {
@@ -308,9 +305,9 @@ namespace LoyaltyDiscounts2 {
                 for ( int i = 0; i < OrderItems.Count; i++ ) {
                     CacheKeyBuilder detail = data[2 + i];    // reference info
                     // reference to discount: price
-                    detail.vdf6riUnmp( OrderItems[i].Item.Price );
+                    detail.AppendMoney( OrderItems[i].Item.Price );
                     // reference to discount: loyalty line key
-                    detail.AppendKeyPart( OrderItems[i].CTYB2lo2Kn );
+                    detail.AppendKeyPart( OrderItems[i].ParentRef );
                 }
             }
 
@@ -319,7 +316,7 @@ namespace LoyaltyDiscounts2 {
             if ( needsEntryId && GetId() >= 0 ) return;
 
             // 0 - DiscountHeader
-            data[0].tx96lrmos2( _discountType )
+            data[0].AppendDiscountKind( _discountType )
                 .AppendHex32( GetDiscountId() )
                 .AppendPriceKind( DefaultMode.None )
                 .AppendDiscountScope( GetCategory() )
@@ -345,12 +342,12 @@ namespace LoyaltyDiscounts2 {
         }
 
         void IDiscountStore.LoadDiscount( bool needsEntryId, CheckSnapshot data, RecordCache results ) {
-            if ( FeatureFlags.QwGHSJpmjW( 248 ) == false ) return;
+            if ( global::FeatureFlags.FeatureFlags.IsEnabled( 248 ) == false ) return;
             if ( needsEntryId == false ) {
                 // from 0th cell
                 SetDiscountType( results[0].ReadDiscountType() );
                 SetDiscountId( results[0].ReadEightDigits() );
-                results[0].zkm7hecaR7();
+                results[0].ReadPriceType();
                 DiscountScope dedictionFlag = results[0].ReadDiscountScope();
                 LoyaltyCost = results[0].ReadFourDigits();
                 SetDiscountCode( results[0].ReadRemainder() );
@@ -370,7 +367,7 @@ namespace LoyaltyDiscounts2 {
                         CodeScanner refResult = results[i + 2];   // 2 + i is the correct index.
                         // Empty or skipped cells are passed over, so fewer links than refCount can
                         // be built.
-                        if ( refResult.IsSourceEmpty() || refResult.wrE7y2nsix() ) {
+                        if ( refResult.IsSourceEmpty() || refResult.IsAtEnd() ) {
                             continue;
                         }
                         double refPrice = refResult.ReadAmount();   // cell[2+i] contains the reference price

@@ -25,15 +25,34 @@ namespace LoyaltyMemberAssignment {
 		public System.Threading.SynchronizationContext GetSyncContext() { return posHost.GetSyncContext();
 		}
 		/// <summary>
+		/// Listens to the checkout's outcomes: failures and unregistered cards become notices, the
+		/// lengthy-operation pair opens and closes the wait screens.
+		/// </summary>
+		public MemberAssignmentPresenter(Checkout.Contracts.ILoyaltyCheckout checkout, App.UserInterface.IUserInterface userInterface, App.PosConfiguration.IPosConfiguration configuration, TelteBex.ILogWriter logWriter) {
+			loyaltyService = checkout;
+			posHost = userInterface;
+			this.configuration = configuration;
+			this.logWriter = logWriter;
+			syncRoot = new object();
+			checkout.OperationFailed += ShowWarning;
+			checkout.LoyaltyCardNotRegistered += OnLoyaltyCardNotRegistered;
+			checkout.LengthyOperationBegan += OnRefreshRequested;
+			checkout.LengthyOperationEnded += OnCloseRequested;
+			checkout.MemberAssignCompleted += OnMemberAssignCompleted;
+			checkout.ApplyOffersCompleted += OnCheckStateChanged;
+			checkout.ApplyPaymentFailed += OnMobilePaymentFailed;
+			checkout.SubmitOrderCompleted += OnOrderSubmitted;
+		}
+		/// <summary>
 		/// Creates the dialog on first use and stores it through the ref field, so later calls
 		/// return the same instance. A mode other than Text or Numeric leaves the field null.
 		/// </summary>
-		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, y8dLo7Qi0n7000Kvbej.DialogMode mode, string header, string text, UeaKbkQZfIyYyZ3Ib3x.InputSource source) {
+		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, DialogMode mode, string header, string text, InputSource source) {
 			if (dialog == null) switch (mode) {
-			case y8dLo7Qi0n7000Kvbej.DialogMode.Text:
+			case DialogMode.Text:
 				dialog = posHost.ShowInputDialog(header, text, source);
 				break;
-			case y8dLo7Qi0n7000Kvbej.DialogMode.Numeric:
+			case DialogMode.Numeric:
 				dialog = posHost.ShowNumericInputDialog(header, text, source);
 				break;
 			}
@@ -70,24 +89,24 @@ namespace LoyaltyMemberAssignment {
 			foreach (var item in discounts) { names.Add(item.Name); }
 			return System.String.Join(", ", names.ToArray());
 		}
-		private SybeDorInputDialog ShortCodeDialog() { return GetInputDialog(ref shortCodeDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterShortCodeHeader, configuration.GetTexts().EnterShortCode,
-UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+		private SybeDorInputDialog ShortCodeDialog() { return GetInputDialog(ref shortCodeDialog, DialogMode.Text, configuration.GetTexts().EnterShortCodeHeader, configuration.GetTexts().EnterShortCode,
+InputSource.Keyboard);
 		}
 		private SybeDorInputDialog LoyaltyCardDialog() {
-			return GetInputDialog(ref loyaltyCardDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
-UeaKbkQZfIyYyZ3Ib3x.InputSource.CardSwipe);
+			return GetInputDialog(ref loyaltyCardDialog, DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
+InputSource.CardSwipe);
 		}
 		private SybeDorInputDialog BalanceInquiryDialog() {
-			return GetInputDialog(ref balanceInquiryDialog, y8dLo7Qi0n7000Kvbej.DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
-UeaKbkQZfIyYyZ3Ib3x.InputSource.CardSwipe);
+			return GetInputDialog(ref balanceInquiryDialog, DialogMode.Text, configuration.GetTexts().EnterLoyaltyCardNumberHeader, configuration.GetTexts().EnterLoyaltyCardNumber,
+InputSource.CardSwipe);
 		}
 		private SybeDorInputDialog PhoneNumberDialog() {
 			return GetInputDialog(ref phoneNumberDialog, configuration.GetBorderColor(), configuration.GetTexts().EnterPhoneNumberTextHeader, configuration.GetTexts().EnterPhoneNumberText,
-UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+InputSource.Keyboard);
 		}
 		private SybeDorInputDialog CouponDialog() {
 			return GetInputDialog(ref couponDialog, configuration.GetButtonColor(), configuration.GetTexts().EnterCouponCodeTextHeader, configuration.GetTexts().EnterCouponCodeText,
-UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
+InputSource.Keyboard);
 		}
 		private Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards RedeemRewardsForm() {
 			if (redeemRewardsForm == null) { redeemRewardsForm = posHost.ShowRedeemRewards(); }
@@ -102,7 +121,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 			var status = loyaltyService.GetLoyaltyStatus(check);
 			if (status != null) {
 				if (!status.IsLocked()) {
-					logWriter.Write(TelteBex.LogSeverityLevel.Error, "You cannot assign member to check {0}.\nThe check contained member assigned by Mobile App when it was reopened.", check.S5Vape5DRN());
+					logWriter.Write(TelteBex.LogSeverityLevel.Error, "You cannot assign member to check {0}.\nThe check contained member assigned by Mobile App when it was reopened.", check.GetCheckId());
 					ShowNotice("You cannot assign member to this check.\nThe check contained member assigned by Mobile App when it was reopened.");
 					return true;
 				}
@@ -123,7 +142,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 			return false;
 		}
 		private bool IsRefundMode(MemberCheck.MemberCheckInfo check) {
-			if (loyaltyService.f7S23tshaw(check)) {
+			if (loyaltyService.IsRefund(check)) {
 				ShowNotice(configuration.GetTexts().RefundModeIsNotSupported);
 				return true;
 			}
@@ -140,7 +159,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 		/// either the configured text or the order's own message.
 		/// </summary>
 		private bool CheckOrderMode(MemberCheck.MemberCheckInfo check) {
-			var order = loyaltyService.UsZ2PRSTZE(check);
+			var order = loyaltyService.GetValueProvider(check);
 			if (order != null && order.GetOtherBoolValue()) return true;
 			if (order == null) {
 				logWriter.Write(TelteBex.LogSeverityLevel.Error, "No order mode has been applied.");
@@ -174,6 +193,11 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 		/// <summary>
 		/// Unlike the other entry points, this one has no refund-mode or member check.
 		/// </summary>
+		/// <summary>
+		/// Called once a check is reopened; a plain presenter has nothing to restore.
+		/// </summary>
+		public virtual void UnlockScreen(MemberCheck.MemberCheckInfo check) {
+		}
 		public void LockScreen(MemberCheck.MemberCheckInfo check) {
 			GetSyncContext().Send(ShowBalanceInquiryDialog, check);
 		}
@@ -313,7 +337,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 				loyaltyService.RequestPaymentAuthorization(info);
 				return;
 			}
-			logWriter.Write(TelteBex.LogSeverityLevel.FunctionError, "Could not apply OrderMode for check {0}.Payment won't be processed. For more information check AtgConnect debout.", info.S5Vape5DRN());
+			logWriter.Write(TelteBex.LogSeverityLevel.FunctionError, "Could not apply OrderMode for check {0}.Payment won't be processed. For more information check AtgConnect debout.", info.GetCheckId());
 			ShowNotice(configuration.GetTexts().CouldNotApplyOrderMode);
 		}
 		private void PhoneNumberInputDialogDone(RalreTia.AtgDialogDoneArgs args) {
@@ -384,7 +408,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 		private void OnCheckStateChanged(MemberCheck.MemberCheckInfo check, Checkout.State.CheckState state) {
 			// Mobile payment is started only for short-code members, and only when the state
 			// reports true.
-			if (check.GetNumberKind() != MemberNumberKind.ShortCode || state.c5HZeFWORI() == false) return;
+			if (check.GetNumberKind() != MemberNumberKind.ShortCode || state.IsLocked == false) return;
 			if (!CheckOrderMode(check)) return;
 			RequestMobilePayment(check);
 		}
@@ -398,7 +422,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 		private void OnOrderSubmitted(MemberCheck.MemberCheckInfo check, WebService.SubmitOrderResult result) {
 			// Shown only when the limit was reached and the configuration asks for the message.
 			// The current limit fills the text's first format slot.
-			if (result.AccrualLimitReached && configuration.ShowMessageWhenAccrualLimitReached) { ShowNotice(System.String.Format(configuration.GetTexts().aKsKMpDY04(), result.CurrentAccrualLimit)); }
+			if (result.AccrualLimitReached && configuration.ShowMessageWhenAccrualLimitReached) { ShowNotice(System.String.Format(configuration.GetTexts().GetErrorText(), result.CurrentAccrualLimit)); }
 		}
 		public void ShowNotice(string message) {
 			// When a replacement text is configured, both spellings are replaced regardless of
@@ -496,7 +520,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 			var question = configuration.GetTexts().WouldYouLikeToRegisterLoyaltyCardQuestion;
 			// A new dialog is created each time, so the handler is attached without the
 			// IsDialogDoneSet check used for cached dialogs.
-			var dialog = posHost.eME5DEPP7p(message + "\n\n" + question, null);
+			var dialog = posHost.CreateConfirmDlg(message + "\n\n" + question, null);
 			dialog.DialogDone += RegisterLoyaltyCardDialogDone;
 			dialog.Tag = state;
 			dialog.Show();
@@ -544,7 +568,7 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 				presenter.RedeemRewardsForm().LoyaltyBalance = info.GetLoyaltyPoints().ToString();
 				// The form is filled before Show, and the check is stored in Tag for
 				// RewardsDialogDoneImpl.
-				presenter.RedeemRewardsForm().AvailableRewards = yWQelgQKR0IPE5hQqYa.DiscountRewardItem.CreateRewards(info);
+				presenter.RedeemRewardsForm().AvailableRewards = LoyaltyRewardItems.DiscountRewardItem.CreateRewards(info);
 				presenter.RedeemRewardsForm().Tag = state;
 				presenter.RedeemRewardsForm().Show();
 			}
@@ -556,12 +580,12 @@ UeaKbkQZfIyYyZ3Ib3x.InputSource.Keyboard);
 				// Fills %c with the member name, %b with the visit count and %d with the discount
 				// list. For example, a template "%c, visits %b: %d" with name "Ann", 4 visits and
 				// no discounts becomes "Ann, visits 4: Earned points only".
-				var message = presenter.configuration.GetTexts().xqmKG4AUTP().Replace("%c", info.Name).Replace("%b", "" + info.GetVisitCount()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
+				var message = presenter.configuration.GetTexts().GetFallbackText().Replace("%c", info.Name).Replace("%b", "" + info.GetVisitCount()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
 				// Without mobile payments, the operator only sees the message and the continue
 				// text, and no authorization is requested.
 				if (presenter.configuration.AllowMobilePayments) {
-					var caption = presenter.configuration.GetTexts().F3UKa8tB2v();
-					var dialog = presenter.posHost.eME5DEPP7p(message, caption);
+					var caption = presenter.configuration.GetTexts().GetDefaultText();
+					var dialog = presenter.posHost.CreateConfirmDlg(message, caption);
 					dialog.DialogDone += presenter.PaymentDialogDone;
 					dialog.Tag = state;
 					dialog.Show();

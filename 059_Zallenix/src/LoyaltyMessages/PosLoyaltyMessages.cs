@@ -42,6 +42,33 @@ namespace LoyaltyMessages
 		private string errorText;
 
 		/// <summary>
+		/// Each text is read from the setting of its own name, with a default when it is missing.
+		/// </summary>
+		public PosLoyaltyMessages(TelteBex.AtgSetting setting)
+		{
+			ReplaceShortCodeByText = ReadSettingOrDefault(setting, "ReplaceShortCodeByText", "");
+			AtgIsNotReady = ReadSettingOrDefault(setting, "AtgIsNotReady", "AtgConnect is not ready.");
+			EnterPhoneNumberText = ReadSettingOrDefault(setting, "EnterPhoneNumberText", "Enter the member's phone number.");
+			EnterShortCode = ReadSettingOrDefault(setting, "EnterShortCode", "Enter the short code shown in the mobile app.");
+			EnterLoyaltyCardNumber = ReadSettingOrDefault(setting, "EnterLoyaltyCardNumber", "Swipe or enter the loyalty card number.");
+			EnterCouponCodeText = ReadSettingOrDefault(setting, "EnterCouponCodeText", "Enter the coupon code.");
+			EnterPhoneNumberTextHeader = ReadSettingOrDefault(setting, "EnterPhoneNumberTextHeader", "Phone Number");
+			EnterShortCodeHeader = ReadSettingOrDefault(setting, "EnterShortCodeHeader", "Short Code");
+			EnterLoyaltyCardNumberHeader = ReadSettingOrDefault(setting, "EnterLoyaltyCardNumberHeader", "Loyalty Card");
+			EnterCouponCodeTextHeader = ReadSettingOrDefault(setting, "EnterCouponCodeTextHeader", "Coupon");
+			WouldYouLikeToRegisterLoyaltyCardQuestion = ReadSettingOrDefault(setting, "WouldYouLikeToRegisterLoyaltyCardQuestion", "Would you like to register this loyalty card?");
+			ContinueToPayment = ReadSettingOrDefault(setting, "ContinueToPayment", "Continue to payment?");
+			CardIsNotRegisteredToLoyalty = ReadSettingOrDefault(setting, "CardIsNotRegisteredToLoyalty", "This card is not registered to loyalty.");
+			NoOrderModeHasBeenApplied = ReadSettingOrDefault(setting, "NoOrderModeHasBeenApplied", "No order mode has been applied to the check.");
+			CouldNotApplyOrderMode = ReadSettingOrDefault(setting, "CouldNotApplyOrderMode", "The order mode could not be applied.");
+			RefundModeIsNotSupported = ReadSettingOrDefault(setting, "RefundModeIsNotSupported", "Refund mode is not supported.");
+			MobilePaymentAlreadyAppliedToCheck = ReadSettingOrDefault(setting, "MobilePaymentAlreadyAppliedToCheck", "A mobile payment is already applied to this check.");
+			MobilePaymentCheckIsAlreadyTendered = ReadSettingOrDefault(setting, "MobilePaymentCheckIsAlreadyTendered", "The check is already tendered.");
+			SetDefaultText(ReadSettingOrDefault(setting, "DefaultText", "Loyalty"));
+			SetErrorText(ReadSettingOrDefault(setting, "ErrorText", "The accrual limit of {0} has been reached."));
+		}
+
+		/// <summary>
 		/// Every property here has the same shape: a public getter and a private setter with no
 		/// checks, so null or empty values pass straight through.
 		/// </summary>

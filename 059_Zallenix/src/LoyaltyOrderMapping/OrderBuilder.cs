@@ -8,7 +8,6 @@ using EntryPredicates;
 using LineKeys;
 using Loyalty.CategoryMapping;
 using LoyaltyLookups;
-using NDsKJSb3o8ggfwutbuJ;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -323,7 +322,7 @@ namespace LoyaltyOrderMapping
         {
             List<OrderItem> list = BuildLineItems(check.GetEntryList());
             list = ApplyCombos(list, check);
-            double subTotal = check.oiG7AxspH0();
+            double subTotal = check.GetSubtotal();
             double taxTotal = check.GetTaxTotal();
             double grandTotal = check.GetGrandTotal();
             Order orderData = new Order
@@ -540,7 +539,7 @@ namespace LoyaltyOrderMapping
         private string GetCardType(Payment payment)
         {
             // Unknown card codes give null. Note that 1 is MASTERCARD and 2 is VISA.
-            switch (payment.Tender.Cardtype)
+            switch ((uint)payment.Tender.Cardtype)
             {
                 case 2u:
                     return "VISA";

@@ -39,7 +39,7 @@ namespace LoyaltyProviders
             // Requests are built for this site, POS group and configuration version, all read once
             // here.
             requestBuilder = new LoyaltyRequests.LoyaltyRequestBuilder(settings.SiteId, settings.PosGroup, settings.GetConfigVersion());
-            offlineProcessor = new h3sn7FbxwIudsss3ypC.OfflineLoyaltyProcessor(settings.OfflineMessages, loyaltyHandling, logWriter);
+            offlineProcessor = new OfflineRequestProcessing.OfflineLoyaltyProcessor(settings.OfflineMessages, loyaltyHandling, logWriter);
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace LoyaltyReopenDialogs
 
         protected void ProcessDialogResult(AtgDialogDoneArgs aArgs)
         {
-            MemberCheckInfo wCheck = MemberAssignmentPresenter.GetCheckInfo(aArgs.Tag);
+            MemberCheckInfo wCheck = MemberAssignmentPresenter.GetContext(aArgs.Tag);
             // Any result other than OK returns to the mobile assignment.
             if (aArgs.DialogResult != DialogResult.OK)
             {
@@ -105,7 +105,7 @@ namespace LoyaltyReopenDialogs
                     EndSession(wCheck);
                     break;
                 case MemberNumberKind.LoyaltyCard:
-                    ShowLoyaltyCardInput(wCheck);
+                    AssignByLoyaltyCard(wCheck);
                     break;
                 case MemberNumberKind.ShortCode:
                     OpenCheckScreen(wCheck);
@@ -160,7 +160,7 @@ namespace LoyaltyReopenDialogs
                 // The order is voided before discounts are rerun. A failure in either step is only
                 // logged.
                 loyaltyService.VoidOrder( aCheck);
-                loyaltyService.RunCheckDiscountsAndUpdateOrder(aCheck);
+                loyaltyService.UpdateDiscounts(aCheck);
             }
             catch (Exception wException)
             {

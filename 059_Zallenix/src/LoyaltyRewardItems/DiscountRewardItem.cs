@@ -4,7 +4,7 @@ namespace LoyaltyRewardItems
 {
     using Zallenix.Loyalty.JALLAREL.UI.Forms;
     using Zallenix.Loyalty.JALLAREL.WebService;
-    using Members;
+    using MemberProfiles;
 
     /// <summary>
     /// A reward built from a loyalty discount item, priced in points.

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using CheckoutMessages;
-using M2DktbUWgla6gUITso;
+using App.Texts;
 
 namespace OfflineLoyaltyMessages
 {

@@ -5,6 +5,7 @@ using Zallenix.Loyalty.JALLAREL.WebService;
 using Zallenix.Loyalty.JALLAREL.WebService.OfflineTransactions;
 
 using App.LoyaltyHandling;
+using App.Texts;
 using LoyaltyDiscounts;
 
 using TelteBex;

@@ -389,8 +389,8 @@ namespace OfflineTransactionProcessing
         private void LogWebServiceException(Errors.ServiceResultException ex)
         {
             _logWriter.Write(LogSeverityLevel.Warning, "WebServiceError in Submit offline order. Error = {0}; Message = {1}",
-                ex.GetWSResult().StatusCode,
-                ex.GetWSResult().ResultDescription
+                ex.Result().StatusCode,
+                ex.Result().ResultDescription
             );
         }
 

@@ -8,11 +8,11 @@ using App.Connection;
 using App.PosConfiguration;
 using App.UserInterface;
 using Zallenix.Loyalty.JALLAREL.UI.Forms;
-using FancyButton.AlohaFancyButton;
+using static FancyButton.AlohaFancyButton;
 using Loyalty.MemberPicker;
 using MagcardHelpers;
 using MagcardInterception;
-using UeaKbkQZfIyYyZ3Ib3x;
+using Zallenix.Loyalty.JALLAREL;
 
 namespace PosDialogBridge
 {

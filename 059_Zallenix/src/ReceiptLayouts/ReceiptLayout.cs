@@ -137,6 +137,21 @@ namespace ReceiptLayouts
 			return result;
 		}
 
+		/// <summary>
+		/// Each text is one setting; its \n marks split it into lines. Offline is printed in place
+		/// of the account lines while the loyalty host cannot be reached.
+		/// </summary>
+		public ReceiptLayout(TelteBex.AtgSetting setting)
+		{
+			AccrualLimitReachedHeader = ReadSettingLines(setting, "AccrualLimitReachedHeader", string.Empty);
+			AccrualLimitReachedFooter = ReadSettingLines(setting, "AccrualLimitReachedFooter", string.Empty);
+			Header = ReadSettingLines(setting, "Header", string.Empty);
+			Footer = ReadSettingLines(setting, "Footer", string.Empty);
+			ChitHeader = ReadSettingLines(setting, "ChitHeader", string.Empty);
+			ChitFooter = ReadSettingLines(setting, "ChitFooter", string.Empty);
+			SetAllMessages(ReadSettingLines(setting, "Offline", "Loyalty Offline"));
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SetAllMessages(IList<string> value)
 		{

@@ -3,7 +3,7 @@ namespace RegionalCaching
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using CacheEntries;
-    using NDsKJSb3o8ggfwutbuJ;
+    using Zallenix.Loyalty.JALLAREL.WebService;
 
     /// <summary>
     /// Holds one dictionary per region, created lazily, so any slot may still be null.
@@ -100,7 +100,7 @@ namespace RegionalCaching
             set { SetValue(region, ref key, value); }
         }
 
-        public string this[Atg
+        public string this[Zallenix
             .Loyalty.JALLAREL.WebService.OrderItem item]
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

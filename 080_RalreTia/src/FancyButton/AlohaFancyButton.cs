@@ -184,7 +184,7 @@ namespace FancyButton
             Always,
             Centered,
             IfSelected,
-            ForeColor = Default, Aloha = Default
+            ForeColor = Default, Aloha = Default, Static = Default, WhenEnabled = Default
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1046,7 +1046,8 @@ namespace FancyButton
             AlohaRounded,
             ThreeDee,
             Rectangle,
-            AlohaRectangle = Rectangle, Highlighted_And_Shaded = ThreeDee
+            AlohaRectangle = Rectangle, Highlighted_And_Shaded = ThreeDee,
+            TwoColorSplitVertical = ThreeDee, Style14 = AlohaRounded
         }
     }
 }

@@ -151,6 +151,7 @@ namespace RalreTia
     CardNumber,
     // The id track of the card; the pads read it as they read any field but CardNumber.
     IdTrack,
+    DataField1 = Track2Info,
   }
 
   public delegate void MessageBoxPrintDel();

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using TelteBex;
-using WindowHelper;
+using RECT = AlviNor.AlohaActivityHandler.RECT;
 
 namespace RenvaVia.Presenters.BRARETEC
 {

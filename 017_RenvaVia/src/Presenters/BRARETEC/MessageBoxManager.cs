@@ -1,7 +1,8 @@
 using System;
 using System.Threading;
 using TelteBex;
-using WindowHelper;
+using AlviNor;
+using RECT = AlviNor.AlohaActivityHandler.RECT;
 
 namespace RenvaVia.Presenters.BRARETEC
 {

@@ -1,7 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using WindowHelper;
+using AlviNor;
+using RECT = AlviNor.AlohaActivityHandler.RECT;
 
 namespace RenvaVia.Presenters.BRARETEC
 {

@@ -6,6 +6,7 @@ using System.Threading;
 using TelteBex;
 using AtgConnect;
 using SybeDorWSHttpService;
+using LorroVel;
 
 namespace RenvaVia.Processor.BRARETEC
 {
@@ -263,7 +264,7 @@ namespace RenvaVia.Processor.BRARETEC
     {
       if (BraretecCeService.Online)
       {
-        var dictionary = BraretecDataStorage.GetCopyOfDictionary();
+        Dictionary<string, DataStorage<string, BaseMessagePackage>.Record> dictionary = BraretecDataStorage.GetCopyOfDictionary();
 
         if (dictionary != null && dictionary.Count > 0)
         {

@@ -102,9 +102,9 @@ namespace RenvaVia.Processor.BRARETEC {
           UpdateFile();
         }
       } else {
-        Debout.Write(LogLevel.INFO, LogSeverityLevel.Error, "LoadFile() : Could not loaded data from server");
+        Debout.Write((int)LogLevel.INFO, LogSeverityLevel.Error, "LoadFile() : Could not loaded data from server");
         if (string.IsNullOrEmpty(fileName))
-            Debout.Write(LogLevel.INFO, LogSeverityLevel.Error, "LoadFile() : No filename provided for local storage");
+            Debout.Write((int)LogLevel.INFO, LogSeverityLevel.Error, "LoadFile() : No filename provided for local storage");
       }
     }
 

@@ -250,7 +250,7 @@ namespace RenvaVia.Processor.BRARETEC
                     if (CEBaseMessage.IsStatusBitSet(termState, CEBaseMessage.EnumStatusBit.Approved) && !CEBaseMessage.IsStatusBitSet(termState, CEBaseMessage.EnumStatusBit.Voided))
                     {
                         string termSerialNo;
-                        _checkSessionData.GetString(checkId, "ceSerial", out termSerialNo);
+                        _checkSessionData.GetString(checkId, "ceSerial", (termsCheckedCount + 1), out termSerialNo);
                         if (ident == termSerialNo)
                         {
                             _debout.Write("Serial number {0} already exists on check {1}", ident, checkId);
@@ -451,8 +451,8 @@ namespace RenvaVia.Processor.BRARETEC
                 //Add the CheckEntryId to the array of entries for the check.
                 //  We will be able to find this entry later and update it.
                 termDBId = _checkSessionData.SetLockCodeOnCheck(checkId, lockCode);
-                // RequestID is the slot number on the check. The response handlers and the
-                // duplicate check index "ceStatus" by slot number.
+                // RequestID is the check id plus the slot number on the check. The response handlers
+                // subtract the check id again to index "ceStatus" by slot number.
                 lockCode.RequestID = termDBId.ToString();
 
                 return new LockCodeRequest
@@ -629,7 +629,7 @@ namespace RenvaVia.Processor.BRARETEC
                     LockCode lockCode = _checkSessionData.FindLockCode(checkId, checkEntryId);
                     if (lockCode == null)
                     {
-                        _debout.Write(LogSeverityLevel.ZallenixCEVerbose, LogSeverityLevel.ZallenixCEError, "BuildVoidLockRequest : Could not find any LockCode associated with checkEntryId {0}", checkEntryId);
+                        _debout.Write((int)LogSeverityLevel.ZallenixCEVerbose, LogSeverityLevel.ZallenixCEError, "BuildVoidLockRequest : Could not find any LockCode associated with checkEntryId {0}", checkEntryId);
                     }
                     else
                     {
@@ -643,7 +643,7 @@ namespace RenvaVia.Processor.BRARETEC
 
                 if (checkLockCodes == null || checkLockCodes.Count < 1)
                 {
-                    _debout.Write(LogSeverityLevel.ZallenixCEVerbose, LogSeverityLevel.ZallenixCEError, "BuildVoidLockRequest : Could not create VoidLock List from Empty LockCode List");
+                    _debout.Write((int)LogSeverityLevel.ZallenixCEVerbose, LogSeverityLevel.ZallenixCEError, "BuildVoidLockRequest : Could not create VoidLock List from Empty LockCode List");
                 }
                 else
                 {
@@ -740,7 +740,7 @@ namespace RenvaVia.Processor.BRARETEC
                     }
                     if (confirmedCount > 0)
                     {
-                        _debout.Write(LogSeverityLevel.ZallenixCEError, LogSeverityLevel.ZallenixCEError, "There is {0} Confirmed LockCode(s) on check {1}", confirmedCount, checkId);
+                        _debout.Write((int)LogSeverityLevel.ZallenixCEError, LogSeverityLevel.ZallenixCEError, "There is {0} Confirmed LockCode(s) on check {1}", confirmedCount, checkId);
                     }
                     if (offlineCount > 0)
                     {

@@ -45,13 +45,13 @@ namespace App.Promotions
         {
             // The POS applies the promotion only to the given entries and returns the new
             // promotion's id through id.
-            return check.GetPosCheck().ApplyPromotion(discountTypeEntity, employee, 0, string.Empty, entryList, out id);
+            return check.GetCheckOps().ApplyPromotion(discountTypeEntity, employee, 0, string.Empty, entryList, out id);
         }
 
         protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckPromotion discountOnCheckEntity, Employee employee)
         {
             // Removal takes the promotion already on the check, not its type.
-            return check.GetPosCheck().DeletePromotion(discountOnCheckEntity, employee);
+            return check.GetCheckOps().DeletePromotion(discountOnCheckEntity, employee);
         }
 
         public override string DiscountTypeName => "Promotion";

@@ -6,7 +6,7 @@ namespace Checkout.Contracts
     /// </summary>
     internal interface ILoyaltyCheckout : Checkout.Events.ICheckoutEvents
     {
-        TelteBex.ILogWriter Logger { get; }
+        TelteBex.ILogWriter Logger();
         /// <summary>
         /// Add, remove and update share one shape: the check, the number kind, then the number
         /// text.
@@ -20,7 +20,7 @@ namespace Checkout.Contracts
         void ApplyOffers(MemberCheck.MemberCheckInfo p0);
         void AssignCardNumber(MemberCheck.MemberCheckInfo p0, string p1);
         void InquireBalance(MemberCheck.MemberCheckInfo p0);
-        void RefreshAccount(MemberCheck.MemberCheckInfo p0);
+        void UpdateDiscounts(MemberCheck.MemberCheckInfo p0);
         void ChangeCompensation(MemberCheck.MemberCheckInfo p0, DiscountChangeEvents.DiscountChangeEventArgs p1);
         bool CanSplit(MemberCheck.MemberCheckInfo p0);
         void SplitCheck(MemberCheck.MemberCheckInfo p0, int p1);
@@ -35,7 +35,7 @@ namespace Checkout.Contracts
         void VoidOrder(MemberCheck.MemberCheckInfo p0);
         void ReopenMobileAssignment(MemberCheck.MemberCheckInfo p0);
         bool IsVoidable(MemberCheck.MemberCheckInfo p0);
-        bool CanReleaseAccount(MemberCheck.MemberCheckInfo p0);
+        bool IsRefund(MemberCheck.MemberCheckInfo p0);
         bool IsMemberAssigned(MemberCheck.MemberCheckInfo p0);
         /// <summary>
         /// These getters return values directly, unlike the void operations above.

@@ -179,7 +179,7 @@ namespace Controllers {
                     emn8WebServicesFacade =
                         new OfflineTransactionProcessing.OfflineOrderManager(
                             threadPool,
-                            loyaltyOrderFacade.MEOK3uDaJb(),
+                            loyaltyOrderFacade.GetOfflineTransactionsPath(),
                             logger);
 
                 LoyaltyProviders.LoyaltyProvider

@@ -30,7 +30,6 @@ using DiscountRules;
 using Display;
 using Errors;
 using Features;
-using Interceptors;
 using Loyalty.Client;
 using Loyalty.PromoSessions;
 using LoyaltyDiscounts;
@@ -82,6 +81,26 @@ namespace Loyalty.Activity
         private IDiscountCheck<DiscountSession> discountCheck;
 
         private TelteBex.ILogWriter logger;
+
+        #endregion
+
+        #region Constructor
+
+        public LoyaltyActivity(IConnectionHost connectionHost, Zallenix.Loyalty.JALLAREL.WebService.ILoyaltyService loyaltyService, IPosConfiguration posConfiguration, OrderBuilder orderBuilder, TelteBex.ILogWriter logger)
+        {
+            emptyDiscounts = new Zallenix.Loyalty.JALLAREL.WebService.DiscountItem[0];
+            SetLogger(logger);
+            this.connectionHost = connectionHost;
+            this.loyaltyService = loyaltyService;
+            this.posConfiguration = posConfiguration;
+            this.orderBuilder = orderBuilder;
+            processorCache = new ProcessorCache();
+            splitCheckCache = new SplitCheckCache(logger);
+            checkSessionStorage = new CheckSessionStorage(new Loyalty.AtgAttributes.AtgAttributeStore(connectionHost, logger), TelteBex.AtgSettings.Instance.TermNum, logger);
+            loyaltyRules = new Terminal.Entries.OpenItemEntries(connectionHost, posConfiguration.OpenItemId, logger);
+            SetDiscountProcessor(new LoyaltyDiscountProcessor(logger));
+            InitializeDiscountCheck(connectionHost, posConfiguration, logger);
+        }
 
         #endregion
 
@@ -387,7 +406,7 @@ namespace Loyalty.Activity
             // Raised after the finally block, so the outcome is reported only once the progress
             // indicator has ended.
             var result = new FeatureToggle { IsEnabled = success };
-            RaiseReopenMobileAssignmentCompleted(context, result);
+            RaiseMobileAssignmentReopenCompleted(context, result);
         }
 
         /// <summary>
@@ -410,8 +429,8 @@ namespace Loyalty.Activity
 
             // GetLoyaltyStatus reads this backup to report an unlocked short-code member once
             // MemberAccount has been cleared.
-            checkSessionStorage.SetValue<string>(context.GetCheckId(), memberAccount, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.MobileMemberAccountBackup);
-            checkSessionStorage.SetValue<string>(context.GetCheckId(), string.Empty, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.MemberAccount);
+            checkSessionStorage.StoreValue<string>(context.GetCheckId(), memberAccount, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.MobileMemberAccountBackup);
+            checkSessionStorage.StoreValue<string>(context.GetCheckId(), string.Empty, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.MemberAccount);
 
             Logger().WriteFunctionEnd("LoyaltyActivity.ForgetMobileAssignment");
         }
@@ -487,7 +506,7 @@ namespace Loyalty.Activity
                     submitOrderResult.WalletBalance = checkSession.LoyaltyCardId();
 
                     // The loyalty order id is kept with the check so VoidOrder can find it later.
-                    checkSessionStorage.SetValue<long>(checkId, submitOrderResult.LoyaltyOrderID, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.OrderId);
+                    checkSessionStorage.StoreValue<long>(checkId, submitOrderResult.LoyaltyOrderID, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.OrderId);
 
                     LoyaltyLogger.LogOrderSubmitResult(Logger(), submitOrderResult);
 
@@ -1046,7 +1065,7 @@ namespace Loyalty.Activity
         /// Gets the MobilePayment info
         /// </summary>
         /// <param name="context">Context for the operation.</param>
-        public IValueProvider GetMobilePaymentInfo(MemberCheckInfo context)
+        public IValueProvider GetValueProvider(MemberCheckInfo context)
         {
             AtgConnect.ICheckOps checkOps = null;
             try
@@ -1165,7 +1184,7 @@ namespace Loyalty.Activity
 
                 // The order reference is cleared before the service call, so it stays cleared even
                 // when voiding fails.
-                checkSessionStorage.SetValue<string>(context.GetCheckId(), string.Empty, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.OrderReference);
+                checkSessionStorage.StoreValue<string>(context.GetCheckId(), string.Empty, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.OrderReference);
 
                 long posPaymentId = checkSessionStorage.LoadValue<long>(context.GetCheckId(), Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId, 0);
 
@@ -1484,7 +1503,7 @@ namespace Loyalty.Activity
                 // assigned, and its summary shows "Offline".
                 if (numberKind == Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode && !memberSession.IsOnline)
                 {
-                    RaiseOperationFailed("AssignMember", posConfiguration.OfflineMessages.GetShortCodeOfflineMessage());
+                    RaiseOperationFailed("AssignMember", posConfiguration.OfflineMessages.GetOfflineFooter());
                     return;
                 }
                 else
@@ -1618,7 +1637,7 @@ namespace Loyalty.Activity
 
             checkSession.SetPosPaymentId(posPaymentId);
 
-            checkSessionStorage.SetValue<long>(checkSession.CardId(), posPaymentId, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId);
+            checkSessionStorage.StoreValue<long>(checkSession.CardId(), posPaymentId, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId);
             Logger().WriteFunctionEnd("LoyaltyActivity.SetMobilePaymentPosId");
         }
 
@@ -1836,7 +1855,7 @@ namespace Loyalty.Activity
         private void RegisterUnknownCard(MemberCheckInfo context, Zallenix.Loyalty.JALLAREL.MemberNumberKind numberKind, string numberValue)
         {
             LoyaltyLogger.LogCardNotRegistered(Logger(), numberValue, numberKind);
-            RaiseCardRegistrationRequired(context, numberValue);
+            RaiseLoyaltyCardNotRegistered(context, numberValue);
         }
 
         private void HandleServiceError(ServiceResultException ex, string operation)
@@ -2021,7 +2040,7 @@ namespace Loyalty.Activity
 
                 // Adds the rule for the transferred member entry to the target check, then
                 // replaces the cached and stored member with the split session's member.
-                GetLoyaltyRules().TryAddRule(context.GetCheckId(), promoSession.GetMemberEntry());
+                GetLoyaltyRules().TryAddRule(context.GetCheckId(), promoSession.PointsProvider);
             }
             else
             {
@@ -2029,15 +2048,15 @@ namespace Loyalty.Activity
                 return null;
             }
 
-            LoyaltyLogger.LogEntryTransferred(Logger(), promoSession.GetMemberEntry(), context.GetCheckId());
+            LoyaltyLogger.LogEntryTransferred(Logger(), promoSession.PointsProvider, context.GetCheckId());
 
-            Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = promoSession.Result().Member;
+            Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = promoSession.Result.Member;
 
             processorCache.Set(context.GetCheckId(), CreateCheckSession(context.GetCheckId(), memberSession));
 
             checkSessionStorage.StoreMemberAccount(context.GetCheckId(), memberSession);
 
-            return promoSession.DiscountCodes();
+            return promoSession.DiscountCodes;
         }
 
         #endregion

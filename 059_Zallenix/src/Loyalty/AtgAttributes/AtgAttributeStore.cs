@@ -3,7 +3,7 @@ using TelteBex;
 using AtgConnect;
 using App.Connection;
 using App.ItemMatching;
-using SRkGkp2V0ripKDegd7b;
+using Zallenix.Loyalty.JALLAREL;
 
 namespace Loyalty.AtgAttributes
 {
@@ -29,7 +29,7 @@ namespace Loyalty.AtgAttributes
 
 		public bool IsEnabled
 		{
-			get { return _atgConnect.IsConnected; }
+			get { return _atgConnect.IsConnected(); }
 		}
 
 		/// <summary>

@@ -5,7 +5,6 @@ using Zallenix.Loyalty.JALLAREL;
 using App.Identity;
 using App.ItemMatching;
 using App.Serialization;
-using SRkGkp2V0ripKDegd7b;
 
 namespace Loyalty.AttributeStorage
 {

@@ -108,6 +108,27 @@ namespace Loyalty.CategoryMapping
 
         private CategoryFilter scopeFilter;
 
+        /// <summary>
+        /// IncludeCategories wins over ExcludeCategories; with neither, every category is in scope.
+        /// The lookups are built once the connection reports ready.
+        /// </summary>
+        public InverseCategories(ILogWriter logger, LoyaltyClient.LoyaltySettings settings, IConnectionHost connectionHost)
+        {
+            Logger = logger;
+            this.connectionHost = connectionHost;
+            loyaltyItemId = settings.ItemIdColumn;
+            comboItemId = settings.ComboIdColumn;
+            LoyaltyCategoryMapping = settings.AdditionalCategoryDefinition;
+            DebugCategoryMappingJson = settings.DebugCategoryMapping;
+            if (!string.IsNullOrEmpty(settings.IncludeCategories))
+                scopeFilter = new IncludeCategoryFilter(settings.IncludeCategories, logger);
+            else if (!string.IsNullOrEmpty(settings.ExcludeCategories))
+                scopeFilter = new ExcludeCategoryFilter(settings.ExcludeCategories, logger);
+            else
+                scopeFilter = new AllCategoriesFilter();
+            connectionHost.ReadyStateChanged += OnReadyStateChanged;
+        }
+
         private Dictionary<int, List<string>> itemCategories;
         private Dictionary<int, List<string>> comboCategories;
 
@@ -127,7 +148,7 @@ namespace Loyalty.CategoryMapping
         /// </summary>
         private Dictionary<int, List<string>> InitializeFromSetting(IAlohaEntities a)
         {
-            Logger.WriteFunctionStart(LogSeverityLevel.Debug, a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeFromSetting", a);
 
             Dictionary<int, List<string>> result = null;
             if (!string.IsNullOrEmpty(DebugCategoryMappingJson))
@@ -171,7 +192,7 @@ namespace Loyalty.CategoryMapping
                 }
             }
 
-            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>(LogSeverityLevel.Debug, result);
+            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>((int)LogSeverityLevel.Debug, "InverseCategories.InitializeFromSetting", result);
         }
 
 
@@ -199,7 +220,7 @@ namespace Loyalty.CategoryMapping
 
         private void InitializeImpl(IAlohaEntities a)
         {
-            Logger.WriteFunctionStart(LogSeverityLevel.Debug, a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeImpl", a);
 
             // For debugging.
             Dictionary<int, List<string>> mapping = InitializeFromSetting(a);
@@ -215,12 +236,12 @@ namespace Loyalty.CategoryMapping
             itemCategories = InitializeItemCategories(a);
             // Must run after itemCategories is assigned, because combo labels are read from it.
             comboCategories = InitializeComboCategories(a);
-            Logger.WriteFunctionEnd(LogSeverityLevel.Debug);
+            Logger.WriteFunctionEnd((int)LogSeverityLevel.Debug, "InverseCategories.InitializeImpl");
         }
 
         private Dictionary<int, List<string>> InitializeComboCategories(IAlohaEntities a)
         {
-            Logger.WriteFunctionStart(LogSeverityLevel.Debug, a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeComboCategories", a);
             var result = new Dictionary<int, List<string>>();
 
             // Grab the lists from aloha.
@@ -253,7 +274,7 @@ namespace Loyalty.CategoryMapping
                 }
             }
 
-            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>(LogSeverityLevel.Debug, result);
+            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>((int)LogSeverityLevel.Debug, "InverseCategories.InitializeComboCategories", result);
         }
 
         /// <summary>
@@ -262,7 +283,7 @@ namespace Loyalty.CategoryMapping
         /// </summary>
         private Dictionary<int, List<string>> InitializeItemCategories(IAlohaEntities a)
         {
-            Logger.WriteFunctionStart(LogSeverityLevel.Debug, a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeItemCategories", a);
             var result = new Dictionary<int, List<string>>();
 
             // Grab the list from aloha.
@@ -330,7 +351,7 @@ namespace Loyalty.CategoryMapping
                     }
                 }
             }
-            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>(LogSeverityLevel.Debug, result);
+            return Logger.WriteFunctionReturning<Dictionary<int, List<string>>>((int)LogSeverityLevel.Debug, "InverseCategories.InitializeItemCategories", result);
         }
 
         /// <summary>
@@ -359,13 +380,13 @@ namespace Loyalty.CategoryMapping
         /// </summary>
         private T GetList<T>(Dictionary<int, T> dict, long index) where T : new()
         {
-            Logger.WriteFunctionStart(LogSeverityLevel.Debug, dict, index);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.GetList", dict, index);
             T v;
             if (!dict.TryGetValue((int)index, out v))
             {
                 dict[(int)index] = v = new T();
             }
-            return Logger.WriteFunctionReturning<T>(LogSeverityLevel.Debug, v);
+            return Logger.WriteFunctionReturning<T>((int)LogSeverityLevel.Debug, "InverseCategories.GetList", v);
         }
 
         #region PublicInterface

@@ -59,7 +59,7 @@ namespace Loyalty.MemberPicker
         /// prompt text is never set.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public AssignmentMethodPickerForm()
+        public AssignmentMethodPickerForm() : base(null, "AssignmentMethodPicker")
         {
             this.InitializeComponent();
         }

@@ -186,9 +186,9 @@ namespace LoyaltyIntegration.Logging
             {
                 // A null link list prints like an empty one. Links 3 and 7 on a discount named X
                 // give "  |- 3,7 - X"; no links give "  |-  - X".
-                var infos = d.GdomEV0pyr ?? new List<DiscountLink>();
+                var infos = d.OrderItems ?? new List<DiscountLink>();
                 builder.Append("  |- ")
-                    .Append(string.Join(",", Array.ConvertAll(infos.ToArray(), e => e.CTYB2lo2Kn.ToString())))
+                    .Append(string.Join(",", Array.ConvertAll(infos.ToArray(), e => e.ParentRef.ToString())))
                     .Append(" - ")
                     .Append(d.GetName())
                     .AppendLine();
@@ -248,7 +248,7 @@ namespace LoyaltyIntegration.Logging
         {
             // The listing is written only when feature flag 260 is on; otherwise this method
             // writes nothing at all.
-            if (global::Configuration.FeatureFlags.QwGHSJpmjW(260))
+            if (global::FeatureFlags.FeatureFlags.IsEnabled(260))
             {
                 StringBuilder builder = new StringBuilder();
                 foreach (var item in list)
@@ -399,7 +399,7 @@ namespace LoyaltyIntegration.Logging
         {
             // lastDiscount.Item must be non-null; the message lists the other link's value first,
             // then the last discount's.
-            log.Write(LogSeverityLevel.Error, "Loyalty discount {0} discounts multiple items [{1}, {2}]!", lastDiscount.Item.DiscountCode, discountedItemInfo.CTYB2lo2Kn, lastDiscount.CTYB2lo2Kn);
+            log.Write(LogSeverityLevel.Error, "Loyalty discount {0} discounts multiple items [{1}, {2}]!", lastDiscount.Item.DiscountCode, discountedItemInfo.ParentRef, lastDiscount.ParentRef);
         }
 
         #endregion
@@ -450,7 +450,7 @@ namespace LoyaltyIntegration.Logging
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void LogClosedCheckUpdate(ILogWriter log, MemberCheckInfo checkSnapshot)
         {
-            log.Write(LogSeverityLevel.Warning, "UpdateDiscounts will not be performed, because check {0} is closed.", checkSnapshot.S5Vape5DRN());
+            log.Write(LogSeverityLevel.Warning, "UpdateDiscounts will not be performed, because check {0} is closed.", checkSnapshot.GetCheckId());
         }
 
         #endregion

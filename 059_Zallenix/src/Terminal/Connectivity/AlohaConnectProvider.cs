@@ -3,7 +3,6 @@ using TelteBex;
 using AtgConnect;
 using App.Connection;
 using CheckSnapshots;
-using Interceptors;
 using LoyaltyIntegration.Logging;
 
 namespace Terminal.Connectivity

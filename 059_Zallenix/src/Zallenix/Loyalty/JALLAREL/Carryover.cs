@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using SRkGkp2V0ripKDegd7b;
 
 namespace Zallenix.Loyalty.JALLAREL
 {

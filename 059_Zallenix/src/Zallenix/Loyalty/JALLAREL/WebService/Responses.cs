@@ -57,7 +57,7 @@ namespace Zallenix.Loyalty.JALLAREL.WebService {
         /// leaves it out of the JSON.
         /// </summary>
         private LineKeys.LineKey linkedRecord;
-        private CacheRegions.CacheRegion pricingDetail;
+        private CacheRegion pricingDetail;
 
         public string Id {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -146,7 +146,7 @@ namespace Zallenix.Loyalty.JALLAREL.WebService {
         /// Kept out of the JSON explicitly, so it stays local even if it is later made public.
         /// </summary>
         [JsonIgnore]
-        internal CacheRegions.CacheRegion PricingDetail {
+        internal CacheRegion PricingDetail {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => this.pricingDetail;
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -42,7 +42,7 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 		/// <summary>
 		/// Hooks no events and creates no button pool.
 		/// </summary>
-		public RedeemRewards()
+		public RedeemRewards() : base(null, "RedeemRewards")
 		{
 			InitializeComponent();
 		}

@@ -1,0 +1,132 @@
+namespace App.ErrorReporting
+{
+    internal delegate void ErrorReportHandler(string resultCode, string resultMessage);
+}
+
+namespace App.CardHandlers
+{
+    internal delegate void CardNumberHandler(MemberCheck.MemberCheckInfo result, string message);
+}
+
+namespace App.Callbacks
+{
+    internal delegate void CallbackHandler(string command);
+}
+
+namespace App.VoidHandlers
+{
+    internal delegate void VoidHandler(MemberCheck.MemberCheckInfo result);
+}
+
+namespace App.PromoChanges
+{
+    internal delegate void PromoChangeHandler(int checkId, int discountId, DiscountRules.DiscountChange change);
+}
+
+namespace App.DiscountEvents
+{
+    internal delegate void DiscountEventHandler(MemberCheck.MemberCheckInfo result, Checkout.State.CheckState state);
+}
+
+namespace App.OrderHandlers
+{
+    internal delegate void OrderResultHandler(MemberCheck.MemberCheckInfo result, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult message);
+}
+
+namespace App.ContextHandlers
+{
+    internal delegate void ContextHandler(MemberCheck.MemberCheckInfo result);
+}
+
+namespace App.Actions
+{
+    internal delegate void ActionHandler(MemberCheck.MemberCheckInfo result, Checkout.Payments.PaymentState state);
+}
+
+namespace App.ArgsHandlers
+{
+    internal delegate void ArgsHandler(MemberCheck.MemberCheckInfo result, Features.FeatureToggle message);
+}
+
+namespace App.WorkflowHandlers
+{
+    internal delegate void WorkflowHandler(MemberCheck.MemberCheckInfo result, Display.PanelVisibility message);
+}
+
+namespace App.MemberHandlers
+{
+    internal delegate void MemberInfoHandler(MemberCheck.MemberCheckInfo context, MemberProfiles.MemberProfile memberInfo);
+}
+
+namespace App.DiscountAddedEvents
+{
+    internal delegate void DiscountAddedHandler<TDiscount>(int checkId, int discountId, TDiscount discount);
+}
+
+namespace App.DiscountRemovedEvents
+{
+    internal delegate void DiscountRemovedHandler<TDiscount>(int checkId, int discountId, TDiscount discount);
+}
+
+namespace App.SingleCallbacks
+{
+    internal delegate AtgConnect.AtgResult ResultFunc1<T1>(T1 param);
+}
+
+namespace App.OutSelectors
+{
+    internal delegate AtgConnect.AtgResult OutResultFunc2<T1, TOut>(T1 param, out TOut result);
+}
+
+namespace App.OutResultFunctions
+{
+    internal delegate AtgConnect.AtgResult OutResultFunc<T1, T2, TOut>(T1 param1, T2 param2, out TOut result);
+}
+
+namespace App.OutFunctions
+{
+    internal delegate AtgConnect.AtgResult ResultFunc3Out<T1, T2, T3, TOut>(T1 param1, T2 param2, T3 param3, out TOut result);
+}
+
+namespace App.ResultFunctions
+{
+    internal delegate AtgConnect.AtgResult ResultFunc4<T1, T2, T3, T4>(T1 param1, T2 param2, T3 param3, T4 param4);
+}
+
+namespace App.RefResults
+{
+    internal delegate AtgConnect.AtgResult RefResultHandler<TInOut1, T2>(ref TInOut1 param1, T2 param2);
+}
+
+namespace App.Selectors
+{
+    internal delegate TOut KeySelector<TKey, TOut>(TKey key);
+}
+
+namespace App.Commands
+{
+    /// <summary>
+    /// A queued action bound to its context; MethodName names it in the log.
+    /// </summary>
+    internal interface ICommand<TContext>
+    {
+        TContext Context { get; }
+        string MethodName { get; }
+        void Invoke();
+    }
+}
+
+namespace App.ParamHolders
+{
+    internal interface IFirstParam<TParam1>
+    {
+        TParam1 Param1 { get; }
+    }
+}
+
+namespace App.ParamPairs
+{
+    internal interface IParamPair<TParam1, TParam2>
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using TelteBex;
+using RalreTia;
+using AtgConnect;
+using AtgConnect.UserMessages;
+using App.Connection;
+using App.Lifecycle;
+using App.LoginActions;
+using App.LoyaltyHandling;
+using App.PosConfiguration;
+using App.Providers;
+using App.RequestHosting;
+using App.UiActions;
+using Checkout.Contracts;
+using CloseCheckEvents;
+using DeletedItemsEvents;
+using DeletePaymentEvents;
+using DiscountChangeEvents;
+using Loyalty.CompEvents;
+using Loyalty.PromoEvents;
+using LoyaltyIntegration.Logging;
+using LoyaltyPrinting;
+using MemberCheck;
+using OrderedItemsEvents;
+using ReopenCheckEvents;
+using SplitCheckEvents;
+using UpdateItemsEvents;
+
+namespace App.CheckSession
+{
+    internal interface ICheckController
+    {
+        void ApplyComp(CompChangedEventArgs2 a);
+        void ApplyItemChange(DeletedItemsEventArgs2 a);
+        void ApplyPromo(PromoChangedEventArgs2 a);
+        void ChangeTender(OrderedItemsEventArgs2 a);
+        void CloseCheck(CloseCheckEventArgs2 a);
+        void CurrentCheckChanged(int a, int b, int c);
+        void DeleteComp(CompChangedEventArgs2 a);
+        void DeletePayment(DeletePaymentEventArgs2 a);
+        void DeletePromo(PromoChangedEventArgs2 a);
+        ILogWriter GetLogWriter();
+        void HandleLogin(LoginAction a, int b);
+        void OpenCheck(int a);
+        string ReadSessionText(int a, string xml);
+        void ReopenCheck(ReopenCheckEventArgs2 a);
+        void SetOfflineMode(bool a);
+        void SetStatus(string name);
+        void SplitCheck(SplitCheckEventArgs2 a);
+        void UpdateItems(UpdateItemsEventArgs2 a);
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using Zallenix.Loyalty.JALLAREL;
+using TelteBex;
+using System.Runtime.CompilerServices;
+using AtgConnect;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using App.Connection;
+using App.ItemMatching;
+using App.LoyaltyRules;
+using App.PosConfiguration;
+using CheckSession;
+using Loyalty.AtgAttributes;
+using Terminal.Entries;
+
+namespace App.Lifecycle
+{
+    internal interface ILifecycle
+    {
+        void Start();
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using TelteBex;
+using Zallenix.Loyalty.JALLAREL.WebService;
+using Newtonsoft.Json;
+using Amib.Threading;
+using Zallenix.Loyalty.JALLAREL.WebService.OfflineTransactions;
+using Zallenix.Loyalty.JALLAREL;
+using LoyaltyDiscounts;
+
+namespace App.LoyaltyHandling
+{
+    internal interface ILoyaltyHandling
+    {
+        void Reset();
+        void SubmitOrderRequest(Order order, IMemberSession session, int employeeId);
+    }
+}

@@ -1,0 +1,9 @@
+namespace App.Texts
+{
+    internal interface IOfflineTexts
+    {
+        string GetOfflineTitle();
+        string GetOfflineBody();
+        string GetOfflineFooter();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Zallenix.Loyalty.JALLAREL.WebService
+{
+    internal interface IPaymentService
+    {
+        int GiftCardBalanceInquiry(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
+        Zallenix.Loyalty.JALLAREL.WebService.RequestPaymentAuthorizationResult RequestPaymentAuthorization(int paymentAmount, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
+        void VoidPayment(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
+    }
+}

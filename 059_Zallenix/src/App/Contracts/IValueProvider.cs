@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using TelteBex;
+using AtgConnect;
+using Zallenix.Loyalty.JALLAREL;
+using Zallenix.Loyalty.JALLAREL.WebService;
+using Zallenix.Loyalty.JALLAREL.Helpers;
+using Zallenix.Loyalty.JALLAREL.Client;
+using App.Connection;
+using App.DiscountAddedEvents;
+using App.DiscountChecks;
+using App.DiscountKinds;
+using App.DiscountRemovedEvents;
+using App.LoyaltyRules;
+using App.MemberHandlers;
+using App.PosConfiguration;
+using App.Promotions;
+using CheckSession;
+using CheckSnapshots;
+using Checkout;
+using Checkout.Contracts;
+using Checkout.Events;
+using Checkout.Payments;
+using Checkout.State;
+using Checkout.Status;
+using CompDiscounts;
+using DiscountChangeEvents;
+using DiscountRules;
+using Display;
+using Errors;
+using Features;
+using Loyalty.Client;
+using Loyalty.PromoSessions;
+using LoyaltyDiscounts;
+using LoyaltyDiscounts2;
+using LoyaltyIntegration.Logging;
+using LoyaltyOrderMapping;
+using MemberBalances;
+using MemberCheck;
+using MemberFlags;
+using MemberProfiles;
+using OfferApplication;
+using ProcessorCaching;
+using SplitCheck;
+
+namespace App.ValueProviders
+{
+    internal interface IValueProvider
+    {
+        double GetDoubleValue();
+        bool GetOtherBoolValue();
+        string GetStringValue();
+    }
+}

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using AlohaFOHDriver;
+using AlohaFOHLib;
+using App.ItemMatching;
+using CheckSession;
+using DaltaDex;
+using Errors;
+using InterceptPrinting;
+using LoyaltyDiscounts2;
+using TelteBex;
+using Xunit;
+using Zallenix.Loyalty.JALLAREL;
+using Zallenix.Loyalty.JALLAREL.WebService;
+
+namespace Zallenix.Tests
+{
+    /// <summary>
+    /// The JALLAREL loyalty client as the FOH stand-in starts it, its member sign-in through the
+    /// back office's request processor, its offline store-and-forward and its discounts kept on the check.
+    /// </summary>
+    public class JallarelTests
+    {
+        private static readonly object PosLock = new object();
+        private static string pos;
+
+        /// <summary>A copy of the sample POS folder, with the JALLAREL client settings, as IBERDIR.</summary>
+        private static string UseSamplePos()
+        {
+            lock (PosLock)
+            {
+                if (pos != null)
+                    return pos;
+                string dir = Path.GetDirectoryName(typeof(JallarelTests).Assembly.Location);
+                while (!Directory.Exists(Path.Combine(dir, "samples")))
+                    dir = Path.GetDirectoryName(dir);
+                string sample = Path.Combine(dir, "samples", "AlohaPOS", "Aloha");
+                pos = Path.Combine(Path.GetTempPath(), "jallarel-pos-" + Guid.NewGuid().ToString("N"));
+                foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
+                {
+                    string target = pos + file.Substring(sample.Length);
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target);
+                }
+                string cfg = Path.Combine(pos, "DATA", "AlohaTransactionGateway.cfg");
+                string text = File.ReadAllText(cfg);
+                if (!text.Contains("\"JALLAREL\""))
+                {
+                    File.WriteAllText(cfg, text.Replace("<AtgSetting key=\"LoyaltyProviders\">",
+                        "<AtgSetting key=\"LoyaltyProviders\"><AtgSetting key=\"JALLAREL\"><AtgSetting key=\"Client\">" +
+                        "<AtgSetting key=\"SiteId\" value=\"store1\" /><AtgSetting key=\"OpenItemId\" value=\"1004\" /></AtgSetting></AtgSetting>"));
+                }
+                Environment.SetEnvironmentVariable("IBERDIR", pos);
+                Environment.SetEnvironmentVariable("iberdir", pos);
+                Environment.SetEnvironmentVariable("TERM", "1");
+                AtgSettings.Instance.Reload();
+                return pos;
+            }
+        }
+
+        private class BackOffice : ILoyaltyRequestProcessor
+        {
+            public string Reply;
+            public readonly List<string> Requests = new List<string>();
+            public Guid Ping() { return Guid.Empty; }
+            public bool Connect(string providerName, int timeout = -1) { return true; }
+            public bool CloseConnections() { return true; }
+            public HandleRequestResult HandleRequest(string providerName, string messageLoyalty)
+            {
+                Requests.Add(providerName + " " + messageLoyalty);
+                return new HandleRequestResult(true, Reply);
+            }
+        }
+
+        private class CheckAttributes : IItemMatcher
+        {
+            private readonly Dictionary<string, string> values = new Dictionary<string, string>();
+            public bool IsEnabled { get { return true; } }
+            public string GetObjectAttribute(StorageClassId storageClassId, int checkNumber, string key)
+            {
+                string value;
+                return values.TryGetValue(checkNumber + "/" + key, out value) ? value : null;
+            }
+            public bool IsMatch(StorageClassId storageClassId, int checkNumber, string key, string value)
+            {
+                values[checkNumber + "/" + key] = value;
+                return true;
+            }
+        }
+
+        private static LoyaltyServices.LoyaltyServiceClient CreateService(out LoyaltyProviders.LoyaltyProvider provider, out string offlineDir)
+        {
+            UseSamplePos();
+            var settings = new LoyaltyClient.LoyaltySettings(AtgSettings.Instance);
+            offlineDir = Path.Combine(pos, "offline-" + Guid.NewGuid().ToString("N"));
+            var offline = new OfflineTransactionProcessing.OfflineOrderManager(new Amib.Threading.SmartThreadPool(), offlineDir, new NullLogWriter());
+            provider = new LoyaltyProviders.LoyaltyProvider(settings, offline, new NullLogWriter());
+            var service = new LoyaltyServices.LoyaltyServiceClient(provider, settings, new NullLogWriter());
+            offline.SetService(service);
+            return service;
+        }
+
+        [Fact]
+        public void FohStartsTheLoyaltyClientBehindTheRefusedLicence()
+        {
+            UseSamplePos();
+            FohState.EnsureLoaded();
+            var fohLog = new StringWriter();
+            FohState.Log = fohLog;
+            var host = new FohHost(TextWriter.Null);
+
+            // Startup builds the client and asks for the licensed POS objects; the FOH refuses
+            // them, so the client stays offline from the POS and receipts print as they are.
+            Assert.NotNull(host.Create(typeof(AlohaActivityHandler)));
+            Assert.NotNull(host.Create(typeof(AlohaInterceptPrinting)));
+            Assert.Contains("CreateInstanceLic(\"FenviviaDepotClass\", \"refused: no licence\")", fohLog.ToString());
+            Assert.NotNull(Controllers.LoyaltyClientController.CreateObject());
+            string receipt = "<PRINT><CHECKID>2</CHECKID><COMMANDS><CUT>FULL</CUT></COMMANDS></PRINT>";
+            Assert.Equal(receipt, host.Print(DOCTYPES.RECEIPT, 2, receipt));
+        }
+
+        [Fact]
+        public void MemberSignInGoesToTheBackOfficeRequestProcessor()
+        {
+            LoyaltyProviders.LoyaltyProvider provider;
+            string offlineDir;
+            var service = CreateService(out provider, out offlineDir);
+            var backOffice = new BackOffice { Reply = "{\"SignInLoyaltyMemberResult\":{\"statusCode\":0,\"firstName\":\"Ann\",\"loyaltyPointsBalance\":120,\"accountStatus\":\"ENROLLED\"}}" };
+            provider.SetRequestProcessor(backOffice);
+
+            IMemberSession member = service.Members.SignInWithPhoneNumber("5551234", 100);
+
+            Assert.StartsWith("JALLAREL posLoyalty/signInLoyaltyMember;{\"signInLoyaltyMemberRequest\":", backOffice.Requests[0]);
+            Assert.Contains("\"phoneNumber\":\"5551234\"", backOffice.Requests[0]);
+            Assert.Equal("Ann", member.FirstName);
+            Assert.Equal(120, member.LoyaltyPointsBalance);
+            Assert.Equal(AccountStatus.Enrolled, member.AccountStatus);
+            Assert.True(member.IsOnline);
+
+            // A card the host does not know comes back as status 11 and is thrown.
+            backOffice.Reply = "{\"SignInLoyaltyMemberResult\":{\"statusCode\":11,\"resultDescription\":\"unknown card\"}}";
+            var error = Assert.Throws<ServiceResultException>(() => service.Members.SignInWithLoyaltyCard("4000", 100));
+            Assert.True(error.IsCode11());
+
+            // Without a processor the sign-in is answered offline.
+            provider.SetRequestProcessor(null);
+            Assert.False(service.Members.SignInWithShortCode("ABC", 100).IsOnline);
+        }
+
+        [Fact]
+        public void OrdersSubmittedWhileOfflineAreStoredForLater()
+        {
+            LoyaltyProviders.LoyaltyProvider provider;
+            string offlineDir;
+            var service = CreateService(out provider, out offlineDir);
+            IMemberSession member = service.Members.SignInWithPhoneNumber("5551234", 100);
+
+            service.SubmitOrder(new Order { PosOrderId = 42, LineItems = new List<OrderItem>() }, member, 100);
+
+            string[] stored = Directory.GetFiles(offlineDir);
+            Assert.Single(stored);
+            Assert.Contains("42", Path.GetFileName(stored[0]));
+            Assert.Contains("5551234", File.ReadAllText(stored[0]));
+        }
+
+        [Fact]
+        public void LoyaltyDiscountsAreKeptOnTheCheck()
+        {
+            var storage = new CheckSessionStorage(new CheckAttributes(), 1, new NullLogWriter());
+            var discount = new DiscountSession();
+            discount.SetDiscountType(App.DiscountKinds.DiscountKind.Comp);
+            discount.SetDiscountId(5);
+            discount.SetDiscountCode("FREEFRIES");
+            discount.LoyaltyCost = 100;
+            discount.DiscountItem = new DiscountOrderItem { DiscountCode = "FREEFRIES" };
+
+            Assert.True(storage.SyncDiscounts(2, new List<DiscountSession>(), new List<DiscountSession> { discount }));
+
+            // A terminal that does not hold the discount reads it back from the check.
+            var loaded = new List<DiscountSession>();
+            var snapshot = (CheckSnapshots.CheckSnapshot)FormatterServices.GetUninitializedObject(typeof(CheckSnapshots.CheckSnapshot));
+            storage.MergeDiscounts(2, snapshot, loaded);
+            Assert.Single(loaded);
+            Assert.Equal(App.DiscountKinds.DiscountKind.Comp, loaded[0].DiscountType);
+            Assert.Equal(5, loaded[0].GetDiscountId());
+            Assert.Equal("FREEFRIES", loaded[0].GetName());
+            Assert.Equal(100, loaded[0].LoyaltyCost);
+            Assert.Equal(DiscountScope.Order, loaded[0].GetCategory());
+        }
+    }
+}
