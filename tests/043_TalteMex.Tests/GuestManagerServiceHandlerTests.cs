@@ -11,6 +11,7 @@ using Melbevia.Platform.WcfTransport;
 using Melbevia.Platform.WcfTransport.Client;
 using Melbevia.Platform.WcfTransport.Management;
 using Melbevia.Platform.WcfTransport.Server;
+using Melbevia.Platform.WpfShell;
 using SybeDorGuestIntegratedInterface;
 using TelteBex;
 using Xunit;
@@ -104,15 +105,27 @@ namespace TalteMex.Tests
 		public void PartySeatedByTheGuestManagerOpensItsTable()
 		{
 			AtgSetting settings = new AtgSetting(new Dictionary<string, string> { { "GMService.ip", "127.0.0.1" }, { "GMService.port", "22769" } });
-			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(DeboutWriter.ProvideLogWriter("T", "DEBOUT.T"), settings);
+			GuestManagerServiceHandler handler = new GuestManagerServiceHandler(new NullLogWriter(), settings);
 			OpenTableEventArgs opened = null;
 			ManualResetEvent arrived = new ManualResetEvent(false);
 			handler.OpenTableEvent += (s, e) => { opened = e; arrived.Set(); };
 			Assert.True(handler.OpenChannel());
+			// Mono's net.tcp listener loses a connection that comes while it still lists a session
+			// whose socket it has just closed: the discovery's registry query, closed right before
+			// the handler connects to the same port. The discovery waits a moment after it switches
+			// the services, and tells when the handler is done with the new server (subscribed, data
+			// connection asked), so no table event meets a call still under way on the same channel.
+			DiscoveryService discovery = (DiscoveryService)DiscoveryBroker.Instance.GetObjectsForInterface(typeof(IDiscoveryServiceNotifications))[0];
+			ManualResetEvent connected = new ManualResetEvent(false);
+			discovery.ServiceStatusChanged += (s, e) => Thread.Sleep(500);
+			discovery.NewServerAvailable += (s, e) => connected.Set();
 
 			// the guest manager's base port is 22879: its services on 22880, its subscriptions on 22890
+			// The subscription side stays open to the end of the run (no other test uses its port):
+			// WcfServiceRegistry closes each host and its dispatchers at once, and under Mono the
+			// second close now and then aborts a stopped listener loop, whose error ends the process.
+			WcfServiceRegistry subscriptions = new WcfServiceRegistry("net.tcp", "127.0.0.1", 22889);
 			using (ServiceHost guestManager = new ServiceHost(GuestManagerCalls.Create()))
-			using (WcfServiceRegistry subscriptions = new WcfServiceRegistry("net.tcp", "127.0.0.1", 22889))
 			{
 				Uri both = new Uri("net.tcp://127.0.0.1:22880/" + typeof(IRegistryServices).FullName);
 				guestManager.AddServiceEndpoint(typeof(IGuestManagerServer), new MyNetTcpBinding(), both);
@@ -125,7 +138,8 @@ namespace TalteMex.Tests
 
 				WcfClientRegistry.Instance.GetActivator<IDiscoveryService>().Proxy.OnServerAvailable(
 					new ServerAvailableEventArgs(new Uri("net.tcp://127.0.0.1:22879"), ServerRole.Primary, Guid.NewGuid()));
-				Assert.True(SubscriptionService.Subscribed.WaitOne(20000));
+				Assert.True(connected.WaitOne(20000));
+				Assert.True(SubscriptionService.Subscribed.WaitOne(0));
 
 				Publish(new Table { Number = 7, Status = TableStatus.Seated, CurrentPartyId = 55 });
 
@@ -139,9 +153,11 @@ namespace TalteMex.Tests
 				MoveTableEventArgs moved = null;
 				int removed = 0;
 				ManualResetEvent done = new ManualResetEvent(false);
-				handler.MoveTableEvent += (s, e) => moved = e;
+				ManualResetEvent movedDone = new ManualResetEvent(false);
+				handler.MoveTableEvent += (s, e) => { moved = e; movedDone.Set(); };
 				handler.RemoveTableEvent += n => { removed = n; done.Set(); };
 				Publish(new Table { Number = 9, Status = TableStatus.Seated, CurrentPartyId = 55 });
+				Assert.True(movedDone.WaitOne(10000));
 				Publish(new Table { Number = 9, Status = TableStatus.Open, CurrentPartyId = 55 });
 				Assert.True(done.WaitOne(10000));
 				Assert.Equal(7, moved.OldTableId);
