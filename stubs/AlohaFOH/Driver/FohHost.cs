@@ -77,7 +77,7 @@ namespace AlohaFOHDriver
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                foreach (Type type in types.Where(IsInterceptor))
+                foreach (Type type in types.Where(t => { try { return IsInterceptor(t); } catch (TypeLoadException) { return false; } }))
                     Create(type);
             }
         }
