@@ -37,7 +37,7 @@ namespace SolvaVo
         /// </summary>
         public override string UriPrefix
         {
-            get { return @"SolvaVo"; }
+            get { return @"EvreRioIntegrationClient"; }
         }
 
         /// <summary>
