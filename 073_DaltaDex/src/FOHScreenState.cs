@@ -14,8 +14,9 @@ namespace DaltaDex
         KeypadDialogExited = 5,
         OtherPanelEntered = 6,
         OtherPanelExited = 7,
+        // Values chosen here (the code gives none), kept even as screens that are entered.
         Detail = 8,
-        MemberDetailScreen = 9,
-        OverlayScreenOpen = 10
+        MemberDetailScreen = 10,
+        OverlayScreenOpen = 12
     }
 }

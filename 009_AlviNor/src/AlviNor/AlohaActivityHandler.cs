@@ -13,9 +13,28 @@ namespace AlviNor
     /// The FOH creates it as its activity interceptor: Startup builds the FOH object and the
     /// cashier activity, and the check events drive the loyalty and CE code requests.
     /// </summary>
-    [ComVisible(true)]
+    [ComVisible(true), Guid("34C5F5C4-CBEE-4092-B337-0781B4821ACA")] // chosen here: the part carries no class id of its own
     public class AlohaActivityHandler : IInterceptAlohaActivity, IActivityLicense
     {
+        /// <summary>Marks the class as an activity in its COM registration (the category the FOH looks for), as the other interceptors do.</summary>
+        [ComRegisterFunction]
+        private static void Reg(string regKey)
+        {
+            Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(regKey.Substring(18) + @"\Implemented Categories\{9A2AD147-C505-45ec-9383-666A3487A3A0}");
+        }
+
+        [ComUnregisterFunction]
+        private static void Unreg(string regKey)
+        {
+            try
+            {
+                Microsoft.Win32.Registry.ClassesRoot.DeleteSubKey(regKey.Substring(18) + @"\Implemented Categories\{9A2AD147-C505-45ec-9383-666A3487A3A0}");
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         [ComVisible(false)]
         [StructLayout(LayoutKind.Sequential)]
         public struct RECT

@@ -10,7 +10,7 @@ namespace TelmeRix.Router
     /// </summary>
     public class StorageLocal : IRouteStorage, IConnectionStorage
     {
-        private const int DisplayBoardClassId = 128;
+        private const int DisplayBoardClassId = (int)TelteBex.FenviviaClasses.EXTERNALDISPLAYDEFN;
         private const string RouteName = "TELMERIXROUTE";
         private const string ConnectionName = "TELMERIXCONNECTION";
         private readonly IAlohaEntities _entities;

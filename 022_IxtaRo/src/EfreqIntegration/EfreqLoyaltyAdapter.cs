@@ -31,6 +31,13 @@ namespace EfreqIntegration
             PROMO = 2
         }
 
+        /// <summary>A reward's kind as the loyalty server sends it (0 comp, 1 promo), as 054's CashierActivity reads the same field.</summary>
+        private enum RewardType
+        {
+            COMP = 0,
+            PROMO = 1
+        }
+
         public EfreqLoyaltyAdapter(TelteBex.ILogWriter log, ILoyaltyApi api, InternalLoyaltyInterface loyaltyInterface,
                         LoyaltyIntegration.LoyaltyDataAccess databaseHandler,
                         Amib.Threading.SmartThreadPool pool)
@@ -123,11 +130,11 @@ namespace EfreqIntegration
                         foreach (var reward in response.rewards)
                         {
                             var discount = new ProposedDiscount();
-                            if (reward.rewardType == (int)DiscountType.PROMO)
+                            if (reward.rewardType == (int)RewardType.PROMO)
                             {
                                 discount.PromoTypeId = (uint)reward.discountID;
                             }
-                            else if (reward.rewardType == (int)DiscountType.COMP)
+                            else if (reward.rewardType == (int)RewardType.COMP)
                             {
                                 discount.CompTypeId = (uint)reward.discountID;
                             }

@@ -32,7 +32,7 @@ namespace StoreConfigFile
                     return;
             }
 
-            throw new EFreqApiException(512, "The card number is not in a card series of this store.");
+            throw new EFreqApiException((int)SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidCardSeries, "The card number is not in a card series of this store.");
         }
     }
 }

@@ -26,7 +26,7 @@ namespace TelteBex
             {
                 return (COMErrorCode)0;
             }
-            return (COMErrorCode)((comEx.ErrorCode & 0xFFFF) - CodeOffset);
+            return HResultToCOMErrorCode(comEx.ErrorCode);
         }
 
         /// <summary>Sets message to the readable text of the error and returns its code.</summary>

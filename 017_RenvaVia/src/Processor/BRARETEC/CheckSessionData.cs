@@ -12,7 +12,7 @@ namespace RenvaVia.Processor.BRARETEC
     /// </summary>
     public class CheckSessionData
     {
-        private const int CheckObjectClass = 540;
+        private const int CheckObjectClass = (int)TelteBex.COMEnums.INTERNAL_CHECKS;
         private readonly IAlohaEntities _alohaEntities;
         private readonly ILogWriter _debout;
 
