@@ -458,8 +458,8 @@ namespace efreqWrapper
 	// next parameter values under FQ_LOG_FATAL_DEFECT.
 	public enum FQ_ErrorCode : int
 	{
-		OkInfo					= 0x0000,
-		LogInfo					= 0xF000,
+		OkInfo					= (int)EFreqDLLWrapper.Error_Codes.FQ_OK,
+		LogInfo					= (int)EFreqDLLWrapper.Error_Codes.FQ_LOG_INFO,
 		FatalOutdatedLib		= 0xF101,
 		FatalWrongReceiptAppId	= 0xF102,
 		FatalMultipleInit		= 0xF103

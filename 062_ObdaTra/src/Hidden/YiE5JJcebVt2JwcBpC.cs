@@ -8,10 +8,12 @@ namespace aMrMiaXUvda4PXhLkI
     internal class YiE5JJcebVt2JwcBpC
     {
         private readonly TelteBex.AtgSetting setting;
+        private readonly TelteBex.Config.Loyalty.LoyaltyProviderItem provider;
 
         public YiE5JJcebVt2JwcBpC(string providerName)
         {
             setting = TelteBex.AtgSettings.Instance.GetSettingByKey("AtgLoyalty.LoyaltyProviders." + providerName);
+            provider = TelteBex.AtgSettings.Instance.GetLoyaltyServiceProvider(providerName);
         }
 
         /// <summary>True when the provider section was found (the caller's "missing or invalid" check).</summary>
@@ -20,11 +22,11 @@ namespace aMrMiaXUvda4PXhLkI
             return setting != null && !string.IsNullOrEmpty(HostURL);
         }
 
-        public string HostURL { get { return Value("HostURL"); } }
+        public string HostURL { get { return provider == null ? string.Empty : provider.HostURL; } }
 
-        public string WebServiceUserName { get { return Value("WebServiceUserName"); } }
+        public string WebServiceUserName { get { return provider == null ? string.Empty : provider.WebServiceUserName; } }
 
-        public string WebServicePassWord { get { return Value("WebServicePassword"); } }
+        public string WebServicePassWord { get { return provider == null ? string.Empty : provider.WebServicePassWord; } }
 
         public string CertificatePath { get { return Value("CertificatePath"); } }
 

@@ -1,6 +1,3 @@
-using System;
-using System.Net;
-using TelteBex;
 
 namespace ObdaTra
 {
@@ -21,41 +18,12 @@ namespace ObdaTra
         }
 
         /// <summary>
-        /// True when the Efreq provider's HostURL answers an HTTP request (any status); false
-        /// when it is not configured or gives no answer within the eFreq TimeoutForWebServiceCall.
+        /// True when the eFreq web service answers its network check (the eFreq web service layer's test).
         /// </summary>
         public bool TestWebServiceConnection()
         {
-            TelteBex.Config.Loyalty.LoyaltyProviderItem provider = AtgSettings.Instance.GetLoyaltyServiceProvider("Efreq");
-            if (provider == null || string.IsNullOrEmpty(provider.HostURL))
-            {
-                return false;
-            }
-            try
-            {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(provider.HostURL);
-                request.Timeout = AtgSettings.Instance.GetClientServiceProviderSetting("eFreq").GetIntValue("TimeoutForWebServiceCall", 120000);
-                using (request.GetResponse())
-                {
-                    return true;
-                }
-            }
-            catch (WebException e)
-            {
-                // An error status is still an answer from the service.
-                if (e.Response != null)
-                {
-                    e.Response.Close();
-                    return true;
-                }
-                global::ObdaTra.LoyaltyLog.Writer.Write("TestWebServiceConnection: {0}", e.Message);
-                return false;
-            }
-            catch (Exception e)
-            {
-                global::ObdaTra.LoyaltyLog.Writer.Write("TestWebServiceConnection: {0}", e.Message);
-                return false;
-            }
+            eFrequentShopperProvider.EFreqWSLayer layer = eFrequentShopperProvider.EFreqWSLayer.GetInstance();
+            return layer != null && layer.TestWebServiceConnection();
         }
     }
 }

@@ -4,8 +4,8 @@ using System.Runtime.Serialization;
 namespace Fenvivia.Ixtafen.Loyalty.Server.Exceptions
 {
     /// <summary>
-    /// The loyalty API was called before it was started (062 counts it, by exact type, as the host
-    /// being offline); nothing in the tree raises it yet.
+    /// The loyalty API was called before it was started, i.e. before the socket to the loyalty server
+    /// was opened (062 counts it, by exact type, as the host being offline).
     /// </summary>
     [Serializable]
     public class NotStartedException : EFreqException

@@ -84,7 +84,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Net
         private PropertyBag Exchange(PropertyBagImpl request)
         {
             if (_stream == null)
-                throw new InvalidOperationException("Not connected to the loyalty server");
+                throw new NotStartedException("Not connected to the loyalty server");
             byte[] data = Encode(request);
             try
             {

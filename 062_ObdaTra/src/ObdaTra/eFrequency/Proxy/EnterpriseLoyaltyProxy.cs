@@ -5,15 +5,12 @@ namespace ObdaTra.eFrequency.Proxy
 {
     /// <summary>
     /// The MemberLink web service of the Enterprise loyalty host and the store's identity for its
-    /// requests, for DynamicComps. The service is the Efreq provider's (HostURL, web service user
-    /// and password); the company, store and company password are the ones enterprise.ini gives
-    /// the Enterprise loyalty API.
+    /// requests, for DynamicComps. The service is the eFreq web service layer's; the company, store
+    /// and company password are the ones enterprise.ini gives the Enterprise loyalty API.
     /// </summary>
     class EnterpriseLoyaltyProxy
     {
         private static EnterpriseLoyaltyProxy _instance;
-
-        private readonly MemberLinkWS memberLinkWS = new MemberLinkWS();
 
         public static EnterpriseLoyaltyProxy GetInstance()
         {
@@ -24,21 +21,10 @@ namespace ObdaTra.eFrequency.Proxy
             return _instance;
         }
 
-        private TelteBex.Config.Loyalty.LoyaltyProviderItem Provider
-        {
-            get { return AtgSettings.Instance.GetLoyaltyServiceProvider("Efreq"); }
-        }
-
-        /// <summary>The proxy, pointed at the configured URL with the web service credentials.</summary>
+        /// <summary>The MemberLink proxy as the eFreq web service layer sets it up (URL, credentials, policy).</summary>
         public MemberLinkWS GetMemberLinkWebService()
         {
-            TelteBex.Config.Loyalty.LoyaltyProviderItem provider = Provider;
-            if (provider != null)
-            {
-                memberLinkWS.Url = provider.HostURL;
-                memberLinkWS.SetClientCredential(new Microsoft.Web.Services3.Security.Tokens.UsernameToken(provider.WebServiceUserName, provider.WebServicePassWord, Microsoft.Web.Services3.Security.Tokens.PasswordOption.SendPlainText));
-            }
-            return memberLinkWS;
+            return eFrequentShopperProvider.EFreqWSLayer.GetInstance().GetMemberLinkWebService();
         }
 
         public int GetStoreID()
@@ -56,11 +42,10 @@ namespace ObdaTra.eFrequency.Proxy
             return AtgSettings.Instance.EnterpriseIniSettings.GetStringValue("CompanyPassword", string.Empty);
         }
 
-        /// <summary>The web service user name of the Efreq provider.</summary>
+        /// <summary>The user id of the eFreq web service layer.</summary>
         public string GetUserID()
         {
-            TelteBex.Config.Loyalty.LoyaltyProviderItem provider = Provider;
-            return provider == null ? string.Empty : provider.WebServiceUserName;
+            return eFrequentShopperProvider.EFreqWSLayer.GetInstance().UserID;
         }
     }
 }
