@@ -1879,7 +1879,8 @@ namespace BraviRel
         public void PrintLoyaltyCardMember(int checkId, string cardNumber, string reportXml, bool reprint, bool fromCheck = false)
         {
             DeboutObj.Write(3, "PrintLoyaltyCardMember check {0} card {1} reprint {2} fromCheck {3}", checkId, cardNumber, reprint, fromCheck);
-            if (string.IsNullOrEmpty(reportXml))
+            // A refusal (<message>, as VerifyLoyaltyCard gives it) is not a member report: nothing is printed.
+            if (string.IsNullOrEmpty(reportXml) || reportXml.StartsWith("<message>", StringComparison.Ordinal))
             {
                 return;
             }
