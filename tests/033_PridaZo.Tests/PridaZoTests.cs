@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using PayPalDataSimulator;
 using SybeDorPayPalServer;
 using TelteBex;
 using Xunit;
@@ -35,7 +36,7 @@ namespace PridaZo.Tests
 			public IPayPalRequest PerformPartialRefund(string tranId, double amtToRefund) { throw new NotSupportedException(); }
 		}
 
-		private static PridaZo Start(TabServer server)
+		private static PridaZo Start(IPayPalServerConnection server)
 		{
 			string pos = Path.Combine(Path.GetTempPath(), "pridazo-tests");
 			Directory.CreateDirectory(Path.Combine(pos, "DATA"));
@@ -72,6 +73,28 @@ namespace PridaZo.Tests
 			Tab[] tabs = paypal.Tabs;
 			Assert.Equal(1, paypal.NumberOnlineTerminals());
 			Assert.Equal(new[] { "T1" }, Array.ConvertAll(tabs, t => t.id));
+		}
+
+		// A customer checked in at the store stand-in pays an invoice for two items and a tip.
+		[Fact]
+		public void CheckedInCustomerPaysAnInvoice()
+		{
+			PayPalTestServer store = new PayPalTestServer(null);
+			Tab jones = store.CheckIn("Jones");
+			PridaZo paypal = Start(store);
+			paypal.Login(1);
+			for (int i = 0; i < 100 && paypal.Tabs == null; i++) Thread.Sleep(50);
+			Assert.Equal(jones.id, Assert.Single(paypal.Tabs).id);
+
+			double total;
+			Item[] items = { new Item { name = "Burger", quantity = 2, unitPrice = 8.5 }, new Item { name = "Tax", quantity = 1, unitPrice = 1.36 } };
+			string invoice = paypal.CreateInvoice(items, 3.0, out total);
+			Assert.Equal(21.36, total, 2);
+
+			string[] payment = paypal.PerformPayment(jones.id, invoice);
+			paypal.Logout(1);
+			Assert.StartsWith("TX-", payment[0]);
+			Assert.Equal("", payment[1]);
 		}
 
 		// 304 keeps the tabs, any other answer drops them; the last logout stops the polling.
