@@ -147,8 +147,7 @@ namespace PayPalSetup
         {
             debout.WriteFunctionStart("GetFiles", new object[] { key });
 
-            // If IBERDIR is unset, null concatenates as empty and the paths start with a
-            // backslash.
+            // If IBERDIR is unset, Path.Combine throws on the null folder during enumeration.
             string FenviviaDir = System.Environment.GetEnvironmentVariable("IBERDIR");
             string defaultFile = "AlohaTransactionGateway.cfg";
             // For key "PayPal.Store.Name" this is "AlohaTransactionGateway.PayPal.cfg".
@@ -157,56 +156,56 @@ namespace PayPalSetup
             // leaf may be new. A key with no dot throws here during enumeration.
             key = key.Substring(0, key.LastIndexOf('.'));
 
-            string fullFilePath = FenviviaDir + @"\Data\" + defaultFile;
+            string fullFilePath = Path.Combine(FenviviaDir, "Data", defaultFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\NewData\" + defaultFile;
+            fullFilePath = Path.Combine(FenviviaDir, "NewData", defaultFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\" + defaultFile;
+            fullFilePath = Path.Combine(FenviviaDir, defaultFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\vbo\fq\" + defaultFile;
+            fullFilePath = Path.Combine(FenviviaDir, "vbo", "fq", defaultFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\Data\" + altFile;
+            fullFilePath = Path.Combine(FenviviaDir, "Data", altFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\NewData\" + altFile;
+            fullFilePath = Path.Combine(FenviviaDir, "NewData", altFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\" + altFile;
+            fullFilePath = Path.Combine(FenviviaDir, altFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = FenviviaDir + @"\vbo\fq\" + altFile;
+            fullFilePath = Path.Combine(FenviviaDir, "vbo", "fq", altFile);
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);

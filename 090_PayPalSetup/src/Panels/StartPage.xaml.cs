@@ -17,12 +17,14 @@ namespace PayPalSetup.Panels
 	public partial class StartPage : Page
 	{
         
-		/// <summary>
-		/// No logic beyond loading the XAML.
-		/// </summary>
 		public StartPage()
 		{
 			this.InitializeComponent();
+		}
+
+		private void button1_Click(object sender, RoutedEventArgs e)
+		{
+			NavigationService.Navigate(new WaitForPayPalPage());
 		}
 	}
 }
