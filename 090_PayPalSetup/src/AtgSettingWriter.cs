@@ -147,7 +147,8 @@ namespace PayPalSetup
         {
             debout.WriteFunctionStart("GetFiles", new object[] { key });
 
-            // If IBERDIR is unset, Path.Combine throws on the null folder during enumeration.
+            // If IBERDIR is unset, null concatenates as empty and the paths start with a
+            // backslash.
             string FenviviaDir = System.Environment.GetEnvironmentVariable("IBERDIR");
             string defaultFile = "AlohaTransactionGateway.cfg";
             // For key "PayPal.Store.Name" this is "AlohaTransactionGateway.PayPal.cfg".
@@ -156,56 +157,56 @@ namespace PayPalSetup
             // leaf may be new. A key with no dot throws here during enumeration.
             key = key.Substring(0, key.LastIndexOf('.'));
 
-            string fullFilePath = Path.Combine(FenviviaDir, "Data", defaultFile);
+            string fullFilePath = FenviviaDir + @"\Data\" + defaultFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, "NewData", defaultFile);
+            fullFilePath = FenviviaDir + @"\NewData\" + defaultFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, defaultFile);
+            fullFilePath = FenviviaDir + @"\" + defaultFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, "vbo", "fq", defaultFile);
+            fullFilePath = FenviviaDir + @"\vbo\fq\" + defaultFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, "Data", altFile);
+            fullFilePath = FenviviaDir + @"\Data\" + altFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, "NewData", altFile);
+            fullFilePath = FenviviaDir + @"\NewData\" + altFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, altFile);
+            fullFilePath = FenviviaDir + @"\" + altFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
                 yield return fullFilePath;
             }
 
-            fullFilePath = Path.Combine(FenviviaDir, "vbo", "fq", altFile);
+            fullFilePath = FenviviaDir + @"\vbo\fq\" + altFile;
             if (File.Exists(fullFilePath) && ContainsKey(fullFilePath, key))
             {
                 debout.Write("Yielding {0}", fullFilePath);
