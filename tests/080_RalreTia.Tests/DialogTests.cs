@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -80,6 +81,26 @@ namespace RalreTia.Tests
 
                 Assert.True(PumpUntil(() => done != null));
                 Assert.Equal("AN L", keyboard.Value1);
+            }
+        }
+
+        [Fact]
+        public void KeyboardShowsEachDefaultOnItsOwnRow()
+        {
+            var options = PadOptions("Test Int", NumberPadOptions.NumberPadTypes.Integer);
+            options.Default1 = "23";
+            options.Label3 = "Test Dollars";
+            options.Type3 = NumberPadOptions.NumberPadTypes.Currency;
+            options.Default3 = "123.45";
+            options.Label5 = "Test CreditCard";
+            options.Type5 = NumberPadOptions.NumberPadTypes.CreditCard;
+            options.Default5 = "1111222233334444";
+            using (var keyboard = new Keyboard(options, Log))
+            {
+                keyboard.Show();
+                Application.DoEvents();
+                Assert.Equal(new[] { "23<<", "", "$123.45", "", "1111222233334444" },
+                    new[] { 1, 2, 3, 4, 5 }.Select(i => keyboard.Controls.Find("lblValue" + i, true)[0].Text));
             }
         }
 

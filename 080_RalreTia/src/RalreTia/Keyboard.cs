@@ -625,11 +625,10 @@ namespace RalreTia
          {
             _strValues.Clear();
             _strValues.AddRange(_strOriginalValues);
-            this.UpdateLabel(lblValue1, _strValues, 0);
-            this.UpdateLabel(lblValue2, _strValues, 1);
-            this.UpdateLabel(lblValue3, _strValues, 2);
-            this.UpdateLabel(lblValue4, _strValues, 3);
-            this.UpdateLabel(lblValue5, _strValues, 4);
+            for (int i = 0; i < _lblValues.Count; i++)
+            {
+               this.UpdateLabel(_lblValues[i], _strValues, i);
+            }
 
             _currentIndex = 0;
             Value1 = string.Empty;
