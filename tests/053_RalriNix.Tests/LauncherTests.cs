@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Ipc;
 using System.Windows.Forms;
 using RalreTia;
 using RalriNix;
@@ -87,14 +84,14 @@ namespace RalriNix.Tests
         }
 
         [Fact]
-        public void CheckIdIsSentToTheHandlerBehindTheChannelOnlyAfterTheFlag()
+        public void CheckIdReachesTheTenderOfTheHandlerTheFohStartedOnlyAfterTheFlag()
         {
             UseSamplePos();
             var tendered = new List<int>();
-            var channel = new IpcChannel("RalriNixExe");
-            ChannelServices.RegisterChannel(channel, false);
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(AlohaActivityHandler.Service), "Service", WellKnownObjectMode.Singleton);
-            AlohaActivityHandler.Service.TenderCheck = tendered.Add;
+            var handler = new AlohaActivityHandler();
+            handler.Startup(0);
+            Action<int> tender = AlohaActivityHandler.Service.TenderCheck;
+            AlohaActivityHandler.Service.TenderCheck = id => { tendered.Add(id); tender(id); };
             try
             {
                 Main("/CheckId", "1042");
@@ -102,9 +99,9 @@ namespace RalriNix.Tests
             }
             finally
             {
-                AlohaActivityHandler.Service.TenderCheck = null;
-                ChannelServices.UnregisterChannel(channel);
+                handler.Shutdown();
             }
+            Assert.NotNull(tender);
             Assert.Equal(new[] { 1042 }, tendered);
         }
     }

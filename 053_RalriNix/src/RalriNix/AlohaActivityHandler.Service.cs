@@ -5,8 +5,7 @@ namespace RalriNix
     /// <summary>
     /// The FOH side of the link RalriNix.exe calls with a CHECKID: the activity handler publishes
     /// Service on the "RalriNixExe" IPC channel, and a Tender request is handed to the handler's
-    /// tender routine. The FOH activity handler that publishes it is not in this repository, so
-    /// here only the service is declared.
+    /// tender routine.
     /// </summary>
     public partial class AlohaActivityHandler
     {

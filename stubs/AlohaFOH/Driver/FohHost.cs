@@ -53,10 +53,10 @@ namespace AlohaFOHDriver
             return type.GetInterfaces().Any(i => IsActivityInterface(i) || i == typeof(IInterceptAlohaPrinting));
         }
 
-        /// <summary>Loads every assembly in the folder and creates its interceptors.</summary>
+        /// <summary>Loads every assembly in the folder (libraries and programs) and creates its interceptors.</summary>
         public void LoadFolder(string folder)
         {
-            foreach (string path in Directory.GetFiles(folder, "*.dll").OrderBy(p => p))
+            foreach (string path in Directory.GetFiles(folder, "*.dll").Concat(Directory.GetFiles(folder, "*.exe")).OrderBy(p => p))
             {
                 Assembly assembly;
                 try
