@@ -1,19 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using Aloha.Automation.Integration;
-using Aloha.Automation.Integration.AlohaTransactionGateway.Dto;
-using Aloha.Automation.Integration.Dtos;
-using Aloha.Automation.Integration.Remoting;
-using Aloha.Automation.Integration.Serialization;
-using Aloha.Automation.Integration.Serialization.TypeSpecific;
 using AutomationIntegration;
+using Fenvivia.Ixtafen.Loyalty.Common.Extensions;
+using Fenvivia.Ixtafen.Loyalty.Common.PropBag;
+using Fenvivia.Ixtafen.Loyalty.Server;
 using Fenvivia.Ixtafen.Loyalty.Server.Api;
+using Fenvivia.Ixtafen.Loyalty.Server.Exceptions;
 using TelteBex;
 using Xunit;
 
@@ -30,80 +30,148 @@ namespace AutomationIntegration.Tests
             public override IMessage Invoke(IMessage msg)
             {
                 var call = (IMethodCallMessage)msg;
-                try
-                {
-                    return new ReturnMessage(m_Handler(call.MethodName, call.InArgs), null, 0, call.LogicalCallContext, call);
-                }
-                catch (Exception ex)
-                {
-                    return new ReturnMessage(ex, call);
-                }
+                return new ReturnMessage(m_Handler(call.MethodName, call.InArgs), null, 0, call.LogicalCallContext, call);
             }
         }
 
-        [Fact]
-        public void RecordsALoyaltyCallAndPlaysItBackToTheWrapper()
+        // A loyalty server on loopback: a lookup for "Smith" finds member 6001, any other is refused.
+        private sealed class LoyaltyServer : IDisposable
         {
-            var serializer = new CompositeSerializer();
-            var recorded = new List<object>();
-            var localRecorder = new Server(SocketBoundary.CreateTcpSocket(), new IPEndPoint(IPAddress.Loopback, PublishingServer.LocalRecorderPort),
-                new NetworkSerializer(new MemorySerializer(serializer)), new BackgroundProcessor(), () => new RunRepeatedlyProcessor());
-            localRecorder.EntryReceived += (s, e) => { if (!e.IsCommandNamed("Ping")) lock (recorded) recorded.Add(e.Entry.Value); };
-            Assert.True(localRecorder.Start());
-            var publisher = new TcpListener(IPAddress.Loopback, SocketCommunicator.PublisherServerPort);
-            publisher.Start();
+            private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
 
+            public LoyaltyServer()
+            {
+                m_Listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
+
+            private static PropertyBagImpl Bag(params object[] nameTypeValue)
+            {
+                var bag = new PropertyBagImpl();
+                for (int i = 0; i < nameTypeValue.Length; i += 3)
+                    bag.addProperty((string)nameTypeValue[i], (int)nameTypeValue[i + 1], nameTypeValue[i + 2]);
+                return bag;
+            }
+
+            private void Serve()
+            {
+                try
+                {
+                    while (true)
+                    using (var client = m_Listener.AcceptTcpClient())
+                    using (var stream = client.GetStream())
+                    {
+                        string searchText = null;
+                        while (true)
+                        {
+                            byte[] data;
+                            try { data = new byte[stream.ReadInt()]; }
+                            catch (IOException) { break; }
+                            stream.receive(data);
+                            var request = (PropertyBagImpl)PropertyBagCodex.fromStream(new MemoryStream(data), 1);
+                            var reply = new PropertyBagImpl();
+                            if ((string)request.getProperty("command") == "POST")
+                                searchText = (string)((PropertyBagImpl)request.getProperty("parameters")).getProperty("searchText");
+                            else if ((string)request.getProperty("command") == "QUERY" && searchText == "Smith")
+                                reply = Bag("result", PropertyBag.DT_UINT, 0u,
+                                    "columnNames", PropertyBag.DT_ARRAY, new[] { Bag("columnName", PropertyBag.DT_STRING, "NAME") },
+                                    "rows", PropertyBag.DT_ARRAY, new[] { Bag("cardNumber", PropertyBag.DT_STRING, "6001",
+                                        "values", PropertyBag.DT_ARRAY, new[] { Bag("value", PropertyBag.DT_STRING, "Smith") }) });
+                            else if ((string)request.getProperty("command") == "QUERY")
+                                reply = Bag("result", PropertyBag.DT_UINT, 1u, "errorCode", PropertyBag.DT_UINT, 1281u,
+                                    "errorMessage", PropertyBag.DT_STRING, "No member matches " + searchText);
+                            var output = new MemoryStream();
+                            PropertyBagCodex.toStream(reply, output, 1);
+                            stream.WriteInt((int)output.Length);
+                            stream.Write(output.ToArray(), 0, (int)output.Length);
+                        }
+                    }
+                }
+                catch (Exception) { }
+            }
+
+            public void Dispose() { m_Listener.Stop(); }
+        }
+
+        // The automation agent stand-in as built, run under its process name; its output lines are kept.
+        private static Process StartAgent(string recording, List<string> output)
+        {
+            for (var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(RecordAndPlaybackTests).Assembly.Location)); dir != null; dir = dir.Parent)
+            {
+                string agentDir = Path.Combine(dir.FullName, "stubs", "AutomationAgent", "bin", "Debug", "net48");
+                if (File.Exists(Path.Combine(agentDir, "AutomationAgent")))
+                {
+                    var agent = Process.Start(new ProcessStartInfo(Path.Combine(agentDir, "AutomationAgent"), "AutomationAgent.exe " + recording)
+                    {
+                        WorkingDirectory = agentDir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
+                    });
+                    agent.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) { output.Add(e.Data); Monitor.PulseAll(output); } };
+                    agent.BeginOutputReadLine();
+                    return agent;
+                }
+            }
+            throw new FileNotFoundException("AutomationAgent build output");
+        }
+
+        private static void WaitFor(List<string> lines, Func<string, bool> match, int count)
+        {
+            DateTime until = DateTime.Now.AddSeconds(60);
+            lock (lines)
+                while (lines.FindAll(l => match(l)).Count < count)
+                    Assert.True(Monitor.Wait(lines, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero), string.Join("\n", lines));
+        }
+
+        [Fact]
+        public void RecordsTwoLookupsThenPlaysThemBackWithoutTheLoyaltyServer()
+        {
+            var agentOutput = new List<string>();
             var logged = new List<string>();
-            var playedSignal = new ManualResetEvent(false);
             var log = new Fake<ILogWriter>((name, args) =>
             {
-                if (name == "Write" && args.Length > 0 && args[0] is string && ((string)args[0]).StartsWith("Receieved LoyaltyActivityDto"))
-                {
-                    lock (logged) logged.Add(string.Format((string)args[0], (object[])args[1]));
-                    playedSignal.Set();
-                }
+                if (name == "Write" && args.Length > 0 && args[0] is string)
+                    lock (logged) { logged.Add((string)args[0]); Monitor.PulseAll(logged); }
                 return null;
             });
-            var loyaltyServer = new Fake<ILoyaltyApi>((name, args) =>
+            string recording = Path.Combine(Path.GetTempPath(), "automation-" + Guid.NewGuid().ToString("N") + ".log");
+            Process agent = StartAgent(recording, agentOutput);
+            try
             {
-                if (((TxGetOpenAssignmentsRequest)args[1]) == null)
-                    throw new InvalidOperationException("no request");
-                return new TxGetOpenAssignmentsResponse { cardNumber = "6001", reportText = name };
-            });
+                WaitFor(agentOutput, l => l.StartsWith("Automation agent"), 1);
+                LoyaltyAutomationWrapper wrapper;
+                using (var server = new LoyaltyServer())
+                {
+                    wrapper = new LoyaltyAutomationWrapper(ApiFactory.Create(new ApiOptions { Company = "ACME", StoreId = 12, Terminal = "T1", ServerName = "127.0.0.1", Port = server.Port }),
+                        log.Object, AtgSettings.Instance);
+                    Assert.Equal("6001", wrapper.TxLookup(Guid.NewGuid(), "Smith").Results.Rows[0]["MEMBER_ID"]);
+                    Assert.Equal(1281, Assert.Throws<EFreqApiResponseException>(() => wrapper.TxLookup(Guid.NewGuid(), "Jones")).ErrorCode);
+                    AutomationClient.Instance.FinishSendingEvents();
+                    WaitFor(agentOutput, l => l.StartsWith("recorded: Loyalty call TxLookup"), 2);
+                }
 
-            var wrapper = new LoyaltyAutomationWrapper(loyaltyServer.Object, log.Object, AtgSettings.Instance);
-            TxGetOpenAssignmentsResponse answer = wrapper.TxGetOpenAssignments(Guid.NewGuid(), new TxGetOpenAssignmentsRequest());
-            // A failing call is recorded with its exception and still reaches the caller.
-            Assert.Throws<InvalidOperationException>(() => wrapper.TxGetOpenAssignments(Guid.NewGuid(), null));
-            AutomationClient.Instance.FinishSendingEvents();
+                // Playback: the loyalty server is gone; the agent hands the recorded lookups back.
+                System.Environment.SetEnvironmentVariable("PLAYBACK", "TRUE");
+                Assert.True(AutomationClient.IsInPlaybackMode);
+                agent.StandardInput.WriteLine("play");
+                Assert.Equal("Smith", wrapper.TxLookup(Guid.NewGuid(), "Smith").Results.Rows[0]["NAME"]);
+                var replayed = Assert.Throws<EFreqApiResponseException>(() => wrapper.TxLookup(Guid.NewGuid(), "Jones"));
+                Assert.Equal(1281, replayed.ErrorCode);
+                Assert.Equal("No member matches Jones", replayed.Message);
 
-            Assert.Equal("6001", answer.cardNumber);
-            List<LoyaltyActivityDto> calls;
-            lock (recorded)
-                calls = recorded.SelectMany(r => ((System.Collections.IEnumerable)r).Cast<EventDto>()).Select(e => e.Activity).OfType<LoyaltyActivityDto>().ToList();
-            Assert.Equal(2, calls.Count);
-            Assert.All(calls, c => Assert.Equal("TxGetOpenAssignments", c.MethodName));
-            Assert.False(calls[0].ExceptionWasThrown);
-            Assert.True(calls[1].ExceptionWasThrown);
-            Assert.Equal("no request", calls[1].ExceptionMessage);
-
-            // The automation player sends the recorded call back; the wrapper's registered player takes it.
-            EventDto toPlay;
-            lock (recorded)
-                toPlay = recorded.SelectMany(r => ((System.Collections.IEnumerable)r).Cast<EventDto>()).First(e => e.Activity == calls[0]);
-            using (Socket subscriber = publisher.AcceptSocket())
-            {
-                var communicator = new SocketCommunicator(serializer);
-                communicator.Receive<LogEntry>(subscriber);
-                Assert.True(communicator.Send(new LogEntry(toPlay), subscriber));
-                Assert.True(playedSignal.WaitOne(5000));
+                // A lookup that was not recorded gets no answer: the wrapper keeps waiting for one to be played.
+                var unrecorded = new Thread(() => wrapper.TxLookup(Guid.NewGuid(), "Brown")) { IsBackground = true };
+                unrecorded.Start();
+                WaitFor(logged, l => l.StartsWith("Finished waiting first time with return of false"), 1);
+                Assert.True(unrecorded.IsAlive);
             }
-            publisher.Stop();
-            lock (logged)
-                Assert.Contains("TxGetOpenAssignments", Assert.Single(logged));
-            // The recorded reply is kept encrypted; decrypted it is the loyalty server's answer.
-            calls[0].Decrypt();
-            Assert.Contains("\"cardNumber\":\"6001\"", calls[0].Response);
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("PLAYBACK", null);
+                agent.StandardInput.WriteLine("quit");
+                agent.WaitForExit(10000);
+                File.Delete(recording);
+            }
         }
     }
 }

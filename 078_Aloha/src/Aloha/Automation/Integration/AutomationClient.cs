@@ -42,12 +42,15 @@ namespace Aloha.Automation.Integration
 		/// Accessor to find out outside the process if playback mode is on.
 		/// We need to ensure that both a machine environment variable has been configured and
 		/// also that the agent is running so that we know playback will actually occur.
+		/// Unix keeps no machine-wide variables apart from those handed to each process (Mono reads the machine
+		/// target there as unset), so there the variable is read from the process environment.
 		/// </summary>
 		public static bool IsInPlaybackMode
 		{
 			get
 			{
-				return string.Equals(global::System.Environment.GetEnvironmentVariable("PLAYBACK", EnvironmentVariableTarget.Machine), "TRUE",
+				var machine = global::System.Environment.OSVersion.Platform == PlatformID.Unix ? EnvironmentVariableTarget.Process : EnvironmentVariableTarget.Machine;
+				return string.Equals(global::System.Environment.GetEnvironmentVariable("PLAYBACK", machine), "TRUE",
 										StringComparison.InvariantCultureIgnoreCase) && AutomationClientProcessManager.Instance.IsProcessRunning("AutomationAgent.exe");
 			}
 		}
