@@ -6,7 +6,8 @@
 // a time in the order they were recorded, to every subscribed product, whose registered players act on them; the
 // next goes when the product has recorded the last one as played (within the activity's timeout, else playback
 // stops). What the client records while it plays back is shown, not kept. Activities that are not played
-// (product starts) stay in the log only. Usage: AutomationAgent.exe [recording file, default recording.log]; commands: play, quit.
+// (product starts) stay in the log only.
+// Usage: AutomationAgent.exe [recording file, default recording.log]; typed commands: play, quit.
 // Under Mono the process name is the runtime's file name: run it as ./AutomationAgent AutomationAgent.exe
 // (the build puts that copy of the runtime beside the exe).
 using System;
