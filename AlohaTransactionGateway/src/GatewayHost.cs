@@ -67,6 +67,9 @@ namespace AlohaTransactionGateway
             Log(string.Format("Remoting channel on tcp://{0}:{1}", bindTo, port));
             // The REST server is there before the plug-ins load, so that they can register their handlers with it.
             m_RestServer = AtgRestServer.Initialize(ZallenixRestServerLocation.ZallenixMainService);
+            // The activity receiver is published before the plug-ins start: a remote subscriber among them
+            // (043's waitlist) subscribes once, as soon as the port answers.
+            ActivityHost.ActivityPluginHost.Start(this, m_Debout);
 
             PlugInLoader loader = new PlugInLoader(PlugInLoader.SwitchesOf(AtgSettings.Instance), Log);
             PlugIns = loader.LoadFolder(m_PlugInFolder);
@@ -79,7 +82,7 @@ namespace AlohaTransactionGateway
                 m_EODProcesses.AddRange(Create<SybeDorPlugInEODProcess>(plugIn));
                 m_EventHandlers.AddRange(Create<SybeDorPlugInFenviviaEventHandler>(plugIn));
             }
-            ActivityHost.ActivityPluginHost.Start(this, m_Debout);
+            ActivityHost.ActivityPluginHost.StartPlugIns(this);
             StartRest();
             Log("Started");
         }

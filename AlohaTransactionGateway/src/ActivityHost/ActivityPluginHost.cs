@@ -55,8 +55,8 @@ namespace AlohaTransactionGateway.ActivityHost
         }
 
         /// <summary>
-        /// Started by the host once its channel is open and its plug-ins are loaded: creates and
-        /// publishes the receiver and starts the activity plug-ins of the loaded plug-in assemblies.
+        /// Started by the host once its channel is open, before its plug-ins start: creates and
+        /// publishes the receiver.
         /// </summary>
         public static void Start(GatewayHost host, ILogWriter debout)
         {
@@ -67,8 +67,16 @@ namespace AlohaTransactionGateway.ActivityHost
                 return;
             }
             activity.Open((SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)receiver);
-            activity.Load(host.PlugIns.Where(p => p.Loaded).SelectMany(p => p.Types));
             s_Current = activity;
+        }
+
+        /// <summary>Once the plug-ins are loaded: starts the activity plug-ins of the loaded plug-in assemblies.</summary>
+        public static void StartPlugIns(GatewayHost host)
+        {
+            if (s_Current != null)
+            {
+                s_Current.Load(host.PlugIns.Where(p => p.Loaded).SelectMany(p => p.Types));
+            }
         }
 
         public static void Stop()
