@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using TelteBex;
 
@@ -12,6 +13,9 @@ namespace AlohaTransactionGateway
     /// </summary>
     public static class Program
     {
+        [DllImport("libc")]
+        private static extern void exit(int status);
+
         public static int Main(string[] args)
         {
             ManualResetEvent stop = new ManualResetEvent(false);
@@ -30,6 +34,15 @@ namespace AlohaTransactionGateway
 
             stop.WaitOne();
             host.Stop();
+            // The plug-ins are stopped: the process ends, also where a plug-in left a foreground thread
+            // that only its finalizer stops (009's connection monitor, 017's batch thread). Under Mono,
+            // Environment.Exit first suspends every other thread and deadlocks with the plug-ins' pool
+            // threads that wake in Monitor.Wait, so there the C library's exit ends the process.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                exit(0);
+            }
+            Environment.Exit(0);
             return 0;
         }
 
