@@ -72,8 +72,9 @@ namespace Zallenix.Loyalty.TelteTor
                 webServer.RegisterHandler(new QrCodeWebResourceHandler());
                 restServer.RegisterHandler(webServer);
             }
-            restServer.RegisterHandler(new EvreRioLoyaltyServerHandler(producers, "TelteTor", m_StateMachineFactory, termId));
-            restServer.RegisterHandler(new LoyaltyClientIntegrationServerHandler(producers, m_Integration, "TelteTor"));
+            // The loyalty API and the integration are addressed by terminal: /EvreRioLoyalty/<TERM>/... (083).
+            restServer.RegisterHandler(new EvreRioLoyaltyServerHandler(producers, termId.ToString(), m_StateMachineFactory, termId));
+            restServer.RegisterHandler(new LoyaltyClientIntegrationServerHandler(producers, m_Integration, termId.ToString()));
 
             activity.CustomActivity += OnCustomActivity;
             activity.CloseCheckEvent += OnCloseCheck;
