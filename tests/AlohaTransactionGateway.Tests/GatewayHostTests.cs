@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Threading;
 using AlnoTor;
 using AlohaFOHDriver;
 using SybeDorCommon;
@@ -67,6 +68,29 @@ namespace AlohaTransactionGateway.Tests
             Assert.Equal("not licensed", switchedOn.Load(typeof(LicensedOnlyPlugIn).Assembly.Location).Reason);
         }
 
+        /// <summary>Waits up to 30 s for a line of the POS log of that name that matches.</summary>
+        private static bool LogShows(string pos, string logName, Func<string, bool> match)
+        {
+            for (Stopwatch waited = Stopwatch.StartNew(); waited.Elapsed < TimeSpan.FromSeconds(30); Thread.Sleep(200))
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(pos, "TMP"), "DEBOUT." + logName + ".*"))
+                {
+                    using (StreamReader log = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    {
+                        string line;
+                        while ((line = log.ReadLine()) != null)
+                        {
+                            if (match(line))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+
         private static Process StartHost(string pos)
         {
             ProcessStartInfo start = new ProcessStartInfo("mono", "AlohaTransactionGateway.exe")
@@ -81,6 +105,8 @@ namespace AlohaTransactionGateway.Tests
                 start.EnvironmentVariables[name] = pos;
             }
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            // Terminal 1 (the terminal number is read from the digits of TERM).
+            start.EnvironmentVariables["TERM"] = "1";
             Process host = Process.Start(start);
             string line;
             while ((line = host.StandardOutput.ReadLine()) != null && !line.EndsWith("Started"))
@@ -118,6 +144,75 @@ namespace AlohaTransactionGateway.Tests
                 {
                     host.StandardInput.Close();
                     host.WaitForExit(20000);
+                }
+            }
+            Directory.Delete(pos, true);
+        }
+
+        [Fact]
+        public void WaitlistSubscribingDuringStartUpGetsTheFohsActivity()
+        {
+            string pos = SampleCopy();
+            using (Process host = StartHost(pos))
+            {
+                try
+                {
+                    // 043 subscribes once, while the plug-ins start: the subscription ends without an error.
+                    string subscribed = null;
+                    Assert.True(LogShows(pos, "AtgWaitlist", line =>
+                    {
+                        subscribed = line.Contains("\\ InitializeActivityReceiver") ? "subscribed" : line.Contains("in activityConnection_BackOnline") ? line : null;
+                        return subscribed != null;
+                    }));
+                    Assert.Equal("subscribed", subscribed);
+
+                    FohHost foh = new FohHost(new StringWriter())
+                    {
+                        Receiver = (SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver)Activator.GetObject(
+                            typeof(SybeDorAlohaActivityReceiver.SybeDorAlohaActivityReceiver), "tcp://127.0.0.1:8899/BelriLio.rem"),
+                    };
+                    foh.Raise("OpenCheck", FohHost.Values("EmployeeId", 100, "QueueId", 1, "TableId", 1, "CheckId", 2));
+                    // Its handler asks the terminal for the opened check.
+                    Assert.True(LogShows(pos, "AtgWaitlist", line => line.Contains(":7788/ZallenixFOHConnect.rem")));
+                }
+                finally
+                {
+                    host.StandardInput.Close();
+                    host.WaitForExit(20000);
+                }
+            }
+            Directory.Delete(pos, true);
+        }
+
+        [Fact]
+        public void CustomActivityOfCylaVexReachesTheLoyaltyPlugInsHandler()
+        {
+            string pos = SampleCopy();
+            using (Process host = StartHost(pos))
+            {
+                // 083 as shipped (its config names the host's REST port) on terminal 1 of this machine.
+                ProcessStartInfo start = new ProcessStartInfo("mono", "CylaVex.exe -ca=_SendConfirmationMsg")
+                {
+                    WorkingDirectory = Path.GetFullPath(Path.Combine(HostDir, "..", "..", "..", "..", "083_CylaVex", "bin", "Debug", "net48")),
+                    UseShellExecute = false,
+                };
+                start.EnvironmentVariables["TERMSTR"] = "127.0.0.";
+                start.EnvironmentVariables["TERM"] = "1";
+                using (Process cylaVex = Process.Start(start))
+                {
+                    try
+                    {
+                        Assert.True(LogShows(pos, "MelbeVel", line => line.Contains("Received custom activity '_SendConfirmationMsg'")));
+                    }
+                    finally
+                    {
+                        if (!cylaVex.HasExited)
+                        {
+                            cylaVex.Kill();
+                        }
+                        host.StandardInput.Close();
+                        host.WaitForExit(20000);
+                    }
                 }
             }
             Directory.Delete(pos, true);
