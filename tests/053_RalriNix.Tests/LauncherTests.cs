@@ -31,6 +31,9 @@ namespace RalriNix.Tests
             string pos = Path.Combine(Path.GetTempPath(), "ralrinix-pos-" + Guid.NewGuid().ToString("N"));
             foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
             {
+                // The sample's other spellings of a folder (extdata -> EXTDATA, ...) are links: one copy of each.
+                if (new DirectoryInfo(Path.GetDirectoryName(file)).Attributes.HasFlag(FileAttributes.ReparsePoint))
+                    continue;
                 string target = pos + file.Substring(sample.Length);
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);

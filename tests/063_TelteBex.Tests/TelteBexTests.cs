@@ -29,6 +29,9 @@ namespace TelteBex.Tests
             string root = Path.Combine(Path.GetTempPath(), "telte-" + Guid.NewGuid().ToString("N"));
             foreach (string file in Directory.GetFiles(SampleRoot(), "*", SearchOption.AllDirectories))
             {
+                // The sample's other spellings of a folder (extdata -> EXTDATA, ...) are links: one copy of each.
+                if (new DirectoryInfo(Path.GetDirectoryName(file)).Attributes.HasFlag(FileAttributes.ReparsePoint))
+                    continue;
                 string target = root + file.Substring(SampleRoot().Length);
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
@@ -106,7 +109,7 @@ namespace TelteBex.Tests
             Assert.Equal("installed licence", File.ReadAllText(Path.Combine(root, "Atg", "Bin", "radacctl.lic")));
             string[] syncList = File.ReadAllLines(Path.Combine(root, "Aloha", "Bin", "syncinclusionlist.cfg"));
             Assert.Equal(new[] { "; files the POS copies to the terminals", "Aloha.ini", "Atg\\Bin\\PlugIns\\SamplePlugIn.txt" }, syncList);
-            string log = File.ReadAllText(Directory.GetFiles(Path.Combine(root, "Aloha", "TMP"))[0]);
+            string log = File.ReadAllText(Directory.GetFiles(Path.Combine(root, "Aloha", "TMP"), "DEBOUT.*")[0]);
             Assert.Contains("Moved 3 files", log);
         }
 

@@ -35,6 +35,9 @@ namespace AlohaTransactionGateway.Tests
             string sample = Path.GetFullPath(Path.Combine(HostDir, "..", "..", "..", "..", "samples", "AlohaPOS", "Aloha"));
             foreach (string file in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
             {
+                // The sample's other spellings of a folder (extdata -> EXTDATA, ...) are links: one copy of each.
+                if (new DirectoryInfo(Path.GetDirectoryName(file)).Attributes.HasFlag(FileAttributes.ReparsePoint))
+                    continue;
                 string target = Path.Combine(dir, file.Substring(sample.Length + 1));
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
