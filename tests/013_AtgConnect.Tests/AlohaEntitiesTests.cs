@@ -127,6 +127,8 @@ namespace AtgConnect.Tests
                 Assert.Equal(0, check.OrderAllItems(m_Pos.Entities.FindOrderMode(1)).Code);
                 Payment payment;
                 Assert.Equal(0, check.ApplyCashPaymentExact(out payment).Code);
+                Assert.Equal(8.50, payment.Amount, 2);
+                Assert.Contains(check.GetPayments(), p => p.Id == payment.Id && p.Tender.Id == 1);
                 Assert.Equal(0, check.CloseCheck().Code);
 
                 FohCheck posCheck = FohState.Check(check.Id);

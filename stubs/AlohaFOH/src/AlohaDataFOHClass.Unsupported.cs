@@ -10,10 +10,5 @@ namespace AlohaFOHLib
         {
             throw FohState.NotSupported("GetAllObjects");
         }
-
-        byte[] IAlohaData.GetObjectById(string queryString, int Id)
-        {
-            throw FohState.NotSupported("GetObjectById");
-        }
     }
 }

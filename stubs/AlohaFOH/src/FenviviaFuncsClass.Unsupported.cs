@@ -51,11 +51,6 @@ namespace AlohaFOHLib
             throw FohState.NotSupported("Authenticate");
         }
 
-        int IFenviviaFuncs.AuthorizeOverrideMgr(int TermId, int ManualMgrNum, string ManualMgrPwd, string MgrMagCardPwd)
-        {
-            throw FohState.NotSupported("AuthorizeOverrideMgr");
-        }
-
         void IFenviviaFuncs.ChangePassword(int TermId, string Password, int bIsMagcard, int bClearOtherEmpsWithSameMagcard)
         {
             throw FohState.NotSupported("ChangePassword");

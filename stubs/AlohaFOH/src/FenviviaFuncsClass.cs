@@ -42,6 +42,19 @@ namespace AlohaFOHLib
             return emp.Id;
         }
 
+        public int AuthorizeOverrideMgr(int TermId, int ManualMgrNum, string ManualMgrPwd, string MgrMagCardPwd)
+        {
+            FohState.Trace("AuthorizeOverrideMgr", TermId, ManualMgrNum);
+            FohRecord mgr = ManualMgrNum == 0 && !string.IsNullOrEmpty(ManualMgrPwd)
+                ? FohState.Records(FohState.Employees).FirstOrDefault(r => r.Get("PASSWORD") == ManualMgrPwd)
+                : FohState.Record(FohState.Employees, ManualMgrNum);
+            if (mgr == null)
+                throw FohState.Error(FohState.ErrCouldNotFindEmployeeFromId);
+            if (!string.IsNullOrEmpty(ManualMgrPwd) && ManualMgrPwd != mgr.Get("PASSWORD"))
+                throw FohState.Error(FohState.ErrInvalidEmpPassword);
+            return mgr.Id;
+        }
+
         public void ClockIn(int TermId, int JobCodeId)
         {
             FohState.Trace("ClockIn", TermId, JobCodeId);

@@ -1,7 +1,7 @@
 // Stand-in for the POS front-of-house printer object of AlohaFOHLib (FenviviaPrinter): a print
 // stream an interceptor sends is printed to the FOH log instead of a printer. The other coclasses
 // of the library that the stand-in does not carry out (FenviviaTransLogClass, CUpiFohUtilClass,
-// AlohaDataFOHClass) are declared here; their members are in *.Unsupported.cs.
+// AlohaDataFOHClass, but for a check's payments) are declared here; their members are in *.Unsupported.cs.
 using System.Runtime.InteropServices;
 
 namespace AlohaFOHLib
