@@ -71,11 +71,13 @@ namespace MelsaLia.Tests
 				int entryId;
 				Assert.Equal(0, check.AddItem(entities.FindItem(1001), out entryId).Code);
 				Assert.Equal(0, check.OrderAllItems(entities.FindOrderMode(1)).Code);
+				// A payment by manager is applied with the manager given; an unknown one is refused.
 				Payment payment;
-				// The stand-in takes the payment, but its AlohaData serializer is not there, so 013 lists no
-				// payments and its handler cannot send the payment back: the call answers 500 (-1).
-				check.ApplyCashPaymentExact(out payment);
-				Assert.Equal(8.50, FohState.Check(check.Id).Paid, 2);
+				Assert.Equal(FohState.Error(FohState.ErrCouldNotFindEmployeeFromId).ErrorCode, check.ApplyCashPayment(new ManagerInfo { Id = 4242 }, 8.50, out payment).Code);
+				Assert.Null(payment);
+				Assert.Equal(0, check.ApplyCashPayment(new ManagerInfo { Id = 100 }, 8.50, out payment).Code);
+				Assert.Equal(8.50, payment.Amount, 2);
+				Assert.Contains(check.GetPayments(), p => p.Id == payment.Id);
 				Assert.Equal(0, check.CloseCheck().Code);
 
 				FohCheck posCheck = FohState.Check(check.Id);

@@ -1399,7 +1399,7 @@ namespace AtgConnect.REST
       {
           {"AtgResult", JToken.FromObject(list.ApplyPayment(tend, amount, tip, cardId, expirationDate, trackInfo,
                                                              authorizationCode, out payment))},
-          {"payment", JToken.FromObject(payment)}
+          {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1419,8 +1419,14 @@ namespace AtgConnect.REST
       var trackInfo = parameters["trackInfo"].Value<string>();
       var authorizationCode = parameters["authorizationCode"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1443,7 +1449,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPayment(amount, tip, cardId, expirationDate, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1460,8 +1466,14 @@ namespace AtgConnect.REST
       var cardId = parameters["cardId"].Value<string>();
       var expirationDate = parameters["expirationDate"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1481,7 +1493,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPayment(amount, tip, trackInfo, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1497,8 +1509,14 @@ namespace AtgConnect.REST
       var tip = parameters["tip"].Value<double>();
       var trackInfo = parameters["trackInfo"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1519,7 +1537,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyDebitPayment(amount, tip, trackInfo, pinBlock, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1536,8 +1554,14 @@ namespace AtgConnect.REST
       var trackInfo = parameters["trackInfo"].Value<string>();
       var pinBlock = parameters["pinBlock"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyDebitPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, pinBlock, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1557,7 +1581,7 @@ namespace AtgConnect.REST
       return new JObject
       {
           {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(amount, tip, trackInfo, out payment))},
-          {"payment", JToken.FromObject(payment)}
+          {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1576,8 +1600,14 @@ namespace AtgConnect.REST
       var tip = parameters["tip"].Value<double>();
       var trackInfo = parameters["trackInfo"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1600,7 +1630,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(amount, tip, cardId, expirationDate, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1621,8 +1651,14 @@ namespace AtgConnect.REST
       var cardId = parameters["cardId"].Value<string>();
       var expirationDate = parameters["expirationDate"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1640,7 +1676,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyCashPayment(amount, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1654,8 +1690,14 @@ namespace AtgConnect.REST
       var managerId = parameters["managerId"].Value<int>();
       var amount = parameters["amount"].Value<double>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyCashPayment(new ManagerInfo { Id = managerId }, amount, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1671,7 +1713,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyCashPaymentExact(out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1685,8 +1727,14 @@ namespace AtgConnect.REST
 
       var managerId = parameters["managerId"].Value<int>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentExact(new ManagerInfo { Id = managerId }, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1702,7 +1750,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyCashPaymentNext(out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1715,8 +1763,14 @@ namespace AtgConnect.REST
     {
       var managerId = parameters["managerId"].Value<int>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentNext(new ManagerInfo { Id = managerId }, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1736,7 +1790,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(tend,amount, tip, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1752,8 +1806,14 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var tip = parameters["tip"].Value<double>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, tend, amount, tip, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1772,7 +1832,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(amount, tip, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
     
@@ -1787,8 +1847,14 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var tip = parameters["tip"].Value<double>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, amount, tip, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1819,7 +1885,7 @@ namespace AtgConnect.REST
       var tip = parameters["tip"].Value<double>();
 
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return null;
+      return list.AdjustPayment(new ManagerInfo { Id = managerId }, payment, amount, tip);
     }
 
     /// <summary>
@@ -1846,7 +1912,7 @@ namespace AtgConnect.REST
       var payment = parameters["payment"].Value<JToken>().ToObject<Payment>();
 
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return null;
+      return list.DeletePayment(new ManagerInfo { Id = managerId }, payment);
     }
 
     /// <summary>
@@ -1872,7 +1938,7 @@ namespace AtgConnect.REST
       {
           {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(tend, amount, tip, cardId, expirationDate, trackInfo,
                                                              authorizationCode, zipCode, out payment))},
-          {"payment", JToken.FromObject(payment)}
+          {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1893,8 +1959,14 @@ namespace AtgConnect.REST
       var authorizationCode = parameters["authorizationCode"].Value<string>();
       var zipCode = parameters["zipCode"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, zipCode, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1916,7 +1988,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(amount, tip, cardId, expirationDate, zipCode, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1934,8 +2006,14 @@ namespace AtgConnect.REST
       var expirationDate = parameters["expirationDate"].Value<string>();
       var zipCode = parameters["zipCode"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, zipCode, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -1956,7 +2034,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(amount, tip, trackInfo, zipCode, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -1974,8 +2052,14 @@ namespace AtgConnect.REST
       var trackInfo = parameters["trackInfo"].Value<string>();
       var zipCode = parameters["zipCode"].Value<string>();
 
+      Payment payment;
+
       var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return new JObject();
+      return new JObject
+      {
+        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, zipCode, out payment))},
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
+      };
     }
 
     /// <summary>
@@ -2461,7 +2545,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.PreAuth(tender, amount, cardId, expirationDate, trackInfo, startDate, securityCode, avs, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
@@ -2500,7 +2584,7 @@ namespace AtgConnect.REST
       return new JObject
       {
         {"AtgResult", JToken.FromObject(list.PreAuth(amount, trackInfo, out payment))},
-        {"payment", JToken.FromObject(payment)}
+        {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
 
