@@ -89,5 +89,14 @@ namespace MelsaLia.Tests
 				Assert.Equal(0, terminal.LogOut().Code);
 			}
 		}
+
+		[Fact]
+		public void WrongPassword_AnswersItsPosError()
+		{
+			IAlohaEntities entities = fixture.Discovery.WaitForClient<MelsaLiaHandler>(20000);
+			IEmployeeOps employee;
+			Assert.Equal(FohState.Error(FohState.ErrCouldNotFindEmployeeFromId).ErrorCode, entities.FindTerminalOps(1).LogInPassword("0000", out employee).Code);
+			Assert.Null(employee);
+		}
 	}
 }

@@ -116,7 +116,7 @@ namespace AtgConnect.REST
             // object.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogIn(manualEmployeeNumber, out employeeOps));
             // The employee ops UUID is read only after LogIn has filled employeeOps.
-            returnObj["emp"] = ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
 
             return returnObj;
 
@@ -135,7 +135,7 @@ namespace AtgConnect.REST
             // The order matters here: LogInPassword must run, and so assign employeeOps, before
             // its UUID is read on the next line.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogInPassword(manualEmployeePassword, out employeeOps));
-            returnObj["emp"] = ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
 
             return returnObj;
 
@@ -153,7 +153,7 @@ namespace AtgConnect.REST
             // This keeps the same response shape as LogInReturning, with the keys AtgResult and
             // emp, so clients can parse all three returning variants alike.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogInMagcard(magcardPassword, out employeeOps));
-            returnObj["emp"] = ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
 
             return returnObj;
         }
