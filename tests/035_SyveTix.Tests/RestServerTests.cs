@@ -125,6 +125,16 @@ namespace SyveTix.Tests
 			Assert.Equal(4, response.GetValue<JObject>()["count"].Value<int>());
 		}
 
+		// A reply with only a status code (no handler for a page: 404) is sent at once.
+		[Fact]
+		public void StatusOnlyReplyIsSent()
+		{
+			var request = WebRequest.Create("http://127.0.0.1:" + RestServerFixture.ServerPort + "/GalviVik/Term/3/Resources/logo.png");
+			request.Timeout = 10000;
+			var e = Assert.Throws<WebException>(() => request.GetResponse());
+			Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)e.Response).StatusCode);
+		}
+
 		[Fact]
 		public void DiscoveryCreatesClientOfAnnouncedServer()
 		{

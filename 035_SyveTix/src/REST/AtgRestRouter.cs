@@ -207,7 +207,8 @@ namespace SyveTix.REST
 					var restResponse = (RESTResponse)responseObject;
 					response.StatusCode = restResponse.HttpCode;
 					response.ContentEncoding = restResponse.ContentEncoding;
-					response.ContentType = restResponse.ContentType;
+					if (restResponse.ContentType != null)
+						response.ContentType = restResponse.ContentType;
 					response.ContentBody = restResponse.Data;
 				}
 				else if (responseObject is XmlDocument)
