@@ -121,8 +121,8 @@ namespace CyreRo.Tests
 			var client = Client();
 
 			Assert.Equal(20002, client.RequestLoyaltyStatus(20001, "6001234"));
-			// A failure on the server reaches the caller as an exception.
-			Assert.ThrowsAny<Exception>(() => client.RequestLoyaltyStatus(20001, null));
+			// A failure on the server reaches the caller as a RESTException.
+			Assert.Equal(HttpStatusCode.InternalServerError, Assert.Throws<RESTException>(() => client.RequestLoyaltyStatus(20001, null)).Code);
 		}
 	}
 }

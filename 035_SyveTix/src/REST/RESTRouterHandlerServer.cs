@@ -439,7 +439,8 @@ namespace SyveTix.REST
             : base(string.Format("RestException({0})", resp.StatusCode))
         {
             Code = resp.StatusCode;
-            Description = resp.ContentEncoding.GetString(resp.ContentBody);
+            if (resp.ContentBody != null)
+                Description = resp.ContentEncoding.GetString(resp.ContentBody);
         }
 
         public RESTException(HttpStatusCode code, string description)
