@@ -59,6 +59,24 @@ namespace IQualaZa.Tests
 			Assert.Equal(4711u, BitConverter.ToUInt32(txn, record + 13 + 422));
 		}
 
+		// A request without an ID is refused, though the one before it had one.
+		[Fact]
+		public void RequestWithoutIdIsRefusedAfterOneWithId()
+		{
+			SybeDorEmployeeUpdateHandler service = StartService();
+			long before = TxnLength();
+
+			CallResultInfo first = service.AddEmployee(
+				"<EmployeeUpdate><UpdateInfoList><UpdateInfo name=\"Id\" value=\"4712\"/><UpdateInfo name=\"type\" value=\"New\"/></UpdateInfoList></EmployeeUpdate>");
+			CallResultInfo second = service.EditEmployee(
+				"<EmployeeUpdate><UpdateInfoList><UpdateInfo name=\"type\" value=\"Edit\"/></UpdateInfoList></EmployeeUpdate>");
+
+			Assert.True(first.CallResult, first.Message);
+			Assert.False(second.CallResult);
+			Assert.Equal(0, second.EmployeeID);
+			Assert.Equal(before + 13 + 606, TxnLength());
+		}
+
 		// A request that does not parse writes nothing and reports the call that failed.
 		[Fact]
 		public void UnparsableRequestsFailWithoutWriting()

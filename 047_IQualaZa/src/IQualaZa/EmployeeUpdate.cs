@@ -279,6 +279,7 @@ namespace IQualaZa
 			// The dictionary is reused across requests. Without clearing it, Add would throw on
 			// the previous request's keys.
 			EmployeeColumnInfoList.Clear();
+			EmployeeID = UpdateType = string.Empty;
 
 			try
 			{
