@@ -1184,9 +1184,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                // This posts to the same endpoint as the overload without a manager. The only
-                // difference is that managerId is added to the body.
-                return PostToServerZallenixResultOut<Payment>("/ApplyCashPaymentExact", jo, "payment", out payment);
+                return PostToServerZallenixResultOut<Payment>("/ApplyCashPaymentExactManager", jo, "payment", out payment);
             }
             catch (Exception e)
             {

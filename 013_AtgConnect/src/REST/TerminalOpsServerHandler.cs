@@ -183,7 +183,7 @@ namespace AtgConnect.REST
             // The employee ops handle created here stays registered under its UUID until
             // CloseEmployeeOps is called with that UUID.
             returnObj["AtgResult"] = JToken.FromObject(ts.GetEmployeeOps(empDef, out employeeOps));
-            returnObj["emp"] = ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
 
             return returnObj;
         }
