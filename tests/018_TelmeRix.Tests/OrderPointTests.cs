@@ -29,10 +29,12 @@ namespace TelmeRix.Tests
             Directory.CreateDirectory(Path.Combine(_dir, "DATA"));
             File.WriteAllText(Path.Combine(_dir, "DATA", "AlohaTransactionGateway.cfg"),
                 "<AtgSettings><AtgSetting key=\"AlohaTransactionGateway\">" +
-                "<AtgSetting key=\"ZallenixMainServicePort\"><AtgSetting key=\"port\" value=\"18958\"/></AtgSetting>" +
+                "<AtgSetting key=\"EQL_LocalPort\"><AtgSetting key=\"port\" value=\"18958\"/></AtgSetting>" +
                 "<AtgSetting key=\"RestDiscoveryPort\"><AtgSetting key=\"port\" value=\"45958\"/><AtgSetting key=\"group\" value=\"239.255.77.58\"/><AtgSetting key=\"interface\" value=\"127.0.0.1\"/></AtgSetting>" +
                 "</AtgSetting></AtgSettings>");
             Environment.SetEnvironmentVariable("IBERDIR", _dir);
+            // A test class run earlier may have read the settings before this folder was set.
+            AtgSettings.Instance.Reload();
 
             _server = AtgRestServer.Initialize(ZallenixRestServerLocation.EQL_Local);
             var producerFactory = new HttpProducerFactory(new NullLogWriter());
