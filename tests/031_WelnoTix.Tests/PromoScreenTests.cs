@@ -63,7 +63,7 @@ namespace WelnoTix.Tests
             Assert.NotNull(host.Create(typeof(AlohaActivityHandler)));
 
             // The licensed FOH objects are refused, so no promos are loaded: the screen opens empty.
-            host.Raise("Custom", FohHost.Values("Name", "order_entry_promo"));
+            pos.Execute("custom order_entry_promo");
             DisplayPromoScreen screen = Application.OpenForms.OfType<DisplayPromoScreen>().Single();
             Assert.Empty(screen.Controls.Find("Two Off", true));
             Tap(screen.Controls.Find("buttonCancel", true).Single());

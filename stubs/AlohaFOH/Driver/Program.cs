@@ -23,7 +23,7 @@ namespace AlohaFOHDriver
 @"login EMP PASSWORD | logout | clockin JOB | clockout
 open TABLEDEF [GUESTS] | tab NAME | add ITEM [PRICE NAME] | order [MODE] | void ENTRY
 comp COMPTYPE [AMOUNT] | promo PROMOTION [AMOUNT] | pay TENDER AMOUNT | close
-swipe ACCOUNT [NAME] [TRACK2] | barcode DATA | master | fileserver NAME | eod | tick | event N
+swipe ACCOUNT [NAME] [TRACK2] | barcode DATA | custom BUTTON | master | fileserver NAME | eod | tick | event N
 receipt | chit PRINTER CHITTYPE(0 kitchen,1 bar,2 receipt) PARTCOUNT | print DOCTYPE FILE | state | quit";
 
         private readonly FohHost m_host;
@@ -189,6 +189,10 @@ receipt | chit PRINTER CHITTYPE(0 kitchen,1 bar,2 receipt) PARTCOUNT | print DOC
                         break;
                     case "barcode":
                         m_out.WriteLine("FOH: barcode {0}", m_host.Barcode(w[1]) ? "taken" : "not taken");
+                        break;
+                    case "custom":
+                        // The POS button that runs a plug-in's screen, pressed on this terminal's current table and check.
+                        m_host.Raise("Custom", Ids("Name", w[1]));
                         break;
                     case "master":
                         m_host.Raise("IAmMaster", FohHost.Values());
