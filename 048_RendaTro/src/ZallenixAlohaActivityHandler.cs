@@ -20,7 +20,7 @@ namespace RendaTro {
     /// the check the board follows. m_TimeoutCheck is the check set aside while an online order is
     /// shown.
     /// </summary>
-    [Guid("E7B7CFBC-D4A7-4D98-9E63-064807D64755")]
+    [ComVisible(true), Guid("E7B7CFBC-D4A7-4D98-9E63-064807D64755")]
     public class ZallenixAlohaActivityHandler : IInterceptAlohaActivity16, IInterceptAlohaActivity15, IInterceptAlohaActivity14, IInterceptAlohaActivity13, IInterceptAlohaActivity12, IInterceptAlohaActivity11, IInterceptAlohaActivity10, IInterceptAlohaActivity9, IInterceptAlohaActivity8, IInterceptAlohaActivity7, IInterceptAlohaActivity6, IInterceptAlohaActivity5, IInterceptAlohaActivity4, IInterceptAlohaActivity3, IInterceptAlohaActivity2, IInterceptAlohaActivity, IActivityLicense {
 
         private static AtgRestServer SyveTix;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Xml;
@@ -45,7 +46,10 @@ namespace RendaTro.Tests
 			Environment.SetEnvironmentVariable("ALOHAUSELOCALADDRESS", "127.0.0.1");
 			Environment.SetEnvironmentVariable("ALOHAMULTICASTTTL", "0");
 
-			Handler = new ZallenixAlohaActivityHandler();
+			// The FOH creates the handler from the plug-in folder and starts it.
+			var foh = new AlohaFOHDriver.FohHost(TextWriter.Null);
+			foh.LoadFolder(Path.GetDirectoryName(typeof(ZallenixAlohaActivityHandler).Assembly.Location));
+			Handler = foh.ActivityInterceptors.OfType<ZallenixAlohaActivityHandler>().SingleOrDefault();
 			Discovery = new RESTClientDiscovery(AtgRestServer.Instance, new HttpProducerFactory(new NullLogWriter()), new NullLogWriter());
 			Discovery.Factories.Add(new ZallenixOrderPointClientHandlerFactory());
 			Discovery.Start();
@@ -76,6 +80,7 @@ namespace RendaTro.Tests
 		[Fact]
 		public void OrderSentToOrderPointBoardReachesItsClient()
 		{
+			Assert.NotNull(fixture.Handler);
 			var client = fixture.Discovery.WaitForClient<ZallenixOrderPointClientHandler>(20000);
 			Assert.NotNull(client);
 			var orders = new BlockingCollection<SybeDorDisplayBoard.DisplayUpdateData>();
