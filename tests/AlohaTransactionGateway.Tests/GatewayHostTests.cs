@@ -176,7 +176,7 @@ namespace AlohaTransactionGateway.Tests
                     };
                     foh.Raise("OpenCheck", FohHost.Values("EmployeeId", 100, "QueueId", 1, "TableId", 1, "CheckId", 2));
                     // Its handler asks the terminal for the opened check.
-                    Assert.True(LogShows(pos, "AtgWaitlist", line => line.Contains(":7788/ZallenixFOHConnect.rem")));
+                    Assert.True(LogShows(pos, "AtgWaitlist", line => line.Contains(":7788/AtgFOHConnect.rem")));
                 }
                 finally
                 {

@@ -49,7 +49,7 @@ namespace DraroTia
     public OpenTableQueue(ILogWriter d, string TermStr, string txtMsg, bool openTablesAutomatically = true )
     {
       debout = d;
-      Terms = new TerminalConnectionManager<IAlohaEntities>(d, TermStr, "ZallenixFOHConnect.rem", 7788);
+      Terms = new TerminalConnectionManager<IAlohaEntities>(d, TermStr, "AtgFOHConnect.rem", 7788);
       TermLoyaltys = new TerminalConnectionManager<ILoyaltyClientIntegration>(d, TermStr, "LoyaltyClientIntegration.rem", 7780);
       attrWaitQueue = new AttributeWaitQueue(d);
       TextMessageFormat = txtMsg;
