@@ -37,7 +37,9 @@ namespace AlohaTransactionGateway
             // The plug-ins are stopped: the process ends, also where a plug-in left a foreground thread
             // that only its finalizer stops (009's connection monitor, 017's batch thread). Under Mono,
             // Environment.Exit first suspends every other thread and deadlocks with the plug-ins' pool
-            // threads that wake in Monitor.Wait, so there the C library's exit ends the process.
+            // threads that wake in Monitor.Wait, so there the C library's exit ends the process. The logs
+            // still queued for the writers' threads are written first.
+            DeboutWriter.FlushAll();
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
                 exit(0);

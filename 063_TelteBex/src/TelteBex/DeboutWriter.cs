@@ -285,6 +285,16 @@ namespace TelteBex
          }
       }
 
+      /// <summary>Flushes every log writer of the process: for a process that ends without waiting
+      /// for the writers' threads.</summary>
+      public static void FlushAll()
+      {
+         foreach (DeboutWriter writer in new List<DeboutWriter>(_LogWriters.Values))
+         {
+            writer.Flush();
+         }
+      }
+
       /// <summary>End logging thread.</summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
       public void End()
