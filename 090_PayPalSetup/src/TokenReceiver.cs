@@ -13,7 +13,7 @@ namespace PayPalSetup
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     public class TokenReceiver : ITokenReceiver, IDisposable
     {
-        /// <summary>Where the sign-in is sent back to (GET /setup).</summary>
+        /// <summary>Where the sign-in is sent back to (GET /setup); the code names no port: chosen here.</summary>
         public static readonly Uri SetupAddress = new Uri("http://localhost:8890/");
 
         private readonly ILogWriter debout;

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Threading;
+using System.Threading.Tasks;
 using Aloha.Automation.Integration;
 using AutomationIntegration;
 using Fenvivia.Ixtafen.Loyalty.Common.Extensions;
@@ -123,6 +124,14 @@ namespace AutomationIntegration.Tests
                     Assert.True(Monitor.Wait(lines, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero), string.Join("\n", lines));
         }
 
+        // A played-back call waits for its answer without a limit: the test waits a minute at most.
+        private static T Within<T>(Func<T> call)
+        {
+            Task<T> task = Task.Run(call);
+            Assert.True(((IAsyncResult)task).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(60)), "not played back");
+            return task.GetAwaiter().GetResult();
+        }
+
         [Fact]
         public void RecordsTwoLookupsThenPlaysThemBackWithoutTheLoyaltyServer()
         {
@@ -138,7 +147,7 @@ namespace AutomationIntegration.Tests
             Process agent = StartAgent(recording, agentOutput);
             try
             {
-                WaitFor(agentOutput, l => l.StartsWith("Automation agent"), 1);
+                WaitFor(agentOutput, l => l.StartsWith("Automation agent: recording"), 1);
                 LoyaltyAutomationWrapper wrapper;
                 using (var server = new LoyaltyServer())
                 {
@@ -154,8 +163,8 @@ namespace AutomationIntegration.Tests
                 System.Environment.SetEnvironmentVariable("PLAYBACK", "TRUE");
                 Assert.True(AutomationClient.IsInPlaybackMode);
                 agent.StandardInput.WriteLine("play");
-                Assert.Equal("Smith", wrapper.TxLookup(Guid.NewGuid(), "Smith").Results.Rows[0]["NAME"]);
-                var replayed = Assert.Throws<EFreqApiResponseException>(() => wrapper.TxLookup(Guid.NewGuid(), "Jones"));
+                Assert.Equal("Smith", Within(() => wrapper.TxLookup(Guid.NewGuid(), "Smith")).Results.Rows[0]["NAME"]);
+                var replayed = Assert.Throws<EFreqApiResponseException>(() => Within(() => wrapper.TxLookup(Guid.NewGuid(), "Jones")));
                 Assert.Equal(1281, replayed.ErrorCode);
                 Assert.Equal("No member matches Jones", replayed.Message);
 
@@ -169,7 +178,8 @@ namespace AutomationIntegration.Tests
             {
                 System.Environment.SetEnvironmentVariable("PLAYBACK", null);
                 agent.StandardInput.WriteLine("quit");
-                agent.WaitForExit(10000);
+                if (!agent.WaitForExit(10000))
+                    agent.Kill();
                 File.Delete(recording);
             }
         }

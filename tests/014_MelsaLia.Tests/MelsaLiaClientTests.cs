@@ -73,7 +73,7 @@ namespace MelsaLia.Tests
 				Assert.Equal(0, check.OrderAllItems(entities.FindOrderMode(1)).Code);
 				// A payment by manager is applied with the manager given; an unknown one is refused.
 				Payment payment;
-				Assert.Equal(FohState.Error(FohState.ErrCouldNotFindEmployeeFromId).ErrorCode, check.ApplyCashPayment(new ManagerInfo { Id = 4242 }, 8.50, out payment).Code);
+				Assert.Equal(FohState.Error(FohState.ErrCouldNotFindEmployeeFromId).ErrorCode, check.ApplyCashPaymentExact(new ManagerInfo { Id = 4242 }, out payment).Code);
 				Assert.Null(payment);
 				Assert.Equal(0, check.ApplyCashPayment(new ManagerInfo { Id = 100 }, 8.50, out payment).Code);
 				Assert.Equal(8.50, payment.Amount, 2);

@@ -95,7 +95,10 @@ namespace RalriNix
                 double balance = 0;
                 AtgResult result = terminal.GetCheckOps(checkId, out check);
                 if (result.Code == 0)
+                {
                     result = check.GetCheckBalance(out balance);
+                    terminal.CloseCheckOps(check);
+                }
                 Log.Write("Check {0}: {1}, {2:0.00} due", checkId, result, balance);
             }
             catch (Exception e)

@@ -1,6 +1,6 @@
 // Stand-in for the POS front-of-house serialization object of AlohaFOHLib (AlohaDataFOH): a check
 // with its payments (column set "Check[.payments]") as the bytes Aloha.CheckDto.Deserialize reads.
-// Other objects and column sets are in AlohaDataFOHClass.Unsupported.cs.
+// Other objects and column sets are refused as not supported.
 using System.Linq;
 using Aloha;
 

@@ -4,8 +4,8 @@
 // activity log file (Serialization.ActivityLog); its publisher (Remoting.PublishingServer on port 8196) takes the
 // products that subscribe for playback. The typed command "play" hands the kept activities back, decrypted, one at
 // a time in the order they were recorded, to every subscribed product, whose registered players act on them; the
-// next goes when the product has recorded the last one as played (within the activity's timeout, else playback
-// stops). What the client records while it plays back is shown, not kept. Activities that are not played
+// next goes when the product has recorded a played activity (within the activity's timeout, else playback
+// stops). What the client records while it plays back is shown, not kept; after playback it records again. Activities that are not played
 // (product starts) stay in the log only.
 // Usage: AutomationAgent.exe [recording file, default recording.log]; typed commands: play, quit.
 // Under Mono the process name is the runtime's file name: run it as ./AutomationAgent AutomationAgent.exe
@@ -106,6 +106,7 @@ namespace AutomationAgent
             }
             new Thread(() =>
             {
+                int played = 0;
                 foreach (EventDto step in recorded)
                 {
                     var encrypted = step.Activity as IEncryptable;
@@ -114,14 +115,17 @@ namespace AutomationAgent
                     foreach (Module product in products)
                         s_Publisher.SendMessage(product, step);
                     Console.WriteLine("playing to {0}: {1}", string.Join(", ", products), step);
-                    // The next step goes only once the product has recorded this one as played.
+                    // The next step goes only once the product has recorded a played activity.
                     if (!PlayedBack.WaitOne(TimeSpan.FromSeconds(step.Activity.TimeoutSeconds)))
                     {
                         Console.WriteLine("not played back within {0} s: playback stopped", step.Activity.TimeoutSeconds);
-                        return;
+                        break;
                     }
+                    played++;
                 }
-                Console.WriteLine("played {0} recorded events", recorded.Count);
+                lock (Lock)
+                    s_Playing = false;
+                Console.WriteLine("played {0} of {1} recorded events", played, recorded.Count);
             }) { IsBackground = true }.Start();
         }
     }
