@@ -19,7 +19,9 @@ namespace MelbeviaPlatformWcfTransportServ.Tests
 		{
 			LoggingFactory.InitializeLogging("MelbeviaPlatformLogging", "Melbevia.Platform.Logging.DotNetLoggingProvider");
 			const int basePort = 22769;
-			using (WcfServiceRegistry server = new WcfServiceRegistry("net.tcp", "127.0.0.1", basePort))
+			// The server stays open until the test process ends: under Mono, closing a net.tcp listener races its
+			// pending accept, whose callback then throws on the thread pool ("Not listening") and ends the process.
+			WcfServiceRegistry server = new WcfServiceRegistry("net.tcp", "127.0.0.1", basePort);
 			{
 				server.RegisterAssembly(typeof(DiscoveryService).Assembly, ServiceRegistryFilter.FilterNone);
 				DiscoveryService discovery = (DiscoveryService)server.GetSingletonService(typeof(DiscoveryService));
