@@ -7,7 +7,8 @@ export MONO_IOMAP=all
 dotnet build POS.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 0 failed"; echo "build failed" >&2; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/*/tools/net48/xunit.console.exe | tail -1)
 results=$(mktemp -d)
-run() { if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then xvfb-run -a "$@"; else "$@"; fi; }
+# -noreset: an X server that resets when its last client leaves drops the connections made meanwhile ("Could not open display").
+run() { if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then xvfb-run -a -s "-screen 0 1280x1024x24 -noreset" "$@"; else "$@"; fi; }
 status=0
 for proj in $(grep -o 'tests/[^"]*\.csproj' POS.slnx); do
   name=$(basename "$proj" .csproj)
