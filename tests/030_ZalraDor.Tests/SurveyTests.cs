@@ -40,9 +40,11 @@ namespace ZalraDor.Tests
 
         // The back office on a loopback channel: 029's AlnoTor.rem, the activity receiver BelriLio.rem
         // and its plug-in host with ZalraDor initialized on it; the POS stand-in has started.
+        // The POS folder of this run (a folder of an earlier run holds its logs).
+        private static readonly string pos = Path.Combine(Path.GetTempPath(), "zalrador-tests-" + Guid.NewGuid().ToString("N"));
+
         static SurveyTests()
         {
-            string pos = Path.Combine(Path.GetTempPath(), "zalrador-tests");
             Directory.CreateDirectory(Path.Combine(pos, "TMP"));
             Environment.SetEnvironmentVariable("iberdir", pos);
             Environment.SetEnvironmentVariable("IBERDIR", pos);
@@ -67,11 +69,14 @@ namespace ZalraDor.Tests
 
         private static string ZalraDorLog()
         {
-            string log = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "zalrador-tests", "TMP"), "DEBOUT.ZalraDorTests.*").Single();
-            using (StreamReader reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            // One file a day: a run over midnight writes two.
+            return string.Concat(Directory.GetFiles(Path.Combine(pos, "TMP"), "DEBOUT.ZalraDorTests.*").OrderBy(f => f).Select(log =>
             {
-                return reader.ReadToEnd();
-            }
+                using (StreamReader reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    return reader.ReadToEnd();
+                }
+            }));
         }
 
         /// <summary>Shows the survey as ZalraDor does (Application.Run) and presses the button with the score, if any.</summary>
