@@ -56,7 +56,7 @@ namespace AlohaTransactionGateway
         public void Start()
         {
             int port = int.Parse(ConfigurationManager.AppSettings["RemotingPort"] ?? "8899");
-            string bindTo = ConfigurationManager.AppSettings["RemotingBindTo"] ?? "127.0.0.1";
+            string bindTo = ConfigurationManager.AppSettings["RemotingBindTo"] ?? "0.0.0.0";
             IDictionary properties = new Hashtable();
             properties["name"] = "AlohaTransactionGateway";
             properties["port"] = port;
