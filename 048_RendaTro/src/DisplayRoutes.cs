@@ -113,6 +113,11 @@ namespace RendaTro
         {
             RestServerHandler = restServerHandler;
             Debout = debout;
+            _SavedRouteData = new DisplayTerminalData[2];
+            SupportsAutoRouting = AutoRoutingSupported();
+            IsManualRoutingEnabled = AreWeUsingManualRouting();
+            ActvDsplsSetup();
+            LoadInitialRoutingData();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -87,6 +88,7 @@ namespace RendaTro.Tests
 			client.StartOrderEvent += data => orders.Add(data);
 
 			// The client the routes make for an order point board at 127.0.0.1.
+			UseTwoBoards();
 			new DisplayRoutes(ZallenixAlohaActivityHandler.RestServerHandler, new NullLogWriter());
 			IClient board = DisplayRoutes.CreateOrderPointClient("127.0.0.1");
 			Assert.True(board.Connect());
@@ -99,6 +101,46 @@ namespace RendaTro.Tests
 			// The client reads the terminal's state from the server.
 			Assert.Equal(2, client.TerminalId);
 			Assert.False(client.DrivesDisplayBoard);
+		}
+
+		// Two boards as the POS and the RendaTros settings give them, routed by hand: board 1 on
+		// terminal 1, and board 2, which the settings make a Simple OCD, on terminal 2. Routes are
+		// kept as object attributes.
+		private static void UseTwoBoards()
+		{
+			var attributes = new ConcurrentDictionary<string, string>();
+			DisplayRoutes.GetDisplayBoardData = () => new[]
+			{
+				new DisplayBoardData { id = 1, type = DisplayBoardTypes.DelphiStandardNT, terminal = 1, is_active = true },
+				new DisplayBoardData { id = 2, type = DisplayBoardTypes.DelphiStandard, terminal = 2, is_active = true }
+			};
+			DisplayRoutes.GetDisplayTerminalData = () => new[] { new DisplayTerminalData { DisplayID = 1, InitCtrlTerm = 1 }, new DisplayTerminalData { DisplayID = 2, InitCtrlTerm = 2 } };
+			DisplayRoutes.GetDisplayBoards = () => new[] { "False", "True" }.Select((simple, i) => new TelteBex.Config.DisplayBoards.DisplayBoardItem(new AtgSetting(
+				new Dictionary<string, string> { { "DisplayId", (i + 1).ToString() }, { "IPAddress", "127.0.0.1" }, { "IsSimpleOcd", simple } }))).ToList();
+			DisplayRoutes.AutoRoutingSupported = () => true;
+			DisplayRoutes.AreWeUsingManualRouting = () => true;
+			DisplayRoutes.SetObjectAttribute = (type, id, name, value) => { attributes[type + "/" + id + "/" + name] = value; return true; };
+			DisplayRoutes.GetObjectAttribute = (int type, int id, string name, out string value) => attributes.TryGetValue(type + "/" + id + "/" + name, out value);
+		}
+
+		[Fact]
+		public void BoardsAreRoutedAndACurrentOrderRerouteIsRestored()
+		{
+			UseTwoBoards();
+			var routes = new DisplayRoutes(ZallenixAlohaActivityHandler.RestServerHandler, new NullLogWriter());
+			Assert.True(routes.IsDisplayActive(1) && routes.IsDisplayActive(2));
+			Assert.Equal(DisplayBoardTypes.DelphiStandardNT, routes.GetDisplayType(1));
+			Assert.Equal(DisplayBoardTypes.SimpleOCD, routes.GetDisplayType(2));
+			Assert.Equal(new[] { 1, 2, 1, 2 }, new[] { routes.GetDisplayId(1), routes.GetDisplayId(2), routes.GetTerminalId(1), routes.GetTerminalId(2) });
+			Assert.False(routes.RestoreRequired);
+
+			// Terminal 1 sends its current order to board 2, then gets the routes back.
+			Assert.True(routes.Reroute(1, 1, 2, true, null));
+			Assert.True(routes.RestoreRequired);
+			Assert.Equal(new[] { 2, 0 }, new[] { routes.GetDisplayId(1), routes.GetDisplayId(2) });
+			Assert.True(routes.RestoreRoute(1, null));
+			Assert.False(routes.RestoreRequired);
+			Assert.Equal(new[] { 1, 2, 1, 2 }, new[] { routes.GetDisplayId(1), routes.GetDisplayId(2), routes.GetTerminalId(1), routes.GetTerminalId(2) });
 		}
 
 		[Fact]
