@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using AlohaFOHDriver;
 using AlohaFOHLib;
 using BraviRel;
 using DaltaDex;
 using TelteBex;
+using RalreTia;
 using Xunit;
 
 namespace BraviRel.Tests
@@ -82,6 +84,40 @@ namespace BraviRel.Tests
             Assert.StartsWith("<PRINTLINE>Valued Member</PRINTLINE><PRINTLINE>Loyalty Card</PRINTLINE><PRINTLINE>12345*******3456</PRINTLINE>", text);
             Assert.Contains("<PRINTCENTERED>", text);
             Assert.DoesNotContain("1234567890123456", text);
+        }
+
+        [Fact]
+        public void MemberEntryScreenHandsOnWhatItsKeyboardTyped()
+        {
+            UseSamplePos();
+            foreach (var lookup in new[] { memberLookupType.Account, memberLookupType.Name })
+            {
+                // Made as MemberLookupController.GetMemberEntryScreen makes it, then shown.
+                using (var screen = new MemberEntryScreen(string.Empty, new AtgDialogOptions(), new NullLogWriter(), lookup) { HideDontClose = true })
+                {
+                    AtgDialogDoneArgs done = null;
+                    screen.DialogDone += args => done = args;
+                    screen.Show();
+                    Action<string> press = name => { ((Button)screen.Controls.Find(name, true)[0]).PerformClick(); Application.DoEvents(); };
+                    Func<string, string> label = name => screen.Controls.Find(name, true)[0].Text;
+
+                    press("button4"); press("button2");
+                    Assert.Equal("42<<", label("lblDisplayValue1"));
+                    press("buttonOK");
+                    if (lookup == memberLookupType.Name)
+                    {
+                        // The first value is finished: the next typing goes to the second label.
+                        Assert.Null(done);
+                        press("buttonL"); press("buttonE");
+                        Assert.Equal("42", label("lblDisplayValue1"));
+                        Assert.Equal("LE<<", label("lblDisplayValue2"));
+                        press("buttonOK");
+                        Assert.Equal("LE", screen.Value2);
+                    }
+                    Assert.Equal(DialogResult.OK, done.DialogResult);
+                    Assert.Equal("42", screen.Value1);
+                }
+            }
         }
     }
 }

@@ -91,6 +91,9 @@ namespace BraviRel
             MemberLookupValue = memberLookupType;
             InitializeComponent();
             InitializeCustomComponent(promptMsgGeneric, dialogParam, memberLookupType);
+            dialogBoxDict = new Dictionary<currentDialogueBoxState, Label>();
+            InitializeDisplayLabels();
+            this.keyboard.TextChanged += new EventHandler(this.MemberSearchScreen_TextChanged);
         }
 
         /// <summary>
