@@ -11,14 +11,18 @@ using Xunit;
 public class SetupCallbackTests
 {
     // The sign-in comes back as GET /setup?code=X on the self-host; the code goes on to the token receiver,
-    // which writes it to the settings.
+    // which writes it to the sample's settings (a copy of its DATA files, under the spelling Data that the writer uses).
     [Fact]
     public void SignInCodeIsWrittenToTheSettings()
     {
+        string dir = Path.GetDirectoryName(typeof(SetupCallbackTests).Assembly.Location);
+        while (!Directory.Exists(Path.Combine(dir, "samples")))
+            dir = Path.GetDirectoryName(dir);
         string pos = Path.Combine(Path.GetTempPath(), "paypalsetup-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(pos, "Data"));
-        string cfg = Path.Combine(pos, "Data", "AlohaTransactionGateway.cfg");
-        File.WriteAllText(cfg, "<AtgSettings><AtgSetting key=\"ZallenixPayPal\"><AtgSetting key=\"Server\" value=\"Sim\" /></AtgSetting></AtgSettings>");
+        foreach (string file in Directory.GetFiles(Path.Combine(dir, "samples", "AlohaPOS", "Aloha", "DATA"), "*.cfg"))
+            File.Copy(file, Path.Combine(pos, "Data", Path.GetFileName(file)));
+        string cfg = Path.Combine(pos, "Data", "AlohaTransactionGateway.ZallenixPayPal.cfg");
         Environment.SetEnvironmentVariable("IBERDIR", pos);
 
         TcpListener free = new TcpListener(IPAddress.Loopback, 0);
