@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using AlohaFOHDriver;
 using AlohaFOHLib;
 using RalreTia;
+using RalreTia.Controls.MultiTypeInput;
 using TelteBex;
 using Xunit;
 
@@ -157,6 +158,25 @@ namespace RalreTia.Tests
                 Assert.Equal("Looking up the member", wait.Controls.Find("label1", true)[0].Text);
                 wait.SafeHide();
                 Assert.True(PumpUntil(() => !wait.Visible));
+            }
+        }
+
+        [Fact]
+        public void MultiTypeInputShowsTheItemWhoseValueIsTypedAsSet()
+        {
+            var inputs = new[] { new InputItemData { LabelText = "Card", DataType = DataType.Numeric }, new InputItemData { LabelText = "Name" } };
+            using (var dialog = new MultiTypeInputDlg(inputs, new AtgMessageBoxOptions(), Log, null, null, MagcardDataFields.IdTrack))
+            using (var typing = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                dialog.Show();
+                typing.Tick += (sender, e) => Application.OpenForms.OfType<NumberPad>().ToList()
+                    .ForEach(pad => { typing.Stop(); Press(pad, "button4", "button2", "buttonCellOK"); });
+                typing.Start();
+                Press(dialog, "SetValueBtn"); // the first item's button opens a number pad and returns once 42 is typed on it
+
+                Assert.Equal("42", inputs[0].Value);
+                Assert.Equal(new[] { Color.YellowGreen, SystemColors.ControlLight },
+                    dialog.Controls.Find("SetValueBtn", true).Select(button => ((FancyButton.AlohaFancyButton)button).BackColor));
             }
         }
 

@@ -45,7 +45,10 @@ namespace RalreTia.Controls.MultiTypeInput
             SetValueBtn.DataBindings.Add("Text", Data, "Value", true, DataSourceUpdateMode.OnPropertyChanged, Data.DefaultValue);
             // The picture box's Enabled state follows IsSet, and IsSetPictureBox_EnabledChanged
             // turns that state into the button colour and icon.
+            IsSetPictureBox.EnabledChanged += IsSetPictureBox_EnabledChanged;
             IsSetPictureBox.DataBindings.Add("Enabled", Data, "IsSet", false, DataSourceUpdateMode.OnPropertyChanged);
+            // Mono's bindings ignore INotifyPropertyChanged, so each change of Data is read in here.
+            Data.PropertyChanged += (sender, e) => IsSetPictureBox.DataBindings["Enabled"].ReadValue();
         }
 
         private void Btn_Click(object sender, EventArgs e)
