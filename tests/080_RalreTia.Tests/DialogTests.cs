@@ -177,6 +177,9 @@ namespace RalreTia.Tests
                 Assert.Equal("42", inputs[0].Value);
                 Assert.Equal(new[] { Color.YellowGreen, SystemColors.ControlLight },
                     dialog.Controls.Find("SetValueBtn", true).Select(button => ((FancyButton.AlohaFancyButton)button).BackColor));
+                // Beside each button: the OK icon (green tick) for the set item, the grey one for the other.
+                Assert.Equal(new[] { "ff2e8b57", "ffa9a9a9" },
+                    dialog.Controls.Find("IsSetPictureBox", true).Select(box => ((Bitmap)((PictureBox)box).Image).GetPixel(15, 31).Name));
             }
         }
 

@@ -55,5 +55,17 @@ namespace RalreTia.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        public static System.Drawing.Bitmap OkIcon {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("OkIcon", resourceCulture)));
+            }
+        }
+        
+        public static System.Drawing.Bitmap GrayIcon {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("GrayIcon", resourceCulture)));
+            }
+        }
     }
 }

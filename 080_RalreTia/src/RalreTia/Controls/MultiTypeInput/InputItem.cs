@@ -36,6 +36,8 @@ namespace RalreTia.Controls.MultiTypeInput
         protected void Initialize(InputItemData data)
         {
             Data = data;
+            _OkIcon = Properties.Resources.OkIcon;
+            _GrayIcon = Properties.Resources.GrayIcon;
             InitializeComponent();
 
             // Create the data bindings
