@@ -9,6 +9,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using AlohaFOHLib;
 using AlroLix;
 using AlroLix.WebReference;
@@ -17,6 +18,8 @@ using AtgConnect.Helpers;
 using DrasaRix.StateMachine;
 using FenbeRia;
 using GalviVik;
+using RalreTia;
+using RalreTia.Controls.MultiTypeInput;
 using Newtonsoft.Json.Linq;
 using SyveTix.Http;
 using TelteBex;
@@ -310,6 +313,65 @@ namespace Zallenix.Tests
 
             Assert.True(done.WaitOne(20000));
             Assert.Equal("12345678", ((ReqMsg01)m_Pos.Boh.Messages.Last()).TrnHdr.Ref1);
+        }
+
+        /// <summary>The shown form of that type, once the workflow has opened it (null after 20 s).</summary>
+        private static T ShownForm<T>() where T : Form
+        {
+            for (int i = 0; i < 2000; i++, Thread.Sleep(10))
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                    return form;
+            }
+            return null;
+        }
+
+        private static void Press(Control form, params string[] buttons)
+        {
+            foreach (string name in buttons)
+            {
+                ((Button)form.Controls.Find(name, true)[0]).PerformClick();
+                Application.DoEvents();
+            }
+        }
+
+        [Fact]
+        public void TerminalWorkflow_AsksForItsReferenceInTheInputDialog_AndEndsWithoutACallWhenCancelled()
+        {
+            IEmployeeOps employee;
+            ICheckOps check = OpenCheck(out employee);
+            m_Pos.Terminal.LogOut();
+            m_Pos.Boh.ResultCode = "00";
+            var workflow = new Workflow { Id = "Member" };
+            workflow.WebServiceDefinition = new WebServiceCallDefinition { IsEnabled = true, MessageType = WebServiceMessageType.ReqMsg01, Timeout = 5 };
+            workflow.WebServiceDefinition.SuccessCodes.Add("00");
+            workflow.WebServiceDefinition.RefParameters[0] = new RefInputParameter { Message = "Member number", ParameterType = InputParameterType.Numeric, MinLimit = 4, MaxLimit = 8 };
+            StateMachine machine = m_Pos.CreateMachines(LoyaltyFixture.BohPort, workflow).GetOrCreate(1);
+            var done = new AutoResetEvent(false);
+            machine.WorkflowFinishedEvent += (r, ok, code, error) => done.Set();
+
+            machine.PushRequest(new BasicRequest("Member") { CheckId = check.Id, EmployeeId = 100 });
+            MultiTypeInputDlg dialog = ShownForm<MultiTypeInputDlg>();
+            Assert.NotNull(dialog);
+            // On the dialog's thread, as a user would: the item's button opens the number pad, 12345 and OK there, then OK.
+            dialog.BeginInvoke((MethodInvoker)(() =>
+            {
+                var typing = new System.Windows.Forms.Timer { Interval = 50 };
+                typing.Tick += (sender, e) => Application.OpenForms.OfType<NumberPad>().ToList()
+                    .ForEach(pad => { typing.Stop(); Press(pad, "button1", "button2", "button3", "button4", "button5", "buttonCellOK"); });
+                typing.Start();
+                Press(dialog, "SetValueBtn", "OkButton");
+            }));
+            Assert.True(done.WaitOne(20000));
+            Assert.Equal("12345", ((ReqMsg01)m_Pos.Boh.Messages.Last()).TrnHdr.Ref1);
+
+            int calls = m_Pos.Boh.Messages.Count;
+            machine.PushRequest(new BasicRequest("Member") { CheckId = check.Id, EmployeeId = 100 });
+            dialog = ShownForm<MultiTypeInputDlg>();
+            dialog.BeginInvoke((MethodInvoker)(() => Press(dialog, "CancelButton")));
+            Assert.True(done.WaitOne(20000));
+            Assert.Equal(calls, m_Pos.Boh.Messages.Count);
         }
 
         [Fact]

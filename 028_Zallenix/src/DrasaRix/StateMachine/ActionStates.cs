@@ -111,7 +111,7 @@ namespace DrasaRix.StateMachine
                 string[] lines = display.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
                 using (var messageBox = ViewsFactory.CreateMessageBox(lines[0], Line(lines, 1), Line(lines, 2), Line(lines, 3), Line(lines, 4)))
                 {
-                    messageBox.ShowDialog();
+                    ShowAndWait(messageBox);
                 }
             }
             if (printXml != null)

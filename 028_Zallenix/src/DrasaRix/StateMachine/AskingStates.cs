@@ -88,7 +88,7 @@ namespace DrasaRix.StateMachine
         {
             using (MultiTypeInputDlg dialog = ViewsFactory.CreateMultiTypeInputDlg(inputs))
             {
-                if (dialog.ShowDialog() != DialogResult.OK)
+                if (ShowAndWait(dialog) != DialogResult.OK)
                     return null;
             }
             var values = new string[inputs.Length];

@@ -1,4 +1,6 @@
+using System.Windows.Forms;
 using AlroLix;
+using RalreTia;
 using TelteBex;
 
 namespace DrasaRix.StateMachine
@@ -26,8 +28,22 @@ namespace DrasaRix.StateMachine
         {
             using (var messageBox = Zallenix.Loyalty.TelteTor.Views.ViewsFactory.CreateMessageBox(message1, message2))
             {
-                messageBox.ShowDialog();
+                ShowAndWait(messageBox);
             }
+        }
+
+        /// <summary>
+        /// Shows an 080 form, whose ShowDialog is blocked on purpose, and pumps this thread's
+        /// messages until it raises DialogDone; returns how it was closed.
+        /// </summary>
+        protected static DialogResult ShowAndWait(AtgFormBase form)
+        {
+            AtgDialogDoneArgs done = null;
+            form.DialogDone += args => done = args;
+            form.Show();
+            while (done == null)
+                Application.DoEvents();
+            return done.DialogResult;
         }
 
         /// <summary>
