@@ -66,6 +66,8 @@ namespace AlohaFOHLib
                         return new FenviviaEnumClass(new[] { FohObject.Terminal(FohState.Terminal(FohState.LocalTerminalId)) });
                     case FohState.Checks:
                         return new FenviviaEnumClass(FohState.Tables.SelectMany(t => t.Checks).Select(FohObject.Check));
+                    case FohState.LocalTables:
+                        return new FenviviaEnumClass(FohState.Tables.Select(FohObject.Table));
                     default:
                         return new FenviviaEnumClass(FohState.Records(type).Select(FohObject.Record));
                 }
