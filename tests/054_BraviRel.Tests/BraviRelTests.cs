@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using AlohaFOHDriver;
 using AlohaFOHLib;
@@ -117,6 +118,39 @@ namespace BraviRel.Tests
                     Assert.Equal(DialogResult.OK, done.DialogResult);
                     Assert.Equal("42", screen.Value1);
                 }
+            }
+        }
+
+        [Fact]
+        public void MemberSelectionListsTheLookupsMembersAndHandsOnTheOneChosen()
+        {
+            // A lookup that found two members, as the loyalty server hands it on: MEMBER_ID (the
+            // card number) first, then the lookup's own columns.
+            var lookup = new LookupCompleteArgs(7);
+            foreach (string column in new[] { "MEMBER_ID", "Card Number", "First Name", "Last Name" })
+                lookup.dataTable.Columns.Add(column);
+            lookup.dataTable.Rows.Add("6001", "6001", "Ann", "Smith");
+            lookup.dataTable.Rows.Add("6002", "6002", "Bob", "Smith");
+
+            // Made as MemberLookupController.GetMemberLookupSelectionScreen makes it, then shown.
+            using (var screen = new MemberLookupSelection("Member Lookup", new AtgDialogOptions(), new NullLogWriter(), lookup) { HideDontClose = true })
+            {
+                AtgDialogDoneArgs done = null;
+                screen.DialogDone += args => done = args;
+                screen.Show();
+                var list = (ListView)screen.Controls.Find("listViewWithoutScrollBar1", true)[0];
+                Assert.Equal(new[] { "6001", "6002" }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
+
+                // The cashier touches Bob's row and presses OK.
+                list.Items[1].Focused = true;
+                ((Button)screen.Controls.Find("buttonOK", true)[0]).PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal(DialogResult.OK, done.DialogResult);
+                MemberInfo chosen = ((MemberLookupSelection)done.Sender).memberInfo;
+                Assert.Equal("6002", chosen.CardNumber);
+                Assert.Equal("Bob", chosen.FirstName);
+                Assert.Equal("Smith", chosen.LastName);
             }
         }
     }
