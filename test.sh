@@ -13,14 +13,18 @@ status=0
 for proj in $(grep -o 'tests/[^"]*\.csproj' POS.slnx); do
   name=$(basename "$proj" .csproj)
   dll=$(dirname "$proj")/bin/Debug/net48/$name.dll
-  (cd "$(dirname "$dll")" && run mono "$runner" "$(basename "$dll")" -noappdomain -parallel none -xml "$results/$name.xml") || status=1
+  # Mono now and then aborts on exit (a WCF or remoting thread aborted at shutdown) after the runner wrote its results:
+  # the results decide then; a run that wrote none fails below.
+  (cd "$(dirname "$dll")" && run mono "$runner" "$(basename "$dll")" -noappdomain -parallel none -xml "$results/$name.xml") ||
+    { [ -s "$results/$name.xml" ] && echo "$name: the runner exited with an error after writing its results" >&2; } || status=1
 done
-python3 - "$results" <<'PY'
+python3 - "$results" <<'PY' || status=1
 import sys, glob, xml.etree.ElementTree as ET
 p = f = 0
 for x in glob.glob(sys.argv[1] + '/*.xml'):
     for a in ET.parse(x).getroot().iter('assembly'):
         p += int(a.get('passed', 0)); f += int(a.get('failed', 0)) + int(a.get('errors', 0) or 0)
 print(f'{p} passed, {f} failed')
+sys.exit(1 if f else 0)
 PY
 exit $status
