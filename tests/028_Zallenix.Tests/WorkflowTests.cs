@@ -278,6 +278,16 @@ namespace Zallenix.Tests
             }
         }
 
+        // A workflow whose back-office call asks for a numeric member number (4 to 8 digits) as Ref1.
+        private static Workflow MemberNumberWorkflow(string id)
+        {
+            var workflow = new Workflow { Id = id };
+            workflow.WebServiceDefinition = new WebServiceCallDefinition { IsEnabled = true, MessageType = WebServiceMessageType.ReqMsg01, Timeout = 5 };
+            workflow.WebServiceDefinition.SuccessCodes.Add("00");
+            workflow.WebServiceDefinition.RefParameters[0] = new RefInputParameter { Message = "Member number", ParameterType = InputParameterType.Numeric, MinLimit = 4, MaxLimit = 8 };
+            return workflow;
+        }
+
         [Fact]
         public void AlohaMobile_Workflow_AsksForItsReferenceOnTheDevicePage()
         {
@@ -285,10 +295,7 @@ namespace Zallenix.Tests
             ICheckOps check = OpenCheck(out employee, true);
             m_Pos.Terminal.LogOut();
             m_Pos.Boh.ResultCode = "00";
-            var workflow = new Workflow { Id = "Lookup" };
-            workflow.WebServiceDefinition = new WebServiceCallDefinition { IsEnabled = true, MessageType = WebServiceMessageType.ReqMsg01, Timeout = 5 };
-            workflow.WebServiceDefinition.SuccessCodes.Add("00");
-            workflow.WebServiceDefinition.RefParameters[0] = new RefInputParameter { Message = "Member number", ParameterType = InputParameterType.Numeric, MinLimit = 4, MaxLimit = 8 };
+            Workflow workflow = MemberNumberWorkflow("Lookup");
             var integration = LoyaltyClientIntegration.CreateObject(new NullLogWriter(), 1);
             var device = new GalviVikHandler(new HttpProducerFactory(new NullLogWriter()), "TelteTor");
             // The device waits 3 s for a page after its post: this workflow shows none.
@@ -343,10 +350,7 @@ namespace Zallenix.Tests
             ICheckOps check = OpenCheck(out employee);
             m_Pos.Terminal.LogOut();
             m_Pos.Boh.ResultCode = "00";
-            var workflow = new Workflow { Id = "Member" };
-            workflow.WebServiceDefinition = new WebServiceCallDefinition { IsEnabled = true, MessageType = WebServiceMessageType.ReqMsg01, Timeout = 5 };
-            workflow.WebServiceDefinition.SuccessCodes.Add("00");
-            workflow.WebServiceDefinition.RefParameters[0] = new RefInputParameter { Message = "Member number", ParameterType = InputParameterType.Numeric, MinLimit = 4, MaxLimit = 8 };
+            Workflow workflow = MemberNumberWorkflow("Member");
             StateMachine machine = m_Pos.CreateMachines(LoyaltyFixture.BohPort, workflow).GetOrCreate(1);
             var done = new AutoResetEvent(false);
             machine.WorkflowFinishedEvent += (r, ok, code, error) => done.Set();
