@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -11,8 +12,10 @@ using System.Windows.Forms;
 using Aloha.Loyalty;
 using AlohaTransactionGateway.ActivityHost;
 using RalreTia;
+using RalreTia.POS.UI;
 using Amib.Threading;
 using CardNumberMasking;
+using ListBoxCollections;
 using ConfigValidation;
 using EnterpriseLoyaltyUi;
 using SybeDorAlohaActivityReceiver;
@@ -46,7 +49,8 @@ namespace DrariRio.Tests
 
         /// <summary>
         /// An interface whose calls are recorded by name; as the enterprise loyalty service it answers
-        /// each request by method name through its result event.
+        /// each request by method name through its result event; a call whose return type the answer's data fits
+        /// returns that data.
         /// </summary>
         private class Fake : RealProxy
         {
@@ -71,7 +75,30 @@ namespace DrariRio.Tests
                     m_Results((string)call.Args[0], Answers.TryGetValue(call.MethodName, out answer) ? answer : new LoyaltyResult());
                 Type type = ((MethodInfo)call.MethodBase).ReturnType;
                 object value = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                if (Answers.TryGetValue(call.MethodName, out answer) && type.IsInstanceOfType(answer.data))
+                    value = answer.data;
                 return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// The enterprise loyalty service answering a dynamic comp from its request: the amount added to a balance of 40.00.
+        /// </summary>
+        private class CompService : Fake
+        {
+            public readonly List<object[]> Processed = new List<object[]>();
+
+            public CompService() : base(typeof(InternalLoyaltyInterface)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName == "ProcessDynamicComp")
+                {
+                    lock (Processed) Processed.Add(call.Args);
+                    Answers["ProcessDynamicComp"] = new LoyaltyResult { data = new DynamicCompProcessResult { CardNumber = (string)call.Args[1], AmountAdded = (decimal)call.Args[2], CardBalance = 40.00m + (decimal)call.Args[2] } };
+                }
+                return base.Invoke(msg);
             }
         }
 
@@ -108,6 +135,27 @@ namespace DrariRio.Tests
         private static AsyncLoyaltyClient Client(Fake service, Fake connection)
         {
             return new AsyncLoyaltyClient(service.Service, (SybeDorConnectProvider)connection.GetTransparentProxy(), new SynchronizationContext(), new SmartThreadPool(), Log);
+        }
+
+        private static void Pump(System.Func<bool> done)
+        {
+            for (int i = 0; i < 1000 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>The text of the message the presenter shows, dismissed once read.</summary>
+        private static string ShownMessage()
+        {
+            Pump(() => Application.OpenForms.OfType<POSMessageForm>().Any());
+            POSMessageForm form = Application.OpenForms.OfType<POSMessageForm>().First();
+            string text = form.Controls.Find("lblMessage1", true)[0].Text;
+            form.Close();
+            Pump(() => !Application.OpenForms.OfType<POSMessageForm>().Any());
+            return text;
         }
 
         [Fact]
@@ -237,6 +285,60 @@ namespace DrariRio.Tests
             Assert.True(presenter.Done.WaitOne(10000));
             Assert.Equal(CancelType.ReturnToPreviousScreen, canceled);
             Assert.Contains("message: There are no members that match the information entered", presenter.Calls);
+        }
+
+        [Fact]
+        public void DynamicCompListsTheSeriesReasonsAndSendsTheKeyedCompWithinItsLimits()
+        {
+            Settings settings = NewSettings();
+            CompService service = new CompService();
+            service.Answers["GetDynamicCompConfig"] = new LoyaltyResult { data = new[]
+            {
+                new DynamicCompConfig { CardSeries = "11111", MaxBalance = 500.00m, MaxPerTransaction = 50.00m, CompReasons = new[] { new CompReason { ActivationId = 1, ActivationReason = "Birthday" } } },
+                new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" }, new CompReason { ActivationId = 8, ActivationReason = "Cold food" } } },
+            } };
+            service.Answers["GetDynamicCompBalance"] = new LoyaltyResult { data = 40.00m };
+            Fake connection = new Fake(typeof(SybeDorConnectProvider));
+            connection.Answers["HasEmployeeAccessLevel"] = new LoyaltyResult { data = true };
+            SybeDorConnectProvider pos = (SybeDorConnectProvider)connection.GetTransparentProxy();
+            SmartThreadPool pool = new SmartThreadPool();
+            Presenter presenter = new Presenter(pos, pool, settings, Log);
+            DynamicCompController controller = new DynamicCompController(Log, presenter, settings, pos);
+            controller.SetLoyalty(new AsyncLoyaltyClient(service.Service, pos, presenter.SynchronizationContext, pool, Log));
+            controller.SetContext(new LoyaltyContext { EmployeeId = 100 });
+
+            presenter.ShowDynamicCompDialog(controller);
+            Pump(() => presenter.IsDynamicCompDialogVisible);
+            using (DynamicCompDlg dialog = Application.OpenForms.OfType<DynamicCompDlg>().Single())
+            {
+                Func<string, Control> find = name => dialog.Controls.Find(name, true)[0];
+                Action<string> key = keys => { foreach (char k in keys) ((Button)find(k == 'K' ? "buttonOK" : "button" + k)).PerformClick(); };
+                ListBox reasons = ((ListBoxDataList)find("listBoxOfReasons")).List;
+                Assert.Equal("Dynamic Comp", find("lblMessage").Text);
+                Assert.Equal(new[] { "Customer card number:", "Discount amount:" }, new[] { find("lblLabel1").Text, find("lblLabel2").Text });
+                Assert.True(find("lblLabel1").Visible && find("lblLabel2").Visible);
+
+                // A card in no series: the invalid series text, nothing listed.
+                key("333331234K");
+                Assert.Equal("The card number is not in a valid card series.", ShownMessage());
+                Assert.Empty(reasons.Items);
+
+                // The second series' card lists its reasons; an amount above its maximum per transaction sends nothing.
+                key("2222212345K");
+                Assert.Equal(new[] { "Late order", "Cold food" }, reasons.Items.Cast<ListBoxData>().Select(r => r.Name));
+                reasons.SelectedIndex = 1;
+                key("2500K");
+                Assert.Equal("The amount exceeds the maximum of 20.00 allowed per transaction.", ShownMessage());
+                Assert.Empty(service.Processed);
+
+                // Within the limits: the card as keyed, 12.50 and the reason's id go out, and the result is shown.
+                Pump(() => dialog.Visible);
+                key("2222212345K");
+                reasons.SelectedIndex = 1;
+                key("1250K");
+                Assert.Equal("Processing completed: 12.50 added to card 2222212345. The card balance is 52.50.", ShownMessage());
+                Assert.Equal(new object[] { "2222212345", 12.50m, 8 }, Assert.Single(service.Processed).Skip(1));
+            }
         }
 
         [Fact]

@@ -528,12 +528,12 @@ namespace DrariRio
             // 
             this.numberPadControl1.FormatCurrencyValue = "${0:0.00}";
             InputLineItem item = new InputLineItem();
-            item.InputType = NumberPadOptions.NumberPadTypes.Currency;
+            item.InputType = NumberPadOptions.NumberPadTypes.Integer;
             item.Label = this.lblLabel1;
             item.UseInputType = true;
             item.Value = this.lblValue1;
             InputLineItem item2 = new InputLineItem();
-            item2.InputType = NumberPadOptions.NumberPadTypes.Integer;
+            item2.InputType = NumberPadOptions.NumberPadTypes.Currency;
             item2.Label = this.lblLabel2;
             item2.UseInputType = true;
             item2.Value = this.lblValue2;

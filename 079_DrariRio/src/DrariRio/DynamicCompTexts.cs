@@ -93,5 +93,23 @@ namespace DrariRio {
         /// The error message text.
         /// </value>
         public string MaximumBalanceExceededError { get; protected set; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DynamicCompTexts"/> class.
+        /// </summary>
+        public DynamicCompTexts()
+        {
+            Title = Translate("Dynamic Comp");
+            ManagerRequiredError = Translate("This transaction requires manager approval.");
+            CardNumberPrompt = Translate("Customer card number:");
+            AmountPrompt = Translate("Discount amount:");
+            InvalidConfigurationForCardSeriesError = Translate("The configuration for this card series is invalid.");
+            InvalidCardSeriesError = Translate("The card number is not in a valid card series.");
+            AmountShouldBeGreaterThanZeroError = Translate("The amount should be greater than zero.");
+            UnableToProcessTransactionError = Translate("Unable to process the transaction.");
+            ProcessingCompletedMessage = Translate("Processing completed: {0} added to card {1}. The card balance is {2}.");
+            MaximumAmountExceededError = Translate("The amount exceeds the maximum of {0} allowed per transaction.");
+            MaximumBalanceExceededError = Translate("The amount would exceed the maximum balance of {0} allowed on this card.");
+        }
     }
 }
