@@ -97,8 +97,7 @@ namespace DrariRio {
         /// <summary>
         /// Initializes a new instance of the <see cref="DynamicCompTexts"/> class.
         /// </summary>
-        public DynamicCompTexts()
-        {
+        public DynamicCompTexts() {
             Title = Translate("Dynamic Comp");
             ManagerRequiredError = Translate("This transaction requires manager approval.");
             CardNumberPrompt = Translate("Customer card number:");
