@@ -596,6 +596,8 @@ namespace BraviRel
 			// currentCheckId has changed since.
 			instance.Verify(state, (outcome, s) =>
 			{
+				if (outcome == LoyaltyResults.VerificationResult.Success)
+					new LoyaltyServices.MemberLookupController(this, cashierActivity, AlohaFohObj, cashierActivity.GetRemotingInterface(), logWriter).DisplayMemberEntryDialog(s.CheckId, lookupType, IsReport, s.CheckId);
 				if (s.Extra.Success && (s.Extra.MemberInfo != null) && s.Extra.MemberInfo.Mid != 0)
 				{
 					if (!IsReport)
