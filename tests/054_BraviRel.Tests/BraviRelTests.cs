@@ -2,14 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using AlohaFOHDriver;
 using AlohaFOHLib;
+using AtgConnect;
+using AtgConnect.Helpers;
 using BraviRel;
 using DaltaDex;
 using TelteBex;
 using RalreTia;
 using Xunit;
+using MemberInfo = DaltaDex.MemberInfo;
 
 namespace BraviRel.Tests
 {
@@ -153,5 +163,202 @@ namespace BraviRel.Tests
                 Assert.Equal("Smith", chosen.LastName);
             }
         }
+
+        [Fact]
+        public void NameLookupFromTheNumberPadPutsTheChosenMemberOnTheCheck()
+        {
+            // The POS folder: the eFreq client settings, assignment through the eFrequency
+            // transaction, and the back-office loyalty server (SERVER) on this machine.
+            UseSamplePos();
+            string pos = Environment.GetEnvironmentVariable("IBERDIR");
+            File.WriteAllText(Path.Combine(pos, "efreq.ini"), "[eFreq]\r\nalternateEntryNameButtonText=Name\r\n" +
+                "alternateEntryFirstNamePromptText=First name\r\nalternateEntryLastNamePromptText=Last name\r\nassignCallbackTimeout=1000\r\n");
+            File.WriteAllText(Path.Combine(pos, "DATA", "AlohaTransactionGateway.eFreq.cfg"), "<AtgSettings><AtgSetting key=\"AtgLoyalty.LoyaltyProviders.EFREQ.Client\">" +
+                "<AtgSetting key=\"UseThinClient\" value=\"false\"/><AtgSetting key=\"EnableButtonDelay\" value=\"100\"/></AtgSetting></AtgSettings>");
+            Environment.SetEnvironmentVariable("SERVER", "127.0.0.1");
+            TelteBex.AtgSettings.Instance.Reload();
+
+            // The loyalty server's transaction and transaction map, published as 062 publishes them.
+            var transaction = new LoyaltyTransaction();
+            var channel = new TcpChannel(new Dictionary<string, object> { { "port", 8899 } }, null,
+                new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
+            ChannelServices.RegisterChannel(channel, false);
+            RemotingServices.Marshal(transaction, "DaltaDex.IeFreqTransaction.rem");
+            RemotingServices.Marshal(new LoyaltyTransactionMap(), "DaltaDex.IeFreqTransactionMap.rem");
+            try
+            {
+                // The stand-in's POS objects made directly (the licensed creation is refused), with
+                // an employee whose job's access level lets her look members up (no approval); she
+                // is logged in on terminal 1 with a check open.
+                string data = Path.Combine(pos, "foh-data.txt");
+                File.WriteAllLines(data, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(FohState).Assembly.Location), "foh-data.txt"))
+                    .Concat(new[] { "1 3 NAME=Host LOYMEMLOOK=1", "500 950 FIRSTNAME=Cat LASTNAME=Moss NICKNAME=Cat JOBCODES=1 JOBCODE1=1 ACCESS1=3" }));
+                FohState.Load(data);
+                var fohLog = new StringWriter();
+                FohState.Log = fohLog;
+                AlohaFOHObject.CreateObject(new DirectFohFactory(), new TelteBex.NullLogWriter());
+                AlohaEntitiesFactory.GetAlohaEntities(new DirectConnectFactory());
+                AlohaEntitiesFactory.InitializeAlohaEntities();
+                FohState.LogIn(1, 950, null);
+                int checkId = FohState.AddCheck(1, FohState.AddTable(1, 1, 1, null, 2));
+
+                // Nothing in the project names the wait screen's module (WaitScreenEx.Create), which
+                // the lookup shows while it waits; named here as the handler's log is named.
+                WaitScreenEx.Create("BraviRel", "DEBOUT.BraviRel", "eFreq");
+                // The FOH starts the interceptor; InitializationComplete stops at the licensed
+                // discount interceptor, so what it does next (connect, watch the loyalty server) is
+                // done here.
+                var host = new FohHost(TextWriter.Null);
+                var handler = (AlohaActivityHandler)host.Create(typeof(AlohaActivityHandler));
+                typeof(AlohaActivityHandler).GetMethod("RetryConnection", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, null);
+                typeof(AlohaActivityHandler).GetMethod("PingLoyaltyServer", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, new object[] { true });
+                Assert.True(SpinWait.SpinUntil(AlohaActivityHandler.IsBOHLoyaltyServerOnline, 10000));
+                host.Raise("LogIn", FohHost.Values("EmployeeId", 950, "Name", "Cat Moss"));
+
+                Func<Form> shown = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                Action<Form, string> press = (form, name) => { ((Button)form.Controls.Find(name, true)[0]).PerformClick(); Application.DoEvents(); };
+                // The cashier opens the loyalty pad, presses Name and types the name.
+                Func<string, string, Form> lookUp = (first, last) =>
+                {
+                    host.Raise("Custom", FohHost.Values("name", "EFREQ_LOYALTY_PLUGIN"));
+                    Form pad = shown();
+                    Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return pad.Controls.Find("btnNameSearch", true)[0].Enabled; }, 5000));
+                    press(pad, "btnNameSearch");
+                    Form entry = shown();
+                    Assert.IsType<MemberEntryScreen>(entry);
+                    foreach (string value in new[] { first, last })
+                    {
+                        entry.Controls.Find("keyboard", true)[0].Text = value;
+                        press(entry, "buttonOK");
+                    }
+                    return shown();
+                };
+
+                // A name with no member: the server's message, no selection.
+                Assert.Null(lookUp("Ann", "Jones"));
+                Assert.Equal("No member named Jones", FohState.Terminal(1).Message);
+
+                // Two Smiths: the selection lists both, the second goes on the check.
+                var selection = Assert.IsType<MemberLookupSelection>(lookUp("Ann", "Smith"));
+                Assert.Equal("<name><first>Ann</first><last>Smith</last></name>", transaction.Lookups.Last());
+                var list = (ListView)selection.Controls.Find("listViewWithoutScrollBar1", true)[0];
+                Assert.Equal(new[] { "6001", "6002" }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
+                list.Items[1].Focused = true;
+                press(selection, "buttonOK");
+                Assert.True(SpinWait.SpinUntil(() => transaction.Assigned.Count > 0, 10000), fohLog.ToString());
+                Assert.Equal("6002 on check " + checkId, transaction.Assigned[0]);
+            }
+            finally
+            {
+                // The loyalty server watch stops and the FOH object made here is forgotten, so the
+                // other tests start behind the refused licence again.
+                RemotingInterfaceConnStatusSingleton.Instance.Quit();
+                RemotingInterfaceConnStatusSingleton.Instance.ProcessRemotingServerConnDown();
+                typeof(AlohaFOHObject).GetField("instanceOfObject", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                ChannelServices.UnregisterChannel(channel);
+            }
+        }
+    }
+
+    /// <summary>The POS stand-in's COM objects made directly, as 054's AlohaFOHObject asks for them.</summary>
+    internal class DirectFohFactory : AlohaFOHFactoryBase
+    {
+        public override FenviviaDepot GetFenviviaDepot() { return new FenviviaDepotClass(); }
+        public override T GetFenviviaFuncs<T>() { return new FenviviaFuncsClass() as T; }
+        public override IARadRit GetARadRit() { return new CARadApiClass(); }
+        public override T GetARadAPI<T>() { return new CARadApiClass() as T; }
+        public override SybeDorFenviviaHelper GetAtgFenviviaHelper() { return new CARadApiClass(); }
+        public override FenviviaEnum GetFenviviaEnum() { return new FenviviaEnumClass(); }
+        public override InterceptAlohaPeripherals GetInterceptPeripherals() { return new InterceptAlohaPeripheralsClass(); }
+        public override FenviviaPrinter GetFenviviaPrinter() { return new FenviviaPrinterClass(); }
+        public override SybeDorEFreqHelper GetTalleNoFreqHelper() { return new CARadApiClass(); }
+        public override IAlohaData GetAlohaData() { return new AlohaDataFOHClass(); }
+    }
+
+    /// <summary>The same, as AtgConnect's AlohaEntities asks for them.</summary>
+    internal class DirectConnectFactory : IAlohaConnectFactory
+    {
+        public IFenviviaGiftCardActivation GetFenviviaFuncsGC() { return new FenviviaFuncsClass(); }
+        public IFenviviaFuncs17 GetFenviviaFuncs() { return new FenviviaFuncsClass(); }
+        public IFenviviaFuncs22 GetFenviviaFuncs22() { return new FenviviaFuncsClass(); }
+        public IFenviviaFuncs24 GetFenviviaFuncs24() { return new FenviviaFuncsClass(); }
+        public IFenviviaDepot GetFenviviaDepot() { return new FenviviaDepotClass(); }
+        public IARadApi GetARadApi() { return new CARadApiClass(); }
+        public IUpiFohUtil GetUpiFohUtil() { return new CUpiFohUtilClass(); }
+        public IFenviviaTransLog2 GetFenviviaTransLog() { return new FenviviaTransLogClass(); }
+        public IFenviviaPrinter GetFenviviaPrinter() { return new FenviviaPrinterClass(); }
+        public IAlohaData GetAlohaData() { return new AlohaDataFOHClass(); }
+        public InterceptAlohaPeripherals GetInterceptPeripherals() { return new InterceptAlohaPeripheralsClass(); }
+        public InterceptAlohaDiscounts GetInterceptAlohaDiscounts() { return new InterceptAlohaDiscountsClass(); }
+    }
+
+    /// <summary>
+    /// The loyalty server's eFrequency transaction, played by the test: a lookup answers (later, as
+    /// the server does) with the members of the last name asked for, or aborts with a message; an
+    /// assignment is kept.
+    /// </summary>
+    public class LoyaltyTransaction : MarshalByRefObject, IeFreqTransaction
+    {
+        private static readonly string[][] Members = { new[] { "6001", "Ann", "Smith" }, new[] { "6002", "Bob", "Smith" }, new[] { "6003", "Cy", "Lee" } };
+        public readonly List<string> Lookups = new List<string>();
+        public readonly List<string> Assigned = new List<string>();
+
+        public event LookupCompleteDelegate LookupCompleteEvent;
+        public event LookupAbortDelegate LookupAbortEvent;
+        public event eFreqMemberReportDelegate eFreqMemberReportEvent;
+        public event eFreqActionAbortDelegate eFreqActionAbortEvent;
+
+        public override object InitializeLifetimeService() { return null; }
+
+        public bool Ping() { return true; }
+
+        public ZallenixLoyaltyResult LookUpMember(int lookUpReqId, string lookupValue)
+        {
+            Lookups.Add(lookupValue);
+            string last = Regex.Match(lookupValue, "<last>(.*)</last>").Groups[1].Value;
+            var found = new LookupCompleteArgs(lookUpReqId);
+            foreach (string column in new[] { "MEMBER_ID", "Card Number", "First Name", "Last Name" })
+                found.dataTable.Columns.Add(column);
+            foreach (string[] member in Members.Where(m => m[2] == last))
+                found.dataTable.Rows.Add(member[0], member[0], member[1], member[2]);
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                Thread.Sleep(200);
+                if (found.dataTable.Rows.Count > 0)
+                    LookupCompleteEvent(found);
+                else
+                    LookupAbortEvent(new LookupAbortArgs(1, "No member named " + last, lookUpReqId));
+            });
+            return new ZallenixLoyaltyResult();
+        }
+
+        public ZallenixLoyaltyResult AssignCard(string cardNumber, int checkId) { Assigned.Add(cardNumber + " on check " + checkId); return new ZallenixLoyaltyResult(); }
+        public ZallenixLoyaltyResult GetMemberInfo(string cardNumber, out MemberInfo memberInfo) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult GetMemberProfile(string cardNumber, out LoyaltyMemberProfile memberProfile) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult DeleteCard(int checkId) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult DeleteCard(int checkId, DateTime dateOfBusiness, int assignId, string cardNumber) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult CloseCard(int checkId) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult GetClaimId(int checkId, DateTime dateOfBusiness, out string claimId) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, string cardNumber) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult ApplyCoupon(string cardNumber, int checkId) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult ResetCoupon(string cardNumber, int checkId) { throw new NotSupportedException(); }
+    }
+
+    /// <summary>The loyalty server's transaction map: answers, and keeps the transactions the terminal stores.</summary>
+    public class LoyaltyTransactionMap : MarshalByRefObject, IeFreqTransactionMap
+    {
+        private readonly Dictionary<uint, eFreqTransactionData> m_map = new Dictionary<uint, eFreqTransactionData>();
+
+        public event StoreConfigurationUpdatedDelegate StoreConfigurationUpdated;
+
+        public override object InitializeLifetimeService() { return null; }
+        public bool Ping() { return true; }
+        public void AddTransaction(uint checkID, eFreqTransactionData transactionData) { m_map[checkID] = transactionData; }
+        public eFreqTransactionData GetTransaction(uint checkID) { eFreqTransactionData data; return m_map.TryGetValue(checkID, out data) ? data : null; }
+        public void RemoveTransaction(uint checkID) { m_map.Remove(checkID); }
+        public void UpdateTransactionStatus(TransactionStatus status, uint checkID) { }
+        public MemberInfo GetMemberInfoFromMap(string cardNumber) { return null; }
+        public bool IsCardAssignedInThisStore(string cardNumber, out int checkId) { checkId = 0; return false; }
     }
 }
