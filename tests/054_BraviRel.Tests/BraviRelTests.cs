@@ -202,9 +202,6 @@ namespace BraviRel.Tests
                 FohState.LogIn(1, 950, null);
                 int checkId = FohState.AddCheck(1, FohState.AddTable(1, 1, 1, null, 2));
 
-                // Nothing in the project names the wait screen's module (WaitScreenEx.Create), which
-                // the lookup shows while it waits; named here as the handler's log is named.
-                WaitScreenEx.Create("BraviRel", "DEBOUT.BraviRel", "eFreq");
                 // The FOH starts the interceptor; InitializationComplete stops at the licensed
                 // discount interceptor, so what it does next (connect, watch the loyalty server) is
                 // done here.

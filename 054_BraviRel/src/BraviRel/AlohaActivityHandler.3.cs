@@ -597,7 +597,7 @@ namespace BraviRel
 			instance.Verify(state, (outcome, s) =>
 			{
 				if (outcome == LoyaltyResults.VerificationResult.Success)
-					new LoyaltyServices.MemberLookupController(this, cashierActivity, AlohaFohObj, cashierActivity.GetRemotingInterface(), logWriter).DisplayMemberEntryDialog(s.CheckId, lookupType, IsReport, s.CheckId);
+					new LoyaltyServices.MemberLookupController(this, cashierActivity, AlohaFohObj, cashierActivity.GetRemotingInterface(), logWriter).DisplayMemberEntryDialog(s.CheckId, lookupType, IsReport, GetActiveFOHTermId());
 				if (s.Extra.Success && (s.Extra.MemberInfo != null) && s.Extra.MemberInfo.Mid != 0)
 				{
 					if (!IsReport)

@@ -92,8 +92,8 @@ namespace BraviRel
 
         /// <summary>
         /// Builds what the events use: the FOH object over the licensed COM factory, the
-        /// AtgConnect connection, the cashier activity, the pool, the settings and the card
-        /// transform. InitializationComplete loads comps and promos and connects.
+        /// AtgConnect connection, the cashier activity, the pool, the settings, the card transform
+        /// and the wait screen's names. InitializationComplete loads comps and promos and connects.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Startup(int sourceTermId, int hMainWnd)
@@ -116,6 +116,7 @@ namespace BraviRel
 
                 SetupBarcodeInterceptor();
                 isInitialized = true;
+                WaitScreenEx.Create("BraviRel", "DEBOUT.BraviRel", "Efreq");
             }
             catch (Exception ex)
             {

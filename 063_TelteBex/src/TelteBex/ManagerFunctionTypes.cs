@@ -96,14 +96,15 @@ namespace TelteBex
         CanEditPriceChange,
         CanLookupLoyaltyMembers,
         DynamicComp,
-        EnterEFreqAccountNumber,
         EnterpriseLoyaltyLookupMembersOnInvalidCard,
         EnterpriseLoyaltyManuallyEnterMemberLookup,
         EnterpriseLoyaltyUnsequentialCard,
         EnterpriseLoyaltyVisitsMaximum,
-        MemberReachedMaxVisitThreshold,
-        PerformManagerLoyaltyApprovedAction,
-        PromptToEnterMemberID,
-        All
+        All,
+        // The eFrequency rights under the names the loyalty interceptor's approvals use.
+        EnterEFreqAccountNumber = EfrequencyManualCard,
+        MemberReachedMaxVisitThreshold = EfrequencyMaxVisits,
+        PerformManagerLoyaltyApprovedAction = EfrequencyCardUse,
+        PromptToEnterMemberID = CanLookupLoyaltyMembers
     }
 }
