@@ -165,7 +165,7 @@ namespace BraviRel.Tests
         }
 
         [Fact]
-        public void NameLookupFromTheNumberPadPutsTheChosenMemberOnTheCheck()
+        public void NameLookupFromTheNumberPadPutsTheChosenMemberOnTheCheckOrAsksForItsReport()
         {
             // The POS folder: the eFreq client settings, assignment through the eFrequency
             // transaction, and the back-office loyalty server (SERVER) on this machine.
@@ -212,12 +212,12 @@ namespace BraviRel.Tests
                 Assert.True(SpinWait.SpinUntil(AlohaActivityHandler.IsBOHLoyaltyServerOnline, 10000));
                 host.Raise("LogIn", FohHost.Values("EmployeeId", 950, "Name", "Cat Moss"));
 
-                Func<Form> shown = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                Func<Form> shown = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !(f is WaitScreen));
                 Action<Form, string> press = (form, name) => { ((Button)form.Controls.Find(name, true)[0]).PerformClick(); Application.DoEvents(); };
                 // The cashier opens the loyalty pad, presses Name and types the name.
-                Func<string, string, Form> lookUp = (first, last) =>
+                Func<string, string, string, Form> lookUp = (activity, first, last) =>
                 {
-                    host.Raise("Custom", FohHost.Values("name", "EFREQ_LOYALTY_PLUGIN"));
+                    host.Raise("Custom", FohHost.Values("name", activity));
                     Form pad = shown();
                     Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return pad.Controls.Find("btnNameSearch", true)[0].Enabled; }, 5000));
                     press(pad, "btnNameSearch");
@@ -232,11 +232,11 @@ namespace BraviRel.Tests
                 };
 
                 // A name with no member: the server's message, no selection.
-                Assert.Null(lookUp("Ann", "Jones"));
+                Assert.Null(lookUp("EFREQ_LOYALTY_PLUGIN", "Ann", "Jones"));
                 Assert.Equal("No member named Jones", FohState.Terminal(1).Message);
 
                 // Two Smiths: the selection lists both, the second goes on the check.
-                var selection = Assert.IsType<MemberLookupSelection>(lookUp("Ann", "Smith"));
+                var selection = Assert.IsType<MemberLookupSelection>(lookUp("EFREQ_LOYALTY_PLUGIN", "Ann", "Smith"));
                 Assert.Equal("<name><first>Ann</first><last>Smith</last></name>", transaction.Lookups.Last());
                 var list = (ListView)selection.Controls.Find("listViewWithoutScrollBar1", true)[0];
                 Assert.Equal(new[] { "6001", "6002" }, list.Items.Cast<ListViewItem>().Select(item => item.Text));
@@ -244,6 +244,13 @@ namespace BraviRel.Tests
                 press(selection, "buttonOK");
                 Assert.True(SpinWait.SpinUntil(() => transaction.Assigned.Count > 0, 10000), fohLog.ToString());
                 Assert.Equal("6002 on check " + checkId, transaction.Assigned[0]);
+
+                // For the member report the chosen member's report is asked for by card.
+                selection = Assert.IsType<MemberLookupSelection>(lookUp("EFREQ_MEMBER_REPORT", "Cy", "Lee"));
+                ((ListView)selection.Controls.Find("listViewWithoutScrollBar1", true)[0]).Items[0].Focused = true;
+                press(selection, "buttonOK");
+                Assert.True(SpinWait.SpinUntil(() => transaction.Reports.Count > 0, 10000), fohLog.ToString());
+                Assert.Equal("6003 for check " + checkId, transaction.Reports[0]);
             }
             finally
             {
@@ -292,13 +299,14 @@ namespace BraviRel.Tests
     /// <summary>
     /// The loyalty server's eFrequency transaction, played by the test: a lookup answers (later, as
     /// the server does) with the members of the last name asked for, or aborts with a message; an
-    /// assignment is kept.
+    /// assignment and a report asked for are kept.
     /// </summary>
     public class LoyaltyTransaction : MarshalByRefObject, IeFreqTransaction
     {
         private static readonly string[][] Members = { new[] { "6001", "Ann", "Smith" }, new[] { "6002", "Bob", "Smith" }, new[] { "6003", "Cy", "Lee" } };
         public readonly List<string> Lookups = new List<string>();
         public readonly List<string> Assigned = new List<string>();
+        public readonly List<string> Reports = new List<string>();
 
         public event LookupCompleteDelegate LookupCompleteEvent;
         public event LookupAbortDelegate LookupAbortEvent;
@@ -337,7 +345,7 @@ namespace BraviRel.Tests
         public ZallenixLoyaltyResult CloseCard(int checkId) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult GetClaimId(int checkId, DateTime dateOfBusiness, out string claimId) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness) { throw new NotSupportedException(); }
-        public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, string cardNumber) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, string cardNumber) { Reports.Add(cardNumber + " for check " + checkId); return new ZallenixLoyaltyResult(); }
         public ZallenixLoyaltyResult ApplyCoupon(string cardNumber, int checkId) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult ResetCoupon(string cardNumber, int checkId) { throw new NotSupportedException(); }
     }

@@ -1963,7 +1963,7 @@ namespace BraviRel
                     //* Send the Round Trip Message
                     DeboutObj.WriteCustom("LoyaltyX",
                                          "CA XXX MemberRewardPrint ReportEFreqMember");
-                    return iferequest.ReportEFreqMember(checkId, DateTime.Now);
+                    return iferequest.ReportEFreqMember(checkId, DateTime.Now, cardNumber);
                 }
             }
             catch (Exception ex)
