@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using AlohaFOHDriver;
 using AlohaFOHLib;
 using AtgConnect;
-using AtgConnect.Helpers;
 using BraviRel;
 using DaltaDex;
 using TelteBex;
@@ -197,7 +196,7 @@ namespace BraviRel.Tests
                 var fohLog = new StringWriter();
                 FohState.Log = fohLog;
                 AlohaFOHObject.CreateObject(new DirectFohFactory(), new TelteBex.NullLogWriter());
-                AlohaEntitiesFactory.GetAlohaEntities(new DirectConnectFactory());
+                AlohaEntitiesFactory.GetAlohaEntities(new AtgConnect.Tests.DirectFohFactory());
                 AlohaEntitiesFactory.InitializeAlohaEntities();
                 FohState.LogIn(1, 950, null);
                 int checkId = FohState.AddCheck(1, FohState.AddTable(1, 1, 1, null, 2));
@@ -277,23 +276,6 @@ namespace BraviRel.Tests
         public override FenviviaPrinter GetFenviviaPrinter() { return new FenviviaPrinterClass(); }
         public override SybeDorEFreqHelper GetTalleNoFreqHelper() { return new CARadApiClass(); }
         public override IAlohaData GetAlohaData() { return new AlohaDataFOHClass(); }
-    }
-
-    /// <summary>The same, as AtgConnect's AlohaEntities asks for them.</summary>
-    internal class DirectConnectFactory : IAlohaConnectFactory
-    {
-        public IFenviviaGiftCardActivation GetFenviviaFuncsGC() { return new FenviviaFuncsClass(); }
-        public IFenviviaFuncs17 GetFenviviaFuncs() { return new FenviviaFuncsClass(); }
-        public IFenviviaFuncs22 GetFenviviaFuncs22() { return new FenviviaFuncsClass(); }
-        public IFenviviaFuncs24 GetFenviviaFuncs24() { return new FenviviaFuncsClass(); }
-        public IFenviviaDepot GetFenviviaDepot() { return new FenviviaDepotClass(); }
-        public IARadApi GetARadApi() { return new CARadApiClass(); }
-        public IUpiFohUtil GetUpiFohUtil() { return new CUpiFohUtilClass(); }
-        public IFenviviaTransLog2 GetFenviviaTransLog() { return new FenviviaTransLogClass(); }
-        public IFenviviaPrinter GetFenviviaPrinter() { return new FenviviaPrinterClass(); }
-        public IAlohaData GetAlohaData() { return new AlohaDataFOHClass(); }
-        public InterceptAlohaPeripherals GetInterceptPeripherals() { return new InterceptAlohaPeripheralsClass(); }
-        public InterceptAlohaDiscounts GetInterceptAlohaDiscounts() { return new InterceptAlohaDiscountsClass(); }
     }
 
     /// <summary>
