@@ -48,7 +48,7 @@ namespace Aloha.Databus
             SendThreadObject.Start();
 
             // Wait for both threads to be running.
-            while (!IsReceiveThreadRunning || !IsSendThreadRunning)
+            while ((!IsReceiveThreadRunning || !IsSendThreadRunning) && !IsShutdownInProgress)
             {
                 Thread.Sleep(5);
             }
