@@ -128,6 +128,12 @@ namespace Aloha.Databus
             if (IsRunning)
                 return;
 
+            // Let any earlier connection thread finish before running again.
+            if (UpdateConnectionThreadObject != null)
+                UpdateConnectionThreadObject.Join();
+            IsShutdownInProgress = false;
+            ShuttingDown = false;
+
             LastDisconnectTime = Environment.TickCount;
             LastDiscoveryResponseTime = Environment.TickCount;
 
@@ -349,8 +355,9 @@ namespace Aloha.Databus
         /// <returns>Return message, or null if no matching response.</returns>
         DatabusMessage ProcessMessages(Guid? requestId)
         {
-            if (Client != null)
-                for (DatabusMessage message = Client.GetNextReceivedMessage(); message != null; message = Client.GetNextReceivedMessage())
+            var client = Client;
+            if (client != null)
+                for (DatabusMessage message = client.GetNextReceivedMessage(); message != null; message = client.GetNextReceivedMessage())
                 {
                     try
                     {
