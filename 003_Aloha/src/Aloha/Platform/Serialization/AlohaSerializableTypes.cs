@@ -43,7 +43,7 @@ namespace Aloha.Platform.Serialization
 
         /// <summary>
         /// Merges an assembly's class IDs into this registry once per assembly. A class ID already
-        /// present from another assembly makes Dictionary.Add throw ArgumentException.
+        /// mapped to a different type makes Dictionary.Add throw ArgumentException.
         /// </summary>
         public void UpdateMap(Assembly assembly)
         {
@@ -52,9 +52,14 @@ namespace Aloha.Platform.Serialization
                 AssemblyInfo info = InspectAssembly(assembly);
                 foreach (KeyValuePair<ushort, Type> kvp in info.TypeMap)
                 {
-                    m_TypeMap.Add(kvp.Key, kvp.Value);
+                    Type existing;
+                    if (!m_TypeMap.TryGetValue(kvp.Key, out existing) || existing != kvp.Value)
+                    {
+                        m_TypeMap.Add(kvp.Key, kvp.Value);
+                    }
                 }
                 m_Assemblies.Add(assembly);
+                m_TypeByName = null;
             }
         }
 
@@ -250,10 +255,14 @@ namespace Aloha.Platform.Serialization
 
         public PropertyMapType GetTypePropertyMap(ushort typeId)
         {
-            PropertyMapType map;
-            // An unknown ID yields a null type. Dictionary.TryGetValue throws
-            // ArgumentNullException on a null key.
-            s_TypePropMap.TryGetValue( GetType(typeId), out map);
+            PropertyMapType map = null;
+            // An unknown ID yields a null type, which is not looked up because
+            // Dictionary.TryGetValue throws ArgumentNullException on a null key.
+            Type type = GetType(typeId);
+            if (type != null)
+            {
+                s_TypePropMap.TryGetValue(type, out map);
+            }
             return map;
         }
 
@@ -282,7 +291,7 @@ namespace Aloha.Platform.Serialization
         }
 
         /// <summary>
-        /// The name index is built from m_TypeMap on the first call and then reused. When two types
+        /// The name index is built from m_TypeMap on the first call after each merge and then reused. When two types
         /// share a simple name, the last one enumerated wins.
         /// </summary>
         public Type GetTypeByName(string name)
