@@ -421,7 +421,7 @@ namespace Aloha.Platform.NetworkFileSystem
                     {
                         int readSize = (int)Math.Min(byteArray.Length, localStream.Length - localStream.Position);
                         int read = localStream.Read(byteArray, 0, readSize);
-                        remoteStream.Write(byteArray, 0, readSize);
+                        remoteStream.Write(byteArray, 0, read);
                     }
                 }
             }
