@@ -171,7 +171,9 @@ namespace Aloha.Platform
         public static void SetMinimumLogLevel(string debugSwitch, LogLevel level)
         {
             if (!String.IsNullOrEmpty(debugSwitch)) {
-                MinimumLogLevelsByDebugSwitch[debugSwitch] = level;
+                lock (MinimumLogLevelsByDebugSwitch) {
+                    MinimumLogLevelsByDebugSwitch[debugSwitch] = level;
+                }
             }
         }
 
@@ -182,8 +184,10 @@ namespace Aloha.Platform
                 return LogLevel.All;
             }
             LogLevel minLevel;
-            if (MinimumLogLevelsByDebugSwitch.TryGetValue(debugSwitch, out minLevel)) {
-                return minLevel;
+            lock (MinimumLogLevelsByDebugSwitch) {
+                if (MinimumLogLevelsByDebugSwitch.TryGetValue(debugSwitch, out minLevel)) {
+                    return minLevel;
+                }
             }
             // With no rule, no command-line switch and no environment variable, a switch logs Info
             // and above; Debug is hidden.
@@ -201,7 +205,9 @@ namespace Aloha.Platform
             }
             // The result is cached on first use, so later changes to the environment or command
             // line are not seen until the rules are cleared.
-            MinimumLogLevelsByDebugSwitch[debugSwitch] = minLevel;
+            lock (MinimumLogLevelsByDebugSwitch) {
+                MinimumLogLevelsByDebugSwitch[debugSwitch] = minLevel;
+            }
             return minLevel;
         }
 
@@ -234,7 +240,9 @@ namespace Aloha.Platform
         }
 
         public static void ClearAllMessageLevelRules() {
-            MinimumLogLevelsByDebugSwitch.Clear();
+            lock (MinimumLogLevelsByDebugSwitch) {
+                MinimumLogLevelsByDebugSwitch.Clear();
+            }
         }
 
         LogLevel ILogger.GetMinimumLogLevel() {
