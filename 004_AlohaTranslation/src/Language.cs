@@ -463,7 +463,7 @@ namespace Aloha.Translation
                     }
 
                     // Write out the message.
-                    writer.WriteLine(String.Format("\"{0}\"=\"{1}\"", message.OriginalText, message.TranslatedText));
+                    writer.WriteLine(String.Format("\"{0}\"=\"{1}\"", (message.OriginalText ?? String.Empty).Replace("\"", "\\\""), (message.TranslatedText ?? String.Empty).Replace("\"", "\\\"")));
                 }
             }
         }
@@ -758,7 +758,7 @@ namespace Aloha.Translation
                     }
 
                     // Write out the message.
-                    writer.WriteLine(String.Format("{0}=\"{1}\"", message.TranslationKey, message.TranslatedText));
+                    writer.WriteLine(String.Format("{0}=\"{1}\"", message.TranslationKey, (message.TranslatedText ?? String.Empty).Replace("\"", "\\\"")));
                 }
             }
         }

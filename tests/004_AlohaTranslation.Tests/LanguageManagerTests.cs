@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Xunit;
 
 namespace Aloha.Translation.Tests
@@ -27,6 +30,20 @@ namespace Aloha.Translation.Tests
             Assert.Equal("Void item", french.Translate(GetType(), "Void item"));
             Assert.Equal(new[] { "Void item" }, missing);
             Assert.Equal("Welcome", LanguageManager.Instance.AddLanguage("en").Translate(GetType(), "Welcome"));
+        }
+
+        [Fact]
+        public void DataTranslationWithQuotesReadsBackAsSaved()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "translation-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            LanguageManager.Instance.DataFolder = dir;
+            Language german = LanguageManager.Instance.AddLanguage("de");
+            german.AddTranslatedDataString(this, "7", "Name", "Das \"Beste\"", true);
+            german.SaveUserData(Encoding.UTF8);
+            File.Copy(Path.Combine(dir, "DataTranslation.de.txt"), Path.Combine(dir, "DataTranslation.de-AT.txt"));
+
+            Assert.Equal("Das \"Beste\"", LanguageManager.Instance.AddLanguage("de-AT").TranslateData(this, "7", "Name", "The best"));
         }
     }
 }
