@@ -1748,13 +1748,12 @@ namespace BradaVel
             {
                 Int32 termID = GetJObjectValue(args, "termId", 0);
 
-                Int32 employeeId = GetJObjectValue(args, "EmployeeId", 0);
-                Int32 queueId = GetJObjectValue(args, "QueueId", 0);
-                Int32 tableId = GetJObjectValue(args, "TableId", 0);
-                Int32 checkId = GetJObjectValue(args, "CheckId", 0);
-                if (UpdateItemsEvent != null)
+                Int32 itemId = GetJObjectValue(args, "itemId", 0);
+                Int32 itemCount = GetJObjectValue(args, "itemCount", 0);
+                Boolean isAvailable = GetJObjectValue(args, "isAvailable", false);
+                if (ItemAvailabilityEvent != null)
                 {
-                    UpdateItemsEvent(termID, employeeId, queueId, tableId, checkId);
+                    ItemAvailabilityEvent(termID, itemId, itemCount, isAvailable, DateTime.Now);
                 }
                 toReturn = HttpStatusCode.NoContent;
                 

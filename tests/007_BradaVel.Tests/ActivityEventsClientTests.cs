@@ -94,5 +94,19 @@ namespace BradaVel.Tests
 			client.PrintXMLEvent += (ref SybeDorAlohaActivityReceiver.PrintXMLArgs args) => args.OutXML = null;
 			Assert.Null(fixture.Receiver.PrintXML(3, 0, "<check>1</check>"));
 		}
+
+		[Fact]
+		public void ItemAvailabilityReachesItsSubscribers()
+		{
+			var client = Client();
+			string call = null;
+			client.ItemAvailabilityEvent += (termId, itemId, itemCount, isAvailable, timeStamp) =>
+				call = string.Format("ItemAvailability {0} {1} {2} {3}", termId, itemId, itemCount, isAvailable);
+
+			// The body the receiver's server handler broadcasts (051's ServerHandler.ItemAvailability).
+			client.ItemAvailability(Newtonsoft.Json.Linq.JObject.Parse("{\"termId\":3,\"itemId\":1001,\"itemCount\":4,\"isAvailable\":true}"));
+
+			Assert.Equal("ItemAvailability 3 1001 4 True", call);
+		}
 	}
 }
