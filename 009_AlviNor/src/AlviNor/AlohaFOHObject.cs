@@ -432,7 +432,7 @@ namespace AlviNor
                 string openItemText = setting.GetStringValue("OpenItemText");
                 int openItemEntryId1 = m_FenviviaFuncsObj.BeginPivotSeatItem(termId, checkIdValue, openItemId, openItemText, amount, seatNum);
                 m_FenviviaFuncsObj.EndItem(termId);
-                int specialMessageEntryId = m_FenviviaFuncsObj.ApplySpecialMessage(termId, checkIdValue, openItemEntryId1, "Card:" + cardNumber);
+                int specialMessageEntryId = m_FenviviaFuncsObj.ApplySpecialMessage(termId, checkIdValue, openItemEntryId1, "Card:" + Utils.MaskCreditCardNumber(cardNumber));
                 openItemId = openItemEntryId1;
                 openItemEntryId = openItemEntryId1;
                 spcMsgEntryId = specialMessageEntryId;
