@@ -2374,9 +2374,12 @@ namespace AlviNor
 					}
 				}
 			}
-			// "ceCount" is written as the chosen slot number. When an earlier slot is reused, that
-			// lower number is stored.
-			SetSessionDataOnCheck(checkId, "ceCount", lockCodeNumber.ToString());
+			// "ceCount" is written as the chosen slot number only when it is past the current
+			// count. When an earlier slot is reused, the count is kept.
+			if (lockCodeNumber > count)
+			{
+				SetSessionDataOnCheck(checkId, "ceCount", lockCodeNumber.ToString());
+			}
 			// Sent to the server as the request id. Every handler recovers the slot as requestId -
 			// checkId, so changing this formula breaks the status updates in the response
 			// handlers.
