@@ -300,6 +300,8 @@ namespace AlviNor
                 Close();
 
 
+                try
+                {
                 if (btnClickedType == ButtonClickedType.Ok)
                 {
                     if( _bInputDialog != null)
@@ -333,6 +335,12 @@ namespace AlviNor
                         default:
                             break;
                     }
+                }
+                }
+                catch (Exception requestException)
+                {
+                    _deboutObj.WriteException("NotifyActionToTake", requestException);
+                    btnClickedType = ButtonClickedType.Cancel;
                 }
                 CleanUpBaseInputDialog();
                 // Reset after every outcome, Cancel included, before the caller is told the
