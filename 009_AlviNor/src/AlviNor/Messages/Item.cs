@@ -50,7 +50,7 @@ namespace AlviNor.Messages
         }
 
         /// <summary>
-        /// Builds the item XML by hand instead of with XmlSerializer. Field values are not escaped,
+        /// Builds the item XML by hand instead of with XmlSerializer. Text field values are escaped,
         /// and CatergoryName is never written.
         /// </summary>
         public string ToXml()
@@ -69,14 +69,14 @@ namespace AlviNor.Messages
                     .Append("<SequenceID>").Append(System.Convert.ToString(this.SequenceID)).Append("</SequenceID>")
                     .Append("<ProductID>" + System.Convert.ToString(ProductID) + "</ProductID>")
                     .Append("<DateTime>" + GetDateTimeFormatted() + "</DateTime>")
-                    .Append("<DayPartID>" + this.DayPartID + "</DayPartID>")
-                    .Append("<SubCatergoryName>" + this.SubCatergoryName + "</SubCatergoryName>")
-                    .Append("<Class>").Append(this.Class).Append("</Class>")
-                    .Append("<Description>").Append(this.Description).Append("</Description>")
+                    .Append("<DayPartID>" + System.Security.SecurityElement.Escape(this.DayPartID) + "</DayPartID>")
+                    .Append("<SubCatergoryName>" + System.Security.SecurityElement.Escape(this.SubCatergoryName) + "</SubCatergoryName>")
+                    .Append("<Class>").Append(System.Security.SecurityElement.Escape(this.Class)).Append("</Class>")
+                    .Append("<Description>").Append(System.Security.SecurityElement.Escape(this.Description)).Append("</Description>")
                     .Append("<ParentSequenceID>").Append(parentSequenceId).Append("</ParentSequenceID>")
-                    .Append("<Price>").Append(System.Convert.ToString(this.Price)).Append("</Price>")
-                    .Append("<DiscountedPrice>").Append(System.Convert.ToString(this.DiscountedPrice)).Append("</DiscountedPrice>")
-                    .Append("<DiscountType>").Append(this.DiscountType).Append("</DiscountType>")
+                    .Append("<Price>").Append(System.Convert.ToString(this.Price, System.Globalization.CultureInfo.InvariantCulture)).Append("</Price>")
+                    .Append("<DiscountedPrice>").Append(System.Convert.ToString(this.DiscountedPrice, System.Globalization.CultureInfo.InvariantCulture)).Append("</DiscountedPrice>")
+                    .Append("<DiscountType>").Append(System.Security.SecurityElement.Escape(this.DiscountType)).Append("</DiscountType>")
                 .Append("</Item>");
 
             return atgLoyalty.ToString();
