@@ -31,6 +31,25 @@ public class AlviNorTests
     }
 
     [Fact]
+    public void ActivationResponseWithTheEightDigitBusinessDateIsRead()
+    {
+        var response = LoyaltyActivation.FromResponseXml(
+            "<Response><LoyaltyActivation><Amount>25</Amount><BusinessDate>20240305</BusinessDate></LoyaltyActivation></Response>", new NullLogWriter());
+        Assert.Equal(25, response.Amount);
+        Assert.Equal(new System.DateTime(2024, 3, 5), response.BusinessDate);
+    }
+
+    [Fact]
+    public void ActivationResponseWithTheFourteenDigitTransactionTimeIsRead()
+    {
+        var response = LoyaltyActivation.FromResponseXml(
+            "<Response><LoyaltyActivation><Amount>25</Amount><BusinessDate>20240305</BusinessDate>" +
+            "<TransactionDateTime>20240305140509</TransactionDateTime></LoyaltyActivation></Response>", new NullLogWriter());
+        Assert.NotNull(response);
+        Assert.Equal(new System.DateTime(2024, 3, 5, 14, 5, 9), response.TransactionDateTime);
+    }
+
+    [Fact]
     public void CardInputsTakeScansAndSwipesButSerialEntryOnlyScans()
     {
         Assert.True(InputType.IT_ASSIGN.ShouldRegisterBarcode() && InputType.IT_ASSIGN.ShouldRegisterMagCard());
