@@ -245,7 +245,7 @@ namespace AlviNor
         {
             try
             {
-                BusinessObject.GetSessionFromCheck(terminalId, checkId);
+                return BusinessObject.GetSessionFromCheck(terminalId, checkId);
             }
             catch (Exception ex)
             {
