@@ -600,9 +600,12 @@ namespace LorroVel
 							
 							package.StatusBits = lockResponse.LockCode.StatusBits;
 							
-							// A static event with no subscriber is null, so this line throws when
-							// no listener is attached.
-							LockResponseChanged(lockResponse);
+							// A static event with no subscriber is null, so it is raised only when
+							// a listener is attached.
+							LockResponseChangedEventHandler handler = LockResponseChanged;
+							if (handler != null) {
+								handler(lockResponse);
+							}
 						}
                     }
                 }
@@ -634,8 +637,9 @@ namespace LorroVel
 						}
 					}
 					
-					if (sendNotification) {
-						VoidResponseChanged(response);
+					VoidResponseChangedEventHandler handler = VoidResponseChanged;
+					if (sendNotification && handler != null) {
+						handler(response);
 					}
                 }
             }
@@ -664,8 +668,9 @@ namespace LorroVel
 						}
                     }
 					
-					if (sendNotification) {
-						ConfirmResponseChanged(response);
+					ConfirmResponseChangedEventHandler handler = ConfirmResponseChanged;
+					if (sendNotification && handler != null) {
+						handler(response);
 					}
                 }
             }
