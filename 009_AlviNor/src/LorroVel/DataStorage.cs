@@ -403,12 +403,15 @@ namespace LorroVel
             RemoveOldRecords();
 
             // Only one writer thread at a time. If a write is already running, no new thread
-            // starts, so changes made after that thread serialized the data may not be on disk
-            // until the next update.
-            if (_MyUpdateThread == null || !_MyUpdateThread.IsAlive)
+            // starts; the running thread writes again for changes made meanwhile.
+            lock (_MyThreadLock)
             {
-                _MyUpdateThread = new Thread(UpdateFileThread);
-                _MyUpdateThread.Start();
+                _MyUpdatePending = true;
+                if (_MyUpdateThread == null || !_MyUpdateThread.IsAlive)
+                {
+                    _MyUpdateThread = new Thread(UpdateFileThread);
+                    _MyUpdateThread.Start();
+                }
             }
         }
 
@@ -417,6 +420,17 @@ namespace LorroVel
         /// </summary>
         void UpdateFileThread()
         {
+            while (true)
+            {
+            lock (_MyThreadLock)
+            {
+                if (!_MyUpdatePending)
+                {
+                    _MyUpdateThread = null;
+                    return;
+                }
+                _MyUpdatePending = false;
+            }
             try
             {
                 string xmlData = String.Empty;
@@ -439,6 +453,7 @@ namespace LorroVel
             {
                 Debout.WriteException("UpdateFileThread()", x);
             }
+            }
         }
 
         #endregion
@@ -460,6 +475,8 @@ namespace LorroVel
         /// </summary>
         Thread _MyUpdateThread = null;                          //!< this thread will be used as a deffered write.
         object _MyLock = new object();                          //!< protects the data from two threads reading/writting
+        object _MyThreadLock = new object();                    //!< guards the writer thread and pending flag
+        bool _MyUpdatePending = false;                          //!< set when data changed since the last write started
         #endregion
 
         #region Nested Classes
