@@ -132,13 +132,14 @@ namespace XmlDictionary
 
         public void ReadXml( XmlReader reader )
         {
-            if ( reader.IsStartElement( "XmlDictionary" ) )
+            if ( reader.IsStartElement() )
             {
                 bool dictionaryIsEmpty = true;
+                bool isEmptyElement = reader.IsEmptyElement;
                 
                 reader.Read(); // Read past the dictionary element, to the first child 
                 try {
-                    if ( ! reader.EOF )
+                    if ( ! reader.EOF && ! isEmptyElement )
                     {
                         //<item>
                         //  <key> stuff</key>

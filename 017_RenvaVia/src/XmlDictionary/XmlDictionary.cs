@@ -123,12 +123,13 @@ namespace XmlDictionary {
 
       public void ReadXml(XmlReader reader) {
         
-        if (reader.IsStartElement("XmlDictionary"))
+        if (reader.IsStartElement())
         {
   
           // Stays true until the first item is added, so a failure on the very first item is
           // swallowed and the dictionary stays empty.
           bool dictionaryEmpty = true;
+          bool isEmptyElement = reader.IsEmptyElement;
 
           // move past container
           reader.Read(); 
@@ -137,7 +138,7 @@ namespace XmlDictionary {
           try
           {
   
-            if (!reader.EOF)
+            if (!reader.EOF && !isEmptyElement)
             {
               // Loops until the closing root tag; each pass must consume one whole item and end on
               // content, which MoveToContent ensures.
