@@ -450,6 +450,7 @@ namespace AtgConnect
                     BeginRemoting();
 
                     _ping = Guid.NewGuid(); // change the ping so the client knows we're back and it needs to refresh
+                    _eodFired = false;
                     AlohaConnectFactory.ClearComObjects(); // ensure that all COM objects are recreated upon restart
                     // The flag is raised before the COM interfaces are created, and FenviviaStopped
                     // lowers it from another thread without taking FenviviaStartedLock. Each of the
@@ -2271,8 +2272,8 @@ namespace AtgConnect
         private void _endOfDayWrapper_EndOfDay( int termId, bool isMaster )
         {
             Debout.Write( "Setting _eodFired" );
-            // Nothing here ever resets this flag. After end of day, availability updates are
-            // ignored for the rest of this instance's life.
+            // FenviviaStarted resets this flag. After end of day, availability updates are
+            // ignored until the POS starts again.
             _eodFired = true;
         }
 
