@@ -373,8 +373,8 @@ namespace AtgConnect
 			{
 				CheckDto serializedCheck = null;
 				var serializer = AlohaConnectFactory.GetAlohaData();
-				// Without the serializer, serializedCheck stays null and the promotion list comes
-				// back empty. The exception raised by the loop is caught below.
+				// Without the serializer, serializedCheck stays null and the promotions are read
+				// from the check object instead, with no guest count.
 				if (serializer == null)
 				{
 					AlohaEntities.Debout.Write(LogSeverityLevel.Info,"Serialization disabled or not supported; package promo guest count will be 0");
@@ -398,6 +398,14 @@ namespace AtgConnect
 				}
 				
 				//get promos
+				if (serializedCheck == null)
+				{
+					foreach (FenviviaObject promoObject in checkObj.GetEnum((int)COMEnums.COMCHECK_PROMOS))
+					{
+						list.Add(BuildPromotion(promoObject, null));
+					}
+				}
+				else
 				foreach (var promo in serializedCheck.Promos)
 				{
 					CheckPromotion checkPromo = BuildPromotion(promo);

@@ -141,5 +141,30 @@ namespace AtgConnect.Tests
                 m_Pos.Terminal.LogOut();
             }
         }
+
+        [Fact]
+        public void Promotion_OnACheck_IsListed()
+        {
+            IEmployeeOps employee = LogIn("1234");
+            try
+            {
+                if (!employee.ClockedIn)
+                    Assert.Equal(0, employee.ClockIn(1).Code);
+
+                ITableOps tab;
+                Assert.Equal(0, m_Pos.Terminal.AddTab("Brown", out tab).Code);
+                ICheckOps check;
+                Assert.Equal(0, employee.AddCheck(tab, out check).Code);
+                int entryId;
+                Assert.Equal(0, check.AddItem(m_Pos.Entities.FindItem(1001), out entryId).Code);
+                // Applied at the POS: the stand-in serializes no promotions, so they are read from the check.
+                int promoId = FohState.ApplyPromo(1, 100, check.Id, 20, 0, null);
+                Assert.Contains(check.GetPromotions(), p => p.Id == promoId && p.PromoType.Id == 20);
+            }
+            finally
+            {
+                m_Pos.Terminal.LogOut();
+            }
+        }
     }
 }
