@@ -795,6 +795,7 @@ namespace AtgConnect
             catch (Exception ex)
             {
                 AlohaEntities.Debout.WriteException("ReopenCheckMgrPassword", ex);
+                result = new AtgResult(ex);
             }
 
             return AlohaEntities.Debout.WriteFunctionReturning("ReopenCheckMgrPassword", result);
@@ -823,6 +824,7 @@ namespace AtgConnect
             catch (Exception ex)
             {
                 AlohaEntities.Debout.WriteException("ReopenCheckMgrMagcard", ex);
+                result = new AtgResult(ex);
             }
 
             return AlohaEntities.Debout.WriteFunctionReturning("ReopenCheckMgrMagcard", result);

@@ -1125,8 +1125,8 @@ namespace AtgConnect
         /// <summary>
         /// Recalls only after the POS authorizes a manager override from a number-plus-password
         /// string, split as in LogInPassword. A non-zero flag value means authorized. Zero returns
-        /// code -1 with a user message and leaves checkOps null. Exceptions are logged, and the
-        /// result built so far is returned.
+        /// code -1 with a user message and leaves checkOps null. Exceptions are logged and returned
+        /// as a failed result.
         /// </summary>
         public AtgResult RecallOrderMgrPassword(Int32 checkId, string managerPassword, out ICheckOps checkOps)
         {
@@ -1163,6 +1163,7 @@ namespace AtgConnect
             catch (Exception ex)
             {
                 AlohaEntities.Debout.WriteException("RecallOrderMgrPassword", ex);
+                retVal = new AtgResult(ex);
             }
 
             return AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrPassword", retVal); 
@@ -1195,6 +1196,7 @@ namespace AtgConnect
             catch (Exception ex)
             {
                 AlohaEntities.Debout.WriteException("RecallOrderMgrMagcard", ex);
+                retVal = new AtgResult(ex);
             }
 
             return AlohaEntities.Debout.WriteFunctionReturning("RecallOrderMgrMagcard", retVal); 
