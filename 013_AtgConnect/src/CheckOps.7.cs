@@ -463,8 +463,14 @@ namespace AtgConnect
 
                 // Modifiers must be added after BeginItem and before EndItem so they attach to the
                 // new entry; EndItem then closes the item on this terminal.
-                AddModifiers(fenviviaFuncs, entryAdded, item.Modifiers);
-                fenviviaFuncs.EndItem(_terminal.Id);
+                try
+                {
+                    AddModifiers(fenviviaFuncs, entryAdded, item.Modifiers);
+                }
+                finally
+                {
+                    fenviviaFuncs.EndItem(_terminal.Id);
+                }
             }
             catch (System.Runtime.InteropServices.COMException comException)
             {

@@ -430,9 +430,10 @@ namespace AtgConnect
 
         /// <summary>
         /// Modifiers must be added between BeginItem and EndItem, using the entry id that BeginItem
-        /// returns as their parent. If a step throws, EndItem is not reached. entryAdded may then
-        /// already hold the new id even though the result reports failure. COM errors are recorded
-        /// in the returned result, and other exceptions return a new failed result.
+        /// returns as their parent. EndItem runs even if a modifier step throws, so the begun item
+        /// is closed. entryAdded may then already hold the new id even though the result reports
+        /// failure. COM errors are recorded in the returned result, and other exceptions return a
+        /// new failed result.
         /// </summary>
         public AtgResult AddOpenItem(Item item, string name, double price, out int entryAdded)
         {
@@ -444,8 +445,14 @@ namespace AtgConnect
             {
                 int entry = funcs.BeginItem(_terminal.Id, Id, (int)item.Id, name, price);
                 entryAdded = entry;
-                AddModifiers(funcs, entryAdded, item.Modifiers);
-                funcs.EndItem(_terminal.Id);
+                try
+                {
+                    AddModifiers(funcs, entryAdded, item.Modifiers);
+                }
+                finally
+                {
+                    funcs.EndItem(_terminal.Id);
+                }
             }
             catch (COMException comex)
             {
@@ -472,8 +479,14 @@ namespace AtgConnect
             {
                 int entry = funcs.BeginItem(_terminal.Id, Id, (int)item.Id, name, price);
                 entryAdded = entry;
-                AddModifiers(funcs, entryAdded, modifiers);
-                funcs.EndItem(_terminal.Id);
+                try
+                {
+                    AddModifiers(funcs, entryAdded, modifiers);
+                }
+                finally
+                {
+                    funcs.EndItem(_terminal.Id);
+                }
             }
             catch (COMException comex)
             {
@@ -501,8 +514,14 @@ namespace AtgConnect
             {
                 int entry = funcs.BeginPivotSeatItem(_terminal.Id, Id, (int)item.Id, name, price, seatNumber);
                 entryAdded = entry;
-                AddModifiers(funcs, entryAdded, item.Modifiers);
-                funcs.EndItem(_terminal.Id);
+                try
+                {
+                    AddModifiers(funcs, entryAdded, item.Modifiers);
+                }
+                finally
+                {
+                    funcs.EndItem(_terminal.Id);
+                }
             }
             catch (COMException comex)
             {
