@@ -1721,7 +1721,7 @@ namespace AtgConnect
                     // A temporary ops object is built for each table to compare its definition id.
                     // Those that do not match are disposed at once to release their COM objects.
                     TableOps tmpTable = new TableOps(id, _term);
-                    if(tmpTable.TableDef.Id == tableDefId)
+                    if(tmpTable.TableDef != null && tmpTable.TableDef.Id == tableDefId)
                     {
                         tableId = tmpTable.Id;
                         break;
@@ -1738,7 +1738,7 @@ namespace AtgConnect
                     foreach (int id in ids3)
                     {
                         TableOps tmpTable = new TableOps(id, _term);
-                        if (tmpTable.TableDef.Id == tableDefId)
+                        if (tmpTable.TableDef != null && tmpTable.TableDef.Id == tableDefId)
                         {
                             tableId = tmpTable.Id;
                             break;
