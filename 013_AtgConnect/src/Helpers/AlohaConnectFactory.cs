@@ -31,8 +31,8 @@ namespace AtgConnect.Helpers
 
         private static IFenviviaGiftCardActivation _fenviviaFuncsGC  = null;
         /// <summary>
-        /// Not reset by ClearComObjects, so it keeps the object from the previous factory after
-        /// SetConnectFactory.
+        /// Reset by ClearComObjects, so the next call after SetConnectFactory builds from the new
+        /// factory.
         /// </summary>
         public static IFenviviaGiftCardActivation GetFenviviaFuncsGC()
         {
@@ -147,7 +147,7 @@ namespace AtgConnect.Helpers
         private static IAlohaData _alohaData = null;
         /// <summary>
         /// Only a failed first attempt is remembered: once a null is returned, later calls return
-        /// null without retrying, and ClearComObjects does not reset this.
+        /// null without retrying until ClearComObjects resets this.
         /// </summary>
         public static IAlohaData GetAlohaData()
         {
@@ -176,7 +176,7 @@ namespace AtgConnect.Helpers
 
         private static InterceptAlohaDiscounts _interceptAlohaDiscounts = null;
         /// <summary>
-        /// Also left out of ClearComObjects, as are the IFenviviaFuncs24, AlohaData and service caches.
+        /// Reset by ClearComObjects; only the service cache is left out.
         /// </summary>
         public static InterceptAlohaDiscounts GetInterceptDiscounts()
         {
@@ -210,6 +210,11 @@ namespace AtgConnect.Helpers
             _fenviviaTransLog = null;
             _printApi = null;
             _interceptPeripherals = null;
+            _fenviviaFuncsGC = null;
+            _fenviviaFuncs24 = null;
+            _alohaData = null;
+            _alohaDataTried = false;
+            _interceptAlohaDiscounts = null;
         }
     }
 
