@@ -28,10 +28,9 @@ namespace AtgConnect.Helpers
         {
             internal static Item GetItem(int id, IDictionary<int, QuantityPricedItem> quantityPricedItems)
             {
-                // The suppress check is made with the comp-type loader's SuppressName, not a name
-                // from the items loader, so any setting that suppresses that name also stops items
-                // from loading here.
-                if (SuppressLoad(GenericLoader<CompTypeCollectionDto, CompTypeDto, CompType>.SuppressName))
+                // The suppress check is made with the items loader's own SuppressName, so only a
+                // setting that suppresses items stops them from loading here.
+                if (SuppressLoad(GenericLoader<ItemCollectionDto, ItemDto, Item>.SuppressName))
                 {
                     AlohaEntities.Debout.Write("Items not loaded");
                     return null;
