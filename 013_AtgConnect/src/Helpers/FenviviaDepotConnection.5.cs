@@ -405,8 +405,8 @@ namespace AtgConnect.Helpers
                 {
                     Id = (int)periodObject.Id,
                     Name = periodObject.Name,
-                    StartHour = (int)periodObject.Begin,
-                    StartMinute = (int)periodObject.Begin
+                    StartHour = (int)periodObject.Begin / 60,
+                    StartMinute = (int)periodObject.Begin % 60
                 };
             }
         }
