@@ -132,10 +132,9 @@ namespace AtgConnect.Helpers
       try
       {
         FenviviaEnum enumItems = AlohaConnectFactory.GetFenviviaDepot().GetEnum(12);
-        // The filter is set on the enum before First is read, so First returns the record whose ID
-        // matches the item rather than the first record overall.
-        enumItems.FindFromLongAttr("ID", (int)item.Id);
-        var itemObject = enumItems.First();
+        // The lookup returns the record whose ID matches the item rather than the first record
+        // overall.
+        var itemObject = enumItems.FindFromLongAttr("ID", (int)item.Id);
         // A missing UNAVAILABLE attribute counts as false, so the item is then reported as
         // available.
         bool isUnavailable = GetBoolOrDefaultVal(itemObject, "UNAVAILABLE", false);
