@@ -295,14 +295,16 @@ namespace AtgConnect
         {
             try
             {
-                // LastOrderNumber is read twice; if it changes between the reads the created
-                // TableOps can carry a different id than the one searched for. A queue with no
-                // held orders gives id 0.
-                TableOps t = this.FindNestedOpsById<TableOps>(this.LastOrderNumber);
+                // LastOrderNumber is read once so the created TableOps carries the id searched
+                // for. A queue with no held orders gives id 0, and no order is returned.
+                int lastId = this.LastOrderNumber;
+                if (lastId == 0)
+                    return null;
+                TableOps t = this.FindNestedOpsById<TableOps>(lastId);
                 if (t == null)
                 {
                     // create an tableops
-                    t = new TableOps(this.LastOrderNumber, _term);
+                    t = new TableOps(lastId, _term);
                     this.NestedOps.Add(t);
                 }
                 return t;

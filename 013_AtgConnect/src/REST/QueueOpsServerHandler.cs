@@ -105,7 +105,8 @@ namespace AtgConnect.REST
     public string GetLastOrder(NameValueCollection parameters, string uuid)
     {
       IQueueOps ops = (IQueueOps)AlohaEnts.FindOps(uuid);
-      return ops.GetLastOrder().UUID;
+      ITableOps last = ops.GetLastOrder();
+      return last == null ? null : last.UUID;
     }
 
     [RESTHandlerAttribute("^/(.+?)/AddOrderName$", RESTHandlerAttribute.MethodType.POST)]
