@@ -2255,7 +2255,13 @@ namespace MelsaLia
             // The items are serialized with the default serializer. Unlike SaveTransItems, no
             // custom serializer is passed here.
             jo["items"] = JToken.FromObject(items);
-            return PostToServerZallenixResult("/RestoreTransItems", jo);
+            TransDataItem[] restored;
+            var result = PostToServerZallenixResultOut<TransDataItem[]>("/RestoreTransItems", jo, "items", out restored);
+            if (restored != null)
+            {
+                items = restored;
+            }
+            return result;
         }
 
         public ZallenixResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries, out int compId)

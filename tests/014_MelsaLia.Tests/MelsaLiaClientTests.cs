@@ -68,6 +68,11 @@ namespace MelsaLia.Tests
 				Assert.Equal(0, terminal.AddTab("Jones", out tab).Code);
 				ICheckOps check;
 				Assert.Equal(0, employee.AddCheck(tab, out check).Code);
+				// Items saved on the check come back through the client's restore.
+				Assert.Equal(0, check.SaveTransItems(new[] { new TransDataItem("Guests", TransDataItemType.Int, 3) }).Code);
+				var restored = new[] { new TransDataItem("Guests", TransDataItemType.Int, 0) };
+				Assert.Equal(0, check.RestoreTransItems(ref restored).Code);
+				Assert.Equal(3, restored[0].IntValue());
 				int entryId;
 				Assert.Equal(0, check.AddItem(entities.FindItem(1001), out entryId).Code);
 				Assert.Equal(0, check.OrderAllItems(entities.FindOrderMode(1)).Code);
