@@ -55,12 +55,29 @@ namespace MelsaLia
             }
         }
         /// <summary>
-        /// Unlike the members around them, these three are held on this object and are not fetched
-        /// from the server. Only this class can set them.
+        /// Like the members around them, these three are fetched from the server on each read.
         /// </summary>
-        public int NextOrderNumber { get; private set; }
-        public bool AllowNewOrder { get; private set; }
-        public int NumberOfOrders { get; private set; }
+        public int NextOrderNumber
+        {
+            get
+            {
+                return GetFromServer<int>("/NextOrderNumber", -1);
+            }
+        }
+        public bool AllowNewOrder
+        {
+            get
+            {
+                return GetFromServer<bool>("/AllowNewOrder", false);
+            }
+        }
+        public int NumberOfOrders
+        {
+            get
+            {
+                return GetFromServer<int>("/NumberOfOrders", -1);
+            }
+        }
         public QueueDefinition QueueDef
         {
             get

@@ -103,5 +103,23 @@ namespace MelsaLia.Tests
 			Assert.Equal(FohState.Error(FohState.ErrCouldNotFindEmployeeFromId).ErrorCode, entities.FindTerminalOps(1).LogInPassword("0000", out employee).Code);
 			Assert.Null(employee);
 		}
+
+		[Fact]
+		public void Queue_ReadsItsServerValues()
+		{
+			ITerminalOps terminal = fixture.Discovery.WaitForClient<MelsaLiaHandler>(20000).FindTerminalOps(1);
+			IEmployeeOps employee;
+			Assert.Equal(0, terminal.LogInPassword("1234", out employee).Code);
+			try
+			{
+				IQueueOps queue;
+				Assert.Equal(0, terminal.GetQueue(1, out queue).Code);
+				Assert.True(queue.AllowNewOrder);
+			}
+			finally
+			{
+				Assert.Equal(0, terminal.LogOut().Code);
+			}
+		}
 	}
 }

@@ -48,6 +48,27 @@ namespace AtgConnect.REST
       return ops.LastTrainOrderNum;
     }
 
+    [RESTHandlerAttribute("^/(.+?)/NextOrderNumber$")]
+    public int NextOrderNumber(string uuid)
+    {
+      IQueueOps ops = (IQueueOps)AlohaEnts.FindOps(uuid);
+      return ops.NextOrderNumber;
+    }
+
+    [RESTHandlerAttribute("^/(.+?)/AllowNewOrder$")]
+    public bool AllowNewOrder(string uuid)
+    {
+      IQueueOps ops = (IQueueOps)AlohaEnts.FindOps(uuid);
+      return ops.AllowNewOrder;
+    }
+
+    [RESTHandlerAttribute("^/(.+?)/NumberOfOrders$")]
+    public int NumberOfOrders(string uuid)
+    {
+      IQueueOps ops = (IQueueOps)AlohaEnts.FindOps(uuid);
+      return ops.NumberOfOrders;
+    }
+
     [RESTHandlerAttribute("^/(.+?)/QueueDef$")]
     public QueueDefinition QueueDef(string uuid)
     {
