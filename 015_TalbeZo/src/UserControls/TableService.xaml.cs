@@ -115,6 +115,7 @@ namespace TalbeZo.UserControls
 		{
 			var tableSvrCntrl = DataContext as TableServiceVM;
 			if (tableSvrCntrl == null) return;
+			if (tableSvrCntrl.CurrentCheck == null) return;
 			var wAddItem = new WAddItem();
 			var addItemVM = new AddItemVM(tableSvrCntrl.AlohaEntities);
 			wAddItem.DataContext = addItemVM;
@@ -235,6 +236,7 @@ namespace TalbeZo.UserControls
 		{
 			var tableSvrCntrl = DataContext as TableServiceVM;
 			if (tableSvrCntrl == null) return;
+			if (tableSvrCntrl.CurrentCheck == null) return;
 			var wAddSmartItem = new WAddSmartItem();
 			var addSmartItemVM = new AddSmartItemVM(tableSvrCntrl.AlohaEntities);
 			wAddSmartItem.DataContext = addSmartItemVM;
@@ -392,9 +394,8 @@ namespace TalbeZo.UserControls
 
 		
 		/// <summary>
-		/// Applies a keyed payment. The PaymentComplete subscription is made before the dialog
-		/// opens, so a cancelled dialog still leaves a subscription in place until a later
-		/// completion event.
+		/// Applies a keyed payment. The PaymentComplete subscription is made only after the dialog
+		/// is confirmed, so a cancelled dialog leaves no subscription in place.
 		/// </summary>
 		private void btnApplyPayment_Click(object sender, RoutedEventArgs e)
 		{
@@ -410,11 +411,6 @@ namespace TalbeZo.UserControls
 				MessageBox.Show(string.Format("catRequired: {0}", catRequired));
 			}
 
-			_wrapper = new PaymentCompleteWrapper();
-			tableSvrCntrl.CurrentCheck.CheckOps.PaymentComplete += 
-				_wrapper.PaymentCompleteHander;
-			_wrapper.PaymentComplete += PaymentComplete;
-
 			var applyPaymentVM = new ApplyPaymentVM(tableSvrCntrl.AlohaEntities, true, false);
 			double amountDue;
 			// The dialog defaults to the remaining balance. The user can change it before
@@ -424,6 +420,11 @@ namespace TalbeZo.UserControls
 			var wApplyPayment = new WApplyPayment {DataContext = applyPaymentVM };
 			if (wApplyPayment.ShowDialog().Value)
 			{
+				_wrapper = new PaymentCompleteWrapper();
+				tableSvrCntrl.CurrentCheck.CheckOps.PaymentComplete += 
+					_wrapper.PaymentCompleteHander;
+				_wrapper.PaymentComplete += PaymentComplete;
+
 				Payment payment;
 				var cardNumner = string.Empty;
 				var cardExpDate = string.Empty;
@@ -521,7 +522,7 @@ namespace TalbeZo.UserControls
 		}
 
 		/// <summary>
-		/// Applies a payment from card track data. Unlike the keyed path, the completion
+		/// Applies a payment from card track data. As in the keyed path, the completion
 		/// subscription is made only after the dialog is confirmed.
 		/// </summary>
 		private void btnApplyPaymentTrack_Click(object sender, RoutedEventArgs e)
@@ -815,13 +816,14 @@ namespace TalbeZo.UserControls
         {
             var tableSvrCntrl = DataContext as TableServiceVM;
             if (tableSvrCntrl == null) return;
+            if (tableSvrCntrl.CurrentCheck == null) return;
             var taxExempt = new WTaxExempt();
             var taxExemptVM = new TaxExemptVM(tableSvrCntrl.AlohaEntities);
             taxExempt.DataContext = taxExemptVM;
             if (taxExempt.ShowDialog().Value)
             {
-                // The result is recorded under the AddItem label, though the call is SetTaxExempt.
-                TestWindowVM.SetAtgResult("ICheckOps.AddItem", tableSvrCntrl.CurrentCheck.CheckOps.SetTaxExempt(taxExemptVM.TaxId, taxExemptVM.IsExempt));
+                // The result is recorded under the SetTaxExempt label.
+                TestWindowVM.SetAtgResult("ICheckOps.SetTaxExempt", tableSvrCntrl.CurrentCheck.CheckOps.SetTaxExempt(taxExemptVM.TaxId, taxExemptVM.IsExempt));
                 tableSvrCntrl.CurrentCheck.UpdateEntries();
             }
         }
