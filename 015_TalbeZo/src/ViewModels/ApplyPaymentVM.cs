@@ -57,9 +57,9 @@ namespace TalbeZo.ViewModels
             {
                 _tenders.Add(t);
             }
-            // Sets the field directly, so the surcharge text and default amount are not applied
+            // Sets the property, so the surcharge text and default amount are applied
             // for the first tender.
-            _currentTender = _tenders.FirstOrDefault();
+            CurrentTender = _tenders.FirstOrDefault();
 
             // A year from now, formatted as MMyy, gives an expiry date that is always in the
             // future; for example March 2024 gives "0325".
