@@ -16,11 +16,11 @@ namespace TalbeZo.ViewModels
         /// <summary>
         /// The event wrapper for the Ready State changed event
         /// </summary>
-        private static ReadyStateChangedWrapper readyStateWrapper;
+        private ReadyStateChangedWrapper readyStateWrapper;
         /// <summary>
         /// The event wrapper for the Config Object Changed event
         /// </summary>
-        private static ConfigurationObjectChangedWrapper configChangedWrapper;
+        private ConfigurationObjectChangedWrapper configChangedWrapper;
         /// <summary>
         /// The backing field for AlohaEntities
         /// </summary>
@@ -189,9 +189,18 @@ namespace TalbeZo.ViewModels
             Debout.WriteFunctionStart(PanelName + "._AlohaEntities_BackOnline");
             try
             {
-                // The wrappers are static, so a second instance replaces the first instance's
-                // wrappers; each BackOnline also subscribes the client again, so repeated
-                // reconnects add handlers.
+                // Each panel keeps its own wrappers; the previous handlers are removed before the
+                // client is subscribed again.
+                if (readyStateWrapper != null)
+                {
+                    _AlohaEntities.Client.ReadyStateChanged -= new ReadyStateChangedDel(readyStateWrapper.ReadyStateChangedHander);
+                    readyStateWrapper.ReadyStateChanged -= new ReadyStateChangedDel(Remote_ReadyStateChanged);
+                }
+                if (configChangedWrapper != null)
+                {
+                    _AlohaEntities.Client.ConfigurationObjectChanged -= configChangedWrapper.ConfigurationObjectChangedHandler;
+                    configChangedWrapper.configObjectChanged -= configChangedWrapper_configObjectChanged;
+                }
                 readyStateWrapper = new ReadyStateChangedWrapper();
                 _AlohaEntities.Client.ReadyStateChanged += new ReadyStateChangedDel(readyStateWrapper.ReadyStateChangedHander);
                 readyStateWrapper.ReadyStateChanged += new ReadyStateChangedDel(Remote_ReadyStateChanged);
@@ -330,12 +339,13 @@ namespace TalbeZo.ViewModels
                 _dataTypes.Add(new DataTypeVM("QuickComboPromos", "QuickComboPromoList"));
                 RaisePropertyChanged(() => DataTypes);
 
-                // No change is raised for LocalTerminals here, unlike the other lists.
+                // The terminal list is rebuilt and announced like the other lists.
                 _localTerminals = new ObservableCollection<Terminal>();
                 foreach (ITerminalOps t in _AlohaEntities.Client.TerminalOps)
                 {
                     _localTerminals.Add(t.Data);
                 }
+                RaisePropertyChanged(() => LocalTerminals);
                 // Product info is built only when missing; ClearData sets it to null so the next
                 // fill rebuilds it.
                 if(_Products== null)

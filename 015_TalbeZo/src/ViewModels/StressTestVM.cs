@@ -31,10 +31,9 @@ namespace TalbeZo.ViewModels
         const int WAIT_FOR_FENVIVIA = 100;
       #endregion
         /// <summary>
-        /// Static, so every instance shares one wrapper; each BackOnline replaces it and subscribes
-        /// again without removing the earlier handler.
+        /// This panel's wrapper; each BackOnline unsubscribes it before subscribing a new one.
         /// </summary>
-        static ReadyStateChangedWrapper readyStateWrapper;
+        ReadyStateChangedWrapper readyStateWrapper;
 
         UserControl _WindowPanel;
         ConnectionBase<IAlohaEntities> _AlohaEntities;
@@ -151,6 +150,11 @@ namespace TalbeZo.ViewModels
         /// </summary>
         void _AlohaEntities_BackOnline()
         {
+            if (readyStateWrapper != null)
+            {
+                _AlohaEntities.Client.ReadyStateChanged -= readyStateWrapper.ReadyStateChangedHander;
+                readyStateWrapper.ReadyStateChanged -= Remote_ReadyStateChanged;
+            }
             readyStateWrapper = new ReadyStateChangedWrapper();
             _AlohaEntities.Client.ReadyStateChanged += readyStateWrapper.ReadyStateChangedHander;
             readyStateWrapper.ReadyStateChanged += Remote_ReadyStateChanged;

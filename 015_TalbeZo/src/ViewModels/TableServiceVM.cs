@@ -21,8 +21,8 @@ namespace TalbeZo.ViewModels
     /// </summary>
     class TableServiceVM : BindableObject, ITestWindowPanelVM, IAlohaEntitesItems
     {
-        private static ReadyStateChangedWrapper _readyStateWrapper;
-        private static ConfigurationObjectChangedWrapper _configChangedWrapper;
+        private ReadyStateChangedWrapper _readyStateWrapper;
+        private ConfigurationObjectChangedWrapper _configChangedWrapper;
         private static SybeDorAlohaActivityReceiver.PrintXMLWrapper _printXmlWrapper;
         private UserControl _WindowPanel;
         ConnectionBase<IAlohaEntities> _AlohaEntities;
@@ -197,15 +197,25 @@ namespace TalbeZo.ViewModels
         }
 
         /// <summary>
-        /// Wrappers for ready state and configuration changes are made anew on each return online
-        /// and stored in static fields. Data is filled only when the client also reports ready;
-        /// otherwise it is cleared until a ready state change arrives.
+        /// Wrappers for ready state and configuration changes are made anew on each return online,
+        /// after the previous ones are unsubscribed. Data is filled only when the client also
+        /// reports ready; otherwise it is cleared until a ready state change arrives.
         /// </summary>
         void _AlohaEntities_BackOnline()
         {
             Debout.WriteFunctionStart("TableServiceVM._AlohaEntities_BackOnline");
             try
             {
+                if (_readyStateWrapper != null)
+                {
+                    _AlohaEntities.Client.ReadyStateChanged -= _readyStateWrapper.ReadyStateChangedHander;
+                    _readyStateWrapper.ReadyStateChanged -= Remote_ReadyStateChanged;
+                }
+                if (_configChangedWrapper != null)
+                {
+                    _AlohaEntities.Client.ConfigurationObjectChanged -= _configChangedWrapper.ConfigurationObjectChangedHandler;
+                    _configChangedWrapper.configObjectChanged -= configChangedWrapper_configObjectChanged;
+                }
                 _readyStateWrapper = new ReadyStateChangedWrapper();
                 _AlohaEntities.Client.ReadyStateChanged += _readyStateWrapper.ReadyStateChangedHander;
                 _readyStateWrapper.ReadyStateChanged += Remote_ReadyStateChanged;
