@@ -38,15 +38,17 @@ namespace TalbeZo.ViewModels {
         }
 
         _curLevel++;
-
-        TestWindowVM.Debout.Write(DebLevel.Mid, "Loading {0} Modifier Items", _modifierGroup.ModifierItems.Count);
-        foreach (var modItem in _modifierGroup.ModifierItems) {
-          Children.Add(new ModifierItemVM(modItem, this));
+        try {
+          TestWindowVM.Debout.Write(DebLevel.Mid, "Loading {0} Modifier Items", _modifierGroup.ModifierItems.Count);
+          foreach (var modItem in _modifierGroup.ModifierItems) {
+            Children.Add(new ModifierItemVM(modItem, this));
+          }
         }
-
-        // Skipped if an exception is thrown above, which leaves the shared level raised for all
-        // later loads.
-        _curLevel--;
+        finally {
+          // Runs even if an exception is thrown above, so the shared level is restored for all
+          // later loads.
+          _curLevel--;
+        }
       }
       catch(Exception ex) {
         TestWindowVM.Debout.WriteException("ModifierGroupVM.LoadChildren", ex);
