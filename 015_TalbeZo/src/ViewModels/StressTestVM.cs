@@ -350,7 +350,7 @@ namespace TalbeZo.ViewModels
         /// </summary>
         bool IsRunTableTestEnabled(object param)
         {
-            return (!_isTableTestRunning);
+            return (!_isTableTestRunning && IsEnabled && LoginVM != null);
         }
 
         void RunTableTest(object param)
@@ -492,7 +492,7 @@ namespace TalbeZo.ViewModels
         #region AddTables
         bool IsAddTablesEnabled(object param)
         {
-            return (!_isTableTestRunning);
+            return (!_isTableTestRunning && IsEnabled && LoginVM != null && StartTableDef != null);
         }
 
         /// <summary>
