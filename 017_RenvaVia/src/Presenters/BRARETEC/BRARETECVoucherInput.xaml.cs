@@ -69,13 +69,20 @@ namespace RenvaVia.Presenters.BRARETEC
 			_possibleBarcode += e.Text; // Mostly this is one character, but if user enters quickly, many characters come in in one call
 
 			// String will contain a barcode. Just get the wanted part.
-			if (BarcodeHelper.IsBarcode(_possibleBarcode))
+			for (int start = 0; start < _possibleBarcode.Length; start++)
 			{
+				string candidate = _possibleBarcode.Substring(start);
+				if (!BarcodeHelper.IsBarcode(candidate))
+				{
+					continue;
+				}
 				// Only the code part returned by BarcodeHelper becomes the voucher, replacing any
 				// digits already typed on the keypad.
-				Voucher = BarcodeHelper.GetCode(_possibleBarcode);
+				Voucher = BarcodeHelper.GetCode(candidate);
+				_possibleBarcode = string.Empty;
 				_debout.Write("Received bar code " + VoucherEntered);
 				CloseDialogWithSucess();
+				break;
 			}
 			// do nothing more - MainGrid will receive the input event
 			_debout.WriteFunctionEnd(5, "Key");
@@ -112,6 +119,7 @@ namespace RenvaVia.Presenters.BRARETEC
 		private void OnClear(object sender, RoutedEventArgs e)
 		{
 			Voucher = string.Empty;
+			_possibleBarcode = string.Empty;
 			LabelCardValue.Content = Voucher;
 		}
 
