@@ -67,6 +67,7 @@ namespace RenvaVia.Presenters
             catch (Exception ex)
             {
                 _debout.WriteException("ShowVoucherInputDialog", ex);
+                _dialogCompletedSignal.TrySetException(ex);
             }
             finally
             {
