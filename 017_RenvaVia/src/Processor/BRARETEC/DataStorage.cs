@@ -40,6 +40,8 @@ namespace RenvaVia.Processor.BRARETEC {
 
     private Thread _MyUpdateThread;
     private object _MyLock = new object();
+    private bool _MyWritePending;
+    private bool _MyWriterRunning;
 
     /// <summary>
     /// The null check is not locked, so concurrent first calls can each create an instance.
@@ -260,18 +262,28 @@ namespace RenvaVia.Processor.BRARETEC {
     private void UpdateFile() {
       RemoveOldRecords();
       // Starts a writer only when none is running; a change made while one is writing is saved by
-      // the next change, not by the running thread.
-      if (_MyUpdateThread == null || !_MyUpdateThread.IsAlive) {
-        _MyUpdateThread = new Thread(UpdateFileThread);
-        _MyUpdateThread.Start();
+      // the running thread on its next pass.
+      lock (_MyLock) {
+        _MyWritePending = true;
+        if (!_MyWriterRunning) {
+          _MyWriterRunning = true;
+          _MyUpdateThread = new Thread(UpdateFileThread);
+          _MyUpdateThread.Start();
+        }
       }
     }
 
     private void UpdateFileThread() {
+      while (true) {
       try {
         string xml = string.Empty;
 
         lock (_MyLock) {
+          if (!_MyWritePending) {
+            _MyWriterRunning = false;
+            return;
+          }
+          _MyWritePending = false;
           // Only serialization is locked; the slower file write happens outside the lock.
           xml = _MyData.ToXml();
         }
@@ -289,6 +301,7 @@ namespace RenvaVia.Processor.BRARETEC {
         }
       } catch (Exception ex) {
         Debout.WriteException("UpdateFileThread()", ex, "UpdateFileThread", 470);
+      }
       }
     }
   }
