@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using AtgConnect;
 using TelmeRix.Consumers;
 using TelmeRix.Consumers.Utils;
@@ -74,6 +76,44 @@ namespace TelmeRix.Tests
                 var order = board.Next();
                 Assert.Contains("\"Items\":{\"$Values\":[{\"Quantity\":1,\"Description\":\"Burger\",\"Price\":1.99,\"IsModifier\":false}]}", order);
                 Assert.Contains("\"OrderID\":\"10\"", order);
+            }
+        }
+
+        /// <summary>A board that records each message and stays busy with it until the gate opens.</summary>
+        private class GatedConsumer : BaseConsumer
+        {
+            public readonly BlockingCollection<string> Seen = new BlockingCollection<string>();
+            public readonly ManualResetEvent Gate = new ManualResetEvent(false);
+            public GatedConsumer(IDisplayBoardRouter router) : base(router, new NullLogWriter()) { }
+            private void See(string what, DisplayBoardMessageDto dto) { Seen.Add(what + dto.CheckId); Gate.WaitOne(); }
+            protected override void HandleAddItem(int displayId, AddItemDto dto) { See("Add", dto); }
+            protected override void HandleCancelOrder(int displayId, CancelOrderDto dto) { See("Cancel", dto); }
+            protected override void HandleDeleteItem(int displayId, DeleteItemDto dto) { See("Delete", dto); }
+            protected override void HandleFinishOrder(int displayId, FinishOrderDto dto) { See("Finish", dto); }
+            protected override void HandleStartOrder(int displayId, StartOrderDto dto) { See("Start", dto); }
+            protected override void HandleUpdateItem(int displayId, UpdateItemDto dto) { See("Update", dto); }
+            protected override bool CanHandleMessage(RoutedMessageEventArgs msg) { return true; }
+        }
+
+        [Fact]
+        public void ABacklogDropsTheEndedChecksItemsButKeepsOtherChecks()
+        {
+            using (var consumer = new GatedConsumer(_router))
+            {
+                _router.Send(DisplayBoardMessages.StartOrder, new StartOrderDto());
+                string seen;
+                Assert.True(consumer.Seen.TryTake(out seen, 10000) && seen == "Start10");
+                // Queued while the board is busy: check 10's item is made pointless by its end.
+                _router.Send(DisplayBoardMessages.AddItem, Add(1));
+                _router.Send(DisplayBoardMessages.StartOrder, new StartOrderDto(), 11);
+                _router.Send(DisplayBoardMessages.AddItem, Add(2), 11);
+                _router.Send(DisplayBoardMessages.FinishOrder, new FinishOrderDto());
+                consumer.Gate.Set();
+                foreach (var expected in new[] { "Start11", "Add11", "Finish10" })
+                {
+                    Assert.True(consumer.Seen.TryTake(out seen, 10000));
+                    Assert.Equal(expected, seen);
+                }
             }
         }
 

@@ -211,10 +211,10 @@ namespace TelmeRix.Tests
     {
         public event RoutedMessageDelegate RoutedMessage = delegate { };
 
-        public void Send(DisplayBoardMessages type, DisplayBoardMessageDto dto)
+        public void Send(DisplayBoardMessages type, DisplayBoardMessageDto dto, int checkId = 10)
         {
             dto.TermId = 1;
-            dto.CheckId = 10;
+            dto.CheckId = checkId;
             RoutedMessage(this, new RoutedMessageEventArgs { DisplayBoardId = 1, MessageType = type, MessageData = dto });
         }
     }

@@ -157,9 +157,9 @@ namespace TelmeRix.Consumers
                             continue;
                         default:
 
-                            // May advance i to just before the matching end message, skipping
-                            // every message in between for any check.
-                            bool addMessage = IsEndMessageAhead(backlog, m, ref i);
+                            // Drops this message when its check's end message comes later; the
+                            // messages in between are still examined one by one.
+                            bool addMessage = IsEndMessageAhead(backlog, m, i);
 
                             if (addMessage)
                             {
@@ -182,7 +182,7 @@ namespace TelmeRix.Consumers
         private static bool IsEndMessageAhead(
             RoutedMessageEventArgs[] msgs,
             RoutedMessageEventArgs msg,
-            ref int i)
+            int i)
         {
             bool addMessage = true;
             for (int j = i + 1; j < msgs.Length; j++)
@@ -196,9 +196,6 @@ namespace TelmeRix.Consumers
                 {
                     continue;
                 }
-                // Setting i to j - 1 makes the outer loop's increment land on the end message
-                // itself.
-                i = j - 1;
                 addMessage = false;
                 break;
             }
