@@ -102,8 +102,8 @@ namespace TelmeRix.Consumers
         private string GetJsonStream()
         {
             var serializer = new JsonSerializer();
-            // Doubles are written as raw text in the current culture. A comma decimal separator
-            // would produce invalid JSON.
+            // Doubles are written as raw text in the invariant culture, with a dot as the decimal
+            // separator.
             serializer.Converters.Add(new DoubleFormatConverter());
             serializer.Formatting = Formatting.None;
             serializer.NullValueHandling = NullValueHandling.Ignore;
@@ -130,7 +130,7 @@ namespace TelmeRix.Consumers
 
         public override void WriteJson(JsonWriter writer, Object value, JsonSerializer serializer)
         {
-            writer.WriteRawValue(String.Format("{0}", value));
+            writer.WriteRawValue(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", value));
         }
 
         public override bool CanRead
