@@ -151,6 +151,8 @@ namespace TelmeRix.Consumers
                     ModifyComp(parent.Id.Id, x => x.NumItems++);
                     break;
                 case EntrySource.Entry:
+                    DisplayEntryObject2 childEntry = _data.CheckEntries.First(x => x.Id == child.Id.Id);
+                    _data.CheckEntries.Remove(childEntry);
                     // The nullable cast makes FirstOrDefault return null rather than index 0 when
                     // the parent row is absent.
                     int? index = _data.CheckEntries.Select((obj, idx) => new { obj, idx }).Where(x => x.obj.Id == parent.Id.Id).Select(x => (int?) x.idx).FirstOrDefault();
@@ -161,8 +163,6 @@ namespace TelmeRix.Consumers
                         AddEntry(parent);
                         index = _data.CheckEntries.Select((obj, idx) => new { obj, idx }).Where(x => x.obj.Id == parent.Id.Id).Select(x => (int?) x.idx).FirstOrDefault();
                     }
-                    DisplayEntryObject2 childEntry = _data.CheckEntries.First(x => x.Id == child.Id.Id);
-                    _data.CheckEntries.Remove(childEntry);
                     // The child is moved to just below its parent and indented one level deeper,
                     // e.g. parent at index 2, level 0 puts the child at index 3, level 1.
                     childEntry.Level = _data.CheckEntries[index.Value].Level + 1;
@@ -309,7 +309,7 @@ namespace TelmeRix.Consumers
             _data.CheckPromos.RemoveAt(promoIndex);
 
 	        promo.Ident = dto.ChangedEntry.Name;
-            promo.amount = double.Parse(dto.ChangedEntry.Price);
+            promo.amount = System.Math.Abs(double.Parse(dto.ChangedEntry.Price));
 	        promo.Id = dto.ChangedEntry.Id.Id;
 
             if (dto.OriginalEntry.Id.Id != dto.ChangedEntry.Id.Id)
