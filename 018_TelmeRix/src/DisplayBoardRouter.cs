@@ -263,7 +263,7 @@ namespace TelmeRix
         private void HandleStartOrderMessage(DisplayBoardMessageEventArgs args)
         {
             // A start can occur after we got master data for routes.  If so, we need to update the tempRoutes with the checkId of the start
-            UpdateTempRoutesWithZeroCheckId(args.MessageDto.CheckId);
+            UpdateTempRoutesWithZeroCheckId(args.MessageDto.CheckId, args.MessageDto.TermId);
 
             int targetDb = GetDisplayForMessage(args.MessageDto);
             // Zero is the shared "no board" value, used both for an unrouted check and for a board
@@ -281,11 +281,10 @@ namespace TelmeRix
             }
         }
 
-        private void UpdateTempRoutesWithZeroCheckId(int checkId)
+        private void UpdateTempRoutesWithZeroCheckId(int checkId, int termId)
         {
-            // Every temporary route still waiting on a check takes this check id, including routes
-            // belonging to other terminals.
-            var tempRoutes = _tempRoutes.Where(x => x.CheckId == 0);
+            // Only the temporary route of the terminal starting this check takes its check id.
+            var tempRoutes = _tempRoutes.Where(x => x.CheckId == 0 && x.TermId == termId);
             foreach (var tempRoute in tempRoutes)
             {
                 tempRoute.CheckId = checkId;
