@@ -103,8 +103,7 @@ namespace TelmeRix
 
         /// <summary>
         /// Waits on the event, then takes one message per wake-up. AutoResetEvent does not count
-        /// signals, so several quick Sets can collapse into one and leave messages queued until the
-        /// next arrival.
+        /// signals, so the event is set again while messages remain queued.
         /// </summary>
         private void ProcessMessagesLoop()
         {
@@ -132,6 +131,8 @@ namespace TelmeRix
                             continue;
 
                         msg = _messageQueue.Dequeue();
+                        if (_messageQueue.Count > 0)
+                            _msgReceivedEvent.Set();
                     }
 
                     // process the message

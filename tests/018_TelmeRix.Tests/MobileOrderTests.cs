@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Threading;
 using System.Xml;
 using Aloha;
 using AtgConnect;
@@ -57,8 +56,6 @@ namespace TelmeRix.Tests
 
             // Released without a check: shown once it is checked in with one.
             Receive("<OrderReleased ReferenceId=\"5\" />");
-            // The router takes one message per wake-up; two at once can leave the second waiting.
-            Thread.Sleep(500);
             Receive("<OrderCheckedIn ReferenceId=\"5\" AlohaCheckId=\"11\" CheckInSummary=\"Curbside\" />");
             Assert.Equal("3:StartOrder:11", Next());
         }
