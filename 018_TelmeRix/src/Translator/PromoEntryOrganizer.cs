@@ -149,6 +149,11 @@ namespace TelmeRix.Translator
             {
                 RemovePromoInfo(deleteDto, entry);
             }
+            else if (entry.Parent != null && entry.Parent.Id.Source == EntrySource.Promo)
+            {
+                var promoInfo = FindPromoInfo(deleteDto, entry.Parent);
+                promoInfo.Children.Remove(entry);
+            }
 
             yield return msg;
         }
