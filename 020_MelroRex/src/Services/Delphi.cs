@@ -28,6 +28,7 @@ namespace MelroRex.Services
 
         public void Dispose()
         {
+            Stop();
         }
 
         /// <summary>
