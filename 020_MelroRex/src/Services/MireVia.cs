@@ -179,6 +179,10 @@ namespace MelroRex.Services
                             }
                         }
                     }
+                    catch (System.IO.IOException)
+                    {
+                        // The peer reset or closed the connection; the finally closes the client.
+                    }
                     finally
                     {
                         client.Close();
