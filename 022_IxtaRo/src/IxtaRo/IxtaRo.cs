@@ -92,8 +92,8 @@ namespace IxtaRo
             this.pluginHost = activity;
             this.loyaltyIntegration = activity.Get<ILoyaltyIntegrationManager>();
             this.InitializeLoyaltyService();
-            // The comp handler is attached even when the entities are not ready yet, so a comp
-            // deleted before then reaches ldata and loyaltyInternal while both are still null.
+            // The comp handler is attached even when the entities are not ready yet; it ignores
+            // comps deleted while ldata or loyaltyInternal is still null.
             activity.DeleteCompEvent += this.OnDeleteCompEvent;
             this.log.Write("Initialize called");
         }
@@ -110,6 +110,11 @@ namespace IxtaRo
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDeleteCompEvent(int eventId, int empNum, int tranType, int objNum, int dlvCharge, int ckNum, int cpNum, int compNum)
         {
+            if (this.ldata == null || this.loyaltyInternal == null)
+            {
+                return;
+            }
+
             LoyaltyCouponInfo couponInfo = ldata.GetLoyaltyCouponInfoFromCheck(ckNum);
             loyaltyInternal.ResetCoupon(Guid.NewGuid().ToString(), ckNum, couponInfo, string.Empty, false);
         }
