@@ -274,14 +274,14 @@ namespace IxtaRo
         {
             // Runs on whatever thread the wrapped interface raises its event from. The request id
             // is passed unchanged so callers can match results to their requests.
-            _LoyaltyOperationResultEvent.Invoke(requestId, result);
+            _LoyaltyOperationResultEvent?.Invoke(requestId, result);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ConfigurationUpdatedHandler(IDictionary<string, string> data, bool nextProgram)
         {
             // nextProgram is forwarded as received and not interpreted here.
-            _ConfigurationUpdated.Invoke(data, nextProgram);
+            _ConfigurationUpdated?.Invoke(data, nextProgram);
         }
 
         private ExternalLoyaltyInterface m_api;
