@@ -98,6 +98,22 @@ namespace IxtaRo.Tests
         }
 
         [Fact]
+        public void AnAcceptAndCloseTheServerCannotTakeIsQueued()
+        {
+            string folder = NewFolder("acceptclose");
+            Fake<ILoyaltyApi> down = new Fake<ILoyaltyApi>((name, args) => { throw new SocketException(10061); });
+            Fake<IOfflineCheckFlagsManager> flags = new Fake<IOfflineCheckFlagsManager>((name, args) => name == "GetCheckOnlineFlag" ? (object)true : null);
+            Fake<ILoyaltyDataAccess> data = new Fake<ILoyaltyDataAccess>((name, args) => name == "get_CheckFlagsManager" ? flags.Object : null);
+            LoyaltyActionQueue queue = new LoyaltyActionQueue(new NullLogWriter(), Path.Combine(folder, "loyaltyqueue"), Path.Combine(folder, "loyaltyerrors"));
+            LoyaltyConnectionManager manager = new LoyaltyConnectionManager(new NullLogWriter(), new LoyaltyApiLogging.LoggingLoyaltyApi(down.Object), data.Object, queue);
+
+            // The logging layer of the plug-in's server client passes the failure on, so the
+            // accept and close of the check is kept for later.
+            manager.TxAcceptClose(Guid.NewGuid(), new TxAcceptRequest { checkID = 42, cardNumber = "1234" }, Guid.NewGuid(), new TxCloseRequest { checkID = 42, cardNumber = "1234" });
+            Assert.Equal(1, queue.Count);
+        }
+
+        [Fact]
         public void ServerCallsAreTriedAgainOnlyForNetworkFailures()
         {
             int tries = 0;

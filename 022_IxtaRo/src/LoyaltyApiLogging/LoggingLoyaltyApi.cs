@@ -363,6 +363,7 @@ namespace LoyaltyApiLogging
                 this.LogObjectForError(acceptRequest);
                 this.LogObjectForError(closeRequest);
                 this.logger.WriteException("TxAcceptClose", ex, "TxAcceptClose", 236);
+                throw;
             }
         }
 
