@@ -208,6 +208,8 @@ namespace LoyaltyCheckCache
                     log.Write(LogSeverityLevel.Warning, "GetCheckOnlineFlagFromDtoure({0}) called while check was not in cache, possible performance problem.", new object[] { checkID });
                     using (IDisposable autoRemove = CacheCheckData(checkID))
                     {
+                        if (!cachedCheckData.ContainsKey(checkID))
+                            return true; // Default is true/yes
                         return GetCardAssignedOnlineFlagFromDatabase(checkID, cardNumber);
                     }
                 }
@@ -247,6 +249,8 @@ namespace LoyaltyCheckCache
                     log.Write(LogSeverityLevel.Warning, "GetCheckOnlineFlagFromDtoure({0}) called while check was not in cache, possible performance problem.", new object[] { checkID });
                     using (IDisposable autoRemove = CacheCheckData(checkID))
                     {
+                        if (!cachedCheckData.ContainsKey(checkID))
+                            return true; // Default is true/yes
                         return GetCheckOnlineFlagFromDatabase(checkID);
                     }
                 }
