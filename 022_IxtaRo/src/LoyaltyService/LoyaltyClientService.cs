@@ -486,7 +486,7 @@ namespace LoyaltyService {
                 City = result.profile.city,
                 Company = result.profile.company,
                 CompanyDefined = new string[] { result.profile.companyDefined1, result.profile.companyDefined2, result.profile.companyDefined3, result.profile.companyDefined4, result.profile.companyDefined5, result.profile.companyDefined6, result.profile.companyDefined7, result.profile.companyDefined8, result.profile.companyDefined9, result.profile.companyDefined10, result.profile.companyDefined11, result.profile.companyDefined12, result.profile.companyDefined13, result.profile.companyDefined14, result.profile.companyDefined15, result.profile.companyDefined16, result.profile.companyDefined17, result.profile.companyDefined18, result.profile.companyDefined19, result.profile.companyDefined20, result.profile.companyDefined21, result.profile.companyDefined22, result.profile.companyDefined23, result.profile.companyDefined24, result.profile.companyDefined25, result.profile.companyDefined26, result.profile.companyDefined27, result.profile.companyDefined28, result.profile.companyDefined29, result.profile.companyDefined30 },
-                Country = result.profile.company,
+                Country = result.profile.country,
                 DateOfBirth = ParseVanityDate(result.profile.dateOfBirth),
                 DriversLicense = result.profile.driversLicense,
                 EmailAddress = result.profile.emailAddress,
@@ -655,7 +655,7 @@ namespace LoyaltyService {
             string memberlessCard = dataAccess.GetMemberlessCard();
             // The memberless card uses a default approval, so maxChecks is 0 and the visit limit
             // is enforced. No entries are sent and the card is treated as online.
-            return AssignCardByNumber(System.Guid.NewGuid().ToString(), checkId, memberlessCard, employeeId, new LoyaltyManagerApproval(), new List<int>(), true);
+            return AssignCardByNumber(storeId, checkId, memberlessCard, employeeId, new LoyaltyManagerApproval(), new List<int>(), true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -407,6 +407,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         public string city { get; set; }
         public string stateProvince { get; set; }
         public string postalCode { get; set; }
+        public string country { get; set; }
         public string phoneNumber { get; set; }
         public string otherPhoneNumber { get; set; }
         public string emailAddress { get; set; }
