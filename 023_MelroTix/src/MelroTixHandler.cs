@@ -379,7 +379,7 @@ namespace MelroTix
 				arg["amount"] = (double)amount;  
 				arg["employeeId"] = employeeId;
 				arg["cardNumber"] = cardNumber;
-				arg["entryIds"] = JToken.FromObject(entryIds);
+				arg["entryIds"] = entryIds != null ? JToken.FromObject(entryIds) : new JValue((object)null);
 				arg["queued"] = queued;
 				
 
