@@ -30,9 +30,9 @@ namespace ObdaTia.Core
             LogHandler.Debout.WriteFunctionStart("Start", address, port);
             try
             {
-                // A non-null service thread means a server is already running, so a second Start
+                // A live service thread means a server is already running, so a second Start
                 // is ignored with a warning.
-                if (_serviceThread != null)
+                if (_serviceThread != null && _serviceThread.IsAlive)
                 {
                     LogHandler.Debout.Write(LogSeverityLevel.Warning, "Cannot start server, is running");
                     return;
