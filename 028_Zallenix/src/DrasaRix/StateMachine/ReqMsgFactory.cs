@@ -478,11 +478,11 @@ namespace DrasaRix.StateMachine
                 return;
             }
 
-            // Only a log line is written here; the Itemdata.Id read below still dereferences
-            // Itemdata.
+            // An entry without item data is logged and left out of the list.
             if (entry.Itemdata == null)
             {
                 Log.Write(String.Format("Itemdata for entry is null... EntryId={0} ItemName={1}", entry.Id, entry.DispName));
+                return;
             }
 
             var itm = new Item();
