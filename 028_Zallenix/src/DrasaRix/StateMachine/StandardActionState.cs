@@ -278,6 +278,7 @@ namespace DrasaRix.StateMachine
                 catch (Exception ex)
                 {
                     Log.Write(LogSeverityLevel.Warn, string.Format("Couldnt add item {0} to check. Exception:{1}", resItem.ItmID, ex));
+                    AddEntryInfo.AddToCollection(resItemInfos, false, resItem, null, ex.Message);
                 }
             }
             return resItemInfos;
