@@ -42,8 +42,8 @@ namespace DrasaRix.StateMachine
         private object m_Lock = new object();
         private StateContext m_StateContext;
         /// <summary>
-        /// Read by Run only between requests; a worker blocked in Monitor.Wait does not see it
-        /// until another request is pushed.
+        /// Read by Run only between requests; Stop pulses the monitor so a worker blocked in
+        /// Monitor.Wait sees it.
         /// </summary>
         private bool m_Stopping;
         private Thread m_Thread;
@@ -122,7 +122,11 @@ namespace DrasaRix.StateMachine
         /// </summary>
         public void Stop()
         {
-            m_Stopping = true;
+            lock (m_Lock)
+            {
+                m_Stopping = true;
+                Monitor.Pulse(m_Lock);
+            }
         }
         #endregion
 
@@ -215,12 +219,15 @@ namespace DrasaRix.StateMachine
                         // Cleared while the worker waits so PushRequest does not count a finished
                         // request as still processing.
                         this.m_ProcessedRequest = null;
-                        if (this.m_requestQueue.Count == 0)
+                        if (this.m_requestQueue.Count == 0 && !this.m_Stopping)
                         {
                             // Waits only once, so one pulse must come with at least one queued
-                            // item; PushRequest always enqueues before it pulses.
+                            // item or with m_Stopping set; PushRequest always enqueues before it
+                            // pulses, Stop sets m_Stopping before it pulses.
                             Monitor.Wait(this.m_Lock);
                         }
+                        if (this.m_Stopping)
+                            break;
                         this.m_CurrentRequest = this.m_requestQueue.Dequeue();
                         // Set under the lock so the duplicate check in PushRequest sees the
                         // request from the moment it leaves the queue.
@@ -243,10 +250,33 @@ namespace DrasaRix.StateMachine
                         m_StateContext.AlohaRequest = this.m_CurrentRequest;
                         // Runs at least one state before checking IsRequestInProgress; each Handle
                         // call is expected to move context.State forward.
-                        do
+                        try
                         {
-                            this.m_StateContext.State.Handle(this.m_StateContext);
-                        } while (this.m_StateContext.IsRequestInProgress());
+                            do
+                            {
+                                this.m_StateContext.State.Handle(this.m_StateContext);
+                            } while (this.m_StateContext.IsRequestInProgress());
+                        }
+                        catch (Exception handlerError)
+                        {
+                            Helpers.Log.Write(TelteBex.LogSeverityLevel.Error, "Error processing state machine request: " + handlerError.ToString());
+                            // Ends the request as PostActionState does (check released, context
+                            // idle), so the next request starts from IdleState.
+                            try
+                            {
+                                if (m_StateContext.CheckOps != null)
+                                    m_StateContext.AlohaEntities.FindTerminalOps(m_StateContext.TerminalId).CloseCheckOps(m_StateContext.CheckOps);
+                            }
+                            catch (Exception closeError)
+                            {
+                                Helpers.Log.Write(TelteBex.LogSeverityLevel.Error, "Error releasing the check: " + closeError.ToString());
+                            }
+                            m_StateContext.Reset();
+                            m_StateContext.GoToState<IdleState>();
+                            this.NotifyWorkflowFinished(false, string.Empty, handlerError.Message);
+                            m_StateContext.AlohaRequest = m_CurrentRequest = null;
+                            continue;
+                        }
                         // A null response is reported as not approved, with empty approval code
                         // and error text.
                         this.NotifyWorkflowFinished(this.IsResponseSuccessful(m_StateContext.WebServiceResponse),
@@ -262,8 +292,8 @@ namespace DrasaRix.StateMachine
             }
             catch (Exception e)
             {
-                // Any exception ends the loop and the thread for good; later pushed requests are
-                // queued but never processed.
+                // An exception outside state handling ends the loop and the thread for good; later
+                // pushed requests are queued but never processed.
                 Helpers.Log.Write(TelteBex.LogSeverityLevel.Error, "Error processing state machine request: " + e.ToString());
                 Helpers.Log.Write(TelteBex.LogSeverityLevel.Info, "State machine thread will be terminated.");
             }

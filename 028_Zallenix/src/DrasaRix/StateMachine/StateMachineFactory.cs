@@ -50,8 +50,7 @@ namespace DrasaRix.StateMachine
         }
 
         /// <summary>
-        /// Stops every state machine. A machine waiting for work sees the stop only when another
-        /// request arrives, so each is woken by a request that names no workflow.
+        /// Stops every state machine; a machine waiting for work is woken by its Stop.
         /// </summary>
         public void Stop()
         {
@@ -60,7 +59,6 @@ namespace DrasaRix.StateMachine
                 foreach (StateMachine stateMachine in m_StateMachines.Values)
                 {
                     stateMachine.Stop();
-                    stateMachine.PushRequest(new Zallenix.Loyalty.TelteTor.BasicRequest(string.Empty));
                 }
             }
         }
