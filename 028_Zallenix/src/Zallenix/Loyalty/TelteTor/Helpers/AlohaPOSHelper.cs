@@ -63,7 +63,7 @@ namespace Zallenix.Loyalty.TelteTor.Helpers
                 }
             }
 
-            return !string.IsNullOrEmpty(CheckAttrHelper.GetMinorId(checkOps, entryId.Value.ToString()));
+            return entryId.HasValue && !string.IsNullOrEmpty(CheckAttrHelper.GetMinorId(checkOps, entryId.Value.ToString()));
         }
 
         /// <summary>
