@@ -102,7 +102,7 @@ namespace Zallenix.Loyalty.TelteTor.HtmlViews.Models
         /// <summary>
         /// Builds a character-class regex with a length quantifier. Numeric and Swipe inputs allow
         /// digits only; for example, min 4 and max 16 give "[0-9]{4,16}". With neither bound the
-        /// pattern is "[0-9]*" or ".*". A missing bound leaves that side empty, such as "{,8}".
+        /// pattern is "[0-9]*" or ".*". A missing minimum becomes 0, such as "{0,8}"; a missing maximum leaves that side empty.
         /// </summary>
         private static void SetValidation(
             DialogInput input,
@@ -134,8 +134,7 @@ namespace Zallenix.Loyalty.TelteTor.HtmlViews.Models
             if (minLength.HasValue || maxLength.HasValue)
             {
                 sb.Append("{");
-                if (minLength.HasValue)
-                    sb.Append(minLength.Value);
+                sb.Append(minLength.HasValue ? minLength.Value : 0);
                 sb.Append(",");
                 if (maxLength.HasValue)
                     sb.Append(maxLength.Value);
