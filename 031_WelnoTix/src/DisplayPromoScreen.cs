@@ -325,7 +325,7 @@ namespace WelnoTix
                         };
 
                         // Each button shares one handler, which identifies the promo by the
-                        // button's Name.
+                        // button's Tag.
                         btnPromo.Click += btnPromo_Click;
 
                         // Add to the list.
@@ -365,17 +365,16 @@ namespace WelnoTix
                             // Inactive promos are still shown, drawn disabled (DrawWhenDisabled),
                             // and cannot be clicked.
                             lstTndr.Enabled = tenderDetail.Active;
-                            // Tag now holds the Promos object, but the click handler matches on
-                            // Name, not Tag.
+                            // Tag now holds the Promos object, which the click handler matches.
                             lstTndr.Tag = tenderDetail;
                         }
                     }
                 }
 
-                // Show the scroll buttons if there are more than 24 promo buttons. 
-                if (_promoDataFromDB.Count > 24)
+                // Show the scroll buttons if there are more promo buttons than the panel fits (15). 
+                if (_promoDataFromDB.Count > 15)
                 {
-                    // The scroll buttons stay hidden at 24 or fewer promos. Per the designer
+                    // The scroll buttons stay hidden at 15 or fewer promos. Per the designer
                     // wiring, btnScrollBottom pages down and btnScrollTop pages up.
                     btnScrollDown.Visible = true;
                     btnScrollBottom.Visible = true;
@@ -426,15 +425,15 @@ namespace WelnoTix
             {
                 var promo = _promoDataFromDB[i];
 
-                // Names are compared ordinally and case-sensitively, and the loop does not stop at
-                // a match. With duplicate names, the last matching promo in the list wins. With no
-                // match, the properties keep their defaults (null, 0, 0.0) and DialogOK still
-                // runs.
-                if (promo.Name == clickedButton.Name)
+                // The promo is the one the clicked button's Tag holds, so promos that share a
+                // name are told apart. With no match, the properties keep their defaults (null,
+                // 0, 0.0) and DialogOK still runs.
+                if (ReferenceEquals(promo, clickedButton.Tag))
                 {
                     PromoName = clickedButton.Name;
                     PromoID = promo.Id;
                     PromoAmount = promo.Amount;
+                    break;
                 }
             }
 

@@ -95,5 +95,18 @@ namespace WelnoTix.Tests
                 Assert.Equal(2, screen.PromoAmount);
             }
         }
+
+        [Fact]
+        public void TappingOneOfTwoPromosWithTheSameNameGivesBackThatPromo()
+        {
+            var promos = new List<Promos> { new Promos { Id = 20, Name = "Two Off", Amount = 2 }, new Promos { Id = 21, Name = "Two Off", Amount = 3 } };
+            using (var screen = new DisplayPromoScreen(new NullLogWriter(), promos))
+            {
+                screen.HideDontClose = true;
+                screen.Show();
+                Tap(screen.Controls.Find("Two Off", true)[0]);
+                Assert.Equal(20, screen.PromoID);
+            }
+        }
     }
 }
