@@ -140,7 +140,7 @@ namespace MireVik.Forms
     {
       // An empty search restores the full list. If LoadData has not run yet, data is null and
       // ShowTabs shows the "no customers" label.
-      if (String.IsNullOrEmpty(s))
+      if (String.IsNullOrEmpty(s) || this.data == null)
       {
         this.flowLayoutPanel1.Controls.Clear();
         this.ShowTabs(this.data);
