@@ -417,12 +417,12 @@ namespace MireVik
                 // The balance may exceed the item sum. When it does by more than 0.0001, the
                 // difference becomes a Surcharge line. For example, items 30.00, payment -10.00
                 // and tax 1.60 give 21.60; with a balance of 23.60, a 2.00 Surcharge is added and
-                // the total becomes 23.60. If the balance is lower, no line is added and the item
-                // sum stays as the total.
-                if ((checkTotal - total) > 0.0001)
+                // the total becomes 23.60. If the balance is lower, a negative Discount line is
+                // added and the balance becomes the total.
+                if (Math.Abs(checkTotal - total) > 0.0001)
                 {
                     Item surcharge = new Item();
-                    surcharge.name = "Surcharge";
+                    surcharge.name = (checkTotal - total) > 0 ? "Surcharge" : "Discount";
                     surcharge.quantity = 1;
                     surcharge.unitPrice = (checkTotal - total);
                     items.Add(surcharge);
