@@ -31,7 +31,7 @@ namespace PridaZo
             {
                 tokenFileName = settings.GetSettingByKey("ZallenixPayPal").GetStringValue("TokenFileName", "");
             }
-            debout = l;
+            debout = l; sandbox = isSandbox;
             _refresh = info["refresh_token"].ToString(); _access = info["access_token"].ToString();
             expireSeconds = int.Parse(info["expires_in"].ToString()); lastUpdate = DateTime.Now;
         }
