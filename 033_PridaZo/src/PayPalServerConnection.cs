@@ -276,7 +276,7 @@ namespace PridaZo
             {
                 { "amount", new Dictionary<string, string>
                             {
-                                { "total", amtToRefund.ToString() },
+                                { "total", amtToRefund.ToString(System.Globalization.CultureInfo.InvariantCulture) },
                                 { "currency", "USD" }
                             }
                 },
