@@ -390,6 +390,7 @@ namespace PridaZo
                 debout.Write(3, LogSeverityLevel.Info, "Updating Tabs list from server");
 
                 // Passing the last success time lets the server answer 304 when nothing changed.
+                DateTime requestTime = DateTime.Now;
                 IPayPalRequest request = paypal.GetTabs(LastTabRequest);
                 paypalResponse = request.GetResponse();
 
@@ -397,9 +398,9 @@ namespace PridaZo
                 {
                     case 200:
                         {
-                            // Stamped with local time after the response, so changes made during
+                            // Stamped with local time before the request, so changes made during
                             // the request window may be reported again next poll.
-                            LastTabRequest = DateTime.Now;
+                            LastTabRequest = requestTime;
                             var json = PayPalJsonConvert.DeserializeObject<JObject>(Encoding.UTF8.GetString(paypalResponse.GetResponseData()));
                             lock (tabLock)
                             {
@@ -433,7 +434,7 @@ namespace PridaZo
                     debout.Write(LogSeverityLevel.Error, "PayPal response data:");
 
                     var data = paypalResponse.GetResponseData();
-                    string dataAsString = Encoding.UTF8.GetString(data);
+                    string dataAsString = data == null ? "" : Encoding.UTF8.GetString(data);
                     debout.Write(LogSeverityLevel.Error, "{0}", dataAsString);
                 }
                 else
@@ -611,7 +612,10 @@ namespace PridaZo
                     // rather than a local sum.
                     total = invoice.total;   // this is how we get the computed total back from PayPal
                     debout.Write("Got response {0}", invoice);
-                    Invoices[invoice.invoiceID] = invoice;
+                    lock (Invoices)
+                    {
+                        Invoices[invoice.invoiceID] = invoice;
+                    }
 
                     return debout.WriteFunctionReturning<string>("CreateInvoice", invoice.invoiceID);
                 }
@@ -673,7 +677,10 @@ namespace PridaZo
                 {
                     // Stores the locally built invoice, whose total is not filled from the
                     // response, so a later PerformPayment reads that field as sent here.
-                    Invoices[InvoiceId] = inv;
+                    lock (Invoices)
+                    {
+                        Invoices[InvoiceId] = inv;
+                    }
                     return debout.WriteFunctionReturning("UpdateInvoice", true);
                 }
 
@@ -857,13 +864,16 @@ namespace PridaZo
                         PayPalJsonConvert.DeserializeObject<JObject>(Encoding.UTF8.GetString(response.GetResponseData()));
 
                     var tranId = orderJson.GetValue("transactionNumber").ToString();
-                    // Throws if the invoice is unknown here, after PayPal has already taken the
-                    // payment; the catch then reports an error even though the charge went
-                    // through.
-                    Transactions[tranId] = Invoices[InvoiceId].total;
+                    lock (Invoices)
+                    {
+                        // Throws if the invoice is unknown here, after PayPal has already taken the
+                        // payment; the catch then reports an error even though the charge went
+                        // through.
+                        Transactions[tranId] = Invoices[InvoiceId].total;
 
-                    // Once paid the invoice is dropped, so paying the same id twice fails locally.
-                    Invoices.Remove(InvoiceId);
+                        // Once paid the invoice is dropped, so paying the same id twice fails locally.
+                        Invoices.Remove(InvoiceId);
+                    }
 
                     return debout.WriteFunctionReturning("PerformPayment", new string[] { tranId, "" });
                 }
@@ -959,9 +969,12 @@ namespace PridaZo
                 {
                     // The local record is removed only after PayPal confirms the void; the void id
                     // comes from the response "id" field.
-                    if (Transactions.ContainsKey(tranId))
+                    lock (Invoices)
                     {
-                        Transactions.Remove(tranId);
+                        if (Transactions.ContainsKey(tranId))
+                        {
+                            Transactions.Remove(tranId);
+                        }
                     }
                     
                     JObject orderJson =
@@ -1032,7 +1045,10 @@ namespace PridaZo
                 {
                     // Updated only after PayPal accepts the refund, so a failed refund leaves the
                     // recorded amount unchanged.
-                    Transactions[origTranId] = newAmt;
+                    lock (Invoices)
+                    {
+                        Transactions[origTranId] = newAmt;
+                    }
 
                     JObject orderJson =
                         PayPalJsonConvert.DeserializeObject<JObject>(Encoding.UTF8.GetString(response.GetResponseData()));
@@ -1041,7 +1057,10 @@ namespace PridaZo
 
                     // Recording the refund lets a later partial refund given this refund id
                     // resolve back to the original transaction.
-                    Refunds[refundId] = origTranId;
+                    lock (Invoices)
+                    {
+                        Refunds[refundId] = origTranId;
+                    }
 
                     return debout.WriteFunctionReturning("PerformPartialRefund", refundId);
                 }
