@@ -195,10 +195,10 @@ namespace SyveTix.Http
                 return null;
             }
 
-            // A body set to an empty array also throws here, because its length header is "0";
+            // A body set to an empty array has a length header of "0" and returns an empty string;
             // only a null body returns null.
             if (ContentLength == 0L)
-                throw new InvalidOperationException("ContentLength is not defined");
+                return string.Empty;
 
             return ContentEncoding.GetString(ContentBody, 0, ContentBody.Length);
         }
