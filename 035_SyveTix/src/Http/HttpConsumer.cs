@@ -77,13 +77,14 @@ namespace SyveTix.Http
 
         private void HttpRequestCallback(IAsyncResult result)
         {
+            HttpListenerContext context = null;
             try
             {
                 Debout.WriteFunctionStartCustom("HttpConsumer", "HttpRequestCallback", result);
                 if (Listener == null)
                     return;
 
-                var context = Listener.EndGetContext(result);
+                context = Listener.EndGetContext(result);
                 if (Listener != null)
                     Listener.BeginGetContext(HttpRequestCallback, Listener);
 
@@ -115,6 +116,8 @@ namespace SyveTix.Http
             catch (Exception e)
             {
                 Debout.WriteException("HttpConsumer.HttpRequestCallback",e);
+                if (context != null)
+                    context.Response.Abort();
             }
             finally
             {
