@@ -135,6 +135,14 @@ namespace SyveTix.Tests
 			Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)e.Response).StatusCode);
 		}
 
+		// The producer hands its caller the status the consumer answered, not a 500 of its own.
+		[Fact]
+		public void ProducerReturnsTheConsumersErrorStatus()
+		{
+			var producer = new HttpProducerFactory(new NullLogWriter()).CreateProducer("127.0.0.1", RestServerFixture.ServerPort, null);
+			Assert.Equal(HttpStatusCode.NotFound, producer.SendHttpRequest(new HttpRequest("/GalviVik/Term/3/Resources/logo.png")).StatusCode);
+		}
+
 		[Fact]
 		public void DiscoveryCreatesClientOfAnnouncedServer()
 		{

@@ -111,8 +111,10 @@ namespace SyveTix.Http
         public HttpResponse SendHttpRequest(HttpRequest request)
         {
             Debout.WriteFunctionStartCustom("HttpProducer", "SendHttpRequest", request);
-            // Stays 500 if the worker fails with an exception, because the catch blocks only log.
+            // Stays 500 if the worker fails with an exception that carries no response.
             var response = new HttpResponse(HttpStatusCode.InternalServerError);
+            var sync = new object();
+            bool timedOut = false, finished = false;
             try
             {
                 // Builds the request and writes the body on the calling thread; only GetResponse
@@ -134,7 +136,15 @@ namespace SyveTix.Http
                                 {
                                     try
                                     {
-                                        response = new HttpResponse(tempResponse);
+                                        var result = new HttpResponse(tempResponse);
+                                        lock (sync)
+                                        {
+                                            if (!timedOut)
+                                            {
+                                                response = result;
+                                                finished = true;
+                                            }
+                                        }
                                     }
                                     finally
                                     {
@@ -148,6 +158,21 @@ namespace SyveTix.Http
                             {
                                 Debout.Write(LogSeverityLevel.Verbose, "WebException from {0}", webRequest.RequestUri);
                                 Debout.Write(LogSeverityLevel.Verbose, "SendHttpRequest.QueueWorkItem: {0}", wex.Message);
+                                using (var errorResponse = wex.Response as HttpWebResponse)
+                                {
+                                    if (errorResponse != null)
+                                    {
+                                        var result = new HttpResponse(errorResponse);
+                                        lock (sync)
+                                        {
+                                            if (!timedOut)
+                                            {
+                                                response = result;
+                                                finished = true;
+                                            }
+                                        }
+                                    }
+                                }
                             }
                             catch (Exception ex)
                             {
@@ -167,13 +192,21 @@ namespace SyveTix.Http
                         // Waits without a limit, so if all 16 pool threads are busy the caller
                         // blocks until one frees up.
                         start.WaitOne();
-                        // After a timeout the work item keeps running and may still replace
-                        // response, but the caller has already returned with 408.
+                        // On a timeout the request is aborted, and a response that arrives
+                        // after the timeout is not used.
                         if (!done.WaitOne(Timeout))
                         {
-                            // Timed Out
-                            Debout.Write(LogSeverityLevel.Warning, "Request for {0} Timed out", webRequest.RequestUri);
-                            response.StatusCode = HttpStatusCode.RequestTimeout;
+                            lock (sync)
+                            {
+                                timedOut = !finished;
+                            }
+                            if (timedOut)
+                            {
+                                // Timed Out
+                                Debout.Write(LogSeverityLevel.Warning, "Request for {0} Timed out", webRequest.RequestUri);
+                                response.StatusCode = HttpStatusCode.RequestTimeout;
+                                webRequest.Abort();
+                            }
                         }
                     }
                 }
@@ -239,7 +272,12 @@ namespace SyveTix.Http
 
             if (request.Headers.ContainsKey("Connection"))
             {
-                webRequest.Connection = request.Headers["Connection"];
+                string connection = request.Headers["Connection"];
+                string loweredConnection = connection.ToLowerInvariant();
+                if (loweredConnection.IndexOf("keep-alive") < 0 && loweredConnection.IndexOf("close") < 0)
+                {
+                    webRequest.Connection = connection;
+                }
             }
 
             // This case-insensitive lookup also finds the lowercase "content-length" that HttpBody
@@ -259,14 +297,10 @@ namespace SyveTix.Http
                 webRequest.Expect = request.Headers["Expect"];
             }
 
+            // With no If-Modified-Since given, the header is left unset.
             if (request.Headers.ContainsKey("If-Modified-Since"))
             {
                 webRequest.IfModifiedSince = Convert.ToDateTime(request.Headers["If-Modified-Since"]);
-            }
-            else
-            {
-                // With no If-Modified-Since given, the current UTC time is sent.
-                webRequest.IfModifiedSince = DateTime.UtcNow;
             }
 
             if (request.Headers.ContainsKey("Referer"))
