@@ -70,7 +70,7 @@ namespace SyveTix.Http
 			}
 
 			//copy content
-			if (webResponse.ContentLength > 0)
+			if (webResponse.ContentLength != 0)
 			{
 				ContentBody = Utils.ReadByteStreamFully(webResponse.GetResponseStream());
 			}
