@@ -243,6 +243,10 @@ namespace SyveTix.REST
             {
                 // Keys are the delegate's parameter names. JToken.FromObject throws on a null
                 // argument, so an event raised with a null argument is not forwarded.
+                if (parameters[i] == null)
+                {
+                    return;
+                }
                 jobj[pinfos[i].Name] = JToken.FromObject(parameters[i]);
             }
             forwardAction(jobj);
