@@ -355,9 +355,9 @@ namespace SyveTix.REST
             }
             catch (System.Exception excep)
             {
-                // Exceptions are only logged and still fall through to return true. Only a non-200
-                // status returns false.
+                // Exceptions are logged and return false, like a non-200 status.
                 Debout.WriteException("GetPublicKey", excep, "GetPublicKey", 338);
+                return false;
             }
             finally
             {
