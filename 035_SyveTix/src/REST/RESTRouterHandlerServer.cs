@@ -120,9 +120,12 @@ namespace SyveTix.REST
                         failedClients.Add(producer);
                     }
                 }
-                foreach (var producer in failedClients)
+                lock (_eventProducers)
                 {
-                    _eventProducers.Remove(producer);
+                    foreach (var producer in failedClients)
+                    {
+                        _eventProducers.Remove(producer);
+                    }
                 }
             }
             catch (Exception e)
@@ -185,7 +188,10 @@ namespace SyveTix.REST
         {
             get
             {
-                return _eventProducers.AsReadOnly();
+                lock (_eventProducers)
+                {
+                    return new List<RESTClientEventProducer>(_eventProducers).AsReadOnly();
+                }
             }
         }
 
@@ -275,9 +281,15 @@ namespace SyveTix.REST
 
                 string clientPing = returnToken.Value<string>();
 
-                if (_failedConnectionCount.ContainsKey(clientPing))
+                int pingFailures;
+                bool pingKnown;
+                lock (_failedConnectionCount)
                 {
-                    if (_failedConnectionCount[clientPing] > MaxConnectionFailures) // this has already been tested previously
+                    pingKnown = _failedConnectionCount.TryGetValue(clientPing, out pingFailures);
+                }
+                if (pingKnown)
+                {
+                    if (pingFailures > MaxConnectionFailures) // this has already been tested previously
                     {
                         Debout.Write(LogSeverityLevel.Low, @"******************************************************");
                         Debout.Write(LogSeverityLevel.Low, @"******************************************************");
@@ -301,25 +313,28 @@ namespace SyveTix.REST
                 Debout.Write("Searching for client address: {0}, port: {1}, clientUrlPrefix: {2}, clientPing {3}", clientAddr, clientPort, clientUrlPrefix, clientPing);
 
                 RESTClientEventProducer client = null;
-                foreach (var producer in _eventProducers)
+                lock (_eventProducers)
                 {
-                    if (String.Compare(producer.Producer.ConsumerGUID, serverConsumerGUID, System.StringComparison.InvariantCultureIgnoreCase) == 0
-                        && producer.Producer.ConsumerPort == clientPort 
-                        && String.Compare(producer.Producer.ConsumerAddress, clientAddr, System.StringComparison.InvariantCultureIgnoreCase) == 0)
+                    foreach (var producer in _eventProducers)
                     {
-                        Debout.Write("Found existing client");
-                        client = producer;
-                        break;
+                        if (String.Compare(producer.Producer.ConsumerGUID, serverConsumerGUID, System.StringComparison.InvariantCultureIgnoreCase) == 0
+                            && producer.Producer.ConsumerPort == clientPort 
+                            && String.Compare(producer.Producer.ConsumerAddress, clientAddr, System.StringComparison.InvariantCultureIgnoreCase) == 0)
+                        {
+                            Debout.Write("Found existing client");
+                            client = producer;
+                            break;
+                        }
                     }
-                }
 
-                if (client == null)
-                {
-                    Debout.Write("Creating new client event producer");
-                    client = new RESTClientEventProducer(_clientFactory.CreateProducer(clientAddr, clientPort, serverConsumerGUID),
-                        clientUrlPrefix, clientPing);
-                    client.Producer.ConsumerPublicKey = clientPublicKey;
-                    _eventProducers.Add(client);
+                    if (client == null)
+                    {
+                        Debout.Write("Creating new client event producer");
+                        client = new RESTClientEventProducer(_clientFactory.CreateProducer(clientAddr, clientPort, serverConsumerGUID),
+                            clientUrlPrefix, clientPing);
+                        client.Producer.ConsumerPublicKey = clientPublicKey;
+                        _eventProducers.Add(client);
+                    }
                 }
 
                 returnVal = HttpStatusCode.NoContent;
@@ -341,13 +356,19 @@ namespace SyveTix.REST
         {
             string consumerID = request.GetStringValue();
             Debout.WriteFunctionStartCustom("AtgRestPing", "CheckEventRegistration", consumerID);
-            if (_failedConnectionCount.ContainsKey(consumerID))
+            int consumerFailures;
+            bool consumerKnown;
+            lock (_failedConnectionCount)
             {
-                if (_failedConnectionCount[consumerID] > MaxConnectionFailures)
+                consumerKnown = _failedConnectionCount.TryGetValue(consumerID, out consumerFailures);
+            }
+            if (consumerKnown)
+            {
+                if (consumerFailures > MaxConnectionFailures)
                     return true;
             }
 
-            foreach (var producer in _eventProducers)
+            foreach (var producer in EventProducers)
             {
                 Debout.WriteCustom("AtgRestPing", "producer.ConsumerGUID == {0}", producer.Producer.ConsumerGUID);
                 if (String.Compare(producer.Producer.ConsumerGUID, consumerID, StringComparison.InvariantCultureIgnoreCase) == 0)
@@ -360,8 +381,12 @@ namespace SyveTix.REST
 
         public void SendBroadcastEvent(HttpRequest request)
         {
-            Debout.WriteFunctionStart(LogSeverityLevel.Medium, "SendBroadcastEvent", request, _eventProducers.Count);
-            var l = new List<RESTClientEventProducer>(_eventProducers);
+            List<RESTClientEventProducer> l;
+            lock (_eventProducers)
+            {
+                l = new List<RESTClientEventProducer>(_eventProducers);
+            }
+            Debout.WriteFunctionStart(LogSeverityLevel.Medium, "SendBroadcastEvent", request, l.Count);
 
             foreach (var producer in l)
             {
@@ -372,20 +397,28 @@ namespace SyveTix.REST
                         var restResponse = ep.Producer.SendHttpRequest(request);
                         Debout.Write(LogSeverityLevel.High, "SendBroadcastEvent for {0}{1} returned {2}",
                         ep.Producer.ConsumerAddress, request.RawUrl, restResponse.StatusCode);
-                        if (_failedConnectionCount.ContainsKey(ep.ClientGUID))
+                        lock (_failedConnectionCount)
                         {
                             _failedConnectionCount.Remove(ep.ClientGUID); // may fix stale list failures
                         }
                     }
                     catch (Exception exc)
                     {
-                        _eventProducers.Remove(ep);
-                        if (!_failedConnectionCount.ContainsKey(ep.ClientGUID))
+                        lock (_eventProducers)
                         {
-                            _failedConnectionCount.Add(ep.ClientGUID, 0);
+                            _eventProducers.Remove(ep);
                         }
-                        _failedConnectionCount[ep.ClientGUID] += 1;
-                        if (_failedConnectionCount[ep.ClientGUID] <= MaxConnectionFailures)
+                        int failures;
+                        lock (_failedConnectionCount)
+                        {
+                            if (!_failedConnectionCount.ContainsKey(ep.ClientGUID))
+                            {
+                                _failedConnectionCount.Add(ep.ClientGUID, 0);
+                            }
+                            _failedConnectionCount[ep.ClientGUID] += 1;
+                            failures = _failedConnectionCount[ep.ClientGUID];
+                        }
+                        if (failures <= MaxConnectionFailures)
                         {
                             Debout.Write(LogSeverityLevel.Medium, "RESTHandlerBase.SendBroadcastEvent: {0}, {1}", exc.GetType().ToString(), exc.Message);
                             Debout.WriteException(LogSeverityLevel.Medium, "RESTHandlerBase.SendBroadcastEvent", exc);
@@ -400,7 +433,7 @@ namespace SyveTix.REST
         {
             Debout.WriteFunctionStart(LogSeverityLevel.Medium, "SendSubscriberEvent", subscriberAddress, request, _eventProducers.Count);
 
-            foreach (var producer in _eventProducers)
+            foreach (var producer in EventProducers)
             {
                 if (subscriberAddress.CompareTo(producer.Producer.ConsumerAddress) == 0)
                 {
