@@ -177,8 +177,12 @@ namespace TelvaFen
                 int terminalId = AtgSettings.Instance.TermNum;
 
                 openItemEntryId = DoBeginItem(terminalId, checkIdValue, openItemId, openItemText, amount);
-                // EndItem runs even when DoBeginItem returned -1 after the lock retries ran out,
-                // and true is still returned.
+                // DoBeginItem returns -1 when the lock retries ran out; no item was begun.
+                if (openItemEntryId == -1)
+                {
+                    Debout.Log.Write(LogSeverityLevel.Error, "Error in Setting the openItem message on check, BeginItem failed because the database object stayed locked");
+                    return false;
+                }
                 m_fenviviaFuncs.EndItem(terminalId);
 
                 m_fenviviaFuncs.RefreshCheckDisplay();
