@@ -43,7 +43,7 @@ namespace FenbeRia
                     // Order of Directory.GetFiles is whatever the file system returns, so "first"
                     // is not necessarily the oldest.
                     string fileName = storedRequests[0];
-                    string filePath = Path.Combine(m_StoreDir, fileName);
+                    string filePath = Path.Combine(m_StoreDir, Path.GetFileName(fileName));
                     TRequest request = null;
                     using (FileStream fileToProcess = File.Open(filePath, FileMode.Open))
                     {
@@ -60,6 +60,16 @@ namespace FenbeRia
             catch (Exception ex)
             {
                 m_Logger.WriteException("RetrieveFirst", ex);
+                if (ex is InvalidOperationException && storedRequests.Length > 0)
+                {
+                    try
+                    {
+                        File.Move(storedRequests[0], Path.ChangeExtension(storedRequests[0], DiscardedRequestFileSuffix));
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
             return null;
         }
