@@ -96,8 +96,8 @@ namespace TaldeTra
             var checkCompleteTotal = GetCheckCompleteTotal(checkId);
 
             // A negative total, or a failed lookup that returns 0, does not hold back the print.
-            // Only a total of zero or more passes this test.
-            if (checkCompleteTotal < 0)
+            // Only a total above zero passes this test.
+            if (checkCompleteTotal <= 0)
                 return xmlIn;
 
             // We need to cache the printer data only if we are paying for this check fully in this transaction - so wait for a zero balance
