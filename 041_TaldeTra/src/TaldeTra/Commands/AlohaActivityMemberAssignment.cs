@@ -26,6 +26,7 @@ namespace TaldeTra.Commands
         private string m_TeamCardErrorDescription;
         
         private bool m_Processing;
+        private readonly object m_ProcessingLock = new object();
         
         public AlohaActivityMemberAssignment(AlohaPosClient alohaPosClient, TeamCardLoyaltyController loyaltyController, AlohaViewsController viewsController, AlohaPrintingController printingController)
             : base(alohaPosClient, loyaltyController, viewsController, printingController)
@@ -128,8 +129,12 @@ namespace TaldeTra.Commands
 
         private void CheckTeamCardNumber()
         {
-            if (m_Processing) {
-                return;
+            lock (m_ProcessingLock)
+            {
+                if (m_Processing) {
+                    return;
+                }
+                m_Processing = true;
             }
 
             try
@@ -235,8 +240,12 @@ namespace TaldeTra.Commands
 
         private void ProcessTeamCardData()
         {
-            if (m_Processing) {
-                return;
+            lock (m_ProcessingLock)
+            {
+                if (m_Processing) {
+                    return;
+                }
+                m_Processing = true;
             }
             
             Debout.Log.Write("AlohaActivityMemberAssignment: ProcessTeamCardData");
