@@ -134,7 +134,10 @@ namespace TaldeTra.Views
                 if (TeamCardNumberChanged != null)
                     TeamCardNumberChanged(this, new EventArgs());
 
-                ActiveControl = buttonOk;
+                InvokeAction(new MethodInvoker(() =>
+                {
+                    ActiveControl = buttonOk;
+                }));
             });
         }
 
