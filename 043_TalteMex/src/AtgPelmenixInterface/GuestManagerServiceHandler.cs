@@ -378,6 +378,9 @@ namespace AtgPelmenixInterface
                                 cbo.TableEventReceived += new EventHandler<TableEventArgs>(cbo_TableEventReceived);
                                 duplexActivator.ServiceStateChange += new EventHandler<ServiceStateEventArgs>(duplexActivator_ServiceStateChange);
                                 debout.Write("EventHandlers hooked up!");
+                                // Cleared as soon as the handlers are on, so a retry after a
+                                // failed Subscribe does not attach them a second time.
+                                firstSubscription = false;
                             }
                             else
                             {
@@ -394,10 +397,9 @@ namespace AtgPelmenixInterface
                         proxy.OperationTimeout = new TimeSpan(0, 0, 0, 40, 0);
 
                         activator.Proxy.Subscribe();
-                        // Both flags are set only after Subscribe succeeds. A failure leaves them
-                        // as they were, so the next availability event tries again.
+                        // The flag is set only after Subscribe succeeds. A failure leaves it
+                        // false, so the next availability event tries again.
                         IsSubscribedGuestService = true;
-                        firstSubscription = false;
                         rval = true;
                     }
                     else
@@ -421,9 +423,10 @@ namespace AtgPelmenixInterface
                 if (e.State == ServiceState.Closed)
                 {
                     IsSubscribedGuestService = false;
-                    // A closed channel resets both flags. The next matching server announcement
-                    // subscribes again through the first-subscription path.
-                    firstSubscription = true;
+                    // A closed channel clears the subscription flag. The next matching server
+                    // announcement subscribes again, rebuilding the channel factory and keeping
+                    // the handlers already attached.
+                    firstSubscription = false;
                 }
             }
             catch (Exception ex)
