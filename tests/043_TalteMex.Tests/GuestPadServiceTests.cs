@@ -35,12 +35,10 @@ namespace TalteMex.Tests
 				if (request.Request == 100)
 					response.ItemsList.Add(new GPWaitlist { MainId = 55, GuestName = "Smith", GuestPhone = "", Pager = "", ConfirmationNumber = "", Notes = "", PartySize = 4, TableId = 70 });
 				response.SerializeResponse();
-				// the texting usage, and the floor plan's last count, are not written by the message
+				// the texting usage is not written by the message
 				if (request.Request == 400)
 					for (int i = 0; i < 5; i++)
 						response.Serializer.writeInt32(1);
-				if (request.Request == 500)
-					response.Serializer.writeInt16(0);
 				call.Response.OutputStream.Write(response.Serializer.OutputBuffer, 0, response.Serializer.OutputLength);
 				call.Response.Close();
 			}

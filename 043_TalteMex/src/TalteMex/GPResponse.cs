@@ -215,6 +215,9 @@ namespace TalteMex
                 count++;
             }
 
+            if (count == 0)
+                Serializer.writeInt16(ZoneCount);
+
             if (count == zoneCount)
                 Serializer.writeInt16(WallCount);
 
@@ -269,6 +272,7 @@ namespace TalteMex
                     switch (Request)
                     {
                         case 1:
+                            SiteId = Serializer.readSerializer.readInt32(buffer);
                             NextId = Serializer.readSerializer.readInt32(buffer);
                             BusinessDate = Serializer.readSerializer.readDate(buffer);
                             break;
