@@ -351,6 +351,7 @@ namespace TalteMex
                 catch (Exception e)
                 {
                     debout.WriteException("SynchronizeData : send request", e);
+                    processTimer.Enabled = true;
                 }
             }
             catch (Exception e)
