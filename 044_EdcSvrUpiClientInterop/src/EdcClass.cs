@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 namespace EdcSvr.UpiClient.Interop;
 
 /// <summary>
@@ -118,13 +119,13 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     /// output string.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetPhoneNumberParms([In] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
+    public virtual extern void IGetPhoneNumberParms([In] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IPutPhoneNumberParms([In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [In, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, [In] int SettlementProcessorID, [In] int ModemNumber, [In] int LingerTime, [In] int SpecialConnectionLogin);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
+    public virtual extern void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr, [In] int ProcID, [In] int ModemNum);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IPutModemInitString([In, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [In, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
@@ -137,7 +138,7 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     /// that szSection and szKey are looked up in, and szDefault applies when the key is absent.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] string szString, [In] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
+    public virtual extern void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szString, [In] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IPutIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szString, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
@@ -211,7 +212,7 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     public virtual extern void IGetNextDisplayMessage([ComAliasName("EdcSvr.UpiClient.Interop.DISPLAYMESSAGE")] out DISPLAYMESSAGE pMsgs, out int pSucceeded);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] string szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] string szModem, [Out, MarshalAs(UnmanagedType.LPStr)] string szProcessor, [In] int nSize);
+    public virtual extern void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor, [In] int nSize);
 
     /// <summary>
     /// All six totals are returned for the one nCardType passed in, so totals across several card
@@ -251,7 +252,7 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     public virtual extern void IDebug([In, MarshalAs(UnmanagedType.LPStr)] string msg);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+    public virtual extern void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IGetPMSType(out uint uPMSType);
@@ -260,7 +261,7 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     public virtual extern void IGetEdcFloorDown([In, Out] ref double edcfloordown);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] string UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] string Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] string Addr2);
+    public virtual extern void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IDetermineCardTypeFromNumber([In, MarshalAs(UnmanagedType.LPStr)] string ident, out int type);
@@ -279,13 +280,13 @@ public class EdcClass : IEdc7, Edc, IEdcStatus_Event, IEdcUPIFunctions2, IAeMInS
     public virtual extern void IGetNumConnectedClients(out int nClients);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string Name);
+    public virtual extern void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern void IValidCardNumber([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, out int pbValid);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    public virtual extern void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string errbuf, out int pbValid);
+    public virtual extern void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf, out int pbValid);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     public virtual extern int ICountAllRejectedBatchTransactions([In] int nProcessorID, [In] int nProcessorIndex);

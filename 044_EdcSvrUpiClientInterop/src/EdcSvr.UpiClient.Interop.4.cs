@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace EdcSvr.UpiClient.Interop
 {
@@ -125,11 +126,11 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetPhoneNumberParms(
 			[In, MarshalAs(UnmanagedType.I4)] int nStrMax,
 			[In, MarshalAs(UnmanagedType.LPStr)] string szIniSection,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber,
 			[MarshalAs(UnmanagedType.I4)] out int pSettlementProcessorID,
 			[MarshalAs(UnmanagedType.I4)] out int pModemNumber,
 			[MarshalAs(UnmanagedType.I4)] out int pLingerTime,
@@ -149,8 +150,8 @@ namespace EdcSvr.UpiClient.Interop
 
 		void IGetModemInitString(
 			[In, MarshalAs(UnmanagedType.I4)] int nStrMax,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr,
 			[In, MarshalAs(UnmanagedType.I4)] int ProcID,
 			[In, MarshalAs(UnmanagedType.I4)] int ModemNum);
 
@@ -171,7 +172,7 @@ namespace EdcSvr.UpiClient.Interop
 			[In, MarshalAs(UnmanagedType.LPStr)] string szSection,
 			[In, MarshalAs(UnmanagedType.LPStr)] string szKey,
 			[In, MarshalAs(UnmanagedType.LPStr)] string szDefault,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szString,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szString,
 			[In, MarshalAs(UnmanagedType.I4)] int nSize,
 			[In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
@@ -248,9 +249,9 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetStatus(
 			[In, MarshalAs(UnmanagedType.I4)] int bPMS,
 			[In, MarshalAs(UnmanagedType.I4)] int nLine,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szHeading,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szModem,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szProcessor,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor,
 			[In, MarshalAs(UnmanagedType.I4)] int nSize);
 
 		/// <summary>
@@ -299,7 +300,7 @@ namespace EdcSvr.UpiClient.Interop
 
 		void IGetPMSReport(
 			[In, MarshalAs(UnmanagedType.I4)] int nMaxStr,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
 		/// <summary>
 		/// This value is unsigned, unlike the I4 values used elsewhere.
@@ -310,9 +311,9 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetRptName(
 			[In, MarshalAs(UnmanagedType.I4)] int nStrMax,
 			[MarshalAs(UnmanagedType.U4)] out uint Unit,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string UnitName,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string Addr1,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string Addr2);
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
 		void IDetermineCardTypeFromNumber(
 			[In, MarshalAs(UnmanagedType.LPStr)] string ident,
@@ -335,7 +336,7 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetCardTypeName(
 			[In, MarshalAs(UnmanagedType.I4)] int nCardType,
 			[In, MarshalAs(UnmanagedType.I4)] int nStrMax,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string Name);
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
 		void IValidCardNumber(
 			[In, MarshalAs(UnmanagedType.LPStr)] string cardnumber,
@@ -345,7 +346,7 @@ namespace EdcSvr.UpiClient.Interop
 			[In, MarshalAs(UnmanagedType.LPStr)] string cardnumber,
 			[In, MarshalAs(UnmanagedType.LPStr)] string exp,
 			[In, MarshalAs(UnmanagedType.I4)] int nStrMax,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string errbuf,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf,
 			out Int32 pbValid);
 
 		[return: MarshalAs(UnmanagedType.I4)]

@@ -3,6 +3,7 @@ namespace EdcSvr.UpiClient.Interop;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 
 /// <summary>
 /// The runtime binds calls by vtable slot, not by name, because the interface derives directly from
@@ -151,7 +152,7 @@ public interface IEdc
     /// into each output string.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetPhoneNumberParms([In, MarshalAs(UnmanagedType.I4)] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string? szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] string? szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string? szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string? szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string? szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string? szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
+    void IGetPhoneNumberParms([In, MarshalAs(UnmanagedType.I4)] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string? szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IPutPhoneNumberParms([In, MarshalAs(UnmanagedType.LPStr)] string? szIniSection, [In, MarshalAs(UnmanagedType.LPStr)] string? szAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string? szVoiceAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string? szSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string? szVoiceSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string? szHelpDeskPhoneNumber, [In, MarshalAs(UnmanagedType.I4)] int SettlementProcessorID, [In, MarshalAs(UnmanagedType.I4)] int ModemNumber, [In, MarshalAs(UnmanagedType.I4)] int LingerTime, [In, MarshalAs(UnmanagedType.I4)] int SpecialConnectionLogin);
@@ -160,7 +161,7 @@ public interface IEdc
     /// nStrMax applies to both output strings at once, so both need at least that capacity.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetModemInitString([In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string? szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] string? szSettleInitStr, [In, MarshalAs(UnmanagedType.I4)] int ProcID, [In, MarshalAs(UnmanagedType.I4)] int ModemNum);
+    void IGetModemInitString([In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szSettleInitStr, [In, MarshalAs(UnmanagedType.I4)] int ProcID, [In, MarshalAs(UnmanagedType.I4)] int ModemNum);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IPutModemInitString([In, MarshalAs(UnmanagedType.LPStr)] string? szAuthInitStr, [In, MarshalAs(UnmanagedType.LPStr)] string? szSettleInitStr, [In, MarshalAs(UnmanagedType.I4)] int ProcID, [In, MarshalAs(UnmanagedType.I4)] int ModemNum);
@@ -172,7 +173,7 @@ public interface IEdc
     /// nSize bounds what is written to szString. szFileName selects which settings file is read.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string? szSection, [In, MarshalAs(UnmanagedType.LPStr)] string? szKey, [In, MarshalAs(UnmanagedType.LPStr)] string? szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] string? szString, [In, MarshalAs(UnmanagedType.I4)] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string? szFileName);
+    void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string? szSection, [In, MarshalAs(UnmanagedType.LPStr)] string? szKey, [In, MarshalAs(UnmanagedType.LPStr)] string? szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szString, [In, MarshalAs(UnmanagedType.I4)] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string? szFileName);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IPutIniString([In, MarshalAs(UnmanagedType.LPStr)] string? szSection, [In, MarshalAs(UnmanagedType.LPStr)] string? szKey, [In, MarshalAs(UnmanagedType.LPStr)] string? szString, [In, MarshalAs(UnmanagedType.LPStr)] string? szFileName);
@@ -257,7 +258,7 @@ public interface IEdc
     /// signature.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetStatus([In, MarshalAs(UnmanagedType.I4)] int bPMS, [In, MarshalAs(UnmanagedType.I4)] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] string? szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] string? szModem, [Out, MarshalAs(UnmanagedType.LPStr)] string? szProcessor, [In, MarshalAs(UnmanagedType.I4)] int nSize);
+    void IGetStatus([In, MarshalAs(UnmanagedType.I4)] int bPMS, [In, MarshalAs(UnmanagedType.I4)] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szModem, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szProcessor, [In, MarshalAs(UnmanagedType.I4)] int nSize);
 
     /// <summary>
     /// Totals are returned as doubles, so sums of currency values may carry binary rounding. Round
@@ -297,7 +298,7 @@ public interface IEdc
     void IDebug([In, MarshalAs(UnmanagedType.LPStr)] string? msg);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetPMSReport([In, MarshalAs(UnmanagedType.I4)] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] string? szPMSRptFileName);
+    void IGetPMSReport([In, MarshalAs(UnmanagedType.I4)] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? szPMSRptFileName);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IGetPMSType(out uint uPMSType);
@@ -309,7 +310,7 @@ public interface IEdc
     void IGetEdcFloorDown([In, Out] ref double edcfloordown);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetRptName([In, MarshalAs(UnmanagedType.I4)] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] string? UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] string? Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] string? Addr2);
+    void IGetRptName([In, MarshalAs(UnmanagedType.I4)] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? Addr2);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IDetermineCardTypeFromNumber([In, MarshalAs(UnmanagedType.LPStr)] string? ident, out int type);
@@ -328,7 +329,7 @@ public interface IEdc
     void IGetNumConnectedClients(out int nClients);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IGetCardTypeName([In, MarshalAs(UnmanagedType.I4)] int nCardType, [In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string? Name);
+    void IGetCardTypeName([In, MarshalAs(UnmanagedType.I4)] int nCardType, [In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? Name);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     void IValidCardNumber([In, MarshalAs(UnmanagedType.LPStr)] string? cardnumber, out int pbValid);
@@ -337,7 +338,7 @@ public interface IEdc
     /// On failure errbuf receives text, bounded by nStrMax. pbValid carries the verdict.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
-    void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string? cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string? exp, [In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string? errbuf, out int pbValid);
+    void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string? cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string? exp, [In, MarshalAs(UnmanagedType.I4)] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder? errbuf, out int pbValid);
 
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     [return: MarshalAs(UnmanagedType.I4)]

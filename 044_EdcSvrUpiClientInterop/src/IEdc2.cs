@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace EdcSvr.UpiClient.Interop
 {
@@ -173,11 +174,11 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetPhoneNumberParms(
 			[In] int nStrMax,
 			[In] [MarshalAs(UnmanagedType.LPStr)] string szIniSection,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber,
 			out int pSettlementProcessorID,
 			out int pModemNumber,
 			out int pLingerTime,
@@ -199,8 +200,8 @@ namespace EdcSvr.UpiClient.Interop
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void IGetModemInitString(
 			[In] int nStrMax,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr,
 			[In] int ProcID,
 			[In] int ModemNum);
 
@@ -224,7 +225,7 @@ namespace EdcSvr.UpiClient.Interop
 			[In] [MarshalAs(UnmanagedType.LPStr)] string szSection,
 			[In] [MarshalAs(UnmanagedType.LPStr)] string szKey,
 			[In] [MarshalAs(UnmanagedType.LPStr)] string szDefault,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szString,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szString,
 			[In] int nSize,
 			[In] [MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
@@ -335,9 +336,9 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetStatus(
 			[In] int bPMS,
 			[In] int nLine,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szHeading,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szModem,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szProcessor,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor,
 			[In] int nSize);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
@@ -397,7 +398,7 @@ namespace EdcSvr.UpiClient.Interop
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void IGetPMSReport(
 			[In] int nMaxStr,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void IGetPMSType(
@@ -414,9 +415,9 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetRptName(
 			[In] int nStrMax,
 			out uint Unit,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string UnitName,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string Addr1,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string Addr2);
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void IDetermineCardTypeFromNumber(
@@ -441,7 +442,7 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetCardTypeName(
 			[In] int nCardType,
 			[In] int nStrMax,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string Name);
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void IValidCardNumber(
@@ -457,7 +458,7 @@ namespace EdcSvr.UpiClient.Interop
 			[In] [MarshalAs(UnmanagedType.LPStr)] string cardnumber,
 			[In] [MarshalAs(UnmanagedType.LPStr)] string exp,
 			[In] int nStrMax,
-			[Out] [MarshalAs(UnmanagedType.LPStr)] string errbuf,
+			[Out] [MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf,
 			out int pbValid);
 
 		[MethodImpl(MethodImplOptions.InternalCall)]
