@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace EdcSvr.UpiClient.Interop;
 
@@ -129,13 +130,13 @@ public interface IEdc3 : IEdc2
 	/// passed alongside as the buffer limit for the returned numbers.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetPhoneNumberParms([In] int nStrMax, [In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out][MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
+	void IGetPhoneNumberParms([In] int nStrMax, [In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IPutPhoneNumberParms([In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [In][MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, [In] int SettlementProcessorID, [In] int ModemNumber, [In] int LingerTime, [In] int SpecialConnectionLogin);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetModemInitString([In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [Out][MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
+	void IGetModemInitString([In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr, [In] int ProcID, [In] int ModemNum);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IPutModemInitString([In][MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [In][MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
@@ -148,7 +149,7 @@ public interface IEdc3 : IEdc2
 	/// nSize is passed as the result limit.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out][MarshalAs(UnmanagedType.LPStr)] string szString, [In] int nSize, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
+	void IGetIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szString, [In] int nSize, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IPutIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szString, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
@@ -229,7 +230,7 @@ public interface IEdc3 : IEdc2
 	void IGetNextDisplayMessage([ComAliasName("EdcSvr.UpiClient.Interop.DISPLAYMESSAGE")] out DISPLAYMESSAGE pMsgs, out int pSucceeded);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetStatus([In] int bPMS, [In] int nLine, [Out][MarshalAs(UnmanagedType.LPStr)] string szHeading, [Out][MarshalAs(UnmanagedType.LPStr)] string szModem, [Out][MarshalAs(UnmanagedType.LPStr)] string szProcessor, [In] int nSize);
+	void IGetStatus([In] int bPMS, [In] int nLine, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor, [In] int nSize);
 
 	/// <summary>
 	/// All six totals come back as double values for the given card type.
@@ -266,7 +267,7 @@ public interface IEdc3 : IEdc2
 	void IDebug([In][MarshalAs(UnmanagedType.LPStr)] string msg);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetPMSReport([In] int nMaxStr, [Out][MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+	void IGetPMSReport([In] int nMaxStr, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IGetPMSType(out uint uPMSType);
@@ -275,7 +276,7 @@ public interface IEdc3 : IEdc2
 	void IGetEdcFloorDown([In][Out] ref double edcfloordown);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetRptName([In] int nStrMax, out uint Unit, [Out][MarshalAs(UnmanagedType.LPStr)] string UnitName, [Out][MarshalAs(UnmanagedType.LPStr)] string Addr1, [Out][MarshalAs(UnmanagedType.LPStr)] string Addr2);
+	void IGetRptName([In] int nStrMax, out uint Unit, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IDetermineCardTypeFromNumber([In][MarshalAs(UnmanagedType.LPStr)] string ident, out int type);
@@ -290,13 +291,13 @@ public interface IEdc3 : IEdc2
 	void IGetNumConnectedClients(out int nClients);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string Name);
+	void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	void IValidCardNumber([In][MarshalAs(UnmanagedType.LPStr)] string cardnumber, out int pbValid);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
-	void IValidExpiration([In][MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In][MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string errbuf, out int pbValid);
+	void IValidExpiration([In][MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In][MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf, out int pbValid);
 
 	[MethodImpl(MethodImplOptions.InternalCall)]
 	int ICountAllRejectedBatchTransactions([In] int nProcessorID, [In] int nProcessorIndex);
