@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace EdcSvr.UpiClient.Interop
 {
@@ -110,11 +111,11 @@ namespace EdcSvr.UpiClient.Interop
         void IGetPhoneNumberParms(
 								   [In] int nStrMax,
             [In,MarshalAs(UnmanagedType.LPStr)] string szIniSection,
-            [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber,
-            [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber,
-            [Out,MarshalAs(UnmanagedType.LPStr)]  string szSettlePhoneNumber,
-							  [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber,
-							  [Out, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber,
+            [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber,
+            [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber,
+            [Out,MarshalAs(UnmanagedType.LPStr)]  StringBuilder szSettlePhoneNumber,
+							  [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber,
+							  [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber,
 							  out int pSettlementProcessorID,
 							  out int pModemNumber,
 							  out int pLingerTime,
@@ -133,8 +134,8 @@ namespace EdcSvr.UpiClient.Interop
 								  [In] int SpecialConnectionLogin);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
-        void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr,
-								 [Out, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr,
+        void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr,
+								 [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr,
 								 [In] int ProcID,
 								 [In] int ModemNum);
 
@@ -149,7 +150,7 @@ namespace EdcSvr.UpiClient.Interop
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
         void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey,
-						   [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] string szString,
+						   [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szString,
 						   [In] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
@@ -222,9 +223,9 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetNextDisplayMessage([Out] out DISPLAYMESSAGE pMsgs, out int pSucceeded);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
-        void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] string szHeading,
-                        [Out, MarshalAs(UnmanagedType.LPStr)] string szModem,
-			[Out, MarshalAs(UnmanagedType.LPStr)] string szProcessor, [In] int nSize);
+        void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading,
+                        [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem,
+			[Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor, [In] int nSize);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
 		void IGetTotals([In] int nCardType,[Out]  out double dAmount, [Out] out double dTips,
@@ -260,7 +261,7 @@ namespace EdcSvr.UpiClient.Interop
 		void IDebug([In, MarshalAs(UnmanagedType.LPStr)] string msg);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
-        void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+        void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
 		void IGetPMSType(out uint uPMSType);
@@ -269,8 +270,8 @@ namespace EdcSvr.UpiClient.Interop
 		void IGetEdcFloorDown([In, Out] ref double edcfloordown);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
-        void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] string UnitName,
-						 [Out, MarshalAs(UnmanagedType.LPStr)] string Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] string Addr2);
+        void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName,
+						 [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
 		void IDetermineCardTypeFromNumber([In, MarshalAs(UnmanagedType.LPStr)] string ident, out int type);
@@ -287,7 +288,7 @@ namespace EdcSvr.UpiClient.Interop
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
         void IGetCardTypeName([In] int nCardType, [In] int nStrMax,
-							  [Out, MarshalAs(UnmanagedType.LPStr)] string Name);
+							  [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
         void IValidCardNumber([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, out int pbValid);
@@ -295,7 +296,7 @@ namespace EdcSvr.UpiClient.Interop
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
         void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string
                               exp, [In] int nStrMax,
-					   [Out, MarshalAs(UnmanagedType.LPStr)] string errbuf, out int pbValid);
+					   [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf, out int pbValid);
 
 		[MethodImplAttribute(MethodImplOptions.InternalCall)]
         int ICountAllRejectedBatchTransactions([In] int nProcessorID, [In] int nProcessorIndex);
