@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace EdcSvr.UpiClient.Interop;
 
@@ -141,13 +142,13 @@ public interface IEdc5 : IEdc4
     /// string.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetPhoneNumberParms([In] int nStrMax, [In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out][MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
+    void IGetPhoneNumberParms([In] int nStrMax, [In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void IPutPhoneNumberParms([In][MarshalAs(UnmanagedType.LPStr)] string szIniSection, [In][MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [In][MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, [In] int SettlementProcessorID, [In] int ModemNumber, [In] int LingerTime, [In] int SpecialConnectionLogin);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetModemInitString([In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [Out][MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
+    void IGetModemInitString([In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr, [In] int ProcID, [In] int ModemNum);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void IPutModemInitString([In][MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [In][MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
@@ -160,7 +161,7 @@ public interface IEdc5 : IEdc4
     /// and nSize bounds szString. szFileName selects which configuration file is read.
     /// </summary>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out][MarshalAs(UnmanagedType.LPStr)] string szString, [In] int nSize, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
+    void IGetIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szString, [In] int nSize, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void IPutIniString([In][MarshalAs(UnmanagedType.LPStr)] string szSection, [In][MarshalAs(UnmanagedType.LPStr)] string szKey, [In][MarshalAs(UnmanagedType.LPStr)] string szString, [In][MarshalAs(UnmanagedType.LPStr)] string szFileName);
@@ -244,7 +245,7 @@ public interface IEdc5 : IEdc4
     void IGetNextDisplayMessage([ComAliasName("EdcSvr.UpiClient.Interop.DISPLAYMESSAGE")][Out] out DISPLAYMESSAGE pMsgs, out int pSucceeded);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetStatus([In] int bPMS, [In] int nLine, [Out][MarshalAs(UnmanagedType.LPStr)] string szHeading, [Out][MarshalAs(UnmanagedType.LPStr)] string szModem, [Out][MarshalAs(UnmanagedType.LPStr)] string szProcessor, [In] int nSize);
+    void IGetStatus([In] int bPMS, [In] int nLine, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor, [In] int nSize);
 
     /// <summary>
     /// All six totals are out doubles for one card type. None of them is summed on the client side.
@@ -287,7 +288,7 @@ public interface IEdc5 : IEdc4
     void IDebug([In][MarshalAs(UnmanagedType.LPStr)] string msg);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetPMSReport([In] int nMaxStr, [Out][MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+    void IGetPMSReport([In] int nMaxStr, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
 
     /// <summary>
     /// The PMS type is unsigned. Converting it to int changes values at or above 2^31.
@@ -302,7 +303,7 @@ public interface IEdc5 : IEdc4
     void IGetEdcFloorDown([In][Out] ref double edcfloordown);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetRptName([In] int nStrMax, out uint Unit, [Out][MarshalAs(UnmanagedType.LPStr)] string UnitName, [Out][MarshalAs(UnmanagedType.LPStr)] string Addr1, [Out][MarshalAs(UnmanagedType.LPStr)] string Addr2);
+    void IGetRptName([In] int nStrMax, out uint Unit, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
     void IDetermineCardTypeFromNumber([In][MarshalAs(UnmanagedType.LPStr)] string ident, out int type);
@@ -321,7 +322,7 @@ public interface IEdc5 : IEdc4
     void IGetNumConnectedClients(out int nClients);
 
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string Name);
+    void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
 
     /// <summary>
     ///Utility function that tells you if a given card number has a valid structure.</summary>
@@ -339,7 +340,7 @@ public interface IEdc5 : IEdc4
     /// <param name="errbuf">out char errbuf[] : Buffer for error string in case of error.  </param>
     /// <param name="pbValid">out char pbValid : TRUE or FALSE</param>
     [MethodImpl(MethodImplOptions.InternalCall)]
-    void IValidExpiration([In][MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In][MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] string errbuf, out int pbValid);
+    void IValidExpiration([In][MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In][MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out][MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf, out int pbValid);
 
     /// <summary>
     /// Rejected-transaction counts use the same ID and index pair as ICountAllBatchTransactions.
