@@ -3,6 +3,7 @@ namespace EdcSvr.UpiClient.Interop
     using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using System.Text;
 
     /// <summary>
     /// The GUID and the IUnknown-based layout bind this interface to the server's native vtable, so
@@ -104,11 +105,11 @@ namespace EdcSvr.UpiClient.Interop
         /// the end come back as out values.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetPhoneNumberParms([In] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
+        void IGetPhoneNumberParms([In] int nStrMax, [In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceAuthPhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szVoiceSettlePhoneNumber, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHelpDeskPhoneNumber, out int pSettlementProcessorID, out int pModemNumber, out int pLingerTime, out int pSpecialConnectionLogin);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IPutPhoneNumberParms([In, MarshalAs(UnmanagedType.LPStr)] string szIniSection, [In, MarshalAs(UnmanagedType.LPStr)] string szAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szVoiceAuthPhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szVoiceSettlePhoneNumber, [In, MarshalAs(UnmanagedType.LPStr)] string szHelpDeskPhoneNumber, [In] int SettlementProcessorID, [In] int ModemNumber, [In] int LingerTime, [In] int SpecialConnectionLogin);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
+        void IGetModemInitString([In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szAuthInitStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szSettleInitStr, [In] int ProcID, [In] int ModemNum);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IPutModemInitString([In, MarshalAs(UnmanagedType.LPStr)] string szAuthInitStr, [In, MarshalAs(UnmanagedType.LPStr)] string szSettleInitStr, [In] int ProcID, [In] int ModemNum);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -118,7 +119,7 @@ namespace EdcSvr.UpiClient.Interop
         /// buffer, size, then file name. nSize bounds szString.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] string szString, [In] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
+        void IGetIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szDefault, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szString, [In] int nSize, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IPutIniString([In, MarshalAs(UnmanagedType.LPStr)] string szSection, [In, MarshalAs(UnmanagedType.LPStr)] string szKey, [In, MarshalAs(UnmanagedType.LPStr)] string szString, [In, MarshalAs(UnmanagedType.LPStr)] string szFileName);
         /// <summary>
@@ -180,7 +181,7 @@ namespace EdcSvr.UpiClient.Interop
         /// bPMS is an int flag. nSize bounds each of the three LPStr outputs.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] string szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] string szModem, [Out, MarshalAs(UnmanagedType.LPStr)] string szProcessor, [In] int nSize);
+        void IGetStatus([In] int bPMS, [In] int nLine, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szHeading, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szModem, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szProcessor, [In] int nSize);
         /// <summary>
         /// All six totals are doubles in the order amount, tips, total, credits, voids, cash back.
         /// Callers bind them by position.
@@ -209,13 +210,13 @@ namespace EdcSvr.UpiClient.Interop
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IDebug([In, MarshalAs(UnmanagedType.LPStr)] string msg);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] string szPMSRptFileName);
+        void IGetPMSReport([In] int nMaxStr, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder szPMSRptFileName);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IGetPMSType(out uint uPMSType);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IGetEdcFloorDown([In, Out] ref double edcfloordown);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] string UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] string Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] string Addr2);
+        void IGetRptName([In] int nStrMax, out uint Unit, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder UnitName, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr1, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Addr2);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IDetermineCardTypeFromNumber([In, MarshalAs(UnmanagedType.LPStr)] string ident, out int type);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
@@ -225,11 +226,11 @@ namespace EdcSvr.UpiClient.Interop
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IGetNumConnectedClients(out int nClients);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string Name);
+        void IGetCardTypeName([In] int nCardType, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder Name);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void IValidCardNumber([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, out int pbValid);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
-        void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] string errbuf, out int pbValid);
+        void IValidExpiration([In, MarshalAs(UnmanagedType.LPStr)] string cardnumber, [In, MarshalAs(UnmanagedType.LPStr)] string exp, [In] int nStrMax, [Out, MarshalAs(UnmanagedType.LPStr)] StringBuilder errbuf, out int pbValid);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         int ICountAllRejectedBatchTransactions([In] int nProcessorID, [In] int nProcessorIndex);
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
