@@ -156,10 +156,10 @@ namespace efreqWrapper
 		}
 
         /// <summary>
-        /// CharSet.Auto picks the platform default character width for the inline string arrays.
-        /// That width changes the struct size the library reads and writes.
+        /// CharSet.Ansi keeps the inline string arrays at one byte per character, as the ANSI export
+        /// expects. That width sets the struct size the library reads and writes.
         /// </summary>
-        [StructLayout( LayoutKind.Sequential, CharSet = CharSet.Auto, Pack = 1 )]
+        [StructLayout( LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1 )]
         public struct FQ_StoreConfiguration
         {
             public UInt32           maxChecksPerDay;
