@@ -375,6 +375,7 @@ namespace AtgPaymentCodeApp
                                 {
                                     break;
                                 }
+                                throw;
                             }
                         }
                     }
