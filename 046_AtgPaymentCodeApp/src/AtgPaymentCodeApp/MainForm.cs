@@ -36,6 +36,7 @@ namespace AtgPaymentCodeApp
         private string m_selectedUnAssignCheckId = "";
         private int m_managerId;
         private string m_seatNumber = "";
+        private List<Font> m_itemFonts = new List<Font>();
         #endregion
         
         #region Constructor / Destructor
@@ -312,6 +313,9 @@ namespace AtgPaymentCodeApp
         {
             listViewUnAssigned.Items.Clear();
             listViewAssigned.Items.Clear();
+            foreach (Font oldFont in m_itemFonts)
+                oldFont.Dispose();
+            m_itemFonts.Clear();
             if(m_AddDataToList.Count > 0)
             {
                 foreach (TrackData eachinfo in m_AddDataToList)
@@ -325,7 +329,7 @@ namespace AtgPaymentCodeApp
                         ListViewItem newCountry = new ListViewItem(eachinfo.GetTrack1());
                         Font font = new Font("Calibri",14);
                         newCountry.Font = font;
-                        font.Dispose();
+                        m_itemFonts.Add(font);
                         newCountry.UseItemStyleForSubItems=true;
                         // Sub-item order must match the Assigned column headers: nickname, code,
                         // table, check. The selection handler reads the check number back from
@@ -344,7 +348,7 @@ namespace AtgPaymentCodeApp
                         ListViewItem newCountry = new ListViewItem(eachinfo.GetTrack1());
                         Font font = new Font("Calibri",14);
                         newCountry.Font = font;
-                        font.Dispose();
+                        m_itemFonts.Add(font);
                         newCountry.UseItemStyleForSubItems=true;
                         newCountry.SubItems.Add(eachinfo.GetTrack2());
                         listViewUnAssigned.Items.Add(newCountry);
@@ -733,6 +737,12 @@ namespace AtgPaymentCodeApp
                 components.Dispose();
 
             base.Dispose( disposing );
+            if( disposing && m_itemFonts != null )
+            {
+                foreach (Font itemFont in m_itemFonts)
+                    itemFont.Dispose();
+                m_itemFonts.Clear();
+            }
             // This is the same cleanup as in the finalizer, and it is null-checked so it can run
             // after MainFormClosing has already released the list.
             if(m_AddDataToList != null)
