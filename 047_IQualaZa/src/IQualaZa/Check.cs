@@ -219,7 +219,9 @@ namespace IQualaZa
         {
             if (!assertion)
             {
-                FormatMessage(message, formatParameters);
+                string formattedMessage = FormatMessage(message, formatParameters);
+
+                HandleError(assertion, formattedMessage, new InvalidOperationException(formattedMessage));
             }
         }
 
@@ -235,7 +237,9 @@ namespace IQualaZa
         {
             if (variable == null)
             {
-                FormatMessage(errorMessage, formatStrings);
+                string formattedMessage = FormatMessage(errorMessage, formatStrings);
+
+                HandleError(false, formattedMessage, new NullReferenceException(formattedMessage));
             }
         }
 
@@ -276,7 +280,9 @@ namespace IQualaZa
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Fail(string message, params object[] formatParameters)
         {
-            FormatMessage(message, formatParameters);
+            string formattedMessage = FormatMessage(message, formatParameters);
+
+            HandleError(false, formattedMessage, new InvalidOperationException(formattedMessage));
         }
 
         /// <summary>
@@ -287,7 +293,9 @@ namespace IQualaZa
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Fail(Exception exceptionOnFailure, string message, params object[] formatParameters)
         {
-            FormatMessage(message, formatParameters);
+            string formattedMessage = FormatMessage(message, formatParameters);
+
+            HandleError(false, formattedMessage, exceptionOnFailure);
         }
 
         /// <summary>
@@ -361,7 +369,9 @@ namespace IQualaZa
         {
             if (!condition)
             {
-                FormatMessage(message, formatParameters);
+                string formattedMessage = FormatMessage(message, formatParameters);
+
+                HandleError(condition, formattedMessage, new ArgumentException(formattedMessage));
             }
         }
 
@@ -567,8 +577,8 @@ namespace IQualaZa
                 }
             }
 
-            // After a format failure outString still holds the raw message, and that is what the
-            // caller gets back.
+            // After a format failure with throwing turned off, outString still holds the raw
+            // message, and that is what the caller gets back.
             return outString;
         }
 

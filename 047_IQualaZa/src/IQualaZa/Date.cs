@@ -89,8 +89,8 @@ namespace IQualaZa
             catch (FormatException)
             {
                 Check.Fail("Could not parse provided string of {0} into a valid date.   ", date);
-                // Check.Fail does not stop execution here, so this rethrow is what hands the
-                // FormatException to the caller.
+                // Check.Fail throws under the default settings; with throwing turned off, this
+                // rethrow hands the FormatException to the caller.
                 throw;
             }
         }
