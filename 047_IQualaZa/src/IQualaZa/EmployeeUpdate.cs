@@ -172,7 +172,7 @@ namespace IQualaZa
         /// the TYPE column in the XML. The method name only appears as the message of a failed
         /// parse.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        [MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
 		public CallResultInfo AddEmployee(string xmlEmployeeUpdate)
 		{
 			EmployeeUpdate.Debout.Write("***** Start AddEmployee Function Call.");
@@ -193,7 +193,7 @@ namespace IQualaZa
 			return this.callResultInfo;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
+		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
 		public CallResultInfo EditEmployee(string xmlEmployeeUpdate)
 		{
 			EmployeeUpdate.Debout.Write("***** Start EditEmployee Function Call.");
@@ -213,7 +213,7 @@ namespace IQualaZa
 			return this.callResultInfo;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
+		[MethodImpl(MethodImplOptions.NoInlining | MethodImplOptions.Synchronized)]
 		public CallResultInfo DeleteEmployee(string xmlEmployeeUpdate)
 		{
 			EmployeeUpdate.Debout.Write("***** Start DeleteEmployee Function Call.");
@@ -249,13 +249,14 @@ namespace IQualaZa
 			info.UpdateType = UpdateType;
 			info.CallResult = false;
 			info.Message = resultString;
-			if (EmployeeID.Equals(string.Empty))
+			int parsedID;
+			if (string.IsNullOrEmpty(EmployeeID) || !int.TryParse(EmployeeID, out parsedID))
 			{
 				info.EmployeeID = 0;
 			}
 			else
 			{
-				info.EmployeeID = Convert.ToInt32(EmployeeID);
+				info.EmployeeID = parsedID;
 			}
 
 			return info;
@@ -384,13 +385,14 @@ namespace IQualaZa
 				info.UpdateType = UpdateType;
 				info.CallResult = false;
 				info.Message = logString;
-				if (EmployeeID.Equals(string.Empty))
+				int parsedID;
+				if (string.IsNullOrEmpty(EmployeeID) || !int.TryParse(EmployeeID, out parsedID))
 				{
 					info.EmployeeID = 0;
 				}
 				else
 				{
-					info.EmployeeID = Convert.ToInt32(EmployeeID);
+					info.EmployeeID = parsedID;
 				}
 
 				string exceptionLogString = string.Format("[SendEmpInfoToFOH] Employee ID={0} Update Type={1} - ", EmployeeID, UpdateType);
