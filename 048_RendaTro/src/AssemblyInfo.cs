@@ -12,7 +12,7 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyProduct("AlphaTGDT-System")]
 [assembly: AssemblyCopyright("Copyright © Contoso GmbH 2012")]
 [assembly: AssemblyTrademark("RendaTro")]
-[assembly: AssemblyCulture("de")]
+[assembly: AssemblyCulture("")]
 
 // Durch Festlegen von ComVisible auf FALSE werden die Typen in diesem Assembly unsichtbar 
 // für COM-Komponenten. Wenn Sie auf einen Typ in diesem Assembly von 
