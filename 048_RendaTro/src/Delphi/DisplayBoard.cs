@@ -139,7 +139,7 @@ namespace RendaTro.Delphi {
         if ( DisplayRoutes.ReopenClient() ) {
           // Before we attempt a new order, delete what is in the display just to clean things up
           DisplayBoardBase.Debout.Write(TelteBex.LogSeverityLevel.Notice, "Delphi.StartOfOrder : Canceling any previously displayed order");
-          CancelOrder(0);
+          SendRecord(ToBytes(Delphi.Packet.CancelOrder()), true);
 
           DisplayBoardBase.Debout.Write(TelteBex.LogSeverityLevel.Notice, "Delphi.StartOfOrder : Resending Start Of Order");
           OrderStarted = SendRecord(ToBytes(newOrderPacket), false);
