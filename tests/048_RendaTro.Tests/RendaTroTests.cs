@@ -205,6 +205,23 @@ namespace RendaTro.Tests
 			}
 		}
 
+		// A German POS still writes the board's prices and date the protocol's way.
+		[Fact]
+		public void DelphiPacketsIgnoreTheMachineCulture()
+		{
+			var culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal("\u0002#12.5:1.25:13.75:0\u0003", Delphi.Packet.OrderTotal(12.5, 1.25, 13.75, 0));
+				Assert.Equal("\u0002\u008512/24/2026 18:05:00\u0003", Delphi.Packet.SetDateTime(new DateTime(2026, 12, 24, 18, 5, 0)));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
 		[Fact]
 		public void OnlineOrderWaitGrowsWithTerminalsAheadOnOneBoard()
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 
 namespace RendaTro.Delphi
@@ -20,7 +21,7 @@ namespace RendaTro.Delphi
         /// </summary>
         private static string DblToStr(double i)
         {
-            return Math.Round((decimal)i, 2, MidpointRounding.AwayFromZero).ToString();
+            return Math.Round((decimal)i, 2, MidpointRounding.AwayFromZero).ToString(CultureInfo.InvariantCulture);
         }
 
         public static string OpenStore()
@@ -115,8 +116,8 @@ namespace RendaTro.Delphi
             string strDate;
             string strTime;
 
-            strDate = DateTime.Now.ToString("MM/dd/yyyy");
-            strTime = DateTime.Now.ToString("HH:mm:ss");
+            strDate = dateTime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            strTime = dateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 
             //Send DateTime
             // <STX><SetDateTime><Length>MM/DD/YYYY HH:nn:ss <ETX>
