@@ -54,7 +54,7 @@ namespace RendaTro
 
         private IList<DisplayTerminalData> _AutoRouteData;
 
-        private readonly DisplayTerminalData[] _SavedRouteData;
+        private readonly DisplayTerminalData[] _SavedRouteData = new DisplayTerminalData[2];
 
         private DisplayTerminalData[] _TransactionLogData;
 
