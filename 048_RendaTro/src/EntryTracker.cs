@@ -191,7 +191,7 @@ namespace RendaTro
             {
                 IList<AlohaFOHObject.Item> items = AlohaFOHObject.GetItemList();
 
-                return items.Find(item => item.id == itemId);
+                return items.FirstOrDefault(item => item.id == itemId);
             }
             catch (Exception) { }
 
