@@ -150,7 +150,7 @@ namespace RendaTro.MireVia
 
         /// <summary>
         /// When an order is already marked started, this sends nothing and returns true. Otherwise
-        /// it sends the start record, and on failure reopens the client, queues a cancel and
+        /// it sends the start record, and on failure reopens the client, sends a cancel and
         /// resends once.
         /// </summary>
         private bool StartOfOrder()
@@ -177,9 +177,8 @@ namespace RendaTro.MireVia
                     if (DisplayRoutes.ReopenClient())
                     {
                         DisplayBoardBase.Debout.Write(LogSeverityLevel.Warning, "MireVia.StartOfOrder : Canceling any previously displayed order");
-                        // CancelOrder only queues its work. When that work runs, it sets
-                        // OrderStarted to false and resets the tracker.
-                        CancelOrder(0);
+                        // The cancel record is sent directly, so it goes out before the resend.
+                        this.SendRecord(Record.CancelOrder());
 
                         // The display board may have had an active order, Resend the StartOrder Record and hope for the best
                         DisplayBoardBase.Debout.Write(LogSeverityLevel.Warning, "MireVia.StartOfOrder : Resending Start Of Order");
