@@ -114,17 +114,20 @@ namespace RendaTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Close()
         {
-            // if we are not currently sending, might as well close connection now
-            if (m_NumberOfPendingSendThreads == 0)
+            lock (m_Lock)
             {
-                m_WantToClose = false; // no reason to want to close, clear variable
-                m_Client.Close();
-                return;
-            }
+                // if we are not currently sending, might as well close connection now
+                if (m_NumberOfPendingSendThreads == 0)
+                {
+                    m_WantToClose = false; // no reason to want to close, clear variable
+                    m_Client.Close();
+                    return;
+                }
 
-            // Otherwise the close is only recorded. It happens when UnqueueSendDataCommand brings
-            // the pending count back to zero.
-            WantToClose();
+                // Otherwise the close is only recorded. It happens when UnqueueSendDataCommand brings
+                // the pending count back to zero.
+                WantToClose();
+            }
         }
 
         /// <summary>
@@ -264,6 +267,8 @@ namespace RendaTro
         /// actually runs.
         /// </summary>
         private bool m_WantToClose = false;
+        // Guards the pending count and the close flag.
+        private readonly object m_Lock = new object();
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -271,7 +276,10 @@ namespace RendaTro
         {
             // Each call must be matched by exactly one UnqueueSendDataCommand, or the count stays
             // above zero and a requested close never happens.
-            ++m_NumberOfPendingSendThreads;
+            lock (m_Lock)
+            {
+                ++m_NumberOfPendingSendThreads;
+            }
         }
 
         /// <summary>
@@ -280,16 +288,19 @@ namespace RendaTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnqueueSendDataCommand()
         {
-            --m_NumberOfPendingSendThreads;
-            // Clamped at zero so an extra unqueue cannot leave the count negative, which would
-            // make Close defer forever.
-            if (m_NumberOfPendingSendThreads < 0)
+            lock (m_Lock)
             {
-                m_NumberOfPendingSendThreads = 0;
+                --m_NumberOfPendingSendThreads;
+                // Clamped at zero so an extra unqueue cannot leave the count negative, which would
+                // make Close defer forever.
+                if (m_NumberOfPendingSendThreads < 0)
+                {
+                    m_NumberOfPendingSendThreads = 0;
+                }
+                // Runs on every unqueue, so the last pending send to finish carries out a deferred
+                // close.
+                SendReceiveRequestCompleted();
             }
-            // Runs on every unqueue, so the last pending send to finish carries out a deferred
-            // close.
-            SendReceiveRequestCompleted();
         }
     }
 }
