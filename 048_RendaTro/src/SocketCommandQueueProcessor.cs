@@ -20,13 +20,19 @@ namespace RendaTro
 
         public override void QueueCommand(CommandDelegate command)
         {
-            // Counted before queuing so the count covers the wait in the queue. The decrement runs
-            // only if the command returns without throwing.
+            // Counted before queuing so the count covers the wait in the queue. The decrement
+            // runs whether the command returns or throws.
             _DisplayRoutes.QueueSendDataCommand();
             base.QueueCommand(() =>
                 {
-                    command.Invoke();
-                    _DisplayRoutes.UnqueueSendDataCommand();
+                    try
+                    {
+                        command.Invoke();
+                    }
+                    finally
+                    {
+                        _DisplayRoutes.UnqueueSendDataCommand();
+                    }
                 }
                 );
         }
@@ -36,8 +42,14 @@ namespace RendaTro
             _DisplayRoutes.QueueSendDataCommand();
             base.QueueUpdateCommand(checkId, () =>
                 {
-                    command.Invoke();
-                    _DisplayRoutes.UnqueueSendDataCommand();
+                    try
+                    {
+                        command.Invoke();
+                    }
+                    finally
+                    {
+                        _DisplayRoutes.UnqueueSendDataCommand();
+                    }
                 }
                 );
         }
