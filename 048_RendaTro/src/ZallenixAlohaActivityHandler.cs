@@ -316,7 +316,7 @@ namespace RendaTro {
         /// again once the online order has timed out.
         /// </summary>
         private void SuspendDisplayedCheck() {
-            if (m_DisplayedCheck > 0) {
+            if (m_DisplayedCheck > 0 && m_TimeoutCheck == 0) {
                 m_TimeoutCheck = m_DisplayedCheck;
                 // The suspended check is marked displayable again, because an earlier OrderItems
                 // may have stored False for it. Without this, CanDisplayCheck would refuse it when
