@@ -18,9 +18,8 @@ namespace BelriLio {
 			public CheckContext() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void NotifyUpdateItems(SybeDorAlohaActivityReceiver.UpdateItemsDelegate del) {
-				Debout.Write(2, "Invoking UpdateItemsEvent on {0}", new object[]{(((System.Delegate)(del)))
-				.Target.ToString()});
 				try {
+					Debout.Write(2, "Invoking UpdateItemsEvent on {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
 					del(termId, EmployeeId, QueueId, TableId, CheckId);
 				} catch (System.Exception ex) {
 					// Any exception type is treated as a lost client. Removing del means later
@@ -51,8 +50,7 @@ namespace BelriLio {
 				try {
 					// Because this log call is inside the try, a failure while logging also
 					// unsubscribes del.
-					Debout.Write("Invoking ItemAvailabilityEvent on: {0}", new object[]{(((System.Delegate)(del)))
-					.Target.ToString()});
+					Debout.Write("Invoking ItemAvailabilityEvent on: {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
 					del(termId, itemId, itemCount, isAvailable, timeStamp);
 				} catch (System.Exception ex) {
 					// Removing del means later raises of ItemAvailabilityEvent skip this
@@ -79,9 +77,8 @@ namespace BelriLio {
 			public OrderScreenSeatChangeNotifier() { }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void NotifyOrderScreenTableCheckSeatChanged(SybeDorAlohaActivityReceiver.OrderScreen_TableCheckSeatChangedDelegate del) {
-				Debout.Write(2, "Invoking OrderScreen_TableCheckSeatChanged on {0}", new object[]{(((System.Delegate)(del)))
-				.Target.ToString()});
 				try {
+					Debout.Write(2, "Invoking OrderScreen_TableCheckSeatChanged on {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
 					del(SourceTermId, ManagerId, EmployeeId, QueueId, TableId, CheckId, SeatNum);
 				} catch (System.Exception ex) {
 					// Removing del means later raises of OrderScreen_TableCheckSeatChangedEvent

@@ -140,7 +140,7 @@ namespace BelriLio
                 {
                     try
                     {
-                        logWriter.Write("Invoking PrintXMLEvent on: {0}", del.Target.ToString());
+                        logWriter.Write("Invoking PrintXMLEvent on: {0}", Convert.ToString(del.Target));
                         var pxmlargs = new PrintXMLArgs(termId, FOHtype, tempXML);
 
                         // Subscribers run one at a time on the calling thread, in invocation-list
@@ -220,9 +220,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAddItem(AddItemDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AddItemEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AddItemEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
                 }
                 catch (Exception ex)
@@ -254,9 +254,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAddTab(AddTabDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AddTabEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AddTabEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, FromTableId, ToTableId);
                 }
                 catch (Exception ex)
@@ -280,9 +280,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAcceptTable(AcceptTableDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AcceptTableEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AcceptTableEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, FromTableId, ToTableId);
                 }
                 catch (Exception ex)
@@ -310,9 +310,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAdjustPayment(AdjustPaymentDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AdjustPaymentEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AdjustPaymentEvent on {0}", Convert.ToString(del.Target));
                     // All eight arguments are ints, so a swapped field would still compile. Keep
                     // the order in line with AdjustPaymentDelegate.
                     del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, TenderId, PaymentId);
@@ -342,9 +342,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeApplyComp(ApplyCompDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyCompEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyCompEvent on {0}", Convert.ToString(del.Target));
                     del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
                 }
                 catch (Exception ex)
@@ -372,9 +372,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeApplyPayment(ApplyPaymentDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyPaymentEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyPaymentEvent on {0}", Convert.ToString(del.Target));
                     del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, TenderId, PaymentId);
                 }
                 catch (Exception ex)
@@ -402,9 +402,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeApplyPromo(ApplyPromoDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyPromoEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking ApplyPromoEvent on {0}", Convert.ToString(del.Target));
                     del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
                 }
                 catch (Exception ex)
@@ -428,9 +428,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAssignCashDrawer(AssignCashDrawerDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AssignCashDrawerEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AssignCashDrawerEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, DrawerId, IsPublic);
                 }
                 catch (Exception ex)
@@ -456,9 +456,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeAuthorizePayment(AuthorizePaymentDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking AuthorizePaymentEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking AuthorizePaymentEvent on {0}", Convert.ToString(del.Target));
                     del(termId, TableId, CheckId, PaymentId, TransactionType, TransactionResult);
                 }
                 catch (Exception ex)
@@ -484,9 +484,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeCancelAddItem(CancelAddItemDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking CancelAddItemEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking CancelAddItemEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
                 }
                 catch (Exception ex)
@@ -511,9 +511,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeClockIn(ClockInDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking ClockInEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking ClockInEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, EmpName, JobcodeId, JobName);
                 }
                 catch (Exception ex)
@@ -536,9 +536,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeClockOut(ClockOutDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking ClockOutEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking ClockOutEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, EmpName);
                 }
                 catch (Exception ex)
@@ -563,9 +563,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeCloseCheck(CloseCheckDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking CloseCheck on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking CloseCheck on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, QueueId, TableId, CheckId);
                 }
                 catch (Exception ex)
@@ -589,9 +589,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeCloseTable(CloseTableDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking CloseTableEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking CloseTableEvent on {0}", Convert.ToString(del.Target));
                     del(termId, EmployeeId, QueueId, TableId);
                 }
                 catch (Exception ex)
@@ -619,9 +619,9 @@ namespace BelriLio
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void InvokeCombineOrder(CombineOrderDelegate del)
             {
-                Debout.Write(LogSeverityLevel.Detail, "Invoking CombineOrderEvent on {0}", del.Target.ToString());
                 try
                 {
+                    Debout.Write(LogSeverityLevel.Detail, "Invoking CombineOrderEvent on {0}", Convert.ToString(del.Target));
                     // Src fields are passed before Dst fields. All eight are ints, so swapping a
                     // group would still compile and silently reverse the call.
                     del(termId, EmployeeId, SrcQueueId, SrcTableId, SrcCheckId, DstQueueId, DstTableId, DstCheckId);

@@ -23,10 +23,9 @@ namespace BelriLio {
 			/// swallowed, so the caller can go on to other subscribers.
 			/// </summary>
 			public void RaiseDeassignCashDrawer(DeassignCashDrawerDelegate del) {
-				// This runs outside the try, so anything thrown here reaches the caller and leaves
-				// the subscription in place.
-				Debout.Write(2, "Invoking DeassignCashDrawerEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, DrawerId, IsPublic);
+				// This runs inside the try, so anything thrown here also unsubscribes the delegate.
+				try { Debout.Write(2, "Invoking DeassignCashDrawerEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, DrawerId, IsPublic);
 				} catch (Exception e) {
 					// "-=" removes the last matching occurrence. A delegate subscribed twice stays
 					// subscribed once after one failure. If del is multicast, its whole invocation
@@ -57,8 +56,8 @@ namespace BelriLio {
 			public int CompId;
 
 			public void RaiseDeleteComp(DeleteCompDelegate del) {
-				Debout.Write(2, "Invoking DeleteCompEvent on {0}", del.Target.ToString());
-				try { del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
+				try { Debout.Write(2, "Invoking DeleteCompEvent on {0}", Convert.ToString(del.Target));
+					del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, CompTypeId, CompId);
 				} catch (Exception e) {
 					Owner.DeleteCompEvent -= del;
 					Debout.Write("Exception in DeleteCompEvent call: {0}", e.Message);
@@ -82,8 +81,8 @@ namespace BelriLio {
 			public int ReasonId;
 
 			public void RaiseDeleteItems(DeleteItemsDelegate del) {
-				Debout.Write(2, "Invoking DeleteItemsEvent on {0}", del.Target.ToString());
-				try { del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, ReasonId);
+				try { Debout.Write(2, "Invoking DeleteItemsEvent on {0}", Convert.ToString(del.Target));
+					del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, ReasonId);
 				} catch (Exception e) {
 					Owner.DeleteItemsEvent -= del;
 					Debout.Write("Exception in DeleteItemsEvent call: {0}", e.Message);
@@ -103,8 +102,8 @@ namespace BelriLio {
 			public string LoyaltyCardNumber;
 
 			public void RaiseDeleteLoyaltyMember(DeleteLoyaltyMemberDelegate del) {
-				Debout.Write(2, "Invoking DeleteLoyaltyMemberEvent on {0}", del.Target.ToString());
-				try { del(termId, CheckId, LoyaltyCardNumber);
+				try { Debout.Write(2, "Invoking DeleteLoyaltyMemberEvent on {0}", Convert.ToString(del.Target));
+					del(termId, CheckId, LoyaltyCardNumber);
 				} catch (Exception e) {
 					Owner.DeleteLoyaltyMemberEvent -= del;
 					Debout.Write("Exception in DeleteLoyaltyMemberEvent call: {0}", e.Message);
@@ -129,8 +128,8 @@ namespace BelriLio {
 			public int PaymentId;
 
 			public void RaiseDeletePayment(DeletePaymentDelegate del) {
-				Debout.Write(2, "Invoking DeletePaymentEvent on {0}", del.Target.ToString());
-				try { del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, TenderId, PaymentId);
+				try { Debout.Write(2, "Invoking DeletePaymentEvent on {0}", Convert.ToString(del.Target));
+					del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, TenderId, PaymentId);
 				} catch (Exception e) {
 					Owner.DeletePaymentEvent -= del;
 					Debout.Write("Exception in DeletePaymentEvent call: {0}", e.Message);
@@ -155,8 +154,8 @@ namespace BelriLio {
 			public int PromoId;
 
 			public void RaiseDeletePromo(DeletePromoDelegate del) {
-				Debout.Write(2, "Invoking DeletePromoEvent on {0}", del.Target.ToString());
-				try { del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
+				try { Debout.Write(2, "Invoking DeletePromoEvent on {0}", Convert.ToString(del.Target));
+					del(termId, ManagerId, EmployeeId, QueueId, TableId, CheckId, PromotionId, PromoId);
 				} catch (Exception e) {
 					Owner.DeletePromoEvent -= del;
 					Debout.Write("Exception in DeletePromoEvent call: {0}", e.Message);
@@ -175,8 +174,8 @@ namespace BelriLio {
 			public bool IsMaster;
 
 			public void RaiseEndOfDay(EndOfDayDelegate del) {
-				Debout.Write(2, "Invoking EndOfDayEvent on {0}", del.Target.ToString());
-				try { del(termId, IsMaster);
+				try { Debout.Write(2, "Invoking EndOfDayEvent on {0}", Convert.ToString(del.Target));
+					del(termId, IsMaster);
 				} catch (Exception e) {
 					Owner.EndOfDayEvent -= del;
 					Debout.Write("Exception in EndOfDayEvent call: {0}", e.Message);
@@ -197,8 +196,8 @@ namespace BelriLio {
 			public ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification;
 
 			public void RaiseEventNotification(EventNotificationDelegate del) {
-				Debout.Write(2, "Invoking EventNotificationEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, TableId, EventNotification);
+				try { Debout.Write(2, "Invoking EventNotificationEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, TableId, EventNotification);
 				} catch (Exception e) {
 					Owner.EventNotificationEvent -= del;
 					Debout.Write("Exception in EventNotificationEvent call: {0}", e.Message);
@@ -217,8 +216,8 @@ namespace BelriLio {
 			public string serverName;
 
 			public void RaiseFileServer(FileServerDelegate del) {
-				Debout.Write(2, "Invoking FileServerEvent on {0}", del.Target.ToString());
-				try { del(termId, serverName);
+				try { Debout.Write(2, "Invoking FileServerEvent on {0}", Convert.ToString(del.Target));
+					del(termId, serverName);
 				} catch (Exception e) {
 					Owner.FileServerEvent -= del;
 					Debout.Write("Exception in FileServerEvent call: {0}", e.Message);
@@ -236,8 +235,8 @@ namespace BelriLio {
 			public int termId;
 
 			public void RaiseFileServerDown(FileServerDownDelegate del) {
-				Debout.Write(2, "Invoking FileServerDownEvent on {0}", del.Target.ToString());
-				try { del(termId);
+				try { Debout.Write(2, "Invoking FileServerDownEvent on {0}", Convert.ToString(del.Target));
+					del(termId);
 				} catch (Exception e) {
 					Owner.FileServerDownEvent -= del;
 					Debout.Write("Exception in FileServerDownEvent call: {0}", e.Message);
@@ -259,8 +258,8 @@ namespace BelriLio {
 			public int CheckId;
 
 			public void RaiseHoldItems(HoldItemsDelegate del) {
-				Debout.Write(2, "Invoking HoldItemsEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, QueueId, TableId, CheckId);
+				try { Debout.Write(2, "Invoking HoldItemsEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, QueueId, TableId, CheckId);
 				} catch (Exception e) {
 					Owner.HoldItemsEvent -= del;
 					Debout.Write("Exception in HoldItemsEvent call: {0}", e.Message);
@@ -278,8 +277,8 @@ namespace BelriLio {
 			public int termId;
 
 			public void RaiseMasterAnnounce(IAmMasterDelegate del) {
-				Debout.Write(2, "Invoking IAmMasterEvent on {0}", del.Target.ToString());
-				try { del(termId);
+				try { Debout.Write(2, "Invoking IAmMasterEvent on {0}", Convert.ToString(del.Target));
+					del(termId);
 				} catch (Exception e) {
 					Owner.IAmMasterEvent -= del;
 					Debout.Write("Exception in IAmMasterEvent call: {0}", e.Message);
@@ -297,8 +296,8 @@ namespace BelriLio {
 			public int termId;
 
 			public void RaiseInitializationComplete(InitializationCompleteDelegate del) {
-				Debout.Write(2, "Invoking InitializationCompleteEvent on {0}", del.Target.ToString());
-				try { del(termId);
+				try { Debout.Write(2, "Invoking InitializationCompleteEvent on {0}", Convert.ToString(del.Target));
+					del(termId);
 				} catch (Exception e) {
 					Owner.InitializationCompleteEvent -= del;
 					Debout.Write("Exception in InitializationCompleteEvent call: {0}", e.Message);
@@ -317,8 +316,8 @@ namespace BelriLio {
 			public int TableId;
 
 			public void RaiseLockOrder(LockOrderDelegate del) {
-				Debout.Write(2, "Invoking LockOrderEvent on {0}", del.Target.ToString());
-				try { del(termId, TableId);
+				try { Debout.Write(2, "Invoking LockOrderEvent on {0}", Convert.ToString(del.Target));
+					del(termId, TableId);
 				} catch (Exception e) {
 					Owner.LockOrderEvent -= del;
 					Debout.Write("Exception in LockOrderEvent call: {0}", e.Message);
@@ -338,8 +337,8 @@ namespace BelriLio {
 			public string Name;
 
 			public void RaiseLogIn(LogInDelegate del) {
-				Debout.Write(2, "Invoking LogInEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, Name); } 
+				try { Debout.Write(2, "Invoking LogInEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, Name); } 
 				catch (Exception e) {
 					Owner.LogInEvent -= del;
 					Debout.Write("Exception in LogInEvent call: {0}", e.Message);
@@ -361,8 +360,8 @@ namespace BelriLio {
 			public string FileServerName;
 
 			public void RaiseLogMergedByMaster(LogMergedByMasterDelegate del) {
-				Debout.Write(2, "Invoking LogMergedByMasterEvent on {0}", del.Target.ToString());
-				try { del(termId, MasterTermId, MergedTermId, FileServerName);
+				try { Debout.Write(2, "Invoking LogMergedByMasterEvent on {0}", Convert.ToString(del.Target));
+					del(termId, MasterTermId, MergedTermId, FileServerName);
 				} catch (Exception e) {
 					Owner.LogMergedByMasterEvent -= del;
 					Debout.Write("Exception in LogMergedByMasterEvent call: {0}", e.Message);
@@ -382,8 +381,8 @@ namespace BelriLio {
 			public string Name;
 
 			public void RaiseLogOut(LogOutDelegate del) {
-				Debout.Write(2, "Invoking LogOutEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, Name); } 
+				try { Debout.Write(2, "Invoking LogOutEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, Name); } 
 				catch (Exception e) {
 					Owner.LogOutEvent -= del;
 					Debout.Write("Exception in LogOutEvent call: {0}", e.Message);
@@ -401,8 +400,8 @@ namespace BelriLio {
 			public int termId;
 
 			public void RaiseMasterDown(MasterDownDelegate del) {
-				Debout.Write(2, "Invoking MasterDownEvent on {0}", del.Target.ToString());
-				try { del(termId);
+				try { Debout.Write(2, "Invoking MasterDownEvent on {0}", Convert.ToString(del.Target));
+					del(termId);
 				} catch (Exception e) {
 					Owner.MasterDownEvent -= del;
 					Debout.Write("Exception in MasterDownEvent call: {0}", e.Message);
@@ -425,8 +424,8 @@ namespace BelriLio {
 			public int EntryId;
 
 			public void RaiseModifyItem(ModifyItemDelegate del) {
-				Debout.Write(2, "Invoking ModifyItemEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
+				try { Debout.Write(2, "Invoking ModifyItemEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, QueueId, TableId, CheckId, EntryId);
 				} catch (Exception e) {
 					Owner.ModifyItemEvent -= del;
 					Debout.Write("Exception in ModifyItemEvent call: {0}", e.Message);
@@ -450,8 +449,8 @@ namespace BelriLio {
 			public int CheckId;
 
 			public void RaiseNameOrder(NameOrderDelegate del) {
-				Debout.Write(2, "Invoking NameOrderEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, QueueId, TableId, Name, CheckId);
+				try { Debout.Write(2, "Invoking NameOrderEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, QueueId, TableId, Name, CheckId);
 				} catch (Exception e) {
 					Owner.NameOrderEvent -= del;
 					Debout.Write("Exception in NameOrderEvent call: {0}", e.Message);
@@ -473,8 +472,8 @@ namespace BelriLio {
 			public int CheckId;
 
 			public void RaiseOpenCheck(OpenCheckDelegate del) {
-				Debout.Write(2, "Invoking OpenCheckEvent on {0}", del.Target.ToString());
-				try { del(termId, EmployeeId, QueueId, TableId, CheckId);
+				try { Debout.Write(2, "Invoking OpenCheckEvent on {0}", Convert.ToString(del.Target));
+					del(termId, EmployeeId, QueueId, TableId, CheckId);
 				} catch (Exception e) {
 					Owner.OpenCheckEvent -= del;
 					Debout.Write("Exception in OpenCheckEvent call: {0}", e.Message);
