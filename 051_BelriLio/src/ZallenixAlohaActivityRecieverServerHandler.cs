@@ -1810,7 +1810,7 @@ namespace BelriLio
                         // xmlIn is itself empty and that client does not answer OK.
                         if (String.IsNullOrEmpty(xmlWip))
                         {
-                            // Only on suppression is the working value copied into xmlOut.
+                            // On suppression the working value is copied into xmlOut.
                             xmlOut = xmlWip;
                             break;
                         }
@@ -1823,6 +1823,7 @@ namespace BelriLio
                         Debout.WriteException("RESTHandlerBase.SentBroadcastEvent.PrintXML", e);
                     }
                 }
+                xmlOut = xmlWip;
             }
             catch (Exception ex)
             {
