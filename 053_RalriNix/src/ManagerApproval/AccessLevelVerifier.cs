@@ -138,7 +138,7 @@ namespace ManagerApproval {
         /// <summary>
         /// The callback fires synchronously with Success when no approval is needed. If approval is
         /// needed, it fires only from the dialog's events. When an exception is caught here, the
-        /// callback is never invoked.
+        /// callback fires with Failed and the original state.
         /// </summary>
         public void Verify(TState state, ResultCallback<TState> callback) {
             debout.WriteFunctionStart(LogSeverityLevel.Enter, "AccessLevelVerification.Verify", new object[] { state, callback });
@@ -154,6 +154,7 @@ namespace ManagerApproval {
             }
             catch (Exception e) {
                 debout.WriteException("AccessLevelVerification.Verify", e, "Verify", 145);
+                InvokeCallbackSafely(VerificationOutcome.Failed, state, callback);
             }
             finally {
                 debout.WriteFunctionEnd("AccessLevelVerification.Verify");

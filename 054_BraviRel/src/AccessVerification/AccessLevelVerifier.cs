@@ -189,7 +189,7 @@ namespace AccessVerification
 
 		/// <summary>
 		/// Any exception from the approval check, the state update or the dialog setup is logged
-		/// and not rethrown. In that case the callback may never be invoked.
+		/// and not rethrown. In that case the callback fires with Failure and the original state.
 		/// </summary>
 		public void Verify(TState state, StateCallback<TState> callback)
 		{
@@ -210,6 +210,7 @@ namespace AccessVerification
 			catch (Exception ex)
 			{
                 GetLogWriter().WriteException("AccessLevelVerification.Verify", ex, "Verify", 149);
+                InvokeCallbackSafely(VerificationResult.Failure, state, callback);
 			}
 		}
 
