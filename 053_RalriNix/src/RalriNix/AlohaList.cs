@@ -111,7 +111,7 @@ namespace RalriNix
             {
                 // Turns a row on the current page into a position in the full list. With 12 per
                 // page, row 3 on page 2 gives 27.
-                return lstItems.SelectedIndex + (numVisible * currentPage);
+                return lstItems.SelectedIndex < 0 ? -1 : lstItems.SelectedIndex + (numVisible * currentPage);
             }
         }
 
