@@ -107,7 +107,8 @@ namespace RalriNix
         {
             get
             {
-                return Client.GetColorValue( "VelranexBackColor", Color.FromArgb( 255, 74, 0, 0 ) );
+                AtgSetting client = Client;
+                return client == null ? Color.FromArgb( 255, 74, 0, 0 ) : client.GetColorValue( "VelranexBackColor", Color.FromArgb( 255, 74, 0, 0 ) );
             }
         }
 
@@ -115,7 +116,8 @@ namespace RalriNix
         {
             get
             {
-                return Client.GetColorValue( "VelranexTextColor", Color.White );
+                AtgSetting client = Client;
+                return client == null ? Color.White : client.GetColorValue( "VelranexTextColor", Color.White );
             }
         }
 
