@@ -226,8 +226,24 @@ namespace BraviRel
                             ex,
                             "ApplyLoyaltyToCheck",
                             1685);
-                        // Only this failure path stops the wait screen inside this method.
+                        // On the online path only this failure path stops the wait screen inside this method.
                         WaitScreenEx.Stop();
+                    }
+                }
+                else
+                {
+                    // Offline the card goes on the check as an offline transaction, as in
+                    // MoveLoyaltyCard; either message also stops the wait screen.
+                    logWriter.Write("Processing Card Information Offline", loyaltyCardNumber);
+                    eFreqTransactionData offlineTran = cashierActivity.OfflineProcess.CreateOfflineTransaction(checkId, loyaltyCardNumber, loyaltyCardTrackData, null, termId);
+                    if (offlineTran != null && cashierActivity.OfflineProcess.PutOfflineCardInfoOnCheck(checkId, (int)offlineTran.CheckDetailInfo.QueueId,
+                        (int)offlineTran.CheckDetailInfo.TableId, loyaltyCardNumber, loyaltyCardTrackData, offlineTran, null, termId))
+                    {
+                        ShowAlohaMessage(GetOfflineProcessingMessage());
+                    }
+                    else
+                    {
+                        ShowAlohaMessage(settings.GetStringValue("OfflineMessageOnScreen", LoyaltyConstants.FailedToProcessCardTryAgain));
                     }
                 }
 
