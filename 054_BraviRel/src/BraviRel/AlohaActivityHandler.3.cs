@@ -125,6 +125,10 @@ namespace BraviRel
 						}
 						WaitScreenEx.Stop();
 					}
+					else
+					{
+						WaitScreenEx.Stop();
+					}
 				}
 				else
 				{
@@ -206,15 +210,16 @@ namespace BraviRel
 			DeboutAlohaActivityMethod(string.Format("CloseCheck - checkId={0}, tableId={1}, TermId={2}", checkId, tableId, sourceTermId), true);
 			try
 			{
-				// When EOD data is cached for this check, that data is stored offline first, and
-				// the normal close path still runs after it.
+				// When EOD data is cached for this check, that data is stored offline, the cache
+				// entry is dropped, and the normal close path is skipped.
 				if (cachedEodData.ContainsKey(checkId))
 				{
 
 					logWriter.Write(@"Closing Check in EOD, using cached data");
 					EodCloseData ed = cachedEodData[checkId];
 					MarkCheckAsOffline(checkId, ed.TransactionData, ed.Required, sourceTermId);
-					
+					cachedEodData.Remove(checkId);
+					return;
 				}
 				var accountNumber = AlohaFohObj.GetLoyaltyCardNumberFromCheck(sourceTermId, employeeId, checkId);
 

@@ -133,7 +133,7 @@ namespace BraviRel
 
         /// <summary>
         /// The POS closes the open checks during end of day. The loyalty data of each open check
-        /// with a card is cached here, so CloseCheck can store it offline first.
+        /// with a card is cached here, so CloseCheck stores it offline instead of the usual close.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndOfDay(int sourceTermId, int IsMaster)
