@@ -645,7 +645,7 @@ namespace BraviRel
             {
                 // The result is ignored and exceptions are caught inside the call. A check that
                 // fails to load does not stop the remaining checks on the table.
-                this.LoadTransactionDataIfLoyaltyMemberOnCheck(checkId, FromTableId, this.AlohaFohObj.GetCurrentLocalStateId());
+                this.LoadTransactionDataIfLoyaltyMemberOnCheck(checkId, ToTableId, this.AlohaFohObj.GetCurrentLocalStateId());
             }
         }
 
