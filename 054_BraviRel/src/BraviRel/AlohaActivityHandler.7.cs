@@ -440,7 +440,7 @@ namespace BraviRel
                 cachedTerminalId = terminalId;
             }
 
-            return terminalId.Value;
+            return terminalId ?? connection.AlohaEntities.Terminals.Where(IsLocalTerminal).Where(IsNotServerTerminal).OrderBy(SelectTerminalId).Select(SelectTerminalNumber).First();
         }
 
         private static void EmptyStaticHandler()
