@@ -227,6 +227,7 @@ namespace BraviRel
 							    ShowMessageBox(LoyaltyConstants.AssigningOnRefundCheckNotAllowed,
 								    null, null, null, null);
 							
+							    DeboutAlohaActivityMethod("Custom " + name, false);
 							    return;
 						    }
                             string[] currentLoyaltyCards = AlohaFohObj.GetLoyaltyCardsOnCheck(sourceTermId, CurrentEmployee, AlohaFohObj.GetCurrentCheckIdFromLocalState(sourceTermId));
@@ -253,6 +254,7 @@ namespace BraviRel
                                 // pad; only a check with no card can take a member.
                                 if (currentLoyaltyCards != null)
 							    {
+							       DeboutAlohaActivityMethod("Custom " + name, false);
 							       return;
 							    }
 
@@ -268,6 +270,7 @@ namespace BraviRel
 							    if (currentLoyaltyCards != null)
 							    {
 								    cashierActivity.EFreqTransactionMapHandler.GetTransaction((uint)currentCheckId);
+                                    DeboutAlohaActivityMethod("Custom " + name, false);
                                     return;
 							    }
 							    // If the check has no linked card, display the number pad screen to allow the 
@@ -289,6 +292,7 @@ namespace BraviRel
 						    if (!loyaltyOnline)
 						    {
                                 ShowMessageBox(LoyaltyConstants.LoyaltyOfflineMemberReportError, null, null, null, null);
+                                DeboutAlohaActivityMethod("Custom " + name, false);
                                 return;
                             }
 
@@ -384,6 +388,7 @@ namespace BraviRel
 						    if (!loyaltyOnline)
 						    {
                                 ShowMessageBox(LoyaltyConstants.LoyaltyOfflineContactSupport, null, null, null, null);
+                                DeboutAlohaActivityMethod("Custom " + name, false);
                                 return;
                             }
 						    DynamicCompMethod();
@@ -589,6 +594,7 @@ namespace BraviRel
                             var errorMessage = settings.GetStringValue("CardLengthError",
                                 "Card swiped or entered does not meet the card length requirements");
                            cashierActivity.StopWaitAndShowMessage(errorMessage);
+                            DeboutAlohaActivityMethod("NumberPad_DialogDone", false);
                             return;
                         }
                     }
@@ -606,6 +612,7 @@ namespace BraviRel
                             var message = settings.GetStringValue("CardSeriesError",
                                     "Card swiped or entered is not within the configured card series' for this store.");
                             cashierActivity.StopWaitAndShowMessage(message);
+                            DeboutAlohaActivityMethod("NumberPad_DialogDone", false);
                             return;
                         }
                     }
@@ -627,6 +634,7 @@ namespace BraviRel
                                 var message = string.Format("The card {0} is already assigned to the check", result);
                                 logWriter.Write(LogSeverityLevel.Critical, "NumberPad_DialogDone - " + message);
                                 ShowAlohaMessage(message);
+                                DeboutAlohaActivityMethod("NumberPad_DialogDone", false);
                                 return;
                             }
                         }
