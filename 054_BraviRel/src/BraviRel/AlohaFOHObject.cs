@@ -966,7 +966,7 @@ namespace BraviRel
 			{
 				var checkEntriesEx = GetCheckEntriesEx(termId, checkId);
 
-				for (int i = 0; i < checkEntriesEx.Length; i++)
+				for (int i = 0; checkEntriesEx != null && i < checkEntriesEx.Length; i++)
 				{
 					var checkEntry = checkEntriesEx[i];
 					var logInfo = string.Format("   o entryId={0} itemId={1} desc={2} ", 
@@ -1497,6 +1497,12 @@ namespace BraviRel
 			try
 			{
 				ICheckEntryNewEx[] orderInfoArray = GetCheckEntriesEx(termId, checkId);
+
+				if (orderInfoArray == null)
+				{
+					_deboutObject.Write(LogSeverityLevel.Error, "orderInfoArray was null");
+					return -1;
+				}
 
 				var openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("eFreq").GetIntValue("OpenItemId", 0);
 
@@ -2288,7 +2294,7 @@ namespace BraviRel
 			// VCHRPRNT holds comma-separated lowercase SHA1 hex hashes of voucher text, one per
 			// voucher already printed on this check. Example: two vouchers give two 40-character
 			// hashes joined by one comma.
-			var hash = GetSha1Hash(voucher);
+			var hash = GetSha1Hash(voucher.Replace("<PRINT>", "").Replace("</PRINT>", ""));
 			var currentVouchers = GetDataFromCheck(checkId, "VCHRPRNT", termId, employeeId);
 
 			List<string> store;
