@@ -250,6 +250,11 @@ namespace BraviRel.Tests
                 press(selection, "buttonOK");
                 Assert.True(SpinWait.SpinUntil(() => transaction.Reports.Count > 0, 10000), fohLog.ToString());
                 Assert.Equal("6003 for check " + checkId, transaction.Reports[0]);
+
+                // The check is closed: the loyalty server's answer to the close comes back.
+                var cashier = (CashierActivity)typeof(AlohaActivityHandler).GetMethod("GetCashierActivity", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, null);
+                Assert.Equal(0, cashier.SendFinalizeMessage(checkId, new eFreqTransactionData { CheckID = (uint)checkId, TermId = 1, EmployeeID = 950 }));
+                Assert.Equal(new[] { checkId }, transaction.Closed);
             }
             finally
             {
@@ -289,6 +294,7 @@ namespace BraviRel.Tests
         public readonly List<string> Lookups = new List<string>();
         public readonly List<string> Assigned = new List<string>();
         public readonly List<string> Reports = new List<string>();
+        public readonly List<int> Closed = new List<int>();
 
         public event LookupCompleteDelegate LookupCompleteEvent;
         public event LookupAbortDelegate LookupAbortEvent;
@@ -324,7 +330,7 @@ namespace BraviRel.Tests
         public ZallenixLoyaltyResult GetMemberProfile(string cardNumber, out LoyaltyMemberProfile memberProfile) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult DeleteCard(int checkId) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult DeleteCard(int checkId, DateTime dateOfBusiness, int assignId, string cardNumber) { throw new NotSupportedException(); }
-        public ZallenixLoyaltyResult CloseCard(int checkId) { throw new NotSupportedException(); }
+        public ZallenixLoyaltyResult CloseCard(int checkId) { Closed.Add(checkId); return new ZallenixLoyaltyResult(); }
         public ZallenixLoyaltyResult GetClaimId(int checkId, DateTime dateOfBusiness, out string claimId) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness) { throw new NotSupportedException(); }
         public ZallenixLoyaltyResult ReportEFreqMember(int checkId, DateTime dateOfBusiness, string cardNumber) { Reports.Add(cardNumber + " for check " + checkId); return new ZallenixLoyaltyResult(); }

@@ -271,7 +271,7 @@ namespace BraviRel
             }
             else
             {
-                result = SendAssignMessageUsingEFreq(checkId, cardNumber, transactionData, _thirdPartyRemotingInterface.GetNewEFreqTransactionObject(), termId, rd.EmpId);
+                result = SendAssignMessageUsingEFreq(checkId, cardNumber, transactionData, _thirdPartyRemotingInterface.GetNewEFreqTransactionObject(), termId, rd != null ? rd.EmpId : transactionData.EmployeeID);
             }
             return result;
         }
@@ -341,7 +341,7 @@ namespace BraviRel
                             _discountAppliedLock.Reset();
                             _waitForAssignEventsCompletion.Reset();
                             DeboutObj.Write("Waiting for AssignEventsCompletion");
-                            if (!(AssignAborted || AssignCompleted))
+                            if (!(AssignAborted || AssignCompleted || RewardsProposed != null))
                             {
                                 DeboutObj.Write("SendAssignMesssage WaitForAssignEventsCompletion.WaitOne");
                                 if (!_waitForAssignEventsCompletion.WaitOne(AssignCallbackTimeout))
@@ -1605,6 +1605,7 @@ namespace BraviRel
 
                         //* Send the Close message
                         ZallenixLoyaltyResult closeResult = iferequest.CloseCard(checkId);
+                        result = (int)closeResult.Code;
                         DeboutObj.WriteCustom("LoyaltyX",
                                         "CA.SendFinalizeUsingEFreq XXX _eFreqTransaction.CloseCard check=" +
                                         checkId +
@@ -1670,6 +1671,8 @@ namespace BraviRel
 
                         //* Send the Close message
                         rslt.Close(transData);
+                        result.Code = 0;
+                        result.Message = "OK";
                         DeboutObj.Write("SendFinalizeUsingThinClient complete");                 
 
                         EFreqTransactionMapHandler.RemoveTransaction((uint)checkId);
