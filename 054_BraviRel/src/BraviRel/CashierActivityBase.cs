@@ -305,7 +305,7 @@ namespace BraviRel
                     rd.TermId = AtgSettings.Instance.TermNum;
                 }
 
-                CashierActivityBase.DeboutObj.Write("PopulateEFreqCheckDetails - AssignmentID={0}, Redeem = {1}, cardNumber={2}, checkId={3}", eFreqTransData.AssignmentID, redeem, cardNumber, rd.CheckId);
+                CashierActivityBase.DeboutObj.Write("PopulateEFreqCheckDetails - AssignmentID={0}, Redeem = {1}, cardNumber={2}, checkId={3}", (eFreqTransData != null ? eFreqTransData.AssignmentID : 0), redeem, cardNumber, rd.CheckId);
 
                 eFreqCheckDetail checkDetail = new eFreqCheckDetail();
 
