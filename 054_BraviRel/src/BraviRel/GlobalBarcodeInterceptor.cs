@@ -172,6 +172,7 @@ namespace BraviRel
       // Resets the count so that unmatched enter/exit events from an earlier session do not carry
       // over.
       fenviviaScreenDepth = 0;
+      Restore();
       RegisterForBarcodeInterception();
     }
 
