@@ -144,6 +144,7 @@ namespace BraviRel
                         break;
                     case memberLookupType.Name:
                         label1.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryFirstNamePromptText", string.Empty);
+                        lblDisplayValue2.Show();
                         label2.Show();
                         label2.Text = AtgSettings.Instance.EfreqIniSettings.GetStringValueWithoutQuotes("alternateEntryLastNamePromptText", string.Empty);
                         break;
