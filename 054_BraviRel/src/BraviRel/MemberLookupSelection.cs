@@ -107,10 +107,13 @@ namespace BraviRel
                         }
                         else
                         {
-                            // Column 1 is skipped by position while the header loop skips
-                            // MEMBER_ID by name. Headers and sub-items line up only when MEMBER_ID
-                            // is column 1.
-                            if (columnIndex == 1) continue;
+                            // MEMBER_ID is skipped by name here as in the header loop. As column 0
+                            // it is the item text, under the header of column 1 (the card number
+                            // it repeats), so column 1 is skipped then. Headers and sub-items
+                            // line up wherever MEMBER_ID sits, or without it.
+                            DataColumnCollection columns = lookupCompleteArgs.dataTable.Columns;
+                            if (columns[columnIndex].ToString().ToUpper() == "MEMBER_ID"
+                                || (columnIndex == 1 && columns[0].ToString().ToUpper() == "MEMBER_ID")) continue;
                             lvi.SubItems.Add(dr[columnIndex].ToString());
                    
                         }
