@@ -18,11 +18,10 @@ namespace BraviRel
                 return new Nullable<T>(defaultVal);
             }
 
-            Nullable<T> retValue = null;
+            Nullable<T> retValue = new Nullable<T>(defaultVal);
             try
             {
-                // A whitespace-only string skips conversion and returns null here. For example, "
-                // " gives null, not defaultVal.
+                // A whitespace-only string skips conversion and returns defaultVal here.
                 if (!string.IsNullOrEmpty(valueAsString) && valueAsString.Trim().Length > 0)
                 {
                     TypeConverter converter = TypeDescriptor.GetConverter(typeof(T));
@@ -43,11 +42,10 @@ namespace BraviRel
             {
                 return defaultVal;
             }
-            T retValue = default(T);
+            T retValue = defaultVal;
             try
             {
-                // Here a whitespace-only string returns default(T) rather than defaultVal. For
-                // int, " " gives 0.
+                // Here a whitespace-only string skips conversion and returns defaultVal.
                 if (!string.IsNullOrEmpty(valueAsString) && valueAsString.Trim().Length > 0)
                 {
                     TypeConverter converter = TypeDescriptor.GetConverter(typeof(T));
