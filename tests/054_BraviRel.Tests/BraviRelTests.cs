@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -127,6 +128,18 @@ namespace BraviRel.Tests
                     Assert.Equal(DialogResult.OK, done.DialogResult);
                     Assert.Equal("42", screen.Value1);
                 }
+            }
+        }
+
+        [Fact]
+        public void NumberPadWithAnEmptyPromptOpensWithoutAnInputField()
+        {
+            // An empty memberPrompt hides the pad's prompt and its value field.
+            UseSamplePos();
+            using (var pad = new NumberPad(new NumberPadOptions("Assign Member", Color.White, Color.Black, Color.White, Color.White), new NullLogWriter()))
+            {
+                pad.Show();
+                Assert.False(pad.Controls.Find("lblValue1", true)[0].Visible);
             }
         }
 

@@ -267,7 +267,10 @@ namespace BraviRel
 			}
 			#endregion
 
-			AddCursor();
+			if (m_TextBoxes.Count > 0)
+			{
+				AddCursor();
+			}
 
 			this.Forgot = false;
 			// Member-report mode is off until a caller sets IsEfreqMemberReport.
