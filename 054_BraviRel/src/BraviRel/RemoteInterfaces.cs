@@ -177,6 +177,7 @@ namespace BraviRel
             catch (Exception e)
             {
                 _logger.WriteException("GetLoyaltySession() exception :", e);
+                _loyaltySession = null;
             }
             return null;
         }
@@ -205,6 +206,7 @@ namespace BraviRel
             catch (Exception e)
             {
                 _logger.Write(LogSeverityLevel.Error, "IsLoyaltyFOHActivityObjAvailable exception -> " + e.Message);
+                _eFreqFOHActivity = null;
                 
             }
             return null;
