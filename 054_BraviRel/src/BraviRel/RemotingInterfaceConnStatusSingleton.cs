@@ -119,12 +119,13 @@ namespace BraviRel
 		}
 
 		/// <summary>
-		/// mLastReady is left as it was, so the polling loop still compares against the last state
-		/// it reported itself.
+		/// mLastReady is cleared as well, so the polling loop raises AVAILABLE again on the next
+		/// successful check.
 		/// </summary>
 		public void ProcessRemotingServerConnDown()
         {
             mReady = false;
+            mLastReady = false;
             RemoteConnectionChangedEventArgs eventArgs = new RemoteConnectionChangedEventArgs(RemotingServerStatusType.NOT_AVAILABLE);
             OnRemoteConnectionChanged(eventArgs);
         }
