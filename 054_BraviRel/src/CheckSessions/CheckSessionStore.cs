@@ -67,6 +67,7 @@ namespace CheckSessions
                     {
                         c = _emptyMemberInformation;
                     }
+                    int lcardTotal = Array.FindAll(c, delegate(ManagerState mcollEntry) { return mcollEntry != null; }).Length;
 
 
                     string[] lcardNumberInSession = Array.ConvertAll(c,
@@ -97,10 +98,11 @@ namespace CheckSessions
                             }
 
                             cardNumberIndex++;
+                            lcardTotal++;
                         }
                     }
 
-                    SetDataOnCheck(checkId_, "eFqCardCnt", Convert.ToString(numberOfMembers));
+                    SetDataOnCheck(checkId_, "eFqCardCnt", Convert.ToString(lcardTotal));
                 }
             }
             catch (Exception excp)
@@ -135,11 +137,9 @@ namespace CheckSessions
                             if (sessionDataInformation[i].overrides != null &&
                                 !sessionDataInformation[i].overrides.Equals(managerOvverdes_))
                             {
-                                // Array position i is taken as slot i + 1, so this relies on the
-                                // cards sitting in slots 1..n in order, with no empty slot before
-                                // them.
-                                string lcardMgrKey = "eFqCardMgr" + Convert.ToString(i + 1);
-                                SetDataOnCheck(checkId_, lcardMgrKey, managerOvverdes_.SerializeToString());
+                                int lslot = FindCardSlot(checkId_, sessionDataInformation[i]);
+                                if (lslot > 0)
+                                    SetDataOnCheck(checkId_, "eFqCardMgr" + Convert.ToString(lslot), managerOvverdes_.SerializeToString());
                             }
 
                             break;
@@ -172,9 +172,9 @@ namespace CheckSessions
                     {
                         if (sessionDataInformation[i] != null && SessionDataSerializer.IsSameCard(sessionDataInformation[i], memberInformation_.GetDisplayText()))
                         {
-                            // Same mapping as the overrides update: position i is slot i + 1.
-                            string lcardKey = "eFqCard" + Convert.ToString(i + 1);
-                            SetDataOnCheck(checkId_, lcardKey, SessionDataSerializer.Serialize(memberInformation_));
+                            int lslot = FindCardSlot(checkId_, sessionDataInformation[i]);
+                            if (lslot > 0)
+                                SetDataOnCheck(checkId_, "eFqCard" + Convert.ToString(lslot), SessionDataSerializer.Serialize(memberInformation_));
                             break;
                         }
                     }
@@ -184,6 +184,21 @@ namespace CheckSessions
             {
                 Logger.WriteException("SetSessionDataOnCheck(ManagerOverrides)", excp, "UpdateSessionDataOfMember",138);
             }
+        }
+
+        /// <summary>
+        /// The first slot (1..464) holding this card, or 0. Slots are scanned, so empty slots left
+        /// by deleted cards before it do not matter.
+        /// </summary>
+        private int FindCardSlot(int checkId_, ManagerState card_)
+        {
+            for (int lslot = 1; lslot <= 464; lslot++)
+            {
+                string lslotData = GetSessionDataFromCheck(checkId_, "eFqCard" + Convert.ToString(lslot), AtgSettings.Instance.TermNum);
+                if (!string.IsNullOrEmpty(lslotData) && SessionDataSerializer.IsSameCard(card_, lslotData))
+                    return lslot;
+            }
+            return 0;
         }
 
         /// <summary>
