@@ -153,9 +153,12 @@ namespace Locking
             try
             {
                 int num = 0;
-                if (mPendingCounts.TryGetValue(checkId, out num))
+                lock (lock_object)
                 {
-                    return (num > 0);
+                    if (mPendingCounts.TryGetValue(checkId, out num))
+                    {
+                        return (num > 0);
+                    }
                 }
             }
             catch (Exception er)
