@@ -139,7 +139,7 @@ namespace LoyaltyStatusInterception
                 bool underTransaction = Locking.LoyaltyCheckTracker.IsLoyaltyCheckPending(checkId_i);
                 if (underTransaction)
                 {
-                    eFreqTransactionData tranData = GetTransactionData(trancd_i, revenueCenterNumber_i, checkId_i);
+                    eFreqTransactionData tranData = GetTransactionData(trancd_i, eodcounter_i, checkId_i);
                         
                     if (tranData != null)
                     {
