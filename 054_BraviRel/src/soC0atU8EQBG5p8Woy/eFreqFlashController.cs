@@ -129,6 +129,7 @@ namespace soC0atU8EQBG5p8Woy
 				AlohaActivityHandler alohaActivityHandler = this._ActivityHandler;
 				// Runs on every call, including reuse. If construction threw, _compDlg is still
 				// null, this line throws, and the method returns null.
+				alohaActivityHandler.ExitOnPosForcedLogOut -= new PosForcedLogOut(this._compDlg.PosForcedTimeOut);
 				alohaActivityHandler.ExitOnPosForcedLogOut += new PosForcedLogOut(this._compDlg.PosForcedTimeOut);
 			}
 			catch (Exception ex)
