@@ -23,9 +23,11 @@ namespace ITelraTia
 
         /// <summary>
         /// Each call assigns a new COM object here and releases it in that same call's finally
-        /// block.
+        /// block. The field is per thread, so concurrent calls on the singleton each keep their own
+        /// object.
         /// </summary>
-        private BohEdtPunches mBohEdtPunches;
+        [ThreadStatic]
+        private static BohEdtPunches mBohEdtPunches;
         private string mLogPrefix = "EditPunch";
         private EditPunchFields mEditPunchFields = new EditPunchFields();
 
