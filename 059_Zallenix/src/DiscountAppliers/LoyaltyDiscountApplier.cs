@@ -173,7 +173,7 @@ namespace DiscountAppliers {
                 discount.SetDiscountId(clientNumber);
                 return true;
             }
-            LogApplyFailed(discountType, entryList[0], result);
+            LogApplyFailed(discountType, entryList.Count > 0 ? entryList[0] : null, result);
             return false;
         }
 

@@ -57,7 +57,7 @@ namespace LoyaltyIntegration.Logging
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogPromoApplyFailed(ILogWriter log, PromoType promoType, Entry entry, AtgResult res)
         {
-            log.Write(LogSeverityLevel.Error, "ApplyDiscount failed to apply promo {0} to entry {1}, because ApplyPromotion failed with error {2}: {3}", promoType.Id, entry.Id, res.Code, res.UserMessage);
+            log.Write(LogSeverityLevel.Error, "ApplyDiscount failed to apply promo {0} to entry {1}, because ApplyPromotion failed with error {2}: {3}", promoType.Id, (object)entry?.Id ?? "null", res.Code, res.UserMessage);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -309,7 +309,7 @@ namespace LoyaltyIntegration.Logging
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void LogCompApplyFailed(ILogWriter log, CompType compType, Entry entry, AtgResult res)
         {
-            log.Write(LogSeverityLevel.Error, "ApplyDiscount failed to apply comp {0} to entry {1}, because ApplyComp failed with error {2}: {3}", compType.Id, entry.Id, res.Code, res.UserMessage);
+            log.Write(LogSeverityLevel.Error, "ApplyDiscount failed to apply comp {0} to entry {1}, because ApplyComp failed with error {2}: {3}", compType.Id, (object)entry?.Id ?? "null", res.Code, res.UserMessage);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
