@@ -38,7 +38,7 @@ namespace DiscountComparers
         {
             // Uses DiscountCode when Reference is null, so the item and at least one of the two
             // must be non-null, or this throws.
-            return (item.Reference ?? item.DiscountCode).GetHashCode() ^ item.Price.GetHashCode();
+            return (item.Reference ?? item.DiscountCode).GetHashCode();
         }
     }
 }
