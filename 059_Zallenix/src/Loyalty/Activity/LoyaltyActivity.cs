@@ -897,7 +897,8 @@ namespace Loyalty.Activity
 
             if (member != null)
             {
-                GetCheckOps(context.GetCheckId());
+                AtgConnect.ICheckOps checkOps = GetCheckOps(context.GetCheckId());
+                CloseCheckOps(ref checkOps);
 
                 // Offline members report 0 available points.
                 int walletBalance = (member.IsOnline) ? checkSession.GetAvailablePoints() : 0;
@@ -1975,9 +1976,9 @@ namespace Loyalty.Activity
                         long mobilePaymentPosId = sourceStoredMemberInfo.PosPaymentId();
                         if (mobilePaymentPosId != 0)
                         {
-                            // The void is requested with the target check's context, then the
+                            // The void is requested with the source check's session, then the
                             // payment is deleted from the source check.
-                            VoidPayment(context);
+                            VoidPaymentInternal(sourceCheckOps.Id, context.GetEmployeeId());
 
                             //The mobile payment was transfered to the new check
                             DeleteMobilePaymentFromCheck(mobilePaymentPosId, sourceCheckOps);
