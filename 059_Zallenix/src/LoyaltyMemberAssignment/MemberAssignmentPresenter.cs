@@ -45,11 +45,13 @@ namespace LoyaltyMemberAssignment {
 		}
 		/// <summary>
 		/// Creates the dialog on first use and stores it through the ref field, so later calls
-		/// return the same instance. A mode other than Text or Numeric leaves the field null.
+		/// return the same instance. Text and AlphaNumeric (the full keyboard of the screen input
+		/// type settings) open the text dialog, Numeric the numeric one.
 		/// </summary>
 		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, DialogMode mode, string header, string text, InputSource source) {
 			if (dialog == null) switch (mode) {
 			case DialogMode.Text:
+			case DialogMode.AlphaNumeric:
 				dialog = posHost.ShowInputDialog(header, text, source);
 				break;
 			case DialogMode.Numeric:
