@@ -102,7 +102,7 @@ namespace LoyaltyOrderMapping
         {
             // The skipped item id or a special modifier drops the entry together with all its
             // modifiers.
-            if (entry.Itemdata.Id == skippedItemId || EntryChecks.HasSpecialModifier(entry))
+            if (entry.Itemdata == null || entry.Itemdata.Id == skippedItemId || EntryChecks.HasSpecialModifier(entry))
             {
                 return null;
             }
