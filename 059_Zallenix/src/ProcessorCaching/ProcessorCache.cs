@@ -113,7 +113,10 @@ namespace ProcessorCaching
 
         private bool ContainsKey(ref CacheKey key)
         {
-            return this.entries.ContainsKey(key);
+            lock (this.syncRoot)
+            {
+                return this.entries.ContainsKey(key);
+            }
         }
 
         /// <summary>
