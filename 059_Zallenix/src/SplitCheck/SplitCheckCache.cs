@@ -80,12 +80,15 @@ namespace SplitCheck
         {
             // Return data about a check, or null if not found.
 
-            CheckTable tableHelper = null;
-            if (_tableInfo.TryGetValue(tableId, out tableHelper))
+            lock (_lock)
             {
-                return tableHelper.GetCheckInfo(checkId);
+                CheckTable tableHelper = null;
+                if (_tableInfo.TryGetValue(tableId, out tableHelper))
+                {
+                    return tableHelper.GetCheckInfo(checkId);
+                }
+                return null;
             }
-            return null;
         }
 
         /// <summary>
