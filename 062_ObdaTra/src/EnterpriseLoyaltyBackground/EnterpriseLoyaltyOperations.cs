@@ -807,7 +807,7 @@ namespace EnterpriseLoyaltyBackground
                 List<OpenAssignment> openAssignments = GetOpenAssignments(transactionData.CardNumber);
                 // Every assignment on this card that is not Deleted and has the same business date
                 // is deleted, whatever its check number.
-                foreach (OpenAssignment openAssignment in openAssignments)
+                foreach (OpenAssignment openAssignment in openAssignments ?? new List<OpenAssignment>())
                 {
                     _debout.Write("DeleteImpl - open assignment with Index of {0}, CheckNumber: {1}, Status: {2}, DOB: {3}, for cardNumber: {4} at Store: {5} with Transaction DOB of {6}", 
                         openAssignment.assignmentIndex, openAssignment.checkNumber, openAssignment.status, openAssignment.dateOfBusiness, transactionData.CardNumber, openAssignment.storeId, transactionData.DateOfBusiness);
