@@ -119,7 +119,9 @@ namespace ObdaTra.Givex
         private string m_connectionString = null;
         private string m_host = null;
         private int m_port = 0;
-        private int m_timeout = 0;
+        // Read timeout in milliseconds; a positive timeout given to Connect replaces it. The
+        // default matches the 120 seconds the remote queue waits for a command.
+        private int m_timeout = 120000;
 
         private global::ObdaTra.JALLAREL.SimpleMonitor m_monitor = null;
 
@@ -193,6 +195,11 @@ namespace ObdaTra.Givex
         /// <returns>true on successful connection.  Otherwise returns false.</returns>
         public Boolean Connect(String providerName, int timeout = -1)
         {
+            if (timeout > 0)
+            {
+                m_timeout = timeout;
+            }
+
             // Opens a connection, completes the handshake and closes it again. This only proves
             // the host is reachable and its certificate is accepted; no connection is kept.
             // Failures are logged and reported as false, never thrown.
@@ -283,6 +290,7 @@ namespace ObdaTra.Givex
             {
                 monitor.Connect(m_host, m_port);
                 Stream stream = monitor.GetSecureStream();
+                stream.ReadTimeout = m_timeout;
                 stream.Write(request, 0, request.Length);
                 stream.Flush();
 
