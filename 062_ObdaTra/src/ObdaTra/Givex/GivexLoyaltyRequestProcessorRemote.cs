@@ -99,7 +99,14 @@ namespace ObdaTra.Givex
                     }
                     finally
                     {
-                        done.Set();
+                        try
+                        {
+                            done.Set();
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                            // The caller stopped waiting and released the event.
+                        }
                     }
                 };
 
