@@ -235,7 +235,7 @@ namespace ObdaTra.ICare {
             catch (Exception e) {
                 // ResponseCode 0 marks failure; every exception becomes this reply instead of
                 // reaching the remoting caller.
-                retVal = "<SVCMessage><ResponseCode>0</ResponseCode><DisplayMessage>" + e.Message + "</DisplayMessage></SVCMessage>";
+                retVal = "<SVCMessage><ResponseCode>0</ResponseCode><DisplayMessage>" + System.Security.SecurityElement.Escape(e.Message) + "</DisplayMessage></SVCMessage>";
                 Log.Write(TelteBex.LogSeverityLevel.Error, "SVCRequestProcessor.HandleRequest Threw Exception : {0}", e.Message);
                 if (e.InnerException != null && !string.IsNullOrEmpty(e.InnerException.Message)) {
                     Log.Write(TelteBex.LogSeverityLevel.Error, "Inner Exception : {0}", e.InnerException.Message);
