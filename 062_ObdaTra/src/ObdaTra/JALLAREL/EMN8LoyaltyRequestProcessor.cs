@@ -146,6 +146,7 @@ namespace ObdaTra.JALLAREL
             catch (WebException wex)
             {
                 LogWebException(wex, "Ping");
+                if (wex.Response != null) wex.Response.Close();
             }
             catch (Exception ex)
             {
@@ -181,6 +182,7 @@ namespace ObdaTra.JALLAREL
             catch (WebException wex)
             {
                 LogWebException(wex, "Connect");
+                if (wex.Response != null) wex.Response.Close();
             }
             catch (Exception ex)
             {
@@ -370,8 +372,15 @@ namespace ObdaTra.JALLAREL
                 HttpWebResponse response = webEx.Response as HttpWebResponse;
                 if (response != null)
                 {
-                    return string.Format("{{\"obdaTraResult\":{{\"statusCode\":{0},resultDescription:\"{1}\"}}}}",
-                        (int) response.StatusCode, EscapeJsonString(response.StatusDescription));
+                    try
+                    {
+                        return string.Format("{{\"obdaTraResult\":{{\"statusCode\":{0},resultDescription:\"{1}\"}}}}",
+                            (int) response.StatusCode, EscapeJsonString(response.StatusDescription));
+                    }
+                    finally
+                    {
+                        response.Close();
+                    }
                 }
             }
 
