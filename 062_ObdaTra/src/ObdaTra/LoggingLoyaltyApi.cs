@@ -346,6 +346,7 @@ namespace ObdaTra
                 this.LogObjectForError(acceptRequest);
                 this.LogObjectForError(closeRequest);
                 this.debug.WriteException("TxAcceptClose", e);
+                throw;
             }
         }
 
