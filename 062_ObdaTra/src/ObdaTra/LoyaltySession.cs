@@ -15,7 +15,7 @@ namespace ObdaTra
         /// Maps check id (boxed int) to SessionData. Being static, it is shared by all terminals
         /// that reach this process, which is why session ids carry the terminal number.
         /// </summary>
-        private static Hashtable CheckSessionTable = new Hashtable();
+        private static Hashtable CheckSessionTable = Hashtable.Synchronized(new Hashtable());
        
         // Table for TodaysAcivations and YesterdaysActivations respectively
         private static SerializableHashtable<DaltaDex.ActivationData> _TodaysActivationTable = new SerializableHashtable<DaltaDex.ActivationData>();
