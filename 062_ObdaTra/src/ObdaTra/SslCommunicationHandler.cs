@@ -63,10 +63,9 @@ namespace ObdaTra
 			{
 				StringWriter nbw = new StringWriter();
 				nbw.Write(requestMsg);
-				// The prefix counts UTF-16 characters, not UTF-8 bytes, so it equals the payload
-				// byte count only for ASCII text. Example: 300 characters gives 0x0000012C, which
-				// is sent as bytes 00 00 01 2C.
-				Int32 length = nbw.GetStringBuilder().Length;
+				// The prefix counts the UTF-8 bytes of the payload. Example: 300 ASCII characters
+				// give 0x0000012C, which is sent as bytes 00 00 01 2C.
+				Int32 length = System.Text.Encoding.UTF8.GetByteCount(nbw.GetStringBuilder().ToString());
 				length = IPAddress.HostToNetworkOrder(length);
 				byte[] byNetworkOrder = BitConverter.GetBytes(length);
 				string xmlpart = nbw.GetStringBuilder().ToString();
@@ -74,9 +73,9 @@ namespace ObdaTra
 				byte[] cfm_msg = new byte[byNetworkOrder.Length + bytexml.Length];
 				Array.Copy(byNetworkOrder, 0, cfm_msg, 0, byNetworkOrder.Length);
 				Array.Copy(bytexml, 0, cfm_msg, byNetworkOrder.Length, bytexml.Length);
-				// ASCII decoding keeps bytes below 0x80 as the same character and turns every byte
-				// from 0x80 up into '?'.
-				string myMsg = System.Text.Encoding.ASCII.GetString(cfm_msg);
+				// Latin-1 decoding maps every byte to the character with the same code, so bytes
+				// from 0x80 up are kept as well.
+				string myMsg = System.Text.Encoding.GetEncoding(28591).GetString(cfm_msg);
 
 				bRes = ssl.DefaultSendReceiveMessage(myMsg, out responseMsg, out strError);
 			}
@@ -95,11 +94,11 @@ namespace ObdaTra
 			{
 				// A short response is treated as error text. The first character and the last two
 				// are dropped, so 10 characters yield characters 1 to 7. Fewer than 3 characters
-				// makes Substring throw.
+				// are kept whole.
 				if (responseMsg.Length < 20)
 				{
 					int pos = responseMsg.Length;
-					strError = responseMsg.Substring(1, pos-3);
+					strError = pos >= 3 ? responseMsg.Substring(1, pos-3) : responseMsg;
 					global::ObdaTra.LoyaltyLog.Writer.Write(LogSeverityLevel.LS_ERROR, "SslCommunicationHandler.SendReceive(): TOO short response");
 					SingletonConnStatus.ConnectionFailed = true;
 					return false;
