@@ -150,7 +150,8 @@ namespace ObdaTra.Tests
                 TransactionArray = new[]
                 {
                     new TeamCardTransaction { CardNumber = "12345", TransactionId = "T1", TransactionType = ETeamCardTransactionType.Award, PromotionCode = "P", TransactionPoints = 5, TransactionAmount = 12.34, TransactionDateTime = new DateTime(2026, 12, 13, 20, 0, 0) },
-                    new TeamCardTransaction { CardNumber = "12345", TransactionId = "T2", TransactionType = ETeamCardTransactionType.Redeem, PromotionCode = "P", TransactionPoints = 3, TransactionAmount = 1, TransactionDateTime = new DateTime(2026, 12, 13, 20, 1, 0) }
+                    new TeamCardTransaction { CardNumber = "12345", TransactionId = "T2", TransactionType = ETeamCardTransactionType.Redeem, PromotionCode = "P", TransactionPoints = 3, TransactionAmount = 1, TransactionDateTime = new DateTime(2026, 12, 13, 20, 1, 0) },
+                    new TeamCardTransaction { CardNumber = "12345", TransactionId = "T3", TransactionType = ETeamCardTransactionType.Award, PromotionCode = "P", TransactionPoints = 1, TransactionAmount = 0.29, TransactionDateTime = new DateTime(2026, 12, 13, 20, 2, 0) }
                 }
             });
             Assert.Equal(ETeamCardResult.Success, posted.Result);
@@ -159,6 +160,7 @@ namespace ObdaTra.Tests
             // Awarded points go as they are, redeemed ones negated; the amount goes in cents.
             Assert.Contains("<string>12345,T1,17,P,5,1234,2026-12-13 20:00:00</string>", post);
             Assert.Contains("<string>12345,T2,18,P,-3,100,2026-12-13 20:01:00</string>", post);
+            Assert.Contains("<string>12345,T3,17,P,1,29,2026-12-13 20:02:00</string>", post);
             Assert.Contains("<string>user</string>", post);
         }
 

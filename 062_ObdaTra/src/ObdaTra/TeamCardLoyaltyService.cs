@@ -177,8 +177,8 @@ namespace ObdaTra
         /// Columns are card, transaction id, type as int, promotion code, points, amount in cents,
         /// and local time. Values are neither quoted nor escaped, so a comma inside one shifts the
         /// later columns. Points stay positive only for SaleManual and Earn and are negated for
-        /// every other type. The cents cast truncates toward zero, so a product of 1234.9999
-        /// becomes 1234.
+        /// every other type. The cents value is rounded to the nearest whole number, so a product
+        /// of 1234.9999 becomes 1235.
         /// </summary>
         private string ConvertTeamCardTransactionToCsvString(TeamCardTransaction teamCardTransaction)
         {
@@ -188,7 +188,7 @@ namespace ObdaTra
                 ((int)teamCardTransaction.TransactionType).ToString(),
                 teamCardTransaction.PromotionCode,
                 (teamCardTransaction.TransactionType == ETeamCardTransactionType.SaleManual || teamCardTransaction.TransactionType == ETeamCardTransactionType.Award) ? teamCardTransaction.TransactionPoints.ToString() : (-teamCardTransaction.TransactionPoints).ToString(),
-                ((int)(teamCardTransaction.TransactionAmount * 100.0)).ToString(),
+                ((int)Math.Round(teamCardTransaction.TransactionAmount * 100.0)).ToString(),
                 teamCardTransaction.TransactionDateTime.ToString("yyyy-MM-dd HH:mm:ss")
             });
         }
