@@ -206,6 +206,27 @@ namespace ObdaTra.Tests
         }
 
         [Fact]
+        public void Enterprise_rewards_on_one_item_discount_only_what_is_left_of_its_price()
+        {
+            var request = new Fenvivia.Ixtafen.Loyalty.Server.Api.TxAssignRequest { cardNumber = "12345" };
+            request.checkDetail.checkItems.Add(new Fenvivia.Ixtafen.Loyalty.Server.Api.CheckItem { checkItemID = 1, discountPrice = 5m });
+            var rewards = new List<Fenvivia.Ixtafen.Loyalty.Server.Api.RewardDetails>();
+            foreach (string tier in new[] { "FIRST", "SECOND" })
+            {
+                var reward = new Fenvivia.Ixtafen.Loyalty.Server.Api.RewardDetails { tierName = tier, rewardType = 1, discountUpToDiscountAmount = true };
+                reward.checkItemDiscounts.Add(new Fenvivia.Ixtafen.Loyalty.Server.Api.CheckItemDiscount { checkItemID = 1, discount = 3m });
+                rewards.Add(reward);
+            }
+
+            string text = global::ObdaTra.eFreq.EnterpriseLoyalty.CheckTextProcessor.AssembleFrom(request,
+                new Fenvivia.Ixtafen.Loyalty.Server.Api.TxAssignResponse { cardNumber = "12345" }, rewards, false, false).CheckText;
+
+            // 3.00 off the 5.00 item, then the 2.00 left of it.
+            Assert.Contains("FIRST" + new string(' ', 30) + "-3.00", text);
+            Assert.Contains("SECOND" + new string(' ', 29) + "-2.00", text);
+        }
+
+        [Fact]
         public void Config_check_accepts_known_provider_keys_only()
         {
             SybeDorConfigValidate validate = (SybeDorConfigValidate)Activator.CreateInstance(typeof(global::ObdaTra.ObdaTra).Assembly.GetType("ObdaTra.ObdaTraConfigValidate"), true);

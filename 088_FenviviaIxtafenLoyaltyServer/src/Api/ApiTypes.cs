@@ -540,6 +540,11 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
                         if (totalAdjustment <= 0.005m)
                             throw new EFreqApiRewardRejectionException("Discount would not have adjusted any price");
 
+                        foreach (FQ_PriceChange applied in priceChange)
+                        {
+                            priceByCheckItemID[(int)applied.checkItemID] = applied.newPrice;
+                        }
+
                         // The "0.00" format uses the current culture's decimal separator.
                         string amt =  string.Format("{0:0.00}", totalAdjustment);
                         

@@ -335,7 +335,7 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
                 // Uses the request's card number without its first character, while the "*" test
                 // above reads the response's card number.
                 memberText = "Claim ID: " + sourceRequest.cardNumber.Substring(1);
-                checkText = "<PRINTLINE></PRINTLINE><PRINTLINE>" + memberText + "</PRINTLINE>";
+                checkText = "<PRINTLINE>" + checkText + "</PRINTLINE><PRINTLINE></PRINTLINE><PRINTLINE>" + memberText + "</PRINTLINE>";
                 commandText = "<COMMANDS>" + checkText + "</COMMANDS>";
             }
 
@@ -453,6 +453,11 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
                         if (totalDisc <= 0.005m)
                         {
                             throw new Fenvivia.Ixtafen.Loyalty.Server.Exceptions.EFreqApiRewardRejectionException("Discount would not have adjusted any price");
+                        }
+
+                        foreach (var appliedText in discTextList)
+                        {
+                            priceByCheckItemID[(int)appliedText.CheckDiscountID] = appliedText.NewPrice;
                         }
 
                         String ss = String.Format("{0:0.00}", totalDisc);
