@@ -169,9 +169,9 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
                 XmlSerializer serializer = new XmlSerializer(typeof(RewardsBackup));
                 StreamReader reader = new StreamReader(filePath);
 
-                rewardsBackup = new RewardsBackup();
-                rewardsBackup = (RewardsBackup)serializer.Deserialize(reader);
+                RewardsBackup loadedBackup = (RewardsBackup)serializer.Deserialize(reader);
                 reader.Close();
+                rewardsBackup = loadedBackup;
             }
             catch (Exception ex)
             {
