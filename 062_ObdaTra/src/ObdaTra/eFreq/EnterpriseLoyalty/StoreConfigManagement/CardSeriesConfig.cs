@@ -38,9 +38,10 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty.StoreConfigManagement
                     Dictionary<string, CardSeriesInfo> cardSeriesList = new Dictionary<string, CardSeriesInfo>();
                     foreach (SeriesRangeInfo seriesRange in _storeConfiguration.seriesRange)
                     {
-                        // Once the first entry is stored, Get reads the new dictionary. Several
-                        // ranges with one prefix therefore end up in one CardRanges list.
-                        CardSeriesInfo cardSeriesInfo = Get(seriesRange.rangePrefix);
+                        // Lookups read the new dictionary, so several ranges with one prefix end
+                        // up in one CardRanges list.
+                        CardSeriesInfo cardSeriesInfo = null;
+                        cardSeriesList.TryGetValue(seriesRange.rangePrefix, out cardSeriesInfo);
                         if (cardSeriesInfo == null)
                         {
                             cardSeriesInfo = new CardSeriesInfo();
