@@ -226,6 +226,8 @@ namespace ObdaTra.MemberLink_v14_5 {
     public class GetDynamicCompBalanceResult : Response {
         [XmlElement(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public decimal cardBalance { get; set; }
+        [XmlIgnore]
+        public bool cardBalanceSpecified { get; set; }
     }
 
     [Serializable]

@@ -132,10 +132,9 @@ namespace ObdaTra.eFrequency.DynamicComps
 
                         configList[i].CardSeries = card.cardSeries;
 
-                        // A card whose compReasons is null throws here, and the catch then
-                        // discards the whole list and returns null. With zero reasons CompReasons
-                        // is left unset.
-                        int compReasonN = card.compReasons.Length;
+                        // A card whose compReasons is null is treated as having zero reasons.
+                        // With zero reasons CompReasons is left unset.
+                        int compReasonN = card.compReasons != null ? card.compReasons.Length : 0;
                         if (compReasonN > 0)
                         {
                             configList[i].CompReasons = new CompReason[compReasonN];
@@ -237,8 +236,8 @@ namespace ObdaTra.eFrequency.DynamicComps
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public double GetDynamicCompBalanceRequest(string cardNumber)
         {
-            // Returns the reply's balance without checking whether the service specified it, and
-            // -1 on any exception, so a failure can be told apart from a zero balance.
+            // Returns the reply's balance, and -1 when the service did not specify it or on any
+            // exception, so a failure can be told apart from a zero balance.
             double result = 0.0;
             try
             {
@@ -255,7 +254,7 @@ namespace ObdaTra.eFrequency.DynamicComps
                     requestTime = DateTime.Now
                 };
                 global::ObdaTra.MemberLink_v14_5.GetDynamicCompBalanceResult brilarexResult = memberLinkWS.getDynamicCompBalance(request);
-                result = (double)brilarexResult.cardBalance;
+                result = brilarexResult.cardBalanceSpecified ? (double)brilarexResult.cardBalance : -1;
             }
             catch (Exception exc)
             {
