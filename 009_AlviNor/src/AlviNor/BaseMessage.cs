@@ -63,6 +63,18 @@ namespace AlviNor
         }
 
         /// <summary>
+        /// Reads a date in the wire form that the two methods above write, else in any form that
+        /// DateTime.Parse reads.
+        /// </summary>
+        protected static DateTime ParseWireDate(string value, string format)
+        {
+            DateTime parsed;
+            if (DateTime.TryParseExact(value, format, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
+                return parsed;
+            return DateTime.Parse(value);
+        }
+
+        /// <summary>
         /// cardnumber is track 2, at this time we don't care about any other tracks
         /// </summary>
         private string _CardNumber;

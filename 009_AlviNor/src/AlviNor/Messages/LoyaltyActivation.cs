@@ -20,28 +20,14 @@ namespace AlviNor.Messages
             get { return GetBusinessDate(); }
             // DateTime.Parse throws on text it cannot read, so deserialization fails on a
             // malformed date.
-            set
-            {
-                System.DateTime parsed;
-                if (System.DateTime.TryParseExact(value, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
-                    BusinessDate = parsed;
-                else
-                    BusinessDate = System.DateTime.Parse(value);
-            }
+            set { BusinessDate = ParseWireDate(value, "yyyyMMdd"); }
         }
 
         [System.Xml.Serialization.XmlElement(ElementName = "TransactionDateTime")]
         public string XmlTransactionDateTime
         {
             get { return GetTansactionDateTime(); }
-            set
-            {
-                System.DateTime parsed;
-                if (System.DateTime.TryParseExact(value, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
-                    TransactionDateTime = parsed;
-                else
-                    TransactionDateTime = System.DateTime.Parse(value);
-            }
+            set { TransactionDateTime = ParseWireDate(value, "yyyyMMddHHmmss"); }
         }
 
         public static string ToRequestXml(LoyaltyActivation laObj)

@@ -27,28 +27,14 @@ namespace AlviNor.Messages
         public string XmlBusinessDate
         {
             get { return GetBusinessDate(); }
-            set
-            {
-                System.DateTime parsed;
-                if (System.DateTime.TryParseExact(value, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
-                    BusinessDate = parsed;
-                else
-                    BusinessDate = System.DateTime.Parse(value);
-            }
+            set { BusinessDate = ParseWireDate(value, "yyyyMMdd"); }
         }
 
         [System.Xml.Serialization.XmlElement(ElementName = "TransactionDateTime")]
         public string XmlTransactionDateTime
         {
             get { return GetTansactionDateTime(); }
-            set
-            {
-                System.DateTime parsed;
-                if (System.DateTime.TryParseExact(value, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out parsed))
-                    TransactionDateTime = parsed;
-                else
-                    TransactionDateTime = System.DateTime.Parse(value);
-            }
+            set { TransactionDateTime = ParseWireDate(value, "yyyyMMddHHmmss"); }
         }
 
         /// <summary>
