@@ -3,6 +3,8 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
 using TelteBex;
 using Xunit;
 
@@ -80,6 +82,33 @@ namespace TelteBex.Tests
             string[] files = Directory.GetFiles(Path.Combine(root, "TMP"), "DEBOUT.Test.*.txt");
             Assert.Single(files);
             Assert.Contains("[TestProcess],\"disk C full\"", File.ReadAllText(files[0]));
+        }
+
+        // A log file that cannot be opened (a folder in its place) must not hold the writers'
+        // shared lock: Flush returns, and the lines go out once the file can be opened.
+        [Fact]
+        public void DeboutWriterFlushReturnsWhileItsLogFileCannotBeOpened()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "telte-log-" + Guid.NewGuid().ToString("N"));
+            ILogWriter log = DeboutWriter.ProvideLogWriter("TestProcess", root, "DEBOUT.Blocked");
+            string file = Path.Combine(root, "TMP", string.Format("DEBOUT.Blocked.{0:yyyyMMdd}.{1}.txt", DateTime.Now, DeboutWriter.GetTermId()));
+            Directory.CreateDirectory(file);
+            try
+            {
+                log.Write(LogSeverityLevel.Warning, "kept for later");
+                Assert.True(Task.Run(() => log.Flush()).Wait(5000));
+            }
+            finally
+            {
+                Directory.Delete(file);
+            }
+
+            // The writer's own thread tries again.
+            for (int i = 0; i < 50 && !(File.Exists(file) && File.ReadAllText(file).Contains("\"kept for later\"")); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Contains("\"kept for later\"", File.ReadAllText(file));
         }
 
         // WelvaLor itself, run over a copy of the sample: files leave NewUpdates, the sync list

@@ -251,10 +251,10 @@ namespace TelteBex
          lock (_WriteLock)
          {
             string deboutFileName = GetDeboutFileName();
-            // The index lives outside the retry loop, so when opening the file fails the writer
-            // sleeps 100 ms and resumes at the first unwritten message instead of starting over.
-            // This repeats until the file opens. A message that throws while being written is
-            // skipped, and the rest of the batch still goes out.
+            // The index lives outside the loop, so when opening the file fails the unwritten
+            // messages are put back at the front of the queue, and the writer thread tries again
+            // on its next round. A message that throws while being written is skipped, and the
+            // rest of the batch still goes out.
             for (int i = 0; i < _tempList.Count;)
             {
                try
@@ -278,8 +278,12 @@ namespace TelteBex
                }
                catch (Exception)
                {
-                  Thread.Sleep(100);
-                  continue;
+                  lock (_object)
+                  {
+                     _Messages.InsertRange(0, _tempList.GetRange(i, _tempList.Count - i));
+                     _Event.Set();
+                  }
+                  break;
                }
             }
          }
@@ -583,7 +587,7 @@ namespace TelteBex
                   {
                      Write("{0}{1}[{2}] = null", indent, pi.Name, i);
                   }
-                  else if (ob.GetType().IsPrimitive)
+                  else if (ob.GetType().IsPrimitive || ob is string)
                   {
                      Write("{0}{1}[{2}] = {3}", indent, pi.Name, i, ob);
                   }
@@ -606,7 +610,7 @@ namespace TelteBex
                   {
                      Write("{0}{1}[{2}] = null", indent, pi.Name, i++);
                   }
-                  else if (ob.GetType().IsPrimitive)
+                  else if (ob.GetType().IsPrimitive || ob is string)
                   {
                      Write("{0}{1}[{2}] = {3}", indent, pi.Name, i++, ob);
                   }
