@@ -358,7 +358,8 @@ namespace TalvaTor
         {
             Logging.LogProvider.GetLogWriter().WriteFunctionStart("AddItem", new object[] { EmployeeId, QueueId, TableId, CheckId, EntryId });
 
-            controller.OnAddItem(CheckId, EntryId);
+            if (controller != null)
+                controller.OnAddItem(CheckId, EntryId);
 
             Logging.LogProvider.GetLogWriter().WriteFunctionEnd("AddItem");
         }
@@ -464,7 +465,8 @@ namespace TalvaTor
         /// </summary>
         public void OpenCheck(int EmployeeId, int QueueId, int TableId, int CheckId)
         {
-            controller.OnCloseCustomerProfile();
+            if (controller != null)
+                controller.OnCloseCustomerProfile();
         }
        
         public void TransferTable(int FromEmployeeId, int ToEmployeeId, int TableId, string NewName, int IsGetCheck) { }
@@ -524,7 +526,8 @@ namespace TalvaTor
         {
             Logging.LogProvider.GetLogWriter().WriteFunctionStart("CloseCheck", new object[] { EmployeeId, QueueId, TableId, CheckId });
 
-            UpdateCustomerRecordAndSendTransactionInfoToServer(CheckId);
+            if (controller != null)
+                UpdateCustomerRecordAndSendTransactionInfoToServer(CheckId);
 
             Logging.LogProvider.GetLogWriter().WriteFunctionEnd("CloseCheck");
         }
