@@ -841,6 +841,7 @@ namespace TalvaTor
                 throw new Exception(String.Format("Unable to find category ID [{0}] in POS configuration",
                     mCategoryId));
             }
+            mVenues.Clear();
             foreach (Item item in lCategory.Items)
             {
                 // Adding the same item ID twice throws, which stops the configuration load.
@@ -854,6 +855,7 @@ namespace TalvaTor
         void LoadItems()
         {
             IList<Item> items = mAlohaEntities.Items;
+            mItems.Clear();
             foreach (Item item in items)
             {
                 mItems.Add(item.Id, item);
