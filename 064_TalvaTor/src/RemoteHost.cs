@@ -151,7 +151,14 @@ namespace TalvaTor
         /// </summary>
         private WebRequest CreateGetRequest(string route, string content)
         {
-            var request = (HttpWebRequest)WebRequest.Create(_hostUrl + route);
+            // The configured port applies where the host URL names none; without one (HostPort
+            // missing, 0) the URL's own scheme port stays.
+            var uriBuilder = new UriBuilder(_hostUrl + route);
+            if (_port > 0 && uriBuilder.Uri.IsDefaultPort)
+            {
+                uriBuilder.Port = _port;
+            }
+            var request = (HttpWebRequest)WebRequest.Create(uriBuilder.Uri);
             request.Method = "POST";
             request.ContentType = "application/json; charset=utf-8";
             byte[] requestData = EncodeRequest(content);
