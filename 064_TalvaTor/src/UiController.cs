@@ -139,8 +139,16 @@ namespace TalvaTor
                 RebindRequest ctx = args.Tag as RebindRequest;
 
                 // Comps from the previous binding are removed before binding the new customer, as
-                // the prompt warns.
-                this.ResetDiscounts(ctx.TargetCustomer);
+                // the prompt warns. The check keeps its stored customer, now with none redeemed,
+                // until the POS takes the new order name.
+                this.posClient.ResetDiscounts();
+                ctx.TargetCustomer.ResetDiscount();
+                string boundId, boundName;
+                int boundRedeemed;
+                if (this.posClient.RestoreTransactionDetails(out boundId, out boundRedeemed, out boundName) && !string.IsNullOrEmpty(boundId))
+                {
+                    this.posClient.StoreTransactionDetails(boundId, 0, boundName);
+                }
                 SetupForNewTransaction(ctx.TargetCustomer);
             }
             LogProvider.GetLogWriter().WriteFunctionEnd("ConfirmDialogDone");
