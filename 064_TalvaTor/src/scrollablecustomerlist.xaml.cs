@@ -90,8 +90,8 @@ namespace TalvaTor
         }
 
         /// <summary>
-        /// Counts realized containers whose index lies between VerticalOffset and VerticalOffset +
-        /// ViewportHeight, inclusive. For example, offset 3 and viewport 4 over 10 children counts
+        /// Counts items whose index lies between VerticalOffset and VerticalOffset +
+        /// ViewportHeight, inclusive. For example, offset 3 and viewport 4 over 10 items counts
         /// i = 3..7, which is five. Returns 0 when no panel is found, so paging then does nothing.
         /// </summary>
         private int GetNumberOfVisibleElements()
@@ -102,7 +102,7 @@ namespace TalvaTor
                 return 0;
             }
             int count = 0;
-            for (int i = 0; i < panel.Children.Count; i++)
+            for (int i = 0; i < CustomerListBox.Items.Count; i++)
             {
                 if (i >= panel.VerticalOffset &&
                     i <= panel.VerticalOffset + panel.ViewportHeight)
