@@ -258,13 +258,15 @@ namespace FOHPluginVerifier
                         foreach (Type type in types)
                         {
                             // One instance per type. It is created only when some key type
-                            // matches, then shared by every verifier under every matching key.
-                            // Creation needs a public parameterless constructor, and a failure
-                            // there ends the whole check as false through the outer catch.
+                            // matches a concrete, non-generic type (abstract classes, interfaces
+                            // and open generics are skipped), then shared by every verifier under
+                            // every matching key. Creation needs a public parameterless
+                            // constructor, and a failure there ends the whole check as false
+                            // through the outer catch.
                             Object instance = null;
                             foreach (Type verifyingType in typeVerifiers.Keys)
                             {
-                                if (verifyingType.IsAssignableFrom(type))
+                                if (verifyingType.IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters)
                                 {
                                     // This is a type we want to check. Create an instance so we can peek inside.
                                     if (null == instance)
