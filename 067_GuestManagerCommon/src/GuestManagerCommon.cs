@@ -45,6 +45,7 @@ namespace GuestManagerCommon
                     this.Security.Message.AlgorithmSuite = System.ServiceModel.Security.SecurityAlgorithmSuite.TripleDes;
                     this.Security.Message.NegotiateServiceCredential = false;
                 }
+                elements = base.CreateBindingElements();
                 m_IsConfigured = true;
             }
             return elements;
@@ -82,6 +83,7 @@ namespace GuestManagerCommon
                     this.Security.Message.AlgorithmSuite = System.ServiceModel.Security.SecurityAlgorithmSuite.TripleDes;
                     this.Security.Message.NegotiateServiceCredential = false;
                 }
+                elements = base.CreateBindingElements();
                 m_IsConfigured = true;
             }
             return elements;
@@ -112,6 +114,7 @@ namespace GuestManagerCommon
                 this.SendTimeout = new TimeSpan(0, 0, 20);
                 this.ReceiveTimeout = new TimeSpan(24, 0, 0, 0);
                 this.MaxReceivedMessageSize = 1048576;
+                elements = base.CreateBindingElements();
             }
             return elements;
         }
@@ -139,6 +142,7 @@ namespace GuestManagerCommon
                 this.SendTimeout = new TimeSpan(0, 0, 20);
                 this.ReceiveTimeout = new TimeSpan(24, 0, 0, 0);
                 this.MaxReceivedMessageSize = 1048576;
+                elements = base.CreateBindingElements();
             }
             return elements;
         }
