@@ -40,7 +40,7 @@ namespace GuestManagerCommon
                 throw new ArgumentNullException("Other");
             }
 
-            if (Other.AttributeId == this.AttributeId)
+            if (Other.AttributeId == this.AttributeId && Other.PartyId == this.PartyId)
             {
                 return true;
             }
