@@ -776,12 +776,19 @@ namespace GuestManagerCommon
         }
 
         /// <summary>
-        /// Hash code stays reference-based while Equals is value-based. Equal summaries can
-        /// therefore hash differently, so they are unreliable as dictionary or HashSet keys.
+        /// Hash code is built from the same fields that Equals compares, so equal summaries
+        /// hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = m_SiteId.GetHashCode();
+                hash = (hash * 397) ^ m_CreationTime.GetHashCode();
+                hash = (hash * 397) ^ m_ReservationTime.GetHashCode();
+                hash = (hash * 397) ^ m_ReservationType.GetHashCode();
+                return hash;
+            }
         }
 
         #endregion
