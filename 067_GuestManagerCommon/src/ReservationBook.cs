@@ -6,8 +6,8 @@ using System.Runtime.Serialization;
 namespace GuestManagerCommon
 {
     /// <summary>
-    /// Book header. No property carries DataMember, so although the class has a DataContract, WCF
-    /// sends it with no data and clients receive only default values.
+    /// Book header. Each property carries DataMember, so WCF sends the id, site id and description
+    /// to clients.
     /// </summary>
     [DataContract(Namespace = "http://GuestManagerServices")]
     public class ReservationBook
@@ -23,18 +23,21 @@ namespace GuestManagerCommon
             m_Description = String.Empty;
         }
 
+        [DataMember]
         public Int64 Id
         {
             get { return m_Id; }
             set { m_Id = value; }
         }
 
+        [DataMember]
         public Int64 SiteId
         {
             get { return m_SiteId; }
             set { m_SiteId = value; }
         }
 
+        [DataMember]
         public string Description
         {
             get { return m_Description; }
@@ -143,12 +146,20 @@ namespace GuestManagerCommon
         }
 
         /// <summary>
-        /// Reference-based hash paired with a value-based Equals. Do not rely on it for hashing
-        /// equal entries together.
+        /// Hash code is built from the slot fields, which Equals also compares, so equal entries
+        /// hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = m_ResvBookId.GetHashCode();
+                hash = (hash * 397) ^ m_StartTimeMinutes;
+                hash = (hash * 397) ^ m_DurationMinutes;
+                hash = (hash * 397) ^ m_PartySize;
+                hash = (hash * 397) ^ m_PartySizeMax;
+                return hash;
+            }
         }
 
         [DataMember]
@@ -270,7 +281,15 @@ namespace GuestManagerCommon
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = m_ResvBookId.GetHashCode();
+                hash = (hash * 397) ^ m_StartTimeMinutes;
+                hash = (hash * 397) ^ m_DurationMinutes;
+                hash = (hash * 397) ^ m_PartySize;
+                hash = (hash * 397) ^ m_PartySizeMax;
+                return hash;
+            }
         }
 
         [DataMember]
