@@ -279,11 +279,11 @@ namespace GuestManagerCommon
             }
             set
             {
-                // The size grows by how far the top-left moved. For example, location (10,10) with
-                // size (50,40) moved to (15,12) gives size (55,42). The old location must still be
-                // in m_Location when this runs, so this line has to come before the assignment
-                // below.
-                m_Size = (Size)value - (Size)m_Location + m_Size;
+                // The size shrinks by how far the top-left moved, so the bottom-right corner stays
+                // put. For example, location (10,10) with size (50,40) moved to (15,12) gives size
+                // (45,38). The old location must still be in m_Location when this runs, so this
+                // line has to come before the assignment below.
+                m_Size = (Size)m_Location - (Size)value + m_Size;
                 m_Location = value;
                 // Keeps the serialized rectangle in step with the local Size and Location copies.
                 m_Rectangle.SetSize(m_Size);
