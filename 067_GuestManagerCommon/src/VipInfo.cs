@@ -5,8 +5,8 @@ using System.Runtime.Serialization;
 namespace GuestManagerCommon
 {
     /// <summary>
-    /// VipInfo has Aloha member ids but no DataMember attributes, so under the data contract
-    /// serializer none of its properties are sent and a WCF receiver gets default values.
+    /// VipInfo has Aloha member ids and DataMember attributes, so under the data contract
+    /// serializer its properties are sent to a WCF receiver.
     /// </summary>
     [AlohaSerializableClass( 5511 )]
     [DataContract( Namespace = "http://GuestManagerServices" )]
@@ -27,48 +27,56 @@ namespace GuestManagerCommon
         private bool m_OverrideReservations;
 
         [AlohaSerializableMember( 1001 )]
+        [DataMember]
         public long Id
         {
             get { return m_Id; }
             set { m_Id = value; }
         }
         [AlohaSerializableMember( 1002 )]
+        [DataMember]
         public string Text
         {
             get { return m_Text; }
             set { m_Text = value; }
         }
         [AlohaSerializableMember( 1003 )]
+        [DataMember]
         public Int16 Level
         {
             get { return m_Level; }
             set { m_Level = value; }
         }
         [AlohaSerializableMember( 1004 )]
+        [DataMember]
         public Int16 Order
         {
             get { return m_Order; }
             set { m_Order = value; }
         }
         [AlohaSerializableMember( 1005 )]
+        [DataMember]
         public bool Used
         {
             get { return m_Used; }
             set { m_Used = value; }
         }
         [AlohaSerializableMember( 1006 )]
+        [DataMember]
         public bool PrioritySeating
         {
             get { return m_PrioritySeating; }
             set { m_PrioritySeating = value; }
         }
         [AlohaSerializableMember( 1007 )]
+        [DataMember]
         public string Display
         {
             get { return m_Display; }
             set { m_Display = value; }
         }
         [AlohaSerializableMember( 1008 )]
+        [DataMember]
         public bool OverrideReservations
         {
             get { return m_OverrideReservations; }
