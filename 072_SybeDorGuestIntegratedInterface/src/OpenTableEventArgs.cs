@@ -104,13 +104,21 @@ namespace SybeDorGuestIntegratedInterface
             }
 
             OpenTableEventArgs rhs = (OpenTableEventArgs)obj;
-            // ServerInfo is compared with ==, which is a reference comparison because Server does
-            // not overload the operator, so Server.Equals is not used here. PartySize, CellNumber
+            // ServerInfo is compared through Server.Equals, with two null values counting as
+            // equal. PartySize, CellNumber
             // and Details do not take part.
             return (TableId == rhs.TableId
                 && LoyaltyCard == rhs.LoyaltyCard
-                && ServerInfo == rhs.ServerInfo
+                && object.Equals(ServerInfo, rhs.ServerInfo)
                 && GuestName == rhs.GuestName);
+        }
+
+        /// <summary>
+        /// TableId takes part in Equals, so equal args hash alike (043 keeps them in a HashSet).
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return TableId;
         }
 
         public override string ToString()
@@ -143,7 +151,7 @@ namespace SybeDorGuestIntegratedInterface
         {
             return (TableId == rhs.TableId
                 && LoyaltyCard == rhs.LoyaltyCard
-                && ServerInfo == rhs.ServerInfo
+                && object.Equals(ServerInfo, rhs.ServerInfo)
                 && GuestName == rhs.GuestName);
         }
     }
