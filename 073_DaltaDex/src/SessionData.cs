@@ -60,6 +60,7 @@ namespace DaltaDex
             CanRedeem                   = copy.CanRedeem;
             FreeGift                    = copy.FreeGift;
             ManualEntry                 = copy.ManualEntry;
+            POSStationId                = copy.POSStationId;
         }
 
         #region ICloneable Members
