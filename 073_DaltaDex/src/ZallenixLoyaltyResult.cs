@@ -30,9 +30,9 @@ namespace DaltaDex
             Code = 0;
             Message = "OK";
 			UserMessage = String.Empty;
-			// The default result reports Code 0 and "OK" yet sets eFreqError to true, the opposite
-			// of the exception constructor.
-			eFreqError = true;
+			// The default result reports Code 0 and "OK" and sets eFreqError to false, as does
+			// the exception constructor.
+			eFreqError = false;
 			TransactionTypeValue = TransactionType.Unknown;
         }
 
