@@ -48,6 +48,7 @@ namespace DaltaDex.eFreq.EnterpriseLoyalty
         /// <param name="info">Serialization info bundle.</param>
         /// <param name="context">Serialization context block.</param>
         public EfreqApiThinClientException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
             this.ErrorCode = info.GetInt32("ErrorCode");
             this.ErrorMessage = (string)info.GetValue("ErrorMessage", typeof(string));
@@ -61,6 +62,7 @@ namespace DaltaDex.eFreq.EnterpriseLoyalty
         /// <param name="context">Serialization context block.</param>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            base.GetObjectData(info, context);
             info.AddValue("ErrorCode", this.ErrorCode);
             info.AddValue("ErrorMessage", this.ErrorMessage);
         }
