@@ -46,6 +46,7 @@ namespace DaltaDex.eFreq.EnterpriseLoyalty
         /// <param name="info">Serialization info bundle.</param>
         /// <param name="context">Serialization context block.</param>
         public OfflineException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
             ErrorCode = info.GetInt32("ErrorCode");
             ErrorMessage = (string)info.GetValue("ErrorMessage", typeof(string));
@@ -61,6 +62,7 @@ namespace DaltaDex.eFreq.EnterpriseLoyalty
         /// <param name="context">Serialization context block.</param>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            base.GetObjectData(info, context);
             info.AddValue("ErrorCode", ErrorCode);
             info.AddValue("ErrorMessage", ErrorMessage);
         }
