@@ -117,7 +117,14 @@ namespace SybeDorRserInterface
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = EventTimeStamp.GetHashCode();
+                hash = (hash * 397) ^ (LogData == null ? 0 : LogData.GetHashCode());
+                hash = (hash * 397) ^ (RelatedEvents == null ? 0 : RelatedEvents.Count);
+                hash = (hash * 397) ^ Severity.GetHashCode();
+                return hash;
+            }
         }
 
         public bool Equals(RserLogEvent other)
