@@ -167,9 +167,9 @@ namespace Aloha.Automation.Integration.Com
         /// </returns>
         public override int GetHashCode()
         {
-            // Uses only the first four digits, so objects that are equal also hash equal; this
-            // throws if FirstFourDigits is null, as it is for a partial swipe.
-            return m_UnderlyingDto.FirstFourDigits.GetHashCode();
+            // Uses only the first four digits, so objects that are equal also hash equal; a null
+            // FirstFourDigits, as for a partial swipe, hashes to 0.
+            return m_UnderlyingDto.FirstFourDigits == null ? 0 : m_UnderlyingDto.FirstFourDigits.GetHashCode();
         }
 
         public DataTransferObject UnderlyingDataTransferObject
