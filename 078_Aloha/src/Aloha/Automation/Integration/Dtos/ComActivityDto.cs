@@ -128,7 +128,7 @@ namespace Aloha.Automation.Integration.Dtos
         }
 
         /// <summary>
-        /// OriginatingProduct and IsEncrypted are not copied into the clone.
+        /// OriginatingProduct and IsEncrypted are copied into the clone.
         /// </summary>
         public override DataTransferObject Clone()
         {
@@ -137,7 +137,9 @@ namespace Aloha.Automation.Integration.Dtos
                 InterfaceName = InterfaceName, 
                 MethodName = MethodName, 
                 MagcardData = MagcardData != null ? MagcardData.Clone() as MagcardDataDto : null, 
-                Parameters = CloneParameters()
+                Parameters = CloneParameters(),
+                OriginatingProduct = OriginatingProduct,
+                IsEncrypted = IsEncrypted
             };
         }
 
