@@ -59,7 +59,9 @@ namespace Aloha.Automation.Integration.Dtos
 		    return new ResultDto
 		           	{
                         Status = Status,
-						IsCriticalFailure = IsCriticalFailure
+						IsCriticalFailure = IsCriticalFailure,
+						Description = Description,
+						SummaryDescription = SummaryDescription
 		           	};
 	    }
     }
@@ -96,6 +98,8 @@ namespace Aloha.Automation.Integration.Dtos
 			dto.SortOrder = SortOrder;
 			dto.StartUtcTime = StartUtcTime;
 			dto.CompleteUtcTime = CompleteUtcTime;
+			dto.IsEnabled = IsEnabled;
+			dto.HasBreakpoint = HasBreakpoint;
 			return dto;
 		}
 	}
