@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Aloha.Automation.Integration.Com;
 using Aloha.Automation.Integration.Reflection;
 using log4net;
@@ -198,7 +199,7 @@ namespace Aloha.Automation.Integration.Magcards
             return
                 cardNumber.Length >= MinimumCreditCardLength &&
                 cardNumber.Length <= MaximumCreditCardLength &&
-                long.TryParse(cardNumber, out temp) &&
+                long.TryParse(cardNumber, NumberStyles.None, CultureInfo.InvariantCulture, out temp) &&
                 !FromCardNumber(cardNumber).IsUnkown &&
                 IsValidCardNumber(cardNumber);
         }
