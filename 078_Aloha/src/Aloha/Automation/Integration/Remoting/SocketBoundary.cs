@@ -47,7 +47,10 @@ namespace Aloha.Automation.Integration.Remoting
 
         public void Close()
         {
-            Log.DebugFormat("Closing socket with remote end point {0}", m_Socket.RemoteEndPoint);
+            if (m_Socket.Connected)
+            {
+                Log.DebugFormat("Closing socket with remote end point {0}", m_Socket.RemoteEndPoint);
+            }
             m_Socket.Close();
         }
 
