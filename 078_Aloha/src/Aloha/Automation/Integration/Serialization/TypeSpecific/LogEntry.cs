@@ -24,9 +24,9 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
         public override bool Equals(object obj)
         {
             var entry = obj as LogEntry;
-            // Reference equality on the values: two entries holding equal but separate strings or
-            // objects are not equal.
-            return entry != null && entry.Value == Value;
+            // Value equality on the values: two entries holding equal but separate strings or
+            // objects are equal.
+            return entry != null && Equals(entry.Value, Value);
         }
 
         public override int GetHashCode()
