@@ -52,11 +52,19 @@ namespace Aloha.Automation.Integration.StoreRecording
 
             if (storeRecorder != null)
             {
-                var recorderStatus = storeRecorder.ProvideStatus();
-                Log.DebugFormat("Status from store recorder is {0}", recorderStatus);
-                if (recorderStatus != null)
+                try
                 {
-                    isRecording = recorderStatus.IsRecording;
+                    var recorderStatus = storeRecorder.ProvideStatus();
+                    Log.DebugFormat("Status from store recorder is {0}", recorderStatus);
+                    if (recorderStatus != null)
+                    {
+                        isRecording = recorderStatus.IsRecording;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Log.Warn("Exception thrown while getting status from store recorder", e);
+                    isRecording = false;
                 }
             }
 
