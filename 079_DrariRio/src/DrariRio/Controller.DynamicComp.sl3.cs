@@ -307,7 +307,15 @@ namespace DrariRio
             if (args.DialogResult == DialogResult.OK)
             {
                 this.Context.EmployeeId = args.ManagerId;
-                base.View.Show();
+                if (this.IsConfigCached)
+                {
+                    base.View.Show();
+                }
+                else
+                {
+                    this.Presenter.WaitScreenStart();
+                    base.Loyalty.GetDynamicCompConfigAsync(new LoyaltyAsyncCompleted<DynamicCompConfig[]>(this.OnDynamicCompConfigReceived));
+                }
             }
         }
 
