@@ -301,6 +301,12 @@ namespace DrariRio
         {
             LogWriter.WriteFunctionStartCustom("DebugEnterpriseLoyaltyUI", "DoAssignCard", args);
             StartProcessing(member);
+            SendAssignCard(args, member);
+            LogWriter.WriteFunctionEndCustom("DebugEnterpriseLoyaltyUI", "DoAssignCard");
+        }
+
+        private void SendAssignCard(AssignCardArgs args, MemberListItem member)
+        {
             Loyalty.AssignCardToLoyalty(args, assignResult =>
             {
                 try
@@ -322,13 +328,14 @@ namespace DrariRio
                 {
                     LogWriter.Write(LogSeverityLevel.Info, "Member needs manager approval: " + e.Message);
 					// When the logged-in employee has the needed right, the overrides are filled
-					// with that employee's id and the assignment is retried at once. The return
-					// skips FinishProcessing, because the retry calls StartProcessing and finishes
-					// on its own.
+					// with that employee's id and the assignment is retried at once. The retry
+					// continues this processing: it skips StartProcessing, so the wait screen is
+					// not started again and an action set by OnCancel stays; the return skips
+					// FinishProcessing, which the retry reaches on its own.
 					if (HandleSecondOpenAssignment(ref args, e))
 					{
 						LogWriter.Write(LogSeverityLevel.Info, "Operation was auto-approved by currently logged in employee [{0}]. Retrying AssignCard.", args.EmployeeId);
-						DoAssignCard(args, member);
+						SendAssignCard(args, member);
 						return;
 					}
                     // Without auto-approval the card stays ManagerRequired; the prompt opens now
@@ -361,7 +368,6 @@ namespace DrariRio
                 // closes any wait screen.
                 FinishProcessing(member);
             });
-            LogWriter.WriteFunctionEndCustom("DebugEnterpriseLoyaltyUI", "DoAssignCard");
         }
 
         protected override void ManagerApproved_ManualCardEntry(ManagerApprovalFinishedArgs<AssignCardArgs> args)
