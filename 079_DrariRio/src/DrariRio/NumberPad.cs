@@ -227,10 +227,17 @@ namespace DrariRio
 
                 int waitTime = _numberPadController.ButtonEnableDelay;
                 LogWriter.Write("Activating Button Delay in {0} ms", waitTime);
-                // Setting Interval to zero or a negative value throws. The catch below then turns
-                // the timer off, and in that case the buttons stay disabled.
-                buttonActivator.Interval = waitTime;
-                buttonActivator.Enabled = true;
+                // Setting Interval to zero or a negative value throws, so such a delay enables
+                // the buttons at once instead of starting the timer.
+                if (waitTime > 0)
+                {
+                    buttonActivator.Interval = waitTime;
+                    buttonActivator.Enabled = true;
+                }
+                else
+                {
+                    EnableDisableAll(true);
+                }
 
                 MagCardHelper = magCardValidator;
                 numberPadControl1.Reset();
