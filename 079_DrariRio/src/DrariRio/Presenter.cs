@@ -208,11 +208,14 @@ namespace DrariRio
       // If the screen could not be created, nothing is counted. This keeps start and end balanced.
       if (dlgWaitScreen != null)
       {
-        lock (_WaitScreenLockObject)
+        SynchronizationContext.Send(delegate
         {
-          dlgWaitScreen.Show();
-          _numWaitScreenProcesses += 1;
-        }
+          lock (_WaitScreenLockObject)
+          {
+            dlgWaitScreen.Show();
+            _numWaitScreenProcesses += 1;
+          }
+        }, null);
       }
     }
 
@@ -223,14 +226,17 @@ namespace DrariRio
       WaitScreen dlgWaitScreen = GetWaitScreen();
       if (dlgWaitScreen != null)
       {
-        lock (_WaitScreenLockObject)
+        SynchronizationContext.Send(delegate
         {
-          _numWaitScreenProcesses -= 1;
-          if (_numWaitScreenProcesses == 0)
+          lock (_WaitScreenLockObject)
           {
-            dlgWaitScreen.Hide();
+            _numWaitScreenProcesses -= 1;
+            if (_numWaitScreenProcesses == 0)
+            {
+              dlgWaitScreen.Hide();
+            }
           }
-        }
+        }, null);
       }
     }
 
