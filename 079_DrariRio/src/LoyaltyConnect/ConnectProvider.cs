@@ -100,6 +100,7 @@ namespace LoyaltyConnect
 				if (this.AlohaEntities.IsReady)
 				{
 					AlohaEntities_ReadyStateChanged(new ReadyStateChangedArgs(true, string.Empty));
+					OnAlohaEntitiesReadyStateChanged(new ReadyStateChangedArgs(true, string.Empty));
 				}
 			}
 			catch (Exception ex)
