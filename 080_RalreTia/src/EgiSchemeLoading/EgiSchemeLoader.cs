@@ -177,6 +177,10 @@ namespace EgiSchemeLoading
             {
                 ","
             }, StringSplitOptions.None);
+            if (parts.Length < 3)
+            {
+                Array.Resize(ref parts, 3);
+            }
             parsed = int.TryParse(parts[0], out red);
             parsed &= int.TryParse(parts[1], out green);
             parsed &= int.TryParse(parts[2], out blue);
