@@ -214,17 +214,18 @@ namespace FancyButton
                 fullString += line + Environment.NewLine;
             }
 
-            float height = gr.MeasureString(baseString, f, Width).Height;
+            var measureString = string.IsNullOrEmpty(fullString) ? baseString : fullString;
+            float height = gr.MeasureString(measureString, f, Width).Height;
 
             // Shrinks the font one point at a time until the wrapped text fits within the height
             // less an 8-pixel margin and the widest line fits the width. Each step allocates a new
             // Font that is not disposed.
-            while (height > Height - 8 || (gr.MeasureString(wLine, f).Width > Width))
+            while ((height > Height - 8 || (gr.MeasureString(wLine, f).Width > Width)) && f.Size > 1)
             {
                 f = new Font(Font.FontFamily,
                         f.Size - 1, f.Style);
 
-                height = gr.MeasureString(baseString, f, Width).Height;
+                height = gr.MeasureString(measureString, f, Width).Height;
             }
             var strSize = gr.MeasureString(baseString, f);
 
@@ -706,7 +707,9 @@ namespace FancyButton
             Color value = BackColor;
             // The gradient end keeps the hue and saturation and moves lightness halfway to white,
             // e.g. lightness 0.4 becomes 0.7.
-            var colorEnd = GetColorFromHSL(_hue, _sat, _lum + (1.0 - _lum) / 2);
+            double _endLum = _lum + (1.0 - _lum) / 2;
+            double _endVal = _endLum + _sat * Math.Min(_endLum, 1.0 - _endLum);
+            var colorEnd = GetColorFromHSL(_hue, _endVal == 0 ? 0 : 2 * (1 - _endLum / _endVal), _endVal);
             if (key.Style == FancyButtonStyle.Flat)
             {
                 Color col = key.State == ButtonState.Pressed
