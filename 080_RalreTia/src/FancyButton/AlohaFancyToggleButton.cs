@@ -162,14 +162,15 @@ namespace FancyButton{
                     longestString = l_strText;
                 multiText += l_strText + Environment.NewLine;
             }
-            SizeF extent = g.MeasureString(tempText, tempFont, this.Width);
+            string drawnText = string.IsNullOrEmpty(multiText) ? tempText : multiText;
+            SizeF extent = g.MeasureString(drawnText, tempFont, this.Width);
             textHeight = extent.Height;
             
             // Fits text to box size no matter how long/short the text is.
-            while ((textHeight > this.Height - 8) || (g.MeasureString(longestString, tempFont).Width > this.Width))
+            while ((tempFont.Size - 1 > 0) && ((textHeight > this.Height - 8) || (g.MeasureString(longestString, tempFont).Width > this.Width)))
             {
                 tempFont = new Font(this.Font.FontFamily, tempFont.Size - 1, tempFont.Style);
-                extent = g.MeasureString(tempText, tempFont, this.Width);
+                extent = g.MeasureString(drawnText, tempFont, this.Width);
                 textHeight = extent.Height;
             }
             // Actual render height for debugging.
