@@ -73,7 +73,7 @@ namespace GradientFills
 
             // Color equality also compares names, so Color.Red and Color.FromArgb(255, 0, 0) count
             // as different and take the gradient path.
-            if (IsGradient())
+            if (IsGradient() && e != 0)
             {
                 var g = System.Drawing.Point.Empty;
                 // The fade runs straight down from y = 0 to y = e. With e = 40, row 0 gets the
@@ -179,11 +179,12 @@ namespace GradientFills
         }
 
         /// <summary>
-        /// A false result means the brush is a SolidBrush of the start colour.
+        /// A false result means the brush is a SolidBrush of the start colour, as the constructor
+        /// builds it for equal colours or a zero height.
         /// </summary>
         public bool IsGradient()
         {
-            return GetStartColor() != GetEndColor();
+            return GetStartColor() != GetEndColor() && GetHeight() != 0;
         }
 
         public void Dispose()
