@@ -381,8 +381,8 @@ namespace RalreTia
                 int termNum = AtgSettings.Instance.TermNum;
                 int item_EntryId = _fenviviaFuncs.BeginPivotSeatItem(termNum, checkIdValue, openItemId, openItemText, amount, seatNum);
                 _fenviviaFuncs.EndItem(termNum);
-                // Unlike SetItemWithData, this message gets the card number exactly as passed in.
-                int spcMsg_EntryId = _fenviviaFuncs.ApplySpecialMessage(termNum, checkIdValue, item_EntryId, "Card:" + cardNumber);
+                // As in SetItemWithData, the card number is masked before it goes into the message.
+                int spcMsg_EntryId = _fenviviaFuncs.ApplySpecialMessage(termNum, checkIdValue, item_EntryId, "Card:" + Utils.MaskCreditCardNumber(cardNumber));
                 openItemId = item_EntryId;
                 openItemEntryId = item_EntryId;
                 // Same offset as in SetItemWithData: the stored special message id is one below
@@ -728,9 +728,14 @@ namespace RalreTia
             try
             {
                 ICheckEntryNewEx[] oEntries = GetCheckEntriesEx(termId, checkId);
+                if (oEntries == null)
+                {
+                    _deboutObject.Write(LogSeverityLevel.MsgError, "oEntries was null");
+                    return -1;
+                }
                 // GetIntValue is called here without a default. A missing setting is handled by
                 // whatever that call does, not by this method. A null entry array from
-                // GetCheckEntriesEx is not a COMException, so it escapes this method's catch.
+                // GetCheckEntriesEx returns -1 above.
                 int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting(providerName).GetIntValue("OpenItemId");
                 int lastParentIndex = 0;
                 for (int n = 0; n < oEntries.Length; n++)
@@ -943,7 +948,8 @@ namespace RalreTia
                             }
                         }
                         oIterator = compEnum.Next();
-                        discEnum = oIterator.GetEnum(581);
+                        if (oIterator != null)
+                            discEnum = oIterator.GetEnum(581);
                     } while (oIterator != null);
                 }
                 catch (COMException e)
@@ -976,6 +982,11 @@ namespace RalreTia
             try
             {
                 ICheckEntryNewEx[] oEntries = GetCheckEntriesEx(termId, checkId);
+                if (oEntries == null)
+                {
+                    _deboutObject.Write(LogSeverityLevel.MsgError, "oEntries was null");
+                    return -1;
+                }
                 // Same rules as the other provider overload: there is no default for OpenItemId,
                 // and only COMExceptions are caught.
                 int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting(providerName).GetIntValue("OpenItemId");
@@ -1043,8 +1054,13 @@ namespace RalreTia
             try
             {
                 ICheckEntry[] orderInfoArray = GetCheckEntries(checkId);
-                // Only COMExceptions are caught. A null array from GetCheckEntries, or a failure
-                // to read the setting, propagates to the caller.
+                if (orderInfoArray == null)
+                {
+                    _deboutObject.Write(LogSeverityLevel.MsgError, "orderInfoArray was null");
+                    return -1;
+                }
+                // Only COMExceptions are caught. A null array from GetCheckEntries returns -1
+                // above, and a failure to read the setting propagates to the caller.
                 int openItemId = AtgSettings.Instance.GetClientServiceProviderSetting(providerName).GetIntValue("OpenItemId");
                 int lastParentIndex = 0;
                 for (int n = 0; n < orderInfoArray.Length; n++)
