@@ -218,9 +218,8 @@ namespace RalreTia
             get
             {
                 // Maps the row on the visible page to a position in the whole item set, for
-                // example row 3 on page 2 with 12 per page gives 27. No selection gives -1 plus
-                // the page offset.
-                return this.lstItems.SelectedIndex + ItemsPerPage*PageNumber;
+                // example row 3 on page 2 with 12 per page gives 27. No selection gives -1.
+                return this.lstItems.SelectedIndex < 0 ? -1 : this.lstItems.SelectedIndex + ItemsPerPage*PageNumber;
             }
         }
 
