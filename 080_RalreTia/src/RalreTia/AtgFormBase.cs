@@ -291,8 +291,8 @@ namespace RalreTia
                 return LogWriter.WriteFunctionReturning(2, "AtgFormBase.InterceptBarcode", 0);
             }
 
-            // Once UIEventFired is set, later scans are ignored until something clears it. Nothing
-            // in this class resets it.
+            // Once UIEventFired is set, later scans are ignored until something clears it. This
+            // class resets it only when queuing the handler below fails.
             if (MagCardData.UIEventFired)
             {
                 LogWriter.Write(3, "MagCardData.UIEventFired");
@@ -325,6 +325,7 @@ namespace RalreTia
                 }
                 catch (System.Exception ex)
                 {
+                    MagCardData.UIEventFired = false;
                     LogWriter.WriteException("AtgFormBase.InterceptBarcode.Invoke", ex);
                 }
             }
@@ -836,8 +837,8 @@ namespace RalreTia
         {
             switch (m.Msg)
             {
-                // WM_COMMAND with command id 10202 cancels the dialog, and any other WM_COMMAND is
-                // swallowed here. Every other message goes to the base WndProc.
+                // WM_COMMAND with command id 10202 cancels the dialog. Every other message,
+                // including any other WM_COMMAND, goes to the base WndProc.
                 case 0x0111:
                     // WM_COMMAND
                     if ((int)m.WParam == 10202)
@@ -845,6 +846,10 @@ namespace RalreTia
                         DialogCancel(HideDontClose);
                         // A result of -1 marks the command as handled for whoever sent it.
                         m.Result = new IntPtr(-1);
+                    }
+                    else
+                    {
+                        base.WndProc(ref m);
                     }
                     break;
                 default:
