@@ -127,7 +127,7 @@ namespace RalreTia
                 this.btnPrint.Visible = b.EnablePrint;
                 // A hidden print button is also disabled so it cannot be triggered while
                 // invisible.
-                this.btnPrint.Enabled = this.btnPrint.Visible;
+                this.btnPrint.Enabled = b.EnablePrint;
                 this.buttonCancel.Visible = b.EnableCancel;
                 this.buttonCancel.Enabled = b.EnableCancel;
                 // Must run after InitializeComponent has built the controls, since it changes
@@ -171,6 +171,7 @@ namespace RalreTia
                         for (int j = last; j >= i;j-- )
                         {
                             labels[j + 1].Text = labels[j].Text;
+                            labels[j + 1].Visible = !string.IsNullOrEmpty(labels[j + 1].Text);
                         }
                         current.Text = left;
                         labels[i + 1].Text = right;
