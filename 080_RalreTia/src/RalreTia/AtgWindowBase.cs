@@ -218,6 +218,7 @@ namespace RalreTia
                 }
                 catch (Exception eexc)
                 {
+                    MagCardData.UIEventFired = false;
                     LogWriter.WriteException("AtgWindowBase.InterceptBarcode.Invoke", eexc, "InterceptBarcode", 231);
                 } // catch
             } // if
@@ -545,9 +546,9 @@ namespace RalreTia
                         m.Result = new IntPtr(-1);
                         return;
                     }
+                    base.WndProc(ref m);
                     break;
-                // Only messages other than WM_COMMAND reach base.WndProc; every WM_COMMAND returns
-                // here without calling the base.
+                // Every message other than the one handled command ID reaches base.WndProc.
                 default:
                     base.WndProc(ref m);
                     break;
