@@ -208,6 +208,7 @@ namespace RalreTia
                 // runs.
                 this.Update();
             }
+            base.OnMouseDown(e);
         }
         protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
         {
@@ -217,6 +218,7 @@ namespace RalreTia
                 this.SetColors();
                 this.Update();
             }
+            base.OnMouseUp(e);
         }
 
         [System.ComponentModel.Category("Appearance")]
