@@ -269,10 +269,9 @@ namespace RalreTia.Controls
         {
             // While the pound key is shown, Next types "#" into the line and restores OK instead
             // of advancing.
-            if (_togglePoundKey && _inPoundKeyMode)
+            if (_togglePoundKey && _inPoundKeyMode && IsCurrentInputLineValid)
             {
-                // No validity check here. This relies on pound mode only being entered while a
-                // current line exists.
+                // Only applies while a current line exists.
                 CurrentInputLine.AppendText(senderText);
                 _inPoundKeyMode = false;
                 OnTogglePoundKey(NextKeyKind.OkClear);
@@ -299,6 +298,7 @@ namespace RalreTia.Controls
             {
                 // A line entered with content gets replace-on-first-key behaviour.
                 _clearCurrentInput = !CurrentInputLine.IsEmpty;
+                UpdateToggleButtonLabel();
             }
         }
 
@@ -388,11 +388,11 @@ namespace RalreTia.Controls
 
         private void TransferCurrentInputLineValue()
         {
-            // The destination slot is the line's GetMaxLength value, not its position in the list.
+            // The destination slot is the line's position in the list.
             // Values at five or more are dropped without storing.
-            if (IsCurrentInputLineValid && CurrentInputLine.GetMaxLength() < _values.Length)
+            if (IsCurrentInputLineValid && _currentInputLineIndex < _values.Length)
             {
-                _values[CurrentInputLine.GetMaxLength()] = CurrentInputLine.Value;
+                _values[_currentInputLineIndex] = CurrentInputLine.Value;
                 CurrentInputLine.Selected = false;
             }
         }
