@@ -440,9 +440,9 @@ namespace RalreTia
                 if (font != null)
                 {
                     m_logger.Write("Using new font {0} from installed system fonts", font.Name);
-                    // Installed families are created with regular style; the style argument is
-                    // only used for fonts from the private collection.
-                    newfont = new Font(font, emSize);
+                    // Installed families are created with the requested style, as are fonts from
+                    // the private collection.
+                    newfont = new Font(font, emSize, style);
                 }
                 else
                 {
