@@ -81,7 +81,7 @@ namespace RalreTia
             // The label is sized to its text first, so its width is known for centring.
             lblMessage.AutoSize = true;  // Container will resize label to world
             int offset = 0;
-            if (_options.ShowGroupboxFullScreen)
+            if (_options.ShowGroupboxFullScreen && _options.LabelFont != null)
             {
                // Full-screen mode leaves three font heights above the message.
                offset = _options.LabelFont.Height * 3;
@@ -219,7 +219,7 @@ namespace RalreTia
 
          _togglePoundKey = flag;
          // "#" is offered only while the current field is empty.
-         if (_togglePoundKey && String.IsNullOrEmpty(_lblValues[_currentIndex].Text))
+         if (_togglePoundKey && _currentIndex < _lblValues.Count && String.IsNullOrEmpty(_lblValues[_currentIndex].Text))
          {
             _isPoundKeyHit = true;
             buttonCellOK.Text = "#";
@@ -257,10 +257,14 @@ namespace RalreTia
                // In currency mode every digit shifts the amount one place left and enters as
                // cents. For example, keying 1, 2 and 5 gives 0.01, then 0.12, then 1.25, shown as
                // "$1.25".
-               _keyboardMoney = 10 * _keyboardMoney;
-               // Only the last character of the keyboard text is used, so each text change adds
-               // one digit to the amount.
-               _keyboardMoney += Convert.ToDouble(kbsKeyboard.Text.Substring(kbsKeyboard.Text.Length - 1)) * 0.01;
+               char lastKey = kbsKeyboard.Text[kbsKeyboard.Text.Length - 1];
+               if (lastKey >= '0' && lastKey <= '9')
+               {
+                  _keyboardMoney = 10 * _keyboardMoney;
+                  // Only the last character of the keyboard text is used, so each text change adds
+                  // one digit to the amount.
+                  _keyboardMoney += (lastKey - '0') * 0.01;
+               }
                _strValues[_currentIndex] = _keyboardMoney.ToString();
                UpdateLabels();
             }
@@ -481,7 +485,7 @@ namespace RalreTia
             {
                AlohaFancyButton b = (AlohaFancyButton)sender;
                ConvertMoney();
-               _lblValues[_currentIndex].Text += b.Text;
+               _strValues[_currentIndex] += b.Text;
                UpdateLabels();
                _isPoundKeyHit = false;
                buttonCellOK.Text = "OK";
@@ -492,6 +496,9 @@ namespace RalreTia
 
             // OK moves to the next field. Once past the last shown field, the values are handed
             // back and the dialog closes.
+            kbsKeyboard.TextChanged -= kbsKeyboard_TextChanged;
+            kbsKeyboard.ClearText();
+            kbsKeyboard.TextChanged += kbsKeyboard_TextChanged;
             _currentIndex += 1;
             _keyboardMoney = 0;
             if (_currentIndex >= _lblValues.Count)
@@ -639,9 +646,14 @@ namespace RalreTia
 
             MagCardAccountNumber = string.Empty;
             MagcardTrackData = string.Empty;
+            TransactionReceiptNumber = string.Empty;
+            _isBarcode = false;
 
             // The current pound-key setting is applied again so the OK caption matches the
             // now-empty state.
+            _isDefault = false;
+            _isPoundKeyHit = false;
+            buttonCellOK.Text = "OK";
             TogglePoundKey(_togglePoundKey);
 
             if (kbsKeyboard != null)
@@ -896,7 +908,7 @@ namespace RalreTia
          this.buttonCellOK.ButtonImage = null;
          this.buttonCellOK.CornerRadius = 6;
          this.buttonCellOK.DarkColorFactor = 0.25D;
-         this.buttonCellOK.DialogResult = DialogResult.OK;
+         this.buttonCellOK.DialogResult = DialogResult.None;
          this.buttonCellOK.DrawForegroundMode = AlohaFancyButton.DrawForegroundModeEnum.Default;
          this.buttonCellOK.DrawWhenDisabled = true;
          this.buttonCellOK.EndColor = Color.Empty;
