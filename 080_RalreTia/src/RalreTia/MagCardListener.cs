@@ -189,6 +189,7 @@ namespace RalreTia
                     }
                     catch (Exception e)
                     {
+                        this.UIEventFired = false;
                         this.Logger.WriteException("MagCardListener.InterceptMagcard.Invoke", e);
                     }
                 }
@@ -235,6 +236,7 @@ namespace RalreTia
                     }
                     catch (Exception e)
                     {
+                        this.UIEventFired = false;
                         this.Logger.WriteException("MagCardListener.InterceptBarcode.Invoke", e);
                     }
                 }
