@@ -410,7 +410,7 @@ namespace RalreTia.Messages
         {
             // Serialized without the XML declaration, as it is then wrapped by concatenation.
             StringBuilder strBuilder = new StringBuilder(XmlPersist.Serialize(balanceInquiryObj, true));
-            string requestXml = "<Response>" + strBuilder.ToString() + "</Response>";
+            string requestXml = "<Request>" + strBuilder.ToString() + "</Request>";
             return requestXml;
         }
 
