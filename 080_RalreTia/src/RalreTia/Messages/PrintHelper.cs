@@ -191,7 +191,7 @@ namespace RalreTia.Messages
             {
                 // The search starts one character past the marker, so a % right after the marker
                 // is not taken as the end of the run.
-                int nextPercentSign = returnString.IndexOf('%', intOccurrence + searchString.Length + 1);
+                int nextPercentSign = returnString.IndexOf('%', Math.Min(intOccurrence + searchString.Length + 1, returnString.Length));
                 string tmpStr = "";
 
                 if (nextPercentSign == -1)
