@@ -118,7 +118,7 @@ namespace RalreTia
 
                 int s = 0;
 
-                if (numberPadOptions.ShowGroupboxFullScreen)
+                if (numberPadOptions.ShowGroupboxFullScreen && numberPadOptions.LabelFont != null)
                 {
                     // This matches the top offset in Placment so that a new message stays centred
                     // at the same height.
@@ -308,7 +308,7 @@ namespace RalreTia
 
             togglePoundKey = options.TogglePoundKey;
 
-            if (togglePoundKey && String.IsNullOrEmpty(oPos_labels[currentIndex].Text))
+            if (togglePoundKey && currentIndex < oPos_labels.Count && String.IsNullOrEmpty(oPos_labels[currentIndex].Text))
             {
                 poundKeyPending = true;
                 buttonCellOK.Text = "#";
@@ -653,15 +653,15 @@ namespace RalreTia
             lock (padLock)
             {
                 // While the pound toggle is pending, this button shows "#". The first press adds
-                // the button text to the label only, leaves values unchanged, and turns the button
-                // back into OK without moving to the next field.
+                // the button text to the field's value and turns the button back into OK without
+                // moving to the next field.
                 if (togglePoundKey && poundKeyPending)
                 {
                     FancyButton.AlohaFancyButton b = (FancyButton.AlohaFancyButton)sender;
 
                     // On 1st char ONLY consider first as not a * but a #
                     numberStatus();
-                    oPos_labels[currentIndex].Text += b.Text;
+                    values[currentIndex] += b.Text;
                     UpdateDislay();
 
                     poundKeyPending = false;
@@ -722,7 +722,7 @@ namespace RalreTia
                             valueIndex++;
                         }
 
-                        // After a barcode scan, TransactionReceiptNumber keeps its previous value.
+                        // After a barcode scan, TransactionReceiptNumber is not taken from Value1.
                         if (!barcodeScanned)
                         {
                             TransactionReceiptNumber = Value1;
@@ -771,13 +771,22 @@ namespace RalreTia
                 values.Clear();
                 values.AddRange(oldValues);
 
-                setValue(lblValue1, values, 0);
-                setValue(lblValue2, values, 1);
-                setValue(lblValue3, values, 2);
-                setValue(lblValue4, values, 3);
-                setValue(lblValue5, values, 4);
+                for (int n = 0; n < oPos_labels.Count; n++)
+                {
+                    setValue(oPos_labels[n], values, n);
+                }
 
                 currentIndex = 0;
+                doubleNumber = 0.0;
+                replaceOnNextKey = false;
+                if (currentIndex < oPos_labels.Count)
+                {
+                    replaceOnNextKey = !String.IsNullOrEmpty(oPos_labels[currentIndex].Text);
+                    numberStatus();
+                }
+                poundKeyPending = togglePoundKey && currentIndex < oPos_labels.Count && String.IsNullOrEmpty(oPos_labels[currentIndex].Text);
+                buttonCellOK.Text = poundKeyPending ? "#" : "OK";
+                UpdateDislay();
                 Value1 = string.Empty;
                 Value2 = string.Empty;
                 Value3 = string.Empty;
@@ -786,6 +795,8 @@ namespace RalreTia
 
                 MagCardAccountNumber = string.Empty;
                 MagcardTrackData = string.Empty;
+                TransactionReceiptNumber = string.Empty;
+                barcodeScanned = false;
             }
         }
 
@@ -1022,7 +1033,7 @@ namespace RalreTia
             this.buttonCellOK.ButtonImage = null;
             this.buttonCellOK.CornerRadius = 6;
             this.buttonCellOK.DarkColorFactor = 0.25D;
-            this.buttonCellOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.buttonCellOK.DialogResult = System.Windows.Forms.DialogResult.None;
             this.buttonCellOK.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.Default;
             this.buttonCellOK.DrawWhenDisabled = true;
             this.buttonCellOK.EndColor = System.Drawing.Color.Empty;
