@@ -73,8 +73,8 @@ namespace RalreTia
         public WaitScreen(string providerName, ILogWriter logWriter, string backColorKey, int waitScreenTimeoutMs = 35 * 1000)
             : base(logWriter, "WaitScreen") 
         {
-			// The timeout parameter goes to InitializeWaitScreen; the field waitScreenTimeoutMs
-			// keeps its 35-second default, and Show and Show(owner) reload the timer from that
+			// The timeout parameter goes to InitializeWaitScreen, which stores it in the field
+			// waitScreenTimeoutMs; Show and Show(owner) reload the timer from that
 			// field.
 			InitializeWaitScreen(providerName, logWriter, backColorKey, waitScreenTimeoutMs);
 		}
@@ -95,6 +95,7 @@ namespace RalreTia
 			InitializeComponent();
 
 			this.providerConfigNodeName = providerName;
+			this.waitScreenTimeoutMs = waitScreenTimeoutMs;
 			SetUserInterfaceItems(providerName);
 
 			waitScreenTimer = new System.Timers.Timer();
