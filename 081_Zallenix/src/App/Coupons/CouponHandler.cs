@@ -111,9 +111,10 @@ namespace App.Coupons {
             }
             catch (Zallenix.Loyalty.Givex.Connect.MissingItemsForPromoException missingItems) {
                 {
-                    // This failure and the ones below keep succeeded true, so the ended event
-                    // reports success while an error message is still raised.
+                    // This failure and the ones below clear succeeded, so the ended event
+                    // reports failure along with the raised error message.
                     errorMessage = string.Format("At least {0} more items\nfrom {1} group are required.", missingItems.RequiredCount, missingItems.RequiredCategory);
+                    succeeded = false;
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.INFO, "Could not apply promo: {0}", new object[] {
                                 missingItems.PromoType});
                 }
@@ -121,6 +122,7 @@ namespace App.Coupons {
             catch (ConnectErrors.CodedConnectException connectException) {
                 {
                     errorMessage = "Item not located on the check\nplease enter item and try again.";
+                    succeeded = false;
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.INFO, "Could not apply promo to empty check {0}", new object[] {
                                 connectException.ReturnCode()});
                 }
@@ -128,6 +130,7 @@ namespace App.Coupons {
             catch (Exception ex) {
                 {
                     errorMessage = "No reward applied. Please try again.";
+                    succeeded = false;
                     this.GetLogWriter().WriteException("ApplyCoupon", ex, "ApplyCoupon", 102);
                 }
             }
