@@ -138,9 +138,9 @@ namespace Converters2 {
             {
                 return null;
             }
-            // Unboxing to int only works when the enum's underlying type is int; any other
-            // underlying type throws InvalidCastException at this point.
-            return ((int)(value)).ToString();
+            // The value is converted to its underlying integral type, whatever that type is,
+            // before it is written out as a number.
+            return System.Convert.ChangeType(value, System.Convert.GetTypeCode(value)).ToString();
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
