@@ -207,8 +207,8 @@ namespace GivexClient
     private void LogExceptionResult(string requestXml, string responseString, Exception e)
     {
       const string NULL = "null";
-      // Only the request is masked; the reply string is written as received.
-      Logger.Write(LogSeverityLevel.Error, "GetResponseForRequest threw an exception {0}.\nRequest = {1}\nResponse = {2}", e.GetType().Name, MaskForLog(requestXml) ?? NULL, responseString ?? NULL);
+      // Both the request and the reply are masked before logging.
+      Logger.Write(LogSeverityLevel.Error, "GetResponseForRequest threw an exception {0}.\nRequest = {1}\nResponse = {2}", e.GetType().Name, MaskForLog(requestXml) ?? NULL, MaskForLog(responseString) ?? NULL);
     }
 
     private string MaskForLog(string value)
