@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Drawing;
 using TelteBex;
@@ -443,9 +444,9 @@ namespace LoyaltyScreens
 				// 14.25 points is the default whenever the size is missing or cannot be parsed.
 				float num = 14.25f;
 				FontStyle fontStyle = FontStyle.Regular;
-				// TryParse uses the current culture, so a value like "14.25" may fail on a machine
-				// that uses a comma as the decimal separator and fall back to the default.
-				if (!float.TryParse(fontItem.FontSize, out num))
+				// TryParse uses the invariant culture, so a value like "14.25" reads the same on every
+				// machine; a value that cannot be parsed falls back to the default.
+				if (!float.TryParse(fontItem.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
 				{
 					num = 14.25f;
 				}
