@@ -140,8 +140,9 @@ namespace Provider
 						logWriter.Write(LogSeverityLevel.Information,
 							"EntitiesReadyStateChanged(): LocalTerminalOps is null");
 
-						// Returning here skips the ReadyStateChanged notice although isReady is
-						// already true.
+						// The previous state is kept so a later ready event is still seen as a
+						// transition and listeners are told then.
+						isReady = oldState;
 						return;
 					}
 					BuildCategoryItems();
