@@ -65,13 +65,15 @@ namespace Coupons
         /// <summary>
         /// Only the first coupon entry is kept; every later entry is treated as rejected. Stored
         /// loyalty values for the check are cleared first, so with no entries the check ends with
-        /// none.
+        /// none. A check that is not in the table is left as it is.
         /// </summary>
         private void AcceptApprovedCoupons(CheckContext context, PromoTable inquiry)
         {
             IList<CouponEntry> transactions = inquiry.GetCoupons(context.GetCheckId());
+            if (transactions == null)
+                return;
             m_Storage.ClearAllParameters(context.GetCheckId());
-            if (transactions != null && transactions.Count > 0)
+            if (transactions.Count > 0)
             {
                 // Removal runs before acceptance; the check's values are then overwritten by the
                 // kept coupon's data.

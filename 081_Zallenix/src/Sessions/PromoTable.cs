@@ -19,15 +19,23 @@ namespace Sessions
     public IList<int> GetItemIds(int itemKey)
     {
       IdCollector collector;
-      // A missing key leaves collector null, so the next line throws NullReferenceException for an
-      // unknown itemKey.
-      m_Items.TryGetValue(itemKey, out collector);
+      // A missing key leaves collector null, so an empty list is returned for an unknown itemKey.
+      if (!m_Items.TryGetValue(itemKey, out collector) || collector == null)
+      {
+        return new List<int>();
+      }
       return collector.Items();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public IList<CouponEntry> GetCoupons(int itemKey)
     {
+      // An unknown itemKey gives null, not an empty list, so a caller can tell an item that is not
+      // in the table from one without coupons.
+      if (!m_Items.ContainsKey(itemKey))
+      {
+        return null;
+      }
       List<CouponEntry> coupons = new List<CouponEntry>();
       CouponEntry coupon;
       // Ids with no matching coupon are skipped, so the result may be shorter than the id list or
