@@ -123,11 +123,14 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization
         private ResponseMapping GetOrCreateValue(Type type)
         {
             ResponseMapping mapping;
-            // Check-then-add without locking.
-            if (!_cache.TryGetValue(type, out mapping))
+            // Check-then-add under a lock on the cache.
+            lock (_cache)
             {
-                mapping = CreateValue(type);
-                _cache[type] = mapping;
+                if (!_cache.TryGetValue(type, out mapping))
+                {
+                    mapping = CreateValue(type);
+                    _cache[type] = mapping;
+                }
             }
             return mapping;
         }
