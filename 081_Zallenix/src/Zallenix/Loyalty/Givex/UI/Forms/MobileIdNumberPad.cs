@@ -52,7 +52,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms {
         // otherwise it sits at the top of its parent.
         int top = 0;
         if (_options.ShowGroupboxFullScreen) {
-          top = (_options.LabelFont.Height*3);          
+          top = ((_options.LabelFont ?? _message1Label.Font).Height*3);
         }
         int messageWidth = _message1Label.Parent.Width;
         // The label is centred horizontally in its parent. For example, a parent 800 wide and a
