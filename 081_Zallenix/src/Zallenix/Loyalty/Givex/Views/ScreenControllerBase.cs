@@ -89,7 +89,10 @@ namespace Zallenix.Loyalty.Givex.Views
             // see the count reach zero between them.
             lock (this.syncRoot)
             {
-                this.GetUiProvider().WaitScreenStart();
+                if (this.waitScreenCount == 0)
+                {
+                    this.GetUiProvider().WaitScreenStart();
+                }
                 this.waitScreenCount++;
             }
         }
