@@ -153,8 +153,8 @@ namespace SolvaVo
             {
                 var uri = BuildUri("AssignCard");
 
-                // mgrApproval and entries go through JToken.FromObject, which throws on null, so
-                // callers of this overload must pass both.
+                // mgrApproval and entries are optional; a null value is sent as an empty override
+                // or an empty list.
                 var json = new JObject
                 {
                     {"reqId", reqId},
@@ -162,8 +162,8 @@ namespace SolvaVo
                     {"magCard", magCard},
                     {"cardId", cardId},
                     {"empId", empId},
-                    {"mgrApproval", JToken.FromObject(mgrApproval)},
-                    {"entries", JToken.FromObject(entries)}
+                    {"mgrApproval", JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride())},
+                    {"entries", JToken.FromObject(entries ?? new List<int>())}
                 };
 
                 var request = new HttpRequest("POST", uri, json);
@@ -215,8 +215,8 @@ namespace SolvaVo
                     {"checkId", checkId},
                     {"magCard", magCard},
                     {"empId", empId},
-                    {"mgrApproval", JToken.FromObject(mgrApproval)},
-                    {"entries", JToken.FromObject(entries)}
+                    {"mgrApproval", JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride())},
+                    {"entries", JToken.FromObject(entries ?? new List<int>())}
                 };
 
                 var request = new HttpRequest("POST", uri, json);
