@@ -386,9 +386,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
             }
             else
             {
-                // Claim ID is the request's card number without its first character, e.g. "*AB12"
+                // Claim ID is the response's card number without its first character, e.g. "*AB12"
                 // gives "Claim ID: AB12".
-                memberText = "Claim ID: " + sourceRequest.cardNumber.Substring(1);
+                memberText = "Claim ID: " + sourceResponse.cardNumber.Substring(1);
                 greeting += "<PRINTLINE></PRINTLINE>" + "<PRINTLINE>" + memberText + "</PRINTLINE>";
                 checkText = "<COMMANDS>" + greeting + "</COMMANDS>";
             }
