@@ -488,11 +488,12 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
 
         /// <summary>
         /// The outer Connect and ForceDisconnect bracket both calls. Each inner call still
-        /// connects, disconnects and takes the lock on its own, so the lock is not held across the
-        /// pair.
+        /// connects, disconnects and takes the lock on its own, and the lock is also held across
+        /// the pair.
         /// </summary>
         public void TxAcceptClose(Guid acceptTransactionId, TxAcceptRequest acceptRequest, Guid closeTransactionId, TxCloseRequest closeRequest)
         {
+            lock (_lock)
             try
             {
                 _api.Connect();
@@ -531,6 +532,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         /// </summary>
         public TxAssignResponse TxAssignDelete(Guid assignTransactionId, TxAssignRequest request, Guid deleteTransactionId)
         {
+            lock (_lock)
             try
             {
                 _api.Connect();
