@@ -75,6 +75,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server
 		public static byte[] ReadINetAddress(this Stream stream)
 		{
 			byte[] address = new byte[4];
+			stream.ReadByte();
 			stream.receive(address);
 			return address;
 		}
@@ -90,7 +91,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server
 		public static void WriteString(this Stream stream, string value)
 		{
 			if (value.Length > 4096) throw new IOException("Maximum string length is 4096");
-			if (value.Length == 0) return;
+			if (value.Length == 0) { stream.WriteShort(0); return; }
 
 			// The prefix counts UTF-16 characters, not bytes. For example, "abc" gives a 2-byte
 			// prefix of 3 followed by 6 text bytes, 8 bytes in all.
