@@ -29,6 +29,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
         bool _restoringValues = false;
         bool _checkPropertyNames = false;
         bool _isLoading = false;
+        ChangeTrackerState _stateBeforeEdit;
 
         /// <summary>
         /// Empty handlers are attached so both events can be raised without a null check.
@@ -118,6 +119,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
             _editing = true;
             // An existing dictionary is kept, so a repeated BeginEdit keeps the earliest saved
             // originals.
+            if (_originalValues == null) _stateBeforeEdit = ObjectState;
             _originalValues = _originalValues ?? new Dictionary<string, object>();
         }
 
@@ -129,6 +131,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
         {
             // Restore runs before the dictionary is cleared, because it iterates over it.
             RestoreOriginalValues();
+            if (_originalValues != null) ObjectState = _stateBeforeEdit;
             _editing = false;
             _originalValues = null;
         }
@@ -212,6 +215,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
                 property = value;
 
                 OnPropertyChanged(propertyName);
+                ObjectState = ChangeTrackerState.Modified;
             }
         }
 
