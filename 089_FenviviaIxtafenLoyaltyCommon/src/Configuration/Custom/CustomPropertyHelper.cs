@@ -38,9 +38,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Configuration.Custom
 
             foreach (string line in lines)
             {
-                // A line is kept only if it holds exactly one '='. Lines with no '=' are skipped
-                // silently, and so are lines whose value itself contains '=', such as "a=b=c".
-                values = line.Split("=".ToCharArray());
+                // A line is kept only if it holds at least one '='. Lines with no '=' are skipped
+                // silently; the key ends at the first '=' and the value keeps any later ones.
+                values = line.Split("=".ToCharArray(), 2);
                 if (values.Length != 2)
                     continue;
 
@@ -55,7 +55,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Configuration.Custom
 
         public static void WriteProperties(string fileName, Dictionary<string, string> properties)
         {
-            // Writes one key=value line per entry and overwrites the file. A value containing '='
+            // Writes one key=value line per entry and overwrites the file. A key containing '='
             // cannot be read back by ReadProperties.
             File.WriteAllLines(
                 fileName,
