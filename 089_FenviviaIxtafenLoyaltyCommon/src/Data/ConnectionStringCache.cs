@@ -50,7 +50,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
         }
 
         /// <summary>
-        /// Reads without the lock. A hit returns the cached instance itself, while a miss returns a
+        /// Reads under the lock. A hit returns the cached instance itself, while a miss returns a
         /// clone. A name that the source does not know yields null, and that miss goes to the
         /// source again on every call.
         /// </summary>
@@ -60,7 +60,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             DalConnectionString conn;
 
             // Try the primary cache first
-            _cache.TryGetValue(name, out conn);
+            lock (_lockObj)
+                _cache.TryGetValue(name, out conn);
 
             // If we get something back, simply return it
             if (conn != null)
@@ -70,7 +71,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             CacheMiss(name);
 
             // and finish by re-attempting retrieval
-            _cache.TryGetValue(name, out conn);
+            lock (_lockObj)
+                _cache.TryGetValue(name, out conn);
 
             return (Clone(conn));
         }
@@ -166,7 +168,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             CacheMiss(name);
 
             // if the name is now in the cache, set the default to match
-            if (_cache.ContainsKey(name))
+            bool cached;
+            lock (_lockObj)
+                cached = _cache.ContainsKey(name);
+            if (cached)
                 SetDefault(name);
         }
 
