@@ -756,6 +756,13 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
 
 				dalAction(dal, !hasActiveTransaction);
 			}
+			catch
+			{
+				// When the action fails no reader holds the connection, so it is closed here.
+				if (!hasActiveTransaction && !disconnectWhenDone)
+					dal.Disconnect();
+				throw;
+			}
 			finally
 			{
 				// Readers pass false here so the connection stays open until the reader is
