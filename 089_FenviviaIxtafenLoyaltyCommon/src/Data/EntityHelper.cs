@@ -173,7 +173,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             catch (Exception ex)
             {
                 throw new InvalidOperationException(
-                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, router[i].DisplayName, value), ex);
+                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, (i < router.Length && router[i] != null ? router[i].DisplayName : null), value), ex);
             }
 
             return destination;
@@ -241,7 +241,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             catch (Exception ex)
             {
                 throw new InvalidOperationException(
-                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, router[i].DisplayName, value), ex);
+                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, (i < router.Length && router[i] != null ? router[i].DisplayName : null), value), ex);
             }
 
             return destination;
@@ -316,7 +316,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             catch (Exception ex)
             {
                 throw new InvalidOperationException(
-                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, router[i].DisplayName, value), ex);
+                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, (i < router.Length && router[i] != null ? router[i].DisplayName : null), value), ex);
             }
 
             return destination;
@@ -389,7 +389,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             catch (Exception ex)
             {
                 throw new InvalidOperationException(
-                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, router[i].DisplayName, value), ex);
+                    string.Format("Cannot set {0}.{1} to '{2}'", typeof(T).FullName, (i < router.Length && router[i] != null ? router[i].DisplayName : null), value), ex);
             }
 
             return destination;
@@ -768,7 +768,12 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
                 // Handles the remaining nullable types, such as enums or Guid, which have no case
                 // above.
                 if (conversionType.GetGenericTypeDefinition().Equals(nullableType))
+                {
+                    Type underlyingType = Nullable.GetUnderlyingType(conversionType);
+                    if (underlyingType.IsEnum && !(value is string))
+                        return Enum.ToObject(underlyingType, value);
                     return new NullableConverter(conversionType).ConvertFrom(value);
+                }
             }
 
             // Conversion to an enumerated type requires special handling
@@ -794,8 +799,11 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             Dictionary<string, PropertyDescriptor> map;
 
             // Attempt to load a previously created map type from cache
-            if (_descriptorMapCache.TryGetValue(typeof(T), out map))
-                return (map);
+            lock (_descriptorMapCache)
+            {
+                if (_descriptorMapCache.TryGetValue(typeof(T), out map))
+                    return (map);
+            }
 
             // Otherwise, create a new map...  This basically consits of the property name as the key and the associated
             // property descriptor instance as the value.  This is superior to reflection as the PropertyDescriptor
@@ -821,13 +829,13 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
             }
 
             // Add the new cache entry
-            try
+            lock (_descriptorMapCache)
             {
+                Dictionary<string, PropertyDescriptor> cached;
+                // On the unlikely chance this is an entry from another thread, use that one.
+                if (_descriptorMapCache.TryGetValue(typeof(T), out cached))
+                    return (cached);
                 _descriptorMapCache.Add(typeof(T), map);
-            }
-            catch (Exception) // ArgumentException
-            {
-                // On the unlikely chance this is an entry from another thread, just ignore it.
             }
 
             // Return the new map
