@@ -48,7 +48,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
 			// value.
 			if (args.Length%2 == 1) throw new ArgumentException("The args parameter must contain an even number of objects");
 
-			for (int i = 0; i < args.Length; i += 2)
+			foreach (int i in Enumerable.Range(0, args.Length / 2).Select(k => k * 2).OrderByDescending(k => args[k].ToString().Length))
 			{
 				// Only the name is converted with ToString; the value is passed as it is, and a
 				// null name throws.
