@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using Fenvivia.Ixtafen.Loyalty.Common.Extensions;
@@ -188,7 +189,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
           returnValue = Quote(Convert.ToString(value));
           break;
         case TypeCode.Decimal:
-          returnValue = Convert.ToDecimal(value).ToString(format);
+          returnValue = Convert.ToDecimal(value).ToString(format, CultureInfo.InvariantCulture);
           break;
         case TypeCode.Byte:
         case TypeCode.Int16:
@@ -199,10 +200,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
           returnValue = Convert.ToInt64(value).ToString(format);
           break;
         case TypeCode.Double:
-          returnValue = Convert.ToDouble(value).ToString(format);
+          returnValue = Convert.ToDouble(value).ToString(format, CultureInfo.InvariantCulture);
           break;
         case TypeCode.Single:
-          returnValue = Convert.ToSingle(value).ToString(format);
+          returnValue = Convert.ToSingle(value).ToString(format, CultureInfo.InvariantCulture);
           break;
         case TypeCode.Object:
           if (value is Guid) {
@@ -271,7 +272,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     public SqlBuilder ParamList(params object[] args) {
       Prepare();
       ResetParams();
-      for (int i = 0; i < args.Length; i++) {
+      for (int i = args.Length - 1; i >= 0; i--) {
         _internalString = _internalString.Replace("@" + i, ToSql(args[i], false));
       }
       return this;
