@@ -192,9 +192,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
 
                 using (DataTable dt = new DataTable(tableName))
                 {
-                    // Columns come from the first item's runtime type, so an empty list throws
-                    // here, and every item is expected to have the same properties.
-                    PropertyInfo[] props = source[0].GetType().GetProperties();
+                    // Columns come from the first item's runtime type (or T for an empty list),
+                    // and every item is expected to have the same properties.
+                    PropertyInfo[] props = (source.Count > 0 ? source[0].GetType() : typeof(T)).GetProperties();
                     Array.ForEach(props, p =>
                                          {
                                              Type type = p.PropertyType;
