@@ -57,8 +57,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
             // The limit counts characters and matches the one ReadString enforces. It is checked
             // before anything is written.
             if (value.Length > 4096) throw new IOException("Maximum string length is 4096");
-            // An empty string writes nothing at all, not even the length prefix.
-            if (value.Length == 0) return;
+            // An empty string writes only the length prefix, which is zero.
+            if (value.Length == 0) { stream.WriteShort(0); return; }
 
             // The buffer holds a two-byte length followed by two bytes per UTF-16 character. For
             // example, "abc" takes 2 + 6 = 8 bytes.
@@ -131,7 +131,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static Byte[] ReadINetAddress(this Stream stream)
         {
             Byte[] data = new Byte[4];
-            // This reads exactly four bytes and throws IOException if the stream ends first.
+            // The length byte that WriteINetAddress puts first is skipped, then exactly four
+            // bytes are read; IOException is thrown if the stream ends first.
+            stream.ReadByte();
             receive(stream, data);
             return data;
         }
