@@ -231,8 +231,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common
          */
         private void WalkObject(object o, int level, ref MemberDescriptor descriptor)
         {
-            // Sorting by name gives a stable output order. Add throws if a field and a property
-            // share a name.
+            // Sorting by name gives a stable output order. When members share a name, the first
+            // one gathered is kept.
             SortedDictionary<string, MemberInfo> collectedFieldInfoAndProperties
                 = new SortedDictionary<string, MemberInfo>();
             Type objectType;
@@ -251,10 +251,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Common
 
             // Gather all of the fields of this object level
             foreach (FieldInfo field in objectType.GetFields())
-                collectedFieldInfoAndProperties.Add(field.Name, field);
+                if (!collectedFieldInfoAndProperties.ContainsKey(field.Name)) collectedFieldInfoAndProperties.Add(field.Name, field);
             // Gather all of the properties of this object level
             foreach (PropertyInfo property in objectType.GetProperties(properyBindingFlags))
-                collectedFieldInfoAndProperties.Add(property.Name, property);
+                if (!collectedFieldInfoAndProperties.ContainsKey(property.Name)) collectedFieldInfoAndProperties.Add(property.Name, property);
 
             foreach (KeyValuePair<string, MemberInfo> kvp in collectedFieldInfoAndProperties)
             {
@@ -417,7 +417,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common
         private bool IsComplexType(Type type)
         {
             // Dates, Times, Number, and Strings are OK
-            if (type == typeof(string) || type == typeof(DateTime) || type == typeof(decimal) || type.IsPrimitive)
+            if (type == typeof(string) || type == typeof(DateTime) || type == typeof(decimal) || type.IsPrimitive || type.IsEnum || type == typeof(Guid))
                 return false;
 
             // Any other type counts as complex only if it exposes at least one public field or
