@@ -205,8 +205,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
         
       /// <summary>
       /// Walks this bag's keys against the other bag's, then compares counts, so together the two
-      /// checks demand equal key sets. A key present here and missing there throws rather than
-      /// returning false.
+      /// checks demand equal key sets. A key present here and missing there returns false.
       /// </summary>
       public override bool Equals (Object otherObject)
          {   
@@ -223,7 +222,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                 PropertyBagEntry myEntry = (PropertyBagEntry)m_Properties[thisKey]; 
                 Object myValue = myEntry.m_Value;  
                 if (!otherBag.m_Properties.ContainsKey(thisKey)) { 
-                    throw (new Exception());
+                    return (false);
                 } 
                 PropertyBagEntry otherEntry = (PropertyBagEntry)otherBag.m_Properties[thisKey]; 
                 Object otherValue = null; 
