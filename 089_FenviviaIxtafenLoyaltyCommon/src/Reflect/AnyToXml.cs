@@ -197,12 +197,12 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Reflect
 
         void WriteNonEnumerableReferenceType(string memberName, object obj)
         {
-            // Only public instance fields and properties are written, in the order reflection
+            // Only public instance fields and non-indexed properties are written, in the order reflection
             // returns them. Property getters run here, and any exception they throw propagates out
             // of ToXml.
             MemberInfo[] members =
                 obj.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance).
-                Where(x => x is FieldInfo || x is PropertyInfo).
+                Where(x => x is FieldInfo || (x is PropertyInfo && ((PropertyInfo)x).GetIndexParameters().Length == 0)).
                 ToArray();
 
             MemberDetails details;
