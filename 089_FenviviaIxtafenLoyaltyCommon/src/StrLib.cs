@@ -56,9 +56,14 @@ namespace Fenvivia.Ixtafen.Loyalty.Common
                 ms.Position = 0;
                 using (GZipStream zip = new GZipStream(ms, CompressionMode.Decompress))
                 {
-                    // A single Read fills the buffer for the header length. If fewer bytes come
-                    // back, the tail of the buffer stays zero.
-                    zip.Read(buffer, 0, buffer.Length);
+                    // Reads repeat until the buffer for the header length is full or the stream
+                    // ends. If the stream ends early, the tail of the buffer stays zero.
+                    int offset = 0;
+                    int read;
+                    while (offset < buffer.Length && (read = zip.Read(buffer, offset, buffer.Length - offset)) > 0)
+                    {
+                        offset += read;
+                    }
                 }
 
                 return Encoding.UTF8.GetString(buffer);
