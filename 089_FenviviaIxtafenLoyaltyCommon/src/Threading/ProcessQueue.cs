@@ -110,8 +110,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 			_maxConcurrentProcesses = maxConcurrentProcesses;
 			_paused = false;
 
-			// Set only by a watch thread when both the waiting queue and the executing count reach
-			// zero; reset on every submit.
+			// Set when both the waiting queue and the executing count reach zero; reset on every
+			// submit.
 			_waitingQueueIsEmpty = new ManualResetEvent(true);
 		}
 
@@ -128,6 +128,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 		{
 			lock (_concurrencyLock) {
 				_waitingQueue.Clear();
+				if (_executingProcessCount == 0) _waitingQueueIsEmpty.Set();
 			}
 		}
 
@@ -164,6 +165,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 					}
 					catch { }
 				}
+				if (_executingProcessCount == 0) _waitingQueueIsEmpty.Set();
 			}
 
 			// Blocks until the killed processes' watch threads decrement the count and signal the
@@ -245,10 +247,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 				launchedProcess = DeQueueAndExecuteProcess();
 			}
 			if (launchedProcess != null) {
-				// Reports p because, when a launch happens here, it is the process just enqueued
-				// only if nothing older was waiting; otherwise the info describes a still-queued
-				// process.
-				OnProcessStarted(ProcessToProcessInfo(p));
+				// Reports the process actually launched, which may be an older waiting one rather
+				// than the process just enqueued.
+				OnProcessStarted(ProcessToProcessInfo(launchedProcess));
 			}
 		}
 
@@ -293,10 +294,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 			p.StartInfo.UseShellExecute = false;
 			p.StartInfo.CreateNoWindow = true;
 			p.EnableRaisingEvents = true;
-			// Add throws if the caller's environment already holds this name;
+			// The indexer replaces any inherited value of this name;
 			// UpdateStartingEnvironment runs afterwards and may overwrite it.
-			p.StartInfo.EnvironmentVariables.Add(ProcessQueueIdEnv, processGuid);				// GUID for queueing program
-			p.StartInfo.EnvironmentVariables.Add("ProcessQueueSequence", _sequence.ToString());	// sequence of the launch
+			p.StartInfo.EnvironmentVariables[ProcessQueueIdEnv] = processGuid;				// GUID for queueing program
+			p.StartInfo.EnvironmentVariables["ProcessQueueSequence"] = _sequence.ToString();	// sequence of the launch
 			// Runs after the queue's own variables, so caller values with the same names replace
 			// them.
 			UpdateStartingEnvironment(ref p, environmentVariables);
@@ -369,23 +370,34 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Threading
 			string consoleContents = "";
 			Process launchedProcess;
 
-			p.Start();
+			bool started = true;
+			try
+			{
+				p.Start();
+			}
+			catch (Exception)
+			{
+				started = false;	// command could not be launched
+			}
 
-			if (CaptureOutput)
+			if (started && CaptureOutput)
 			{
 				processId = p.Id;
 				// Must exist before BeginOutputReadLine, since the output handler appends to this
 				// entry by process id.
-				_processOutput.Add(processId, new StringBuilder());	// set up to buffer output
+				lock (_concurrentOutputLock)
+				{
+					_processOutput.Add(processId, new StringBuilder());	// set up to buffer output
+				}
 
 				p.BeginOutputReadLine();
 			}
 
 			// WaitForExit without a timeout also waits for redirected output to finish, so the
 			// buffer is complete before it is read below.
-			p.WaitForExit();	// wait for the process to complete
+			if (started) p.WaitForExit();	// wait for the process to complete
 
-			if (CaptureOutput && BufferOutput)
+			if (started && CaptureOutput && BufferOutput)
 			{
 				// gather the buffered output of the process and
 				// remove it from the output buffer
