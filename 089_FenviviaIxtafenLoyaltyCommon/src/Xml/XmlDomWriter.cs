@@ -54,6 +54,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Xml
         public XmlDomWriter(string topLevelElementName)
         {
             _currentNode = AppendChild(CreateElement(topLevelElementName));
+            _lastNode = _currentNode;
             _anchorStack = new Stack<XmlNode>();
             // The root is pushed as a sentinel so that UnAnchor can never pop past it.
             _anchorStack.Push(_currentNode);
@@ -117,7 +118,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Xml
         {
             XmlAttribute xa = CreateAttribute(attributeName);
             xa.Value = attributeValue;
-            // Before any element is added or searched, _lastNode is still null.
+            // Before any element is added or searched, _lastNode is the root element.
             _lastNode.Attributes.Append(xa);
         }
 
