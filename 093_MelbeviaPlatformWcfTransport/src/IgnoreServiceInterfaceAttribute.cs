@@ -14,7 +14,7 @@ namespace Melbevia.Platform.WcfTransport
 	/// 
 	/// NOTE: The IgnoreServiceInterfaceAttribute does NOT propagate where applied. Simply apply this to either, but NOT both object type.
 	///	</summary>
-	[AttributeUsage(AttributeTargets.Class, Inherited = false)]
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface, Inherited = false)]
 	public class IgnoreServiceInterfaceAttribute : Attribute
 	{
 		/// <summary>
