@@ -121,9 +121,9 @@ namespace Melbevia.Platform.WcfTransport
 		/// </summary>
 		public void RegisterAssembly(Assembly assembly, ServiceRegistryFilter filter )
 		{
-			// Every type is offered, including classes; RegisterService then registers each
-			// ServiceInterface-marked interface they implement, so a shared interface can be
-			// registered once per implementing class.
+			// Every type is offered, including classes; each ServiceInterface-marked interface they
+			// implement that does not require explicit registration is then registered, so a shared
+			// interface can be registered once per implementing class.
 			foreach( Type sc in assembly.GetTypes() )
 			{
 				ServiceInterfaceAttribute serviceInterfaceAttribute = (ServiceInterfaceAttribute)Attribute.GetCustomAttribute(sc, typeof(ServiceInterfaceAttribute));
@@ -133,7 +133,21 @@ namespace Melbevia.Platform.WcfTransport
 					||
 					!(serviceInterfaceAttribute.RequireExplicitRegistration))
 				{
-					RegisterService(sc, filter);
+					if (sc.IsInterface)
+					{
+						RegisterSingleService(null, sc, filter);
+					}
+					else
+					{
+						foreach (Type sic in sc.GetInterfaces())
+						{
+							ServiceInterfaceAttribute sicAttribute = GetServiceInterfaceAttribute(sic);
+							if (sicAttribute == null || !sicAttribute.RequireExplicitRegistration)
+							{
+								RegisterSingleService(sc, sic, filter);
+							}
+						}
+					}
 				}
 
 			}

@@ -17,6 +17,11 @@ namespace MelbeviaPlatformWcfTransport.Tests
 
 	public class BothService : ITcpContract, IBroadcastContract, IPlainInterface { }
 
+	[ServiceInterface(BindingType = typeof(NetTcpBinding), RequireExplicitRegistration = true)]
+	public interface IExplicitContract { }
+
+	public class ExplicitService : ITcpContract, IExplicitContract { }
+
 	// Found by ServiceAssemblyManagerConfigurator in this assembly.
 	public class TestAssemblies : IServiceAssemblyConfiguration
 	{
@@ -59,6 +64,21 @@ namespace MelbeviaPlatformWcfTransport.Tests
 			// only the first entry fits a server registry at a server location; BroadcastOnly keeps
 			// the broadcast contract, both as an interface and as implemented by the class
 			Assert.Equal(new[] { "-:IBroadcastContract", "BothService:IBroadcastContract" }, registry.Registered.ToArray());
+		}
+
+		// An assembly scan leaves out a contract that requires explicit registration, also where a
+		// class of the assembly implements it; naming the class registers it.
+		[Fact]
+		public void AssemblyScanSkipsExplicitContracts()
+		{
+			LoggingFactory.InitializeLogging("MelbeviaPlatformLogging", "Melbevia.Platform.Logging.DotNetLoggingProvider");
+			RecordingRegistry registry = new RecordingRegistry();
+			registry.RegisterAssembly(typeof(ExplicitService).Assembly);
+			Assert.Contains("ExplicitService:ITcpContract", registry.Registered);
+			Assert.DoesNotContain(registry.Registered, r => r.EndsWith(":IExplicitContract"));
+
+			registry.RegisterService(typeof(ExplicitService));
+			Assert.Contains("ExplicitService:IExplicitContract", registry.Registered);
 		}
 
 		[Fact]
