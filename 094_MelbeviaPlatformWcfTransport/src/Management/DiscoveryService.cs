@@ -57,7 +57,7 @@ namespace Melbevia.Platform.WcfTransport.Management
         private bool _isMaster;
         private int _masterCandidacyStartTime;
         private TimeSpan _faultMasterCandidacyTimeToWait = new TimeSpan(0);
-        private TimeSpan _faultMasterRecoveryTimeToWait = new TimeSpan(0);
+        private TimeSpan _faultMasterRecoveryTimeToWait = new TimeSpan(0, 0, 30);
         private int _faultTolerantMasterScore;
         private bool _needToCheckMasterCandidacy;
 
@@ -470,20 +470,20 @@ namespace Melbevia.Platform.WcfTransport.Management
                 case ServerRole.Secondary:
                 case ServerRole.FaultTolerantMaster:
                     {
+                        // Suppress any additional processing until we complete processing any
+                        // services upon receipt of a ServerAvailable ping
+                        if (_isHandlingServerEvent)
+                        {
+                            // save time of contact if we already have an entry for the server
+                            if (_availableServers.ContainsKey(e.ServerUri))
+                                _availableServers[e.ServerUri].LastContact = System.Environment.TickCount;
+                            return;
+                        }
+
+                        _isHandlingServerEvent = true;
+
                         try
                         {
-                            // Suppress any additional processing until we complete processing any
-                            // services upon receipt of a ServerAvailable ping
-                            if (_isHandlingServerEvent)
-                            {
-                                // save time of contact if we already have an entry for the server
-                                if (_availableServers.ContainsKey(e.ServerUri))
-                                    _availableServers[e.ServerUri].LastContact = System.Environment.TickCount;
-                                return;
-                            }
-
-                            _isHandlingServerEvent = true;
-
                             // process any in-doubt servers
                             ProcessAnyInDoubtServers(e.ServerUri, e.ServerInstanceId);
 
@@ -1125,18 +1125,10 @@ namespace Melbevia.Platform.WcfTransport.Management
                         {
                             // candidate has the same score - the lowest IP address wins
                             UriBuilder candidateUri = new UriBuilder(server.ServerUri);
-                            string[] sp = candidateUri.Host.Split('.');
-                            int temp = 0;
-                            int.TryParse(sp[3], out temp);
-                            int candidateIpAddr = temp;
-
                             UriBuilder ourUri = new UriBuilder(this._serverUri);
-                            sp = ourUri.Host.Split('.');
-                            temp = 0;
-                            int.TryParse(sp[3], out temp);
-                            int ourIpAddr = temp;
+                            int hostOrder = CompareHosts(candidateUri.Host, ourUri.Host);
 
-                            if (candidateIpAddr < ourIpAddr)
+                            if (hostOrder < 0)
                             {
                                 Log.Info("{0} has lower IP address ({1}) than us ({2}) - we are not the best master candidate",
                                     server.ServerUri, candidateUri, _serverUri);
@@ -1144,7 +1136,7 @@ namespace Melbevia.Platform.WcfTransport.Management
                                 isBest = false;
                                 break;
                             }
-                            else if (candidateIpAddr == ourIpAddr)
+                            else if (hostOrder == 0)
                             {
                                 throw new InvalidOperationException(String.Format("Two nodes have the same Ip address: {0} - {1}",_serverUri.AbsoluteUri, server.ServerUri.AbsoluteUri));
                             }
@@ -1159,6 +1151,25 @@ namespace Melbevia.Platform.WcfTransport.Management
             }
 
             return isBest;
+        }
+
+        private static int CompareHosts(string a, string b)
+        {
+            IPAddress addrA, addrB;
+            if (IPAddress.TryParse(a, out addrA) && IPAddress.TryParse(b, out addrB))
+            {
+                byte[] x = addrA.GetAddressBytes();
+                byte[] y = addrB.GetAddressBytes();
+                if (x.Length != y.Length)
+                    return x.Length.CompareTo(y.Length);
+                for (int i = 0; i < x.Length; i++)
+                {
+                    if (x[i] != y[i])
+                        return x[i].CompareTo(y[i]);
+                }
+                return 0;
+            }
+            return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
         }
 
         private void StopFaultTolerantMasterCandidateProcessing()
