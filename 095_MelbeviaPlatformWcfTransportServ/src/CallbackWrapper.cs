@@ -257,10 +257,18 @@ namespace Melbevia.Platform.WcfTransport.Server
 
                 if (waitForCallbacks && threads.Count > 0)
                 {
-                    WaitHandle[] handles = new WaitHandle[threads.Count];
-                    threads.CopyTo(handles);
-                    if (!WaitHandle.WaitAll(handles, timeoutMilliseconds, false))
-                        Log.Error("Timeout in WaitAll during callbacks. One or more handles did not signal completion");
+                    DateTime deadline = DateTime.UtcNow.AddMilliseconds(timeoutMilliseconds);
+                    for (int start = 0; start < threads.Count; start += 64)
+                    {
+                        WaitHandle[] handles = new WaitHandle[Math.Min(64, threads.Count - start)];
+                        threads.CopyTo(start, handles, 0, handles.Length);
+                        int remaining = timeoutMilliseconds < 0 ? timeoutMilliseconds : Math.Max(0, (int)(deadline - DateTime.UtcNow).TotalMilliseconds);
+                        if (!WaitHandle.WaitAll(handles, remaining, false))
+                        {
+                            Log.Error("Timeout in WaitAll during callbacks. One or more handles did not signal completion");
+                            break;
+                        }
+                    }
                 }
             }
             catch (Exception e)
