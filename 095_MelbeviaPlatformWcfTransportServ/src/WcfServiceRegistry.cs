@@ -317,6 +317,9 @@ namespace Melbevia.Platform.WcfTransport.Server
                                 (behavior as ServiceThrottlingBehavior).MaxConcurrentInstances = (ext as ServiceThrottlingElement).MaxConcurrentInstances;
                                 (behavior as ServiceThrottlingBehavior).MaxConcurrentSessions = (ext as ServiceThrottlingElement).MaxConcurrentSessions;
                             }
+                            // Overwrite the code based behavior
+                            if (service.Description.Behaviors.Contains(behavior.GetType()))
+                                service.Description.Behaviors.Remove(behavior.GetType());
                             service.Description.Behaviors.Add(behavior);
                         }
                     }
