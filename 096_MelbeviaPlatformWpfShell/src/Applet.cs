@@ -44,9 +44,8 @@ namespace Melbevia.Platform.WpfShell
       // having its own window.
       if(appletClosing && HasOwnWindow)
       {
-        // Uses the visual parent, so this works only when the applet is the window's direct
-        // content.
-        Window parentWindow = this.VisualParent as Window;
+        // Uses the window that hosts the applet.
+        Window parentWindow = Window.GetWindow(this);
         if(parentWindow != null)
         {
           parentWindow.Close();
