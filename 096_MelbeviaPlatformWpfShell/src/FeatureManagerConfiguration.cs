@@ -165,7 +165,7 @@ namespace Melbevia.Platform.WpfShell
         row[colName] = feature.Description;
         // An empty parent id is stored as null, meaning a root feature; a null ParentFeatureId
         // throws.
-        row[colParent] = feature.ParentFeatureId.Length == 0 ? null : feature.ParentFeatureId;
+        row[colParent] = feature.ParentFeatureId.Length == 0 ? (object)DBNull.Value : feature.ParentFeatureId;
       }
     }
 
