@@ -120,7 +120,7 @@ namespace Melbevia.Platform.WpfShell
 				if ( menuItemDefinition != null )
 				{
 					// Work down each level of the hierarchy
-					for ( int i = 1; i < splitHierarchy.Length - 1; i++ )
+					for ( int i = 1; menuItemDefinition != null && i < splitHierarchy.Length - 1; i++ )
 					{
 						// Builds each ancestor key from the leading parts, e.g. "2.3.1" looks up
 						// "2" then "2.3" before adding under "2.3".
@@ -129,7 +129,8 @@ namespace Melbevia.Platform.WpfShell
 					}
 					
 					// Found it, add the item to its submenu
-					menuItemDefinition.AddSubMenu( item );
+					if ( menuItemDefinition != null )
+						menuItemDefinition.AddSubMenu( item );
 				}
 			}
 		} // AddMenuEntry
