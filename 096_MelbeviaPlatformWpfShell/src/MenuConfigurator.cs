@@ -86,7 +86,7 @@ namespace Melbevia.Platform.WpfShell
 					if ( menuItemDefinition != null )
 					{
 						// Work down each level of the hierarchy
-						for ( int i = 1; i < splitHierarchy.Length - 1; i++)
+						for ( int i = 1; menuItemDefinition != null && i < splitHierarchy.Length - 1; i++)
 						{
 							// Same prefix walk as the assembly configurator: "1.2.3" resolves "1",
 							// then "1.2", then adds the item there.
@@ -95,7 +95,8 @@ namespace Melbevia.Platform.WpfShell
 						}
 						
 						// Found it, add the item to it's submenu
-						menuItemDefinition.AddSubMenu( item );
+						if ( menuItemDefinition != null )
+							menuItemDefinition.AddSubMenu( item );
 					}
 				}
 			}
