@@ -97,7 +97,7 @@ namespace Melbevia.Platform.WpfShell
 				// Falls back to the caption id itself when no text is found.
 				dataRow[ colName ] = m_TextManager.GetText( item.CaptionId, item.CaptionId );
 				// An empty feature id is stored as null; a null FeatureId throws here.
-				dataRow[ colAppFeatureId ] = item.FeatureId.Length == 0 ? null : item.FeatureId;
+				dataRow[ colAppFeatureId ] = item.FeatureId.Length == 0 ? (object)System.DBNull.Value : item.FeatureId;
 				// Relative position is the dotted hierarchy string.
 				dataRow[ colRelPosition ] = item.Hierarchy;
 
