@@ -128,15 +128,15 @@ namespace ObdaTra
                         for (var i = 0; i < arr.Length; i++)
                         {
                             var v = arr[i];
-                            // An element is written inline when it is null or primitive. Otherwise
-                            // it gets a "Name[i] = ..." line followed by its own properties one
-                            // level deeper.
+                            // An element is written inline when it is null, primitive or a
+                            // string. Otherwise it gets a "Name[i] = ..." line followed by its own
+                            // properties one level deeper.
                             if (v == null)
                             {
                                 // is value
                                 debout.Write("{0}{1}[{2}] = null", tabs, prop.Name, i);
                             }
-                            else if (v.GetType().IsPrimitive)
+                            else if (v.GetType().IsPrimitive || v is string)
                             {
                                 // is value
                                 debout.Write("{0}{1}[{2}] = {3}", tabs, prop.Name, i, v);
@@ -164,7 +164,7 @@ namespace ObdaTra
                                 // is value
                                 debout.Write("{0}{1}[{2}] = null", tabs, prop.Name, enumeratorCounter++);
                             }
-                            else if (v.GetType().IsPrimitive)
+                            else if (v.GetType().IsPrimitive || v is string)
                             {
                                 // is value
                                 debout.Write("{0}{1}[{2}] = {3}", tabs, prop.Name, enumeratorCounter++, v);
