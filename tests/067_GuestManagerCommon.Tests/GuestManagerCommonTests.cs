@@ -73,5 +73,24 @@ namespace GuestManagerCommon.Tests
 			Assert.Equal(table.CheckTime, read.CheckTime);
 			Assert.Equal(40L, read.ServerId);
 		}
+
+		// The size limit is in the elements the first channel is built from, not only in later ones.
+		[Fact]
+		public void FirstBindingElementsCarryTheSizeLimit()
+		{
+			var transport = new MyNetTcpBinding().CreateBindingElements().Find<System.ServiceModel.Channels.TransportBindingElement>();
+			Assert.Equal(1048576L, transport.MaxReceivedMessageSize);
+		}
+
+		// An update of another party's attribute of the same type leaves this party's row in place.
+		[Fact]
+		public void AttributeUpdateOfAnotherPartyKeepsThisPartysRow()
+		{
+			PartyAttribute mine = new PartyAttribute { PartyAttributeId = 1, PartyId = 10, AttributeId = 5 };
+			PartyAttribute theirs = new PartyAttribute { PartyAttributeId = 2, PartyId = 20, AttributeId = 5 };
+			PartyAttributeEventArgs args = new PartyAttributeEventArgs { EventType = PartyAttributeEventType.AddUpdateListed, PartyAttributeList = new System.Collections.Generic.List<PartyAttribute> { theirs } };
+
+			Assert.Equal(new[] { mine, theirs }, args.PerformListModification(new System.Collections.Generic.List<PartyAttribute> { mine }));
+		}
 	}
 }
