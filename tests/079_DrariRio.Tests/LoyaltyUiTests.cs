@@ -102,6 +102,51 @@ namespace DrariRio.Tests
             }
         }
 
+        /// <summary>
+        /// The enterprise loyalty service answering each card assignment with the next queued answer, once the gate is open.
+        /// </summary>
+        private class AssignService : Fake
+        {
+            public readonly Queue<LoyaltyResult> Assignments = new Queue<LoyaltyResult>();
+            public readonly ManualResetEvent Gate = new ManualResetEvent(true);
+
+            public AssignService() : base(typeof(InternalLoyaltyInterface)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                if (((IMethodCallMessage)msg).MethodName == "AssignCardToLoyalty")
+                {
+                    Gate.WaitOne(10000);
+                    Answers["AssignCardToLoyalty"] = Assignments.Dequeue();
+                }
+                return base.Invoke(msg);
+            }
+        }
+
+        /// <summary>
+        /// The POS connection: every right is held when Rights is set; the check attributes written are kept.
+        /// </summary>
+        private class PosConnection : Fake
+        {
+            public volatile bool Rights;
+            public volatile int Writes;
+            public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+            public PosConnection() : base(typeof(SybeDorConnectProvider)) { }
+
+            public SybeDorConnectProvider Provider { get { return (SybeDorConnectProvider)GetTransparentProxy(); } }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                IMethodCallMessage call = (IMethodCallMessage)msg;
+                if (call.MethodName == "HasEmployeeAccessLevel")
+                    return new ReturnMessage(Rights, null, 0, call.LogicalCallContext, call);
+                if (call.MethodName == "SetObjectAttribute")
+                    lock (Attributes) { Attributes[(string)call.Args[2]] = (string)call.Args[3]; Writes++; }
+                return base.Invoke(msg);
+            }
+        }
+
         private class RecordingPresenter : IPresenter
         {
             public readonly List<string> Calls = new List<string>();
@@ -111,7 +156,8 @@ namespace DrariRio.Tests
             public void WaitScreenStart() { Add("wait"); }
             public void WaitScreenEnd() { Add("end"); Done.Set(); }
             public void ShowMessage(string message) { Add("message: " + message); }
-            public void ShowManagerApprovalDialog(IManagerApprovalController controller) { Add("approval"); }
+            public IManagerApprovalController Approval;
+            public void ShowManagerApprovalDialog(IManagerApprovalController controller) { Approval = controller; Add("approval"); }
             public void ShowLoyaltyDialog(LoyaltyScreenController controller) { Add("loyalty"); }
             public void ShowMemberSelectionDialog(MemberSelectionController controller) { Add("selection"); }
             public void ShowMemberEntryDialog(MemberEntryScreenController controller) { Add("entry"); }
@@ -339,6 +385,82 @@ namespace DrariRio.Tests
                 Assert.Equal("Processing completed: 12.50 added to card 2222212345. The card balance is 52.50.", ShownMessage());
                 Assert.Equal(new object[] { "2222212345", 12.50m, 8 }, Assert.Single(service.Processed).Skip(1));
             }
+        }
+
+        [Fact]
+        public void DynamicCompApprovedByAManagerLoadsTheSeriesItsReasonsComeFrom()
+        {
+            CompService service = new CompService();
+            service.Answers["GetDynamicCompConfig"] = new LoyaltyResult { data = new[]
+            {
+                new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" } } },
+            } };
+            RecordingPresenter presenter = new RecordingPresenter();
+            Fake connection = new Fake(typeof(SybeDorConnectProvider));
+            DynamicCompController controller = new DynamicCompController(Log, presenter, NewSettings(), (SybeDorConnectProvider)connection.GetTransparentProxy());
+            controller.SetLoyalty(Client(service, connection));
+            controller.SetContext(new LoyaltyContext { EmployeeId = 100 });
+
+            // The cashier has no comp right: a manager approves on the first open.
+            Assert.False(controller.OnShow());
+            presenter.Approval.Closed(null, new ManagerConfirmationDialogClosedEventArgs(DialogResult.OK, 200));
+
+            Assert.True(presenter.Done.WaitOne(10000));
+            Assert.Equal(new[] { "Late order" }, controller.GetCompReasonsForCardNumber("2222212345").Select(r => r.Name));
+        }
+
+        [Fact]
+        public void SelectedCardApprovedByTheCashierEndsTheWaitScreenItStarted()
+        {
+            AssignService service = new AssignService();
+            service.Assignments.Enqueue(new LoyaltyResult { failureReason = "visits", errorCode = ErrorCodes.ManagerOverrideRequiredMaxChecks });
+            service.Assignments.Enqueue(new LoyaltyResult { failureReason = "series", errorCode = ErrorCodes.InvalidCardSeries });
+            service.Assignments.Enqueue(new LoyaltyResult { data = new LoyaltyAssignmentInfo { MemberId = "7", MemberName = "Ann Lee" } });
+            PosConnection pos = new PosConnection();
+            RecordingPresenter presenter = new RecordingPresenter();
+            MultiMemberLoyaltyScreenController controller = new MultiMemberLoyaltyScreenController(Log, presenter, new MemberStorage(pos.Provider, Log), NewSettings());
+            controller.SetContext(new LoyaltyContext { CheckId = 5, EmployeeId = 100, CheckData = new CheckData() });
+            controller.SetLoyalty(Client(service, pos));
+
+            // The cashier lacks the right the first answer asks for: the card waits for a manager.
+            controller.OnManualEntry("22222333");
+            MemberListItem card = controller.MemberList[0];
+            Pump(() => card.Status == MemberStatus.ManagerRequired);
+
+            // Selected once the cashier holds the rights: approved at once, and the next answer's approval too.
+            pos.Rights = true;
+            controller.OnMemberSelected(0);
+
+            // Every wait screen started is ended.
+            Pump(() => card.Status == MemberStatus.OK);
+            Assert.Equal(presenter.Calls.Count(c => c == "wait"), presenter.Calls.Count(c => c == "end"));
+            Assert.Contains("wait", presenter.Calls);
+        }
+
+        [Fact]
+        public void CardCanceledWhileItsAssignmentRunsLeavesLoyaltyAndTheCheck()
+        {
+            AssignService service = new AssignService();
+            service.Gate.Reset();
+            service.Assignments.Enqueue(new LoyaltyResult { failureReason = "series", errorCode = ErrorCodes.InvalidCardSeries });
+            service.Assignments.Enqueue(new LoyaltyResult { data = new LoyaltyAssignmentInfo { MemberId = "7", MemberName = "Ann Lee", AssignmentId = 3 } });
+            PosConnection pos = new PosConnection { Rights = true };
+            MultiMemberLoyaltyScreenController controller = new MultiMemberLoyaltyScreenController(Log, new RecordingPresenter(), new MemberStorage(pos.Provider, Log), NewSettings());
+            controller.SetContext(new LoyaltyContext { CheckId = 5, EmployeeId = 100, CheckData = new CheckData() });
+            controller.SetLoyalty(Client(service, pos));
+
+            controller.OnManualEntry("22222333");
+            controller.OnCancel();
+            int writes = pos.Writes;
+            // The assignment ends after the cancel, approved by the cashier's own right on the way.
+            service.Gate.Set();
+
+            Pump(() => service.Calls.Contains("DeleteCardFromLoyalty") || pos.Writes > writes);
+            Assert.Contains("DeleteCardFromLoyalty", service.Calls);
+            // The next session on the check restores no card.
+            MemberStorage next = new MemberStorage(pos.Provider, Log);
+            lock (pos.Attributes) next.SetContext(new LoyaltyContext { CheckId = 5, CheckData = new CheckData { ObjectAttributes = new Dictionary<string, string>(pos.Attributes) } });
+            Assert.Empty(next.Restore(new CardNumberMasker()));
         }
 
         [Fact]
