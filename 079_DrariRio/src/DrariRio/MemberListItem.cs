@@ -5,6 +5,7 @@ namespace DrariRio
     using System;
     using System.Collections.Generic;
     using System.Drawing;
+    using System.Globalization;
     using System.Runtime.CompilerServices;
     using System.Threading;
 
@@ -73,8 +74,9 @@ namespace DrariRio
                 string fontName = item.FontName ?? "";
                 float result = 14.25f;
                 FontStyle style = FontStyle.Regular;
-                // An unparsable size falls back to 14.25 points, for example "abc" gives 14.25.
-                if (!float.TryParse(item.FontSize, out result))
+                // The size is read with the invariant culture, so "14.25" is 14.25 points on every
+                // machine; an unparsable size falls back to 14.25 points, for example "abc" gives 14.25.
+                if (!float.TryParse(item.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
                 {
                     result = 14.25f;
                 }
