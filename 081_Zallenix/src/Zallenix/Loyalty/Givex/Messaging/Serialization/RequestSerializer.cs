@@ -39,8 +39,7 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization {
         }
         
         /// <summary>
-        /// This shared static cache has no locking, so calls to GetEntry from more than one thread
-        /// at once are not coordinated.
+        /// This shared static cache is read and written by GetEntry under a lock on itself.
         /// </summary>
         private static System.Collections.Generic.Dictionary<System.Type, SerializerEntry> entryCache;
         
@@ -101,11 +100,12 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private SerializerEntry GetEntry(System.Type type) {
             SerializerEntry entry;
-            if (!entryCache.TryGetValue(type, out entry)) {
-                entry = this.CreateEntry(type);
-                // When two requests race, both can build an entry, and whichever is written last
-                // replaces the other.
-                entryCache[type] = entry;
+            // Check-then-add under a lock on the cache, so two requests never write it at once.
+            lock (entryCache) {
+                if (!entryCache.TryGetValue(type, out entry)) {
+                    entry = this.CreateEntry(type);
+                    entryCache[type] = entry;
+                }
             }
             return entry;
         }
