@@ -183,6 +183,119 @@ namespace RalreTia.Tests
             }
         }
 
+        [Fact]
+        public void KeyboardCurrencyFieldSkipsALetterTyped()
+        {
+            using (var keyboard = new Keyboard(PadOptions("Tip", NumberPadOptions.NumberPadTypes.Currency), Log))
+            {
+                keyboard.Show();
+                Press(keyboard, "button1", "buttonA", "button2");
+                Assert.Equal("$0.12<<", keyboard.Controls.Find("lblValue1", true)[0].Text);
+            }
+        }
+
+        [Fact]
+        public void KeyboardStartsTheNextFieldEmpty()
+        {
+            var options = PadOptions("First name", NumberPadOptions.NumberPadTypes.Text);
+            options.Label2 = "Last name";
+            using (var keyboard = new Keyboard(options, Log))
+            {
+                AtgDialogDoneArgs done = null;
+                keyboard.DialogDone += args => done = args;
+                keyboard.Show();
+                Press(keyboard, "buttonA", "buttonN", "buttonCellOK", "buttonL", "buttonCellOK");
+
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal(new[] { "AN", "L" }, new[] { keyboard.Value1, keyboard.Value2 });
+            }
+        }
+
+        [Fact]
+        public void NumberPadShownAgainStartsFromItsDefaults()
+        {
+            var options = new NumberPadOptions("Enter a value", Color.White, Color.Black, Color.Silver, Color.Gray)
+            {
+                Label2 = "Tip", Type2 = NumberPadOptions.NumberPadTypes.Currency,
+                Label3 = "Table", Type3 = NumberPadOptions.NumberPadTypes.Integer, Default3 = "77",
+                ShowKeypad = true
+            };
+            using (var pad = new NumberPad(options, Log) { HideDontClose = true })
+            {
+                AtgDialogDoneArgs done = null;
+                pad.DialogDone += args => done = args;
+                pad.Show();
+                Press(pad, "button1", "button2", "buttonCancel");
+                Assert.True(PumpUntil(() => done != null));
+
+                done = null;
+                pad.Show();
+                Application.DoEvents();
+                Assert.Equal("77", pad.Controls.Find("lblValue3", true)[0].Text);
+                Press(pad, "button3", "buttonCellOK", "buttonCellOK");
+                Assert.True(PumpUntil(() => done != null));
+                Assert.Equal(new[] { "0.03", "77" }, new[] { pad.Value2, pad.Value3 });
+            }
+        }
+
+        [Fact]
+        public void FullScreenNumberPadWithoutLabelFontSaysTheLengthIsWrong()
+        {
+            var options = PadOptions("PIN", NumberPadOptions.NumberPadTypes.Integer);
+            options.ShowGroupboxFullScreen = true;
+            options.ValidateInputLength = true;
+            options.MinLength = 4;
+            using (var pad = new NumberPad(options, Log))
+            {
+                pad.Show();
+                Press(pad, "button1");
+                Assert.Equal("Input text has incorrect length", pad.Controls.Find("lblMessage", true)[0].Text);
+            }
+        }
+
+        [Fact]
+        public void MessageBoxPrintButtonCanBePressed()
+        {
+            using (var box = new AtgMessageBox(new AtgMessageBoxOptions { MessageLine1 = "Balance 12.00", EnablePrint = true }, Log))
+            {
+                int printed = 0;
+                box.MessageBoxPrint += () => printed++;
+                box.Show();
+                Press(box, "btnPrint");
+                Assert.Equal(1, printed);
+            }
+        }
+
+        [Fact]
+        public void WaitScreenHidesAfterItsOwnTimeout()
+        {
+            using (var wait = new WaitScreen("Loyalty", Log, string.Empty, 200) { HideDontClose = true })
+            {
+                wait.Show();
+                Assert.True(PumpUntil(() => !wait.Visible));
+            }
+        }
+
+        [Fact]
+        public void BalanceInquiryIsSentAsARequest()
+        {
+            string xml = RalreTia.Messages.BalanceInquiryMessage.ToRequestXml(new RalreTia.Messages.BalanceInquiryMessage());
+            Assert.StartsWith("<Request><BalanceInquiry", xml);
+            Assert.EndsWith("</BalanceInquiry></Request>", xml);
+        }
+
+        [Fact]
+        public void WrappedCaptionOnALowButtonPaints()
+        {
+            using (var button = new FancyButton.AlohaFancyButton { Text = "Member\\nlookup", Size = new Size(60, 8) })
+            using (var bitmap = new Bitmap(60, 8))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                button.DrawForegroundMode = FancyButton.AlohaFancyButton.DrawForegroundModeEnum.AutoWrap;
+                button.DrawForeground(new PaintEventArgs(graphics, button.ClientRectangle));
+            }
+        }
+
         private class TakeEveryCard : IMagCardHelper
         {
             public int InterceptMagcard(string account, string name, string expiry, string track1, string track2, string track3, string raw) { return 1; }
