@@ -1,8 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker;
 using Fenvivia.Ixtafen.Loyalty.Common.Collections;
+using Fenvivia.Ixtafen.Loyalty.Common.Configuration.Custom;
+using Fenvivia.Ixtafen.Loyalty.Common.Data;
 using Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser;
 using Fenvivia.Ixtafen.Loyalty.Common.Entity;
+using Fenvivia.Ixtafen.Loyalty.Common.Threading;
 using Xunit;
 
 namespace FenviviaIxtafenLoyaltyCommon.Tests
@@ -60,6 +69,91 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
 
             member.CancelEdit();
             Assert.Equal("Ann", member.Name);
+        }
+
+        public class Card : DataEntity
+        {
+            private string _number;
+            public string Number { get { return _number; } set { Set(MethodBase.GetCurrentMethod(), ref _number, value); } }
+        }
+
+        [Fact]
+        public void EditThroughTheMethodSetterIsDirtyUntilCancelled()
+        {
+            var card = new Card();
+            card.BeginEdit();
+            card.Number = "6001";
+            Assert.True(card.IsDirty);
+
+            card.CancelEdit();
+            Assert.Null(card.Number);
+            Assert.False(card.IsDirty);
+        }
+
+        [Fact]
+        public void PropertyValueWithAnEqualsSignSurvivesWriteAndRead()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ixtafen-props-" + Guid.NewGuid().ToString("N") + ".txt");
+            try
+            {
+                new Dictionary<string, string> { { "Db", "Server=pos;Database=loyalty" } }.WriteProperties(file);
+                Assert.Equal("Server=pos;Database=loyalty", CustomPropertyHelper.ReadProperties(file)["Db"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SqlNamesThatPrefixOthersAreSubstitutedWhole()
+        {
+            string sql = Sql.Create("SELECT * FROM card WHERE store = @card AND number = @cardNumber", "card", 7, "cardNumber", "6001");
+            Assert.Equal("SELECT * FROM card WHERE store = 7 AND number = '6001'", sql);
+        }
+
+        [Fact]
+        public void SqlDecimalKeepsAPointUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("UPDATE card SET points = 1.5", (string)Sql.Create("UPDATE card SET points = @points", "points", 1.5m));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ClearedPausedQueueDoesNotBlockTheWait()
+        {
+            var queue = new ProcessQueue(1);
+            queue.Pause();
+            queue.Submit("true", "");
+            queue.ClearQueue();
+            Assert.True(Task.Run(() => queue.WaitForAllComplete()).Wait(5000));
+        }
+
+        [Fact]
+        public void MissingCommandCompletesWhenTheHostInheritedAQueueId()
+        {
+            Environment.SetEnvironmentVariable("ProcessQueueID", "outer");
+            try
+            {
+                var queue = new ProcessQueue(1);
+                var done = new List<string>();
+                queue.ProcessCompleteEvent += (sender, info) => done.Add(info.Id);
+                string id = queue.Submit("/nonexistent/ixtafen-command", "");
+                Assert.True(Task.Run(() => queue.WaitForAllComplete()).Wait(5000));
+                Assert.Equal(new[] { id }, done);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ProcessQueueID", null);
+            }
         }
     }
 }

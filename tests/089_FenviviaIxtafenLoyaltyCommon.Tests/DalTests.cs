@@ -49,5 +49,34 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
                 File.Delete(file);
             }
         }
+
+        public enum Tier { Basic = 1, Gold = 2 }
+        public class Account
+        {
+            public long Id { get; set; }
+            public Tier? Tier { get; set; }
+        }
+
+        [Fact]
+        public void IntegerColumnFillsANullableEnum()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ixtafen-dal-" + Guid.NewGuid().ToString("N") + ".db");
+            Dal.SetConnectionString(new DalConnectionString("", "Data Source=" + file, "Mono.Data.Sqlite"));
+            try
+            {
+                Dal.Perform("CREATE TABLE account (Id INTEGER PRIMARY KEY, Tier INTEGER)");
+                Dal.Perform("INSERT INTO account (Tier) VALUES (2)");
+                Dal.Perform("INSERT INTO account (Tier) VALUES (NULL)");
+
+                var accounts = Dal.RetrieveList<Account>("SELECT Id, Tier FROM account ORDER BY Id");
+                Assert.Equal(Tier.Gold, accounts[0].Tier);
+                Assert.Null(accounts[1].Tier);
+            }
+            finally
+            {
+                Dal.RemoveConnectionString("");
+                File.Delete(file);
+            }
+        }
     }
 }

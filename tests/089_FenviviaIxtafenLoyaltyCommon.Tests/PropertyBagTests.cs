@@ -60,5 +60,15 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
             Assert.Equal(DataValidationError.CODE_MISSING_REQUIRED_PROPERTY, error.getErrorCode());
             Assert.Equal("cardNumber", error.getPropertyName());
         }
+
+        [Fact]
+        public void BagsWithDifferentKeysAreNotEqual()
+        {
+            var card = new PropertyBagImpl();
+            card.addProperty("cardNumber", PropertyBag.DT_STRING, "6001");
+            var check = new PropertyBagImpl();
+            check.addProperty("checkID", PropertyBag.DT_STRING, "15");
+            Assert.False(card.Equals(check));
+        }
     }
 }
