@@ -202,7 +202,7 @@ namespace Melbevia.Platform.WcfTransport.Server
                 if (serviceInterfaceAttribute.IsCallback)
                     return;
 
-                if (!isLocalFailOverService && HasIgnoreServiceAttribute(serviceType))
+                if (!isLocalFailOverService && (HasIgnoreServiceAttribute(serviceType) || HasIgnoreServiceAttribute(serviceInterface)))
                     return;
 
                 Binding binding = null;
