@@ -332,9 +332,9 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
             }
             else
             {
-                // Uses the request's card number without its first character, while the "*" test
-                // above reads the response's card number.
-                memberText = "Claim ID: " + sourceRequest.cardNumber.Substring(1);
+                // Uses the response's card number without its first character, as the "*" test
+                // above does.
+                memberText = "Claim ID: " + sourceResponse.cardNumber.Substring(1);
                 checkText = "<PRINTLINE>" + checkText + "</PRINTLINE><PRINTLINE></PRINTLINE><PRINTLINE>" + memberText + "</PRINTLINE>";
                 commandText = "<COMMANDS>" + checkText + "</COMMANDS>";
             }
