@@ -133,7 +133,7 @@ namespace LoyaltyApiLogging
                                 index
                             });
                         }
-                        else if (item.GetType().IsPrimitive)
+                        else if (item.GetType().IsPrimitive || item is string)
                         {
                             writer.Write("{0}{1}[{2}] = {3}", new object[]
                             {
@@ -174,7 +174,7 @@ namespace LoyaltyApiLogging
                                 count++
                             });
                         }
-                        else if (element.GetType().IsPrimitive)
+                        else if (element.GetType().IsPrimitive || element is string)
                         {
                             writer.Write("{0}{1}[{2}] = {3}", new object[]
                             {
