@@ -96,10 +96,10 @@ namespace CyreRo
                 obj["magCard"] = magCard;
                 obj["cardId"] = cardId;
                 obj["empId"] = empId;
-                // FromObject throws on null, so mgrApproval and entries must not be null here,
-                // unlike DeleteCard which substitutes a default.
-                obj["mgrApproval"] = JToken.FromObject(mgrApproval);
-                obj["entries"] = JToken.FromObject(entries);
+                // mgrApproval and entries are optional; a null value is sent as an empty override
+                // or an empty list, as DeleteCard does.
+                obj["mgrApproval"] = JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride());
+                obj["entries"] = JToken.FromObject(entries ?? new List<int>());
                 HttpRequest hRequest = new HttpRequest("POST", uri, obj);
                 HttpResponse hResponse = Producer.SendHttpRequest(hRequest);
                 // The server acknowledges with 204 and no body; any other status, including 200,
@@ -131,8 +131,8 @@ namespace CyreRo
                 obj["checkId"] = checkId;
                 obj["magCard"] = magCard;
                 obj["empId"] = empId;
-                obj["mgrApproval"] = JToken.FromObject(mgrApproval);
-                obj["entries"] = JToken.FromObject(entries);
+                obj["mgrApproval"] = JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride());
+                obj["entries"] = JToken.FromObject(entries ?? new List<int>());
                 HttpRequest hRequest = new HttpRequest("POST", uri, obj);
                 HttpResponse hResponse = Producer.SendHttpRequest(hRequest);
                 if (hResponse.StatusCode != HttpStatusCode.NoContent) {

@@ -129,8 +129,8 @@ namespace BriraLix
                 jsonObj["magCard"] = magCard;
                 jsonObj["cardId"] = cardId;
                 jsonObj["empId"] = empId;
-                jsonObj["mgrApproval"] = JToken.FromObject(mgrApproval);
-                jsonObj["entries"] = JToken.FromObject(entries);
+                jsonObj["mgrApproval"] = JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride());
+                jsonObj["entries"] = JToken.FromObject(entries ?? new List<int>());
                 var request = new HttpRequest("POST", endPoint, jsonObj);
                 var response = Producer.SendHttpRequest(request);
                 // The server is expected to reply 204; any other status is thrown and then
@@ -161,8 +161,8 @@ namespace BriraLix
                 jsonObj["checkId"] = checkId;
                 jsonObj["magCard"] = magCard;
                 jsonObj["empId"] = empId;
-                jsonObj["mgrApproval"] = JToken.FromObject(mgrApproval);
-                jsonObj["entries"] = JToken.FromObject(entries);
+                jsonObj["mgrApproval"] = JToken.FromObject(mgrApproval ?? new LoyaltyManagerOverride());
+                jsonObj["entries"] = JToken.FromObject(entries ?? new List<int>());
                 var request = new HttpRequest("POST", endPoint, jsonObj);
                 var response = Producer.SendHttpRequest(request);
                 if (response.StatusCode != HttpStatusCode.NoContent)
