@@ -278,6 +278,7 @@ namespace BraviRel
                 }
                 catch (Exception exc)
                 {
+                    UIEventFired = false;
                     Logger.WriteException("MagCardListener." + interceptType + ".Invoke", exc,
                         "InvokeForm", 194);
                 }
