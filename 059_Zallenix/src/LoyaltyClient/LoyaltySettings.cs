@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
@@ -484,8 +485,9 @@ namespace LoyaltyClient
 				var fontStyle = FontStyle.Regular;
 				// float.TryParse sets fontSize to 0 when parsing fails, so the 14.25 default has
 				// to be assigned again here. A missing, empty or non-numeric FontSize therefore
-				// gives a 14.25 pt font.
-				if (!float.TryParse(fontItem.FontSize, out fontSize))
+				// gives a 14.25 pt font. The size is read with the invariant culture, so "14.25"
+				// is 14.25 points on every machine.
+				if (!float.TryParse(fontItem.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out fontSize))
 				{
 					fontSize = 14.25f;
 				}
