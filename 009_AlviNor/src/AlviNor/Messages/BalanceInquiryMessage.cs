@@ -36,9 +36,9 @@ namespace AlviNor.Messages
             StringBuilder tempOut;
             tempOut = new StringBuilder(XmlPersist.Serialize(balanceInquiryObj, true));
 
-            // The request body is wrapped in a Response element here, whereas the assign and
-            // finalize requests use a Request element.
-            string retval = "<Response>" + tempOut.ToString() + "</Response>";
+            // The request body is wrapped in a Request element, as the assign and finalize
+            // requests are.
+            string retval = "<Request>" + tempOut.ToString() + "</Request>";
 
             return retval;
         }

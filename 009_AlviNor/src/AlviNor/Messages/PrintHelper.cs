@@ -115,7 +115,7 @@ namespace AlviNor.Messages
             {
                 // The search starts one character past the marker, so a '%' right after the marker
                 // is skipped.
-                int nPrintEnd = sPrintXml.IndexOf('%', nPrintBegin + sCommand.Length + 1); //PRINT_CENTER%
+                int nPrintEnd = sPrintXml.IndexOf('%', Math.Min(nPrintBegin + sCommand.Length + 1, sPrintXml.Length)); //PRINT_CENTER%
                 string sTempString = "";
 
                 // With no closing '%', the whole rest of the string goes into one element.
