@@ -366,7 +366,7 @@ namespace MelsaLia
             jo["item"] = JToken.FromObject(item);
             jo["name"] = name;
             // The price goes into the body as a JSON number next to the open-item name.
-            jo["price"] = (double)price;
+            jo["price"] = price;
             return PostToServerZallenixResultOut<int>("/AddOpenItem", jo, "entryAdded", out entryAdded);
         }
 
@@ -377,7 +377,7 @@ namespace MelsaLia
             jo["item"] = JToken.FromObject(item);
             jo["modifiers"] = JToken.FromObject(modifiers);
             jo["name"] = name;
-            jo["price"] = (double)price;
+            jo["price"] = price;
             return PostToServerZallenixResultOut<int>("/AddOpenItemModifiers", jo, "entryAdded", out entryAdded);
         }
 
@@ -387,7 +387,7 @@ namespace MelsaLia
             var jo = new JObject();
             jo["item"] = JToken.FromObject(item);
             jo["name"] = name;
-            jo["price"] = (double)price;
+            jo["price"] = price;
             jo["seatNumber"] = seatNumber;
             return PostToServerZallenixResultOut<int>("/AddOpenItemSeat", jo, "entryAdded", out entryAdded);
         }
@@ -713,7 +713,7 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["comp"] = JToken.FromObject(comp);
                 jo["manager"] = JToken.FromObject(manager);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["unit"] = unit;
                 jo["name"] = name;
                 jo["entries"] = JToken.FromObject(entries);
@@ -765,7 +765,7 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["promo"] = JToken.FromObject(promo);
                 jo["manager"] = JToken.FromObject(manager);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["ident"] = ident;
                 jo["entries"] = JToken.FromObject(entries);
                 return PostToServerZallenixResult("/ApplyPromotion", jo);
@@ -783,7 +783,7 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["promo"] = JToken.FromObject(promo);
                 jo["manager"] = JToken.FromObject(manager);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["ident"] = ident;
                 jo["discount"] = JToken.FromObject(discount);
                 jo["entries"] = JToken.FromObject(entries);
@@ -806,7 +806,7 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["promo"] = JToken.FromObject(promo);
                 jo["manager"] = JToken.FromObject(manager);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["ident"] = ident;
                 jo["entries0"] = JToken.FromObject(entries0);
                 jo["entries1"] = JToken.FromObject(entries1);
@@ -910,8 +910,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -935,8 +935,8 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["managerId"] = managerId;
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -955,8 +955,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPayment", jo, true, "payment", out payment);
@@ -974,8 +974,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentManager", jo, true, "payment", out payment);
@@ -992,8 +992,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentTrack", jo, true, "payment", out payment);
             }
@@ -1010,8 +1010,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentTrackManager", jo, true, "payment", out payment);
             }
@@ -1027,8 +1027,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 jo["pinBlock"] = pinBlock;
                 return PostToServerZallenixResultOut<Payment>("/ApplyDebitPayment", jo, true, "payment", out payment);
@@ -1046,8 +1046,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 jo["pinBlock"] = pinBlock;
                 return PostToServerZallenixResultOut<Payment>("/ApplyDebitPaymentManager", jo, true, "payment", out payment);
@@ -1064,8 +1064,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResultOut<Payment>("/ApplyGiftCardPaymentTrack", jo, true, "payment", out payment);
             }
@@ -1082,8 +1082,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResultOut<Payment>("/ApplyGiftCardPaymentTrackManager", jo, true, "payment", out payment);
             }
@@ -1099,8 +1099,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 return PostToServerZallenixResultOut<Payment>("/ApplyGiftCardPayment", jo, true, "payment", out payment);
@@ -1118,8 +1118,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 return PostToServerZallenixResultOut<Payment>("/ApplyGiftCardPaymentManager", jo, true, "payment", out payment);
@@ -1136,7 +1136,7 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 // This call uses the helper overload without the extra boolean that the card
                 // payment calls pass.
                 return PostToServerZallenixResultOut<Payment>("/ApplyCashPayment", jo, "payment", out payment);
@@ -1154,7 +1154,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 return PostToServerZallenixResultOut<Payment>("/ApplyCashPaymentManager", jo, "payment", out payment);
             }
             catch (Exception e)
@@ -1227,8 +1227,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentSavedCardTender", jo, "payment", out payment);
             }
             catch (Exception e)
@@ -1245,8 +1245,8 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["managerId"] = managerId;
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentSavedCardTenderManager", jo, "payment", out payment);
             }
             catch (Exception e)
@@ -1261,8 +1261,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentSavedCard", jo, "payment", out payment);
             }
             catch (Exception e)
@@ -1278,8 +1278,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentSavedCardManager", jo, "payment", out payment);
             }
             catch (Exception e)
@@ -1294,8 +1294,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["payment"] = JToken.FromObject(payment);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResult("/AdjustPayment", jo);
             }
             catch (Exception e)
@@ -1311,8 +1311,8 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["managerId"] = managerId;
                 jo["payment"] = JToken.FromObject(payment);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResult("/AdjustPaymentManager", jo);
             }
             catch (Exception e)
@@ -1357,8 +1357,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -1380,8 +1380,8 @@ namespace MelsaLia
                 var jo = new JObject();
                 jo["managerId"] = managerId;
                 jo["tend"] = JToken.FromObject(tend);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -1401,8 +1401,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["zipCode"] = zipCode;
@@ -1421,8 +1421,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["zipCode"] = zipCode;
@@ -1440,8 +1440,8 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 jo["zipCode"] = zipCode;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentExTrack", jo, "payment", out payment);
@@ -1459,8 +1459,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["managerId"] = managerId;
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 jo["trackInfo"] = trackInfo;
                 jo["zipCode"] = zipCode;
                 return PostToServerZallenixResultOut<Payment>("/ApplyPaymentExTrackManager", jo, "payment", out payment);
@@ -1652,8 +1652,8 @@ namespace MelsaLia
                 jo["AccountID"] = AccountID;
                 jo["Selection"] = Selection;
                 jo["SelectionNum"] = SelectionNum;
-                jo["amount"] = (double)amount;
-                jo["Tip"] = (double)Tip;
+                jo["amount"] = amount;
+                jo["Tip"] = Tip;
                 return PostToServerZallenixResultOut<string>("/PMSPostTxn", jo, "xmlResponse", out xmlResponse);
             }
             catch (Exception e)
@@ -1669,7 +1669,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["AccountID"] = AccountID;
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 return PostToServerZallenixResultOut<string>("/PMSPreauth", jo, "xmlResponse", out xmlResponse);
             }
             catch (Exception e)
@@ -1745,7 +1745,7 @@ namespace MelsaLia
                 jo["itemId"] = itemId;
                 jo["giftCardData"] = giftCardData;
                 jo["isSwipe"] = isSwipe;
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 return PostToServerZallenixResultOut<int>("/SaleGiftCard", jo, "giftCardId", out giftCardId);
             }
             catch (Exception e)
@@ -1774,7 +1774,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 // The percentage is sent as given.
-                jo["gratuityPercent"] = (double)gratuityPercent;
+                jo["gratuityPercent"] = gratuityPercent;
                 return PostToServerZallenixResult("/AddGratuity", jo);
             }
             catch (Exception e)
@@ -1908,7 +1908,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["tender"] = JToken.FromObject(tender);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -1932,7 +1932,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["tender"] = JToken.FromObject(tender);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["cardId"] = cardId;
                 jo["expirationDate"] = expirationDate;
                 jo["trackInfo"] = trackInfo;
@@ -1952,7 +1952,7 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResult("/PreAuth", jo);
             }
@@ -1968,7 +1968,7 @@ namespace MelsaLia
             try
             {
                 var jo = new JObject();
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 jo["trackInfo"] = trackInfo;
                 return PostToServerZallenixResultOut<Payment>("/PreAuthReturning", jo, "payment", out payment);
             }
@@ -1984,7 +1984,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["payment"] = JToken.FromObject(payment);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 return PostToServerZallenixResult("/IncreasePreAuth", jo);
             }
             catch (Exception e)
@@ -1999,8 +1999,8 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["payment"] = JToken.FromObject(payment);
-                jo["amount"] = (double)amount;
-                jo["tip"] = (double)tip;
+                jo["amount"] = amount;
+                jo["tip"] = tip;
                 return PostToServerZallenixResult("/ClosePreAuth", jo);
             }
             catch (Exception e)
@@ -2015,7 +2015,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["payment"] = JToken.FromObject(payment);
-                jo["amount"] = (double)amount;
+                jo["amount"] = amount;
                 return PostToServerZallenixResult("/PrintPreAuth", jo);
             }
             catch (Exception e)
@@ -2082,7 +2082,7 @@ namespace MelsaLia
             {
                 var jo = new JObject();
                 jo["entry"] = JToken.FromObject(entry);
-                jo["units"] = (double)units;
+                jo["units"] = units;
                 jo["isWeight"] = isWeight;
                 return PostToServerZallenixResult("/ApplyItemQuantity", jo);
             }
@@ -2166,7 +2166,7 @@ namespace MelsaLia
         {
             var jo = new JObject();
             jo["key"] = key;
-            jo["value"] = (double)value;
+            jo["value"] = value;
             return PostToServerZallenixResult("/SaveTransDouble", jo);
         }
 
@@ -2272,7 +2272,7 @@ namespace MelsaLia
             var jo = new JObject();
             jo["comp"] = JToken.FromObject(comp);
             jo["manager"] = JToken.FromObject(manager);
-            jo["amount"] = (double)amount;
+            jo["amount"] = amount;
             jo["unit"] = unit;
             jo["name"] = name;
             jo["entries"] = JToken.FromObject(entries);
@@ -2286,7 +2286,7 @@ namespace MelsaLia
             var jo = new JObject();
             jo["promo"] = JToken.FromObject(promo);
             jo["manager"] = JToken.FromObject(manager);
-            jo["amount"] = (double)amount;
+            jo["amount"] = amount;
             jo["ident"] = ident;
             jo["entries"] = JToken.FromObject(entries);
             return PostToServerZallenixResultOut<int>("/ApplyPromotionReturning", jo, "promoId", out promoId);
