@@ -81,7 +81,7 @@ namespace AlviNor
           
             if (null != subscriptionItemList && subscriptionItemList.Count() > 0)
             {
-                lbSubscriptionItems.DataContext = (object)subscriptionItemList;
+                lbSubscriptionItems.DataContext = subscriptionItemList;
                 return true;
             }
             return false;

@@ -116,10 +116,10 @@ namespace AlviNor
         {
 
             // RECT values are used as WPF device-independent units with no DPI conversion.
-            this.Height = (double)alohaRect.Height;
-            this.Width = (double)alohaRect.Width;
-            this.Left = (double)alohaRect.Left;
-            this.Top = (double)alohaRect.Top;
+            this.Height = alohaRect.Height;
+            this.Width = alohaRect.Width;
+            this.Left = alohaRect.Left;
+            this.Top = alohaRect.Top;
 
         }
 

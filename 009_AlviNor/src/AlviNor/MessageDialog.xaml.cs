@@ -90,10 +90,10 @@ namespace AlviNor
         private void Scale(RECT alohaRect)
         {
 
-            this.Height = (double)alohaRect.Height;
-            this.Width = (double)alohaRect.Width;
-            this.Left = (double)alohaRect.Left;
-            this.Top = (double)alohaRect.Top;
+            this.Height = alohaRect.Height;
+            this.Width = alohaRect.Width;
+            this.Left = alohaRect.Left;
+            this.Top = alohaRect.Top;
 
         }
 
