@@ -65,8 +65,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["jobcodeId"] = jobcodeId;
 
-                ZallenixResult ret = PostToServerZallenixResult("/ClockIn", jobj);
-                return ret;
+                return PostToServerZallenixResult("/ClockIn", jobj);
             }
             catch (Exception exc)
             {
@@ -83,8 +82,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["declaredTips"] = declaredTips;
 
-                ZallenixResult ret = PostToServerZallenixResult("/ClockOut", jobj);
-                return ret;
+                return PostToServerZallenixResult("/ClockOut", jobj);
             }
             catch (Exception exc)
             {
@@ -98,8 +96,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["declaredCash"] = declaredCash;
 
-                ZallenixResult ret = PostToServerZallenixResult("/CheckOut", jobj);
-                return ret;
+                return PostToServerZallenixResult("/CheckOut", jobj);
             }
             catch (Exception exc)
             {
@@ -201,8 +198,7 @@ namespace MelsaLia
             var qs = new NameValueCollection();
             qs.Add("shiftNumber", shiftNumber.ToString());
             string uuid = GetFromServer<string>("/GetShift", qs, null);
-            var shift = GetOpsObject<ShiftOpsClient>(uuid);
-            return shift;
+            return GetOpsObject<ShiftOpsClient>(uuid);
         }
         public IShiftOps CurrentShift
         {
@@ -346,8 +342,7 @@ namespace MelsaLia
                 jobj["tableId"] = tableId;
                 jobj["toEmployeeId"] = toEmployeeId;
 
-                ZallenixResult ret = PostToServerZallenixResult("/TransferTable", jobj);
-                return ret;
+                return PostToServerZallenixResult("/TransferTable", jobj);
             }
             catch (Exception exc)
             {
@@ -371,8 +366,7 @@ namespace MelsaLia
                 jobj["sourceTable"] = sourceTable.UUID;
                 jobj["targetTable"] = targetTable.UUID;
 
-                ZallenixResult ret = PostToServerZallenixResult("/AcceptTableToTarget", jobj);
-                return ret;
+                return PostToServerZallenixResult("/AcceptTableToTarget", jobj);
             }
             catch (Exception exc)
             {
@@ -472,8 +466,7 @@ namespace MelsaLia
                 jobj["acct"] = JToken.FromObject(acct);
                 jobj["printChit"] = printChit;
 
-                ZallenixResult ret = PostToServerZallenixResult("/PerformCashDrawerPaidInOut", jobj);
-                return ret;
+                return PostToServerZallenixResult("/PerformCashDrawerPaidInOut", jobj);
             }
             catch (Exception exc)
             {
@@ -492,8 +485,7 @@ namespace MelsaLia
                 // int.
                 jobj["action"] = JToken.FromObject(action);
 
-                ZallenixResult ret = PostToServerZallenixResult("/AssignDrawer", jobj);
-                return ret;
+                return PostToServerZallenixResult("/AssignDrawer", jobj);
             }
             catch (Exception exc)
             {
@@ -507,8 +499,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["drawer"] = JToken.FromObject(drawer);
 
-                ZallenixResult ret = PostToServerZallenixResult("/OpenDrawer", jobj);
-                return ret;
+                return PostToServerZallenixResult("/OpenDrawer", jobj);
             }
             catch (Exception exc)
             {
@@ -525,8 +516,7 @@ namespace MelsaLia
                 // and the server.
                 jobj["function"] = (int) function;
 
-                ZallenixResult ret = PostToServerZallenixResultOut<bool>("/HasAccessLevelForFunction", jobj, "hasAccessLevel", out hasAccessLevel);
-                return ret;
+                return PostToServerZallenixResultOut<bool>("/HasAccessLevelForFunction", jobj, "hasAccessLevel", out hasAccessLevel);
             }
             catch (Exception exc)
             {
@@ -549,8 +539,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["jobCode"] = jobCode;
 
-                ZallenixResult ret = PostToServerZallenixResultOut<string[]>("/GetPendingClockInMessageIds", jobj, "uniqueIDs", out uniqueIDs);
-                return ret;
+                return PostToServerZallenixResultOut<string[]>("/GetPendingClockInMessageIds", jobj, "uniqueIDs", out uniqueIDs);
             }
             catch (Exception exc)
             {
@@ -565,8 +554,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["uniqueID"] = uniqueID;
 
-                ZallenixResult ret = PostToServerZallenixResultOut<string[]>("/GetClockInMessages", jobj, "messages", out messages);
-                return ret;
+                return PostToServerZallenixResultOut<string[]>("/GetClockInMessages", jobj, "messages", out messages);
             }
             catch (Exception exc)
             {
@@ -580,8 +568,7 @@ namespace MelsaLia
                 var jobj = new JObject();
                 jobj["uniqueID"] = uniqueID;
 
-                ZallenixResult ret = PostToServerZallenixResult("/AcknowledgeClockInMessage", jobj);
-                return ret;
+                return PostToServerZallenixResult("/AcknowledgeClockInMessage", jobj);
             }
             catch (Exception exc)
             {
@@ -601,8 +588,7 @@ namespace MelsaLia
                 jobj["termID"] = termID;
                 jobj["employeeID"] = employeeID;
 
-                ZallenixResult ret = PostToServerZallenixResultOut<long>("/GetCashDropStatus", jobj, "cashdropstatus", out cashdropstatus);
-                return ret;
+                return PostToServerZallenixResultOut<long>("/GetCashDropStatus", jobj, "cashdropstatus", out cashdropstatus);
             }
             catch (Exception exc)
             {
@@ -626,8 +612,7 @@ namespace MelsaLia
             try
             {
                 // The request has no body, so the server acts on this employee alone.
-                ZallenixResult ret = PostToServerZallenixResultOut<bool>("/IsDrawerConfirmationNeeded", null, "needed", out needed);
-                return ret;
+                return PostToServerZallenixResultOut<bool>("/IsDrawerConfirmationNeeded", null, "needed", out needed);
             }
             catch (Exception exc)
             {
@@ -647,8 +632,7 @@ namespace MelsaLia
                 JObject jobj;
                 jobj = new JObject();
                 jobj["balance"] = balance;
-                ZallenixResult ret = PostToServerZallenixResultOut<bool>("/ConfirmDrawerBalance", jobj, "accepted", out accepted);
-                return ret;
+                return PostToServerZallenixResultOut<bool>("/ConfirmDrawerBalance", jobj, "accepted", out accepted);
             }
             catch (Exception exc)
             {
@@ -668,8 +652,7 @@ namespace MelsaLia
                 jobj = new JObject();
                 // The whole list is serialized in the order given.
                 jobj["tables"] = JToken.FromObject(tables);
-                ZallenixResult ret = PostToServerZallenixResult("/CombineTables", jobj);
-                return ret;
+                return PostToServerZallenixResult("/CombineTables", jobj);
             }
             catch (Exception exc)
             {
@@ -686,8 +669,7 @@ namespace MelsaLia
                 // The detached table and the tables left in the group are sent as separate fields.
                 jobj["primaryTableToDetach"] = JToken.FromObject(primaryTableToDetach);
                 jobj["remainingGroup"] = JToken.FromObject(remainingGroup);
-                ZallenixResult ret = PostToServerZallenixResult("/DetachTables", jobj);
-                return ret;
+                return PostToServerZallenixResult("/DetachTables", jobj);
             }
             catch (Exception exc)
             {

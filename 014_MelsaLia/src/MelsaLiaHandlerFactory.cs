@@ -28,8 +28,7 @@ namespace MelsaLia
         /// </summary>
         protected override RESTRouterHandlerClient GetClient(HttpProducerFactoryBase producerFactory, string handlerId)
         {
-            var handler = new MelsaLiaHandler(producerFactory, handlerId);
-            return handler;
+            return new MelsaLiaHandler(producerFactory, handlerId);
         }
 
         /// <summary>

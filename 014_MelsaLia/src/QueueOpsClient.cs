@@ -108,14 +108,12 @@ namespace MelsaLia
             var qs = new NameValueCollection();
             qs.Add("orderId", orderId.ToString());
             string uuid = GetFromServer<string>("/GetOrder", qs, null);
-            var table = GetOpsObject<TableOpsClient>(uuid);
-            return table;
+            return GetOpsObject<TableOpsClient>(uuid);
         }
         public ITableOps GetLastOrder()
         {
             string uuid = GetFromServer<string>("/GetLastOrder", null);
-            var table = GetOpsObject<TableOpsClient>(uuid);
-            return table;
+            return GetOpsObject<TableOpsClient>(uuid);
         }
         /// <summary>
         /// This overload posts to "/AddOrderName", while the overload without a definition posts to

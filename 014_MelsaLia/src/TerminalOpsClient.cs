@@ -463,8 +463,7 @@ namespace MelsaLia
 
         public IList<IQueueOps> GetAllQueues()
         {
-            IList<IQueueOps> result = GetFromServerOpsList<IQueueOps, QueueOpsClient> ( "/GetAllQueues", null);
-            return result;
+            return GetFromServerOpsList<IQueueOps, QueueOpsClient> ( "/GetAllQueues", null);
         }
 
         public ZallenixResult GetQueue(int queueId, out IQueueOps queue)
@@ -474,8 +473,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["queueId"] = queueId;
-                ZallenixResult result = PostToServerZallenixResultOutOps<IQueueOps, QueueOpsClient> ("/GetQueue", param, "queue", out queue);
-                return result;
+                return PostToServerZallenixResultOutOps<IQueueOps, QueueOpsClient> ("/GetQueue", param, "queue", out queue);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -515,8 +513,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["paymentId"] = paymentId;
-                ZallenixResult result = PostToServerZallenixResultOut<Payment> ("/GetPayment", param, "payment", out payment);
-                return result;
+                return PostToServerZallenixResultOut<Payment> ("/GetPayment", param, "payment", out payment);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -530,8 +527,7 @@ namespace MelsaLia
                 param["giftCardData"] = giftCardData;
                 param["isSwipe"] = isSwipe;
                 // The balance comes back as an XML string and is passed through unparsed.
-                ZallenixResult result = PostToServerZallenixResultOut<string> ("/QueryGiftCardBalance", param, "xmlValue", out xmlValue);
-                return result;
+                return PostToServerZallenixResultOut<string> ("/QueryGiftCardBalance", param, "xmlValue", out xmlValue);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -564,8 +560,7 @@ namespace MelsaLia
             errorMsg = null;
             try
             {
-                ZallenixResult result = PostToServerZallenixResultOut<string> ("/GetExtendedEFreqError", null, "errorMsg", out errorMsg);
-                return result;
+                return PostToServerZallenixResultOut<string> ("/GetExtendedEFreqError", null, "errorMsg", out errorMsg);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -628,8 +623,7 @@ namespace MelsaLia
                 param["checkId"] = checkId;
                 // balance stays 0.0 if the call fails, so read it only when the result code shows
                 // success.
-                ZallenixResult result = PostToServerZallenixResultOut<double> ("/GetCheckBalance", param, "balance", out balance);
-                return result;
+                return PostToServerZallenixResultOut<double> ("/GetCheckBalance", param, "balance", out balance);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -648,8 +642,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["checkId"] = checkId;
-                ZallenixResult result = PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/RecallOrder", param, "checkOps", out checkOps);
-                return result;
+                return PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/RecallOrder", param, "checkOps", out checkOps);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -662,8 +655,7 @@ namespace MelsaLia
                 JObject param = new JObject ();
                 param["checkId"] = checkId;
                 param["managerPassword"] = managerPassword;
-                ZallenixResult result = PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/RecallOrderMgrPassword", param, "checkOps", out checkOps);
-                return result;
+                return PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/RecallOrderMgrPassword", param, "checkOps", out checkOps);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -688,8 +680,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["checkId"] = checkId;
-                ZallenixResult result = PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/GetCheckOps", param, "checkOps", out checkOps);
-                return result;
+                return PostToServerZallenixResultOutOps<ICheckOps, CheckOpsClient> ("/GetCheckOps", param, "checkOps", out checkOps);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -711,8 +702,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["xmlString"] = xmlString;
-                ZallenixResult result = PostToServerZallenixResult ("/PrintXMLString", param);
-                return result;
+                return PostToServerZallenixResult ("/PrintXMLString", param);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -728,8 +718,7 @@ namespace MelsaLia
                 param["objectId"] = objectId;
                 param["name"] = name;
                 param["value"] = value;
-                ZallenixResult result = PostToServerZallenixResult ("/SetObjectAttribute", param);
-                return result;
+                return PostToServerZallenixResult ("/SetObjectAttribute", param);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -744,8 +733,7 @@ namespace MelsaLia
                 param["objectClassId"] = (int) objectClassId;
                 param["objectId"] = objectId;
                 param["name"] = name;              
-                ZallenixResult result = PostToServerZallenixResultOut<string> ("/GetObjectAttribute", param, "value", out value);
-                return result;
+                return PostToServerZallenixResultOut<string> ("/GetObjectAttribute", param, "value", out value);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -757,8 +745,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["employee"] = JToken.FromObject (employee);
-                ZallenixResult result = PostToServerZallenixResultOut < IList<Drawer>> ("/GetDrawersAssignedToEmployee", param, "drawers", out drawers);
-                return result;
+                return PostToServerZallenixResultOut < IList<Drawer>> ("/GetDrawersAssignedToEmployee", param, "drawers", out drawers);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -770,8 +757,7 @@ namespace MelsaLia
             {
                 JObject param = new JObject ();
                 param["drawer"] = JToken.FromObject (drawer);
-                ZallenixResult result = PostToServerZallenixResultOut < IList<Employee>> ("/GetEmployeesAssignedToDrawer", param, "employees", out employees);
-                return result;
+                return PostToServerZallenixResultOut < IList<Employee>> ("/GetEmployeesAssignedToDrawer", param, "employees", out employees);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
@@ -793,8 +779,7 @@ namespace MelsaLia
             try
             {
                 // Stays false if the call fails; only a success code makes false meaningful.
-                ZallenixResult result = PostToServerZallenixResultOut<bool> ("/GetMagCardRequirement", null, "magCardRequirementState", out magCardRequirementState);
-                return result;
+                return PostToServerZallenixResultOut<bool> ("/GetMagCardRequirement", null, "magCardRequirementState", out magCardRequirementState);
             }
             catch (Exception ex) { return new ZallenixResult (ex); }
         }
