@@ -1070,8 +1070,7 @@ namespace AlviNor
                             {
                                 if (entryObj.GetLongVal("MOD_CODE") != (int)CheckEntryState.FenviviaCheckStateDeleted)
                                 {
-                                    int entryid = entryObj.GetLongVal("ID");
-                                    return entryid;
+                                    return entryObj.GetLongVal("ID");
                                 }
                             }
                             entryObj = entryEnum.Next();

@@ -112,8 +112,7 @@ namespace AlviNor
         /// <returns></returns>
         public static string GetDateTimeFormatted()
         {
-            string retval = DateTime.Now.ToString("yyyyMMddHHmmss");
-            return retval;
+            return DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         /// <summary>
@@ -122,8 +121,7 @@ namespace AlviNor
         /// <returns></returns>
         public static string GetDateTimeTodayFormatted()
         {
-            string retval = DateTime.Today.ToString("yyyyMMdd");
-            return retval;
+            return DateTime.Today.ToString("yyyyMMdd");
         }
 
         /// <summary>

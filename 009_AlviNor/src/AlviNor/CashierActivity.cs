@@ -2258,8 +2258,7 @@ namespace AlviNor
 				sLast10 = sCheckId.PadLeft(10, '0');
 			}
 
-			var newPOSTransactionID = PosStationID + transactionTime + sLast10;
-			return newPOSTransactionID;
+			return PosStationID + transactionTime + sLast10;
 		}
 
 		private string CE_TrackData { get; set; }

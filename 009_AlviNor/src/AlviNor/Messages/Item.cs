@@ -31,14 +31,12 @@ namespace AlviNor.Messages
         /// </summary>
         public static string GetDateTimeFormatted()
         {
-            string date = System.DateTime.Now.ToString("yyyyMMddHHmmss");
-            return date;
+            return System.DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         public string GetDateTimeTodayFormatted()
         {
-            string date = System.DateTime.Today.ToString("yyyyMMdd");
-            return date;
+            return System.DateTime.Today.ToString("yyyyMMdd");
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace AlviNor.Messages
             string xml = xmlIn.Replace("<Response>", " ");
             xml = xml.Replace("</Response>", " ");
 
-            LoyaltyActivation la = TelteBex.XmlPersist.XmlDeserialize<LoyaltyActivation>(xml, debout);
-            return la;
+            return TelteBex.XmlPersist.XmlDeserialize<LoyaltyActivation>(xml, debout);
         }
     }
 }

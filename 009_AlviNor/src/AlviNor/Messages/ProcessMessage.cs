@@ -94,8 +94,7 @@ namespace AlviNor.Messages
             string xml = xmlIn.Replace("<Response>", " ");
             xml = xml.Replace("</Response>", " ");
 
-            ProcessMessage processMsgObj = TelteBex.XmlPersist.XmlDeserialize<ProcessMessage>(xml, debout);
-            return processMsgObj;
+            return TelteBex.XmlPersist.XmlDeserialize<ProcessMessage>(xml, debout);
         }
     }
 }

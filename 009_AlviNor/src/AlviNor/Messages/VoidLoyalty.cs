@@ -9,8 +9,7 @@ namespace AlviNor.Messages
 
         public static string ToRequestXml(VoidLoyalty voidLoyaltyObj)
         {
-            string xml = "<Request>" + TelteBex.XmlPersist.Serialize(voidLoyaltyObj, true) + "</Request>";
-            return xml;
+            return "<Request>" + TelteBex.XmlPersist.Serialize(voidLoyaltyObj, true) + "</Request>";
         }
 
         /// <summary>
@@ -22,8 +21,7 @@ namespace AlviNor.Messages
             string xml = xmlIn.Replace("<Response>", " ");
             xml = xml.Replace("</Response>", " ");
 
-            VoidLoyalty voidLoyaltyObj = TelteBex.XmlPersist.XmlDeserialize<VoidLoyalty>(xml, debout);
-            return voidLoyaltyObj;
+            return TelteBex.XmlPersist.XmlDeserialize<VoidLoyalty>(xml, debout);
         }
     }
 }
