@@ -117,8 +117,7 @@ namespace Aloha.Databus
 		{
 			if ( Connection != null )
 			{
-				DatabusMessage msg = Connection.GetNextReceivedMessage();
-				return msg;
+				return Connection.GetNextReceivedMessage();
 			}
 			return null;
 		}
