@@ -118,8 +118,7 @@ namespace AtgConfigPasswords
                     return null;
                 }
 
-                Assembly MyAssembly = Assembly.LoadFrom(PathToAssembly);
-                return MyAssembly;
+                return Assembly.LoadFrom(PathToAssembly);
             }
             catch (Exception)
             {
