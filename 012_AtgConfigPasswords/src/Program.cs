@@ -63,8 +63,8 @@ namespace AtgConfigPasswords
                     if (assembly.FullName == args.Name)
                         return assembly;
 
-                Assembly ExecutingAssemblies = Assembly.GetExecutingAssembly();
-                AssemblyName[] ReferencedAssemblies = ExecutingAssemblies.GetReferencedAssemblies();
+                Assembly ExecutingAssembly = Assembly.GetExecutingAssembly();
+                AssemblyName[] ReferencedAssemblies = ExecutingAssembly.GetReferencedAssemblies();
                 string FileName = string.Empty;
 
                 // A full name such as "TelteBex, Version=..., Culture=..." is cut at the first
