@@ -228,7 +228,7 @@ namespace AtgChitPrinting
 
                 // The FOH document type and the DOCTYPE element in the XML must both mark a chit;
                 // anything else is returned unchanged so it prints as normal.
-                if (fohDocumentType != 1 || documentType != (int)DOCTYPES.denCHIT)     // Not a chit
+                if (fohDocumentType != (int)DOCTYPES.denCHIT || documentType != (int)DOCTYPES.denCHIT)     // Not a chit
                 {
                     Debout.Write(LogSeverityLevel.info, "Got a document that is not a chit");
                     return xmlIn;
