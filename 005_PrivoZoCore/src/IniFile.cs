@@ -28,29 +28,25 @@ namespace PrivoZo.Core
             var temp = new StringBuilder(255);
             // A missing key with no default yields an empty string; the buffer holds 255
             // characters.
-            int i = NativeMethods.GetPrivateProfileString(section, key, "", temp, 255, _path);
+            NativeMethods.GetPrivateProfileString(section, key, "", temp, 255, _path);
             return temp.ToString();
         }
         
         public string ReadValue(string section, string key, string defValue)
         {
             var temp = new StringBuilder(255);
-            int i = NativeMethods.GetPrivateProfileString(section, key, defValue, temp, 255, _path);
+            NativeMethods.GetPrivateProfileString(section, key, defValue, temp, 255, _path);
             return temp.ToString();
         }
 
         public int ReadIntValue(string section, string key)
         {
-            int ret = 0;
-            ret = NativeMethods.GetPrivateProfileInt(section, key, 0, _path);
-            return ret;
+            return NativeMethods.GetPrivateProfileInt(section, key, 0, _path);
         }
         
         public int ReadIntValue(string section, string key, int defValue)
         {
-            int ret = 0;
-            ret = NativeMethods.GetPrivateProfileInt(section, key, defValue, _path);
-            return ret;
+            return NativeMethods.GetPrivateProfileInt(section, key, defValue, _path);
         }
 
         public bool ReadBoolValue(string section, string key, int defValue)
