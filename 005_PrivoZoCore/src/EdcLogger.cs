@@ -92,8 +92,8 @@ namespace PrivoZo.Core
             this.edcUPIFuncs.DebugMessage(level, plugin, "<Exception Source> : " + ex.Source);
             // Each stack-trace line is sent as a separate message. A null trace gives a single
             // empty line.
-            string[] array = (ex.StackTrace ?? string.Empty).Split('\n');
-            foreach (string line in array)
+            string[] stackTraceLines = (ex.StackTrace ?? string.Empty).Split('\n');
+            foreach (string line in stackTraceLines)
             {
                 this.edcUPIFuncs.DebugMessage(level, plugin, "<Stack Trace     > : " + line);
             }

@@ -25,18 +25,18 @@ namespace PrivoZo.Core
 
         public string ReadValue(string section, string key)
         {
-            var temp = new StringBuilder(255);
+            var buffer = new StringBuilder(255);
             // A missing key with no default yields an empty string; the buffer holds 255
             // characters.
-            NativeMethods.GetPrivateProfileString(section, key, "", temp, 255, _path);
-            return temp.ToString();
+            NativeMethods.GetPrivateProfileString(section, key, "", buffer, 255, _path);
+            return buffer.ToString();
         }
         
         public string ReadValue(string section, string key, string defValue)
         {
-            var temp = new StringBuilder(255);
-            NativeMethods.GetPrivateProfileString(section, key, defValue, temp, 255, _path);
-            return temp.ToString();
+            var buffer = new StringBuilder(255);
+            NativeMethods.GetPrivateProfileString(section, key, defValue, buffer, 255, _path);
+            return buffer.ToString();
         }
 
         public int ReadIntValue(string section, string key)
