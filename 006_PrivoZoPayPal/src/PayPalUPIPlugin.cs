@@ -406,9 +406,9 @@ namespace PrivoZo.PayPal
 					// catch then answers with "Error processing request".
 					string[] parts = trackdata.Split(':');
 					string transactantid = parts[0];
-					string winteriu = parts[1];
+					string tabId = parts[1];
 					string[] result;
-					result = connection.Remote.PerformPayment(winteriu, transactantid);
+					result = connection.Remote.PerformPayment(tabId, transactantid);
 					
 					// An empty first element means a decline, and the second element then carries
 					// the reason. Any other first element is the approval code.
