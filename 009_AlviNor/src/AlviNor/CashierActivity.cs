@@ -539,10 +539,10 @@ namespace AlviNor
 				{
 					AssignMessageObj = AssignMessage.FromResponseXml(responseText, Debout);
 
-					var ss = GetSessionFromCheck(termId, checkId);
-					ss.CardNumber = AssignMessageObj.CardNumber;
-					ss.TransactionState = TransactionState.Assign;
-					SetSessionOnCheck(checkId, ss);
+					var session = GetSessionFromCheck(termId, checkId);
+					session.CardNumber = AssignMessageObj.CardNumber;
+					session.TransactionState = TransactionState.Assign;
+					SetSessionOnCheck(checkId, session);
 
 					DeboutResultStatus(AssignMessageObj);
 
@@ -680,8 +680,8 @@ namespace AlviNor
 			var sessionData = GetSessionFromCheck(terminalId, checkIdValue);
 
 			// verify special message entry forthe main entry
-			var itemId1 = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
-			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, itemId1);
+			var openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
+			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, openItemId);
 
 			// With no session the special message counts as present, so only the item checks
 			// decide.
@@ -751,8 +751,8 @@ namespace AlviNor
 				_alohaFOHObj.SetDataOnCheck(checkIdValue, "braretec_account", "");
 
 			}
-			var itemId1 = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
-			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, itemId1);
+			var openItemId = AtgSettings.Instance.GetClientServiceProviderSetting("Kobie").GetIntValue("OpenItemId");
+			var isItemFound = _alohaFOHObj.IsItemFoundOnCheck(checkIdValue, openItemId);
 			if (isItemFound)
 			{
 				List<int> kobiEntryCheckIdList;
@@ -1818,7 +1818,7 @@ namespace AlviNor
 		/// </summary>
 		private void PostProcessPromoData(int termId, int managerId, int checkId, List<Messages.Action> actionList, List<Item> itemList)
 		{
-			var frankenLoyalty = false;
+			var atgLoyaltyMarked = false;
 
 			GetLoyaltySession().ClearPromo();
 			foreach (var action in actionList)
@@ -1847,9 +1847,9 @@ namespace AlviNor
 							discount = Convert.ToDouble(action.DiscountAmount);
 							if ((discount > 0) && (item.Price >= discount))
 							{
-							    if (!frankenLoyalty)
+							    if (!atgLoyaltyMarked)
 							    {
-							        frankenLoyalty = true;
+							        atgLoyaltyMarked = true;
                                     _alohaFOHObj.SetDataOnCheck(checkId, "ATGLOYALTY", "1");
 							    }
 								// The flag is cleared right after ApplyPromo, so only callbacks
