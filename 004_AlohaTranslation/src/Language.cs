@@ -56,10 +56,10 @@ namespace Aloha.Translation
 			IsQA = string.Compare(id, "qa", StringComparison.OrdinalIgnoreCase) == 0;
 
             // Calculate the filename.
-            string fqe = EntryModule.FullyQualifiedName;
+            string modulePath = EntryModule.FullyQualifiedName;
             // Drops the last four characters, assuming a ".exe" or ".dll" extension, so "App.exe"
             // with id "fr" gives "App.fr.txt".
-            string basename = fqe.Substring(0, fqe.Length - 4);
+            string basename = modulePath.Substring(0, modulePath.Length - 4);
             DefaultFilename = String.Format("{0}.{1}.txt", basename, Id);
 
             // Figure out the CodePage.
