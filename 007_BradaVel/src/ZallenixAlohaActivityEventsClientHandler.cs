@@ -1574,11 +1574,11 @@ namespace BradaVel
             HttpStatusCode toReturn = HttpStatusCode.BadRequest;
             try
             {
-                var array = request.GetValue<List<SystemEvent>>();
-                var arrayOut = array.ToArray();
+                var systemEventList = request.GetValue<List<SystemEvent>>();
+                var systemEvents = systemEventList.ToArray();
                 if (SystemEventsCalledEvent != null)
                 {
-                    SystemEventsCalledEvent(arrayOut);
+                    SystemEventsCalledEvent(systemEvents);
                 }
 
                 toReturn = HttpStatusCode.NoContent;
