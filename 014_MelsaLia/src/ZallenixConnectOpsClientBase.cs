@@ -34,7 +34,7 @@ namespace MelsaLia
         protected T GetOpsObject<T>(string uuid) where T : ZallenixConnectOpsClientBase
         {
             // A null or empty uuid returns null without touching Children.
-            T obj = null;
+            T client = null;
             if (!string.IsNullOrEmpty(uuid))
             {
                 // Children is kept on the MelsaLiaHandler parent, so every ops client under the
@@ -48,9 +48,9 @@ namespace MelsaLia
                 }
                 // If an entry for this uuid was cached as another client type, the as cast yields
                 // null instead of throwing.
-                obj = target.Children[uuid] as T;
+                client = target.Children[uuid] as T;
             }
-            return obj;
+            return client;
         }
 
         /// <summary>
