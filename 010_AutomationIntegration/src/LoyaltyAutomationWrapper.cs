@@ -15,13 +15,13 @@ namespace AutomationIntegration
 	{
 		private readonly ILoyaltyApi m_UnderlyingApi;
 		private readonly ILogWriter m_LogWriter;
-		private readonly AutomationSynchronizer m_Sychronizer;
+		private readonly AutomationSynchronizer m_Synchronizer;
 
 		public LoyaltyAutomationWrapper(ILoyaltyApi underlyingApi, ILogWriter logWriter, AtgSettings settings)
 		{
 			m_UnderlyingApi = underlyingApi;
 			m_LogWriter = logWriter;
-			m_Sychronizer = new AutomationSynchronizer(logWriter);
+			m_Synchronizer = new AutomationSynchronizer(logWriter);
 			AutomationClient.Instance.Record(new ProductStartedActivityDto {
                 OriginatingProduct= Module.LOYALTY, 
                 TerminalNumber=settings.TermNum, 
@@ -29,7 +29,7 @@ namespace AutomationIntegration
             });
 			AutomationClient.Instance.RegisterActivityPlayer<LoyaltyActivityDto>(dto => {
                 m_LogWriter.Write("Receieved LoyaltyActivityDto {0} from player, calling autoreset event set with serialized response {1}", dto, dto.Response);
-				m_Sychronizer.WaitForExecution(dto);
+				m_Synchronizer.WaitForExecution(dto);
 			}, "Plays loyalty call");
 		}
 
@@ -72,18 +72,18 @@ namespace AutomationIntegration
 				if (AutomationClient.IsInPlaybackMode)
 				{
 					m_LogWriter.Write("We are in playback mode, waiting for response to be played before continuing on");
-					m_Sychronizer.WaitForAutomation();
+					m_Synchronizer.WaitForAutomation();
 					m_LogWriter.Write("Finished waiting for activity play");
-					if (!string.IsNullOrEmpty(m_Sychronizer.LoyaltyActivityDto.Response))
+					if (!string.IsNullOrEmpty(m_Synchronizer.LoyaltyActivityDto.Response))
 					{
-						m_LogWriter.Write("Deserializing response for playback from activity with value {0}", m_Sychronizer.LoyaltyActivityDto.Response);
-						toReturn = JsonConvert.DeserializeObject<TResponse>(m_Sychronizer.LoyaltyActivityDto.Response);
+						m_LogWriter.Write("Deserializing response for playback from activity with value {0}", m_Synchronizer.LoyaltyActivityDto.Response);
+						toReturn = JsonConvert.DeserializeObject<TResponse>(m_Synchronizer.LoyaltyActivityDto.Response);
 						m_LogWriter.Write("After deserializing the response from the activity. The response to return is {0}", toReturn);
 					}
 					else
 					{
-						m_LogWriter.Write("During playback there was no response deserialized for activity {0}", m_Sychronizer.LoyaltyActivityDto);
-						m_LogWriter.Write("Serialized response for {0} is {1}", m_Sychronizer.LoyaltyActivityDto, m_Sychronizer.LoyaltyActivityDto.Response);
+						m_LogWriter.Write("During playback there was no response deserialized for activity {0}", m_Synchronizer.LoyaltyActivityDto);
+						m_LogWriter.Write("Serialized response for {0} is {1}", m_Synchronizer.LoyaltyActivityDto, m_Synchronizer.LoyaltyActivityDto.Response);
 					}
 					ReThrowExceptionForPlayback();
 				}
@@ -115,12 +115,12 @@ namespace AutomationIntegration
 
 		private void ReThrowExceptionForPlayback()
 		{
-			if (m_Sychronizer.LoyaltyActivityDto.ExceptionWasThrown)
+			if (m_Synchronizer.LoyaltyActivityDto.ExceptionWasThrown)
 			{
-				m_LogWriter.Write("Exception was thrown when {0} was recorded. Rethrowing exception with message {1}", m_Sychronizer.LoyaltyActivityDto.MethodName, m_Sychronizer.LoyaltyActivityDto.ExceptionMessage);
+				m_LogWriter.Write("Exception was thrown when {0} was recorded. Rethrowing exception with message {1}", m_Synchronizer.LoyaltyActivityDto.MethodName, m_Synchronizer.LoyaltyActivityDto.ExceptionMessage);
 				var binaryFormatter = new BinaryFormatter();
 				binaryFormatter.Binder = new ExceptionOnlyBinder();
-				using (var memoryStream = new MemoryStream(m_Sychronizer.LoyaltyActivityDto.SerializedException))
+				using (var memoryStream = new MemoryStream(m_Synchronizer.LoyaltyActivityDto.SerializedException))
 				{
 					//deserializing the exception should bring along the stack trace with it.
 					var ex = (Exception)binaryFormatter.Deserialize(memoryStream);
