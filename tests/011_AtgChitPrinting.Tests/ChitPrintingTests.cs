@@ -45,7 +45,7 @@ namespace AtgChitPrinting.Tests
 
         private string Chit(int printer, EnumChitType type, int partCount)
         {
-            return m_host.Print(DOCTYPES.denCHIT, 1, Program.Receipt(m_check, (int)DOCTYPES.denCHIT, printer, (int)type, partCount));
+            return m_host.Print(DOCTYPES.denCHIT, (int)DOCTYPES.denCHIT, Program.Receipt(m_check, (int)DOCTYPES.denCHIT, printer, (int)type, partCount));
         }
 
         [Fact]
