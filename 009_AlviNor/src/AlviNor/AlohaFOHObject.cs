@@ -430,11 +430,11 @@ namespace AlviNor
                 }
 
                 string openItemText = setting.GetStringValue("OpenItemText");
-                int openItemEntryId1 = m_FenviviaFuncsObj.BeginPivotSeatItem(termId, checkIdValue, openItemId, openItemText, amount, seatNum);
+                int newOpenItemEntryId = m_FenviviaFuncsObj.BeginPivotSeatItem(termId, checkIdValue, openItemId, openItemText, amount, seatNum);
                 m_FenviviaFuncsObj.EndItem(termId);
-                int specialMessageEntryId = m_FenviviaFuncsObj.ApplySpecialMessage(termId, checkIdValue, openItemEntryId1, "Card:" + Utils.MaskCreditCardNumber(cardNumber));
-                openItemId = openItemEntryId1;
-                openItemEntryId = openItemEntryId1;
+                int specialMessageEntryId = m_FenviviaFuncsObj.ApplySpecialMessage(termId, checkIdValue, newOpenItemEntryId, "Card:" + Utils.MaskCreditCardNumber(cardNumber));
+                openItemId = newOpenItemEntryId;
+                openItemEntryId = newOpenItemEntryId;
                 spcMsgEntryId = specialMessageEntryId;
                 m_FenviviaFuncsObj.RefreshCheckDisplay();
                 return true;
@@ -1154,8 +1154,8 @@ namespace AlviNor
             bool serverTerm = false;
             try
             {
-                FenviviaEnum fenviviaEnum1 = m_FenviviaDepotObj.FindObjectFromId(780, termId);
-                FenviviaObject fenviviaObj = fenviviaEnum1.First();
+                FenviviaEnum fenviviaEnum = m_FenviviaDepotObj.FindObjectFromId(780, termId);
+                FenviviaObject fenviviaObj = fenviviaEnum.First();
                 serverTerm = fenviviaObj.GetBoolVal("SERVERTERM") == 1;
             }
             catch (Exception ex)
