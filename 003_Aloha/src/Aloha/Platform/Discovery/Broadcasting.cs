@@ -647,10 +647,10 @@ namespace Aloha.Platform.Discovery
         {
             try
             {
-                int ret = socket.Send(message, length, SocketFlags.None);
-                if (ret != length)
+                int bytesSent = socket.Send(message, length, SocketFlags.None);
+                if (bytesSent != length)
                 {
-                    Logger.Info("BroadcastMessage: Send on socket {0}/{1} returned {2}, expected {3}", socket.LocalEndPoint, socket.RemoteEndPoint, ret, length);
+                    Logger.Info("BroadcastMessage: Send on socket {0}/{1} returned {2}, expected {3}", socket.LocalEndPoint, socket.RemoteEndPoint, bytesSent, length);
                 }
             }
             catch (Exception ex)
