@@ -18,7 +18,7 @@ namespace ObdaTra.ICare {
         /// <summary>
         /// ICareClientConfig
         /// </summary>
-        private aMrMiaXUvda4PXhLkI.YiE5JJcebVt2JwcBpC ICareClientConfig;
+        private ICareClientConfiguration ICareClientConfig;
 
         /// <summary>
         /// iCare Request Processor Singleton
@@ -32,7 +32,7 @@ namespace ObdaTra.ICare {
 
         #region private Properties
 
-        private aMrMiaXUvda4PXhLkI.YiE5JJcebVt2JwcBpC ICareConfiguration {
+        private ICareClientConfiguration ICareConfiguration {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return this.ICareClientConfig;
@@ -78,8 +78,8 @@ namespace ObdaTra.ICare {
             // Configuration errors are logged rather than thrown, so the object is still created;
             // HandleRequest repeats the check and fails each request instead.
             try {
-                this.ICareConfiguration = new aMrMiaXUvda4PXhLkI.YiE5JJcebVt2JwcBpC("iCarePath");
-                if (ICareConfiguration == null || !ICareConfiguration.E8yOHDkHh7()) {
+                this.ICareConfiguration = new ICareClientConfiguration("iCarePath");
+                if (ICareConfiguration == null || !ICareConfiguration.IsValid()) {
                     Log.Write(TelteBex.LogSeverityLevel.Error, "ObdaTra.SVCRequestProcessor \"iCarePath\" configuration is missing or invalid - check configuration file");
                 }
             }
@@ -186,7 +186,7 @@ namespace ObdaTra.ICare {
             try {
                 // Checked on every request because the constructor carries on even when the
                 // configuration fails to load.
-                if (ICareConfiguration == null || !ICareConfiguration.E8yOHDkHh7()) {
+                if (ICareConfiguration == null || !ICareConfiguration.IsValid()) {
                     throw new Exception("AtgLoyalty Client Configuration is not loaded");
                 }
 

@@ -1,23 +1,23 @@
-namespace aMrMiaXUvda4PXhLkI
+namespace ObdaTra.ICare
 {
     /// <summary>
-    /// The iCare client configuration, declared under the hidden name its caller
-    /// (ObdaTra.ICare.SVCRequestProcessor) uses, with the members it calls: the section of the
+    /// The iCare client configuration, with the members its caller
+    /// (ObdaTra.ICare.SVCRequestProcessor) calls: the section of the
     /// named provider under AtgLoyalty.LoyaltyProviders.
     /// </summary>
-    internal class YiE5JJcebVt2JwcBpC
+    internal class ICareClientConfiguration
     {
         private readonly TelteBex.AtgSetting setting;
         private readonly TelteBex.Config.Loyalty.LoyaltyProviderItem provider;
 
-        public YiE5JJcebVt2JwcBpC(string providerName)
+        public ICareClientConfiguration(string providerName)
         {
             setting = TelteBex.AtgSettings.Instance.GetSettingByKey("AtgLoyalty.LoyaltyProviders." + providerName);
             provider = TelteBex.AtgSettings.Instance.GetLoyaltyServiceProvider(providerName);
         }
 
         /// <summary>True when the provider section was found (the caller's "missing or invalid" check).</summary>
-        public bool E8yOHDkHh7()
+        public bool IsValid()
         {
             return setting != null && !string.IsNullOrEmpty(HostURL);
         }
