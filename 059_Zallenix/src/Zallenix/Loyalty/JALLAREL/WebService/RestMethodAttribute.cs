@@ -8,40 +8,40 @@ namespace Zallenix.Loyalty.JALLAREL.WebService
     /// </summary>
     public class RestMethodAttribute : Attribute
     {
-        private string BxN3MpXcEv;
+        private string methodUrl;
         /// <summary>
         /// Gets or sets the relative method URL
         /// </summary>
         public string MethodUrl
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return BxN3MpXcEv; }
+            get { return methodUrl; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { BxN3MpXcEv = value; }
+            set { methodUrl = value; }
         }
 
-        private Type I3q3E6Hv1u;
+        private Type expectedResultType;
         /// <summary>
         /// Gets or sets the expected result type
         /// </summary>
         public Type ExpectedResultType
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return I3q3E6Hv1u; }
+            get { return expectedResultType; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { I3q3E6Hv1u = value; }
+            set { expectedResultType = value; }
         }
 
-        private HttpMethod TUw3UM7QlG;
+        private HttpMethod httpMethod;
         /// <summary>
         /// Gets or sets the HTTP method
         /// </summary>
         public HttpMethod HttpMethod
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            get { return TUw3UM7QlG; }
+            get { return httpMethod; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            set { TUw3UM7QlG = value; }
+            set { httpMethod = value; }
         }
 
         /// <summary>
