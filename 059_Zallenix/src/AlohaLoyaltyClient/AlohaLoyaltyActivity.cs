@@ -207,7 +207,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyItemChange(DeletedItemsEventArgs2 a)
+        public void ApplyItemChange(DeletedItemsEventArgs a)
         {
             // While disconnected, this and the other check event handlers drop the event. Nothing
             // is queued for later.
@@ -217,7 +217,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CloseCheck(CloseCheckEventArgs2 a)
+        public void CloseCheck(CloseCheckEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -231,7 +231,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ChangeTender(OrderedItemsEventArgs2 a)
+        public void ChangeTender(OrderedItemsEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -281,12 +281,12 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SplitCheck(SplitCheckEventArgs2 a)
+        public void SplitCheck(SplitCheckEventArgs a)
         {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateItems(UpdateItemsEventArgs2 a)
+        public void UpdateItems(UpdateItemsEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -299,7 +299,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ReopenCheck(ReopenCheckEventArgs2 a)
+        public void ReopenCheck(ReopenCheckEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -312,7 +312,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePayment(DeletePaymentEventArgs2 a)
+        public void DeletePayment(DeletePaymentEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 

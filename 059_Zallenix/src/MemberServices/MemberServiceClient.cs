@@ -53,7 +53,7 @@ namespace MemberServices
 
             // The session records the credential that was used: the first non-null of phone
             // number, card number and short code.
-            var memberSession = new MemberSession2(result, memberNumberKind, phoneNumber ?? loyaltyCard ?? shortCode);
+            var memberSession = new MemberSession(result, memberNumberKind, phoneNumber ?? loyaltyCard ?? shortCode);
 
             return memberSession;
         }

@@ -33,22 +33,22 @@ namespace App.CheckSession
     internal interface ICheckController
     {
         void ApplyComp(CompChangedEventArgs2 a);
-        void ApplyItemChange(DeletedItemsEventArgs2 a);
+        void ApplyItemChange(DeletedItemsEventArgs a);
         void ApplyPromo(PromoChangedEventArgs2 a);
-        void ChangeTender(OrderedItemsEventArgs2 a);
-        void CloseCheck(CloseCheckEventArgs2 a);
+        void ChangeTender(OrderedItemsEventArgs a);
+        void CloseCheck(CloseCheckEventArgs a);
         void CurrentCheckChanged(int a, int b, int c);
         void DeleteComp(CompChangedEventArgs2 a);
-        void DeletePayment(DeletePaymentEventArgs2 a);
+        void DeletePayment(DeletePaymentEventArgs a);
         void DeletePromo(PromoChangedEventArgs2 a);
         ILogWriter GetLogWriter();
         void HandleLogin(LoginAction a, int b);
         void OpenCheck(int a);
         string ReadSessionText(int a, string xml);
-        void ReopenCheck(ReopenCheckEventArgs2 a);
+        void ReopenCheck(ReopenCheckEventArgs a);
         void SetOfflineMode(bool a);
         void SetStatus(string name);
-        void SplitCheck(SplitCheckEventArgs2 a);
-        void UpdateItems(UpdateItemsEventArgs2 a);
+        void SplitCheck(SplitCheckEventArgs a);
+        void UpdateItems(UpdateItemsEventArgs a);
     }
 }

@@ -304,7 +304,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyItemChange(DeletedItemsEvents.DeletedItemsEventArgs2 CheckInfo) {
+        public void ApplyItemChange(DeletedItemsEvents.DeletedItemsEventArgs CheckInfo) {
             try {
                 // Failures here are logged under "DeletedItems".
                 clientController.ApplyItemChange(CheckInfo);
@@ -315,7 +315,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CloseCheck(CloseCheckEvents.CloseCheckEventArgs2 CheckInfo) {
+        public void CloseCheck(CloseCheckEvents.CloseCheckEventArgs CheckInfo) {
             try {
                 clientController.CloseCheck(CheckInfo);
             } catch (System.Exception ex) {
@@ -339,7 +339,7 @@ namespace Controllers {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ChangeTender(
-            OrderedItemsEvents.OrderedItemsEventArgs2 CheckInfo) {
+            OrderedItemsEvents.OrderedItemsEventArgs CheckInfo) {
             // Failures here are logged under "OrderedItems", not "ChangeTender".
             try {
                 clientController.ChangeTender(CheckInfo);
@@ -390,7 +390,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SplitCheck(SplitCheckEvents.SplitCheckEventArgs2 CheckInfo) {
+        public void SplitCheck(SplitCheckEvents.SplitCheckEventArgs CheckInfo) {
             try {
                 clientController.SplitCheck(CheckInfo);
             } catch (System.Exception ex) {
@@ -400,7 +400,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateItems(UpdateItemsEvents.UpdateItemsEventArgs2 CheckInfo) {
+        public void UpdateItems(UpdateItemsEvents.UpdateItemsEventArgs CheckInfo) {
             try {
                 clientController.UpdateItems(CheckInfo);
             } catch (System.Exception ex) {
@@ -410,7 +410,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ReopenCheck(ReopenCheckEvents.ReopenCheckEventArgs2 CheckInfo) {
+        public void ReopenCheck(ReopenCheckEvents.ReopenCheckEventArgs CheckInfo) {
             try {
                 clientController.ReopenCheck(CheckInfo);
             } catch (System.Exception ex) {
@@ -420,7 +420,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePayment(DeletePaymentEvents.DeletePaymentEventArgs2 CheckInfo) {
+        public void DeletePayment(DeletePaymentEvents.DeletePaymentEventArgs CheckInfo) {
             try {
                 clientController.DeletePayment(CheckInfo);
             } catch (System.Exception ex) {

@@ -151,7 +151,7 @@ namespace Zallenix.Loyalty.JALLAREL
       {
          // Only table, check and employee are passed; the queue id is dropped.
          if (m_HQ != null)
-            m_HQ.CloseCheck(new CloseCheckEventArgs2(TableId, CheckId, EmployeeId));
+            m_HQ.CloseCheck(new CloseCheckEventArgs(TableId, CheckId, EmployeeId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void CloseTable(int EmployeeId, int QueueId, int TableId)
@@ -217,7 +217,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // Voided items go through the same ApplyItemChange path as other item changes. The note
          // above still holds, so nothing reached from here may wait on user input.
          if (m_HQ != null)
-            m_HQ.ApplyItemChange(new DeletedItemsEventArgs2(TableId, CheckId, ManagerId, EmployeeId, ReasonId));
+            m_HQ.ApplyItemChange(new DeletedItemsEventArgs(TableId, CheckId, ManagerId, EmployeeId, ReasonId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void DeletePayment(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int TenderId, int PaymentId)
@@ -225,7 +225,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // PaymentId is passed before TenderId, the reverse of this method's parameter order. Keep
          // it matched to the argument type's constructor.
          if (m_HQ != null)
-            m_HQ.DeletePayment(new DeletePaymentEventArgs2(TableId, CheckId, ManagerId, EmployeeId, PaymentId, TenderId));
+            m_HQ.DeletePayment(new DeletePaymentEventArgs(TableId, CheckId, ManagerId, EmployeeId, PaymentId, TenderId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void DeletePromo(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId)
@@ -360,7 +360,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // Ordered items are forwarded through ChangeTender. ModeId travels with them and QueueId
          // does not.
          if (m_HQ != null)
-            m_HQ.ChangeTender(new OrderedItemsEventArgs2(TableId, CheckId, EmployeeId, ModeId));
+            m_HQ.ChangeTender(new OrderedItemsEventArgs(TableId, CheckId, EmployeeId, ModeId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void OrderScreen_TableCheckSeatChanged(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int SeatNum)
@@ -425,7 +425,7 @@ namespace Zallenix.Loyalty.JALLAREL
             m_HQ.CurrentCheckChanged(AtgSettings.Instance.TermNum, TableId, CheckId);
             // Unlike the other argument types, this one takes EmployeeId first and also carries
             // QueueId.
-            m_HQ.ReopenCheck(new ReopenCheckEventArgs2(EmployeeId, QueueId, TableId, CheckId));
+            m_HQ.ReopenCheck(new ReopenCheckEventArgs(EmployeeId, QueueId, TableId, CheckId));
          }
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -462,7 +462,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // The host passes CheckId before TableId. They are swapped here into the table-then-check
          // order the other argument types use. QueueId is dropped.
          if (m_HQ != null)
-            m_HQ.SplitCheck(new SplitCheckEventArgs2(TableId, CheckId, EmployeeNumber, NumberOfSplits, SplitType));
+            m_HQ.SplitCheck(new SplitCheckEventArgs(TableId, CheckId, EmployeeNumber, NumberOfSplits, SplitType));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void SpoolMode(int TermId, int SpoolMode)
@@ -508,7 +508,7 @@ namespace Zallenix.Loyalty.JALLAREL
       {
          // This argument type takes QueueId last, after the employee id.
          if (m_HQ != null)
-            m_HQ.UpdateItems(new UpdateItemsEventArgs2(TableId, CheckId, EmployeeId, QueueId));
+            m_HQ.UpdateItems(new UpdateItemsEventArgs(TableId, CheckId, EmployeeId, QueueId));
       }
 
       /// <summary>

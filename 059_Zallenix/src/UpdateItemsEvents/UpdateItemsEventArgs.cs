@@ -2,53 +2,49 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using System;
 
-namespace SplitCheckEvents
+namespace UpdateItemsEvents
 {
     /// <summary>
-    /// Arguments for split check events.
+    /// Arguments for update items events.
     /// </summary>
-    internal struct SplitCheckEventArgs2
+    internal struct UpdateItemsEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="SplitCheckEventArgs2"/>.
+        /// Initializes a new instance of <see cref="UpdateItemsEventArgs"/>.
         /// </summary>
         /// 
-        /// <param name="checkId">The first check Id.</param>
+        /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
-        /// <param name="newCheckId">The second check Id.</param>
         /// <param name="itemCount">The number of items.</param>
-        public SplitCheckEventArgs2(int checkId, int empId, int tableId, int newCheckId, int itemCount)
+        public UpdateItemsEventArgs(int checkId, int empId, int tableId, int itemCount)
         {
-            // CheckId is the first check and NewCheckId the second. All five fields are set here
-            // because a struct constructor must assign every field before it returns.
+            // Same layout as OrderedItemsEventArgs. Every field is assigned because a struct
+            // constructor cannot return with a field unset.
             CheckId = checkId;
             EmployeeId = empId;
             TableId = tableId;
-            NewCheckId = newCheckId;
             ItemCount = itemCount;
         }
 
         /// <summary>
-        /// Writes the fields in declaration order, with NewCheckId fourth. The label leaves off the
-        /// 2 at the end of the type name.
+        /// Writes the fields in declaration order. The label drops the 2 suffix.
         /// </summary>
         public override string ToString()
         {
             return String.Format(
-                "SplitCheckEventArgs({0}, {1}, {2}, {3}, {4})",
+                "UpdateItemsEventArgs({0}, {1}, {2}, {3})",
                 new object[] {
                     CheckId,
                     EmployeeId,
                     TableId,
-                    NewCheckId,
                     ItemCount
                 }
             );
         }
 
         // Fields
-        /// <summary>The first check Id.</summary>
+        /// <summary>The POS check Id.</summary>
         public int CheckId;
 
         /// <summary>The POS employee Id.</summary>
@@ -56,9 +52,6 @@ namespace SplitCheckEvents
 
         /// <summary>The POS table Id.</summary>
         public int TableId;
-
-        /// <summary>The second check Id.</summary>
-        public int NewCheckId;
 
         /// <summary>The number of items.</summary>
         public int ItemCount;

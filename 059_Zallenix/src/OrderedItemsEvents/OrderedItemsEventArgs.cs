@@ -2,43 +2,44 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using System;
 
-namespace DeletedItemsEvents
+namespace OrderedItemsEvents
 {
     /// <summary>
-    /// Arguments for deleted items events.
+    /// Arguments for ordered items events.
     /// </summary>
-    internal struct DeletedItemsEventArgs2
+    internal struct OrderedItemsEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="DeletedItemsEventArgs2"/>.
+        /// Initializes a new instance of <see cref="OrderedItemsEventArgs"/>.
         /// </summary>
         /// 
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
         /// <param name="itemCount">The number of items.</param>
-        /// <param name="itemIndex">The item index.</param>
-        public DeletedItemsEventArgs2(int checkId, int empId, int tableId, int itemCount, int itemIndex)
+        public OrderedItemsEventArgs(int checkId, int empId, int tableId, int itemCount)
         {
-            // ItemIndex names one item while ItemCount counts items. Neither is checked against
-            // the other, so an index at or past the count is kept as given.
+            // As a value type, each handler gets its own copy of these four fields, so a handler
+            // that changes CheckId or ItemCount does not change the sender's copy.
             CheckId = checkId;
             EmployeeId = empId;
             TableId = tableId;
             ItemCount = itemCount;
-            ItemIndex = itemIndex;
         }
 
+        /// <summary>
+        /// Writes the fields in declaration order for logs. The label leaves off the 2 at the end
+        /// of the type name.
+        /// </summary>
         public override string ToString()
         {
             return String.Format(
-                "DeletedItemsEventArgs({0}, {1}, {2}, {3}, {4})",
+                "OrderedItemsEventArgs({0}, {1}, {2}, {3})",
                 new object[] {
                     CheckId,
                     EmployeeId,
-                    ItemCount,
                     TableId,
-                    ItemIndex
+                    ItemCount
                 }
             );
         }
@@ -55,8 +56,5 @@ namespace DeletedItemsEvents
 
         /// <summary>The number of items.</summary>
         public int ItemCount;
-
-        /// <summary>The item index.</summary>
-        public int ItemIndex;
     }
 }

@@ -7,17 +7,17 @@ namespace ReopenCheckEvents
     /// <summary>
     /// Arguments for reopen check events.
     /// </summary>
-    internal struct ReopenCheckEventArgs2
+    internal struct ReopenCheckEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="ReopenCheckEventArgs2"/>.
+        /// Initializes a new instance of <see cref="ReopenCheckEventArgs"/>.
         /// </summary>
         /// 
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="unused">Not used.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
-        public ReopenCheckEventArgs2(int checkId, int unused, int empId, int tableId)
+        public ReopenCheckEventArgs(int checkId, int unused, int empId, int tableId)
         {
             // Every field is assigned, as a struct constructor requires. The Ids are taken as
             // given with no check.

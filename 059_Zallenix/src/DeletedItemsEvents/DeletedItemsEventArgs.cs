@@ -2,43 +2,43 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using System;
 
-namespace UpdateItemsEvents
+namespace DeletedItemsEvents
 {
     /// <summary>
-    /// Arguments for update items events.
+    /// Arguments for deleted items events.
     /// </summary>
-    internal struct UpdateItemsEventArgs2
+    internal struct DeletedItemsEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="UpdateItemsEventArgs2"/>.
+        /// Initializes a new instance of <see cref="DeletedItemsEventArgs"/>.
         /// </summary>
         /// 
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
         /// <param name="itemCount">The number of items.</param>
-        public UpdateItemsEventArgs2(int checkId, int empId, int tableId, int itemCount)
+        /// <param name="itemIndex">The item index.</param>
+        public DeletedItemsEventArgs(int checkId, int empId, int tableId, int itemCount, int itemIndex)
         {
-            // Same layout as OrderedItemsEventArgs2. Every field is assigned because a struct
-            // constructor cannot return with a field unset.
+            // ItemIndex names one item while ItemCount counts items. Neither is checked against
+            // the other, so an index at or past the count is kept as given.
             CheckId = checkId;
             EmployeeId = empId;
             TableId = tableId;
             ItemCount = itemCount;
+            ItemIndex = itemIndex;
         }
 
-        /// <summary>
-        /// Writes the fields in declaration order. The label drops the 2 suffix.
-        /// </summary>
         public override string ToString()
         {
             return String.Format(
-                "UpdateItemsEventArgs({0}, {1}, {2}, {3})",
+                "DeletedItemsEventArgs({0}, {1}, {2}, {3}, {4})",
                 new object[] {
                     CheckId,
                     EmployeeId,
+                    ItemCount,
                     TableId,
-                    ItemCount
+                    ItemIndex
                 }
             );
         }
@@ -55,5 +55,8 @@ namespace UpdateItemsEvents
 
         /// <summary>The number of items.</summary>
         public int ItemCount;
+
+        /// <summary>The item index.</summary>
+        public int ItemIndex;
     }
 }

@@ -7,16 +7,16 @@ namespace DeletePaymentEvents
     /// <summary>
     /// Arguments for delete payment events.
     /// </summary>
-    internal struct DeletePaymentEventArgs2
+    internal struct DeletePaymentEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="DeletePaymentEventArgs2"/>.
+        /// Initializes a new instance of <see cref="DeletePaymentEventArgs"/>.
         /// </summary>
         /// 
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="paymentAmount">The payment amount.</param>
-        public DeletePaymentEventArgs2(int checkId, int empId, int tableId, int paymentId, int paymentAmount, int tenderId)
+        public DeletePaymentEventArgs(int checkId, int empId, int tableId, int paymentId, int paymentAmount, int tenderId)
         {
             // All six fields are taken as given with no range check. A zero or negative
             // PaymentAmount or an unknown TenderId is stored unchanged.

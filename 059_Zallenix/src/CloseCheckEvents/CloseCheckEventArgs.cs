@@ -7,14 +7,14 @@ namespace CloseCheckEvents
     /// <summary>
     /// Arguments for close check events.
     /// </summary>
-    internal struct CloseCheckEventArgs2
+    internal struct CloseCheckEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="CloseCheckEventArgs2"/>.
+        /// Initializes a new instance of <see cref="CloseCheckEventArgs"/>.
         /// </summary>
         /// 
         /// <param name="checkId">The POS check Id.</param>
-        public CloseCheckEventArgs2(int checkId, int empId, int tableId)
+        public CloseCheckEventArgs(int checkId, int empId, int tableId)
         {
             // Only the check, employee and table Ids are carried, with no item count. All three
             // must be set before a struct constructor returns.

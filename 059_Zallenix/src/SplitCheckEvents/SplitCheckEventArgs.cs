@@ -2,50 +2,53 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using System;
 
-namespace OrderedItemsEvents
+namespace SplitCheckEvents
 {
     /// <summary>
-    /// Arguments for ordered items events.
+    /// Arguments for split check events.
     /// </summary>
-    internal struct OrderedItemsEventArgs2
+    internal struct SplitCheckEventArgs
     {
         /// <summary>
-        /// Initializes a new instance of <see cref="OrderedItemsEventArgs2"/>.
+        /// Initializes a new instance of <see cref="SplitCheckEventArgs"/>.
         /// </summary>
         /// 
-        /// <param name="checkId">The POS check Id.</param>
+        /// <param name="checkId">The first check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
+        /// <param name="newCheckId">The second check Id.</param>
         /// <param name="itemCount">The number of items.</param>
-        public OrderedItemsEventArgs2(int checkId, int empId, int tableId, int itemCount)
+        public SplitCheckEventArgs(int checkId, int empId, int tableId, int newCheckId, int itemCount)
         {
-            // As a value type, each handler gets its own copy of these four fields, so a handler
-            // that changes CheckId or ItemCount does not change the sender's copy.
+            // CheckId is the first check and NewCheckId the second. All five fields are set here
+            // because a struct constructor must assign every field before it returns.
             CheckId = checkId;
             EmployeeId = empId;
             TableId = tableId;
+            NewCheckId = newCheckId;
             ItemCount = itemCount;
         }
 
         /// <summary>
-        /// Writes the fields in declaration order for logs. The label leaves off the 2 at the end
-        /// of the type name.
+        /// Writes the fields in declaration order, with NewCheckId fourth. The label leaves off the
+        /// 2 at the end of the type name.
         /// </summary>
         public override string ToString()
         {
             return String.Format(
-                "OrderedItemsEventArgs({0}, {1}, {2}, {3})",
+                "SplitCheckEventArgs({0}, {1}, {2}, {3}, {4})",
                 new object[] {
                     CheckId,
                     EmployeeId,
                     TableId,
+                    NewCheckId,
                     ItemCount
                 }
             );
         }
 
         // Fields
-        /// <summary>The POS check Id.</summary>
+        /// <summary>The first check Id.</summary>
         public int CheckId;
 
         /// <summary>The POS employee Id.</summary>
@@ -53,6 +56,9 @@ namespace OrderedItemsEvents
 
         /// <summary>The POS table Id.</summary>
         public int TableId;
+
+        /// <summary>The second check Id.</summary>
+        public int NewCheckId;
 
         /// <summary>The number of items.</summary>
         public int ItemCount;

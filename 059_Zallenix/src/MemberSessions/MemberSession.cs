@@ -8,7 +8,7 @@ namespace MemberSessions {
     /// Wraps one sign-in result for the till. Name, points and status are read from that result,
     /// while the member id, id kind and online flag are held here so they can change after sign-in.
     /// </summary>
-    internal class MemberSession2 : IMemberSession {
+    internal class MemberSession : IMemberSession {
         private static readonly DiscountItem[] emptyDiscounts;
         private SignInLoyaltyMemberResult signInResult;
         private bool isOnline;
@@ -16,7 +16,7 @@ namespace MemberSessions {
         private string memberId;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public MemberSession2(SignInLoyaltyMemberResult result, Zallenix.Loyalty.JALLAREL.MemberNumberKind idType, string id) {
+        public MemberSession(SignInLoyaltyMemberResult result, Zallenix.Loyalty.JALLAREL.MemberNumberKind idType, string id) {
             this.signInResult = result;
             this.MemberId = id;
             this.MemberIdType = idType;
@@ -27,7 +27,7 @@ namespace MemberSessions {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public MemberSession2(MemberSession2 other, Zallenix.Loyalty.JALLAREL.MemberNumberKind idType, string id) {
+        public MemberSession(MemberSession other, Zallenix.Loyalty.JALLAREL.MemberNumberKind idType, string id) {
             this.signInResult = other.signInResult;
             this.MemberId = id;
             this.MemberIdType = idType;
@@ -169,7 +169,7 @@ namespace MemberSessions {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static MemberSession2() {
+        static MemberSession() {
             emptyDiscounts = new DiscountItem[0];
         }
     }
