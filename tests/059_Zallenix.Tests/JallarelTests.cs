@@ -9,7 +9,7 @@ using CheckSession;
 using DaltaDex;
 using Errors;
 using InterceptPrinting;
-using LoyaltyDiscounts2;
+using LoyaltyDiscounts;
 using TelteBex;
 using Xunit;
 using Zallenix.Loyalty.JALLAREL;

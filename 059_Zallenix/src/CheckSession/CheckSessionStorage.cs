@@ -14,7 +14,7 @@ using CodeScanning;
 using DiscountSerialization;
 using ItemCollections;
 using Loyalty.AttributeStorage;
-using LoyaltyDiscounts2;
+using LoyaltyDiscounts;
 using RecordStorage;
 using Storage;
 

@@ -5,7 +5,6 @@ using App.DiscountChecks;
 using CheckSession;
 using LineKeys;
 using LoyaltyDiscounts;
-using LoyaltyDiscounts2;
 using RegionalCaching;
 using Storage;
 

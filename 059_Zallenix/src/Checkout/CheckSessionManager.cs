@@ -11,7 +11,6 @@ using CheckSession;
 using CheckSnapshots;
 using EntryPredicates;
 using LoyaltyDiscounts;
-using LoyaltyDiscounts2;
 using LoyaltyIntegration.Logging;
 using RegionalCaching;
 using Storage;

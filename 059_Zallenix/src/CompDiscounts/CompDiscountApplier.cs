@@ -7,7 +7,7 @@ namespace CompDiscounts {
     using AtgConnect;
     using CheckSnapshots;
     using EntryDiscounts;
-    using LoyaltyDiscounts2;
+    using LoyaltyDiscounts;
 
     internal class CompDiscountApplier : EntryDiscountApplier<CompType, CheckComp> {
         public CompDiscountApplier(IConnectionHost atgConnect, IPosConfiguration settings, ILogWriter logWriter) : base(atgConnect, settings, logWriter) {

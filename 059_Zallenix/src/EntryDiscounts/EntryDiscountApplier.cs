@@ -7,7 +7,7 @@ namespace EntryDiscounts {
     using CheckSnapshots;
     using DiscountAppliers;
     using LineKeys;
-    using LoyaltyDiscounts2;
+    using LoyaltyDiscounts;
 
     /// <summary>
     /// Generic handling class for Comps and Promotions.

@@ -4,7 +4,6 @@ using System.Linq;
 using TelteBex;
 using Zallenix.Loyalty.JALLAREL.Helpers;
 using Zallenix.Loyalty.JALLAREL.WebService;
-using LoyaltyDiscounts2;
 using OrderCopy;
 
 namespace LoyaltyDiscounts

@@ -6,7 +6,6 @@ using Zallenix.Loyalty.JALLAREL.WebService;
 using TelteBex;
 using App.PosConfiguration;
 using App.Providers;
-using LoyaltyServices2;
 using MemberServices;
 using PaymentServices;
 

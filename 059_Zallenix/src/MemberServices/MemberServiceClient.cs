@@ -4,7 +4,7 @@ using TelteBex;
 using App.PosConfiguration;
 using App.Providers;
 using Errors;
-using LoyaltyServices2;
+using LoyaltyServices;
 using MemberSessions;
 
 namespace MemberServices

@@ -5,7 +5,7 @@ namespace PaymentServices
     /// <summary>
     /// Client wrapper for the JALLAREL PaymentService.
     /// </summary>
-    internal class LoyaltyPaymentService : LoyaltyServices2.LoyaltyServiceBase, Zallenix.Loyalty.JALLAREL.WebService.IPaymentService
+    internal class LoyaltyPaymentService : LoyaltyServices.LoyaltyServiceBase, Zallenix.Loyalty.JALLAREL.WebService.IPaymentService
     {
         /// <summary>
         /// Default constructor.

@@ -3,7 +3,7 @@ using TelteBex;
 using App.PosConfiguration;
 using App.Providers;
 using Errors;
-using LoyaltyServices2;
+using LoyaltyServices;
 using MemberSessions;
 
 namespace Zallenix.Loyalty.JALLAREL.WebService

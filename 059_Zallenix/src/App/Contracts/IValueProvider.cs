@@ -32,7 +32,6 @@ using Features;
 using Loyalty.Client;
 using Loyalty.PromoSessions;
 using LoyaltyDiscounts;
-using LoyaltyDiscounts2;
 using LoyaltyIntegration.Logging;
 using LoyaltyOrderMapping;
 using MemberBalances;

@@ -4,7 +4,7 @@ using TelteBex;
 using App.Connection;
 using App.DiscountKinds;
 using CheckSnapshots;
-using LoyaltyDiscounts2;
+using LoyaltyDiscounts;
 
 
 namespace App.Promotions

@@ -16,7 +16,7 @@ namespace LoyaltyIntegration.Logging
     using Checkout;
     using Checkout.Status;
     using DiscountLinks;
-    using LoyaltyDiscounts2;
+    using LoyaltyDiscounts;
     using MemberCheck;
     using RegionalCaching;
     using System.Runtime.CompilerServices;

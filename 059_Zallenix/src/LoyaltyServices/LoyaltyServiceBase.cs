@@ -2,7 +2,7 @@ using System;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using DaltaDex;
 
-namespace LoyaltyServices2
+namespace LoyaltyServices
 {
     /// <summary>
     /// Base for loyalty services. Each request tries the online request processor first, falls back

@@ -1,4 +1,4 @@
-namespace LoyaltyDiscounts2 {
+namespace LoyaltyDiscounts {
 
     using System;
     using System.Collections.Generic;
