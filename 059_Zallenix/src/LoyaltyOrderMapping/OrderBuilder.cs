@@ -220,8 +220,8 @@ namespace LoyaltyOrderMapping
                         // Combo price is the sum of its non-discount item prices, modifiers
                         // included, minus the promotion amount. For example, 5.00 + 2.50 + a 0.50
                         // modifier with a 1.00 promotion gives 7.00.
-                        double num = SumPrices(comboItems) - item.Amount;
-                        AddComboItem(lineItems, item, num, comboItems);
+                        double comboPrice = SumPrices(comboItems) - item.Amount;
+                        AddComboItem(lineItems, item, comboPrice, comboItems);
                     }
                 }
             }
@@ -237,16 +237,16 @@ namespace LoyaltyOrderMapping
             {
                 return 0.0;
             }
-            double num = 0.0;
+            double total = 0.0;
             foreach (OrderItem item in items)
             {
                 if (item != null && !OrderItemHelper.IsDiscount(item))
                 {
-                    num += item.Price;
-                    num += SumPrices(item.ChildItems);
+                    total += item.Price;
+                    total += SumPrices(item.ChildItems);
                 }
             }
-            return num;
+            return total;
         }
 
         private void AddComboItem(List<OrderItem> lineItems, CheckPromotion promotion, double price, List<OrderItem> items)
@@ -266,14 +266,14 @@ namespace LoyaltyOrderMapping
             orderItem.Categories = categories.GetComboCategories(promotion.PromoType.Id);
             // The combo fills the first null slot, which is the earliest slot freed by any combo
             // so far. Only when no slot is free is it appended.
-            int num = lineItems.FindIndex(IsNull);
-            if (num < 0)
+            int freeSlot = lineItems.FindIndex(IsNull);
+            if (freeSlot < 0)
             {
                 lineItems.Add(orderItem);
             }
             else
             {
-                lineItems[num] = orderItem;
+                lineItems[freeSlot] = orderItem;
             }
             WarnIfMissingId(orderItem, promotion.PromoType.Id, "Combo", comboIdColumn.ToString());
             WarnIfMissingCategories(orderItem, promotion.PromoType.Id, "Combo");
@@ -344,9 +344,9 @@ namespace LoyaltyOrderMapping
 
         private string GetDestination(CheckSnapshot check)
         {
-            int num = check.GetLineCount();
+            int lineCount = check.GetLineCount();
             // Line counts 80 to 82 never get a destination.
-            if (num >= 80 && num <= 82)
+            if (lineCount >= 80 && lineCount <= 82)
             {
                 return null;
             }
@@ -357,26 +357,26 @@ namespace LoyaltyOrderMapping
                 // last one wins.
                 foreach (OrderMode item in check.GetOrderModeList())
                 {
-                    if (item.Id == num)
+                    if (item.Id == lineCount)
                     {
                         orderMode = item;
                     }
                 }
                 if (orderMode != null && !string.IsNullOrEmpty(orderMode.Name))
                 {
-                    string text = orderMode.Name.ToLowerInvariant();
+                    string modeName = orderMode.Name.ToLowerInvariant();
                     // Checks run in this order, so a name containing both "dine" and "go" gives
                     // DINE_IN. A name matching none of the words also gives DINE_IN. A missing
                     // mode or an empty name gives null.
-                    if (text.Contains("here") || text.Contains("dine"))
+                    if (modeName.Contains("here") || modeName.Contains("dine"))
                     {
                         return "DINE_IN";
                     }
-                    if (text.Contains("go") || text.Contains("take"))
+                    if (modeName.Contains("go") || modeName.Contains("take"))
                     {
                         return "TO_GO";
                     }
-                    if (text.Contains("drive") || text.Contains("thru"))
+                    if (modeName.Contains("drive") || modeName.Contains("thru"))
                     {
                         return "DRIVE_THRU";
                     }

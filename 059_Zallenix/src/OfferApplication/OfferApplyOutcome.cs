@@ -51,13 +51,13 @@ namespace OfferApplication
         {
             // A null message is treated as empty. Each failure is added on a new line, so "Failed"
             // with one failure (A, expired) gives "Failed", newline, "A: expired".
-            string text = Message() ?? string.Empty;
+            string baseMessage = Message() ?? string.Empty;
             if (Failures() == null || Failures().Count == 0)
             {
-                return text;
+                return baseMessage;
             }
             StringBuilder builder = new StringBuilder();
-            builder.Append(text);
+            builder.Append(baseMessage);
             foreach (FailureItem failure in Failures())
             {
                 builder.AppendLine().Append(failure.Description).Append(": ").Append(failure.Reason);

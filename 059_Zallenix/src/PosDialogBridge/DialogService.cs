@@ -340,8 +340,8 @@ namespace PosDialogBridge
         /// <summary>
         /// Initializes the wait screen on the UI thread.
         /// </summary>
-        /// <param name="obj"></param>
-        private void InitializeWaitScreen(object obj)
+        /// <param name="state"></param>
+        private void InitializeWaitScreen(object state)
         {
             // Runs through Send from GetWaitScreen so that the form is created on the UI thread.
             m_WaitScreen = new WaitScreen("JALLAREL", m_LogWriter, "WaitScreenBackColor")

@@ -11,37 +11,37 @@ namespace Checkout.Contracts
         /// Add, remove and update share one shape: the check, the number kind, then the number
         /// text.
         /// </summary>
-        void AddMemberNumber(MemberCheck.MemberCheckInfo p0, Zallenix.Loyalty.JALLAREL.MemberNumberKind p1, string p2);
-        void RemoveMemberNumber(MemberCheck.MemberCheckInfo p0, Zallenix.Loyalty.JALLAREL.MemberNumberKind p1, string p2);
-        void UpdateMemberNumber(MemberCheck.MemberCheckInfo p0, Zallenix.Loyalty.JALLAREL.MemberNumberKind p1, string p2);
-        void ReleaseAccount(MemberCheck.MemberCheckInfo p0);
-        void RegisterMember(MemberCheck.MemberCheckInfo p0, string p1);
-        void SubmitOrder(MemberCheck.MemberCheckInfo p0);
-        void ApplyOffers(MemberCheck.MemberCheckInfo p0);
-        void AssignCardNumber(MemberCheck.MemberCheckInfo p0, string p1);
-        void InquireBalance(MemberCheck.MemberCheckInfo p0);
-        void UpdateDiscounts(MemberCheck.MemberCheckInfo p0);
-        void ChangeCompensation(MemberCheck.MemberCheckInfo p0, DiscountChangeEvents.DiscountChangeEventArgs p1);
-        bool CanSplit(MemberCheck.MemberCheckInfo p0);
-        void SplitCheck(MemberCheck.MemberCheckInfo p0, int p1);
-        void ApplyPaymentMethod(MemberCheck.MemberCheckInfo p0, App.MemberHandlers.MemberInfoHandler p1);
-        void RequestPaymentAuthorization(MemberCheck.MemberCheckInfo p0);
-        void VoidPayment(MemberCheck.MemberCheckInfo p0);
+        void AddMemberNumber(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string number);
+        void RemoveMemberNumber(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string number);
+        void UpdateMemberNumber(MemberCheck.MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind, string number);
+        void ReleaseAccount(MemberCheck.MemberCheckInfo check);
+        void RegisterMember(MemberCheck.MemberCheckInfo check, string memberNumber);
+        void SubmitOrder(MemberCheck.MemberCheckInfo check);
+        void ApplyOffers(MemberCheck.MemberCheckInfo check);
+        void AssignCardNumber(MemberCheck.MemberCheckInfo check, string cardNumber);
+        void InquireBalance(MemberCheck.MemberCheckInfo check);
+        void UpdateDiscounts(MemberCheck.MemberCheckInfo check);
+        void ChangeCompensation(MemberCheck.MemberCheckInfo check, DiscountChangeEvents.DiscountChangeEventArgs change);
+        bool CanSplit(MemberCheck.MemberCheckInfo check);
+        void SplitCheck(MemberCheck.MemberCheckInfo check, int splitId);
+        void ApplyPaymentMethod(MemberCheck.MemberCheckInfo check, App.MemberHandlers.MemberInfoHandler handler);
+        void RequestPaymentAuthorization(MemberCheck.MemberCheckInfo check);
+        void VoidPayment(MemberCheck.MemberCheckInfo check);
         /// <summary>
         /// Same name as the one-argument void; this overload differs only by the extra int
         /// argument.
         /// </summary>
-        void VoidPayment(MemberCheck.MemberCheckInfo p0, int p1);
-        void VoidOrder(MemberCheck.MemberCheckInfo p0);
-        void ReopenMobileAssignment(MemberCheck.MemberCheckInfo p0);
-        bool IsVoidable(MemberCheck.MemberCheckInfo p0);
-        bool IsRefund(MemberCheck.MemberCheckInfo p0);
-        bool IsMemberAssigned(MemberCheck.MemberCheckInfo p0);
+        void VoidPayment(MemberCheck.MemberCheckInfo check, int paymentId);
+        void VoidOrder(MemberCheck.MemberCheckInfo check);
+        void ReopenMobileAssignment(MemberCheck.MemberCheckInfo check);
+        bool IsVoidable(MemberCheck.MemberCheckInfo check);
+        bool IsRefund(MemberCheck.MemberCheckInfo check);
+        bool IsMemberAssigned(MemberCheck.MemberCheckInfo check);
         /// <summary>
         /// These getters return values directly, unlike the void operations above.
         /// </summary>
-        App.ValueProviders.IValueProvider GetValueProvider(MemberCheck.MemberCheckInfo p0);
-        MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo p0);
-        MemberFlags.MemberStatusFlags GetLoyaltyStatus(MemberCheck.MemberCheckInfo p0);
+        App.ValueProviders.IValueProvider GetValueProvider(MemberCheck.MemberCheckInfo check);
+        MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo check);
+        MemberFlags.MemberStatusFlags GetLoyaltyStatus(MemberCheck.MemberCheckInfo check);
     }
 }

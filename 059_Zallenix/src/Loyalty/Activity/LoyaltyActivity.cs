@@ -1365,20 +1365,20 @@ namespace Loyalty.Activity
         /// </summary>        
         public bool IsMemberAssigned(MemberCheckInfo context)
         {
-            bool flag = false;
+            bool isCheckEmpty = false;
 
             try
             {
                 // True when the terminal reports no entries for the check. Any exception is logged
                 // and yields false.
-                flag = TelteBex.Utils.IsNullOrEmpty<AtgConnect.Entry>(connectionHost.GetTerminalOps().GetCheckEntries(context.GetCheckId()));
+                isCheckEmpty = TelteBex.Utils.IsNullOrEmpty<AtgConnect.Entry>(connectionHost.GetTerminalOps().GetCheckEntries(context.GetCheckId()));
             }
             catch (Exception ex)
             {
                 Logger().WriteException("IsCheckEmpty", ex, "IsCheckEmpty", 897);
             }
 
-            return flag;
+            return isCheckEmpty;
         }
 
         private void RemoveMemberAssignment(int checkId, int employeeId, AtgConnect.ICheckOps checkOps)
