@@ -56,7 +56,7 @@ namespace Errors
         public T ResultAs<T>() where T : class
         {
             // Returns null when there is no result or it is not of type T.
-            return (object)Result() as T;
+            return Result() as T;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -64,23 +64,22 @@ namespace Errors
         {
             // Only the two offers-apply result types are mapped. Any other result gives a default
             // outcome with null order, failures and message.
-            PosLoyaltyApplyOffersResult applyResult = (object)Result() as PosLoyaltyApplyOffersResult;
+            PosLoyaltyApplyOffersResult applyResult = Result() as PosLoyaltyApplyOffersResult;
             if (applyResult != null)
             {
                 OfferApplication.OfferApplyOutcome outcome = default(OfferApplication.OfferApplyOutcome);
                 outcome.SetOrder(applyResult.Order);
                 outcome.SetFailures(applyResult.Failures);
-                // The description is read through the base EMN8Result type.
-                outcome.SetMessage(((EMN8Result)applyResult).ResultDescription);
+                outcome.SetMessage(applyResult.ResultDescription);
                 return outcome;
             }
-            PosLoyaltyApplyOffersFromPOSResult posApplyResult = (object)Result() as PosLoyaltyApplyOffersFromPOSResult;
+            PosLoyaltyApplyOffersFromPOSResult posApplyResult = Result() as PosLoyaltyApplyOffersFromPOSResult;
             if (posApplyResult != null)
             {
                 OfferApplication.OfferApplyOutcome outcome = default(OfferApplication.OfferApplyOutcome);
                 outcome.SetOrder(posApplyResult.Order);
                 outcome.SetFailures(posApplyResult.Failures);
-                outcome.SetMessage(((EMN8Result)posApplyResult).ResultDescription);
+                outcome.SetMessage(posApplyResult.ResultDescription);
                 return outcome;
             }
             return default(OfferApplication.OfferApplyOutcome);
