@@ -373,22 +373,22 @@ namespace ObdaTra.eFreq.EnterpriseLoyalty
 		public static void DeboutLoyaltyPrintData(eFreqTransactionData args)
 		{
 			// Debug out print data.
-			mDebout.Write((int)3, "#~~~#");
-			mDebout.Write((int)3, "Finishing AssignImpl.");
+			mDebout.Write(3, "#~~~#");
+			mDebout.Write(3, "Finishing AssignImpl.");
 			// A null args still writes the start and end markers.
 			if (args != null)
 			{
-				mDebout.Write((int)3, "eFreqTransactionData CheckText = {0}, AssignmentVoucherText = {1}, MemberText = {2}", args.CheckTextToPrint, args.AssignmentVoucherText, args.MemberText);
-				mDebout.Write((int)3, "Preparing to print vouchers for {0} different reward tiers", args.VouchersToPrint.Keys.Count);
+				mDebout.Write(3, "eFreqTransactionData CheckText = {0}, AssignmentVoucherText = {1}, MemberText = {2}", args.CheckTextToPrint, args.AssignmentVoucherText, args.MemberText);
+				mDebout.Write(3, "Preparing to print vouchers for {0} different reward tiers", args.VouchersToPrint.Keys.Count);
 				foreach (var key in args.VouchersToPrint.Keys)
 				{
 					var vouchersList = args.VouchersToPrint[key];
-					mDebout.Write((int)3, "Reward Tier {0} has {1} vouchers", key, vouchersList.Count);
+					mDebout.Write(3, "Reward Tier {0} has {1} vouchers", key, vouchersList.Count);
 					foreach (var voucher in vouchersList)
-						mDebout.Write((int)3, "eFreqTransactionData.VouchersToPrint[{0}] = {1}", key, voucher);
+						mDebout.Write(3, "eFreqTransactionData.VouchersToPrint[{0}] = {1}", key, voucher);
 				}
 			}
-			mDebout.Write((int)3, "#~~~#");
+			mDebout.Write(3, "#~~~#");
 		}
 
 		public ELTxAssignResponse AssignCard(eFreqTransactionData transactionData)
