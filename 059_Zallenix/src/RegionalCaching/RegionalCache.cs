@@ -61,7 +61,7 @@ namespace RegionalCaching
                 // item identity comparer rather than the key's default equality.
                 regions[index] =
                     new Dictionary<LineKeys.LineKey, CacheEntry>(
-                        (IEqualityComparer<LineKeys.LineKey>)ItemIdentityComparers.ItemIdentityComparer.Instance());
+                        ItemIdentityComparers.ItemIdentityComparer.Instance());
             }
             regions[index][key] = entry;
         }

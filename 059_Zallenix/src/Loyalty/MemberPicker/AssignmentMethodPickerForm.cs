@@ -109,9 +109,9 @@ namespace Loyalty.MemberPicker
         {
             // Only the three method buttons map to a kind; any other sender returns without
             // closing, so the dialog never reports OK without a kind set.
-            if (sender == (object) this.buttonMobileApp) { this.SetSelectedKind(MemberNumberKind.ShortCode); }  
-            else if (sender == (object) this.buttonPhoneNumber) { this.SetSelectedKind(MemberNumberKind.PhoneNumber); } 
-            else if (sender == (object) this.buttonLoyaltyCard) { this.SetSelectedKind(MemberNumberKind.LoyaltyCard); } 
+            if (sender == this.buttonMobileApp) { this.SetSelectedKind(MemberNumberKind.ShortCode); }  
+            else if (sender == this.buttonPhoneNumber) { this.SetSelectedKind(MemberNumberKind.PhoneNumber); } 
+            else if (sender == this.buttonLoyaltyCard) { this.SetSelectedKind(MemberNumberKind.LoyaltyCard); } 
             else { return; }
 
             base.DialogOK();
