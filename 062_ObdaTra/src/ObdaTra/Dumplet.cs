@@ -40,7 +40,7 @@ namespace ObdaTra
 
 				// Digits are masked unless private debugging is enabled
 				if(!SecretStuff.PrivateDebug && ch >= 48 /* zero */ && ch <= 57 /* nine */ )
-					ch = (int) 'X';
+					ch = 'X';
 			
 				// Append the formatted character text 
 				sbText.AppendFormat("{0}", Convert.ToChar(ch)); 

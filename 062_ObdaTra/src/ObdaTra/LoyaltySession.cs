@@ -510,7 +510,7 @@ namespace ObdaTra
             {
                 if (table.ContainsKey(cardNumber))
                 {
-                    return table[cardNumber] as DaltaDex.ActivationData;
+                    return table[cardNumber];
                 }
             }
             catch (Exception e)
@@ -575,7 +575,7 @@ namespace ObdaTra
             {
                 if (table.ContainsKey(cardNumber))
                 {
-                    DaltaDex.ActivationData activationData = table[cardNumber] as DaltaDex.ActivationData;
+                    DaltaDex.ActivationData activationData = table[cardNumber];
                     activationData.ActivationState = activationState;
                     table[cardNumber] = activationData;
                     return true;

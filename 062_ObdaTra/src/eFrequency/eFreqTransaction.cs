@@ -1127,7 +1127,7 @@ namespace eFrequency
         /// <returns></returns>
         public DaltaDex.ZallenixLoyaltyResult AssignCard(String cardNumber, int checkId)
         {
-            DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+            DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Unknown);
 
             lock (m_AssignmentLock)
             {
@@ -1154,7 +1154,7 @@ namespace eFrequency
                         string Message = "Couldn't find transaction data for Assigning the card :" + cardNumber + ", check:" + Convert.ToString(checkId);
                         global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                        return new ZallenixLoyaltyResult(-1, Message, false, (TransactionType)(TransactionType.Unknown));
+                        return new ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                     }
 
                     // An offline transaction goes only through AssignQueued. On success it falls
@@ -1346,7 +1346,7 @@ namespace eFrequency
                                             abortAssignmentCallback,                // abortCB
                                             proposeRewardsCallback,                 // ProposeCB
                                             completeAssignmentCallback,             // CompleteAssignmentCB
-                                            new IntPtr((long)efreqTransactionObj.CheckID) // callbackParam
+                                            new IntPtr(efreqTransactionObj.CheckID) // callbackParam
                                           );
 
                 efreqTransactionObj.AssignmentID = assignID;
@@ -1520,7 +1520,7 @@ namespace eFrequency
         {
             try
             {
-                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Close);
 
                 DaltaDex.eFreqTransactionData transactionData = this.GetTransactionData(checkId);
 
@@ -1529,7 +1529,7 @@ namespace eFrequency
                     string Message = "Couldn't find transaction data for CloseCard for check:" + Convert.ToString(checkId);
                     global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Close);
                 }
 
                 // The cached member info is removed before FQ_CloseEx runs, even if the close
@@ -1572,7 +1572,7 @@ namespace eFrequency
                 string Message = "Exception in CloseCard for check:" + Convert.ToString(checkId);
                 global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Close));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Close);
             }
         }
 
@@ -1580,7 +1580,7 @@ namespace eFrequency
         {
             try
             {
-                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Close);
 
                 global::ObdaTra.LoyaltyLog.Writer.Write("Deleting assignment " + assignId + " for card number=" + cardNumber + ", check=" + checkId + ", date=" + String.Format("{0:MM/dd/yyyy}", dateOfBusiness));
 
@@ -1606,7 +1606,7 @@ namespace eFrequency
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
                 global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(DaltaDex.TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, DaltaDex.TransactionType.Unknown);
             }
         }
 
@@ -1614,7 +1614,7 @@ namespace eFrequency
         {
             try
             {
-                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Delete));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Delete);
 
                 DaltaDex.eFreqTransactionData transactionData = this.GetTransactionData(checkId);
 
@@ -1622,7 +1622,7 @@ namespace eFrequency
                 {
                     string Message = "Couldn't find transaction data for DeleteCard for check:" + Convert.ToString(checkId);
                     global::ObdaTra.LoyaltyLog.Writer.Write(Message);
-                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
 
                 // A transaction without a card number cannot be deleted and is left in the map.
@@ -1630,7 +1630,7 @@ namespace eFrequency
                 {
                     string Message = "DeleteCard - Couldn't find card number in transaction for check:" + Convert.ToString(checkId);
                     global::ObdaTra.LoyaltyLog.Writer.Write(Message);
-                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                    return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                 }
 
                 result = DeleteCard(checkId, transactionData.DateOfBusiness, transactionData.AssignmentID, transactionData.CardNumber);
@@ -1657,7 +1657,7 @@ namespace eFrequency
                 string Message = "Exception in DeleteCard for check:" + Convert.ToString(checkId);
                 global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
             }
         }
 
@@ -1665,7 +1665,7 @@ namespace eFrequency
         {
             try
             {
-                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Close);
 
                 // Reports share m_AssignmentLock with AssignCard, so a report is not started while
                 // an assignment request is being made.
@@ -1678,7 +1678,7 @@ namespace eFrequency
                         string Message = "LoyaltyX Couldn't find transaction data for ReportEFreqMember for check:" + Convert.ToString(checkId);
                         global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                        return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                        return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
                     }
 
                     EFreqDLLWrapper.FQ_Date date = new EFreqDLLWrapper.FQ_Date();
@@ -1719,7 +1719,7 @@ namespace eFrequency
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
                 global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
             }
         }
 
@@ -1727,7 +1727,7 @@ namespace eFrequency
         {
             try
             {
-                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, (DaltaDex.TransactionType)(TransactionType.Close));
+                DaltaDex.ZallenixLoyaltyResult result = new DaltaDex.ZallenixLoyaltyResult(0, "Success", false, TransactionType.Close);
 
                 lock (m_AssignmentLock)
                 {
@@ -1765,7 +1765,7 @@ namespace eFrequency
                 string Message = "Exception in ReportEFreqMember for check:" + Convert.ToString(checkId);
                 global::ObdaTra.LoyaltyLog.Writer.Write(Message);
 
-                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, (DaltaDex.TransactionType)(TransactionType.Unknown));
+                return new DaltaDex.ZallenixLoyaltyResult(-1, Message, false, TransactionType.Unknown);
             }
         }
 
