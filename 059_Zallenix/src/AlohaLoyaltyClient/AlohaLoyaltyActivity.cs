@@ -241,7 +241,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyComp(CompChangedEventArgs2 a)
+        public void ApplyComp(CompChangedEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -251,7 +251,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeleteComp(CompChangedEventArgs2 a)
+        public void DeleteComp(CompChangedEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -261,7 +261,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyPromo(PromoChangedEventArgs2 a)
+        public void ApplyPromo(PromoChangedEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -271,7 +271,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePromo(PromoChangedEventArgs2 a)
+        public void DeletePromo(PromoChangedEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 

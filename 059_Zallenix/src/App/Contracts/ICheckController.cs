@@ -32,15 +32,15 @@ namespace App.CheckSession
 {
     internal interface ICheckController
     {
-        void ApplyComp(CompChangedEventArgs2 a);
+        void ApplyComp(CompChangedEventArgs a);
         void ApplyItemChange(DeletedItemsEventArgs a);
-        void ApplyPromo(PromoChangedEventArgs2 a);
+        void ApplyPromo(PromoChangedEventArgs a);
         void ChangeTender(OrderedItemsEventArgs a);
         void CloseCheck(CloseCheckEventArgs a);
         void CurrentCheckChanged(int a, int b, int c);
-        void DeleteComp(CompChangedEventArgs2 a);
+        void DeleteComp(CompChangedEventArgs a);
         void DeletePayment(DeletePaymentEventArgs a);
-        void DeletePromo(PromoChangedEventArgs2 a);
+        void DeletePromo(PromoChangedEventArgs a);
         ILogWriter GetLogWriter();
         void HandleLogin(LoginAction a, int b);
         void OpenCheck(int a);

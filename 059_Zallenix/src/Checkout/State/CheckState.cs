@@ -350,7 +350,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyComp(Loyalty.CompEvents.CompChangedEventArgs2 CheckInfo) {
+        public void ApplyComp(Loyalty.CompEvents.CompChangedEventArgs CheckInfo) {
             try {
                 clientController.ApplyComp(CheckInfo);
             } catch (System.Exception ex) {
@@ -360,7 +360,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeleteComp(Loyalty.CompEvents.CompChangedEventArgs2 CheckInfo) {
+        public void DeleteComp(Loyalty.CompEvents.CompChangedEventArgs CheckInfo) {
             try {
                 clientController.DeleteComp(CheckInfo);
             } catch (System.Exception ex) {
@@ -370,7 +370,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyPromo(Loyalty.PromoEvents.PromoChangedEventArgs2 CheckInfo) {
+        public void ApplyPromo(Loyalty.PromoEvents.PromoChangedEventArgs CheckInfo) {
             try {
                 clientController.ApplyPromo(CheckInfo);
             } catch (System.Exception ex) {
@@ -380,7 +380,7 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePromo(Loyalty.PromoEvents.PromoChangedEventArgs2 CheckInfo) {
+        public void DeletePromo(Loyalty.PromoEvents.PromoChangedEventArgs CheckInfo) {
             try {
                 clientController.DeletePromo(CheckInfo);
             } catch (System.Exception ex) {

@@ -97,7 +97,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // The argument order differs from this method's parameters: table and check come first,
          // then manager and employee, then comp type and comp. QueueId is not passed on.
          if (m_HQ != null)
-            m_HQ.ApplyComp(new CompChangedEventArgs2(TableId, CheckId, ManagerId, EmployeeId, CompTypeId, CompId));
+            m_HQ.ApplyComp(new CompChangedEventArgs(TableId, CheckId, ManagerId, EmployeeId, CompTypeId, CompId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void ApplyPayment(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int TenderId, int PaymentId)
@@ -108,7 +108,7 @@ namespace Zallenix.Loyalty.JALLAREL
       {
          // This uses the same order as ApplyComp, with the promotion id and promo id last.
          if (m_HQ != null)
-            m_HQ.ApplyPromo(new PromoChangedEventArgs2(TableId, CheckId, ManagerId, EmployeeId, PromotionId, PromoId));
+            m_HQ.ApplyPromo(new PromoChangedEventArgs(TableId, CheckId, ManagerId, EmployeeId, PromotionId, PromoId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void AssignCashDrawer(int EmployeeId, int DrawerId, int IsPublic)
@@ -197,7 +197,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // This uses the same argument type and order as ApplyComp, so the controller tells a
          // deleted comp from an applied one only by which method is called.
          if (m_HQ != null)
-            m_HQ.DeleteComp(new CompChangedEventArgs2(TableId, CheckId, ManagerId, EmployeeId, CompTypeId, CompId));
+            m_HQ.DeleteComp(new CompChangedEventArgs(TableId, CheckId, ManagerId, EmployeeId, CompTypeId, CompId));
       }
 
       /// <summary>
@@ -231,7 +231,7 @@ namespace Zallenix.Loyalty.JALLAREL
       public void DeletePromo(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int PromotionId, int PromoId)
       {
          if (m_HQ != null)
-            m_HQ.DeletePromo(new PromoChangedEventArgs2(TableId, CheckId, ManagerId, EmployeeId, PromotionId, PromoId));
+            m_HQ.DeletePromo(new PromoChangedEventArgs(TableId, CheckId, ManagerId, EmployeeId, PromotionId, PromoId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void EndOfDay(int IsMaster)

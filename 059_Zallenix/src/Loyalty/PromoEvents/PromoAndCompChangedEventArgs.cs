@@ -3,7 +3,7 @@ namespace Loyalty.PromoEvents
 	/// <summary>
 	/// Carries one promotion change: who, how much, and the status before and after.
 	/// </summary>
-	internal struct PromoChangedEventArgs2
+	internal struct PromoChangedEventArgs
 	{
 		public int promoId;
 		public int customerId;
@@ -12,7 +12,7 @@ namespace Loyalty.PromoEvents
 		public int oldStatus;
 		public int newStatus;
 
-		public PromoChangedEventArgs2(int promoId, int customerId, int points, int amount, int oldStatus, int newStatus)
+		public PromoChangedEventArgs(int promoId, int customerId, int points, int amount, int oldStatus, int newStatus)
 		{
 			this.promoId = promoId;
 			this.customerId = customerId;
@@ -33,9 +33,9 @@ namespace Loyalty.CompEvents
 {
 	/// <summary>
 	/// Carries one comp change. The constructor takes amount before points, the reverse of
-	/// PromoChangedEventArgs2, and both are int, so swapped arguments still compile.
+	/// PromoChangedEventArgs, and both are int, so swapped arguments still compile.
 	/// </summary>
-	internal struct CompChangedEventArgs2
+	internal struct CompChangedEventArgs
 	{
 		public int compId;
 		public int customerId;
@@ -44,7 +44,7 @@ namespace Loyalty.CompEvents
 		public int oldStatus;
 		public int newStatus;
 
-		public CompChangedEventArgs2(
+		public CompChangedEventArgs(
 			int compId,
 			int customerId,
 			int amount,
