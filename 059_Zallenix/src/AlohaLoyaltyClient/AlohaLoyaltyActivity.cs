@@ -111,7 +111,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetStatus(string name)
+        public void ProcessCustomActivityEvent(string name)
         {
             GetLogWriter().WriteFunctionStart("ProcessCustomActivityEvent", name);
 
@@ -153,13 +153,13 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetOfflineMode(bool a)
+        public void ProcessEndOfDay(bool a)
         {
             lifecycle.Start();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void OpenCheck(int a)
+        public void Startup(int a)
         {
             LogStartup();
 
@@ -207,7 +207,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyItemChange(DeletedItemsEventArgs a)
+        public void DeletedItems(DeletedItemsEventArgs a)
         {
             // While disconnected, this and the other check event handlers drop the event. Nothing
             // is queued for later.
@@ -231,7 +231,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ChangeTender(OrderedItemsEventArgs a)
+        public void OrderedItems(OrderedItemsEventArgs a)
         {
             if (!alohaConnection.IsConnected()) return;
 
@@ -325,7 +325,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string ReadSessionText(int a, string xml)
+        public string InterceptPrint(int a, string xml)
         {
             // Receipts pass through unchanged while the till is disconnected or no guest message
             // is held. An empty guest message is what turns receipt interception off.
@@ -377,7 +377,7 @@ namespace AlohaLoyaltyClient
 
         /// <summary>
         /// Runs from the posted callback. Any error is logged and swallowed, so it does not escape
-        /// into the UI message loop. The state must be the boxed int check id that ReadSessionText
+        /// into the UI message loop. The state must be the boxed int check id that InterceptPrint
         /// posts.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -33,9 +33,9 @@ namespace App.CheckSession
     internal interface ICheckController
     {
         void ApplyComp(CompChangedEventArgs a);
-        void ApplyItemChange(DeletedItemsEventArgs a);
+        void DeletedItems(DeletedItemsEventArgs a);
         void ApplyPromo(PromoChangedEventArgs a);
-        void ChangeTender(OrderedItemsEventArgs a);
+        void OrderedItems(OrderedItemsEventArgs a);
         void CloseCheck(CloseCheckEventArgs a);
         void CurrentCheckChanged(int a, int b, int c);
         void DeleteComp(CompChangedEventArgs a);
@@ -43,11 +43,11 @@ namespace App.CheckSession
         void DeletePromo(PromoChangedEventArgs a);
         ILogWriter GetLogWriter();
         void HandleLogin(LoginAction a, int b);
-        void OpenCheck(int a);
-        string ReadSessionText(int a, string xml);
+        void Startup(int a);
+        string InterceptPrint(int a, string xml);
         void ReopenCheck(ReopenCheckEventArgs a);
-        void SetOfflineMode(bool a);
-        void SetStatus(string name);
+        void ProcessEndOfDay(bool a);
+        void ProcessCustomActivityEvent(string name);
         void SplitCheck(SplitCheckEventArgs a);
         void UpdateItems(UpdateItemsEventArgs a);
     }

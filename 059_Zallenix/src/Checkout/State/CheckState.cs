@@ -258,11 +258,10 @@ namespace Controllers {
         // ── SybeDorLoyaltyServerInterface delegation ───────────────────────
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetStatus(string CustomEvent) {
-            // The exception is logged under "ProcessCustomActivityEvent", not under this method's
-            // name. Search the logs by that tag.
+        public void ProcessCustomActivityEvent(string CustomEvent) {
+            // The exception is logged under "ProcessCustomActivityEvent".
             try {
-                clientController.SetStatus(CustomEvent);
+                clientController.ProcessCustomActivityEvent(CustomEvent);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("ProcessCustomActivityEvent", ex,
                     "ProcessCustomActivityEvent", 109);
@@ -270,11 +269,11 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SetOfflineMode(bool IsEndOfDay) {
+        public void ProcessEndOfDay(bool IsEndOfDay) {
             // Failures are logged under "ProcessEndOfDay". The IsEndOfDay flag is passed through
             // unchanged.
             try {
-                clientController.SetOfflineMode(IsEndOfDay);
+                clientController.ProcessEndOfDay(IsEndOfDay);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("ProcessEndOfDay", ex,
                     "ProcessEndOfDay", 121);
@@ -282,10 +281,10 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void OpenCheck(int WorkstationID) {
-            // Failures here are logged under "Startup" and "Initialize", not "OpenCheck".
+        public void Startup(int WorkstationID) {
+            // Failures here are logged under "Startup" and "Initialize".
             try {
-                clientController.OpenCheck(WorkstationID);
+                clientController.Startup(WorkstationID);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("Startup", ex, "Initialize", 133);
             }
@@ -304,10 +303,10 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyItemChange(DeletedItemsEvents.DeletedItemsEventArgs CheckInfo) {
+        public void DeletedItems(DeletedItemsEvents.DeletedItemsEventArgs CheckInfo) {
             try {
                 // Failures here are logged under "DeletedItems".
-                clientController.ApplyItemChange(CheckInfo);
+                clientController.DeletedItems(CheckInfo);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("DeletedItems", ex,
                     "DeletedItems", 157);
@@ -338,11 +337,11 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ChangeTender(
+        public void OrderedItems(
             OrderedItemsEvents.OrderedItemsEventArgs CheckInfo) {
-            // Failures here are logged under "OrderedItems", not "ChangeTender".
+            // Failures here are logged under "OrderedItems".
             try {
-                clientController.ChangeTender(CheckInfo);
+                clientController.OrderedItems(CheckInfo);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("OrderedItems", ex,
                     "OrderedItems", 193);
@@ -430,12 +429,12 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string ReadSessionText(int WorkstationId, string PrintText) {
+        public string InterceptPrint(int WorkstationId, string PrintText) {
             // The timer starts before the delegated call, so the logged time covers the whole
             // interception, including a failure.
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             try {
-                return clientController.ReadSessionText(WorkstationId, PrintText);
+                return clientController.InterceptPrint(WorkstationId, PrintText);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("InterceptPrint", ex,
                     "InterceptPrint", 303);

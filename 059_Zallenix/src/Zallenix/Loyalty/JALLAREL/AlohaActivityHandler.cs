@@ -174,7 +174,7 @@ namespace Zallenix.Loyalty.JALLAREL
       {
          // The custom event name is handed to the controller unchanged as a status string.
          if (m_HQ != null)
-            m_HQ.SetStatus(Name);
+            m_HQ.ProcessCustomActivityEvent(Name);
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void DeassignCashDrawer(int EmployeeId, int DrawerId, int IsPublic)
@@ -214,10 +214,10 @@ namespace Zallenix.Loyalty.JALLAREL
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void DeleteItems(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int ReasonId)
       {
-         // Voided items go through the same ApplyItemChange path as other item changes. The note
+         // Voided items go through the same DeletedItems path as other item changes. The note
          // above still holds, so nothing reached from here may wait on user input.
          if (m_HQ != null)
-            m_HQ.ApplyItemChange(new DeletedItemsEventArgs(TableId, CheckId, ManagerId, EmployeeId, ReasonId));
+            m_HQ.DeletedItems(new DeletedItemsEventArgs(TableId, CheckId, ManagerId, EmployeeId, ReasonId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void DeletePayment(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int TenderId, int PaymentId)
@@ -238,12 +238,12 @@ namespace Zallenix.Loyalty.JALLAREL
       {
          if (m_HQ != null)
          {
-            // This is logged before the mode change, so the record exists even if SetOfflineMode
+            // This is logged before ProcessEndOfDay runs, so the record exists even if it
             // throws.
             m_HQ.GetLogWriter().Write("EndOfDay: IsMaster={0}", IsMaster);
-            // Any nonzero IsMaster turns offline mode on. IsMaster=1 gives true and IsMaster=0
+            // Any nonzero IsMaster is passed as true. IsMaster=1 gives true and IsMaster=0
             // gives false.
-            m_HQ.SetOfflineMode(IsMaster != 0);
+            m_HQ.ProcessEndOfDay(IsMaster != 0);
          }
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -357,10 +357,10 @@ namespace Zallenix.Loyalty.JALLAREL
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void OrderItems(int EmployeeId, int QueueId, int TableId, int CheckId, int ModeId)
       {
-         // Ordered items are forwarded through ChangeTender. ModeId travels with them and QueueId
+         // Ordered items are forwarded through OrderedItems. ModeId travels with them and QueueId
          // does not.
          if (m_HQ != null)
-            m_HQ.ChangeTender(new OrderedItemsEventArgs(TableId, CheckId, EmployeeId, ModeId));
+            m_HQ.OrderedItems(new OrderedItemsEventArgs(TableId, CheckId, EmployeeId, ModeId));
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void OrderScreen_TableCheckSeatChanged(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int SeatNum)
@@ -485,7 +485,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // forwarding off for the rest of the session.
          m_HQ = LoyaltyClientController.CreateObject();
          if (m_HQ != null)
-            m_HQ.OpenCheck(hMainWnd);
+            m_HQ.Startup(hMainWnd);
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
       public void TableToShowOnDispBChanged(int nTermID, int TableId)

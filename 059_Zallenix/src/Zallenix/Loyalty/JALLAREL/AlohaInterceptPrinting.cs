@@ -62,7 +62,7 @@ namespace Zallenix.Loyalty.JALLAREL
          // still goes ahead. GetController may run twice here, once for the check and once for the
          // call.
          if (GetController() != null)
-            return GetController().ReadSessionText(FOHDocumentType, xmlIn);
+            return GetController().InterceptPrint(FOHDocumentType, xmlIn);
          return xmlIn;
       }
       [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
