@@ -79,18 +79,18 @@ namespace AlohaLoyaltyClient
             checkout.BalanceInquiryCompleted += PrintCardDetail;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void SetLogWriter(ILogWriter a) { logWriter = a; }
+        private void SetLogWriter(ILogWriter writer) { logWriter = writer; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void PrintCardDetail(MemberCheckInfo a, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult c)
+        private void PrintCardDetail(MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult result)
         {
-            checkPrinter.PrintLoyaltyCardDetail(c);
+            checkPrinter.PrintLoyaltyCardDetail(result);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void OnOrderSubmitted(MemberCheckInfo a, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult c)
+        private void OnOrderSubmitted(MemberCheckInfo check, Zallenix.Loyalty.JALLAREL.WebService.SubmitOrderResult result)
         {
-            checkPrinter.OnSubmitOrderCompleted(a.GetCheckId(), c);
+            checkPrinter.OnSubmitOrderCompleted(check.GetCheckId(), result);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -153,13 +153,13 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ProcessEndOfDay(bool a)
+        public void ProcessEndOfDay(bool isMaster)
         {
             lifecycle.Start();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void Startup(int a)
+        public void Startup(int mainWindowHandle)
         {
             LogStartup();
 
@@ -181,7 +181,7 @@ namespace AlohaLoyaltyClient
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CurrentCheckChanged(int a, int b, int c)
+        public void CurrentCheckChanged(int terminalId, int tableId, int checkId)
         {
         }
 
@@ -189,143 +189,143 @@ namespace AlohaLoyaltyClient
         private int GetEmployeeId() { return employeeId; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void SetEmployeeId(int a) { employeeId = a; }
+        private void SetEmployeeId(int id) { employeeId = id; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void HandleLogin(LoginAction a, int b)
+        public void HandleLogin(LoginAction action, int employeeId)
         {
-            LoyaltyLogger.LogEmployeeChanged(GetLogWriter(), b, a);
+            LoyaltyLogger.LogEmployeeChanged(GetLogWriter(), employeeId, action);
 
             // Any action other than LogIn sets the id to 0, so contexts built after logout carry
             // employee 0.
-            SetEmployeeId(a == LoginAction.LogIn ? b : 0);
+            SetEmployeeId(action == LoginAction.LogIn ? employeeId : 0);
 
-            if (a == LoginAction.LogOut)
+            if (action == LoginAction.LogOut)
             {
                 uiActions.ShowWaitScreen();
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletedItems(DeletedItemsEventArgs a)
+        public void DeletedItems(DeletedItemsEventArgs args)
         {
             // While disconnected, this and the other check event handlers drop the event. Nothing
             // is queued for later.
             if (!alohaConnection.IsConnected()) return;
 
-            checkout.InquireBalance(new MemberCheckInfo(a.EmployeeId, a.ItemCount));
+            checkout.InquireBalance(new MemberCheckInfo(args.EmployeeId, args.ItemCount));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CloseCheck(CloseCheckEventArgs a)
+        public void CloseCheck(CloseCheckEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteFunctionStart("CloseCheck", a.CheckId, a.TableId, a.EmployeeId);
+            GetLogWriter().WriteFunctionStart("CloseCheck", args.CheckId, args.TableId, args.EmployeeId);
 
-            checkPrinter.DelayCheckPrint(a.TableId);
+            checkPrinter.DelayCheckPrint(args.TableId);
 
-            checkout.SubmitOrder(new MemberCheckInfo(a.TableId, a.EmployeeId));
+            checkout.SubmitOrder(new MemberCheckInfo(args.TableId, args.EmployeeId));
 
             GetLogWriter().WriteFunctionEnd("CloseCheck");
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void OrderedItems(OrderedItemsEventArgs a)
+        public void OrderedItems(OrderedItemsEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", a.CheckId, a.EmployeeId, a.TableId, a.ItemCount);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", args.CheckId, args.EmployeeId, args.TableId, args.ItemCount);
 
-            checkout.UpdateDiscounts(new MemberCheckInfo(a.EmployeeId, a.TableId));
+            checkout.UpdateDiscounts(new MemberCheckInfo(args.EmployeeId, args.TableId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyComp(CompChangedEventArgs a)
+        public void ApplyComp(CompChangedEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyComp({0}, {1}, {2}, {3}, {4}, {5})", a.compId, a.customerId, a.points, a.amount, a.oldStatus, a.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyComp({0}, {1}, {2}, {3}, {4}, {5})", args.compId, args.customerId, args.points, args.amount, args.oldStatus, args.newStatus);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateComp(a.newStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.points), DiscountChangeEventArgs.CreateComp(args.newStatus));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeleteComp(CompChangedEventArgs a)
+        public void DeleteComp(CompChangedEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", a.compId, a.customerId, a.points, a.amount, a.oldStatus, a.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", args.compId, args.customerId, args.points, args.amount, args.oldStatus, args.newStatus);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.points), DiscountChangeEventArgs.CreateActiveComp(a.newStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.points), DiscountChangeEventArgs.CreateActiveComp(args.newStatus));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ApplyPromo(PromoChangedEventArgs a)
+        public void ApplyPromo(PromoChangedEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyPromo({0}, {1}, {2}, {3}, {4}, {5})", a.promoId, a.customerId, a.amount, a.points, a.oldStatus, a.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyPromo({0}, {1}, {2}, {3}, {4}, {5})", args.promoId, args.customerId, args.amount, args.points, args.oldStatus, args.newStatus);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.amount), DiscountChangeEventArgs.CreatePromo(a.oldStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.amount), DiscountChangeEventArgs.CreatePromo(args.oldStatus));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePromo(PromoChangedEventArgs a)
+        public void DeletePromo(PromoChangedEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePromo({0}, {1}, {2}, {3}, {4}, {5})", a.promoId, a.customerId, a.amount, a.points, a.oldStatus, a.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePromo({0}, {1}, {2}, {3}, {4}, {5})", args.promoId, args.customerId, args.amount, args.points, args.oldStatus, args.newStatus);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(a.customerId, a.amount), DiscountChangeEventArgs.CreateActivePromo(a.oldStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.amount), DiscountChangeEventArgs.CreateActivePromo(args.oldStatus));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void SplitCheck(SplitCheckEventArgs a)
+        public void SplitCheck(SplitCheckEventArgs args)
         {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void UpdateItems(UpdateItemsEventArgs a)
-        {
-            if (!alohaConnection.IsConnected()) return;
-
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "UpdateItems: CheckId={0}, TableId={1}", a.EmployeeId, a.CheckId);
-
-            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.TableId);
-            c.SetTableId(a.CheckId);
-
-            checkout.SplitCheck(c, a.CheckId);
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ReopenCheck(ReopenCheckEventArgs a)
+        public void UpdateItems(UpdateItemsEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ReopenCheck: CheckId={0}, TableId={1}, EmployeeId={2}", a.TableId, a.EmployeeId, a.CheckId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "UpdateItems: CheckId={0}, TableId={1}", args.EmployeeId, args.CheckId);
 
-            MemberCheckInfo c = new MemberCheckInfo(a.TableId, a.CheckId);
-            c.SetState(MemberCheckInfo.CheckState.Reopened);
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.EmployeeId, args.TableId);
+            checkInfo.SetTableId(args.CheckId);
+
+            checkout.SplitCheck(checkInfo, args.CheckId);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void ReopenCheck(ReopenCheckEventArgs args)
+        {
+            if (!alohaConnection.IsConnected()) return;
+
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ReopenCheck: CheckId={0}, TableId={1}, EmployeeId={2}", args.TableId, args.EmployeeId, args.CheckId);
+
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.TableId, args.CheckId);
+            checkInfo.SetState(MemberCheckInfo.CheckState.Reopened);
             
-            uiActions.UnlockScreen(c);
+            uiActions.UnlockScreen(checkInfo);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void DeletePayment(DeletePaymentEventArgs a)
+        public void DeletePayment(DeletePaymentEventArgs args)
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", a.EmployeeId, a.CheckId, a.PaymentId, a.TableId, a.PaymentAmount, a.TenderId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", args.EmployeeId, args.CheckId, args.PaymentId, args.TableId, args.PaymentAmount, args.TenderId);
 
-            MemberCheckInfo c = new MemberCheckInfo(a.EmployeeId, a.PaymentId);
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.EmployeeId, args.PaymentId);
 
-            c.SetTableId(a.CheckId);
-            checkout.VoidPayment(c, a.PaymentAmount);
+            checkInfo.SetTableId(args.CheckId);
+            checkout.VoidPayment(checkInfo, args.PaymentAmount);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string InterceptPrint(int a, string xml)
+        public string InterceptPrint(int documentType, string xml)
         {
             // Receipts pass through unchanged while the till is disconnected or no guest message
             // is held. An empty guest message is what turns receipt interception off.
@@ -335,7 +335,7 @@ namespace AlohaLoyaltyClient
             }
 
             // Only print type 2 is intercepted. Every other type is returned as given.
-            if (a != 2)
+            if (documentType != 2)
             {
                 return xml;
             }

@@ -32,23 +32,23 @@ namespace App.CheckSession
 {
     internal interface ICheckController
     {
-        void ApplyComp(CompChangedEventArgs a);
-        void DeletedItems(DeletedItemsEventArgs a);
-        void ApplyPromo(PromoChangedEventArgs a);
-        void OrderedItems(OrderedItemsEventArgs a);
-        void CloseCheck(CloseCheckEventArgs a);
-        void CurrentCheckChanged(int a, int b, int c);
-        void DeleteComp(CompChangedEventArgs a);
-        void DeletePayment(DeletePaymentEventArgs a);
-        void DeletePromo(PromoChangedEventArgs a);
+        void ApplyComp(CompChangedEventArgs args);
+        void DeletedItems(DeletedItemsEventArgs args);
+        void ApplyPromo(PromoChangedEventArgs args);
+        void OrderedItems(OrderedItemsEventArgs args);
+        void CloseCheck(CloseCheckEventArgs args);
+        void CurrentCheckChanged(int terminalId, int tableId, int checkId);
+        void DeleteComp(CompChangedEventArgs args);
+        void DeletePayment(DeletePaymentEventArgs args);
+        void DeletePromo(PromoChangedEventArgs args);
         ILogWriter GetLogWriter();
-        void HandleLogin(LoginAction a, int b);
-        void Startup(int a);
-        string InterceptPrint(int a, string xml);
-        void ReopenCheck(ReopenCheckEventArgs a);
-        void ProcessEndOfDay(bool a);
+        void HandleLogin(LoginAction action, int employeeId);
+        void Startup(int mainWindowHandle);
+        string InterceptPrint(int documentType, string xml);
+        void ReopenCheck(ReopenCheckEventArgs args);
+        void ProcessEndOfDay(bool isMaster);
         void ProcessCustomActivityEvent(string name);
-        void SplitCheck(SplitCheckEventArgs a);
-        void UpdateItems(UpdateItemsEventArgs a);
+        void SplitCheck(SplitCheckEventArgs args);
+        void UpdateItems(UpdateItemsEventArgs args);
     }
 }

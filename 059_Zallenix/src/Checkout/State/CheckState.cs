@@ -133,8 +133,8 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyClientController(App.CheckSession.ICheckController a) {
-            clientController = a;
+        public LoyaltyClientController(App.CheckSession.ICheckController controller) {
+            clientController = controller;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -269,11 +269,11 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ProcessEndOfDay(bool IsEndOfDay) {
-            // Failures are logged under "ProcessEndOfDay". The IsEndOfDay flag is passed through
+        public void ProcessEndOfDay(bool IsMaster) {
+            // Failures are logged under "ProcessEndOfDay". The IsMaster flag is passed through
             // unchanged.
             try {
-                clientController.ProcessEndOfDay(IsEndOfDay);
+                clientController.ProcessEndOfDay(IsMaster);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("ProcessEndOfDay", ex,
                     "ProcessEndOfDay", 121);
@@ -281,21 +281,21 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void Startup(int WorkstationID) {
+        public void Startup(int MainWindowHandle) {
             // Failures here are logged under "Startup" and "Initialize".
             try {
-                clientController.Startup(WorkstationID);
+                clientController.Startup(MainWindowHandle);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("Startup", ex, "Initialize", 133);
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void CurrentCheckChanged(int PreviousCheckID, int CurrentCheckID,
-                                        int CheckClosedStatus) {
+        public void CurrentCheckChanged(int TermId, int TableId,
+                                        int CheckId) {
             try {
-                clientController.CurrentCheckChanged(PreviousCheckID, CurrentCheckID,
-                                               CheckClosedStatus);
+                clientController.CurrentCheckChanged(TermId, TableId,
+                                               CheckId);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("CurrentCheckChanged", ex,
                     "CurrentCheckChanged", 145);
@@ -325,11 +325,11 @@ namespace Controllers {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void HandleLogin(
-            App.LoginActions.LoginAction CheckInfo,
-            int WorkstationID) {
+            App.LoginActions.LoginAction Action,
+            int EmployeeId) {
             try {
                 // Failures here are logged under "EmployeeChanged".
-                clientController.HandleLogin(CheckInfo, WorkstationID);
+                clientController.HandleLogin(Action, EmployeeId);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("EmployeeChanged", ex,
                     "EmployeeChanged", 181);
@@ -429,12 +429,12 @@ namespace Controllers {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string InterceptPrint(int WorkstationId, string PrintText) {
+        public string InterceptPrint(int DocumentType, string PrintText) {
             // The timer starts before the delegated call, so the logged time covers the whole
             // interception, including a failure.
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             try {
-                return clientController.InterceptPrint(WorkstationId, PrintText);
+                return clientController.InterceptPrint(DocumentType, PrintText);
             } catch (System.Exception ex) {
                 GetLogWriter().WriteException("InterceptPrint", ex,
                     "InterceptPrint", 303);

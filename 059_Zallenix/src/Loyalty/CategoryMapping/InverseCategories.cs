@@ -146,9 +146,9 @@ namespace Loyalty.CategoryMapping
         /// productId -&gt; labels, e.g. {"5":[100,101]} gives 100-&gt;["5"] and 101-&gt;["5"].
         /// Returns null when the setting is empty or fails to parse, which selects the normal path.
         /// </summary>
-        private Dictionary<int, List<string>> InitializeFromSetting(IAlohaEntities a)
+        private Dictionary<int, List<string>> InitializeFromSetting(IAlohaEntities entities)
         {
-            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeFromSetting", a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeFromSetting", entities);
 
             Dictionary<int, List<string>> result = null;
             if (!string.IsNullOrEmpty(DebugCategoryMappingJson))
@@ -179,7 +179,7 @@ namespace Loyalty.CategoryMapping
 
                     // Apply inverse mapping.
                     result = new Dictionary<int, List<string>>(inverseMapping.Count);
-                    foreach (var item in a.Items)
+                    foreach (var item in entities.Items)
                     {
                         long loyaltyItemId = LoyaltyHelpers.ItemLoyalty.GetLoyaltyIdInt(item, this.loyaltyItemId, Logger);
                         // Items sharing a loyalty id receive the same list instance. An unmapped
@@ -200,12 +200,12 @@ namespace Loyalty.CategoryMapping
         /// Exceptions are logged and not rethrown. A failure after itemCategories is assigned
         /// leaves comboCategories from the previous build.
         /// </summary>
-        public void Initialize(IAlohaEntities a)
+        public void Initialize(IAlohaEntities entities)
         {
             var item = Stopwatch.StartNew();
             try
             {
-                InitializeImpl(a);
+                InitializeImpl(entities);
             }
             catch (Exception e)
             {
@@ -218,12 +218,12 @@ namespace Loyalty.CategoryMapping
             }
         }
 
-        private void InitializeImpl(IAlohaEntities a)
+        private void InitializeImpl(IAlohaEntities entities)
         {
-            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeImpl", a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeImpl", entities);
 
             // For debugging.
-            Dictionary<int, List<string>> mapping = InitializeFromSetting(a);
+            Dictionary<int, List<string>> mapping = InitializeFromSetting(entities);
             // A debug mapping replaces both lookups and skips scopeFilter and
             // LoyaltyCategoryMapping.
             if (mapping != null)
@@ -233,20 +233,20 @@ namespace Loyalty.CategoryMapping
                 return;
             }
 
-            itemCategories = InitializeItemCategories(a);
+            itemCategories = InitializeItemCategories(entities);
             // Must run after itemCategories is assigned, because combo labels are read from it.
-            comboCategories = InitializeComboCategories(a);
+            comboCategories = InitializeComboCategories(entities);
             Logger.WriteFunctionEnd((int)LogSeverityLevel.Debug, "InverseCategories.InitializeImpl");
         }
 
-        private Dictionary<int, List<string>> InitializeComboCategories(IAlohaEntities a)
+        private Dictionary<int, List<string>> InitializeComboCategories(IAlohaEntities entities)
         {
-            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeComboCategories", a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeComboCategories", entities);
             var result = new Dictionary<int, List<string>>();
 
             // Grab the lists from aloha.
-            var items = a.Items;
-            var promoTypes = a.PromoTypes;
+            var items = entities.Items;
+            var promoTypes = entities.PromoTypes;
 
             // Nothing can be done if we have no entities to check.
             if (items == null || promoTypes == null)
@@ -281,13 +281,13 @@ namespace Loyalty.CategoryMapping
         /// Labels are category ids as strings. An item listed in several categories gets several
         /// labels, and labels are not de-duplicated.
         /// </summary>
-        private Dictionary<int, List<string>> InitializeItemCategories(IAlohaEntities a)
+        private Dictionary<int, List<string>> InitializeItemCategories(IAlohaEntities entities)
         {
-            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeItemCategories", a);
+            Logger.WriteFunctionStart((int)LogSeverityLevel.Debug, "InverseCategories.InitializeItemCategories", entities);
             var result = new Dictionary<int, List<string>>();
 
             // Grab the list from aloha.
-            var categories = a.Categories;
+            var categories = entities.Categories;
 
             // Nothing to do if we dont have any.
             if (categories == null)
@@ -314,7 +314,7 @@ namespace Loyalty.CategoryMapping
 
             // Now process items for LoyaltyCategoryId.
             // The aloha data does not have any list for our categories so we need to grab the list.
-            var items = a.Items;
+            var items = entities.Items;
             // LoyaltyCategoryMapping maps a label to a JSON array of loyalty item ids. These
             // labels bypass scopeFilter.
             if (!Utils.IsNullOrEmpty(LoyaltyCategoryMapping) && !Utils.IsNullOrEmpty(items))
