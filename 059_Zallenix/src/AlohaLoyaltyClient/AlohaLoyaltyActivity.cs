@@ -130,22 +130,22 @@ namespace AlohaLoyaltyClient
             switch (name.ToUpperInvariant())
             {
                 case "JALLAREL_LOYALTY_PHONENUM":
-                    uiActions.EndSession(GetOperationContext());
+                    uiActions.AssignByPhoneNumber(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_MOBILEAPP":
-                    uiActions.OpenCheckScreen(GetOperationContext());
+                    uiActions.AssignByShortCode(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_CARD":
                     uiActions.AssignByLoyaltyCard(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_REDEEMMP":
-                    uiActions.CloseCheckScreen(GetOperationContext());
+                    uiActions.PresentRedeemRewardsDialog(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_COUPONS":
-                    uiActions.RefreshCheckScreen(GetOperationContext());
+                    uiActions.ShowCoupons(GetOperationContext());
                     break;
                 case "JALLAREL_LOYALTY_BALANCE":
-                    uiActions.LockScreen(GetOperationContext());
+                    uiActions.ShowBalanceInquiry(GetOperationContext());
                     break;
                 default:
                     return;
@@ -202,7 +202,7 @@ namespace AlohaLoyaltyClient
 
             if (action == LoginAction.LogOut)
             {
-                uiActions.ShowWaitScreen();
+                uiActions.TimeOutAllDialogs();
             }
         }
 
@@ -308,7 +308,7 @@ namespace AlohaLoyaltyClient
             MemberCheckInfo checkInfo = new MemberCheckInfo(args.TableId, args.CheckId);
             checkInfo.SetState(MemberCheckInfo.CheckState.Reopened);
             
-            uiActions.UnlockScreen(checkInfo);
+            uiActions.ReopenCheck(checkInfo);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

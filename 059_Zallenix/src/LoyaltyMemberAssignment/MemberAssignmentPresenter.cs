@@ -176,7 +176,7 @@ InputSource.Keyboard);
 		/// <summary>
 		/// Refund mode is checked first, so no member lookup is made for refunds.
 		/// </summary>
-		public void EndSession(MemberCheck.MemberCheckInfo check) {
+		public void AssignByPhoneNumber(MemberCheck.MemberCheckInfo check) {
 			if (IsRefundMode(check)) return;
 			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.PhoneNumber)) return;
 			// Send runs the callback on the UI context and blocks until it returns.
@@ -187,7 +187,7 @@ InputSource.Keyboard);
 			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.LoyaltyCard)) return;
 			GetSyncContext().Send(ShowLoyaltyCardDialog, check);
 		}
-		public void OpenCheckScreen(MemberCheck.MemberCheckInfo check) {
+		public void AssignByShortCode(MemberCheck.MemberCheckInfo check) {
 			if (IsRefundMode(check)) return;
 			if (TryAssignMember(check, Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode)) return;
 			GetSyncContext().Send(ShowShortCodeDialog, check);
@@ -198,9 +198,9 @@ InputSource.Keyboard);
 		/// <summary>
 		/// Called once a check is reopened; a plain presenter has nothing to restore.
 		/// </summary>
-		public virtual void UnlockScreen(MemberCheck.MemberCheckInfo check) {
+		public virtual void ReopenCheck(MemberCheck.MemberCheckInfo check) {
 		}
-		public void LockScreen(MemberCheck.MemberCheckInfo check) {
+		public void ShowBalanceInquiry(MemberCheck.MemberCheckInfo check) {
 			GetSyncContext().Send(ShowBalanceInquiryDialog, check);
 		}
 		public void BalanceInquiryDialogDone(RalreTia.AtgDialogDoneArgs args) {
@@ -220,7 +220,7 @@ InputSource.Keyboard);
 			context.SetMemberNumber(memberNumber);
 			GetSyncContext().Send(ShowRegisterCardDialog, context);
 		}
-		public void CloseCheckScreen(MemberCheck.MemberCheckInfo check) {
+		public void PresentRedeemRewardsDialog(MemberCheck.MemberCheckInfo check) {
 			if (IsRefundMode(check)) return;
 			if (!EnsureMemberAssigned(check)) return;
 			loyaltyService.ApplyPaymentMethod(check, OnRewardsMemberInfo);
@@ -247,7 +247,7 @@ InputSource.Keyboard);
 			}
 			GetSyncContext().Send(new System.Threading.SendOrPostCallback(handler.ShowRewards), check);
 		}
-		public void RefreshCheckScreen(MemberCheck.MemberCheckInfo check) {
+		public void ShowCoupons(MemberCheck.MemberCheckInfo check) {
 			if (IsRefundMode(check)) return;
 			if (!EnsureMemberAssigned(check)) return;
 			GetSyncContext().Send(ShowCouponDialog, check);
@@ -259,7 +259,7 @@ InputSource.Keyboard);
 		/// Forces a timeout on every cached dialog. Dialogs not yet created, or not AtgFormBase,
 		/// are skipped.
 		/// </summary>
-		public void ShowWaitScreen() {
+		public void TimeOutAllDialogs() {
 			ForceTimeOut(redeemRewardsForm);
 			ForceTimeOut(shortCodeDialog as AtgFormBase);
 			ForceTimeOut(loyaltyCardDialog as AtgFormBase);
@@ -398,11 +398,11 @@ InputSource.Keyboard);
 				break;
 			}
 			case MemberNumberKind.LoyaltyCard: {
-				CloseCheckScreen(check);
+				PresentRedeemRewardsDialog(check);
 				break;
 			}
 			case MemberNumberKind.PhoneNumber: {
-				if (configuration.RewardsOnPhoneNumberEnabled) { CloseCheckScreen(check); }
+				if (configuration.RewardsOnPhoneNumberEnabled) { PresentRedeemRewardsDialog(check); }
 				break;
 			}
 			}

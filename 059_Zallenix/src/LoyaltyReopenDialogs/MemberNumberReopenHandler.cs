@@ -30,7 +30,7 @@ namespace LoyaltyReopenDialogs
             aCheckout.VoidOrderCompleted += OnVoidOrderCompleted;
         }
 
-        public override void UnlockScreen(MemberCheckInfo aCheck)
+        public override void ReopenCheck(MemberCheckInfo aCheck)
         {
             // The state is set before the balance lookup, so it is Reopened even when no balance
             // exists and nothing else happens.
@@ -67,7 +67,7 @@ namespace LoyaltyReopenDialogs
                 // handling.
                 if (aArgs.DialogResult != DialogResult.OK)
                 {
-                    UnlockScreen(wLoyaltyCheck);
+                    ReopenCheck(wLoyaltyCheck);
                     return;
                 }
             }
@@ -102,13 +102,13 @@ namespace LoyaltyReopenDialogs
             switch ((aArgs.Sender as AssignmentMethodPickerForm).GetSelectedKind())
             {
                 case MemberNumberKind.PhoneNumber:
-                    EndSession(wCheck);
+                    AssignByPhoneNumber(wCheck);
                     break;
                 case MemberNumberKind.LoyaltyCard:
                     AssignByLoyaltyCard(wCheck);
                     break;
                 case MemberNumberKind.ShortCode:
-                    OpenCheckScreen(wCheck);
+                    AssignByShortCode(wCheck);
                     break;
             }
 
@@ -134,11 +134,11 @@ namespace LoyaltyReopenDialogs
 
         protected void OnMobileReopenCompleted(MemberCheckInfo aCheck, FeatureToggle aResult)
         {
-            // When the toggle is off, the check goes back through UnlockScreen instead of the void
+            // When the toggle is off, the check goes back through ReopenCheck instead of the void
             // and reapply.
             if (!aResult.IsEnabled)
             {
-                UnlockScreen(aCheck);
+                ReopenCheck(aCheck);
                 return;
             }
 

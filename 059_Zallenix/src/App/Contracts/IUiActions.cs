@@ -14,14 +14,14 @@ namespace App.UiActions
     internal interface IUiActions
     {
         void AssignByLoyaltyCard(MemberCheck.MemberCheckInfo check);
-        void CloseCheckScreen(MemberCheck.MemberCheckInfo check);
-        void EndSession(MemberCheck.MemberCheckInfo check);
+        void PresentRedeemRewardsDialog(MemberCheck.MemberCheckInfo check);
+        void AssignByPhoneNumber(MemberCheck.MemberCheckInfo check);
         System.Threading.SynchronizationContext GetSyncContext();
-        void LockScreen(MemberCheck.MemberCheckInfo check);
-        void OpenCheckScreen(MemberCheck.MemberCheckInfo check);
-        void RefreshCheckScreen(MemberCheck.MemberCheckInfo check);
+        void ShowBalanceInquiry(MemberCheck.MemberCheckInfo check);
+        void AssignByShortCode(MemberCheck.MemberCheckInfo check);
+        void ShowCoupons(MemberCheck.MemberCheckInfo check);
         void ShowNotice(string message);
-        void ShowWaitScreen();
-        void UnlockScreen(MemberCheck.MemberCheckInfo check);
+        void TimeOutAllDialogs();
+        void ReopenCheck(MemberCheck.MemberCheckInfo check);
     }
 }
