@@ -155,7 +155,7 @@ namespace AlohaLoyaltyClient
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ProcessEndOfDay(bool isMaster)
         {
-            lifecycle.Start();
+            lifecycle.ProcessEndOfDay();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -60,7 +60,7 @@ namespace CarryoverProcessing
             slotIdNumber = settings.GetConfigVersion();
             OpenItemId = settings.OpenItemId;
             dateTimeLastRun = settings.GetLastUpdated();
-            // Each report of the connection becoming ready triggers a restore pass through Stop.
+            // Each report of the connection becoming ready triggers a restore pass through ProcessCarryover.
             atgConnect.ReadyStateChanged += atgConnect_ReadyStateChanged;
         }
         #endregion construction/destruction
@@ -70,7 +70,7 @@ namespace CarryoverProcessing
         /// Process Open checks for Ready for CarryOver
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Start()
+        public void ProcessEndOfDay()
         {
             // Returns quietly when the till is offline or offline mode is off, so no end-of-day
             // file is written at all in that case.
@@ -100,14 +100,14 @@ namespace CarryoverProcessing
         {
             if (args.NewState)
             {
-                Stop();
+                ProcessCarryover();
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Stop()
+        public void ProcessCarryover()
         {
-            // Same gate as Start: nothing is restored or cleaned up while disconnected or with
+            // Same gate as ProcessEndOfDay: nothing is restored or cleaned up while disconnected or with
             // offline mode off.
             if (!atgConnect.IsConnected() || !isCarryOverEnabled) return;
             try
@@ -175,7 +175,7 @@ namespace CarryoverProcessing
         private string GetCarryoverFileName()
         {
             // For example, business day yyMMdd gives BelmeRio{yyMMdd}.carryover. Only the
-            // *.carryover pattern in Stop picks it up.
+            // *.carryover pattern in ProcessCarryover picks it up.
             var date = dateTimeLastRun.ToString("yyMMdd");
             var name = $"BelmeRio{date}.carryover";
             return name;
@@ -242,7 +242,7 @@ namespace CarryoverProcessing
             try
             {
                 // Errors are caught per file, so one bad file does not stop the remaining files in
-                // Stop.
+                // ProcessCarryover.
                 ProcessCarryoverDataFromFileImpl(file);
             }
             catch (Exception ex)

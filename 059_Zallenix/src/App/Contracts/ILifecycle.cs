@@ -21,6 +21,6 @@ namespace App.Lifecycle
 {
     internal interface ILifecycle
     {
-        void Start();
+        void ProcessEndOfDay();
     }
 }
