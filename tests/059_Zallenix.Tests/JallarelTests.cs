@@ -188,7 +188,7 @@ namespace Zallenix.Tests
             Assert.Single(loaded);
             Assert.Equal(App.DiscountKinds.DiscountKind.Comp, loaded[0].DiscountType);
             Assert.Equal(5, loaded[0].GetDiscountId());
-            Assert.Equal("FREEFRIES", loaded[0].GetName());
+            Assert.Equal("FREEFRIES", loaded[0].GetDiscountCode());
             Assert.Equal(100, loaded[0].LoyaltyCost);
             Assert.Equal(DiscountScope.Order, loaded[0].GetCategory());
         }

@@ -278,7 +278,7 @@ namespace Checkout
             var list = new List<DiscountCodeItem>(this.appliedDiscounts.Count);
             foreach (var discount in this.appliedDiscounts)
             {
-                list.Add(new DiscountCodeItem(discount.GetName()) { Name = discount.GetCode2() });
+                list.Add(new DiscountCodeItem(discount.GetDiscountCode()) { Name = discount.GetDescription() });
             }
             return list;
         }
@@ -480,9 +480,9 @@ namespace Checkout
                     if (OrderItemHelper.IsLoyaltyDiscount(discountItem) && !discountDic.Remove(discountItem))
                     {
                         var disc = new DiscountSession();
-                        disc.SetCode(discountItem.Description);
+                        disc.SetDescription(discountItem.Description);
                         disc.SetDiscountCode(discountItem.DiscountCode);
-                        disc.SetDescription(discountItem.Id);
+                        disc.SetLoyaltyId(discountItem.Id);
                         disc.LoyaltyCost = discountItem.LoyaltyCost;
                         disc.DiscountItem = discountItem;
                         disc.Recalculate();

@@ -40,7 +40,7 @@ namespace CompDiscounts {
             if (compType.MustEnterAmount) {
                 compDiscount = discount.GetTotal();
             }
-            return check.GetCheckOps().ApplyComp(compType, employee, compDiscount, compReason, discount.GetCode2(), entryList, out clientNumber);
+            return check.GetCheckOps().ApplyComp(compType, employee, compDiscount, compReason, discount.GetDescription(), entryList, out clientNumber);
         }
 
         protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckComp posDiscount, Employee employee) {

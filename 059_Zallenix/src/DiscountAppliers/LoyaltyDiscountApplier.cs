@@ -123,7 +123,7 @@ namespace DiscountAppliers {
                 int posDiscountId = GetPosDiscountId(discount);
                 TDiscountType posDiscount = this.FindDiscountTypeEntity(posDiscountId);
                 if (posDiscount == null) {
-                    LogDiscountTypeNotFound(discount.GetCode(), posDiscountId);
+                    LogDiscountTypeNotFound(discount.GetLoyaltyId(), posDiscountId);
                     continue;
                 }
                 if (this.ApplyDiscountTypeToCheck(check, employee, discount, posDiscount)) {
@@ -220,7 +220,7 @@ namespace DiscountAppliers {
         }
 
         private void LogMissingDiscountId(TLoyaltyDiscount loyaltyDiscount) {
-            LoyaltyLogger.LogZeroInternalIdFromCode(logWriter, loyaltyDiscount.GetCode(), loyaltyDiscount.GetName(), loyaltyDiscount.GetPosDiscountId());
+            LoyaltyLogger.LogZeroInternalIdFromCode(logWriter, loyaltyDiscount.GetLoyaltyId(), loyaltyDiscount.GetDiscountCode(), loyaltyDiscount.GetPosDiscountId());
         }
 
         private void LogApplyFailed(TDiscountType discountType, Entry entry, AtgResult atgResult) {
@@ -263,8 +263,8 @@ namespace DiscountAppliers {
             // PromotionMapping, then the configured item or order comp id when it is positive, and
             // last the code parsed as an int. Example: code "42" with no mapping and no configured
             // comp id gives 42.
-            string benefitId = discount.GetName();
-            string promotionId = discount.GetCode();
+            string benefitId = discount.GetDiscountCode();
+            string promotionId = discount.GetLoyaltyId();
             int posDiscountId;
             if (!string.IsNullOrEmpty(benefitId) && settings.DiscountCodeMapping.TryGetValue(benefitId, out posDiscountId)) {
                 return posDiscountId;

@@ -64,9 +64,9 @@ namespace LoyaltyDiscounts {
 
         private int _id;
         private string _reference;
-        private string _code2;
-        private string _name;
-        private string _code;
+        private string _description;
+        private string _discountCode;
+        private string _loyaltyId;
 
         public int GetId() { return _id; }
         private void AssignId( int value ) { _id = value; }
@@ -77,17 +77,17 @@ namespace LoyaltyDiscounts {
         public double GetTotal() { return _total; }
         private void SetTotal( double value ) { _total = value; }
 
-        public string GetCode2() { return _code2; }
-        public void SetCode( string value ) { _code2 = value; }
+        public string GetDescription() { return _description; }
+        public void SetDescription( string value ) { _description = value; }
 
-        public string GetName() { return _name; }
+        public string GetDiscountCode() { return _discountCode; }
         /// <summary>
-        /// This value is what GetName returns and what Serialize writes at the end of the header.
+        /// This value is what GetDiscountCode returns and what Serialize writes at the end of the header.
         /// </summary>
-        public void SetDiscountCode( string value ) { _name = value; }
+        public void SetDiscountCode( string value ) { _discountCode = value; }
 
-        public string GetCode() { return _code; }
-        public void SetDescription( string value ) { _code = value; }
+        public string GetLoyaltyId() { return _loyaltyId; }
+        public void SetLoyaltyId( string value ) { _loyaltyId = value; }
 
         public int GetPosDiscountId() {
             // Uses the first link's line key only, and gives -1 when there are no links.
@@ -321,7 +321,7 @@ namespace LoyaltyDiscounts {
                 .AppendPriceKind( DefaultMode.None )
                 .AppendDiscountScope( GetCategory() )
                 .AppendHex16( LoyaltyCost )
-                .AppendString( GetName() );
+                .AppendString( GetDiscountCode() );
         }
 
         #region Deserialize Steps
@@ -378,7 +378,7 @@ namespace LoyaltyDiscounts {
                         orderEntryLoyalty.SetLinkedRecord( LineKey.ForUniform( GetDiscountId() ) );
                         orderEntryLoyalty.PricingDetail = lineType;
                         orderEntryLoyalty.LoyaltyCost = LoyaltyCost;
-                        orderEntryLoyalty.DiscountCode = GetName();
+                        orderEntryLoyalty.DiscountCode = GetDiscountCode();
                         orderEntryLoyalty.Quantity = 1;
                         orderEntryLoyalty.Type = "LOYALTY_DISCOUNT";
                         orderEntryLoyalty.Price = refPrice;
@@ -391,7 +391,7 @@ namespace LoyaltyDiscounts {
                             LoyaltyPoints = GetDiscountId(),
                             Detail = lineType,
                             LoyaltyCost = this.LoyaltyCost,
-                            DiscountCode = GetName(),
+                            DiscountCode = GetDiscountCode(),
                             Type = "LOYALTY_DISCOUNT",
                         };
                     }

@@ -359,9 +359,9 @@ namespace LoyaltyDiscounts
             var result = new DiscountSession();
             result.SetDiscountId(newItem.GetLinkedRecord().ActiveValue());
             result.SetDiscountCode(newItem.DiscountCode);
-            result.SetCode(newItem.Description);
+            result.SetDescription(newItem.Description);
             result.LoyaltyCost = newItem.LoyaltyCost;
-            result.SetDescription(newItem.Id);
+            result.SetLoyaltyId(newItem.Id);
             return result;
         }
 

@@ -23,9 +23,9 @@ namespace App.Discounts
     internal interface IDiscount
     {
         DiscountScope GetCategory();
-        string GetCode();
+        string GetLoyaltyId();
         int GetDiscountId();
-        string GetName();
+        string GetDiscountCode();
         int GetPosDiscountId();
         void SetDiscountId( int value );
         void SetDiscountType( DiscountKind value );

@@ -190,7 +190,7 @@ namespace LoyaltyIntegration.Logging
                 builder.Append("  |- ")
                     .Append(string.Join(",", Array.ConvertAll(infos.ToArray(), e => e.ParentRef.ToString())))
                     .Append(" - ")
-                    .Append(d.GetName())
+                    .Append(d.GetDiscountCode())
                     .AppendLine();
             }
         }
