@@ -580,9 +580,9 @@ InputSource.Keyboard);
 			public MemberAssignmentPresenter presenter;
 			public void ShowPaymentConfirmation(object state) {
 				// Fills %c with the member name, %b with the visit count and %d with the discount
-				// list. For example, a template "%c, visits %b: %d" with name "Ann", 4 visits and
-				// no discounts becomes "Ann, visits 4: Earned points only".
-				var message = presenter.configuration.GetTexts().GetFallbackText().Replace("%c", info.Name).Replace("%b", "" + info.GetVisitCount()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
+				// list. For example, a template "%c, balance %b: %d" with name "Ann", balance 4 and
+				// no discounts becomes "Ann, balance 4: Earned points only".
+				var message = presenter.configuration.GetTexts().GetFallbackText().Replace("%c", info.Name).Replace("%b", "" + info.GetPointsBalance()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
 				// Without mobile payments, the operator only sees the message and the continue
 				// text, and no authorization is requested.
 				if (presenter.configuration.AllowMobilePayments) {

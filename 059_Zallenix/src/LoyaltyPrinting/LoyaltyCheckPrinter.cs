@@ -248,7 +248,7 @@ namespace LoyaltyPrinting
                 new PRINTLEFTCENTER{ LEFT = "Customer Name:", CENTER = member.Name },
                 new PRINTLEFTCENTER{ LEFT = "Status:", CENTER = member.GetStatus().ToString() },
                 new LINEFEED{ Value = 1 },
-                new PRINTLEFTRIGHT{ LEFT = "Points Balance", RIGHT = member.GetVisitCount().ToString() },
+                new PRINTLEFTRIGHT{ LEFT = "Points Balance", RIGHT = member.GetPointsBalance().ToString() },
                 new LINEFEED{ Value = 1 }
             };
             InsertAccountHeader(checkNumber, printData, arrayToPrint);

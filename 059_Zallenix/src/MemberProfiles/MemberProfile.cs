@@ -5,19 +5,19 @@ using System.Collections.Generic;
 namespace MemberProfiles
 {
     /// <summary>
-    /// A plain holder of a member's profile. No setter checks its input, so negative points, visits
-    /// or tier are kept as given.
+    /// A plain holder of a member's profile. No setter checks its input, so negative points, balance
+    /// or check id are kept as given.
     /// </summary>
     internal class MemberProfile
     {
         // Fields
         private string name;
         /// <summary>
-        /// A new instance starts with zero points, visits and tier, a null name, and active false.
+        /// A new instance starts with zero points, balance and check id, a null name, and active false.
         /// </summary>
         private int loyaltyPoints;
-        private int visitCount;
-        private int tier;
+        private int pointsBalance;
+        private int checkId;
         /// <summary>
         /// The lists are held by reference. GetDiscounts and GetDiscountCodes return the very list
         /// passed to the setter, so changes made by any holder show here. Both are null until set.
@@ -58,26 +58,26 @@ namespace MemberProfiles
             loyaltyPoints = value;
         }
 
-        /// <summary>Gets the visit count.</summary>
-        public int GetVisitCount()
+        /// <summary>Gets the points balance.</summary>
+        public int GetPointsBalance()
         {
-            return visitCount;
+            return pointsBalance;
         }
 
-        public void SetVisitCount(int value)
+        public void SetPointsBalance(int value)
         {
-            visitCount = value;
+            pointsBalance = value;
         }
 
-        /// <summary>Gets the member tier.</summary>
-        public int GetTier()
+        /// <summary>Gets the check id.</summary>
+        public int GetCheckId()
         {
-            return tier;
+            return checkId;
         }
 
-        public void SetTier(int value)
+        public void SetCheckId(int value)
         {
-            tier = value;
+            checkId = value;
         }
 
         /// <summary>Gets or sets the associated discounts.</summary>

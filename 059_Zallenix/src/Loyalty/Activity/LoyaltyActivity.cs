@@ -903,10 +903,10 @@ namespace Loyalty.Activity
                 int walletBalance = (member.IsOnline) ? checkSession.GetAvailablePoints() : 0;
 
                 MemberProfile memberProfile = new MemberProfile();
-                memberProfile.SetTier(context.GetCheckId());
+                memberProfile.SetCheckId(context.GetCheckId());
                 memberProfile.Name = member.FullName;
                 memberProfile.SetLoyaltyPoints(walletBalance);
-                memberProfile.SetVisitCount(member.LoyaltyPointsBalance);
+                memberProfile.SetPointsBalance(member.LoyaltyPointsBalance);
                 memberProfile.SetDiscounts(GetLoyaltyDiscounts(member, context.GetCheckId(), walletBalance));
                 memberProfile.SetNumberKind(member.MemberIdType);
                 memberProfile.SetStatus(member.AccountStatus);
