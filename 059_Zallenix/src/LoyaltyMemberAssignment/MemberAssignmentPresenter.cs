@@ -162,14 +162,14 @@ InputSource.Keyboard);
 		/// </summary>
 		private bool CheckOrderMode(MemberCheck.MemberCheckInfo check) {
 			var order = loyaltyService.GetValueProvider(check);
-			if (order != null && order.GetOtherBoolValue()) return true;
+			if (order != null && order.IsValid()) return true;
 			if (order == null) {
 				logWriter.Write(TelteBex.LogSeverityLevel.Error, "No order mode has been applied.");
 				ShowNotice(configuration.GetTexts().NoOrderModeHasBeenApplied);
 				return false;
 			} else {
-				logWriter.Write(TelteBex.LogSeverityLevel.Error, order.GetStringValue());
-				ShowNotice(order.GetStringValue());
+				logWriter.Write(TelteBex.LogSeverityLevel.Error, order.GetMessage());
+				ShowNotice(order.GetMessage());
 				return false;
 			}
 		}

@@ -46,8 +46,8 @@ namespace App.ValueProviders
 {
     internal interface IValueProvider
     {
-        double GetDoubleValue();
-        bool GetOtherBoolValue();
-        string GetStringValue();
+        double GetBalance();
+        bool IsValid();
+        string GetMessage();
     }
 }

@@ -107,9 +107,7 @@ namespace Loyalty.Activity
 
         /// <summary>
         /// Validation result for a mobile-app payment. The checks run in order, and the first
-        /// failing one sets the message. GetBoolValue is order mode applied, GetLongValue the POS
-        /// payment id, GetDoubleValue the balance, GetStringValue the message (null when valid) and
-        /// GetOtherBoolValue the validity.
+        /// failing one sets the message, which is null when valid.
         /// </summary>
         private class MobilePaymentInfo : IValueProvider
         {
@@ -150,7 +148,7 @@ namespace Loyalty.Activity
 
             #region Properties (ordered by name)
 
-            public bool GetBoolValue()
+            public bool IsOrderModeApplied()
             {
                 return orderModeApplied;
             }
@@ -160,7 +158,7 @@ namespace Loyalty.Activity
                 orderModeApplied = value;
             }
 
-            public long GetLongValue()
+            public long GetPosPaymentId()
             {
                 return posPaymentId;
             }
@@ -170,7 +168,7 @@ namespace Loyalty.Activity
                 posPaymentId = value;
             }
 
-            public double GetDoubleValue()
+            public double GetBalance()
             {
                 return balance;
             }
@@ -180,7 +178,7 @@ namespace Loyalty.Activity
                 balance = value;
             }
 
-            public string GetStringValue()
+            public string GetMessage()
             {
                 return message;
             }
@@ -190,7 +188,7 @@ namespace Loyalty.Activity
                 message = value;
             }
 
-            public bool GetOtherBoolValue()
+            public bool IsValid()
             {
                 return isValid;
             }
@@ -984,14 +982,14 @@ namespace Loyalty.Activity
 
             IValueProvider paymentInfo = CreateMobilePaymentInfo(context, checkOps);
 
-            if (!paymentInfo.GetOtherBoolValue())
+            if (!paymentInfo.IsValid())
             {
-                RaiseOperationFailed("RequestPaymentAuthorization", paymentInfo.GetStringValue());
+                RaiseOperationFailed("RequestPaymentAuthorization", paymentInfo.GetMessage());
                 return;
             }
 
             // The amount requested is the whole balance due, converted to cents.
-            int amount = ToCents(paymentInfo.GetDoubleValue());
+            int amount = ToCents(paymentInfo.GetBalance());
 
             try
             {
