@@ -10,55 +10,52 @@ namespace OfflineLoyaltyMessages
 	/// </summary>
 	internal class OfflineLoyaltyMessageSource : MessageTextBase, IOfflineTexts
 	{
-		private string offlineTitle;
-		private string offlineBody;
-		private string offlineFooter;
+		private string closeCheckMessage;
+		private string genericMessage;
+		private string assignMemberByShortCodeMessage;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public OfflineLoyaltyMessageSource(TelteBex.AtgSetting setting)
 		{
-			// Setter and getter names differ. The close-check text is read back by
-			// GetOfflineTitle, the generic message by GetOfflineBody, and the short-code message
-			// by GetOfflineFooter.
 			this.SetCloseCheckMessage(this.ReadSettingOrDefault(setting, "OnCloseCheck", "SubmitOrder: Loyalty Offline"));
 			this.SetAssignMemberByShortCodeMessage(this.ReadSettingOrDefault(setting, "OnAssignMemberByShortCode", "Loyalty is offline.\nCannot assign member by short code."));
 			this.SetGenericMessage(this.ReadSettingOrDefault(setting, "GenericMessage", "Loyalty Offline"));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetOfflineTitle()
+		public string GetCloseCheckMessage()
 		{
-			return this.offlineTitle;
+			return this.closeCheckMessage;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetCloseCheckMessage(string value)
 		{
-			this.offlineTitle = value;
+			this.closeCheckMessage = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetOfflineBody()
+		public string GetGenericMessage()
 		{
-			return this.offlineBody;
+			return this.genericMessage;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetGenericMessage(string value)
 		{
-			this.offlineBody = value;
+			this.genericMessage = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetOfflineFooter()
+		public string GetAssignMemberByShortCodeMessage()
 		{
-			return this.offlineFooter;
+			return this.assignMemberByShortCodeMessage;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetAssignMemberByShortCodeMessage(string value)
 		{
-			this.offlineFooter = value;
+			this.assignMemberByShortCodeMessage = value;
 		}
 	}
 }

@@ -80,11 +80,11 @@ namespace OfflineRequestProcessing
             // Default result
             if (result == null)
             {
-                // Unrecognised or mismatched requests get status 8392448 with the offline title.
+                // Unrecognised or mismatched requests get status 8392448 with the close-check message.
                 result = new TResult();
             
                 result.StatusCode = 8392448;
-                result.ResultDescription = _offlineMessages.GetOfflineTitle();
+                result.ResultDescription = _offlineMessages.GetCloseCheckMessage();
             }
 
             return result;
@@ -107,7 +107,7 @@ namespace OfflineRequestProcessing
             return new PosLoyaltySubmitOrderResult
             {
                 StatusCode = 8392449,
-                ResultDescription = _offlineMessages.GetOfflineTitle(),
+                ResultDescription = _offlineMessages.GetCloseCheckMessage(),
             };
         }
 
@@ -152,7 +152,7 @@ namespace OfflineRequestProcessing
             {
                 Order = RemoveDiscounts(payload.Order, out originalDiscountCount),
                 StatusCode = originalDiscountCount > 0 ? 8392448 : 8392449,
-                ResultDescription = _offlineMessages.GetOfflineBody()
+                ResultDescription = _offlineMessages.GetGenericMessage()
             };
         }
 
@@ -166,7 +166,7 @@ namespace OfflineRequestProcessing
             {
                 Order = RemoveDiscounts(payload.Order, out originalDiscountCount),
                 StatusCode = originalDiscountCount > 0 ? 8392448 : 8392449,
-                ResultDescription = _offlineMessages.GetOfflineBody()
+                ResultDescription = _offlineMessages.GetGenericMessage()
             };
         }
 

@@ -2,8 +2,8 @@ namespace App.Texts
 {
     internal interface IOfflineTexts
     {
-        string GetOfflineTitle();
-        string GetOfflineBody();
-        string GetOfflineFooter();
+        string GetCloseCheckMessage();
+        string GetGenericMessage();
+        string GetAssignMemberByShortCodeMessage();
     }
 }

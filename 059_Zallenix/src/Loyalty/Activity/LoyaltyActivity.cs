@@ -1501,7 +1501,7 @@ namespace Loyalty.Activity
                 // assigned, and its summary shows "Offline".
                 if (numberKind == Zallenix.Loyalty.JALLAREL.MemberNumberKind.ShortCode && !memberSession.IsOnline)
                 {
-                    RaiseOperationFailed("AssignMember", posConfiguration.OfflineMessages.GetOfflineFooter());
+                    RaiseOperationFailed("AssignMember", posConfiguration.OfflineMessages.GetAssignMemberByShortCodeMessage());
                     return;
                 }
                 else
