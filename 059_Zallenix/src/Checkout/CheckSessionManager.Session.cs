@@ -20,7 +20,7 @@ namespace Checkout
             IDiscountCheck<DiscountSession> discountCheck, CheckSessionStorage checkSessionStorage, ILogWriter logger)
         {
             this.Member = member;
-            this.SetCardId(checkId);
+            this.SetCheckId(checkId);
             this.DiscountProcessor = discountProcessor;
             this.OrderBuilder = orderBuilder;
             this.DiscountCheck = discountCheck;

@@ -41,8 +41,8 @@ namespace Checkout
         private IEnumerable<CheckComp> comps;
         private CheckSnapshot checkSnapshot;
         private string checkReference;
-        private int? loyaltyCardId;
-        private int cardId;
+        private int? cardBalance;
+        private int checkId;
 
         private LoyaltyDiscountProcessor DiscountProcessor { get; set; }
 
@@ -64,14 +64,14 @@ namespace Checkout
             this.checkReference = value;
         }
 
-        public int? LoyaltyCardId()
+        public int? CardBalance()
         {
-            return this.loyaltyCardId;
+            return this.cardBalance;
         }
 
-        public void SetLoyaltyCardId(int? value)
+        public void SetCardBalance(int? value)
         {
-            this.loyaltyCardId = value;
+            this.cardBalance = value;
         }
 
         public long PosPaymentId()
@@ -94,14 +94,14 @@ namespace Checkout
             this.orderReference.SetValue(value);
         }
 
-        public int CardId()
+        public int CheckId()
         {
-            return this.cardId;
+            return this.checkId;
         }
 
-        private void SetCardId(int value)
+        private void SetCheckId(int value)
         {
-            this.cardId = value;
+            this.checkId = value;
         }
 
         #endregion
@@ -504,8 +504,8 @@ namespace Checkout
         /// </summary>
         public void ResetCheck(CheckSnapshot checkSnapshot, int workstationId)
         {
-            this.checkSessionStorage.ClearDiscounts(this.CardId());
-            this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CardId()));
+            this.checkSessionStorage.ClearDiscounts(this.CheckId());
+            this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CheckId()));
 
             this.DiscountCheck.RemoveDiscountsFromCheck(checkSnapshot, this.appliedDiscounts, workstationId);
             
@@ -519,7 +519,7 @@ namespace Checkout
         /// </summary>
         public void ClearOrderReference()
         {
-            this.checkSessionStorage.StoreValue<string>(this.CardId(), string.Empty, CheckSessionValue.OrderReference);
+            this.checkSessionStorage.StoreValue<string>(this.CheckId(), string.Empty, CheckSessionValue.OrderReference);
         }
 
         /// <summary>
@@ -537,8 +537,8 @@ namespace Checkout
 
         private void RemoveDiscountsFromOrderSessionValue(IList<DiscountSession> removed)
         {
-            this.checkSessionStorage.TryFlush<string>(this.CardId(), ref this.orderReference, CheckSessionValue.OrderReference);
-            this.checkSessionStorage.TryFlush<long>(this.CardId(), ref this.posPaymentId, CheckSessionValue.PosPaymentId);
+            this.checkSessionStorage.TryFlush<string>(this.CheckId(), ref this.orderReference, CheckSessionValue.OrderReference);
+            this.checkSessionStorage.TryFlush<long>(this.CheckId(), ref this.posPaymentId, CheckSessionValue.PosPaymentId);
 
             RemoveDiscountsFromSessionValue(removed, this.appliedDiscounts);
         }
@@ -549,26 +549,26 @@ namespace Checkout
         /// </summary>
         private void RemoveDiscountsFromSessionValue(IList<DiscountSession> removed, IList<DiscountSession> discounts)
         {
-            var retVal = this.checkSessionStorage.SyncDiscounts(this.CardId(), removed, discounts);
+            var retVal = this.checkSessionStorage.SyncDiscounts(this.CheckId(), removed, discounts);
             if (retVal)
             {
-                this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CardId()));
+                this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CheckId()));
             }
         }
 
         public void LoadCheckSession(CheckSnapshot checkSnapshot)
         {
-            this.checkSessionStorage.RefreshValue<string>(this.CardId(), ref this.orderReference, CheckSessionValue.OrderReference);
-            this.checkSessionStorage.RefreshValue<long>(this.CardId(), ref this.posPaymentId, CheckSessionValue.PosPaymentId);
+            this.checkSessionStorage.RefreshValue<string>(this.CheckId(), ref this.orderReference, CheckSessionValue.OrderReference);
+            this.checkSessionStorage.RefreshValue<long>(this.CheckId(), ref this.posPaymentId, CheckSessionValue.PosPaymentId);
 
             var sessionValue = this.CheckReference();
 
             // Discounts are merged from storage only when UpdateStorageStamp returns true.
             // Otherwise appliedDiscounts is left as is.
-            if (this.checkSessionStorage.UpdateStorageStamp(this.CardId(), ref sessionValue))
+            if (this.checkSessionStorage.UpdateStorageStamp(this.CheckId(), ref sessionValue))
             {
                 this.SetCheckReference(sessionValue);
-                this.checkSessionStorage.MergeDiscounts(this.CardId(), checkSnapshot, this.appliedDiscounts);
+                this.checkSessionStorage.MergeDiscounts(this.CheckId(), checkSnapshot, this.appliedDiscounts);
             }
         }
 

@@ -500,7 +500,7 @@ namespace Loyalty.Activity
 
                     submitOrderResult = loyaltyService.SubmitOrder(order, checkSession.Member, context.GetEmployeeId());
 
-                    submitOrderResult.WalletBalance = checkSession.LoyaltyCardId();
+                    submitOrderResult.WalletBalance = checkSession.CardBalance();
 
                     // The loyalty order id is kept with the check so VoidOrder can find it later.
                     checkSessionStorage.StoreValue<long>(checkId, submitOrderResult.LoyaltyOrderID, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.OrderId);
@@ -1635,7 +1635,7 @@ namespace Loyalty.Activity
 
             checkSession.SetPosPaymentId(posPaymentId);
 
-            checkSessionStorage.StoreValue<long>(checkSession.CardId(), posPaymentId, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId);
+            checkSessionStorage.StoreValue<long>(checkSession.CheckId(), posPaymentId, Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId);
             Logger().WriteFunctionEnd("LoyaltyActivity.SetMobilePaymentPosId");
         }
 
@@ -1643,7 +1643,7 @@ namespace Loyalty.Activity
         {
             if (checkSession != null)
             {
-                checkSession.SetLoyaltyCardId(balance);
+                checkSession.SetCardBalance(balance);
             }
         }
 

@@ -25,7 +25,7 @@ namespace Loyalty.PromoSessions
 			PointsProvider = pointsProvider;
 			Result = result;
 			IsApplied = isApplied;
-			Points = result.CardId();
+			Points = result.CheckId();
 			DiscountCodes = result.GetDiscountCodeItems();
 		}
 
