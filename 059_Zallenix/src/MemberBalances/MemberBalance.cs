@@ -5,7 +5,7 @@ using TelteBex;
 namespace MemberBalances
 {
     /// <summary>
-    /// A member's balance.
+    /// The POS payment id and member number kind stored for a check's member.
     /// </summary>
     internal class MemberBalance
     {
@@ -13,8 +13,8 @@ namespace MemberBalances
         /// <summary>The kind of member number.</summary>
         private MemberNumberKind numberKind;
 
-        /// <summary>The member balance.</summary>
-        private long balance;
+        /// <summary>The stored POS payment id.</summary>
+        private long posPaymentId;
 
         // Properties
         /// <summary>Gets or sets the kind of member number.</summary>
@@ -28,21 +28,21 @@ namespace MemberBalances
             numberKind = value;
         }
 
-        /// <summary>Gets or sets the member balance.</summary>
-        public long GetBalance()
+        /// <summary>Gets or sets the stored POS payment id.</summary>
+        public long GetPosPaymentId()
         {
-            return balance;
+            return posPaymentId;
         }
 
         /// <summary>
-        /// Stored as a long with no check, so zero and negative balances are kept as given.
+        /// Stored as a long with no check, so zero and negative ids are kept as given.
         /// </summary>
-        public void SetBalance(long value)
+        public void SetPosPaymentId(long value)
         {
-            balance = value;
+            posPaymentId = value;
         }
         /// <summary>
-        /// A new balance starts at 0 with the default number kind until both setters are called.
+        /// A new instance starts with payment id 0 and the default number kind until both setters are called.
         /// </summary>
         public MemberBalance()
         {

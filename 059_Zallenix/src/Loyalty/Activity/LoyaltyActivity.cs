@@ -1025,8 +1025,8 @@ namespace Loyalty.Activity
         {
             Zallenix.Loyalty.JALLAREL.MemberNumberKind kind;
 
-            // The returned balance field carries the stored POS payment id, which is 0 when there
-            // is none. Null means no member number is stored.
+            // The returned POS payment id is 0 when there is none. Null means no member number is
+            // stored.
             long mobilePaymentId = checkSessionStorage.LoadValue<long>(context.GetCheckId(), Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId, 0);
             string memberStr = checkSessionStorage.LoadMemberNumber(context.GetCheckId(), out kind);
 
@@ -1036,7 +1036,7 @@ namespace Loyalty.Activity
             }
 
             MemberBalance memberBalance = new MemberBalance();
-            memberBalance.SetBalance(mobilePaymentId);
+            memberBalance.SetPosPaymentId(mobilePaymentId);
             memberBalance.SetNumberKind(kind);
             return memberBalance;
         }
