@@ -56,10 +56,10 @@ namespace CarryoverProcessing
             this.atgConnect = atgConnect;
             this.logWriter = logWriter;
             isCarryOverEnabled = settings.IsOfflineAllowed();
-            carryoverPath = settings.GetTerminalName();
-            slotIdNumber = settings.GetConfigVersion();
+            carryoverPath = settings.GetCarryoverPath();
+            slotIdNumber = settings.GetTerminalNumber();
             OpenItemId = settings.OpenItemId;
-            dateTimeLastRun = settings.GetLastUpdated();
+            dateTimeLastRun = settings.GetDateOfBusiness();
             // Each report of the connection becoming ready triggers a restore pass through ProcessCarryover.
             atgConnect.ReadyStateChanged += atgConnect_ReadyStateChanged;
         }

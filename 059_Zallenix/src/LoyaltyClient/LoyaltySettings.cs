@@ -36,16 +36,16 @@ namespace LoyaltyClient
 		public LoyaltySettings(AtgSettings atgSettings)
 		{
 			AtgSetting client = atgSettings.GetClientServiceProviderSetting(ProviderName);
-			SetConfigVersion(atgSettings.TermNum);
-			SetLastUpdated(atgSettings.DOB);
+			SetTerminalNumber(atgSettings.TermNum);
+			SetDateOfBusiness(atgSettings.DOB);
 			SetOfflineAllowed(client.GetBoolValue("OfflineAllowed", false));
 			SetTrainingMode(client.GetBoolValue("TrainingMode", false));
-			SetTerminalName(client.GetStringValue("CarryoverPath", atgSettings.ExtDataDir));
+			SetCarryoverPath(client.GetStringValue("CarryoverPath", atgSettings.ExtDataDir));
 			SetHasOpenItem(client.GetBoolValue("HasOpenItem", true));
 			SetUiOps(client.GetStringValue("UiOps", string.Empty));
 			SetDefaultText(client.GetStringValue("DefaultText", string.Empty));
-			SetBorderColor(GetInputType("PhoneNumber", DialogMode.Numeric, client));
-			SetButtonColor(GetInputType("Coupon", DialogMode.AlphaNumeric, client));
+			SetPhoneNumberInputType(GetInputType("PhoneNumber", DialogMode.Numeric, client));
+			SetCouponInputType(GetInputType("Coupon", DialogMode.AlphaNumeric, client));
 			SetTexts(new LoyaltyMessages.PosLoyaltyMessages(GetChildSetting(client, "Texts")));
 			SetMessages(new ReceiptLayouts.ReceiptLayout(GetChildSetting(client, "ReceiptMessages")));
 			OfflineMessages = new OfflineLoyaltyMessages.OfflineLoyaltyMessageSource(GetChildSetting(client, "OfflineMessages"));
@@ -108,45 +108,45 @@ namespace LoyaltyClient
 		/// These fields back the Get/Set method pairs. The setters are private, so values only
 		/// change from inside this class.
 		/// </summary>
-		private int configVersion;
-		private DateTime lastUpdated;
+		private int terminalNumber;
+		private DateTime dateOfBusiness;
 		private bool offlineAllowed;
 		private bool trainingMode;
-		private DialogMode borderColor;
-		private DialogMode buttonColor;
+		private DialogMode phoneNumberInputType;
+		private DialogMode couponInputType;
 		private string defaultText;
 		private bool hasOpenItem;
 		private string uiOps;
-		private string terminalName;
+		private string carryoverPath;
 		private ITextResources texts;
 		private IAccrualMessages messages;
 
 		/// <summary>
-		/// Gets the configuration version.
+		/// Gets the POS terminal number.
 		/// </summary>
-		/// <returns>The configuration version.</returns>
-		public int GetConfigVersion()
+		/// <returns>The POS terminal number.</returns>
+		public int GetTerminalNumber()
 		{
-			return configVersion;
+			return terminalNumber;
 		}
 
-		private void SetConfigVersion(int value)
+		private void SetTerminalNumber(int value)
 		{
-			configVersion = value;
+			terminalNumber = value;
 		}
 
 		/// <summary>
-		/// Gets the last updated time.
+		/// Gets the POS date of business.
 		/// </summary>
-		/// <returns>The last updated time.</returns>
-		public DateTime GetLastUpdated()
+		/// <returns>The POS date of business.</returns>
+		public DateTime GetDateOfBusiness()
 		{
-			return lastUpdated;
+			return dateOfBusiness;
 		}
 
-		private void SetLastUpdated(DateTime value)
+		private void SetDateOfBusiness(DateTime value)
 		{
-			lastUpdated = value;
+			dateOfBusiness = value;
 		}
 
 		/// <summary>
@@ -292,31 +292,31 @@ namespace LoyaltyClient
 		public Font Font { get; private set; }
 
 		/// <summary>
-		/// Gets the border color setting.
+		/// Gets the input type of the phone number screen.
 		/// </summary>
-		/// <returns>The border color setting.</returns>
-		public DialogMode GetBorderColor()
+		/// <returns>The input type of the phone number screen.</returns>
+		public DialogMode GetPhoneNumberInputType()
 		{
-			return borderColor;
+			return phoneNumberInputType;
 		}
 
-		private void SetBorderColor(DialogMode value)
+		private void SetPhoneNumberInputType(DialogMode value)
 		{
-			borderColor = value;
+			phoneNumberInputType = value;
 		}
 
 		/// <summary>
-		/// Gets the button color setting.
+		/// Gets the input type of the coupon screen.
 		/// </summary>
-		/// <returns>The button color setting.</returns>
-		public DialogMode GetButtonColor()
+		/// <returns>The input type of the coupon screen.</returns>
+		public DialogMode GetCouponInputType()
 		{
-			return buttonColor;
+			return couponInputType;
 		}
 
-		private void SetButtonColor(DialogMode value)
+		private void SetCouponInputType(DialogMode value)
 		{
-			buttonColor = value;
+			couponInputType = value;
 		}
 
 		/// <summary>
@@ -620,17 +620,17 @@ namespace LoyaltyClient
 		}
 
 		/// <summary>
-		/// Gets the terminal name.
+		/// Gets the carryover folder (setting CarryoverPath).
 		/// </summary>
-		/// <returns>The terminal name.</returns>
-		public string GetTerminalName()
+		/// <returns>The carryover folder.</returns>
+		public string GetCarryoverPath()
 		{
-			return terminalName;
+			return carryoverPath;
 		}
 
-		private void SetTerminalName(string value)
+		private void SetCarryoverPath(string value)
 		{
-			terminalName = value;
+			carryoverPath = value;
 		}
 
 		/// <summary>

@@ -103,11 +103,11 @@ InputSource.CardSwipe);
 InputSource.CardSwipe);
 		}
 		private SybeDorInputDialog PhoneNumberDialog() {
-			return GetInputDialog(ref phoneNumberDialog, configuration.GetBorderColor(), configuration.GetTexts().EnterPhoneNumberTextHeader, configuration.GetTexts().EnterPhoneNumberText,
+			return GetInputDialog(ref phoneNumberDialog, configuration.GetPhoneNumberInputType(), configuration.GetTexts().EnterPhoneNumberTextHeader, configuration.GetTexts().EnterPhoneNumberText,
 InputSource.Keyboard);
 		}
 		private SybeDorInputDialog CouponDialog() {
-			return GetInputDialog(ref couponDialog, configuration.GetButtonColor(), configuration.GetTexts().EnterCouponCodeTextHeader, configuration.GetTexts().EnterCouponCodeText,
+			return GetInputDialog(ref couponDialog, configuration.GetCouponInputType(), configuration.GetTexts().EnterCouponCodeTextHeader, configuration.GetTexts().EnterCouponCodeText,
 InputSource.Keyboard);
 		}
 		private Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards RedeemRewardsForm() {

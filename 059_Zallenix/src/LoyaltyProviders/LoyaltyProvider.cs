@@ -36,9 +36,9 @@ namespace LoyaltyProviders
             // No processor at start, so CanSendOnline is false and every request goes offline
             // until SetRequestProcessor supplies one.
             requestProcessor = null;
-            // Requests are built for this site, POS group and configuration version, all read once
+            // Requests are built for this site, POS group and terminal number, all read once
             // here.
-            requestBuilder = new LoyaltyRequests.LoyaltyRequestBuilder(settings.SiteId, settings.PosGroup, settings.GetConfigVersion());
+            requestBuilder = new LoyaltyRequests.LoyaltyRequestBuilder(settings.SiteId, settings.PosGroup, settings.GetTerminalNumber());
             offlineProcessor = new OfflineRequestProcessing.OfflineLoyaltyProcessor(settings.OfflineMessages, loyaltyHandling, logWriter);
         }
 

@@ -24,12 +24,12 @@ namespace App.PosConfiguration
         Color BackColor { get; }
         IDictionary<string, int> DiscountCodeMapping { get; }
         Font Font { get; }
-        DialogMode GetBorderColor();
-        DialogMode GetButtonColor();
-        int GetConfigVersion();
+        DialogMode GetPhoneNumberInputType();
+        DialogMode GetCouponInputType();
+        int GetTerminalNumber();
         DiscountKind GetDefaultCompType();
-        DateTime GetLastUpdated();
-        string GetTerminalName();
+        DateTime GetDateOfBusiness();
+        string GetCarryoverPath();
         ITextResources GetTexts();
         Color GradientEnd { get; }
         Color GradientStart { get; }
