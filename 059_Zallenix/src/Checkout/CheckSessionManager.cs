@@ -299,18 +299,18 @@ namespace Checkout
 
             LoadCheckSession(checkSnapshot);
 
-            var addedDiscounts = new List<DiscountSession>();
+            var droppedDiscounts = new List<DiscountSession>();
             var accEntries = CreateDictionaryOfEntries(checkSnapshot.GetEntryList());
             var promosDict = CreateDictionaryFromList(checkSnapshot.GetPromotionList(), a => (int)a.Id);
             var compDict = CreateDictionaryFromList(checkSnapshot.GetCompList(), a => a.Id);
 
             // A discount is dropped when its comp or promotion id is no longer on the check, or
-            // when any of its entries is missing from accEntries. Despite its name, addedDiscounts
-            // collects these drops.
+            // when any of its entries is missing from accEntries. droppedDiscounts collects these
+            // drops.
             for (var i = 0; i < this.appliedDiscounts.Count; i++)
             {
                 var discount = this.appliedDiscounts[i];
-                var removed = discount.DiscountType == DiscountKind.Comp ? FindAndRemoveDiscountFromDictionary(this.appliedDiscounts, i, addedDiscounts, compDict) : FindAndRemoveDiscountFromDictionary(this.appliedDiscounts, i, addedDiscounts, promosDict);
+                var removed = discount.DiscountType == DiscountKind.Comp ? FindAndRemoveDiscountFromDictionary(this.appliedDiscounts, i, droppedDiscounts, compDict) : FindAndRemoveDiscountFromDictionary(this.appliedDiscounts, i, droppedDiscounts, promosDict);
                 if (removed)
                 {
                     continue;
@@ -323,7 +323,7 @@ namespace Checkout
                         continue;
                     }
 
-                    addedDiscounts.Add(discount);
+                    droppedDiscounts.Add(discount);
                     this.appliedDiscounts[i] = null;
                     break;
                 }
@@ -332,13 +332,13 @@ namespace Checkout
 
             // Storage is synced before the check itself is changed. An empty list is passed as the
             // current discounts.
-            if (addedDiscounts.Count > 0)
+            if (droppedDiscounts.Count > 0)
             {
-                RemoveDiscountsFromSessionValue(addedDiscounts, new DiscountSession[0]);
+                RemoveDiscountsFromSessionValue(droppedDiscounts, new DiscountSession[0]);
 
-                this.DiscountCheck.RemoveDiscountsFromCheck(this.checkSnapshot, addedDiscounts, workstationId);
+                this.DiscountCheck.RemoveDiscountsFromCheck(this.checkSnapshot, droppedDiscounts, workstationId);
 
-                LoyaltyLogger.LogDiscountChanges(this.Logger, "* Deleting promos on deleted items *", addedDiscounts);
+                LoyaltyLogger.LogDiscountChanges(this.Logger, "* Deleting promos on deleted items *", droppedDiscounts);
             }
 
             // Compacts the slots nulled in the loop above.

@@ -132,13 +132,13 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 			}
 
 			int iColumnCount = 3;
-			// Despite its name, this is the number of buttons per row: ceil(count / 3), at most 3.
+			// The number of buttons per row: ceil(count / 3), at most 3.
 			// Five rewards give 2 per row across three rows.
-			int iRowCount = Math.Min((itemCount + iColumnCount - 1) / iColumnCount, 3);
+			int iButtonsPerRow = Math.Min((itemCount + iColumnCount - 1) / iColumnCount, 3);
 
-			// Equal gaps around iRowCount buttons across the panel. At the designer's 758-wide
+			// Equal gaps around iButtonsPerRow buttons across the panel. At the designer's 758-wide
 			// panel and 221-wide button, two per row gives (758 - 442) / 3 = 105.
-			int iHorizontalSpacing = (panelRewardButtons_Width - iRowCount * buttonEarnPointsOnly_Width) / (iRowCount + 1);
+			int iHorizontalSpacing = (panelRewardButtons_Width - iButtonsPerRow * buttonEarnPointsOnly_Width) / (iButtonsPerRow + 1);
 			// Always leaves room for three rows. At designer sizes this is (309 - 3 * 52) / 4 =
 			// 38.
 			int iVerticalSpacing = (panelRewardButtons_Height - iColumnCount * buttonEarnPointsOnly_Height) / (iColumnCount + 1);
@@ -151,8 +151,8 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 
 			for (int i = 0; i < rewards.Count; ++i)
 			{
-				int col = i % iRowCount;
-				int row = i / iRowCount;
+				int col = i % iButtonsPerRow;
+				int row = i / iButtonsPerRow;
 				AlohaFancyButton btn = buttonPool[i];
 				btn.Location = new System.Drawing.Point(col * iWidth + iOriginX, row * iHeight + iOriginY);
 				btn.Text = rewards[i].Name;
