@@ -6,18 +6,18 @@ using Checkout.Status;
 namespace Loyalty.PromoSessions
 {
 	/// <summary>
-	/// Holds one promotion session's points, discount codes and applied state for a check session.
+	/// Holds one promotion session's check id, discount codes and applied state for a check session.
 	/// </summary>
 	internal class PromoSession
 	{
 		private IPointsProvider _pointsProvider;
-		private int _points;
+		private int _checkId;
 		private CheckSessionManager _result;
 		private bool _isApplied;
 		private IList<DiscountCodeItem> _discountCodes;
 
 		/// <summary>
-		/// result must not be null. Points and DiscountCodes are read from it only here, so
+		/// result must not be null. CheckId and DiscountCodes are read from it only here, so
 		/// replacing Result later does not refresh them.
 		/// </summary>
 		public PromoSession(IPointsProvider pointsProvider, CheckSessionManager result, bool isApplied)
@@ -25,7 +25,7 @@ namespace Loyalty.PromoSessions
 			PointsProvider = pointsProvider;
 			Result = result;
 			IsApplied = isApplied;
-			Points = result.CheckId();
+			CheckId = result.CheckId();
 			DiscountCodes = result.GetDiscountCodeItems();
 		}
 
@@ -35,10 +35,10 @@ namespace Loyalty.PromoSessions
 			set { _pointsProvider = value; }
 		}
 
-		public int Points
+		public int CheckId
 		{
-			get { return _points; }
-			set { _points = value; }
+			get { return _checkId; }
+			set { _checkId = value; }
 		}
 
 		public CheckSessionManager Result
