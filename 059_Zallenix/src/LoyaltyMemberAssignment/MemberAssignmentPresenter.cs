@@ -579,7 +579,7 @@ InputSource.Keyboard);
 			public MemberProfiles.MemberProfile info;
 			public MemberAssignmentPresenter presenter;
 			public void ShowPaymentConfirmation(object state) {
-				// Fills %c with the member name, %b with the visit count and %d with the discount
+				// Fills %c with the member name, %b with the points balance and %d with the discount
 				// list. For example, a template "%c, balance %b: %d" with name "Ann", balance 4 and
 				// no discounts becomes "Ann, balance 4: Earned points only".
 				var message = presenter.configuration.GetTexts().GetFallbackText().Replace("%c", info.Name).Replace("%b", "" + info.GetPointsBalance()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
