@@ -20,9 +20,9 @@ namespace AlohaUpdate
         private string alohaFolder;
         private Dictionary<string, string> updateFolders;
 
-        public Updater(string o)
+        public Updater(string rootDirectory)
         {
-            rootDirectory = o;
+            this.rootDirectory = rootDirectory;
             SetAlohaFolder();
         }
 
@@ -34,7 +34,7 @@ namespace AlohaUpdate
             if (!string.IsNullOrEmpty(value))
             {
                 alohaFolder = value;
-                LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { (object)alohaFolder, (object)"IBERROOT" });
+                LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { alohaFolder, "IBERROOT" });
                 return;
             }
             value = Environment.GetEnvironmentVariable("IBERDIR");
@@ -46,7 +46,7 @@ namespace AlohaUpdate
                 if (parts.Length > 0)
                 {
                     alohaFolder = parts[parts.Length - 1];
-                    LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { (object)alohaFolder, (object)"IBERDIR" });
+                    LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { alohaFolder, "IBERDIR" });
                     return;
                 }
             }
@@ -57,7 +57,7 @@ namespace AlohaUpdate
                 if (parts.Length > 0)
                 {
                     alohaFolder = parts[parts.Length - 1];
-                    LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { (object)alohaFolder, (object)"LOCALDIR" });
+                    LogContext.LogWriter().Write("Set Aloha Folder to {0} from {1}", new object[2] { alohaFolder, "LOCALDIR" });
                     return;
                 }
             }
@@ -83,7 +83,7 @@ namespace AlohaUpdate
             }
             catch (Exception ex)
             {
-                LogContext.LogWriter().WriteException("UpdateAtg.DoUpdate", ex, (string)null, 0);
+                LogContext.LogWriter().WriteException("UpdateAtg.DoUpdate", ex, null, 0);
             }
         }
 
@@ -107,12 +107,12 @@ namespace AlohaUpdate
             // cleanup below does not run.
             if (serviceController.Status != ServiceControllerStatus.Stopped)
             {
-                LogContext.LogWriter().Write("Stopping {0}", new object[1] { (object)"ATGService" });
+                LogContext.LogWriter().Write("Stopping {0}", new object[1] { "ATGService" });
                 serviceController.Stop();
             }
             else
             {
-                LogContext.LogWriter().Write("Service {0} was status {1}", new object[2] { (object)"ATGService", (object)serviceController.Status });
+                LogContext.LogWriter().Write("Service {0} was status {1}", new object[2] { "ATGService", serviceController.Status });
                 return;
             }
             TimeSpan timeout = TimeSpan.FromSeconds(60.0);
@@ -160,54 +160,54 @@ namespace AlohaUpdate
 
         private void MoveUpdatedFiles()
         {
-            int num = 0;
+            int fileCount = 0;
             LogContext.LogWriter().Write("Moving updated files");
             foreach (string key in updateFolders.Keys)
             {
                 // Source folder is root\Atg\NewUpdates\<key>, for example
                 // "D:\Pos\Atg\NewUpdates\PlugIns".
-                string str1 = string.Format("{0}\\Atg\\NewUpdates\\{1}", (object)rootDirectory, (object)key);
-                LogContext.LogWriter().Write("sourceDir == {0}", new object[1] { (object)str1 });
-                string str2 = string.Format(updateFolders[key], (object)rootDirectory, (object)alohaFolder);
-                LogContext.LogWriter().Write("destDir == {0}", new object[1] { (object)str2 });
+                string sourceDir = string.Format("{0}\\Atg\\NewUpdates\\{1}", rootDirectory, key);
+                LogContext.LogWriter().Write("sourceDir == {0}", new object[1] { sourceDir });
+                string destDir = string.Format(updateFolders[key], rootDirectory, alohaFolder);
+                LogContext.LogWriter().Write("destDir == {0}", new object[1] { destDir });
                 // Destination folders are created even when no matching source folder exists.
-                if (!Directory.Exists(str2))
+                if (!Directory.Exists(destDir))
                 {
                     LogContext.LogWriter().Write("Creating Destination Directory");
-                    Directory.CreateDirectory(str2);
+                    Directory.CreateDirectory(destDir);
                 }
-                DirectoryInfo directoryInfo1 = new DirectoryInfo(str1);
-                if (directoryInfo1.Exists)
+                DirectoryInfo sourceDirInfo = new DirectoryInfo(sourceDir);
+                if (sourceDirInfo.Exists)
                 {
                     LogContext.LogWriter().Write("Update Directory found, processing");
-                    foreach (FileInfo file in directoryInfo1.GetFiles())
+                    foreach (FileInfo file in sourceDirInfo.GetFiles())
                     {
-                        string str3 = Path.Combine(str2, file.Name);
-                        LogContext.LogWriter().Write("destName == {0}", new object[1] { (object)str3 });
-                        FileInfo fileInfo = new FileInfo(str3);
+                        string destName = Path.Combine(destDir, file.Name);
+                        LogContext.LogWriter().Write("destName == {0}", new object[1] { destName });
+                        FileInfo destFile = new FileInfo(destName);
                         // The licence replaces the installed one only when the new file is larger.
                         // An equal or smaller copy stays in NewUpdates.
                         if (file.Name == "radacctl.lic")
                         {
-                            if (fileInfo.Exists)
+                            if (destFile.Exists)
                             {
-                                if (fileInfo.Length < file.Length)
+                                if (destFile.Length < file.Length)
                                 {
-                                    fileInfo.Delete();
-                                    file.MoveTo(str3);
+                                    destFile.Delete();
+                                    file.MoveTo(destName);
                                 }
                             }
                             else
-                                file.MoveTo(str3);
+                                file.MoveTo(destName);
                         }
                         else if (file.Name == "FOHAdmBatch.dat")
                         {
-                            if (fileInfo.Exists)
+                            if (destFile.Exists)
                             {
                                 LogContext.LogWriter().Write("Deleting existing file");
-                                fileInfo.Delete();
+                                destFile.Delete();
                             }
-                            file.MoveTo(str3);
+                            file.MoveTo(destName);
                             // After MoveTo this FileInfo refers to the destination, so the moved
                             // file gets the current time as its last write time.
                             file.LastWriteTime = DateTime.Now;
@@ -216,25 +216,25 @@ namespace AlohaUpdate
                         {
                             // MoveTo throws if the target already exists, so any installed copy is
                             // deleted first.
-                            if (fileInfo.Exists)
+                            if (destFile.Exists)
                             {
                                 LogContext.LogWriter().Write("Deleting existing file");
-                                fileInfo.Delete();
+                                destFile.Delete();
                             }
-                            file.MoveTo(str3);
+                            file.MoveTo(destName);
                         }
                         // Counts every file examined, including a licence file left in place.
-                        ++num;
+                        ++fileCount;
                     }
                 }
             }
-            LogContext.LogWriter().Write("Moved {0} files", new object[1] { (object)num });
+            LogContext.LogWriter().Write("Moved {0} files", new object[1] { fileCount });
         }
 
         private void StartService()
         {
             // Start returns without waiting, so nothing here confirms the service reached Running.
-            LogContext.LogWriter().Write("Starting {0}", new object[1] { (object)"ATGService" });
+            LogContext.LogWriter().Write("Starting {0}", new object[1] { "ATGService" });
             new ServiceController("ATGService").Start();
         }
 
@@ -242,21 +242,21 @@ namespace AlohaUpdate
         /// Finds the service's process through WMI and kills it. Backslashes and single quotes in
         /// the name are escaped so the name stays inside the quoted WQL string.
         /// </summary>
-        private static void KillService(string o)
+        private static void KillService(string name)
         {
             LogContext.LogWriter().Write("Entered KillService");
-            string serviceName = (o ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
-            string str = string.Format("SELECT ProcessId FROM Win32_Service WHERE Name='{0}'", (object)serviceName);
-            foreach (ManagementObject managementObject in new ManagementObjectSearcher(str).Get())
+            string serviceName = (name ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+            string query = string.Format("SELECT ProcessId FROM Win32_Service WHERE Name='{0}'", serviceName);
+            foreach (ManagementObject managementObject in new ManagementObjectSearcher(query).Get())
             {
-                uint uint32 = (uint)managementObject["ProcessId"];
-                LogContext.LogWriter().Write("Service Process Id: {0}", new object[1] { (object)uint32 });
-                Process process = (Process)null;
+                uint processId = (uint)managementObject["ProcessId"];
+                LogContext.LogWriter().Write("Service Process Id: {0}", new object[1] { processId });
+                Process process = null;
                 try
                 {
                     // ArgumentException means no such process exists. The process then stays null
                     // and the kill is skipped.
-                    process = Process.GetProcessById((int)uint32);
+                    process = Process.GetProcessById((int)processId);
                     LogContext.LogWriter().Write("GetProcessById passed");
                 }
                 catch (ArgumentException ex)
@@ -282,7 +282,7 @@ namespace AlohaUpdate
                 }
                 catch (Exception ex)
                 {
-                    LogContext.LogWriter().WriteException("UpdateAtg.KillService", ex, (string)null, 0);
+                    LogContext.LogWriter().WriteException("UpdateAtg.KillService", ex, null, 0);
                 }
             }
         }
@@ -293,82 +293,82 @@ namespace AlohaUpdate
         /// </summary>
         private void UpdateSyncList()
         {
-            string path1 = string.Format("{0}\\Atg\\Bin\\AtgSyncInclude.txt", (object)rootDirectory);
-            string path2 = string.Format("{0}\\{1}\\Bin\\syncinclusionlist.cfg", (object)rootDirectory, (object)alohaFolder);
-            if (!File.Exists(path2))
+            string includeListPath = string.Format("{0}\\Atg\\Bin\\AtgSyncInclude.txt", rootDirectory);
+            string syncListPath = string.Format("{0}\\{1}\\Bin\\syncinclusionlist.cfg", rootDirectory, alohaFolder);
+            if (!File.Exists(syncListPath))
             {
-                LogContext.LogWriter().Write("{0} not found, skipping", new object[1] { (object)path2 });
+                LogContext.LogWriter().Write("{0} not found, skipping", new object[1] { syncListPath });
                 return;
             }
-            if (!File.Exists(path1))
+            if (!File.Exists(includeListPath))
             {
-                LogContext.LogWriter().Write("{0} not found, skipping", new object[1] { (object)path1 });
+                LogContext.LogWriter().Write("{0} not found, skipping", new object[1] { includeListPath });
                 return;
             }
             LogContext.LogWriter().Write("Updating Sync List {0} with {1}", new object[2]
       {
-         (object) path2,
-         (object) path1
+          syncListPath,
+          includeListPath
       });
-            List<string> stringList1 = new List<string>();
+            List<string> existingItems = new List<string>();
             LogContext.LogWriter().Write("Reading existing sync list");
             // Existing entries are read first so the new file can be filtered against them.
-            StreamReader streamReader1 = new StreamReader(path2);
+            StreamReader existingReader = new StreamReader(syncListPath);
             try
             {
-                string str;
-                while ((str = streamReader1.ReadLine()) != null)
+                string line;
+                while ((line = existingReader.ReadLine()) != null)
                 {
-                    string item = str.Trim();
+                    string item = line.Trim();
                     // Blank lines and lines starting with ';' are ignored. Entries are compared
                     // trimmed and case-sensitive.
                     if (!string.IsNullOrEmpty(item) && !item.StartsWith(";"))
                     {
-                        LogContext.LogWriter().Write("line == {0}", new object[1] { (object)item });
-                        stringList1.Add(item);
+                        LogContext.LogWriter().Write("line == {0}", new object[1] { item });
+                        existingItems.Add(item);
                     }
                 }
             }
             finally
             {
-                if (streamReader1 != null)
-                    streamReader1.Dispose();
+                if (existingReader != null)
+                    existingReader.Dispose();
             }
-            LogContext.LogWriter().Write("Found {0} items in existing list", new object[1] { (object)stringList1.Count });
-            List<string> stringList2 = new List<string>();
+            LogContext.LogWriter().Write("Found {0} items in existing list", new object[1] { existingItems.Count });
+            List<string> newItems = new List<string>();
             LogContext.LogWriter().Write("Reading new sync list");
-            StreamReader streamReader2 = new StreamReader(path1);
+            StreamReader newReader = new StreamReader(includeListPath);
             try
             {
-                string str;
-                while ((str = streamReader2.ReadLine()) != null)
+                string line;
+                while ((line = newReader.ReadLine()) != null)
                 {
-                    string item = str.Trim();
+                    string item = line.Trim();
                     // Only the existing list is checked. A line repeated in the new file and
                     // absent from the existing list is appended once for each time it appears.
-                    if (!string.IsNullOrEmpty(item) && !item.StartsWith(";") && !stringList1.Contains(item))
+                    if (!string.IsNullOrEmpty(item) && !item.StartsWith(";") && !existingItems.Contains(item))
                     {
-                        LogContext.LogWriter().Write("line == {0}", new object[1] { (object)item });
-                        stringList2.Add(item);
+                        LogContext.LogWriter().Write("line == {0}", new object[1] { item });
+                        newItems.Add(item);
                     }
                 }
             }
             finally
             {
-                if (streamReader2 != null)
-                    streamReader2.Dispose();
+                if (newReader != null)
+                    newReader.Dispose();
             }
-            LogContext.LogWriter().Write("Number of new items found: {0}", new object[1] { (object)stringList2.Count });
-            if (stringList2.Count == 0)
+            LogContext.LogWriter().Write("Number of new items found: {0}", new object[1] { newItems.Count });
+            if (newItems.Count == 0)
                 return;
             LogContext.LogWriter().Write("Adding new items to the sync file");
             // The file is opened in append mode, so existing entries and comment lines are kept as
             // they are.
-            StreamWriter streamWriter = new StreamWriter(path2, true);
+            StreamWriter streamWriter = new StreamWriter(syncListPath, true);
             try
             {
-                foreach (string str in stringList2)
-                    streamWriter.WriteLine(str);
+                foreach (string line in newItems)
+                    streamWriter.WriteLine(line);
             }
             finally
             {
