@@ -33,11 +33,11 @@ namespace SybeDorPayPalServer
         {
             Address a = new Address();
 
-            a.line1 = (string)settings.GetStringValue("line1");
-            a.line2 = (string)settings.GetStringValue("line2", "");
-            a.city = (string)settings.GetStringValue("city");
-            a.state = (string)settings.GetStringValue("state", "");
-            a.country = (string)settings.GetStringValue("country");
+            a.line1 = settings.GetStringValue("line1");
+            a.line2 = settings.GetStringValue("line2", "");
+            a.city = settings.GetStringValue("city");
+            a.state = settings.GetStringValue("state", "");
+            a.country = settings.GetStringValue("country");
 
             return a;
         }
