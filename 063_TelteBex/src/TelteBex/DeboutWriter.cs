@@ -602,9 +602,9 @@ namespace TelteBex
             }
             else if (typeof(System.Collections.IEnumerable).IsAssignableFrom(pi.PropertyType))
             {
-               var enumerator = (System.Collections.IEnumerable)objectValue;
+               var propertySequence = (System.Collections.IEnumerable)objectValue;
                var i = 0;
-               foreach (var ob in enumerator)
+               foreach (var ob in propertySequence)
                {
                   if (ob == null)
                   {
