@@ -540,7 +540,7 @@ namespace TalvaTor
             IFenviviaDepot lDepot = AlohaConnectFactory.GetFenviviaDepot();
             // The terminal info enum is read on every call rather than cached, so the current
             // check and table IDs are picked up each time.
-            FenviviaEnum cVarsEnum = lDepot.GetEnum(800); //Term Info has id 800
+            FenviviaEnum cVarsEnum = lDepot.GetEnum((int)COMEnums.COMLOCAL_STATE_ENUM); //Term Info has id 800
             FenviviaObject cVars = cVarsEnum.First();
             FenviviaEnum enm = cVars.GetEnum((int)pType); //uses provided COMEnums param to determine what was requested as the return
             FenviviaObject val = enm.First();
