@@ -59,27 +59,27 @@ namespace DaltaDex
             // the read and the swap, so concurrent subscriptions are never lost.
             add
             {
-                AssignAbortDelegate x = assignAbortDelegate;
-                AssignAbortDelegate y;
+                AssignAbortDelegate newEvent = assignAbortDelegate;
+                AssignAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    AssignAbortDelegate w = (AssignAbortDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref assignAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    AssignAbortDelegate setEvent = (AssignAbortDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref assignAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Same compare-and-swap retry as add; removing a handler that was never added leaves
             // the list unchanged.
             remove
             {
-                AssignAbortDelegate x = assignAbortDelegate;
-                AssignAbortDelegate y;
+                AssignAbortDelegate newEvent = assignAbortDelegate;
+                AssignAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    AssignAbortDelegate w = (AssignAbortDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref assignAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    AssignAbortDelegate setEvent = (AssignAbortDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref assignAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

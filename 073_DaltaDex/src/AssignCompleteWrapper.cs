@@ -80,26 +80,26 @@ namespace DaltaDex
             // intervened, so no subscriber is dropped.
             add
             {
-                AssignCompleteDelegate x = assignCompleteDelegate;
-                AssignCompleteDelegate y;
+                AssignCompleteDelegate newEvent = assignCompleteDelegate;
+                AssignCompleteDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    AssignCompleteDelegate w = (AssignCompleteDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref assignCompleteDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    AssignCompleteDelegate setEvent = (AssignCompleteDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref assignCompleteDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Same retry pattern for removal; removing a handler that is absent is a no-op.
             remove
             {
-                AssignCompleteDelegate x = assignCompleteDelegate;
-                AssignCompleteDelegate y;
+                AssignCompleteDelegate newEvent = assignCompleteDelegate;
+                AssignCompleteDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    AssignCompleteDelegate w = (AssignCompleteDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref assignCompleteDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    AssignCompleteDelegate setEvent = (AssignCompleteDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref assignCompleteDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

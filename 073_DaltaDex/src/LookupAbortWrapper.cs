@@ -58,26 +58,26 @@ namespace DaltaDex
             // and the write, so no subscription is lost.
             add
             {
-                LookupAbortDelegate x = lookupAbortDelegate;
-                LookupAbortDelegate y;
+                LookupAbortDelegate newEvent = lookupAbortDelegate;
+                LookupAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    LookupAbortDelegate w = (LookupAbortDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref lookupAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    LookupAbortDelegate setEvent = (LookupAbortDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref lookupAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Atomic removal with the same retry rule.
             remove
             {
-                LookupAbortDelegate x = lookupAbortDelegate;
-                LookupAbortDelegate y;
+                LookupAbortDelegate newEvent = lookupAbortDelegate;
+                LookupAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    LookupAbortDelegate w = (LookupAbortDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref lookupAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    LookupAbortDelegate setEvent = (LookupAbortDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref lookupAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

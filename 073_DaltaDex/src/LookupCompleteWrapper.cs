@@ -55,26 +55,26 @@ namespace DaltaDex
             // Lock-free add using the compare-and-swap retry.
             add
             {
-                LookupCompleteDelegate x = lookupCompleteDelegate;
-                LookupCompleteDelegate y;
+                LookupCompleteDelegate newEvent = lookupCompleteDelegate;
+                LookupCompleteDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    LookupCompleteDelegate w = (LookupCompleteDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref lookupCompleteDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    LookupCompleteDelegate setEvent = (LookupCompleteDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref lookupCompleteDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Lock-free remove using the same retry.
             remove
             {
-                LookupCompleteDelegate x = lookupCompleteDelegate;
-                LookupCompleteDelegate y;
+                LookupCompleteDelegate newEvent = lookupCompleteDelegate;
+                LookupCompleteDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    LookupCompleteDelegate w = (LookupCompleteDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref lookupCompleteDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    LookupCompleteDelegate setEvent = (LookupCompleteDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref lookupCompleteDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

@@ -20,26 +20,26 @@ namespace DaltaDex
             // Compare-and-swap retry, so concurrent subscriptions are kept.
             add
             {
-                ProposedRewardsDelegate x = this.proposedRewardsDelegate;
-                ProposedRewardsDelegate y;
+                ProposedRewardsDelegate newEvent = this.proposedRewardsDelegate;
+                ProposedRewardsDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    ProposedRewardsDelegate w = (ProposedRewardsDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref this.proposedRewardsDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    ProposedRewardsDelegate setEvent = (ProposedRewardsDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref this.proposedRewardsDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Compare-and-swap retry for removal.
             remove
             {
-                ProposedRewardsDelegate x = this.proposedRewardsDelegate;
-                ProposedRewardsDelegate y;
+                ProposedRewardsDelegate newEvent = this.proposedRewardsDelegate;
+                ProposedRewardsDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    ProposedRewardsDelegate w = (ProposedRewardsDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref this.proposedRewardsDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    ProposedRewardsDelegate setEvent = (ProposedRewardsDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref this.proposedRewardsDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

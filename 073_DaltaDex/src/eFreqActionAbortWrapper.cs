@@ -23,26 +23,26 @@ namespace DaltaDex
             // combined, so concurrent adds are not lost.
             add
             {
-                eFreqActionAbortDelegate x = actionAbortDelegate;
-                eFreqActionAbortDelegate y;
+                eFreqActionAbortDelegate newEvent = actionAbortDelegate;
+                eFreqActionAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqActionAbortDelegate w = (eFreqActionAbortDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref actionAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqActionAbortDelegate setEvent = (eFreqActionAbortDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref actionAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Lock-free remove with the same retry rule.
             remove
             {
-                eFreqActionAbortDelegate x = actionAbortDelegate;
-                eFreqActionAbortDelegate y;
+                eFreqActionAbortDelegate newEvent = actionAbortDelegate;
+                eFreqActionAbortDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqActionAbortDelegate w = (eFreqActionAbortDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref actionAbortDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqActionAbortDelegate setEvent = (eFreqActionAbortDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref actionAbortDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

@@ -59,26 +59,26 @@ namespace DaltaDex
             // read and the swap.
             add
             {
-                eFreqFOHScreenChangeDelegate x = eFreqFOHScreenChangeDelegate;
-                eFreqFOHScreenChangeDelegate y;
+                eFreqFOHScreenChangeDelegate newEvent = eFreqFOHScreenChangeDelegate;
+                eFreqFOHScreenChangeDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqFOHScreenChangeDelegate w = (eFreqFOHScreenChangeDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref eFreqFOHScreenChangeDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqFOHScreenChangeDelegate setEvent = (eFreqFOHScreenChangeDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref eFreqFOHScreenChangeDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Lock-free remove with the same compare-and-swap retry.
             remove
             {
-                eFreqFOHScreenChangeDelegate x = eFreqFOHScreenChangeDelegate;
-                eFreqFOHScreenChangeDelegate y;
+                eFreqFOHScreenChangeDelegate newEvent = eFreqFOHScreenChangeDelegate;
+                eFreqFOHScreenChangeDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqFOHScreenChangeDelegate w = (eFreqFOHScreenChangeDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref eFreqFOHScreenChangeDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqFOHScreenChangeDelegate setEvent = (eFreqFOHScreenChangeDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref eFreqFOHScreenChangeDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 

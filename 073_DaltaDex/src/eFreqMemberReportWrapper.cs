@@ -42,26 +42,26 @@ namespace DaltaDex
             // Compare-and-swap retry, so concurrent subscriptions are all kept.
             add
             {
-                eFreqMemberReportDelegate x = memberReportDelegate;
-                eFreqMemberReportDelegate y;
+                eFreqMemberReportDelegate newEvent = memberReportDelegate;
+                eFreqMemberReportDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqMemberReportDelegate w = (eFreqMemberReportDelegate)System.Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref memberReportDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqMemberReportDelegate setEvent = (eFreqMemberReportDelegate)System.Delegate.Combine(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref memberReportDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
             // Compare-and-swap retry for removal; an absent handler leaves the list unchanged.
             remove
             {
-                eFreqMemberReportDelegate x = memberReportDelegate;
-                eFreqMemberReportDelegate y;
+                eFreqMemberReportDelegate newEvent = memberReportDelegate;
+                eFreqMemberReportDelegate originalEvent;
                 do
                 {
-                    y = x;
-                    eFreqMemberReportDelegate w = (eFreqMemberReportDelegate)System.Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref memberReportDelegate, w, y);
-                } while ((object)x != y);
+                    originalEvent = newEvent;
+                    eFreqMemberReportDelegate setEvent = (eFreqMemberReportDelegate)System.Delegate.Remove(originalEvent, value);
+                    newEvent = System.Threading.Interlocked.CompareExchange(ref memberReportDelegate, setEvent, originalEvent);
+                } while ((object)newEvent != originalEvent);
             }
         }
 
