@@ -2,7 +2,7 @@ using System;
 
 namespace Aloha.Automation.Integration {
     [Serializable]
-    [Aloha.Automation.Integration.Serialization.SerializedWithKey(1000)]
+    [Aloha.Automation.Integration.Serialization.SerializedWithKey(Dtos.TypeCodes.Module)]
     public enum Module : int {
         Aloha,
         Kitchen,

@@ -7,7 +7,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   An annotation that just prints to the log its message and is considered like a step in an execution
     /// </summary>
     [Serializable]
-    [SerializedWithKey(70)]
+    [SerializedWithKey(TypeCodes.Annotation)]
     public class AnnotationDto : StepDto
     {
         /// <summary>

@@ -13,7 +13,7 @@ namespace Aloha.Automation.Integration.Dtos
     /// The numbers in the SerializedWithKey attributes identify the stored fields, so changing one
     /// breaks data that was recorded before.
     /// </summary>
-    [Serializable, SerializedWithKey(5)]
+    [Serializable, SerializedWithKey(TypeCodes.ComActivity)]
     public class ComActivityDto : ActivityDto, IProductSpecificActivity, IEncryptable
     {
         [SerializedWithKey(1)] public string InterfaceName { get; set; }

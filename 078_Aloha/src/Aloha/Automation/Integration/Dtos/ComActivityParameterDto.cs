@@ -8,7 +8,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   A parameter that is defined on an activities method signature
     /// </summary>
     [Serializable]
-    [SerializedWithKey((ushort) 15)]
+    [SerializedWithKey(TypeCodes.ComActivityParameter)]
     public class ComActivityParameterDto : IComActivityParameter
     {
         /// <summary>

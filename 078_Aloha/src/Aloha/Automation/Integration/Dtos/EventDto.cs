@@ -7,7 +7,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   An event that has occurred somewhere.  Accompanied by where it occurred and when and the activity that occurred 
     /// </summary>
     [Serializable]
-    [SerializedWithKey(1)]
+    [SerializedWithKey(TypeCodes.Event)]
     public class EventDto : StepDto
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   (2) the play controller to make an unencrypted magcard swipe call
     /// </summary>
     [Serializable]
-    [SerializedWithKey(50)]
+    [SerializedWithKey(TypeCodes.MagcardData)]
     public class MagcardDataDto : DataTransferObject
     {
         /// <summary>

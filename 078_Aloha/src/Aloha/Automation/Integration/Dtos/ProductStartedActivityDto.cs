@@ -7,7 +7,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   Recorded when a product has been started.  Also used by the play controller to start the appropriate script using the start information.
     /// </summary>
     [Serializable]
-    [SerializedWithKey(19)]
+    [SerializedWithKey(TypeCodes.ProductStartedActivityDto)]
     public class ProductStartedActivityDto : NonPlayingNonVerifyingActivityDto
     {
         /// <summary>

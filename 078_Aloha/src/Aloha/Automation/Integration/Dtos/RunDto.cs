@@ -20,7 +20,7 @@ namespace Aloha.Automation.Integration.Dtos
 	}
 
     [Serializable]
-    [SerializedWithKey(200)]
+    [SerializedWithKey(TypeCodes.Result)]
     public class ResultDto : DataTransferObject
     {
         [SerializedWithKey(101)]
@@ -106,7 +106,7 @@ namespace Aloha.Automation.Integration.Dtos
 
 	#region system setup related events
 	[Serializable]
-	[SerializedWithKey(101)]
+	[SerializedWithKey(TypeCodes.StartAllProductsSetupRun)]
 	public class StartAllProductsSetupRunDto : RunDto
 	{
 		public override string EntityDescription
@@ -121,7 +121,7 @@ namespace Aloha.Automation.Integration.Dtos
 	}
 
 	[Serializable]
-	[SerializedWithKey(7002)]
+	[SerializedWithKey(TypeCodes.StartAllServicesSetupRun)]
 	public class StartAllServicesSetupRunDto : RunDto
 	{
 		public override string EntityDescription
@@ -136,7 +136,7 @@ namespace Aloha.Automation.Integration.Dtos
 	}
 
 	[Serializable]
-	[SerializedWithKey(102)]
+	[SerializedWithKey(TypeCodes.StopAllProductsSetupRun)]
 	public class StopAllProductsSetupRunDto : RunDto
 	{
 		public override string EntityDescription
@@ -151,7 +151,7 @@ namespace Aloha.Automation.Integration.Dtos
 	}
 
 	[Serializable]
-	[SerializedWithKey(7003)]
+	[SerializedWithKey(TypeCodes.StopAllServicesSetupRun)]
 	public class StopAllServicesSetupRunDto : RunDto
 	{
 		public override string EntityDescription

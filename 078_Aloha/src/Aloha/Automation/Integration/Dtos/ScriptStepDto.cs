@@ -7,7 +7,7 @@ namespace Aloha.Automation.Integration.Dtos
     ///   A step whether it be the first step and the sencond step in a script that is calling another script.  In this case, this step will call the specified child script and then execute it based on what activities the child script contains
     /// </summary>
     [Serializable]
-    [SerializedWithKey(80)]
+    [SerializedWithKey(TypeCodes.Script)]
     public class ScriptStepDto : StepDto
     {
         /// <summary>

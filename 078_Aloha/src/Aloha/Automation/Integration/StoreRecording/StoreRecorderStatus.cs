@@ -13,7 +13,7 @@ namespace Aloha.Automation.Integration.StoreRecording
     /// older data.
     /// </summary>
     [Serializable]
-    [SerializedWithKey(7000)]
+    [SerializedWithKey(Dtos.TypeCodes.StoreRecorderStatus)]
     public class StoreRecorderStatus
     {
         [DeserializationConstructor]
@@ -122,7 +122,7 @@ namespace Aloha.Automation.Integration.StoreRecording
     /// Key 7001; member keys 0 to 2 fix the wire layout.
     /// </summary>
     [Serializable]
-    [SerializedWithKey(7001)]
+    [SerializedWithKey(Dtos.TypeCodes.StartedTerminal)]
     public class StartedTerminal
     {
         [DeserializationConstructor]

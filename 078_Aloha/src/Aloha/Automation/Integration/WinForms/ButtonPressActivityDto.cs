@@ -5,7 +5,7 @@ using Aloha.Automation.Integration.Serialization;
 namespace Aloha.Automation.Integration.WinForms
 {
     [Serializable]
-    [SerializedWithKey(29)]
+    [SerializedWithKey(TypeCodes.ButtonPressActivity)]
     public class ButtonPressActivityDto : ActivityDto, IProductSpecificActivity, IModalAware
     {
         [SerializedWithKey(1)]
