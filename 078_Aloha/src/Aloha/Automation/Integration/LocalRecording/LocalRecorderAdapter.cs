@@ -33,7 +33,7 @@ namespace Aloha.Automation.Integration.LocalRecording
         /// <param name = "localRecordingClient">The client doing the recording in the local domain</param>
         /// <param name="environment">Allows access to the environment</param>
         public LocalRecorderAdapter(ILocalRecorder localRecordingClient, IEnvironment environment)
-            : base(environment, "Local Recorder", localRecordingClient != null, CanConnect(localRecordingClient), string.Format("Unable to retrieve Local Recorder when starting up the Terminal Recorder, so no veryfing will occur on this Terminal until it is restarted.  Make sure that this Terminal can talk to the Automation Agent on port {0}", 8197))
+            : base(environment, "Local Recorder", localRecordingClient != null, CanConnect(localRecordingClient), string.Format("Unable to retrieve Local Recorder when starting up the Terminal Recorder, so no veryfing will occur on this Terminal until it is restarted.  Make sure that this Terminal can talk to the Automation Agent on port {0}", PublishingServer.LocalRecorderPort))
         {
             Log.DebugFormat("Creating local recording client");
             m_LocalRecordingClient = localRecordingClient;
@@ -99,7 +99,7 @@ namespace Aloha.Automation.Integration.LocalRecording
             try
             {
                 return new LocalRecorderClientAdapter(
-                    Remoting.Client.CreateClient(serializer, "localhost", 8197,
+                    Remoting.Client.CreateClient(serializer, "localhost", PublishingServer.LocalRecorderPort,
                                                  LocalRecorderClientAdapter.SendTimeout, LocalRecorderClientAdapter.ReceiveTimeout));
 
             }

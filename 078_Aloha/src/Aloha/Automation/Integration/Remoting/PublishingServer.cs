@@ -26,7 +26,7 @@ namespace Aloha.Automation.Integration.Remoting
         public void Start()
         {
             Log.DebugFormat("Starting publishing messages");
-            var ipLocal = new IPEndPoint(IPAddress.Any, 8196);
+            var ipLocal = new IPEndPoint(IPAddress.Any, SocketCommunicator.PublisherServerPort);
             var listener = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             listener.Bind(ipLocal);
             listener.Listen(5000);

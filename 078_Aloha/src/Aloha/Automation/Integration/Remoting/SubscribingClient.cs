@@ -94,7 +94,7 @@ namespace Aloha.Automation.Integration.Remoting
                     break;
                 }
             }
-            var endPoint = new IPEndPoint(ipAddress, 8196);
+            var endPoint = new IPEndPoint(ipAddress, SocketCommunicator.PublisherServerPort);
             Log.DebugFormat("Remote enpoint for {0} is {1}", machineName, endPoint);
             return endPoint;
         }
