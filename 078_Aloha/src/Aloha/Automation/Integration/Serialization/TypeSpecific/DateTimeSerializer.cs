@@ -6,7 +6,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// Type code 249 is written ahead of the data, so it must stay stable for old data to read
     /// back.
     /// </summary>
-    [SerializesTypeWithCode(249, typeof(DateTime))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.DateTime, typeof(DateTime))]
     public class DateTimeSerializer : SpecificTypeSerializer<DateTime>
     {
         protected override DateTime ReadDataFrom(IBinaryReader reader, Type targetType)

@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Code 257 identifies double in the stream; the value is the raw 8-byte IEEE form.
     /// </summary>
-    [SerializesTypeWithCode(257, typeof(double))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.Double, typeof(double))]
     public class DoubleSerializer : SpecificTypeSerializer<double>
     {
         protected override double ReadDataFrom(IBinaryReader reader, Type targetType)

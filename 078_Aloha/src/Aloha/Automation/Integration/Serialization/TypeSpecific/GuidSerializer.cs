@@ -6,7 +6,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// Code 250 identifies Guid; the 16 bytes go through the byte array serializer, so its length
     /// framing applies.
     /// </summary>
-    [SerializesTypeWithCode(250, typeof(Guid))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.Guid, typeof(Guid))]
     public class GuidSerializer : SpecificTypeSerializer<Guid>
     {
         readonly ISerializer m_Serializer;

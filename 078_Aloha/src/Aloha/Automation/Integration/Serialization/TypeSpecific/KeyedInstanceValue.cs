@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
 	/// <summary>
 	/// Key 254 is this class's type code; every key must be unique across all mapped types.
 	/// </summary>
-	[SerializedWithKey(254)]
+	[SerializedWithKey(SerializationFrameworkTypeCodes.KeyedInstanceValue)]
 	public class KeyedInstanceValue
 	{
 		readonly ushort m_Key;

@@ -3,7 +3,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Key 255 is this class's type code in the stream.
     /// </summary>
-    [SerializedWithKey(255)]
+    [SerializedWithKey(SerializationFrameworkTypeCodes.LogEntry)]
     public class LogEntry
     {
         readonly object m_Value;

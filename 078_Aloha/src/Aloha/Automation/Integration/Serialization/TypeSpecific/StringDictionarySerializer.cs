@@ -7,7 +7,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
 	/// Code 258 maps to the open Dictionary&lt;,&gt; definition, so the string-only check in
 	/// CanSerialize is needed.
 	/// </summary>
-	[SerializesTypeWithCode(258, typeof(Dictionary<string, string>))]
+	[SerializesTypeWithCode(SerializationFrameworkTypeCodes.StringDictionary, typeof(Dictionary<string, string>))]
 	public class StringDictionarySerializer : SpecificTypeSerializer<Dictionary<string, string>>
 	{
 		readonly CompositeSerializer m_Serializer;

@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Code 242 identifies string; a null string cannot go through this writer.
     /// </summary>
-    [SerializesTypeWithCode(242, typeof(String))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.String, typeof(String))]
     public class StringSerializer : SpecificTypeSerializer<string>
     {
         protected override string ReadDataFrom(IBinaryReader reader, Type targetType)

@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Code 243 identifies TimeSpan; the value is stored as a signed 64-bit tick count.
     /// </summary>
-    [SerializesTypeWithCode(243, typeof(TimeSpan))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.TimeSpan, typeof(TimeSpan))]
     public class TimeSpanSerializer : SpecificTypeSerializer<TimeSpan>
     {
         protected override TimeSpan ReadDataFrom(IBinaryReader reader, Type targetType)

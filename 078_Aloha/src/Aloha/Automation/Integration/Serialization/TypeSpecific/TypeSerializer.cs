@@ -25,7 +25,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
             Type type;
 	        // Code 247 marks an array: it must be the code that typeof(Array) maps to, since
 	        // WriteDataTo writes Array as the array marker.
-	        if (code == 247)
+	        if (code == SerializationFrameworkTypeCodes.Array)
             {
                 var elementType = this.ReadFrom<Type>(reader);
 			    type = TypeCodeMappings.GetArrayTypeOfElementType(elementType);

@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Code 244 identifies UInt16; type codes themselves are written as UInt16.
     /// </summary>
-    [SerializesTypeWithCode(244, typeof(UInt16))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.UInt16, typeof(UInt16))]
     public class UInt16Serializer : SpecificTypeSerializer<UInt16>
     {
         protected override UInt16 ReadDataFrom(IBinaryReader reader, Type targetType)

@@ -5,7 +5,7 @@ namespace Aloha.Automation.Integration.Serialization.TypeSpecific
     /// <summary>
     /// Code 239 identifies UInt32 in the stream; changing it breaks reading of older data.
     /// </summary>
-    [SerializesTypeWithCode(239, typeof(UInt32))]
+    [SerializesTypeWithCode(SerializationFrameworkTypeCodes.UInt32, typeof(UInt32))]
     public class UInt32Serializer : SpecificTypeSerializer<UInt32>
     {
         protected override UInt32 ReadDataFrom(IBinaryReader reader, Type targetType)
