@@ -908,7 +908,6 @@ namespace AtgConnect
         /// </summary>
         /// <param name="SourceTermId">Terminal ID number of the originating terminal/server, used for event codes.</param>
         /// <param name="IsMaster">Whether or not the computer sending the event is the server.</param>
-        /// <related>#50956.</related>
         public void EndOfDay(int SourceTermId, int IsMaster)
         {
             try
@@ -1001,7 +1000,6 @@ namespace AtgConnect
         /// <param name="EmployeeId">The employee id.</param>
         /// <param name="TableId">The table id.</param>
         /// <param name="EventNotification">The event notification.</param>
-        /// <related>#50956</related>
         public void EventNotification(int SourceTermId, int EmployeeId,
             int TableId, INTERCEPTACTIVITYLib.ALOHA_ACTIVITY_EVENT_NOTIFICATION_TYPES EventNotification)
         {
@@ -1045,7 +1043,6 @@ namespace AtgConnect
         /// </summary>
         /// <param name="SourceTermId">Terminal ID number of the originating terminal/server, used for event codes.</param>
         /// <param name="serverName">Name of the file server.</param>
-        /// <related>#50956</related>
         public void FileServer(int SourceTermId, string serverName)
         {
             try
@@ -1072,7 +1069,6 @@ namespace AtgConnect
         /// Occurs when a file server is created (Master Computer goes down and no backup exists)
         /// </summary>
         /// <param name="SourceTermId">Terminal ID number of the originating terminal/server, used for event codes.</param>
-        /// <related>#50956</related>
         public void FileServerDown(int SourceTermId)
         {
             try
@@ -1247,7 +1243,6 @@ namespace AtgConnect
         /// Occurs when the live refresh has completed.
         /// </summary>
         /// <param name="TermId">Terminal ID number of this terminal/server, used for event codes.</param>
-        /// <related>#50956</related>
         public void LiveRefreshComplete(int TermId)
         {
             try
@@ -1283,7 +1278,6 @@ namespace AtgConnect
         /// Occurs when the live refresh lockout has started.
         /// </summary>
         /// <param name="TermId">Terminal ID number of this terminal/server, used for event codes.</param>
-        /// <related>#50956</related>
         public void LiveRefreshLockoutStart(int TermId)
         {
             try
@@ -1419,7 +1413,6 @@ namespace AtgConnect
         /// Occurs when the Master Computer goes down and no backup exists.
         /// </summary>
         /// <param name="SourceTermId">Terminal ID number of the originating terminal/server, used for event codes.</param>
-        /// <related>#50956</related>
         public void MasterDown(int SourceTermId)
         {
             try
@@ -1448,7 +1441,6 @@ namespace AtgConnect
         /// <param name="LocalTermId">Terminal ID number for the local terminal/server, used for event codes.</param>
         /// <param name="MasterTermId">Terminal ID number for the master terminal/server, used for event codes.</param>
         /// <param name="FileServerName">Name of the file server.</param>
-        /// <related>#50956</related>
         public void MasterSyncedMyLog(int LocalTermId, int MasterTermId, string FileServerName)
         {
 
@@ -1810,7 +1802,6 @@ namespace AtgConnect
         /// </summary>
         /// <param name="SourceTermId">Terminal ID number of the originating terminal/server, used for event codes.</param>
         /// <param name="TerminalId">Terminal ID number associated with master, used for event codes.</param>
-        /// <related>#50956.</related>
         public void SetMasterTerminal(int SourceTermId, int TerminalId)
         {
             try
@@ -1996,7 +1987,6 @@ namespace AtgConnect
         /// <param name="TableId">Table ID number associated with the event.</param>
         /// <param name="NewName">New name to assign to Table.</param>
         /// <param name="IsGetCheck">Goto check entry  </param>
-        /// <related>#50956</related>
         public void TransferTable(int SourceTermId, int FromEmployeeId, int ToEmployeeId,
             int TableId, string NewName, int IsGetCheck)
         {

@@ -2091,7 +2091,7 @@ namespace AtgConnect
                         {
                             // IsRemotingOn is cleared only by EndRemoting, so the objects are
                             // published once per POS start, not once per call.
-                            if (!IsRemotingOn) // per 13473 - only start this once when Fenvivia is starting up
+                            if (!IsRemotingOn) // only start this once when Fenvivia is starting up
                             {
                                 Debout.Write("IsRemotingOn was false, starting remoting");
                                 ExposeRemotingObjects();

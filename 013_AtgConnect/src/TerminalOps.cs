@@ -78,7 +78,7 @@ namespace AtgConnect
         {
             AlohaEntities.Debout.WriteFunctionStart(LogSeverityLevel.Low, "TerminalOps.SkipLogOut");
             bool retVal = false;
-            //Bug 266607 - 5.7 logs high vol POS terminals off and on during normal operations
+            //keeps high-volume POS terminals from being logged off and on during normal operations
             //check to see if setting is in place
             try
             {                
@@ -1053,7 +1053,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult EndGetTable(ITableOps tableOps)
         {
-            //defect 264977, 5.7 - blank payments screen for select table orders
+            //guards against a blank payments screen for select table orders
             if (tableOps == null)
             {
                 AlohaEntities.Debout.Write(LogSeverityLevel.Med, "EndGetTable called with null tableOps value");
