@@ -1964,7 +1964,7 @@ namespace AtgConnect
 			String retVal = "";
 			try
 			{
-				FenviviaEnum enumQueues = _fenviviaDepot.GetEnum( 640 );
+				FenviviaEnum enumQueues = _fenviviaDepot.GetEnum( (int)COMEnums.BOH_QUEUE );
 				try
 				{
 					FenviviaObject fenviviaQueue = enumQueues.First();
@@ -2540,9 +2540,9 @@ namespace AtgConnect
             try
             {
                 IFenviviaDepot fenviviaStuff = AlohaConnectFactory.GetFenviviaDepot();
-                IFenviviaEnum enumLocals = fenviviaStuff.GetEnum( 800 );
+                IFenviviaEnum enumLocals = fenviviaStuff.GetEnum( (int)COMEnums.COMLOCAL_STATE_ENUM );
                 IFenviviaObject locals = enumLocals.First();
-                IFenviviaEnum enumChecks = locals.GetEnum( 722 );
+                IFenviviaEnum enumChecks = locals.GetEnum( (int)COMEnums.COMLOCALSTATE_CURRENT_CHECK );
                 IFenviviaObject checks = enumChecks.First();
                 retVal = checks.GetLongVal( "ID" );
             }

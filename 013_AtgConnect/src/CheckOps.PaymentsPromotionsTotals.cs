@@ -119,7 +119,7 @@ namespace AtgConnect
               
 				// Payments are read from the Fenvivia object's enumeration 543, one FenviviaObject per
 				// payment.
-				var objs = GetFenviviaObject().GetEnum(543);
+				var objs = GetFenviviaObject().GetEnum((int)COMEnums.COMCHECK_TENDERS);
 				foreach (FenviviaObject o in objs)
 				{
 					Payment p = GetPayment(o);

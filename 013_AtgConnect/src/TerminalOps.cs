@@ -1349,7 +1349,7 @@ namespace AtgConnect
                 foreach (Employee empDef in ents.Employees)
                 {
                     var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
-                    (500, empDef.Id).First();
+                    ((int)COMEnums.FENVIVIA_EMPLOYEE, empDef.Id).First();
 
                     FenviviaEnum fenviviaClosedTables = null;
                     try
@@ -1450,7 +1450,7 @@ namespace AtgConnect
                         try
                         {
                             var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
-                                (500, empDef.Id).First();
+                                ((int)COMEnums.FENVIVIA_EMPLOYEE, empDef.Id).First();
                             //Open checks at the employee
                             FenviviaEnum fenviviaOpenChecks = null;
                             try
@@ -1498,8 +1498,8 @@ namespace AtgConnect
                 else
                 {
                     AlohaEntities.Debout.Write(LogSeverityLevel.Low, "Getting checks from Queues!");
-                    int qiberClass = 640;
-                    int qiberId = 641;
+                    int qiberClass = (int)COMEnums.BOH_QUEUE;
+                    int qiberId = (int)COMEnums.DLT_RNGOFHELDORDERID;
                     // The enumerations are read with First/Next through helpers that return null
                     // on any exception. A throw therefore ends the loop at that level instead of
                     // aborting the whole walk.
@@ -1520,7 +1520,7 @@ namespace AtgConnect
                                 while (orders != null)
                                 {
                                     AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Order Object");
-                                    var d = GetEnum(orders, 526);
+                                    var d = GetEnum(orders, (int)COMEnums.ENUM_TABLE_OPEN_CHECKS);
                                     if (d != null)
                                     {
                                         AlohaEntities.Debout.Write(LogSeverityLevel.Med, "Found Check Enum");
@@ -1621,7 +1621,7 @@ namespace AtgConnect
 
             try
             {
-                FenviviaEnum f = fenviviaDepot.FindObjectFromId(543, paymentId);
+                FenviviaEnum f = fenviviaDepot.FindObjectFromId((int)COMEnums.COMCHECK_TENDERS, paymentId);
                 FenviviaObject o2 = f.First();
                 payment = CheckOps.GetPayment(o2);
             }
@@ -2169,7 +2169,7 @@ namespace AtgConnect
 
                 try
                 {
-                    enumQueues = AlohaConnectFactory.GetFenviviaDepot().GetEnum(640);
+                    enumQueues = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)COMEnums.BOH_QUEUE);
                     currentQueue = enumQueues.First();
                 }
                 catch (Exception)
@@ -2679,14 +2679,14 @@ namespace AtgConnect
                 foreach (Employee empDef in ents.Employees)
                 {
                     var localEmp = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId
-                    (500, empDef.Id).First();
+                    ((int)COMEnums.FENVIVIA_EMPLOYEE, empDef.Id).First();
                     //Get the tables the employee is assigned to
                     FenviviaEnum fenviviaData = null;
                     // A failure for one employee is skipped, so the returned ids may be incomplete
                     // rather than absent.
                     try
                     {
-                        fenviviaData = localEmp.GetEnum(501); //open tables
+                        fenviviaData = localEmp.GetEnum(FenviviaEmployee.OPEN_TABLES); //open tables
                         foreach (FenviviaObject t in fenviviaData)
                         {
                             retVal.Add(t.GetLongVal("ID"));

@@ -671,7 +671,7 @@ namespace AtgConnect.Helpers
                 IFenviviaDepot depot = AlohaConnectFactory.GetFenviviaDepot();
                 // Enum 720 holds the active terminal record. Only its first object is used, to
                 // find the local TERMINAL_ID.
-                var activeTermEnum = depot.GetEnum(720);
+                var activeTermEnum = depot.GetEnum((int)COMEnums.clidTERMINAL);
                 var obj = ((IFenviviaEnum)activeTermEnum).First();
                 var termId = (int)((IFenviviaObject)obj).GetLongVal("TERMINAL_ID");
                 Debout.Write(LogSeverityLevel.Debug, "Searching for TermId: {0}", termId);

@@ -131,7 +131,7 @@ namespace AtgConnect.Helpers
 
       try
       {
-        FenviviaEnum enumItems = AlohaConnectFactory.GetFenviviaDepot().GetEnum(12);
+        FenviviaEnum enumItems = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)ObjectId.ITEM);
         // The lookup returns the record whose ID matches the item rather than the first record
         // overall.
         var itemObject = enumItems.FindFromLongAttr("ID", (int)item.Id);
