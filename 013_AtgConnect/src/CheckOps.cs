@@ -68,73 +68,73 @@ namespace AtgConnect
         /// Each property below reads the check object again on every access and caches nothing, so
         /// two reads of the same property can differ if the check changes in between.
         /// </summary>
-        public int TippableShift { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("TIPPABLE_SHIFT"); } }
-        public int Shift { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("SHIFT"); } }
-        public Boolean Training { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("TRAINING") == 1; } }
-        public int Period { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("PERIOD"); } }
-        public int RevenueId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("REV_ID"); } }
-        public int OccasionId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("OCCASION_ID"); } }
-        public int Number { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("NUMBER"); } }
+        public int TippableShift { get { return this.GetFenviviaObject().GetLongVal("TIPPABLE_SHIFT"); } }
+        public int Shift { get { return this.GetFenviviaObject().GetLongVal("SHIFT"); } }
+        public Boolean Training { get { return this.GetFenviviaObject().GetLongVal("TRAINING") == 1; } }
+        public int Period { get { return this.GetFenviviaObject().GetLongVal("PERIOD"); } }
+        public int RevenueId { get { return this.GetFenviviaObject().GetLongVal("REV_ID"); } }
+        public int OccasionId { get { return this.GetFenviviaObject().GetLongVal("OCCASION_ID"); } }
+        public int Number { get { return this.GetFenviviaObject().GetLongVal("NUMBER"); } }
         /// <summary>
         /// Flag properties are true only when the stored value is exactly 1; any other nonzero
         /// value reads as false.
         /// </summary>
-        public bool Closed { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("CLOSED") == 1; } }
-        public double Subtotal { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("SUBTOTAL"); } }
-        public double Tax { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("TAX"); } }
-        public int OpenTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("OPENTIME"); } }
-        public int BeginTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("BEGINTIME"); } }
-        public int CloseTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("CLOSETIME"); } }
-        public int FirstOrderTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("FIRSTORDERTIME"); } }
-        public int LastOrderTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("LASTORDERTIME"); } }
-        public int FirstPaymentTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("FIRSTPAYMENTTIME"); } }
-        public int Lastpaymenttime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("LASTPAYMENTTIME"); } }
-        public int Firstbumptime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("FIRSTBUMPTIME"); } }
-        public int Lastbumptime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("LASTBUMPTIME"); } }
-        public int Deliveryouttime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("DELIVERYOUTTIME"); } }
-        public int DeliveredTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("DELIVEREDTIME"); } }
-        public int FirstEntryNumber { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("FIRST_ENTRY_NUMBER"); } }
-        public bool Printed { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("PRINTED") == 1; } }
+        public bool Closed { get { return this.GetFenviviaObject().GetLongVal("CLOSED") == 1; } }
+        public double Subtotal { get { return this.GetFenviviaObject().GetDoubleVal("SUBTOTAL"); } }
+        public double Tax { get { return this.GetFenviviaObject().GetDoubleVal("TAX"); } }
+        public int OpenTime { get { return this.GetFenviviaObject().GetLongVal("OPENTIME"); } }
+        public int BeginTime { get { return this.GetFenviviaObject().GetLongVal("BEGINTIME"); } }
+        public int CloseTime { get { return this.GetFenviviaObject().GetLongVal("CLOSETIME"); } }
+        public int FirstOrderTime { get { return this.GetFenviviaObject().GetLongVal("FIRSTORDERTIME"); } }
+        public int LastOrderTime { get { return this.GetFenviviaObject().GetLongVal("LASTORDERTIME"); } }
+        public int FirstPaymentTime { get { return this.GetFenviviaObject().GetLongVal("FIRSTPAYMENTTIME"); } }
+        public int Lastpaymenttime { get { return this.GetFenviviaObject().GetLongVal("LASTPAYMENTTIME"); } }
+        public int Firstbumptime { get { return this.GetFenviviaObject().GetLongVal("FIRSTBUMPTIME"); } }
+        public int Lastbumptime { get { return this.GetFenviviaObject().GetLongVal("LASTBUMPTIME"); } }
+        public int Deliveryouttime { get { return this.GetFenviviaObject().GetLongVal("DELIVERYOUTTIME"); } }
+        public int DeliveredTime { get { return this.GetFenviviaObject().GetLongVal("DELIVEREDTIME"); } }
+        public int FirstEntryNumber { get { return this.GetFenviviaObject().GetLongVal("FIRST_ENTRY_NUMBER"); } }
+        public bool Printed { get { return this.GetFenviviaObject().GetLongVal("PRINTED") == 1; } }
         /// <summary>
         /// True only for a positive amount; zero or a negative gratuity both read as no gratuity.
         /// </summary>
         public bool Gratuity { get { return GratuityAmount > 0; } }
-        public double GratuityAmount { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("GRATUITY_AMOUNT"); } }
-        public double GratuityTax { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("GRATUITY_TAX"); } }
-        public bool TaxExempt { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("TAX_EXEMPT") == 1; } }
-        public string TaxNumber { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetStringVal("TAX_NUMBER"); } }
-        public int Guests { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("GUESTS"); } }
-        public int SurveyTableId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("SURVEY_TABLE_ID"); } }
-        public double Fdtotal { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("FDTOTAL"); } }
-        public bool Adjusted { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("ADJUSTED") == 1; } }
-        public int OrderMode { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("ORDERMODE"); } }
-        public bool AskedForGuestCount { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("ASKEDFORGUESTCOUNT") == 1; } }
-        public bool Reclaimed { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("RECLAIMED") == 1; } }
-        public int DeliveryCustomerId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("DELIVERY_CUSTOMER_ID"); } }
-        public bool Refund { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("REFUND") == 1; } }
-        public int TableId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("TABLE_ID"); } }
-        public bool DeferredStoreItems { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("DEFERREDSTOREITEMS") == 1; } }
-        public int ServerCheckoutNumber { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("SERVERCHECKOUTNUM"); } }
-        public int CashierCheckoutNumber { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("CASHIERCHECKOUTNUM"); } }
-        public int Reason { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("REASON"); } }
-        public bool ApplyModeCharge { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("APPLYMODECHARGE") == 1; } }
-        public int TerminalId { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("TERMINALID"); } }
-        public int Perpetualcheckcounter { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("PERPETUALCHECKCOUNTER"); } }
-        public double RoundingAdjustment { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("ROUNDINGADJUSTMENT"); } }
-        public int OrderAttribute { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("ORDERATTRIBUTE"); } }
-        public int CheckoutNumber { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("CHECKOUTNUMBER"); } }
-        public bool Needtogrind { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("NEEDTOGRIND") == 1; } }
-        public int Statusmask { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("STATUSMASK"); } }
-        public double DriverFee { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetDoubleVal("DRIVERFEE"); } }
-        public string PromiseTime { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetStringVal("PROMISETIME"); } }
-        public bool ChangeToCashCard { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetLongVal("CHANGETOCASHCARD") == 1; } }
+        public double GratuityAmount { get { return this.GetFenviviaObject().GetDoubleVal("GRATUITY_AMOUNT"); } }
+        public double GratuityTax { get { return this.GetFenviviaObject().GetDoubleVal("GRATUITY_TAX"); } }
+        public bool TaxExempt { get { return this.GetFenviviaObject().GetLongVal("TAX_EXEMPT") == 1; } }
+        public string TaxNumber { get { return this.GetFenviviaObject().GetStringVal("TAX_NUMBER"); } }
+        public int Guests { get { return this.GetFenviviaObject().GetLongVal("GUESTS"); } }
+        public int SurveyTableId { get { return this.GetFenviviaObject().GetLongVal("SURVEY_TABLE_ID"); } }
+        public double Fdtotal { get { return this.GetFenviviaObject().GetDoubleVal("FDTOTAL"); } }
+        public bool Adjusted { get { return this.GetFenviviaObject().GetLongVal("ADJUSTED") == 1; } }
+        public int OrderMode { get { return this.GetFenviviaObject().GetLongVal("ORDERMODE"); } }
+        public bool AskedForGuestCount { get { return this.GetFenviviaObject().GetLongVal("ASKEDFORGUESTCOUNT") == 1; } }
+        public bool Reclaimed { get { return this.GetFenviviaObject().GetLongVal("RECLAIMED") == 1; } }
+        public int DeliveryCustomerId { get { return this.GetFenviviaObject().GetLongVal("DELIVERY_CUSTOMER_ID"); } }
+        public bool Refund { get { return this.GetFenviviaObject().GetLongVal("REFUND") == 1; } }
+        public int TableId { get { return this.GetFenviviaObject().GetLongVal("TABLE_ID"); } }
+        public bool DeferredStoreItems { get { return this.GetFenviviaObject().GetLongVal("DEFERREDSTOREITEMS") == 1; } }
+        public int ServerCheckoutNumber { get { return this.GetFenviviaObject().GetLongVal("SERVERCHECKOUTNUM"); } }
+        public int CashierCheckoutNumber { get { return this.GetFenviviaObject().GetLongVal("CASHIERCHECKOUTNUM"); } }
+        public int Reason { get { return this.GetFenviviaObject().GetLongVal("REASON"); } }
+        public bool ApplyModeCharge { get { return this.GetFenviviaObject().GetLongVal("APPLYMODECHARGE") == 1; } }
+        public int TerminalId { get { return this.GetFenviviaObject().GetLongVal("TERMINALID"); } }
+        public int Perpetualcheckcounter { get { return this.GetFenviviaObject().GetLongVal("PERPETUALCHECKCOUNTER"); } }
+        public double RoundingAdjustment { get { return this.GetFenviviaObject().GetDoubleVal("ROUNDINGADJUSTMENT"); } }
+        public int OrderAttribute { get { return this.GetFenviviaObject().GetLongVal("ORDERATTRIBUTE"); } }
+        public int CheckoutNumber { get { return this.GetFenviviaObject().GetLongVal("CHECKOUTNUMBER"); } }
+        public bool Needtogrind { get { return this.GetFenviviaObject().GetLongVal("NEEDTOGRIND") == 1; } }
+        public int Statusmask { get { return this.GetFenviviaObject().GetLongVal("STATUSMASK"); } }
+        public double DriverFee { get { return this.GetFenviviaObject().GetDoubleVal("DRIVERFEE"); } }
+        public string PromiseTime { get { return this.GetFenviviaObject().GetStringVal("PROMISETIME"); } }
+        public bool ChangeToCashCard { get { return this.GetFenviviaObject().GetLongVal("CHANGETOCASHCARD") == 1; } }
 
 
         /// <summary>
         /// This reads the table record named by this check's TableId, so it depends on TableId
         /// pointing at an existing table.
         /// </summary>
-        public int TableDefId { get { return ((IFenviviaObject)this.GetOtherFenviviaObject(COMEnums.INTERNAL_TABLES, TableId)).GetLongVal("TABLEDEF_ID"); } }
+        public int TableDefId { get { return this.GetOtherFenviviaObject(COMEnums.INTERNAL_TABLES, TableId).GetLongVal("TABLEDEF_ID"); } }
 
         public bool IsAlive { get { return !Disposed; } }
 
@@ -156,7 +156,7 @@ namespace AtgConnect
             }
         }
 
-        public string DeliveryStatus { get { return ((IFenviviaObject)this.GetFenviviaObject()).GetStringVal("DELIVERYSTATUS"); } }
+        public string DeliveryStatus { get { return this.GetFenviviaObject().GetStringVal("DELIVERYSTATUS"); } }
 
         public IList<Entry> GetEntries()
         {

@@ -150,7 +150,7 @@ namespace AtgConnect
             {
                 // Looked up again on every call when no object was supplied; First() is taken
                 // without a count check, so the lookup is expected to match at least one object.
-                return ((AlohaFOHLib.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)_enumVal, Id)).First();
+                return AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)_enumVal, Id).First();
             }
         }
 
@@ -167,7 +167,7 @@ namespace AtgConnect
         /// <returns></returns>
         protected virtual AlohaFOHLib.FenviviaObject GetOtherFenviviaObject(TelteBex.COMEnums objType, int id)
         {
-            return ((AlohaFOHLib.IFenviviaEnum)AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)objType, id)).First();
+            return AlohaEntities.Instance.FenviviaDepot.FindObjectFromId((int)objType, id).First();
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace AtgConnect
                 {
                     // Reads the first entry of the held-order range enumeration on this queue's
                     // object; its "ID" is taken as the last order number.
-                    return ((FenviviaObject)((AlohaFOHLib.IFenviviaEnum)((FenviviaObject)GetFenviviaObject()).GetEnum((short)COMEnums.DLT_RNGOFHELDORDERID)).First()).GetLongVal("ID");
+                    return GetFenviviaObject().GetEnum((short)COMEnums.DLT_RNGOFHELDORDERID).First().GetLongVal("ID");
                 }
                 catch (System.Runtime.InteropServices.COMException ce)
                 {

@@ -325,10 +325,10 @@ namespace AtgConnect.Helpers
                     // A category with no items surfaces as a COMException from the sub-enumerator;
                     // it is treated as an empty list. Items already collected before such an
                     // exception are kept.
-                    FenviviaEnum itemEnumerator = ((IFenviviaObject)categoryObject).GetEnum((int)ObjectId.ITEM);
+                    FenviviaEnum itemEnumerator = categoryObject.GetEnum((int)ObjectId.ITEM);
                     foreach (FenviviaObject itemObj in itemEnumerator)
                     {
-                        int itemId = ((IFenviviaObject)itemObj).GetLongVal("ID");
+                        int itemId = itemObj.GetLongVal("ID");
                         // Items not found in the preloaded item dictionary are skipped, so items
                         // must be loaded before categories.
                         Item item = HelperFunctions.FindItemById(itemId, items);
