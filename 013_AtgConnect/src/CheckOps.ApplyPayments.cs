@@ -592,7 +592,7 @@ namespace AtgConnect
 
 				// Cash payments start no completion polling, so PaymentComplete is not raised for
 				// them from this method.
-				int paymentId = ifuncs.ApplyCashPayment(this._terminal.Id, this.Id, (double)amount);
+				int paymentId = ifuncs.ApplyCashPayment(this._terminal.Id, this.Id, amount);
 				GetPayments();
 				payment = FindPayment(paymentId);
 			}

@@ -236,7 +236,7 @@ namespace AtgConnect
 
                 foreach (AlohaFOHLib.FenviviaObject t in e)
                 {
-                    int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
+                    int tableId = t.GetLongVal(FenviviaObjectStrings.Id);
                     ids.Add(tableId);
 
                     // Yields the rest of the time slice after each table so a long enumeration
@@ -415,7 +415,7 @@ namespace AtgConnect
 
                 foreach (AlohaFOHLib.FenviviaObject t in enum2)
                 {
-                    int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
+                    int tableId = t.GetLongVal(FenviviaObjectStrings.Id);
                     ids.Add(tableId);
                 }
 
@@ -1654,7 +1654,7 @@ namespace AtgConnect
 
 				foreach (AlohaFOHLib.FenviviaObject t in openTables)
 				{
-					int tableId = (int)t.GetLongVal(FenviviaObjectStrings.Id);
+					int tableId = t.GetLongVal(FenviviaObjectStrings.Id);
 					tables.Add(tableId);
 				}
 			}
