@@ -104,36 +104,36 @@ namespace AtgConnect
         /// </summary>
         private string GetEventName(TelteBex.AlohaEvent eventVal)
         {
-            string str = "None";
+            string eventName = "None";
             switch (eventVal)
             {
                 case AlohaEvent.TenderScreenEnter:
-                    str = "WP_TENDER_SCREEN_ENTER";
+                    eventName = "WP_TENDER_SCREEN_ENTER";
                     break;
                 case AlohaEvent.TenderScreenExit:
-                    str = "WP_TENDER_SCREEN_EXIT";
+                    eventName = "WP_TENDER_SCREEN_EXIT";
                     break;
                 case AlohaEvent.CloseScreenEnter:
-                    str = "WP_CLOSE_SCREEN_ENTER";
+                    eventName = "WP_CLOSE_SCREEN_ENTER";
                     break;
                 case AlohaEvent.CloseScreenExit:
-                    str = "WP_CLOSE_SCREEN_EXIT";
+                    eventName = "WP_CLOSE_SCREEN_EXIT";
                     break;
                 case AlohaEvent.Login:
-                    str = "WP_LOGIN";
+                    eventName = "WP_LOGIN";
                     break;
                 case AlohaEvent.ClockIn:
-                    str = "WP_CLOCKIN";
+                    eventName = "WP_CLOCKIN";
                     break;
                 case AlohaEvent.ClockOut:
-                    str = "WP_CLOCKOUT";
+                    eventName = "WP_CLOCKOUT";
                     break;
                 case AlohaEvent.CustomActivity:
-                    str = "WP_CUSTOMACTIVITY";
+                    eventName = "WP_CUSTOMACTIVITY";
                     break;
             }
 
-            return str;
+            return eventName;
         }
 
         public bool UnRegisterUserInterfaceDetails(int processId)

@@ -341,8 +341,8 @@ namespace AtgConnect
 		{
 			// First() throws when the depot has no object for checkId. This happens outside any
 			// catch in this class.
-			var obj = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId(FenviviaDataType.Check, checkId).First();
-			return GetPromotions(obj, checkId);
+			var checkObject = AlohaEntities.Instance.FenviviaDepot.FindObjectFromId(FenviviaDataType.Check, checkId).First();
+			return GetPromotions(checkObject, checkId);
 		}
 
 		private static PromoDto FindPromoOnCheck(CheckDto check, long promoId)

@@ -406,14 +406,14 @@ namespace AtgConnect
         {
             AlohaEntities.Debout.WriteFunctionStart(2, "GetEmpFastTabTables");
 
-            AlohaFOHLib.FenviviaEnum enum2 = null;
+            AlohaFOHLib.FenviviaEnum fastTabTables = null;
             List<int> ids = new List<int>();
 
             try
             {
-                enum2 = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_FAST_TAB_TABLE);
+                fastTabTables = GetFenviviaObject().GetEnum((int)COMEnums.FENVIVIA_FAST_TAB_TABLE);
 
-                foreach (AlohaFOHLib.FenviviaObject t in enum2)
+                foreach (AlohaFOHLib.FenviviaObject t in fastTabTables)
                 {
                     int tableId = t.GetLongVal(FenviviaObjectStrings.Id);
                     ids.Add(tableId);

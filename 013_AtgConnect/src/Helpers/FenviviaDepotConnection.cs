@@ -672,8 +672,8 @@ namespace AtgConnect.Helpers
                 // Enum 720 holds the active terminal record. Only its first object is used, to
                 // find the local TERMINAL_ID.
                 var activeTermEnum = depot.GetEnum((int)COMEnums.clidTERMINAL);
-                var obj = activeTermEnum.First();
-                var termId = obj.GetLongVal("TERMINAL_ID");
+                var activeTerminal = activeTermEnum.First();
+                var termId = activeTerminal.GetLongVal("TERMINAL_ID");
                 Debout.Write(LogSeverityLevel.Debug, "Searching for TermId: {0}", termId);
 
                 foreach (var term in terminals.Values)

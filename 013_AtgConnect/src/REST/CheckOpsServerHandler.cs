@@ -38,8 +38,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Adjusted$")]
     public bool Adjusted(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Adjusted;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Adjusted;
     }
 
     /// <summary>
@@ -49,8 +49,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/ApplyModeCharge$")]
     public bool ApplyModeCharge(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyModeCharge;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyModeCharge;
     }
 
     /// <summary>
@@ -60,8 +60,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/AskedForGuestCount$")]
     public bool AskedForGuestCount(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AskedForGuestCount;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AskedForGuestCount;
     }
 
     /// <summary>
@@ -71,8 +71,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/BeginTime$")]
     public int BeginTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.BeginTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.BeginTime;
     }
 
     /// <summary>
@@ -82,8 +82,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/CashierCheckoutNumber$")]
     public int CashierCheckoutNumber(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.CashierCheckoutNumber;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.CashierCheckoutNumber;
     }
 
     /// <summary>
@@ -93,8 +93,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/ChangeToCashCard$")]
     public bool ChangeToCashCard(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ChangeToCashCard;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ChangeToCashCard;
     }
 
     /// <summary>
@@ -104,8 +104,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/CheckoutNumber$")]
     public int CheckoutNumber(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.CheckoutNumber;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.CheckoutNumber;
     }
 
     /// <summary>
@@ -115,8 +115,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Closed$")]
     public bool Closed(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Closed;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Closed;
     }
 
     /// <summary>
@@ -126,8 +126,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/CloseTime$")]
     public int CloseTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.CloseTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.CloseTime;
     }
 
     /// <summary>
@@ -137,8 +137,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/CompleteTotal$")]
     public double CompleteTotal(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.CompleteTotal;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.CompleteTotal;
     }
 
     /// <summary>
@@ -148,8 +148,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeliveredTime$")]
     public int DeliveredTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeliveredTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeliveredTime;
     }
 
     /// <summary>
@@ -159,8 +159,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeliveryCustomerId$")]
     public int DeliveryCustomerId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeliveryCustomerId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeliveryCustomerId;
     }
 
     /// <summary>
@@ -170,8 +170,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Deliveryouttime$")]
     public int Deliveryouttime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Deliveryouttime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Deliveryouttime;
     }
 
     /// <summary>
@@ -181,8 +181,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeliveryStatus$")]
     public string DeliveryStatus(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeliveryStatus;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeliveryStatus;
     }
 
     /// <summary>
@@ -192,8 +192,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DriverFee$")]
     public double DriverFee(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DriverFee;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DriverFee;
     }
 
     /// <summary>
@@ -203,8 +203,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/FirstEntryNumber$")]
     public int FirstEntryNumber(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.FirstEntryNumber;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.FirstEntryNumber;
     }
 
     /// <summary>
@@ -214,8 +214,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/FirstOrderTime$")]
     public int FirstOrderTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.FirstOrderTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.FirstOrderTime;
     }
 
     /// <summary>
@@ -225,8 +225,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/FirstPaymentTime$")]
     public int FirstPaymentTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.FirstPaymentTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.FirstPaymentTime;
     }
 
     /// <summary>
@@ -236,9 +236,9 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Gratuity$")]
     public bool Gratuity(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
 
-      return list.Gratuity;
+      return checkOps.Gratuity;
     }
 
     /// <summary>
@@ -248,8 +248,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GratuityAmount$")]
     public double GratuityAmount(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GratuityAmount;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GratuityAmount;
     }
 
     /// <summary>
@@ -259,8 +259,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GratuityTax$")]
     public double GratuityTax(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GratuityTax;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GratuityTax;
     }
 
     /// <summary>
@@ -270,8 +270,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Guests$")]
     public int Guests(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Guests;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Guests;
     }
 
     /// <summary>
@@ -281,8 +281,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Id$")]
     public int Id(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Id;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Id;
     }
 
     /// <summary>
@@ -292,8 +292,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/LastOrderTime$")]
     public int LastOrderTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.LastOrderTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.LastOrderTime;
     }
 
     /// <summary>
@@ -303,8 +303,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Lastpaymenttime$")]
     public int Lastpaymenttime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Lastpaymenttime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Lastpaymenttime;
     }
 
     /// <summary>
@@ -314,8 +314,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Number$")]
     public int Number(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Number;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Number;
     }
 
     /// <summary>
@@ -325,8 +325,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/OccasionId$")]
     public int OccasionId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OccasionId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OccasionId;
     }
 
     /// <summary>
@@ -336,8 +336,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/OpenTime$")]
     public int OpenTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OpenTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OpenTime;
     }
 
     /// <summary>
@@ -347,8 +347,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/OrderAttribute$")]
     public int OrderAttribute(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OrderAttribute;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OrderAttribute;
     }
 
     /// <summary>
@@ -358,8 +358,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/OrderMode$")]
     public int OrderMode(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OrderMode;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OrderMode;
     }
 
     /// <summary>
@@ -369,8 +369,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Period$")]
     public int Period(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Period;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Period;
     }
 
     /// <summary>
@@ -380,8 +380,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Printed$")]
     public bool Printed(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Printed;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Printed;
     }
 
     /// <summary>
@@ -391,8 +391,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/PromiseTime$")]
     public string PromiseTime(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PromiseTime;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PromiseTime;
     }
 
     /// <summary>
@@ -402,8 +402,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/QueueID$")]
     public int QueueID(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.QueueID;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.QueueID;
     }
 
     /// <summary>
@@ -413,8 +413,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Reason$")]
     public int Reason(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Reason;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Reason;
     }
 
     /// <summary>
@@ -424,8 +424,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Reclaimed$")]
     public bool Reclaimed(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Reclaimed;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Reclaimed;
     }
 
     /// <summary>
@@ -435,8 +435,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Refund$")]
     public bool Refund(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Refund;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Refund;
     }
 
     /// <summary>
@@ -446,8 +446,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/RevenueId$")]
     public int RevenueId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.RevenueId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.RevenueId;
     }
 
     /// <summary>
@@ -457,8 +457,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/RoundingAdjustment$")]
     public double RoundingAdjustment(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.RoundingAdjustment;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.RoundingAdjustment;
     }
 
     /// <summary>
@@ -468,8 +468,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/ServerCheckoutNumber$")]
     public int ServerCheckoutNumber(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ServerCheckoutNumber;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ServerCheckoutNumber;
     }
 
     /// <summary>
@@ -479,8 +479,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Shift$")]
     public int Shift(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Shift;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Shift;
     }
 
     /// <summary>
@@ -490,8 +490,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Subtotal$")]
     public double Subtotal(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Subtotal;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Subtotal;
     }
 
     /// <summary>
@@ -501,8 +501,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/SurveyTableId$")]
     public int SurveyTableId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.SurveyTableId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.SurveyTableId;
     }
 
     /// <summary>
@@ -512,8 +512,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TableId$")]
     public int TableId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TableId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TableId;
     }
 
     /// <summary>
@@ -523,8 +523,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TableDefId$")]
     public int TableDefId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TableDefId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TableDefId;
     }
 
     /// <summary>
@@ -534,8 +534,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Tax$")]
     public double Tax(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Tax;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Tax;
     }
 
     /// <summary>
@@ -545,8 +545,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TaxExempt$")]
     public bool TaxExempt(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TaxExempt;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TaxExempt;
     }
 
     /// <summary>
@@ -557,8 +557,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TaxNumber$")]
     public string TaxNumber(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TaxNumber;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TaxNumber;
     }
 
     /// <summary>
@@ -568,8 +568,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TerminalId$")]
     public int TerminalId(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TerminalId;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TerminalId;
     }
 
     /// <summary>
@@ -579,8 +579,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/TippableShift$")]
     public int TippableShift(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.TippableShift;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.TippableShift;
     }
 
     /// <summary>
@@ -590,8 +590,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/Training$")]
     public bool Training(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.Training;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.Training;
     }
 
     /// <summary>
@@ -601,8 +601,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/IsAlive$")]
     public bool IsAlive(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.IsAlive;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.IsAlive;
     }
 
     /// <summary>
@@ -620,8 +620,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetEntries?.+$")]
     public IList<Entry> GetEntries(NameValueCollection parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GetEntries();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GetEntries();
     }
 
     /// <summary>
@@ -638,8 +638,8 @@ namespace AtgConnect.REST
     public Entry FindEntry(NameValueCollection parameters, string uuid)
     {
       var entryId = int.Parse(parameters["entryId"]);
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.FindEntry(entryId);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.FindEntry(entryId);
     }
 
     /// <summary>
@@ -652,10 +652,10 @@ namespace AtgConnect.REST
       var item = parameters["item"].Value<JToken>().ToObject<Item>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddItem(item, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddItem(item, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -671,10 +671,10 @@ namespace AtgConnect.REST
       var modifiers = parameters["modifiers"].Value<JToken>().ToObject<List<ModifierItem>>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddItem(item, modifiers, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddItem(item, modifiers, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -690,10 +690,10 @@ namespace AtgConnect.REST
       var seatNumber = parameters["seatNumber"].Value<int>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddItem(item, seatNumber, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddItem(item, seatNumber, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -710,10 +710,10 @@ namespace AtgConnect.REST
       var price = parameters["price"].Value<double>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddOpenItem(item, name, price, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddOpenItem(item, name, price, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -731,10 +731,10 @@ namespace AtgConnect.REST
       var price = parameters["price"].Value<double>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddOpenItem(item, modifiers, name, price, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddOpenItem(item, modifiers, name, price, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -752,10 +752,10 @@ namespace AtgConnect.REST
       var seatNumber = parameters["seatNumber"].Value<int>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.AddOpenItem(item, name, price, seatNumber, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddOpenItem(item, name, price, seatNumber, out entryId))},
           {"entryAdded", entryId}
       };
     }
@@ -772,10 +772,10 @@ namespace AtgConnect.REST
       var subMenu = parameters["subMenu"].Value<int>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddItem(item, menu, subMenu, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddItem(item, menu, subMenu, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -793,10 +793,10 @@ namespace AtgConnect.REST
       var subMenu = parameters["subMenu"].Value<int>();
       int entryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.AddItem(item, seatNumber, menu, subMenu, out entryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddItem(item, seatNumber, menu, subMenu, out entryId))},
           {"entryAdded", entryId}
         };
     }
@@ -810,8 +810,8 @@ namespace AtgConnect.REST
     {
       var orderMode = parameters["orderMode"].Value<JToken>().ToObject<OrderMode>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OrderItems(orderMode);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OrderItems(orderMode);
     }
 
     /// <summary>
@@ -823,8 +823,8 @@ namespace AtgConnect.REST
     {
       var orderMode = parameters["orderMode"].Value<JToken>().ToObject<OrderMode>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OrderAllItems(orderMode);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OrderAllItems(orderMode);
     }
 
     /// <summary>
@@ -837,8 +837,8 @@ namespace AtgConnect.REST
       var orderMode = parameters["orderMode"].Value<JToken>().ToObject<OrderMode>();
       var entries = parameters["entries"].Value<JToken>().ToObject<List<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.OrderSelectedItems(orderMode, entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.OrderSelectedItems(orderMode, entries);
     }
 
     /// <summary>
@@ -848,8 +848,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/HoldAllItems$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult HoldAllItems(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.HoldAllItems();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.HoldAllItems();
     }
 
     /// <summary>
@@ -863,8 +863,8 @@ namespace AtgConnect.REST
       var holdMinutes = parameters["holdMinutes"].Value<int>();
       var orderMode = parameters["orderMode"].Value<JToken>().ToObject<OrderMode>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.HoldAllItems(holdMinutes, orderMode);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.HoldAllItems(holdMinutes, orderMode);
     }
 
     /// <summary>
@@ -876,8 +876,8 @@ namespace AtgConnect.REST
     {
       var entries = parameters["entries"].Value<JToken>().ToObject<List<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.HoldItems(entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.HoldItems(entries);
     }
 
     /// <summary>
@@ -892,8 +892,8 @@ namespace AtgConnect.REST
       var holdMinutes = parameters["holdMinutes"].Value<int>();
       var orderMode = parameters["orderMode"].Value<JToken>().ToObject<OrderMode>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.HoldItems(entries, holdMinutes, orderMode);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.HoldItems(entries, holdMinutes, orderMode);
     }
 
     /// <summary>
@@ -906,8 +906,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var newSeat = parameters["newSeat"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.MoveEntryToNewSeat(entry, newSeat);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.MoveEntryToNewSeat(entry, newSeat);
     }
 
     /// <summary>
@@ -920,8 +920,8 @@ namespace AtgConnect.REST
       var entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
       var newSeat = parameters["newSeat"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.MoveEntriesToNewSeat(entries, newSeat);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.MoveEntriesToNewSeat(entries, newSeat);
     }
 
     /// <summary>
@@ -931,8 +931,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/AreUnorderedItemsOnCheck$", RESTHandlerAttribute.MethodType.POST)]
     public bool AreUnorderedItemsOnCheck(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AreUnorderedItemsOnCheck();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AreUnorderedItemsOnCheck();
     }
 
     /// <summary>
@@ -944,8 +944,8 @@ namespace AtgConnect.REST
     {
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeleteEntry(entry);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeleteEntry(entry);
     }
 
     /// <summary>
@@ -958,8 +958,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var reason = parameters["reason"].Value<JToken>().ToObject<Reason>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.VoidEntry(entry, reason);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.VoidEntry(entry, reason);
     }
 
     /// <summary>
@@ -974,8 +974,8 @@ namespace AtgConnect.REST
       var manager = parameters["manager"].Value<JToken>().ToObject<Employee>();
       var reason = parameters["reason"].Value<JToken>().ToObject<Reason>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.VoidEntryMgr(entry, manager, reason);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.VoidEntryMgr(entry, manager, reason);
     }
 
     /// <summary>
@@ -988,8 +988,8 @@ namespace AtgConnect.REST
       var entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
       var reason = parameters["reason"].Value<JToken>().ToObject<Reason>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.VoidEntries(entries, reason);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.VoidEntries(entries, reason);
     }
 
     /// <summary>
@@ -1004,8 +1004,8 @@ namespace AtgConnect.REST
       var manager = parameters["manager"].Value<JToken>().ToObject<Employee>();
       var reason = parameters["reason"].Value<JToken>().ToObject<Reason>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.VoidEntriesMgr(entries, manager, reason);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.VoidEntriesMgr(entries, manager, reason);
     }
 
     /// <summary>
@@ -1018,8 +1018,8 @@ namespace AtgConnect.REST
       var entries = parameters["entries"].Value<JToken>().ToObject<List<Entry>>();
       var count = parameters["count"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.RepeatEntries(entries, count);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.RepeatEntries(entries, count);
     }
 
     /// <summary>
@@ -1032,10 +1032,10 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       Item item;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetEntryToModify(entry, out item))},
+          {"AtgResult", JToken.FromObject(checkOps.GetEntryToModify(entry, out item))},
           {"item", JToken.FromObject(item)}
       };
     }
@@ -1050,8 +1050,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var item = parameters["item"].Value<JToken>().ToObject<Item>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ModifyEntry(ref entry, item);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ModifyEntry(ref entry, item);
     }
 
     /// <summary>
@@ -1064,8 +1064,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var newModifier = parameters["newModifier"].Value<JToken>().ToObject<ModifierItem>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AddModifier(ref entry, newModifier);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AddModifier(ref entry, newModifier);
     }
 
     /// <summary>
@@ -1080,10 +1080,10 @@ namespace AtgConnect.REST
       var newModifier = parameters["newModifier"].Value<JToken>().ToObject<ModifierItem>();
       int newEntryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.AddModifier(ref entry, newModifier, out newEntryId))},
+          {"AtgResult", JToken.FromObject(checkOps.AddModifier(ref entry, newModifier, out newEntryId))},
           {"newEntryId", newEntryId}
       };
     }
@@ -1097,8 +1097,8 @@ namespace AtgConnect.REST
     {
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeleteModifier(entry);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeleteModifier(entry);
     }
 
     /// <summary>
@@ -1111,8 +1111,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var newModifier = parameters["newModifier"].Value<JToken>().ToObject<ModifierItem>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ReplaceModifier(ref entry, newModifier);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ReplaceModifier(ref entry, newModifier);
     }
 
     /// <summary>
@@ -1129,8 +1129,8 @@ namespace AtgConnect.REST
       var name = parameters["name"].Value<string>();
       IList<Entry> entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyComp(comp, manager, amount, unit, name, entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyComp(comp, manager, amount, unit, name, entries);
     }
 
     /// <summary>
@@ -1148,10 +1148,10 @@ namespace AtgConnect.REST
       IList<Entry> entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
       int compEntryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplyComp(comp, manager, amount, unit, name, entries, out compEntryId))},
+          {"AtgResult", JToken.FromObject(checkOps.ApplyComp(comp, manager, amount, unit, name, entries, out compEntryId))},
           {"compId", compEntryId}
       };
     }
@@ -1167,8 +1167,8 @@ namespace AtgConnect.REST
       var comp = parameters["comp"].Value<JToken>().ToObject<CheckComp>();
       var manager = parameters["manager"].Value<JToken>().ToObject<Employee>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeleteComp(comp, manager);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeleteComp(comp, manager);
     }
 
     /// <summary>
@@ -1180,8 +1180,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetComps?.+$")]
     public IList<CheckComp> GetComps(NameValueCollection parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GetComps();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GetComps();
     }
 
     /// <summary>
@@ -1192,8 +1192,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetPayments?.+$")]
     public IList<Payment> GetPayments(NameValueCollection parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GetPayments();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GetPayments();
     }
 
     /// <summary>
@@ -1204,8 +1204,8 @@ namespace AtgConnect.REST
     public Payment FindPayment(NameValueCollection parameters, string uuid)
     {
       var paymentId = long.Parse(parameters["paymentId"]);
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.FindPayment(paymentId);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.FindPayment(paymentId);
     }
 
     /// <summary>
@@ -1221,8 +1221,8 @@ namespace AtgConnect.REST
       var ident = parameters["ident"].Value<string>();
       IList<Entry> entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyPromotion(promo, manager, amount, ident, entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyPromotion(promo, manager, amount, ident, entries);
     }
 
     /// <summary>
@@ -1239,10 +1239,10 @@ namespace AtgConnect.REST
       IList<Entry> entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
       int compEntryId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplyPromotion(promo, manager, amount, ident, entries, out compEntryId))},
+          {"AtgResult", JToken.FromObject(checkOps.ApplyPromotion(promo, manager, amount, ident, entries, out compEntryId))},
           {"promoId", compEntryId}
       };
     }
@@ -1263,8 +1263,8 @@ namespace AtgConnect.REST
       var discount = parameters["discount"].Value<JToken>().ToObject<Entry>();
       IList<Entry> entries = parameters["entries"].Value<JToken>().ToObject<IList<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyBOGOPromotion(promo, manager, amount, ident, discount, entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyBOGOPromotion(promo, manager, amount, ident, discount, entries);
     }
 
     /// <summary>
@@ -1289,8 +1289,8 @@ namespace AtgConnect.REST
       IList<Entry> entries8 = parameters["entries8"].Value<JToken>().ToObject<IList<Entry>>();
       IList<Entry> entries9 = parameters["entries9"].Value<JToken>().ToObject<IList<Entry>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyPromotionCombos(promo, manager, amount, ident, entries0, entries1, entries2, entries3, entries4, entries5, entries6, entries7, entries8, entries9);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyPromotionCombos(promo, manager, amount, ident, entries0, entries1, entries2, entries3, entries4, entries5, entries6, entries7, entries8, entries9);
     }
 
     /// <summary>
@@ -1304,8 +1304,8 @@ namespace AtgConnect.REST
       var promo = parameters["promo"].Value<JToken>().ToObject<CheckPromotion>();
       var manager = parameters["manager"].Value<JToken>().ToObject<Employee>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeletePromotion(promo, manager);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeletePromotion(promo, manager);
     }
 
     /// <summary>
@@ -1317,8 +1317,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetPromotions?.+$")]
     public IList<CheckPromotion> GetPromotions(NameValueCollection parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GetPromotions();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GetPromotions();
     }
 
     /// <summary>
@@ -1330,10 +1330,10 @@ namespace AtgConnect.REST
     {
       double tax, subtotal, total;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetCheckTotals(out tax, out subtotal, out total))},
+          {"AtgResult", JToken.FromObject(checkOps.GetCheckTotals(out tax, out subtotal, out total))},
           {"tax", tax},
           {"subtotal", subtotal},
           {"total", total},
@@ -1352,10 +1352,10 @@ namespace AtgConnect.REST
     {
       double balance;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetCheckBalance(out balance))},
+          {"AtgResult", JToken.FromObject(checkOps.GetCheckBalance(out balance))},
           {"balance", balance}
       };
     }
@@ -1369,10 +1369,10 @@ namespace AtgConnect.REST
     {
       int result;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.CheckCategoryRequirements(out result))},
+          {"AtgResult", JToken.FromObject(checkOps.CheckCategoryRequirements(out result))},
           {"result", result}
       };
     }
@@ -1394,10 +1394,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplyPayment(tend, amount, tip, cardId, expirationDate, trackInfo,
+          {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(tend, amount, tip, cardId, expirationDate, trackInfo,
                                                              authorizationCode, out payment))},
           {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
@@ -1421,10 +1421,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1445,10 +1445,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPayment(amount, tip, cardId, expirationDate, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(amount, tip, cardId, expirationDate, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1468,10 +1468,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1489,10 +1489,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPayment(amount, tip, trackInfo, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(amount, tip, trackInfo, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1511,10 +1511,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1533,10 +1533,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyDebitPayment(amount, tip, trackInfo, pinBlock, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyDebitPayment(amount, tip, trackInfo, pinBlock, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1556,10 +1556,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyDebitPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, pinBlock, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyDebitPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, pinBlock, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1577,10 +1577,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(amount, tip, trackInfo, out payment))},
+          {"AtgResult", JToken.FromObject(checkOps.ApplyGiftCardPayment(amount, tip, trackInfo, out payment))},
           {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1602,10 +1602,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1626,10 +1626,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(amount, tip, cardId, expirationDate, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyGiftCardPayment(amount, tip, cardId, expirationDate, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1653,10 +1653,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyGiftCardPayment(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1672,10 +1672,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPayment(amount, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPayment(amount, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1692,10 +1692,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPayment(new ManagerInfo { Id = managerId }, amount, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPayment(new ManagerInfo { Id = managerId }, amount, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1709,10 +1709,10 @@ namespace AtgConnect.REST
     {
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentExact(out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPaymentExact(out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1729,10 +1729,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentExact(new ManagerInfo { Id = managerId }, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPaymentExact(new ManagerInfo { Id = managerId }, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1746,10 +1746,10 @@ namespace AtgConnect.REST
     {
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentNext(out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPaymentNext(out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1765,10 +1765,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyCashPaymentNext(new ManagerInfo { Id = managerId }, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyCashPaymentNext(new ManagerInfo { Id = managerId }, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1786,10 +1786,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(tend,amount, tip, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentSavedCard(tend,amount, tip, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1808,10 +1808,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, tend, amount, tip, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, tend, amount, tip, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1828,10 +1828,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(amount, tip, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentSavedCard(amount, tip, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1849,10 +1849,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, amount, tip, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentSavedCard(new ManagerInfo { Id = managerId }, amount, tip, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1868,8 +1868,8 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var tip = parameters["tip"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AdjustPayment(payment, amount, tip);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AdjustPayment(payment, amount, tip);
     }
 
     /// <summary>
@@ -1884,8 +1884,8 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var tip = parameters["tip"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AdjustPayment(new ManagerInfo { Id = managerId }, payment, amount, tip);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AdjustPayment(new ManagerInfo { Id = managerId }, payment, amount, tip);
     }
 
     /// <summary>
@@ -1897,8 +1897,8 @@ namespace AtgConnect.REST
     {
       var payment = parameters["payment"].Value<JToken>().ToObject<Payment>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeletePayment(payment);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeletePayment(payment);
     }
 
     /// <summary>
@@ -1911,8 +1911,8 @@ namespace AtgConnect.REST
       var managerId = parameters["managerId"].Value<int>();
       var payment = parameters["payment"].Value<JToken>().ToObject<Payment>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeletePayment(new ManagerInfo { Id = managerId }, payment);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeletePayment(new ManagerInfo { Id = managerId }, payment);
     }
 
     /// <summary>
@@ -1933,10 +1933,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(tend, amount, tip, cardId, expirationDate, trackInfo,
+          {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(tend, amount, tip, cardId, expirationDate, trackInfo,
                                                              authorizationCode, zipCode, out payment))},
           {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
@@ -1961,10 +1961,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, zipCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(new ManagerInfo { Id = managerId }, tend, amount, tip, cardId, expirationDate, trackInfo, authorizationCode, zipCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -1984,10 +1984,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(amount, tip, cardId, expirationDate, zipCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(amount, tip, cardId, expirationDate, zipCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2008,10 +2008,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, zipCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, cardId, expirationDate, zipCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2030,10 +2030,10 @@ namespace AtgConnect.REST
 
       Payment payment;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(amount, tip, trackInfo, zipCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(amount, tip, trackInfo, zipCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2054,10 +2054,10 @@ namespace AtgConnect.REST
 
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, zipCode, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.ApplyPaymentEx(new ManagerInfo { Id = managerId }, amount, tip, trackInfo, zipCode, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2071,8 +2071,8 @@ namespace AtgConnect.REST
     {
       var numberOfSplits = parameters["numberOfSplits"].Value<int>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.SplitPayment(numberOfSplits);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.SplitPayment(numberOfSplits);
     }
 
     /// <summary>
@@ -2082,11 +2082,11 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetNumberOfSplitPayments$", RESTHandlerAttribute.MethodType.POST)]
     public JObject GetNumberOfSplitPayments(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       int numberOfSplits;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetNumberOfSplitPayments(out numberOfSplits))},
+          {"AtgResult", JToken.FromObject(checkOps.GetNumberOfSplitPayments(out numberOfSplits))},
           {"numberOfSplits", numberOfSplits}
       };
     }
@@ -2100,8 +2100,8 @@ namespace AtgConnect.REST
     {
       var guestNumber = parameters["guestNumber"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.SetEqualPayGuest(guestNumber);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.SetEqualPayGuest(guestNumber);
     }
 
     /// <summary>
@@ -2111,11 +2111,11 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetEqualPayGuestBalances$", RESTHandlerAttribute.MethodType.POST)]
     public JObject GetEqualPayGuestBalances(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       IList<double> balances;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetEqualPayGuestBalances(out balances))},
+          {"AtgResult", JToken.FromObject(checkOps.GetEqualPayGuestBalances(out balances))},
           {"balances", JToken.FromObject(balances)}
       };
     }
@@ -2131,8 +2131,8 @@ namespace AtgConnect.REST
       var toCheck = AlohaEnts.FindOps(parameters["toCheck"].Value<string>()) as ICheckOps;
       var entries = parameters["entries"].Value<JToken>().ToObject<IList<int>>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.MoveEntries(manager, toCheck, entries);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.MoveEntries(manager, toCheck, entries);
     }
 
     /// <summary>
@@ -2142,8 +2142,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/RefreshCheckDisplay$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult RefreshCheckDisplay(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.RefreshCheckDisplay();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.RefreshCheckDisplay();
     }
 
     /// <summary>
@@ -2153,8 +2153,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/CloseCheck$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult CloseCheck(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.CloseCheck();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.CloseCheck();
     }
 
     /// <summary>
@@ -2168,8 +2168,8 @@ namespace AtgConnect.REST
     public AtgResult ReopenCheck(JObject parameters, string uuid)
     {
       var employeeId = parameters["employeeId"].Value<int>();
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ReopenCheck(employeeId);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ReopenCheck(employeeId);
     }
 
     /// <summary>
@@ -2181,8 +2181,8 @@ namespace AtgConnect.REST
     {
       var employeeId = parameters["employeeId"].Value<int>();
       var managerPassword = parameters["managerPassword"].Value<string>();
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ReopenCheckMgrPassword(employeeId, managerPassword);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ReopenCheckMgrPassword(employeeId, managerPassword);
     }
     
     /// <summary>
@@ -2194,8 +2194,8 @@ namespace AtgConnect.REST
     {
       var employeeId = parameters["employeeId"].Value<int>();
       var managerMagCard = parameters["managerMagCard"].Value<string>();
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ReopenCheckMgrMagcard(employeeId, managerMagCard);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ReopenCheckMgrMagcard(employeeId, managerMagCard);
     }
 
     /// <summary>
@@ -2215,10 +2215,10 @@ namespace AtgConnect.REST
       var tip = parameters["Tip"].Value<double>();
 
       string xmlResponse;
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.PMSPostTxn(tender, postType, paymentId, accountId, selection, selectionNum , amount, tip, out xmlResponse))},
+          {"AtgResult", JToken.FromObject(checkOps.PMSPostTxn(tender, postType, paymentId, accountId, selection, selectionNum , amount, tip, out xmlResponse))},
           {"xmlResponse", xmlResponse}
       };
     }
@@ -2235,10 +2235,10 @@ namespace AtgConnect.REST
 
       string xmlResponse;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.PMSPreauth(accountId, amount, out xmlResponse))},
+        {"AtgResult", JToken.FromObject(checkOps.PMSPreauth(accountId, amount, out xmlResponse))},
         {"xmlResponse", xmlResponse}
       };
     }
@@ -2250,8 +2250,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/PrintCheck$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult PrintCheck(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PrintCheck();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PrintCheck();
     }
 
     /// <summary>
@@ -2262,8 +2262,8 @@ namespace AtgConnect.REST
     public AtgResult PrintCheckPrinter(JObject parameters, string uuid)
     {
       var printer = parameters["printer"].Value<JToken>().ToObject<Printer>();
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PrintCheck(printer);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PrintCheck(printer);
     }
 
     /// <summary>
@@ -2273,11 +2273,11 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetPrintCheck$", RESTHandlerAttribute.MethodType.POST)]
     public JObject GetPrintCheck(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       string xmlValue;
       return new JObject
         {
-            {"AtgResult", JToken.FromObject(list.GetPrintCheck(out xmlValue))},
+            {"AtgResult", JToken.FromObject(checkOps.GetPrintCheck(out xmlValue))},
             {"xmlValue", xmlValue}
         };
     }
@@ -2292,8 +2292,8 @@ namespace AtgConnect.REST
       var taxId = parameters["taxId"].Value<string>();
       var exempt = parameters["exempt"].Value<bool>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.SetTaxExempt(taxId, exempt);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.SetTaxExempt(taxId, exempt);
     }
 
     #region Gift cards
@@ -2319,10 +2319,10 @@ namespace AtgConnect.REST
 
       int giftCardId;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.SaleGiftCard(itemId, giftCardData, isSwipe, amount, out giftCardId))},
+          {"AtgResult", JToken.FromObject(checkOps.SaleGiftCard(itemId, giftCardData, isSwipe, amount, out giftCardId))},
           {"giftCardId", giftCardId}
         };
     }
@@ -2338,8 +2338,8 @@ namespace AtgConnect.REST
     {
       var entryId = parameters["entryId"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.VoidGiftCard(entryId);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.VoidGiftCard(entryId);
     }
 
     #endregion
@@ -2353,8 +2353,8 @@ namespace AtgConnect.REST
     {
       var gratuityPercent = parameters["gratuityPercent"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AddGratuity(gratuityPercent);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AddGratuity(gratuityPercent);
     }
 
     /// <summary>
@@ -2364,8 +2364,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeleteGratuity$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult DeleteGratuity(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeleteGratuity();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeleteGratuity();
     }
 
     #region Frequent Diner
@@ -2385,8 +2385,8 @@ namespace AtgConnect.REST
       var mgrIdOverrideMagCardOnly = parameters["mgrIdOverrideMagCardOnly"].Value<int>();
       var mgrIdOverrideSeriesUse = parameters["mgrIdOverrideSeriesUse"].Value<int>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.AssignEFreqMember(eFreqMemberId, eFreqTrackInfo, mgrIdOverrideMaxChecks,
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.AssignEFreqMember(eFreqMemberId, eFreqTrackInfo, mgrIdOverrideMaxChecks,
                                      mgrIdOverrideMagCardOnly, mgrIdOverrideSeriesUse);
     }
 
@@ -2397,11 +2397,11 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetEFreqStatus$", RESTHandlerAttribute.MethodType.POST)]
     public JObject GetEFreqStatus(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       int status;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetEFreqStatus(out status))},
+          {"AtgResult", JToken.FromObject(checkOps.GetEFreqStatus(out status))},
           {"status", status}
       };
     }
@@ -2413,8 +2413,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/UnassignEFreqMember$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult UnassignEFreqMember(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.UnassignEFreqMember();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.UnassignEFreqMember();
     }
 
     /// <summary>
@@ -2428,8 +2428,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/ReassignEFreqMember$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult ReassignEFreqMember(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ReassignEFreqMember();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ReassignEFreqMember();
     }
 
     /// <summary>
@@ -2439,8 +2439,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeleteEFreqMember$", RESTHandlerAttribute.MethodType.POST)]
     public AtgResult DeleteEFreqMember(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.DeleteEFreqMember();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.DeleteEFreqMember();
     }
     #endregion
 
@@ -2456,8 +2456,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>() ;
       var message = parameters["message"].Value<string>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplySpecialMessage(entry, message);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplySpecialMessage(entry, message);
     }
 
     /// <summary>
@@ -2472,10 +2472,10 @@ namespace AtgConnect.REST
       
       int entryIdOfSpecialMessage;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.ApplySpecialMessage(entry, message, out entryIdOfSpecialMessage))},
+          {"AtgResult", JToken.FromObject(checkOps.ApplySpecialMessage(entry, message, out entryIdOfSpecialMessage))},
           {"entryIdOfSpecialMessage", entryIdOfSpecialMessage}
       };
     }
@@ -2490,8 +2490,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/GetCheckSeats?.+$")]
     public IList<Seat> GetCheckSeats(NameValueCollection parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.GetCheckSeats();
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.GetCheckSeats();
     }
 
     #endregion
@@ -2519,8 +2519,8 @@ namespace AtgConnect.REST
       var securityCode = parameters["securityCode"].Value<string>();
       var avs = parameters["AVS"].Value<string>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PreAuth(tender, amount, cardId, expirationDate, trackInfo, startDate, securityCode, avs);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PreAuth(tender, amount, cardId, expirationDate, trackInfo, startDate, securityCode, avs);
     }
 
     /// <summary>
@@ -2541,10 +2541,10 @@ namespace AtgConnect.REST
       
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.PreAuth(tender, amount, cardId, expirationDate, trackInfo, startDate, securityCode, avs, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.PreAuth(tender, amount, cardId, expirationDate, trackInfo, startDate, securityCode, avs, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2564,8 +2564,8 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var trackInfo = parameters["trackInfo"].Value<string>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PreAuth(amount, trackInfo);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PreAuth(amount, trackInfo);
     }
 
     /// <summary>
@@ -2580,10 +2580,10 @@ namespace AtgConnect.REST
       
       Payment payment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-        {"AtgResult", JToken.FromObject(list.PreAuth(amount, trackInfo, out payment))},
+        {"AtgResult", JToken.FromObject(checkOps.PreAuth(amount, trackInfo, out payment))},
         {"payment", payment == null ? null : JToken.FromObject(payment)}
       };
     }
@@ -2598,8 +2598,8 @@ namespace AtgConnect.REST
       var payment = parameters["payment"].Value<JToken>().ToObject<Payment>();
       var amount = parameters["amount"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.IncreasePreAuth(payment, amount);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.IncreasePreAuth(payment, amount);
     }
 
     /// <summary>
@@ -2613,8 +2613,8 @@ namespace AtgConnect.REST
       var amount = parameters["amount"].Value<double>();
       var tip = parameters["tip"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ClosePreAuth(payment, amount, tip);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ClosePreAuth(payment, amount, tip);
     }
 
     /// <summary>
@@ -2627,8 +2627,8 @@ namespace AtgConnect.REST
       var payment = parameters["payment"].Value<JToken>().ToObject<Payment>();
       var amount = parameters["amount"].Value<double>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.PrintPreAuth(payment, amount);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.PrintPreAuth(payment, amount);
     }
 
     #endregion
@@ -2642,8 +2642,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/IsRoundingActive$")]
     public bool IsRoundingActive(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.IsRoundingActive;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.IsRoundingActive;
     }
 
     /// <summary>
@@ -2653,8 +2653,8 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/IsRoundingAdjustmentDisplayed$")]
     public bool IsRoundingAdjustmentDisplayed(string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.IsRoundingAdjustmentDisplayed;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.IsRoundingAdjustmentDisplayed;
     }
 
     /// <summary>
@@ -2666,10 +2666,10 @@ namespace AtgConnect.REST
     {
       double subtotal, tax, roundingAdjustment;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetCheckRoundedTotals(out subtotal, out tax, out roundingAdjustment))},
+          {"AtgResult", JToken.FromObject(checkOps.GetCheckRoundedTotals(out subtotal, out tax, out roundingAdjustment))},
           {"subtotal", subtotal},
           {"tax", tax},
           {"roundingAdjustment", roundingAdjustment},
@@ -2687,10 +2687,10 @@ namespace AtgConnect.REST
       var tender = parameters["tender"].Value<JToken>().ToObject<Tender>();
       double balance;
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       return new JObject
       {
-          {"AtgResult", JToken.FromObject(list.GetCheckBalanceForTender(tender, out balance))},
+          {"AtgResult", JToken.FromObject(checkOps.GetCheckBalanceForTender(tender, out balance))},
           {"balance", balance}
       };
     }
@@ -2713,8 +2713,8 @@ namespace AtgConnect.REST
       var units = parameters["units"].Value<double>();
       var isWeight = parameters["isWeight"].Value<bool>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ApplyItemQuantity(entry, units, isWeight);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ApplyItemQuantity(entry, units, isWeight);
     }
 
     #endregion
@@ -2730,8 +2730,8 @@ namespace AtgConnect.REST
       var entry = parameters["entry"].Value<JToken>().ToObject<Entry>();
       var action = parameters["action"].Value<int>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      return list.ChangeSize(entry, action);
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      return checkOps.ChangeSize(entry, action);
     }
 
     #endregion
@@ -2750,8 +2750,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       var value = parameters["value"].Value<int>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2769,8 +2769,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       var value = parameters["value"].Value<bool>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2790,8 +2790,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       var value = parameters["value"].Value<string>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2809,8 +2809,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       var value = parameters["value"].Value<double>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2834,8 +2834,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       var value = parameters["value"].Value<DateTime?>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2856,8 +2856,8 @@ namespace AtgConnect.REST
       var keyBase = parameters["keyBase"].Value<string>();
       var value = parameters["value"].Value<string>();
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveLongString(keyBase, value);
     }
 
@@ -2879,8 +2879,8 @@ namespace AtgConnect.REST
     {
       var items = parameters["items"].Value<JToken>().ToObject<TransDataItem[]>(AtgRestServer.JsonSerializerNoPreserveRef);
       
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return saveTransData.SaveTransItems(items);
     }
 
@@ -2894,8 +2894,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       int value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2913,8 +2913,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       bool value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2932,8 +2932,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       string value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2951,8 +2951,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       double value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2970,8 +2970,8 @@ namespace AtgConnect.REST
       var key = parameters["key"].Value<string>();
       DateTime? value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2989,8 +2989,8 @@ namespace AtgConnect.REST
       var keyBase = parameters["keyBase"].Value<string>();
       string value;
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreLongString(keyBase, out value))},
@@ -3012,8 +3012,8 @@ namespace AtgConnect.REST
     {
       var items = parameters["items"].Value<JToken>().ToObject<TransDataItem[]>();
 
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)list;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
+      ISaveTransData saveTransData = (ISaveTransData)checkOps;
       return new JObject
         {
           {"AtgResult", JToken.FromObject(saveTransData.RestoreTransItems(ref items))},
@@ -3029,13 +3029,13 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/ApplyPackagePromo$", RESTHandlerAttribute.MethodType.POST)]
     public JObject ApplyPackagePromo(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       var packagePromoId = parameters["packagePromoId"].Value<int>();
       var guestCount = parameters["guestCount"].Value<int>();
 
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.ApplyPackagePromo(packagePromoId, guestCount))}
+          {"AtgResult", JToken.FromObject(checkOps.ApplyPackagePromo(packagePromoId, guestCount))}
         };
     }
     
@@ -3046,14 +3046,14 @@ namespace AtgConnect.REST
     [RESTHandler(@"^/(.+?)/DeletePackagePromo$", RESTHandlerAttribute.MethodType.POST)]
     public JObject DeletePackagePromo(JObject parameters, string uuid)
     {
-      var list = AlohaEnts.FindOps(uuid) as ICheckOps;
+      var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
       var packagePromoId = parameters["packagePromoId"].Value<int>();
       var managerId = parameters["managerId"].Value<int>();
       var reasonCodeId = parameters["reasonCodeId"].Value<int>();
 
       return new JObject
         {
-          {"AtgResult", JToken.FromObject(list.DeletePackagePromo(packagePromoId, managerId, reasonCodeId))}
+          {"AtgResult", JToken.FromObject(checkOps.DeletePackagePromo(packagePromoId, managerId, reasonCodeId))}
         };
     }
   }
