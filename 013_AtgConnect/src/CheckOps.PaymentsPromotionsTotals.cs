@@ -146,8 +146,7 @@ namespace AtgConnect
 		{
 			// The id is narrowed to int before the lookup, so ids outside the int range cannot
 			// match.
-			Payment result = HelperFunctions.FindPaymentById((int) paymentId, GetPayments());
-			return result;
+			return HelperFunctions.FindPaymentById((int) paymentId, GetPayments());
 		}
 
 		#endregion

@@ -24,8 +24,7 @@ namespace AtgConnect
         public FenviviaEnum GetFenviviaEnum(COMEnums enumVal)
         {
             // The COM enum value is passed as its integer code to select which table is read.
-            FenviviaEnum fenviviaEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)enumVal);
-            return fenviviaEnum;
+            return AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)enumVal);
         }
         
         public List<MainScreenMessage> LoadMainScreenUserMessage()
