@@ -524,8 +524,7 @@ namespace RendaTro
         {
             Version supportedAlohaFOHVersion = new Version(12, 2, 0, 768);
             var currentFohVersion = TelteBex.AtgSettings.Instance.POSVersion;
-            bool bIsLater = currentFohVersion.CompareTo(supportedAlohaFOHVersion) >= 0;
-            return bIsLater;
+            return currentFohVersion.CompareTo(supportedAlohaFOHVersion) >= 0;
         }
 
         /// <summary>

@@ -419,7 +419,7 @@ namespace RendaTro
 					
 					outString = strBuilder.ToString();
 
-					debout.Write(LogSeverityLevel.Debug, "Received: " + ((string) outString).Replace("\n","<NL>").Replace("\r", "<CR>") + "");
+					debout.Write(LogSeverityLevel.Debug, "Received: " + outString.Replace("\n","<NL>").Replace("\r", "<CR>") + "");
 				}
 				else
 				{

@@ -42,8 +42,7 @@ namespace RendaTro.OrderPoint
 
             DisplayCompObject[] comps = AlohaFOHObject.GetDisplayCompObjectOnCheck(Terminal, checkId);
             IDictionary<int, IList<int>> allPromoItemIds = AlohaFOHObject.GetAllDisplayPromoItemIds(entries, Terminal, checkId);
-            DisplayUpdateData data = new DisplayUpdateData(entries, promos, comps, allPromoItemIds, subTotal, total, checkId, Terminal, employeeId);
-            return data;
+            return new DisplayUpdateData(entries, promos, comps, allPromoItemIds, subTotal, total, checkId, Terminal, employeeId);
         }
    
         public override void CancelOrder(int checkId)
