@@ -116,26 +116,26 @@ namespace RendaTro
             [MethodImpl(MethodImplOptions.NoInlining)]
             add
             {
-                MobileOrderReceivedDelegate newHandler;
+                MobileOrderReceivedDelegate previousHandler;
                 MobileOrderReceivedDelegate currentHandler = m_MobileOrderReceived;
                 do
                 {
-                    newHandler = currentHandler;
-                    MobileOrderReceivedDelegate newValue = (MobileOrderReceivedDelegate)System.Delegate.Combine(newHandler, value);
-                    currentHandler = System.Threading.Interlocked.CompareExchange<MobileOrderReceivedDelegate>(ref m_MobileOrderReceived, newValue, newHandler);
-                } while ((object)currentHandler != (object)newHandler);
+                    previousHandler = currentHandler;
+                    MobileOrderReceivedDelegate newValue = (MobileOrderReceivedDelegate)System.Delegate.Combine(previousHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<MobileOrderReceivedDelegate>(ref m_MobileOrderReceived, newValue, previousHandler);
+                } while ((object)currentHandler != (object)previousHandler);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             remove
             {
-                MobileOrderReceivedDelegate newHandler;
+                MobileOrderReceivedDelegate previousHandler;
                 MobileOrderReceivedDelegate currentHandler = m_MobileOrderReceived;
                 do
                 {
-                    newHandler = currentHandler;
-                    MobileOrderReceivedDelegate newValue = (MobileOrderReceivedDelegate)System.Delegate.Remove(newHandler, value);
-                    currentHandler = System.Threading.Interlocked.CompareExchange<MobileOrderReceivedDelegate>(ref m_MobileOrderReceived, newValue, newHandler);
-                } while ((object)currentHandler != (object)newHandler);
+                    previousHandler = currentHandler;
+                    MobileOrderReceivedDelegate newValue = (MobileOrderReceivedDelegate)System.Delegate.Remove(previousHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<MobileOrderReceivedDelegate>(ref m_MobileOrderReceived, newValue, previousHandler);
+                } while ((object)currentHandler != (object)previousHandler);
             }
         }
     }
