@@ -391,10 +391,10 @@ namespace RendaTro
 
 					StringBuilder strBuilder = new StringBuilder();
 
-					int tmp = noOfBytes;
-					while (tmp > 0)
+					int bytesRead = noOfBytes;
+					while (bytesRead > 0)
 					{
-						for (int i = 0; i < tmp; i++)
+						for (int i = 0; i < bytesRead; i++)
 						{
 							// Each byte becomes the char with the same code, one char per byte,
 							// with no text decoding.
@@ -407,13 +407,13 @@ namespace RendaTro
 							// joined. For example, a reply arriving in 3 chunks costs at least 1.5
 							// s of waiting.
 							Thread.Sleep(500);
-							tmp = (TCPClient.Available > 0) ? stream.Read(data, 0, data.Length): 0;
+							bytesRead = (TCPClient.Available > 0) ? stream.Read(data, 0, data.Length): 0;
 						}
 						catch (Exception)
 						{
 							// A failed follow-up read ends the loop but keeps the bytes already
 							// collected.
-							tmp = 0;
+							bytesRead = 0;
 						}
 					}
 					

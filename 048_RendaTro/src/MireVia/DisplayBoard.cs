@@ -141,11 +141,11 @@ namespace RendaTro.MireVia
         {
             DisplayBoardBase.Debout.WriteFunctionStart("SendRecord", cmdStr);
 
-            bool tmp = DisplayRoutes.SendToClient(EncodeBytes(cmdStr), (byte)6);
+            bool sent = DisplayRoutes.SendToClient(EncodeBytes(cmdStr), (byte)6);
 
             // The logging call hands back the send result, which is also this method's return
             // value.
-            return DisplayBoardBase.Debout.WriteFunctionReturning("SendRecord", tmp);
+            return DisplayBoardBase.Debout.WriteFunctionReturning("SendRecord", sent);
         }
 
         /// <summary>
