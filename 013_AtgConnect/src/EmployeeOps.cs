@@ -1293,27 +1293,27 @@ namespace AtgConnect
 			// Any host status outside the four known values is reported as -1. When the call
 			// throws, the status stays at its initial "not available" value, so it maps to that
 			// rather than to -1.
-			long rez = -1;
+			long mappedStatus = -1;
 			if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_NOT)
 			{
-				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT;
+				mappedStatus = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT;
 			}
 			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_DO)
 			{
-				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_DO;
+				mappedStatus = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_DO;
 			}
 			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_PENDING)
 			{
-				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_PENDING;
+				mappedStatus = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_PENDING;
 			}
 			else if (status == AlohaFOHLib.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE)
 			{
-				rez = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE;
+				mappedStatus = (long)TelteBex.CASH_DROP_STATUS.CASH_DROP_NOT_AVAILABLE;
 			}
 
-			AlohaEntities.Debout.Write("EmployeeOps GetCashDropStatus status: " + rez);
+			AlohaEntities.Debout.Write("EmployeeOps GetCashDropStatus status: " + mappedStatus);
 
-			cashdropstatus = rez;
+			cashdropstatus = mappedStatus;
 			
 			return AlohaEntities.Debout.WriteFunctionReturning(2, "EmployeeOps: GetCashDropStatus", result);
 		}
