@@ -12,8 +12,8 @@ namespace TalroNex
         public static ILogWriter Debout = DeboutWriter.ProvideLogWriter("TalroNex", "DEBOUT.TalroNex");
         static void Main(string[] args)
         {
-            bool mutexCel = false;
-            Mutex mutexPosTarker = null;
+            bool createdNew = false;
+            Mutex instanceMutex = null;
             try
             {
                 if (args.Length == 0)   // we are called from Aloha without parameters !
@@ -21,10 +21,10 @@ namespace TalroNex
                     Debout.Write(LogSeverityLevel.Info, "TalroNex started with no arguments, exiting");
                     return;
                 }
-                // Mutex is created already owned; mutexCel is false when another copy holds the
+                // Mutex is created already owned; createdNew is false when another copy holds the
                 // name, so only one call is sent at a time.
-                mutexPosTarker = new Mutex(true, "TalroNexExe", out mutexCel);
-                if (!mutexCel)  // if we are not the only instance !
+                instanceMutex = new Mutex(true, "TalroNexExe", out createdNew);
+                if (!createdNew)  // if we are not the only instance !
                 {
                     Debout.Write(LogSeverityLevel.Info, "TalroNex started while another call working, exiting");
                     return;  // exit silently
@@ -46,8 +46,8 @@ namespace TalroNex
                 // ReleaseMutex only when this process created and owns the mutex; releasing one
                 // not owned throws. The null check covers the early return before the mutex is
                 // made.
-                if (mutexCel && mutexPosTarker != null)
-                    mutexPosTarker.ReleaseMutex();
+                if (createdNew && instanceMutex != null)
+                    instanceMutex.ReleaseMutex();
                 // Flush runs on every exit path, including the early returns.
                 Debout.Flush();
             }
