@@ -444,12 +444,12 @@ namespace TalbeZo.ViewModels
         /// </summary>
         void GetTableInfo(ITableOps t)
         {
-            int num = t.Id; 
+            int id = t.Id; 
             string name = t.Name;
             TableDefinition td = t.TableDef;
             if (td != null)
             {
-                num = td.Id;
+                id = td.Id;
             }
             bool isSaved;
             t.IsSavedCardAttached(out isSaved);
