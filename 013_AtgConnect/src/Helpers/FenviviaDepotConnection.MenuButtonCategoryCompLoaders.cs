@@ -40,9 +40,9 @@ namespace AtgConnect.Helpers
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
                 // Records that fail to read give null and are skipped, so one bad account does not
                 // abort the load.
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.HOUSE_ACCOUNT);
+                FenviviaEnum houseAccountEnum = fenviviaDepot.GetEnum((int)ObjectId.HOUSE_ACCOUNT);
 
-                foreach (FenviviaObject obj in mainHashPanelEnumerator)
+                foreach (FenviviaObject obj in houseAccountEnum)
                 {
                     var account = GetHouseAccount(obj);
                     if (account != null)
@@ -96,9 +96,9 @@ namespace AtgConnect.Helpers
                 Dictionary<int, Menu> ret = new Dictionary<int, Menu>();
 
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.MENU);
+                FenviviaEnum menuEnum = fenviviaDepot.GetEnum((int)ObjectId.MENU);
 
-                foreach (FenviviaObject obj in mainHashPanelEnumerator)
+                foreach (FenviviaObject obj in menuEnum)
                 {
                     Menu m = new Menu();
                     m.Id = GetLongVal(obj, "ID");
@@ -183,9 +183,9 @@ namespace AtgConnect.Helpers
                 Dictionary<int, FenviviaButton> ret = new Dictionary<int, FenviviaButton>();
 
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.MAPBUTTON);
+                FenviviaEnum buttonEnum = fenviviaDepot.GetEnum((int)ObjectId.MAPBUTTON);
 
-                foreach (FenviviaObject obj in mainHashPanelEnumerator)
+                foreach (FenviviaObject obj in buttonEnum)
                 {
                     FenviviaButton button = GetButton(obj);
                     // GetButton has no try/catch, so one unreadable record aborts the whole button
@@ -293,9 +293,9 @@ namespace AtgConnect.Helpers
                 Dictionary<int, Category> ret = new Dictionary<int, Category>();
 
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.ITEM_CAT);
+                FenviviaEnum categoryEnum = fenviviaDepot.GetEnum((int)ObjectId.ITEM_CAT);
 
-                foreach (FenviviaObject obj in mainHashPanelEnumerator)
+                foreach (FenviviaObject obj in categoryEnum)
                 {
                     Category category = GetCategory(obj, items);
                     // As with buttons, GetCategory does not catch, so a failing record stops the
@@ -389,9 +389,9 @@ namespace AtgConnect.Helpers
                 IValueLoader loader = new ValueLoader(FenviviaDepotConnection.GenericLoader<Aloha.CompTypeCollectionDto, Aloha.CompTypeDto, CompType>.Name);
 
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.COMP);
+                FenviviaEnum compEnum = fenviviaDepot.GetEnum((int)ObjectId.COMP);
 
-                foreach (FenviviaObject obj in mainHashPanelEnumerator)
+                foreach (FenviviaObject obj in compEnum)
                 {
                     CompType comp = GetCompType(obj, loader);
                     if (comp != null)
@@ -648,10 +648,10 @@ namespace AtgConnect.Helpers
                 Dictionary<int, Employee> ret = new Dictionary<int, Employee>();
 
                 IFenviviaDepot fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                FenviviaEnum mainHashPanelEnumerator = fenviviaDepot.GetEnum((int)ObjectId.EMPLOYEE);
+                FenviviaEnum employeeEnum = fenviviaDepot.GetEnum((int)ObjectId.EMPLOYEE);
                 // First is read before the try, so a depot with no employees throws out of this
                 // method rather than returning an empty dictionary.
-                FenviviaObject employeeObject = mainHashPanelEnumerator.First();
+                FenviviaObject employeeObject = employeeEnum.First();
                 try
                 {
                     // The loop never ends by a test; it ends only when First or Next throws, and
@@ -670,7 +670,7 @@ namespace AtgConnect.Helpers
                                 ret.Add(emp.Id, emp);
                         }
                         System.Threading.Thread.Sleep(0);
-                        employeeObject = mainHashPanelEnumerator.Next();
+                        employeeObject = employeeEnum.Next();
                     }
                 }
                 catch (Exception)

@@ -93,9 +93,9 @@ namespace AtgConnect.Helpers
 
                 // Only the first depot object returned for the id is converted; any further
                 // matches are ignored. An empty enumeration gives null.
-                var enuzer = AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)FenviviaObjectType.ItemEnum, id);
+                var itemEnum = AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)FenviviaObjectType.ItemEnum, id);
 
-                foreach (FenviviaObject item in enuzer)
+                foreach (FenviviaObject item in itemEnum)
                 {
                     return GetItem(item, quantityPricedItems, ValueLoader.Default);
                 }
@@ -116,9 +116,9 @@ namespace AtgConnect.Helpers
             {
                 IDictionary<int, OrderMode> modes = new Dictionary<int, OrderMode>();
  
-                    FenviviaEnum enuzer = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.OrderModeEnum);
+                    FenviviaEnum orderModeEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.OrderModeEnum);
                     
-                    foreach (FenviviaObject orderObject in enuzer)
+                    foreach (FenviviaObject orderObject in orderModeEnum)
                     {
                         OrderMode mode = GetOrderMode(orderObject);
                         // The Id from the converted object is used as the key, so the duplicate
@@ -156,9 +156,9 @@ namespace AtgConnect.Helpers
             {
                 IDictionary<int, Reason> modes = new Dictionary<int, Reason>();
 
-                FenviviaEnum enuzer = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.ReasonEnum);
+                FenviviaEnum reasonEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.ReasonEnum);
 
-                foreach (FenviviaObject reasonObject in enuzer)
+                foreach (FenviviaObject reasonObject in reasonEnum)
                 {
                     Reason reason = GetReason(reasonObject);
                     CatchDuplicates(modes, reason, reason.Id);
@@ -212,9 +212,9 @@ namespace AtgConnect.Helpers
             {
                 IDictionary<int, Tender> modes = new Dictionary<int, Tender>();
 
-                FenviviaEnum enuzer = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.TenderEnum);
+                FenviviaEnum tenderEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.TenderEnum);
 
-                foreach (FenviviaObject tenderObject in enuzer)
+                foreach (FenviviaObject tenderObject in tenderEnum)
                 {
                     Tender tender = GetTender(tenderObject, _currencies);
                     CatchDuplicates(modes, tender, tender.Id);
@@ -510,8 +510,8 @@ namespace AtgConnect.Helpers
                 // mean either no codes or a failed read.
                 try
                 {
-                    FenviviaEnum enuzer = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.ModifierCodeEnum);
-                    foreach (FenviviaObject modCodeObject in enuzer)
+                    FenviviaEnum modCodeEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((int)FenviviaObjectType.ModifierCodeEnum);
+                    foreach (FenviviaObject modCodeObject in modCodeEnum)
                     {
                         ModifierCode modCode = GetModCode(modCodeObject);
                         // Unlike the other loaders, modifier codes are stored by indexer, so a
