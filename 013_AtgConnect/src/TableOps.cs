@@ -993,14 +993,14 @@ namespace AtgConnect
                             // employee's open tables or transfers. The enumerator is left null and
                             // that list is skipped. The uint is cast to int so it can be compared
                             // with the signed ErrorCode.
-                            uint ErrorCode2 = 2147500037;
+                            uint REC_NOT_FOUND = 2147500037;
                             try
                             {
                                 enumOpenTables = employeeObject.GetEnum(FenviviaEmployee.OPEN_TABLES);
                             }
                             catch (System.Runtime.InteropServices.COMException ex)
                             {
-                                if (ex.ErrorCode != (int)ErrorCode2)
+                                if (ex.ErrorCode != (int)REC_NOT_FOUND)
                                 {
                                     AlohaEntities.Debout.WriteException("TableOps.OwnerId", ex);
                                 }
@@ -1032,7 +1032,7 @@ namespace AtgConnect
                             }
                             catch (System.Runtime.InteropServices.COMException ex)
                             {
-                                if (ex.ErrorCode != (int)ErrorCode2)
+                                if (ex.ErrorCode != (int)REC_NOT_FOUND)
                                 {
                                     AlohaEntities.Debout.WriteException("TableOps.OwnerId", ex);
                                 }
