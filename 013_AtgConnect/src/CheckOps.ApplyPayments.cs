@@ -22,7 +22,7 @@ namespace AtgConnect
 			// Card number, track, authorization code and zip code are all masked before logging.
 			// Any new sensitive parameter added here must also go through a mask helper, because
 			// this log line records every argument.
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPaymentEx(tender TrackInfo)", managerInfo, tend, amount, tip, TelteBex.Utils.MaskCardTrack(cardId), expirationDate, TelteBex.Utils.MaskCardTrack(trackInfo), TelteBex.Utils.MaskCardTrack(authorizationCode), TelteBex.Utils.MaskCardTrack(zipCode));
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPaymentEx(tender TrackInfo)", managerInfo, tend, amount, tip, TelteBex.Utils.MaskCardTrack(cardId), expirationDate, TelteBex.Utils.MaskCardTrack(trackInfo), TelteBex.Utils.MaskCardTrack(authorizationCode), TelteBex.Utils.MaskCardTrack(zipCode));
 			AtgResult result = new AtgResult();
 			IFenviviaFuncs22 ifuncs = Helpers.AlohaConnectFactory.GetFenviviaFuncs22();
 			IUpiFohUtil upiFohUtil = Helpers.AlohaConnectFactory.GetUpiFohUtil();
@@ -66,7 +66,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyPaymentEx(tender TrackInfo)", ex, "ApplyPaymentEx", 2101);
 				return new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPaymentEx(tender TrackInfo)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPaymentEx(tender TrackInfo)", result);
 		}
 
 		/// <summary>
@@ -90,7 +90,7 @@ namespace AtgConnect
 		/// </summary>
 		public AtgResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPayment(card/exp)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate);
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPayment(card/exp)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate);
 			AtgResult result = new AtgResult();
 
 			payment = null;
@@ -104,7 +104,7 @@ namespace AtgConnect
 					result.Code = -407;
 					result.Message = "Payment Card Type Not Found";
 					result.UserMessage = "Payment Card Type Not Found";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp)", result);
 				}
 				AlohaEntities.Debout.Write(3, "Found Card Type {0}", cardType);
 
@@ -127,7 +127,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No Tender found for card type " + cardType.ToString();
 					result.UserMessage = "Unsupported card type";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp)", result);
 				}
 
 				// The surcharge changes amount in place, so the amount passed on already includes
@@ -143,7 +143,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyPayment(card/exp)", ex, "ApplyPayment", 2156);
 				return new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp)", result);
 		}
 
 		public AtgResult ApplyPaymentEx(double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment)
@@ -152,7 +152,7 @@ namespace AtgConnect
 		}
 		public AtgResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, string zipCode, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPayment(card/exp/zip)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate, zipCode);
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPayment(card/exp/zip)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate, zipCode);
 			AtgResult result = new AtgResult();
 
 			payment = null;
@@ -166,7 +166,7 @@ namespace AtgConnect
 					result.Code = -407;
 					result.Message = "Payment Card Type Not Found";
 					result.UserMessage = "Payment Card Type Not Found";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp/zip)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp/zip)", result);
 				}
 
 				Tender tend = null;
@@ -185,7 +185,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No Tender found for card type " + cardType.ToString();
 					result.UserMessage = "Unsupported card type";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp/zip)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp/zip)", result);
 				}
 
 				ApplyTenderSurcharge(tend, ref amount);
@@ -199,7 +199,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyPayment(card/exp/zip)", ex, "ApplyPaymentEx", 2211);
 				return new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(card/exp/zip)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(card/exp/zip)", result);
 		}
 
 		/// <summary>
@@ -214,7 +214,7 @@ namespace AtgConnect
 		/// </summary>
 		public AtgResult ApplyPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPayment(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo));
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo));
 			IFenviviaFuncs17 ifuncs = Helpers.AlohaConnectFactory.GetFenviviaFuncs();
 			AtgResult result = new AtgResult();
 			payment = null;
@@ -230,7 +230,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "CardId not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 
 				string expDate = TelteBex.Utils.GetExpDateFromTrack(trackInfo);
@@ -240,7 +240,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "expDate not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 				// The expiry date is logged unmasked. Only the card number and track go through
 				// masking.
@@ -253,7 +253,7 @@ namespace AtgConnect
 					result.Code = -407;
 					result.Message = "Payment Card Type Not Found";
 					result.UserMessage = "Payment Card Type Not Found";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 				AlohaEntities.Debout.Write(3, "Found Card Type {0}", cardType);
 
@@ -273,7 +273,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No Tender found for card type " + cardType.ToString();
 					result.UserMessage = "Unsupported card type";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 
 				ApplyTenderSurcharge(tend, ref amount);
@@ -298,7 +298,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyPayment(trackInfo)", ex, "ApplyPayment", 2306);
 				return new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 		}
 
 		public AtgResult ApplyPaymentEx(double amount, double tip, string trackInfo, string zipCode, out Payment payment)
@@ -307,7 +307,7 @@ namespace AtgConnect
 		}
 		public AtgResult ApplyPaymentEx(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string zipCode, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPaymentEx(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo), zipCode);
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPaymentEx(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo), zipCode);
 			AtgResult result = new AtgResult();
 
 			payment = null;
@@ -324,7 +324,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "CardId not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPaymentEx(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPaymentEx(trackInfo)", result);
 				}
 
 				string expDate = TelteBex.Utils.GetExpDateFromTrack(trackInfo);
@@ -334,7 +334,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "expDate not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPaymentEx(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPaymentEx(trackInfo)", result);
 				}
 				AlohaEntities.Debout.Write(2, "Expiration Date: {0}", expDate);
 
@@ -346,7 +346,7 @@ namespace AtgConnect
 					result.UserMessage = "Payment Card Type Not Found";
 					// This result and the one at 323 are logged under the ApplyPayment(trackInfo)
 					// label even though this method is ApplyPaymentEx.
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 
 				Tender tend = null;
@@ -365,7 +365,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No Tender found for card type " + cardType.ToString();
 					result.UserMessage = "Unsupported card type";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPayment(trackInfo)", result);
 				}
 
 				ApplyTenderSurcharge(tend, ref amount);
@@ -403,7 +403,7 @@ namespace AtgConnect
 				// the logged return instead of returning early.
 				result = new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPaymentEx(trackInfo)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPaymentEx(trackInfo)", result);
 		}
 
 		/// <summary>
@@ -427,7 +427,7 @@ namespace AtgConnect
 		}
 		public AtgResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyGiftCardPayment(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo));
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyGiftCardPayment(trackInfo)", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo));
 			AtgResult result = new AtgResult();
 			payment = null;
 			try
@@ -439,7 +439,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "CardId not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(trackInfo)", result);
 				}
 
 				string expDate = TelteBex.Utils.GetExpDateFromTrack(trackInfo);
@@ -449,7 +449,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "expDate not found from track";
 					result.UserMessage = "Card could not be read";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(trackInfo)", result);
 				}
 				AlohaEntities.Debout.Write(2, "Expiration Date: {0}", expDate);
 
@@ -462,7 +462,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No active gift card tender found";
 					result.UserMessage = "No active gift card tender found";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(trackInfo)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(trackInfo)", result);
 				}
 				AlohaEntities.Debout.Write("Card number and expiration date found");
 
@@ -475,7 +475,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyGiftCardPayment(trackInfo)", ex, "ApplyGiftCardPayment", 2487);
 				result = new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(trackInfo)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(trackInfo)", result);
 		}
 		public AtgResult ApplyGiftCardPayment(double amount, double tip, string cardId, string expirationDate, out Payment payment)
 		{
@@ -483,7 +483,7 @@ namespace AtgConnect
 		}
 		public AtgResult ApplyGiftCardPayment(ManagerInfo managerInfo, double amount, double tip, string cardId, string expirationDate, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyGiftCardPayment(card/exp)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate);
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyGiftCardPayment(card/exp)", managerInfo, amount, tip, TelteBex.Utils.MaskCreditCardNumber(cardId), expirationDate);
 			AtgResult result = new AtgResult();
 
 			payment = null;
@@ -499,7 +499,7 @@ namespace AtgConnect
 					result.Code = -1;
 					result.Message = "No active gift card tender found";
 					result.UserMessage = "No active gift card tender found";
-					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(card/exp)", result);
+					return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(card/exp)", result);
 				}
 				AlohaEntities.Debout.Write("Card number and expiration date found");
 
@@ -510,7 +510,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyGiftCardPayment(trackInfo)", ex, "ApplyGiftCardPayment", 2524);
 				result = new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyGiftCardPayment(card/exp)", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyGiftCardPayment(card/exp)", result);
 		}
 
 		public AtgResult ApplyDebitPayment(double amount, double tip, string trackInfo, string pinBlock, out Payment payment)
@@ -520,7 +520,7 @@ namespace AtgConnect
 		public AtgResult ApplyDebitPayment(ManagerInfo managerInfo, double amount, double tip, string trackInfo, string pinBlock, out Payment payment)
 		{
 			// The PIN block is masked with the track masking helper before it is logged.
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyDebitPayment", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo), TelteBex.Utils.MaskCardTrack(pinBlock));
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyDebitPayment", managerInfo, amount, tip, TelteBex.Utils.MaskCardTrack(trackInfo), TelteBex.Utils.MaskCardTrack(pinBlock));
 			AtgResult result = new AtgResult();
 			IUpiFohUtil upiFohUtil = Helpers.AlohaConnectFactory.GetUpiFohUtil();
 			IFenviviaFuncs17 ifuncs = Helpers.AlohaConnectFactory.GetFenviviaFuncs();
@@ -571,7 +571,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyDebitPayment", ex, "ApplyDebitPayment", 2584);
 				result = new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyDebitPayment", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyDebitPayment", result);
 		}
 
 		public AtgResult ApplyCashPayment(double amount, out Payment payment)
@@ -693,7 +693,7 @@ namespace AtgConnect
 		}
 		public AtgResult ApplyPaymentSavedCard(ManagerInfo managerInfo, Tender tend, double amount, double tip, out Payment payment)
 		{
-			AlohaEntities.Debout.WriteFunctionStart(2, "ApplyPaymentSavedCard", managerInfo, tend, amount, tip);
+			AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyPaymentSavedCard", managerInfo, tend, amount, tip);
 
 			AtgResult result = new AtgResult();
 			IFenviviaFuncs17 ifuncs = Helpers.AlohaConnectFactory.GetFenviviaFuncs();
@@ -732,7 +732,7 @@ namespace AtgConnect
 				AlohaEntities.Debout.WriteException("CheckOps.ApplyPaymentSavedCard", ex, "ApplyPaymentSavedCard", 2748);
 				result = new AtgResult(ex);
 			}
-			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "ApplyPaymentSavedCard", result);
+			return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "ApplyPaymentSavedCard", result);
 		}
 
 		public AtgResult ApplyPaymentSavedCard(double amount, double tip, out Payment payment)

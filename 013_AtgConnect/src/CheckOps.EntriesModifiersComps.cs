@@ -21,7 +21,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult HoldAllItems()
     {
-      Debout.WriteFunctionStart(2, "HoldAllItems");
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "HoldAllItems");
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       try
@@ -41,7 +41,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "HoldAllItems", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "HoldAllItems", res);
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult HoldAllItems(int holdMinutes, OrderMode orderMode)
     {
-      Debout.WriteFunctionStart(2, "HoldAllItems", new object[] { holdMinutes, orderMode });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "HoldAllItems", new object[] { holdMinutes, orderMode });
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       // The cast yields null if the API object lacks IARadApi9, and the later SetHoldTime call
@@ -85,7 +85,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "HoldAllItems", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "HoldAllItems", res);
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult HoldItems(List<Entry> entries)
     {
-      Debout.WriteFunctionStart(2, "HoldItems", new object[]{ entries });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "HoldItems", new object[]{ entries });
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       try
@@ -120,7 +120,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "HoldItems", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "HoldItems", res);
     }
 
     /// <summary>
@@ -129,7 +129,7 @@ namespace AtgConnect
     public AtgResult HoldItems(List<Entry> entries, int holdMinutes, OrderMode orderMode)
     {
 
-      Debout.WriteFunctionStart(2, "HoldItems", new object[] { entries, holdMinutes, orderMode });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "HoldItems", new object[] { entries, holdMinutes, orderMode });
 
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
@@ -156,7 +156,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "HoldItems", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "HoldItems", res);
 
     }
     #endregion
@@ -168,7 +168,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult MoveEntryToNewSeat(Entry entry, int newSeat)
     {
-      Debout.WriteFunctionStart(2, "MoveEntryToNewSeat", new object[] { entry, newSeat });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "MoveEntryToNewSeat", new object[] { entry, newSeat });
       AtgResult res = new AtgResult();
       IARadApi9 v2 = AlohaConnectFactory.GetARadApi() as IARadApi9;
       try
@@ -188,14 +188,14 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "MoveEntryToNewSeat", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "MoveEntryToNewSeat", res);
     }
     /// <summary>
     /// Moves the selected entries from their current seats to a new one given the new Seat number
     /// </summary>
     public AtgResult MoveEntriesToNewSeat(IList<Entry> entries, int newSeat)
     {
-      Debout.WriteFunctionStart(2, "MoveEntriesToNewSeat", new object[] { entries, newSeat });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "MoveEntriesToNewSeat", new object[] { entries, newSeat });
       AtgResult res = new AtgResult();
       IARadApi9 v2 = AlohaConnectFactory.GetARadApi() as IARadApi9;
       try
@@ -219,7 +219,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "MoveEntriesToNewSeat", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "MoveEntriesToNewSeat", res);
     }
     #endregion
 
@@ -230,7 +230,7 @@ namespace AtgConnect
     /// </summary>
     public bool AreUnorderedItemsOnCheck()
     {
-      Debout.WriteFunctionStart(2, "AreUnorderedItemsOnCheck");
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AreUnorderedItemsOnCheck");
       bool hasUnordered = false;
       try
       {
@@ -248,7 +248,7 @@ namespace AtgConnect
       {
         Debout.WriteException("AreUnorderedItemsOnCheck", ex, "AreUnorderedItemsOnCheck", 827);
       }
-      return Debout.WriteFunctionReturning(2, "AreUnorderedItemsOnCheck", hasUnordered);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "AreUnorderedItemsOnCheck", hasUnordered);
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult GetEntryToModify(Entry entry, out Item item)
     {
-      Debout.WriteFunctionStart(2, "GetEntryToModify");
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "GetEntryToModify");
       item = null;
       AtgResult res = new AtgResult();
       // Only level-0 entries are parent items; modifiers cannot be modified on their own, so code
@@ -274,7 +274,7 @@ namespace AtgConnect
       // state with the entry.
       item.Modifiers.Clear();
       AddEntryModifiers(item, entry.Modifiers);
-      return Debout.WriteFunctionReturning(2, "GetEntryToModify", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "GetEntryToModify", res);
     }
 
     /// <summary>
@@ -304,7 +304,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult ModifyEntry(ref Entry entry, Item item)
     {
-      Debout.WriteFunctionStart(2, "ModifyEntry", new object[] { entry, item });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ModifyEntry", new object[] { entry, item });
       // Seat and the open-item flag are read before the delete because the entry is voided on the
       // check by the next call.
       uint seat = entry.Seat;
@@ -315,7 +315,7 @@ namespace AtgConnect
       try
       {
         if (res.Code != 0)
-          return Debout.WriteFunctionReturning(2, "ModifyEntry", res);
+          return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "ModifyEntry", res);
 
         int id;
 
@@ -346,7 +346,7 @@ namespace AtgConnect
           res = AddItem(item, (int)seat, out id); // Regular Item
 
         if (res.Code != 0)
-          return Debout.WriteFunctionReturning(2, "ModifyEntry", res);
+          return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "ModifyEntry", res);
 
         IList<Entry> tentries = GetEntries();
 
@@ -359,7 +359,7 @@ namespace AtgConnect
         res = new AtgResult(ex);
       }
 
-      return Debout.WriteFunctionReturning(2, "ModifyEntry", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "ModifyEntry", res);
     }
 
     #endregion
@@ -376,7 +376,7 @@ namespace AtgConnect
     /// </summary>
     public AtgResult AddModifier(ref Entry entry, ModifierItem newModifier, out int newEntryId)
     {
-      Debout.WriteFunctionStart(2, "AddModifier", new object[] { entry, newModifier });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AddModifier", new object[] { entry, newModifier });
       AtgResult res = new AtgResult();
       newEntryId = 0;
       try
@@ -418,12 +418,12 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "AddModifier", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "AddModifier", res);
     }
 
     public AtgResult DeleteModifier(Entry entry)
     {
-      Debout.WriteFunctionStart(2, "DeleteModifier", new object[] { entry });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "DeleteModifier", new object[] { entry });
       AtgResult res = new AtgResult();
       try
       {
@@ -449,12 +449,12 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "DeleteModifier", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "DeleteModifier", res);
     }
 
     public AtgResult ReplaceModifier(ref Entry entry, ModifierItem newModifier)
     {
-      Debout.WriteFunctionStart(2, "AddModifier", new object[] { entry, newModifier });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AddModifier", new object[] { entry, newModifier });
       AtgResult res = new AtgResult();
 
       try
@@ -503,7 +503,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "AddModifier", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "AddModifier", res);
     }
     #endregion
 
@@ -512,7 +512,7 @@ namespace AtgConnect
 
     public AtgResult DeleteEntry(Entry entry)
     {
-      Debout.WriteFunctionStart(2, "DeleteEntry", new object[] { entry });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "DeleteEntry", new object[] { entry });
       AtgResult res = new AtgResult();
       // Reason 0 is passed, so this void carries no void reason; ModifyEntry relies on it to
       // remove the entry before re-adding.
@@ -531,12 +531,12 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "DeleteEntry", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "DeleteEntry", res);
     }
 
     public AtgResult VoidEntry(Entry entry, Reason reason)
     {
-      Debout.WriteFunctionStart(2, "VoidEntry", new object[] { entry, reason });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "VoidEntry", new object[] { entry, reason });
       AtgResult res = new AtgResult();
       IFenviviaFuncs fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       try
@@ -553,11 +553,11 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "VoidEntry", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "VoidEntry", res);
     }
     public AtgResult VoidEntryMgr(Entry entry, Employee manager, Reason reason)
     {
-      Debout.WriteFunctionStart(2, "VoidEntryMgr", new object[] { entry, manager, reason });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "VoidEntryMgr", new object[] { entry, manager, reason });
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       try
@@ -574,11 +574,11 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "VoidEntryMgr", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "VoidEntryMgr", res);
     }
     public AtgResult VoidEntries(IList<Entry> entries, Reason reason)
     {
-      Debout.WriteFunctionStart(2, "VoidEntry", new object[] { entries.Count, reason });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "VoidEntry", new object[] { entries.Count, reason });
       AtgResult res = new AtgResult();
       // A null cast means the API lacks IFenviviaFuncs20, which is needed for voiding a selection in
       // one call.
@@ -613,11 +613,11 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "VoidEntry", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "VoidEntry", res);
     }
     public AtgResult VoidEntriesMgr(IList<Entry> entries, Employee manager, Reason reason)
     {
-      Debout.WriteFunctionStart(2, "VoidEntryMgr", new object[] { entries.Count, manager, reason });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "VoidEntryMgr", new object[] { entries.Count, manager, reason });
       AtgResult res = new AtgResult();
       IFenviviaFuncs20 fenvivia = AlohaConnectFactory.GetFenviviaFuncs() as IFenviviaFuncs20;
       try
@@ -648,14 +648,14 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "VoidEntryMgr", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "VoidEntryMgr", res);
     }
     #endregion
 
     #region Comps & Discounts
     public AtgResult RepeatEntries(List<Entry> entries, int count)
     {
-      Debout.WriteFunctionStart(2, "RepeatEntries", new object[] { entries, count });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "RepeatEntries", new object[] { entries, count });
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       // qcheck is not null-checked; if the API lacks IARadQuantityCheckItem the call throws and is
@@ -682,7 +682,7 @@ namespace AtgConnect
 
         res = new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "RepeatEntries", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "RepeatEntries", res);
     }
     public AtgResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries)
     {
@@ -691,7 +691,7 @@ namespace AtgConnect
     }
     public AtgResult ApplyComp(CompType comp, Employee manager, double amount, string unit, string name, IList<Entry> entries, out int compId)
     {
-      Debout.WriteFunctionStart(2, "ApplyComp", new object[] { comp, manager, amount, unit, name, entries });
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "ApplyComp", new object[] { comp, manager, amount, unit, name, entries });
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       compId = 0;
@@ -718,11 +718,11 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "ApplyComp", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "ApplyComp", res);
     }
     public AtgResult DeleteComp(CheckComp comp, Employee manager)
     {
-      Debout.WriteFunctionStart(2, "DeleteComp", new object[] {comp, manager});
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "DeleteComp", new object[] {comp, manager});
       AtgResult res = new AtgResult();
       IFenviviaFuncs17 fenvivia = AlohaConnectFactory.GetFenviviaFuncs();
       try
@@ -739,7 +739,7 @@ namespace AtgConnect
 
         return new AtgResult(ex);
       }
-      return Debout.WriteFunctionReturning(2, "DeleteComp", res);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "DeleteComp", res);
     }
 
     /// <summary>
@@ -765,7 +765,7 @@ namespace AtgConnect
     }
     public IList<CheckComp> GetComps()
     {
-      Debout.WriteFunctionStart(2, "GetComps");
+      Debout.WriteFunctionStart(FunctionTracing.Level.Public, "GetComps");
       List<CheckComp> comps = new List<CheckComp>();
       try
       {
@@ -797,7 +797,7 @@ namespace AtgConnect
       {
         Debout.WriteException("CheckOps.GetComps", ex, "GetComps", 1353);
       }
-      return Debout.WriteFunctionReturning(2, "GetComps", comps);
+      return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, "GetComps", comps);
     }
     #endregion
 

@@ -17,29 +17,29 @@ namespace AtgConnect
 
         public AtgResult SetInjectingFutureOrderFlag(bool flag)
         {
-            Debout.WriteFunctionStart(2, MethodBase.GetCurrentMethod().Name, flag);
+            Debout.WriteFunctionStart(FunctionTracing.Level.Public, MethodBase.GetCurrentMethod().Name, flag);
             try
             {
                 // Null means the running Fenvivia build does not expose the future-order interface;
                 // the caller gets a -1 result instead of an exception.
                 var fenviviaFoh = AlohaConnectFactory.GetARadApi<AlohaFOHLib.IARadApiFutureOrder>();
                 if (fenviviaFoh == null)
-                    return Debout.WriteFunctionReturning(2, MethodBase.GetCurrentMethod().Name, new AtgResult(-1, "Invalid Fenvivia Version", "The requested command is not available in this version of Fenvivia"));
+                    return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, MethodBase.GetCurrentMethod().Name, new AtgResult(-1, "Invalid Fenvivia Version", "The requested command is not available in this version of Fenvivia"));
                 // The COM call takes an integer, so the flag is sent as 1 for true and 0 for
                 // false.
                 fenviviaFoh.InjectingCachedOrder(_terminal.Id, Id, flag ? 1 : 0);
-                return Debout.WriteFunctionReturning(2, MethodBase.GetCurrentMethod().Name, new AtgResult());
+                return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, MethodBase.GetCurrentMethod().Name, new AtgResult());
             }
             catch (Exception e)
             {
                 // Every exception is logged and turned into a failed AtgResult, so callers never
                 // see a throw from this method.
                 Debout.WriteException(MethodBase.GetCurrentMethod().Name, e);
-                return Debout.WriteFunctionReturning(2, MethodBase.GetCurrentMethod().Name, new AtgResult(e));
+                return Debout.WriteFunctionReturning(FunctionTracing.Level.Public, MethodBase.GetCurrentMethod().Name, new AtgResult(e));
             }
             finally
             {
-                Debout.WriteFunctionEnd(2, MethodBase.GetCurrentMethod().Name);
+                Debout.WriteFunctionEnd(FunctionTracing.Level.Public, MethodBase.GetCurrentMethod().Name);
             }
         }
 

@@ -437,7 +437,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult AddOpenItem(Item item, string name, double price, out int entryAdded)
         {
-            AlohaEntities.Debout.WriteFunctionStart(2, "AddOpenItem", item, name, price);
+            AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AddOpenItem", item, name, price);
             AtgResult res = new AtgResult();
             IFenviviaFuncs17 funcs = AlohaConnectFactory.GetFenviviaFuncs();
             entryAdded = 0;
@@ -463,7 +463,7 @@ namespace AtgConnect
                 AlohaEntities.Debout.WriteException("CheckOps.AddOpenItem", ex);
                 return new AtgResult(ex);
             }
-            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "AddOpenItem", res);
+            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "AddOpenItem", res);
         }
 
         /// <summary>
@@ -471,7 +471,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult AddOpenItem(Item item, IList<ModifierItem> modifiers, string name, double price, out int entryAdded)
         {
-            AlohaEntities.Debout.WriteFunctionStart(2, "AddOpenItem(modifiers)", item, name, price);
+            AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AddOpenItem(modifiers)", item, name, price);
             AtgResult res = new AtgResult();
             IFenviviaFuncs17 funcs = AlohaConnectFactory.GetFenviviaFuncs();
             entryAdded = 0;
@@ -497,7 +497,7 @@ namespace AtgConnect
                 AlohaEntities.Debout.WriteException("CheckOps.AddOpenItem", ex);
                 return new AtgResult(ex);
             }
-            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "AddOpenItem(modifiers)", res);
+            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "AddOpenItem(modifiers)", res);
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult AddOpenItem(Item item, string name, double price, int seatNumber, out int entryAdded)
         {
-            AlohaEntities.Debout.WriteFunctionStart(2, "AddOpenItem(seat)", item, name, price, seatNumber);
+            AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "AddOpenItem(seat)", item, name, price, seatNumber);
             AtgResult res = new AtgResult();
             IFenviviaFuncs17 funcs = AlohaConnectFactory.GetFenviviaFuncs();
             entryAdded = 0;
@@ -532,7 +532,7 @@ namespace AtgConnect
                 AlohaEntities.Debout.WriteException("CheckOps.AddOpenItem", ex);
                 return new AtgResult(ex);
             }
-            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "AddOpenItem(seat)", res);
+            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "AddOpenItem(seat)", res);
         }
 
 
@@ -623,7 +623,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult OrderAllItems(OrderMode orderMode)
         {
-            AlohaEntities.Debout.WriteFunctionStart(2, "OrderAllItems", orderMode);
+            AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "OrderAllItems", orderMode);
             AtgResult res = new AtgResult();
             IFenviviaFuncs17 funcs = AlohaConnectFactory.GetFenviviaFuncs();
             var tableMgr= AlohaConnectFactory.GetARadApi<SybeDorCheckInteraction>();
@@ -637,7 +637,7 @@ namespace AtgConnect
                 if (!AlohaEntities.Instance.IsTableService && tableMgr!=null)
                 {
                     tableMgr.AtgOrderItems(_terminal.Id, TableId, orderMode.Id);
-                    return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "OrderAllItems", res);
+                    return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "OrderAllItems", res);
                 }
                 funcs.OrderItems(_terminal.Id, TableId, orderMode.Id);
             }
@@ -650,7 +650,7 @@ namespace AtgConnect
                 AlohaEntities.Debout.WriteException("CheckOps.OrderAllItems", ex);
                 res = new AtgResult(ex);
             }
-            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "OrderAllItems", res);
+            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "OrderAllItems", res);
         }
 
         /// <summary>
@@ -660,7 +660,7 @@ namespace AtgConnect
         /// </summary>
         public AtgResult OrderSelectedItems(OrderMode orderMode, List<Entry> entries)
         {
-            AlohaEntities.Debout.WriteFunctionStart(2, "OrderSelectedItems", orderMode, entries);
+            AlohaEntities.Debout.WriteFunctionStart(FunctionTracing.Level.Public, "OrderSelectedItems", orderMode, entries);
             AtgResult res = new AtgResult();
             IFenviviaFuncs17 funcs = AlohaConnectFactory.GetFenviviaFuncs();
             try
@@ -682,7 +682,7 @@ namespace AtgConnect
                 AlohaEntities.Debout.WriteException("CheckOps.OrderSelectedItems", ex);
                 res = new AtgResult(ex);
             }
-            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(2, "OrderSelectedItems", res);
+            return AlohaEntities.Debout.WriteFunctionReturning<AtgResult>(FunctionTracing.Level.Public, "OrderSelectedItems", res);
         }
 
         /// <summary>
