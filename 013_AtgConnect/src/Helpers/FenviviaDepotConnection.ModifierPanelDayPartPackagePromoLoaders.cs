@@ -138,7 +138,7 @@ namespace AtgConnect.Helpers
                     if (item > 0)
                     {
                         modItem.ItemId = item;
-                        AlohaEntities.Debout.Write(3, "Adding ModiferItem.Item {0}", item);
+                        AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Adding ModiferItem.Item {0}", item);
                         modItem.ModGroupId = modGroup.Id;
                         modItem.Price = GetStringVal(modifierObject, string.Format("PRICE{0:00}", i));
                         modItem.Weight = GetLongVal(modifierObject, string.Format("WEIGHT{0:00}", i));
@@ -193,7 +193,7 @@ namespace AtgConnect.Helpers
                 {
                     var modItem = new ModifierItem();
                     modItem.ItemId = (int)itemObject.ItemId;
-                    AlohaEntities.Debout.Write(3, "Adding ModiferItem.Item {0}", itemObject.ItemId);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Adding ModiferItem.Item {0}", itemObject.ItemId);
                     modItem.ModGroupId = modGroup.Id;
 
                     // Invariant culture keeps a '.' decimal separator whatever the machine locale,
@@ -223,7 +223,7 @@ namespace AtgConnect.Helpers
                         modItem.FirstAvailableButtonPosition = itemObject.Index == 0;
                     }
                     
-                    AlohaEntities.Debout.Write(3, "modItem.Index == {0}", modItem.Index);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "modItem.Index == {0}", modItem.Index);
                     modifierItems.Add(modItem);
                 }
 
@@ -477,7 +477,7 @@ namespace AtgConnect.Helpers
             {
                 try
                 {
-                    AlohaEntities.Debout.Write(3, "Converting PackagePromo.Id {0}", promoObject.Id);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Converting PackagePromo.Id {0}", promoObject.Id);
                     var packagePromo = new PackagePromo
                     {
                         Id = (int) promoObject.Id,
@@ -488,7 +488,7 @@ namespace AtgConnect.Helpers
                         PromoTypeId = promoObject.PromoTypeId
                     };
 
-                    AlohaEntities.Debout.Write(3, "Found {0} Components", promoObject.Components.Count);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Found {0} Components", promoObject.Components.Count);
                     // Ids are narrowed to int with an unchecked cast, the same way as in the other
                     // converters.
                     foreach (var item in promoObject.Components)
@@ -505,7 +505,7 @@ namespace AtgConnect.Helpers
                     }
 
 
-                    AlohaEntities.Debout.Write(3, "Found {0} GroupComponents", promoObject.GroupComponents.Count);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Found {0} GroupComponents", promoObject.GroupComponents.Count);
                     foreach (var item in promoObject.GroupComponents)
                     {
                         packagePromo.GroupComponents.Add(new PackagePromoGroupComponent
@@ -519,7 +519,7 @@ namespace AtgConnect.Helpers
                     }
 
 
-                    AlohaEntities.Debout.Write(3, "Found {0} Components", promoObject.GroupPrices.Count);
+                    AlohaEntities.Debout.Write(BrickDebugLevel.Medium, "Found {0} Components", promoObject.GroupPrices.Count);
                     foreach (var item in promoObject.GroupPrices)
                     {
                         packagePromo.GroupPrices.Add(new PackagePromoGroupPricing
