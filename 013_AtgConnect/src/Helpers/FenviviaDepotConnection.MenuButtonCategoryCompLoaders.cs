@@ -601,7 +601,7 @@ namespace AtgConnect.Helpers
             private static CompType GetDepot(int id)
             {
                 // Only the first object of the result is converted; an empty result yields null.
-                FenviviaEnum fenviviaEnum = (FenviviaEnum)AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)ObjectId.COMP, id);
+                FenviviaEnum fenviviaEnum = AlohaConnectFactory.GetFenviviaDepot().FindObjectFromId((int)ObjectId.COMP, id);
                 foreach (FenviviaObject compObject in fenviviaEnum)
                 {
                     return GetCompType(compObject, ValueLoader.Default);
