@@ -590,7 +590,7 @@ namespace AtgConnect.Helpers
       int promoPos = -1;
       try
       {
-        FenviviaEnum promotionsEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum(21);
+        FenviviaEnum promotionsEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((short)LogOn.ObjType.promoType);
         int id;
         foreach (FenviviaObject promotionObject in promotionsEnum)
         {
@@ -634,7 +634,7 @@ namespace AtgConnect.Helpers
       try
       {
         Debout.Write(5, "Getting the Enum");
-        FenviviaEnum promotionEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum(21);
+        FenviviaEnum promotionEnum = AlohaConnectFactory.GetFenviviaDepot().GetEnum((short)LogOn.ObjType.promoType);
 
         int id;
         foreach (FenviviaObject promotionObject in promotionEnum)
