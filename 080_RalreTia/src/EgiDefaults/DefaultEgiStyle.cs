@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using TelteBex;
-using eQ0wyp49BC1C9AgJlR;
+using ShapeKinds;
 
 namespace EgiDefaults
 {

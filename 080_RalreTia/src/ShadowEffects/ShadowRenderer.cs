@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using EgiDefaults;
 using PixelAccess;
-using eQ0wyp49BC1C9AgJlR;
+using ShapeKinds;
 
 namespace ShadowEffects
 {

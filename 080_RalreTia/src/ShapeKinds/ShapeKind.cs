@@ -1,4 +1,4 @@
-namespace eQ0wyp49BC1C9AgJlR
+namespace ShapeKinds
 {
     /// <summary>
     /// Outline of an add-on screen button. DefaultEgiStyle casts 1 (POS 6 and older) or 2 (newer,
