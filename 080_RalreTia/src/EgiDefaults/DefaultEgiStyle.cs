@@ -20,10 +20,9 @@ namespace EgiDefaults
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DefaultEgiStyle()
         {
-            // The shape depends on the point-of-sale major version: above 6 gives kind 2,
-            // otherwise kind 1.
-            int layout = AtgSettings.Instance.POSVersion.Major > 6 ? 2 : 1;
-            Layout = (ShapeKind)layout;
+            // The shape depends on the point-of-sale major version: above 6 gives the rounded
+            // rectangle, otherwise the square.
+            Layout = AtgSettings.Instance.POSVersion.Major > 6 ? ShapeKind.RoundedRectangle : ShapeKind.Square;
             BackColor = Color.FromArgb(-4144960);
             Enabled = true;
             Width = 129;

@@ -1,8 +1,8 @@
 namespace ShapeKinds
 {
     /// <summary>
-    /// Outline of an add-on screen button. DefaultEgiStyle casts 1 (POS 6 and older) or 2 (newer,
-    /// rounded look) to it.
+    /// Outline of an add-on screen button. DefaultEgiStyle picks Square (POS 6 and older) or
+    /// RoundedRectangle (newer, rounded look).
     /// </summary>
     public enum ShapeKind
     {
