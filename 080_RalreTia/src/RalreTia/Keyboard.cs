@@ -137,7 +137,6 @@ namespace RalreTia
          AdjustControls();
       }
 
-      //PAR-162
       private void InitializeOptions(NumberPadOptions options)
       {
          _options = options;
@@ -193,7 +192,6 @@ namespace RalreTia
          options.SetButtonStyleOnControl(this.Controls);
       }
 
-      //PAR-162
       private void AdjustFontAndLabelSize(Font myFont, bool adjustLabels, Label[] labels)
       {
          foreach (Label oLabel in labels)
