@@ -322,27 +322,27 @@ namespace RalreTia
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
         {
             base.OnPaint(pe);
-            Color color1 = this.ForeColor;
+            Color textColor = this.ForeColor;
             if (!this.Enabled)
             {
-                color1 = Color.Gray;
+                textColor = Color.Gray;
             }
-            System.Drawing.Brush brush = new SolidBrush(color1);
+            System.Drawing.Brush brush = new SolidBrush(textColor);
             var size = pe.Graphics.MeasureString(this.Text, this.Font);
             SizeF textSize = size;
             // Used as the text position when there is no image, centering the text.
-            PointF pointF = new PointF((this.Width - textSize.Width - this.Margin.Top) / 2,
+            PointF centeredTextPosition = new PointF((this.Width - textSize.Width - this.Margin.Top) / 2,
                 (this.Height - textSize.Height - this.Margin.Top) / 2);
-            PointF pointF2 = new PointF();
-            PointF pointF3 = pointF;
+            PointF imagePosition = new PointF();
+            PointF textPosition = centeredTextPosition;
             float y;
-            float num3;
+            float imageY;
             float x;
             if (this.Image != null)
             {
                 // Integer arithmetic, so an odd remainder is dropped. Height 32, image 16 and
                 // Margin.Top 3 give 13 / 2 = 6.
-                num3 = (this.Height - this.Image.Size.Height - Margin.Top) / 2;
+                imageY = (this.Height - this.Image.Size.Height - Margin.Top) / 2;
                 y = (this.Height - textSize.Height - this.Margin.Top) / 2;
                 // Centers image and text as one block. Width 100, image 16, text 40 and
                 // Margin.Left 3 give x = 20.5, so with ImageBeforeText the text starts at 36.5.
@@ -353,14 +353,14 @@ namespace RalreTia
                 {
                     case System.Windows.Forms.TextImageRelation.ImageBeforeText:
                         {
-                            pointF2 = new PointF(x, num3);
-                            pointF3 = new PointF((x + this.Image.Size.Width), y);
+                            imagePosition = new PointF(x, imageY);
+                            textPosition = new PointF((x + this.Image.Size.Width), y);
                             break;
                         }
                     case System.Windows.Forms.TextImageRelation.TextBeforeImage:
                         {
-                            pointF2 = new PointF(x + textSize.Width, num3);
-                            pointF3 = new PointF(x, y);
+                            imagePosition = new PointF(x + textSize.Width, imageY);
+                            textPosition = new PointF(x, y);
                             break;
                         }
                 }
@@ -368,13 +368,13 @@ namespace RalreTia
             // Shifting image and text 2 pixels down and right makes the button look pushed in.
             if (this.isMouseDown)
             {
-                pointF2.X += 2;
-                pointF2.Y += 2;
-                pointF3.X += 2;
-                pointF3.Y += 2;
+                imagePosition.X += 2;
+                imagePosition.Y += 2;
+                textPosition.X += 2;
+                textPosition.Y += 2;
             }
-            if (this.Image != null) { pe.Graphics.DrawImage(this.Image, pointF2.X, pointF2.Y, this.Image.Width, this.Image.Height); }
-            pe.Graphics.DrawString(this.Text, this.Font, brush, pointF3);
+            if (this.Image != null) { pe.Graphics.DrawImage(this.Image, imagePosition.X, imagePosition.Y, this.Image.Width, this.Image.Height); }
+            pe.Graphics.DrawString(this.Text, this.Font, brush, textPosition);
             brush.Dispose();
 
             // Records the released colors once, after the designer or caller has set them.

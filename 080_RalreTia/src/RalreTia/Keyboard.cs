@@ -204,7 +204,7 @@ namespace RalreTia
          }
       }
 
-      private void TogglePoundKey(bool flag)
+      private void TogglePoundKey(bool togglePoundKey)
       {
          if (_currentIndex < _lblValues.Count)
          {
@@ -215,7 +215,7 @@ namespace RalreTia
             ConvertMoney();
          }
 
-         _togglePoundKey = flag;
+         _togglePoundKey = togglePoundKey;
          // "#" is offered only while the current field is empty.
          if (_togglePoundKey && _currentIndex < _lblValues.Count && String.IsNullOrEmpty(_lblValues[_currentIndex].Text))
          {
