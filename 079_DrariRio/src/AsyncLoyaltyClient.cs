@@ -202,7 +202,7 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
     {
         BackgroundOperationAsync<object>(serialGroup, action, delegate
         {
-            object obj = loyaltyProxy.AssignCardsToCheck(args.CheckId, args.EmployeeId, args.CardInfos);
+            object assignResult = loyaltyProxy.AssignCardsToCheck(args.CheckId, args.EmployeeId, args.CardInfos);
             
             // Only refresh the check if one card was passed in
             if (args.CardInfos != null && args.CardInfos.Length == 1)
@@ -210,7 +210,7 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
                 connectProvider.RefreshCheck(args.CheckId);
             }
 
-            return obj;
+            return assignResult;
         });
     }
 

@@ -151,11 +151,11 @@ namespace DrariRio
             // its finally block when this method returns.
             this.Presenter.WaitScreenStart();
             ILoyaltyClientAsync loyalty = base.Loyalty;
-            ProcessDynamicCompArgs args1 = new ProcessDynamicCompArgs();
-            args1.CardNumber = cardNumber;
-            args1.ReasonId = compReason.Id;
-            args1.Amount = amount;
-            loyalty.ProcessDynamicCompAsync(args1, new LoyaltyAsyncCompleted<DynamicCompProcessResult>(this.OnDynamicCompProcessed));
+            ProcessDynamicCompArgs compArgs = new ProcessDynamicCompArgs();
+            compArgs.CardNumber = cardNumber;
+            compArgs.ReasonId = compReason.Id;
+            compArgs.Amount = amount;
+            loyalty.ProcessDynamicCompAsync(compArgs, new LoyaltyAsyncCompleted<DynamicCompProcessResult>(this.OnDynamicCompProcessed));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -346,8 +346,8 @@ namespace DrariRio
         {
             try
             {
-                DynamicCompProcessResult result2 = result.GetResult();
-                this.HandleProcessResult(result2);
+                DynamicCompProcessResult processResult = result.GetResult();
+                this.HandleProcessResult(processResult);
             }
             catch (Exception exception)
             {

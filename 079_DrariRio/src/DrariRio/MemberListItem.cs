@@ -50,35 +50,35 @@ namespace DrariRio
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ApplyColors(AtgSetting a)
+        private void ApplyColors(AtgSetting setting)
         {
             // A null setting is replaced by an empty one so every colour takes its default:
             // RoyalBlue background, White text.
-            a = a ?? new AtgSetting(new Dictionary<string, string>());
-            this.BackColor = a.GetColorValue("BackgroundColor", Color.RoyalBlue);
-            this.TextColor = a.GetColorValue("TextColor", Color.White);
+            setting = setting ?? new AtgSetting(new Dictionary<string, string>());
+            this.BackColor = setting.GetColorValue("BackgroundColor", Color.RoyalBlue);
+            this.TextColor = setting.GetColorValue("TextColor", Color.White);
             // The gradient defaults to the resolved background colour, so with no gradient keys
             // set the dialog shows a flat background.
-            this.GradientStart = a.GetColorValue("GradientStart", this.BackColor);
-            this.GradientEnd = a.GetColorValue("GradientEnd", this.BackColor);
+            this.GradientStart = setting.GetColorValue("GradientStart", this.BackColor);
+            this.GradientEnd = setting.GetColorValue("GradientEnd", this.BackColor);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static Font CreateFont(AtgSetting a)
+        private static Font CreateFont(AtgSetting setting)
         {
             // Returns null when there is no setting, no font item or an empty font name. Callers
             // must accept a null Font.
-            FontItem item = ((object)a != null) ? a.GetFontItem() : null;
+            FontItem item = ((object)setting != null) ? setting.GetFontItem() : null;
             if ((object)item != null)
             {
                 string fontName = item.FontName ?? "";
-                float result = 14.25f;
+                float fontSize = 14.25f;
                 FontStyle style = FontStyle.Regular;
                 // The size is read with the invariant culture, so "14.25" is 14.25 points on every
                 // machine; an unparsable size falls back to 14.25 points, for example "abc" gives 14.25.
-                if (!float.TryParse(item.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+                if (!float.TryParse(item.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out fontSize))
                 {
-                    result = 14.25f;
+                    fontSize = 14.25f;
                 }
                 try
                 {
@@ -91,22 +91,22 @@ namespace DrariRio
                 }
                 if (!string.IsNullOrEmpty(fontName))
                 {
-                    return new Font(fontName, result, style);
+                    return new Font(fontName, fontSize, style);
                 }
             }
             return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static AtgSetting GetSetting(AtgSettings a, string e)
+        private static AtgSetting GetSetting(AtgSettings settings, string key)
         {
-            return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
+            return (((object)settings != null) && settings.ContainsSettingKey(key)) ? settings.GetSettingByKey(key) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static AtgSetting GetChildSetting(AtgSetting a, string e)
+        private static AtgSetting GetChildSetting(AtgSetting setting, string key)
         {
-            return (((object)a != null) && a.ContainsSettingKey(e)) ? a.GetSettingByKey(e) : null;
+            return (((object)setting != null) && setting.ContainsSettingKey(key)) ? setting.GetSettingByKey(key) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -239,8 +239,8 @@ namespace DrariRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WhenFinishedAction(Action<MemberListItem> action)
         {
-            object obj2;
-            Monitor.Enter(obj2 = this.syncRoot);
+            object lockedRoot;
+            Monitor.Enter(lockedRoot = this.syncRoot);
             try
             {
                 // Checking and storing under the lock ensures the action is either stored before
@@ -258,7 +258,7 @@ namespace DrariRio
             }
             finally
             {
-                Monitor.Exit(obj2);
+                Monitor.Exit(lockedRoot);
             }
         }
 
@@ -277,8 +277,8 @@ namespace DrariRio
                 // false, is a plain write.
                 if (!value && this.processing)
                 {
-                    object obj2;
-                    Monitor.Enter(obj2 = this.syncRoot);
+                    object lockedRoot;
+                    Monitor.Enter(lockedRoot = this.syncRoot);
                     try
                     {
                         this.processing = value;
@@ -291,7 +291,7 @@ namespace DrariRio
                     }
                     finally
                     {
-                        Monitor.Exit(obj2);
+                        Monitor.Exit(lockedRoot);
                     }
                 }
                 else

@@ -70,27 +70,27 @@ namespace DrariRio
             var check = this.ParseMessageValue(message, "|checkid=");
             var assign = this.ParseMessageValue(message, "|assignid=");
 
-            DateTime day2;
+            DateTime dayOfBusiness;
             // The day must be in exactly yyyy-MM-dd form in invariant culture; any other form
             // leaves DayOfBusiness at its default.
-            if (DateTime.TryParseExact(day, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out day2))
+            if (DateTime.TryParseExact(day, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out dayOfBusiness))
             {
-                this.DayOfBusiness = day2;
+                this.DayOfBusiness = dayOfBusiness;
             }
 
-            int assign2;
-            if (int.TryParse(assign, out assign2))
+            int assignmentId;
+            if (int.TryParse(assign, out assignmentId))
             {
-                this.AssignmentId = assign2;
+                this.AssignmentId = assignmentId;
             }
 
-            int check2;
+            int checkId;
             // PrintableCheckId is set only when the check id parses, so the two values always come
             // from the same number.
-            if (int.TryParse(check, out check2))
+            if (int.TryParse(check, out checkId))
             {
-                this.CheckId = check2;
-                this.PrintableCheckId = Utils.GetHumanReadableId(check2);
+                this.CheckId = checkId;
+                this.PrintableCheckId = Utils.GetHumanReadableId(checkId);
             }
         }
 

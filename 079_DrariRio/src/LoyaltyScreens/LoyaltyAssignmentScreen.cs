@@ -131,18 +131,18 @@ namespace LoyaltyScreens
                     // ManagerAbortedOperation, when the manager aborts.
                     this.GetNeededManagerApprovals(args, member, ex);
                 }
-                catch (MultipleAssignmentsException e2)
+                catch (MultipleAssignmentsException ex)
                 {
-                    LogWriter.Write(TelteBex.LogSeverityLevel.Warning, e2.Message);
-                    base.Presenter.ShowMessage(string.Format(Settings.TextMultipleAssignmentsError, member.PrintableCardNumber, e2.PrintableCheckId));
+                    LogWriter.Write(TelteBex.LogSeverityLevel.Warning, ex.Message);
+                    base.Presenter.ShowMessage(string.Format(Settings.TextMultipleAssignmentsError, member.PrintableCardNumber, ex.PrintableCheckId));
                     // A duplicate assignment still ends card processing, so the caller is
                     // signalled after the message is shown.
                     this.CardProcessedCallback(this.DetectedCard);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    LogWriter.WriteException("LoyaltyScreen.AssignCard", ex2, "DoAssignCard", 0x4c);
-                    base.Presenter.ShowMessage(ex2.Message);
+                    LogWriter.WriteException("LoyaltyScreen.AssignCard", ex, "DoAssignCard", 0x4c);
+                    base.Presenter.ShowMessage(ex.Message);
                     // Any other failure is shown to the user and still signals the card as
                     // processed, so the caller is never left waiting.
                     this.CardProcessedCallback(this.DetectedCard);
