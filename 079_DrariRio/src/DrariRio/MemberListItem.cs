@@ -68,8 +68,8 @@ namespace DrariRio
         {
             // Returns null when there is no setting, no font item or an empty font name. Callers
             // must accept a null Font.
-            FontItem item = ((object)setting != null) ? setting.GetFontItem() : null;
-            if ((object)item != null)
+            FontItem item = (setting != null) ? setting.GetFontItem() : null;
+            if (item != null)
             {
                 string fontName = item.FontName ?? "";
                 float fontSize = 14.25f;
@@ -100,13 +100,13 @@ namespace DrariRio
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static AtgSetting GetSetting(AtgSettings settings, string key)
         {
-            return (((object)settings != null) && settings.ContainsSettingKey(key)) ? settings.GetSettingByKey(key) : null;
+            return ((settings != null) && settings.ContainsSettingKey(key)) ? settings.GetSettingByKey(key) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static AtgSetting GetChildSetting(AtgSetting setting, string key)
         {
-            return (((object)setting != null) && setting.ContainsSettingKey(key)) ? setting.GetSettingByKey(key) : null;
+            return ((setting != null) && setting.ContainsSettingKey(key)) ? setting.GetSettingByKey(key) : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -627,7 +627,7 @@ namespace DrariRio
                             // This command hides the dialog instead of closing it, sets a result
                             // of -1 and returns without calling the base handler.
                             DialogCancel(HideDontClose);
-                            m.Result = new IntPtr((int)-1);
+                            m.Result = new IntPtr(-1);
                             return;
                         case 10121:
                             // The base handler only runs when ForwardMessage returns false. A

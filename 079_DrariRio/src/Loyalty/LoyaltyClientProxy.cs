@@ -22,7 +22,7 @@ namespace Loyalty
         {
             // The null check guards the field used by every request; without it a null interface
             // would fail later inside a request instead of here.
-            if ((object)loyaltyInterface == null)
+            if (loyaltyInterface == null)
             {
                 throw new ArgumentNullException("loyaltyInterface");
             }

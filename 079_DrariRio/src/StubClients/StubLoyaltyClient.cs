@@ -90,7 +90,7 @@ namespace StubClients
         {
             // The fault is stored, not thrown, so the caller only sees it when it calls GetResult
             // on the result.
-            action(new OperationResult<TResult>((Exception)new OperationUnavailableException()));
+            action(new OperationResult<TResult>(new OperationUnavailableException()));
         }
 
         /// <summary>
