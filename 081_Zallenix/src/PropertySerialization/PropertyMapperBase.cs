@@ -14,7 +14,7 @@ namespace PropertySerialization {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PropertyMapperBase(Type targetType, object converters) {
             TargetType = targetType;
-            Accessor = new Converters2.PropertyConverterBuilder(converters);
+            Accessor = new ConvertersForProperties.PropertyConverterBuilder(converters);
             // Read once here; every later enumeration walks this same array, so properties are
             // never re-queried per record.
             properties = TargetType.GetProperties();
@@ -75,7 +75,7 @@ namespace PropertySerialization {
 
         protected readonly Type TargetType;
 
-        protected readonly Converters2.PropertyConverterBuilder Accessor;
+        protected readonly ConvertersForProperties.PropertyConverterBuilder Accessor;
 
         private readonly PropertyInfo[] properties;
     }

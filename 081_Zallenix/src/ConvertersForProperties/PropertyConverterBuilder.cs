@@ -1,4 +1,4 @@
-namespace Converters2 {
+namespace ConvertersForProperties {
     
     
     internal class PropertyConverterBuilder
