@@ -294,7 +294,7 @@ namespace GivexLoyaltyClient
                 AtgConnectProvider atgStatusHolder = new AtgConnectProvider(genericConfigAccessor.Priority(), logWriter);
                 PromptProvider promptProvider = new PromptProvider(genericConfigAccessor, logWriter);
                 LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(genericConfigAccessor, logWriter);
-                GivexLoyaltyClient2 performer = new GivexLoyaltyClient2(genericConfigAccessor, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
+                GivexCouponClient performer = new GivexCouponClient(genericConfigAccessor, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
                 CouponHandler loyaltyEftPayment = new CouponHandler(performer, atgStatusHolder.GetWorkstation(), logWriter);
                 QueuedLoyaltyActivity queuedActivity = new QueuedLoyaltyActivity(loyaltyEftPayment, thisMachine, logWriter);
                 CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgStatusHolder.GetWorkstation(), genericConfigAccessor, logWriter);

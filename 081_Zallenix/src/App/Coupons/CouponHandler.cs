@@ -13,7 +13,7 @@ namespace App.Coupons {
 
         private readonly Storage.GivexStorage storage;
 
-        private readonly global::Coupons.CouponService2 splitCheckCoupons;
+        private readonly global::Coupons.SplitCheckCouponService splitCheckCoupons;
 
     private TelteBex.ILogWriter logWriter;
 
@@ -44,7 +44,7 @@ namespace App.Coupons {
             this.couponService = loyaltyService;
             this.workstation = alohaController;
             this.storage = new Storage.GivexStorage(alohaController, logWriter);
-            this.splitCheckCoupons = new global::Coupons.CouponService2(alohaController, this.storage, logWriter);
+            this.splitCheckCoupons = new global::Coupons.SplitCheckCouponService(alohaController, this.storage, logWriter);
         }
 
         /// <summary>

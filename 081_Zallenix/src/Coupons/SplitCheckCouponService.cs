@@ -13,14 +13,14 @@ using Storage;
 
 namespace Coupons
 {
-    internal class CouponService2
+    internal class SplitCheckCouponService
     {
         private readonly IWorkstation m_AlohaController;
         private readonly TableCache m_FohReceiptContextStorage;
         private readonly ILogWriter m_Log;
         private readonly GivexStorage m_Storage;
 
-        public CouponService2(IWorkstation alohaController, GivexStorage storage, ILogWriter logWriter)
+        public SplitCheckCouponService(IWorkstation alohaController, GivexStorage storage, ILogWriter logWriter)
         {
             if (alohaController == null)
                 throw new ArgumentNullException("alohaController");

@@ -12,7 +12,7 @@ namespace GivexClient
   /// Coupon client that validates, redeems and voids coupons against the loyalty service; each call
   /// either returns a reply with Result zero or throws.
   /// </summary>
-  internal class GivexLoyaltyClient2 : ICouponService
+  internal class GivexCouponClient : ICouponService
   {
     protected readonly string UserId;
     protected readonly string Password;
@@ -28,7 +28,7 @@ namespace GivexClient
     /// The web service user name and password come from the screen settings (GetFooter holds the
     /// password).
     /// </summary>
-    public GivexLoyaltyClient2(KeypadScreen.IKeypadScreen settings, IResponseParser serializer, IRemoteConnection connector, ILogWriter logger)
+    public GivexCouponClient(KeypadScreen.IKeypadScreen settings, IResponseParser serializer, IRemoteConnection connector, ILogWriter logger)
     {
       UserId = settings.GetWebServiceUserName();
       Password = settings.GetFooter();
