@@ -183,7 +183,7 @@ namespace Parsing {
         
         private interface IStringParser
         {
-            object Parse(string p0);
+            object Parse(string text);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

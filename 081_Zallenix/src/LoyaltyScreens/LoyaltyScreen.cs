@@ -413,12 +413,12 @@ namespace LoyaltyScreens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static IList<string> ReadStringList(AtgSetting setting, string keyPrefix, int count)
 		{
-			string[] array = new string[count];
+			string[] values = new string[count];
 			for (int j = 0; j < count; j++)
 			{
-				array[j] = setting.GetStringValue(keyPrefix + (j + 1).ToString(), null);
+				values[j] = setting.GetStringValue(keyPrefix + (j + 1).ToString(), null);
 			}
-			return array;
+			return values;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -442,13 +442,13 @@ namespace LoyaltyScreens
 			{
 				string fontName = fontItem.FontName ?? "";
 				// 14.25 points is the default whenever the size is missing or cannot be parsed.
-				float num = 14.25f;
+				float fontSize = 14.25f;
 				FontStyle fontStyle = FontStyle.Regular;
 				// TryParse uses the invariant culture, so a value like "14.25" reads the same on every
 				// machine; a value that cannot be parsed falls back to the default.
-				if (!float.TryParse(fontItem.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out num))
+				if (!float.TryParse(fontItem.FontSize, NumberStyles.Float, CultureInfo.InvariantCulture, out fontSize))
 				{
-					num = 14.25f;
+					fontSize = 14.25f;
 				}
 				// A null or unknown style name is ignored and the style stays Regular. Combined
 				// names such as "Bold, Italic" parse into flags.
@@ -463,7 +463,7 @@ namespace LoyaltyScreens
 				// valid, and null is returned.
 				if (!string.IsNullOrEmpty(fontName))
 				{
-					return new Font(fontName, num, fontStyle);
+					return new Font(fontName, fontSize, fontStyle);
 				}
 			}
 			return null;
