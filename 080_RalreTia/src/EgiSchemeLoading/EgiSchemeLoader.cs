@@ -190,8 +190,7 @@ namespace EgiSchemeLoading
             {
                 Console.WriteLine("Error!! Could Not TryParse SpliFileToColor!!");
             }
-            Color result = Color.FromArgb(red, green, blue);
-            return result;
+            return Color.FromArgb(red, green, blue);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public EgiScheme GetActiveScheme()
@@ -213,8 +212,7 @@ namespace EgiSchemeLoading
             // FontDescriptor.
             string fontName = Settings.AlohaIniSettings.GetStringValue("ALOHABASEFONT", string.Empty);
             FontDescriptor descriptor = new FontDescriptor(fontName);
-            Font result = new Font(descriptor.GetFamilyName(), size, descriptor.GetStyle());
-            return result;
+            return new Font(descriptor.GetFamilyName(), size, descriptor.GetStyle());
         }
     }
 }

@@ -328,8 +328,7 @@ namespace RalreTia
                 textColor = Color.Gray;
             }
             System.Drawing.Brush brush = new SolidBrush(textColor);
-            var size = pe.Graphics.MeasureString(this.Text, this.Font);
-            SizeF textSize = size;
+            SizeF textSize = pe.Graphics.MeasureString(this.Text, this.Font);
             // Used as the text position when there is no image, centering the text.
             PointF centeredTextPosition = new PointF((this.Width - textSize.Width - this.Margin.Top) / 2,
                 (this.Height - textSize.Height - this.Margin.Top) / 2);

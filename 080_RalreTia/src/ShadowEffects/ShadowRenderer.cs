@@ -71,8 +71,7 @@ namespace ShadowEffects
             var sz = new SizeF(rect.Width, rect.Height);
             var pt = new PointF(rect.Left, rect.Top);
             var r = new RectangleF(pt, sz);
-            Color color1 = style.BackColor;
-            using (var br = new SolidBrush(color1))
+            using (var br = new SolidBrush(style.BackColor))
             {
                 DrawControlShape(style.Layout, g, r, br);
             }
