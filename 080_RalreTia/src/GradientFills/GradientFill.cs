@@ -49,13 +49,13 @@ namespace GradientFills
 
 
 
-        public GradientFill(System.Drawing.Color b)
-            : this(b, b)
+        public GradientFill(System.Drawing.Color color)
+            : this(color, color)
         {
         }
 
-        public GradientFill(System.Drawing.Color b, System.Drawing.Color c)
-            : this(b, c, 0)
+        public GradientFill(System.Drawing.Color startColor, System.Drawing.Color endColor)
+            : this(startColor, endColor, 0)
         {
         }
 
@@ -63,29 +63,29 @@ namespace GradientFills
         /// The brush is built only here, so later calls to SetStartColor, SetEndColor or SetHeight
         /// do not change the brush GetBrush returns.
         /// </summary>
-        public GradientFill(System.Drawing.Color b, System.Drawing.Color c, int e)
+        public GradientFill(System.Drawing.Color startColor, System.Drawing.Color endColor, int height)
         {
-            SetStartColor(b);
-            SetEndColor(c);
+            SetStartColor(startColor);
+            SetEndColor(endColor);
             SetReservedColor(System.Drawing.Color.Empty);
             SetReversed(false);
-            SetHeight(e);
+            SetHeight(height);
 
             // Color equality also compares names, so Color.Red and Color.FromArgb(255, 0, 0) count
             // as different and take the gradient path.
-            if (IsGradient() && e != 0)
+            if (IsGradient() && height != 0)
             {
-                var g = System.Drawing.Point.Empty;
-                // The fade runs straight down from y = 0 to y = e. With e = 40, row 0 gets the
-                // start colour and row 40 gets the end colour.
-                var h = new System.Drawing.Point(0, e);
-                SetBrush(new System.Drawing.Drawing2D.LinearGradientBrush(g, h,
+                var start = System.Drawing.Point.Empty;
+                // The fade runs straight down from y = 0 to y = height. With height 40, row 0 gets
+                // the start colour and row 40 gets the end colour.
+                var end = new System.Drawing.Point(0, height);
+                SetBrush(new System.Drawing.Drawing2D.LinearGradientBrush(start, end,
                     GetStartColor(), GetEndColor()));
             }
             else
             {
                 // Equal colours need no height, so the one-colour constructor can pass 0.
-                SetBrush(new System.Drawing.SolidBrush(b));
+                SetBrush(new System.Drawing.SolidBrush(startColor));
             }
         }
 
@@ -103,9 +103,9 @@ namespace GradientFills
             return brush;
         }
 
-        private void SetBrush(System.Drawing.Brush b)
+        private void SetBrush(System.Drawing.Brush value)
         {
-            brush = b;
+            brush = value;
         }
 
         public System.Drawing.Color GetStartColor()
@@ -113,9 +113,9 @@ namespace GradientFills
             return startColor;
         }
 
-        public void SetStartColor(System.Drawing.Color b)
+        public void SetStartColor(System.Drawing.Color value)
         {
-            startColor = b;
+            startColor = value;
         }
 
         public System.Drawing.Color GetEndColor()
@@ -123,9 +123,9 @@ namespace GradientFills
             return endColor;
         }
 
-        public void SetEndColor(System.Drawing.Color b)
+        public void SetEndColor(System.Drawing.Color value)
         {
-            endColor = b;
+            endColor = value;
         }
 
         private System.Drawing.Color GetReservedColor()
@@ -133,9 +133,9 @@ namespace GradientFills
             return reservedColor;
         }
 
-        private void SetReservedColor(System.Drawing.Color b)
+        private void SetReservedColor(System.Drawing.Color value)
         {
-            reservedColor = b;
+            reservedColor = value;
         }
 
         private int GetReservedX()
@@ -143,9 +143,9 @@ namespace GradientFills
             return reservedX;
         }
 
-        private void SetReservedX(int b)
+        private void SetReservedX(int value)
         {
-            reservedX = b;
+            reservedX = value;
         }
 
         private int GetReservedY()
@@ -153,9 +153,9 @@ namespace GradientFills
             return reservedY;
         }
 
-        private void SetReservedY(int b)
+        private void SetReservedY(int value)
         {
-            reservedY = b;
+            reservedY = value;
         }
 
         public bool IsReversed()
@@ -163,9 +163,9 @@ namespace GradientFills
             return reversed;
         }
 
-        public void SetReversed(bool b)
+        public void SetReversed(bool value)
         {
-            reversed = b;
+            reversed = value;
         }
 
         public int GetHeight()
@@ -173,9 +173,9 @@ namespace GradientFills
             return height;
         }
 
-        public void SetHeight(int b)
+        public void SetHeight(int value)
         {
-            height = b;
+            height = value;
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace GradientFills
             GC.SuppressFinalize(this);
         }
 
-        protected virtual void Dispose(bool b)
+        protected virtual void Dispose(bool disposing)
         {
             if (GetBrush() != null)
             {

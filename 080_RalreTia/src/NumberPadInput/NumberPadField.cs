@@ -27,7 +27,7 @@ namespace NumberPadInput
 
 		public Callbacks.ICallbackReceiver GetOwner() => _owner;
 
-		public void SetOwner(Callbacks.ICallbackReceiver b) => _owner = b;
+		public void SetOwner(Callbacks.ICallbackReceiver value) => _owner = value;
 
 		#endregion
 
@@ -55,7 +55,7 @@ namespace NumberPadInput
 
 		public virtual string GetRawValue() => _rawValue;
 
-		public virtual void SetRawValue(string b) => _rawValue = b;
+		public virtual void SetRawValue(string value) => _rawValue = value;
 
 		public virtual string FormattedValue => Value;
 
@@ -63,19 +63,19 @@ namespace NumberPadInput
 
 		public int GetMaxLength() => _maxLength;
 
-		private void SetMaxLength(int b) => _maxLength = b;
+		private void SetMaxLength(int value) => _maxLength = value;
 
 		public RalreTia.NumberPadOptions.NumberPadTypes GetPadType() => _padType;
 
-		private void SetPadType(RalreTia.NumberPadOptions.NumberPadTypes b) => _padType = b;
+		private void SetPadType(RalreTia.NumberPadOptions.NumberPadTypes value) => _padType = value;
 
 		public Label GetDisplayLabel() => _displayLabel;
 
-		private void SetDisplayLabel(Label b) => _displayLabel = b;
+		private void SetDisplayLabel(Label value) => _displayLabel = value;
 
 		public Label GetCaptionLabel() => _captionLabel;
 
-		private void SetCaptionLabel(Label b) => _captionLabel = b;
+		private void SetCaptionLabel(Label value) => _captionLabel = value;
 
 		#endregion
 
@@ -181,31 +181,31 @@ namespace NumberPadInput
 
 			private decimal GetAmount() { return _amount; }
 
-			private void SetAmount(decimal b)
+			private void SetAmount(decimal value)
 			{
-				if (_amount != b) { _amount = b; UpdateDisplay(); }
+				if (_amount != value) { _amount = value; UpdateDisplay(); }
 			}
 
 			#endregion
 
 			#region C-tor
 
-			public CurrencyNumberPadField(NumberPadSettings b)
+			public CurrencyNumberPadField(NumberPadSettings settings)
 			{
 				_format = CultureInfo.InvariantCulture;
-				_settings = b;
+				_settings = settings;
 			}
 
 			#endregion
 
 			#region Private method
 
-			private decimal ParseAmount(string b)
+			private decimal ParseAmount(string text)
 			{
-				decimal c;
-				// If the parse fails, c keeps the value 0, so bad or null text becomes 0.
-				Decimal.TryParse(b, NumberStyles.Currency, _format, out c);
-				return c;
+				decimal amount;
+				// If the parse fails, amount keeps the value 0, so bad or null text becomes 0.
+				Decimal.TryParse(text, NumberStyles.Currency, _format, out amount);
+				return amount;
 			}
 
 			#endregion
@@ -241,7 +241,7 @@ namespace NumberPadInput
 
 			public override string GetRawValue() => _defaultAmount.ToString(_format);
 
-			public override void SetRawValue(string b) => _defaultAmount = ParseAmount(b);
+			public override void SetRawValue(string value) => _defaultAmount = ParseAmount(value);
 
 			public override string FormattedValue => String.Format(_format, _settings.CurrencyFormat, _amount);
 

@@ -210,8 +210,8 @@ namespace ShadowEffects
                         int sReadPos = (oy*stride) + ox;
                         for (int j = -1*rowRadius; j <= rowRadius; j++, sReadPos++)
                         {
-                            int oy2 = x + j;
-                            if (oy2 <= 0 || oy2 >= width)
+                            int sampleX = x + j;
+                            if (sampleX <= 0 || sampleX >= width)
                             {
                                 continue;
                             }
