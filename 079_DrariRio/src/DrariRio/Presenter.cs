@@ -93,11 +93,11 @@ namespace DrariRio
     /// Passed by ref so that a pad created here is stored back into the field the caller named, and
     /// the next call reuses it.
     /// </summary>
-    private void ShowLoyaltyNumberPad(ref NumberPad dialog, LoyaltyScreenController e)
+    private void ShowLoyaltyNumberPad(ref NumberPad dialog, LoyaltyScreenController controller)
     {
       if(dialog==null || dialog.IsDisposed)
       {
-        dialog = new NumberPad(GetNumberPadOptions(), e, LogWriter, GetPeripheralInterceptor(), _magCardValidator);
+        dialog = new NumberPad(GetNumberPadOptions(), controller, LogWriter, GetPeripheralInterceptor(), _magCardValidator);
         dialog.SmartThreadPool = _threadPool;
         // All dialogs share one validator owned by this presenter. This flag asks a dialog not to
         // dispose it when the dialog closes.
