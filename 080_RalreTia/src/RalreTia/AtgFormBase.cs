@@ -200,13 +200,13 @@ namespace RalreTia
             }
             else
             {
-                LogWriter.WriteFunctionStart(3, "AtgFormBase_KeyPress", sender, ev);
+                LogWriter.WriteFunctionStart(StringTableDebugLogging.EventHandler, "AtgFormBase_KeyPress", sender, ev);
 
                 try
                 {
                     if (BarcodeDetectionInKeyPressHandlerEnabled == false)
                     {
-                        LogWriter.Write(3, "BarcodeDetectionInKeyPressHandlerEnabled is false, returning");
+                        LogWriter.Write(DebugLevel.Detailed, "BarcodeDetectionInKeyPressHandlerEnabled is false, returning");
                         ev.Handled = false;
                         return;
                     }
@@ -218,7 +218,7 @@ namespace RalreTia
                     {
                         case '~':
 
-                            LogWriter.Write(3, "Barcode Start Sentinel Found");
+                            LogWriter.Write(DebugLevel.Detailed, "Barcode Start Sentinel Found");
 
                             // A second start marker in the middle of a scan discards the partial
                             // data and begins again.
@@ -233,7 +233,7 @@ namespace RalreTia
                         case '^':
                             if (true == _barcodeStarted)
                             {
-                                LogWriter.Write(3, "Barcode End Sentinel Found");
+                                LogWriter.Write(DebugLevel.Detailed, "Barcode End Sentinel Found");
                                 ev.Handled = true;
                                 _barcodeStarted = false;
                                 // The track data is set before interception. The MagCardData
@@ -254,13 +254,13 @@ namespace RalreTia
                             // I arbitrarily selected 25 as this exceeds the CC number length.
                             if (_barcodeStarted && BarcodeDataString.Length < 25)
                             {
-                                LogWriter.Write(3, "KeyPress while barcode started");
+                                LogWriter.Write(DebugLevel.Detailed, "KeyPress while barcode started");
                                 ev.Handled = true;
                                 BarcodeDataString += ev.KeyChar;
                             }
                             else
                             {
-                                LogWriter.Write(3, "KeyPress while barcode is not started or overflow");
+                                LogWriter.Write(DebugLevel.Detailed, "KeyPress while barcode is not started or overflow");
                             }
                             break;
                     }
@@ -271,7 +271,7 @@ namespace RalreTia
                 }
                 finally
                 {
-                   LogWriter.WriteFunctionEnd(3, "AtgFormBase_KeyPress");
+                   LogWriter.WriteFunctionEnd(StringTableDebugLogging.EventHandler, "AtgFormBase_KeyPress");
                 }
             }
         }
@@ -287,7 +287,7 @@ namespace RalreTia
 
             if (MagCardHelper == null)
             {
-                LogWriter.Write(3, "No MagCardHelper");
+                LogWriter.Write(DebugLevel.Detailed, "No MagCardHelper");
                 return LogWriter.WriteFunctionReturning(2, "AtgFormBase.InterceptBarcode", 0);
             }
 
@@ -295,7 +295,7 @@ namespace RalreTia
             // class resets it only when queuing the handler below fails.
             if (MagCardData.UIEventFired)
             {
-                LogWriter.Write(3, "MagCardData.UIEventFired");
+                LogWriter.Write(DebugLevel.Detailed, "MagCardData.UIEventFired");
                 return LogWriter.WriteFunctionReturning(2, "AtgFormBase.InterceptBarcode", 0);
             }
 
@@ -485,7 +485,7 @@ namespace RalreTia
 
                 if (alohaMagCardRegister != null && MagCardHelper != null)
                 {
-                    LogWriter.Write(3, "MagCardWorkerInit for {0}", _createdBy);
+                    LogWriter.Write(DebugLevel.Detailed, "MagCardWorkerInit for {0}", _createdBy);
 
                     DateTime funcStart = System.DateTime.Now;
                     // This replaces any object that the MagCardData getter may already have
@@ -520,7 +520,7 @@ namespace RalreTia
 
                     if (alohaMagCardRegister != null && MagCardHelper != null)
                     {
-                        LogWriter.Write(3, "MagCardWorkerClose for {0}", _createdBy);
+                        LogWriter.Write(DebugLevel.Detailed, "MagCardWorkerClose for {0}", _createdBy);
 
                         MagCardData.UnRegisterListenerClass();
 

@@ -110,7 +110,7 @@ public class AtgUiMessageBox : AtgFormBase
     private void MouseEventHandler(MouseHookService.MouseMessage hookEventTypes, Point point)
     {
         if (hookEventTypes != MouseHookService.MouseMessage.WM_MOUSEMOVE)
-            LogWriter.Write(3, "AtgUiMessageBox.MouseEventHandler({0}, Point({1},{2})", hookEventTypes, point.X, point.Y );
+            LogWriter.Write(DebugLevel.Detailed, "AtgUiMessageBox.MouseEventHandler({0}, Point({1},{2})", hookEventTypes, point.X, point.Y );
 
         if (IsButtonVisible())
             return;
@@ -118,7 +118,7 @@ public class AtgUiMessageBox : AtgFormBase
         {
             if ((hookEventTypes == MouseHookService.MouseMessage.WM_LBUTTONDOWN) || (hookEventTypes == MouseHookService.MouseMessage.WM_RBUTTONDOWN))
             {
-                LogWriter.Write(3, "AtgUiMessageBox.MouseEventHandler : Calling DialogOK()");
+                LogWriter.Write(DebugLevel.Detailed, "AtgUiMessageBox.MouseEventHandler : Calling DialogOK()");
                 this.DialogOK();
             }
         }
