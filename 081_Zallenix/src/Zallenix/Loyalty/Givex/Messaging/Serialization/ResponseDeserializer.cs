@@ -55,8 +55,7 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization
             // The expected code comes from the type's RequestOrResponse attribute and is checked
             // against the reply.
             var values = CollectFieldValues(bytes, mapping.GetRequestType());
-            var o = mapping.Convert(values);
-            return o;
+            return mapping.Convert(values);
         }
 
         public T Deserialize<T>(byte[] bytes)
