@@ -43,10 +43,10 @@ namespace Carryover
             this.logWriter = logWriter;
             // Settings are read once here, so later changes to the business day or folder are not
             // seen by this instance.
-            carryoverEnabled = settings.IsVisible();
-            carryoverDataFilePath = settings.GetPrompt();
-            platformNumber = settings.Priority();
-            dayOfBusiness = settings.GetTimestamp();
+            carryoverEnabled = settings.IsCarryoverEnabled();
+            carryoverDataFilePath = settings.GetCarryoverPath();
+            platformNumber = settings.GetTerminalNumber();
+            dayOfBusiness = settings.GetDateOfBusiness();
 
             // Each transition to ready reruns End, so restoring may run many times a day; claimed
             // checks and renamed files keep reruns from applying data twice.

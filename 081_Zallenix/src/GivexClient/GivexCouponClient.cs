@@ -25,13 +25,12 @@ namespace GivexClient
     protected ILogWriter Logger { get; private set; }
 
     /// <summary>
-    /// The web service user name and password come from the screen settings (GetFooter holds the
-    /// password).
+    /// The web service user name and password come from the screen settings.
     /// </summary>
     public GivexCouponClient(KeypadScreen.IKeypadScreen settings, IResponseParser serializer, IRemoteConnection connector, ILogWriter logger)
     {
       UserId = settings.GetWebServiceUserName();
-      Password = settings.GetFooter();
+      Password = settings.GetWebServicePassword();
       Serializer = serializer;
       Connector = connector;
       Logger = logger;

@@ -291,7 +291,7 @@ namespace GivexLoyaltyClient
                 LoyaltyScreen genericConfigAccessor = 
                     new LoyaltyScreen(AtgSettings.Instance);
 
-                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(genericConfigAccessor.Priority(), logWriter);
+                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(genericConfigAccessor.GetTerminalNumber(), logWriter);
                 PromptProvider promptProvider = new PromptProvider(genericConfigAccessor, logWriter);
                 LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(genericConfigAccessor, logWriter);
                 GivexCouponClient performer = new GivexCouponClient(genericConfigAccessor, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);

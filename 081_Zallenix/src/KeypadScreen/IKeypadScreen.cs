@@ -9,7 +9,7 @@ namespace KeypadScreen
     internal interface IKeypadScreen : ScreenLayout.IScreenElement
     {
         string GetWebServiceUserName();
-        string GetFooter();
+        string GetWebServicePassword();
         int ScreenTop { get; }
         int ScreenLeft { get; }
         int ScreenWidth { get; }
@@ -17,7 +17,7 @@ namespace KeypadScreen
         bool IsInteractive();
         IList<string> KeypadText { get; }
         IList<string> ConfirmationText { get; }
-        string GetPrompt();
+        string GetCarryoverPath();
         /// <summary>
         /// Sets where the screen writes its log entries.
         /// </summary>

@@ -22,7 +22,7 @@ namespace LoyaltyProcessing
     /// Read from the keypad screen when constructed; keypadScreen must not be null even though only
     /// debout is checked.
     /// </summary>
-    private int m_Priority;
+    private int m_TerminalNumber;
 
     private ILoyaltyRequestProcessor m_Processor;
 
@@ -70,7 +70,7 @@ namespace LoyaltyProcessing
       }
       m_LogWriter = debout;
       m_KeypadScreen = keypadScreen;
-      m_Priority = keypadScreen.Priority();
+      m_TerminalNumber = keypadScreen.GetTerminalNumber();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

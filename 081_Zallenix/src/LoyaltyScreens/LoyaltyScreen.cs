@@ -16,15 +16,15 @@ namespace LoyaltyScreens
 	/// </summary>
 	internal class LoyaltyScreen : IKeypadScreen, IScreenElement
 	{
-		private int priority;
+		private int terminalNumber;
 
 		private string name;
 
 		private string label;
 
-		private DateTime timestamp;
+		private DateTime dateOfBusiness;
 
-		private bool visible;
+		private bool carryoverEnabled;
 
 		private string webServiceUserName;
 
@@ -56,7 +56,7 @@ namespace LoyaltyScreens
 
 		private IList<string> confirmationText;
 
-		private string prompt;
+		private string carryoverPath;
 
 		/// <summary>
 		/// Reads the Givex provider's Client section: service credentials, carry-over switch and
@@ -67,13 +67,13 @@ namespace LoyaltyScreens
 		{
 			AtgSetting client = settings.GetClientServiceProviderSetting("Givex");
 			this.Name = "AtgGivexLoyalty";
-			this.SetPriority(settings.TermNum);
-			this.SetTimestamp(settings.DOB);
-			this.SetVisible(client.GetBoolValue("Carryover", false));
-			this.SetPrompt(client.GetStringValue("CarryoverPath", settings.ExtDataDir));
+			this.SetTerminalNumber(settings.TermNum);
+			this.SetDateOfBusiness(settings.DOB);
+			this.SetCarryoverEnabled(client.GetBoolValue("Carryover", false));
+			this.SetCarryoverPath(client.GetStringValue("CarryoverPath", settings.ExtDataDir));
 			this.SetLabel(client.GetStringValue("Title", "Givex"));
 			this.SetWebServiceUserName(client.GetStringValue("WebServiceUserName", null));
-			this.SetFooter(client.GetStringValue("WebServicePassword", null));
+			this.SetWebServicePassword(client.GetStringValue("WebServicePassword", null));
 			this.BackColor = client.GetColorValue("BackColor", Color.RoyalBlue);
 			this.TextColor = client.GetColorValue("TextColor", Color.White);
 			this.GradientStart = client.GetColorValue("GradientStart", Color.RoyalBlue);
@@ -299,9 +299,7 @@ namespace LoyaltyScreens
 			{
 				writer.Write(LogSeverityLevel.Error, "Configuration issue: WebServiceUserName in AtgGivexLoyalty.cfg is not set.", new object[0]);
 			}
-			// GetFooter returns the web service password field, which is why an empty footer is
-			// reported as a missing password.
-			if (string.IsNullOrEmpty(this.GetFooter()))
+			if (string.IsNullOrEmpty(this.GetWebServicePassword()))
 			{
 				writer.Write(LogSeverityLevel.Error, "Configuration issue: WebServicePassword in AtgGivexLoyalty.cfg is not set.", new object[0]);
 			}
@@ -309,16 +307,16 @@ namespace LoyaltyScreens
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public int Priority()
+		public int GetTerminalNumber()
 		{
-			return this.priority;
+			return this.terminalNumber;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetPriority(int value)
+		private void SetTerminalNumber(int value)
 		{
-			this.priority = value;
+			this.terminalNumber = value;
 		}
 
 		[SpecialName]
@@ -337,16 +335,16 @@ namespace LoyaltyScreens
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public DateTime GetTimestamp()
+		public DateTime GetDateOfBusiness()
 		{
-			return this.timestamp;
+			return this.dateOfBusiness;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public bool IsVisible()
+		public bool IsCarryoverEnabled()
 		{
-			return this.visible;
+			return this.carryoverEnabled;
 		}
 
 		[SpecialName]
@@ -358,37 +356,37 @@ namespace LoyaltyScreens
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetFooter()
+		public string GetWebServicePassword()
 		{
 			return this.webServicePassword;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetPrompt()
+		public string GetCarryoverPath()
 		{
-			return this.prompt;
+			return this.carryoverPath;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetPrompt(string value)
+		private void SetCarryoverPath(string value)
 		{
-			this.prompt = value;
+			this.carryoverPath = value;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetTimestamp(DateTime value)
+		private void SetDateOfBusiness(DateTime value)
 		{
-			this.timestamp = value;
+			this.dateOfBusiness = value;
 		}
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetVisible(bool value)
+		private void SetCarryoverEnabled(bool value)
 		{
-			this.visible = value;
+			this.carryoverEnabled = value;
 		}
 
 		[SpecialName]
@@ -400,7 +398,7 @@ namespace LoyaltyScreens
 
 		[SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetFooter(string value)
+		private void SetWebServicePassword(string value)
 		{
 			this.webServicePassword = value;
 		}

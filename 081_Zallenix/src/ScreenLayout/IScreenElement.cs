@@ -8,11 +8,11 @@ namespace ScreenLayout
     /// </summary>
     internal interface IScreenElement
     {
-        int Priority();
+        int GetTerminalNumber();
         string Name { get; }
         string GetLabel();
-        DateTime GetTimestamp();
-        bool IsVisible();
+        DateTime GetDateOfBusiness();
+        bool IsCarryoverEnabled();
         Color BackColor { get; }
         Color TextColor { get; }
         Color GradientStart { get; }
