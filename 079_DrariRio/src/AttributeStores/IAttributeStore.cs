@@ -1,13 +1,13 @@
-namespace TextTransforms
+namespace AttributeStores
 {
     /// <summary>
-    /// Named text values kept for a check: Normalize reads the value under a name, Matches stores a
-    /// value under a name and tells whether it was kept.
+    /// Named text values kept for a check: GetAttribute reads the value under a name, SetAttribute
+    /// stores a value under a name and tells whether it was kept.
     /// </summary>
-    internal interface ITextTransformer
+    internal interface IAttributeStore
     {
-        string Normalize(string name);
+        string GetAttribute(string name);
 
-        bool Matches(string name, string value);
+        bool SetAttribute(string name, string value);
     }
 }

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using TelteBex;
 using RalreTia;
 using DrariRio;
-using TextTransforms;
+using AttributeStores;
 
 namespace ConnectCaching
 {
-    internal class CachedAttributeStore : ITextTransformer
+    internal class CachedAttributeStore : IAttributeStore
     {
         private SybeDorConnectProvider m_atgConnect;
         private ILogWriter m_logWriter;
@@ -35,7 +35,7 @@ namespace ConnectCaching
             get { return m_atgConnect.IsReady; }
         }
 
-        public string Normalize(string name)
+        public string GetAttribute(string name)
         {
             string value;
             if (m_cachedData.TryGetValue(name, out value))
@@ -45,9 +45,9 @@ namespace ConnectCaching
             return string.Empty;
         }
 
-        public bool Matches(string name, string value)
+        public bool SetAttribute(string name, string value)
         {
-            // Null is stored as an empty string, matching what Normalize returns for a missing
+            // Null is stored as an empty string, matching what GetAttribute returns for a missing
             // name.
             value = value ?? string.Empty;
             string oldValue;

@@ -5,7 +5,7 @@ using AtgConnect;
 using System.Collections.Generic;
 using Aloha.Translation;
 using System.Text;
-using TextTransforms;
+using AttributeStores;
 
 namespace SessionStorage
 {
@@ -34,7 +34,7 @@ namespace SessionStorage
 		    }
 	    }
 
-	    public HexBitSet(ITextTransformer alohaModel, string groupName)
+	    public HexBitSet(IAttributeStore alohaModel, string groupName)
 		{
 			if (alohaModel == null)
 			{
@@ -189,7 +189,7 @@ namespace SessionStorage
 			{
 				entryKey = ChunkKey(index, collectedChunks);
 				
-				value = alohaContext.Normalize(entryKey);
+				value = alohaContext.GetAttribute(entryKey);
 
 				if (string.IsNullOrEmpty(value) == true)
 					break;
@@ -225,7 +225,7 @@ namespace SessionStorage
 			for (int chunkIndex = 0; chunkIndex < chunks.Length; chunkIndex++)
 			{
 				string key = ChunkKey(index, chunkIndex);
-				result &= alohaContext.Matches(key, chunks[chunkIndex]);
+				result &= alohaContext.SetAttribute(key, chunks[chunkIndex]);
 			}
 
 			return result;
@@ -252,12 +252,12 @@ namespace SessionStorage
 
 		private string ReadMap()
 		{
-			return alohaContext.Normalize(map);
+			return alohaContext.GetAttribute(map);
 		}
 
 		private bool WriteMap(string value)
 		{
-			return alohaContext.Matches(map, value);
+			return alohaContext.SetAttribute(map, value);
 		}
 
 		private string ChunkKey(int listItem, int chunkIndex)
@@ -437,7 +437,7 @@ namespace SessionStorage
 	        public const int MaxLengthInChunk = 38;
 	    }
 
-	    private ITextTransformer alohaContext;
+	    private IAttributeStore alohaContext;
 	    string name;
 	    string map;
 	}
