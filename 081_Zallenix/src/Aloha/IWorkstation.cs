@@ -7,7 +7,7 @@ namespace Aloha
     /// </summary>
     internal interface IWorkstation
     {
-        int GetEmployeeId(Configuration.TerminalSettings settings, string value);
+        int GetEmployeeId(Configuration.PromotionRequest settings, string value);
         void DeletePromotion(int sourceId, int targetId, int itemId);
         bool IsTableOpen(int tableId);
         bool IsLocked(int checkId);

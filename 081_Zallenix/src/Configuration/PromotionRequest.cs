@@ -5,45 +5,45 @@ using CheckContexts;
 namespace Configuration
 {
 	/// <summary>
-	/// Holds per-terminal values; only store and terminal numbers are set at construction, batch
-	/// number and limit amount stay zero until set.
+	/// The values for applying a promotion to a check; only the check and manager ids are set at
+	/// construction, promo id and limit amount stay zero until set.
 	/// </summary>
-	internal class TerminalSettings
+	internal class PromotionRequest
 	{
-		int storeNumber;
-		int terminalNumber;
-		int batchNumber;
+		int checkId;
+		int managerId;
+		int promoId;
 		decimal limitAmount;
 
 
-		public int GetStoreNumber()
+		public int GetCheckId()
 		{
-			return storeNumber;
+			return checkId;
 		}
 
-		public void SetStoreNumber(int value)
+		public void SetCheckId(int value)
 		{
-			storeNumber = value;
+			checkId = value;
 		}
 
-		public int GetTerminalNumber()
+		public int GetManagerId()
 		{
-			return terminalNumber;
+			return managerId;
 		}
 
-		public void SetTerminalNumber(int value)
+		public void SetManagerId(int value)
 		{
-			terminalNumber = value;
+			managerId = value;
 		}
 
-		public int GetBatchNumber()
+		public int GetPromoId()
 		{
-			return batchNumber;
+			return promoId;
 		}
 
-		public void SetBatchNumber(int value)
+		public void SetPromoId(int value)
 		{
-			batchNumber = value;
+			promoId = value;
 		}
 
 		public decimal GetLimitAmount()
@@ -57,13 +57,12 @@ namespace Configuration
 		}
 
 		/// <summary>
-		/// Store number is taken from the context's check id and terminal number from its manager
-		/// id.
+		/// The check id and the manager id are taken from the context.
 		/// </summary>
-		public TerminalSettings(CheckContext context)
+		public PromotionRequest(CheckContext context)
 		{
-			SetStoreNumber(context.GetCheckId());
-			SetTerminalNumber(context.GetManagerId());
+			SetCheckId(context.GetCheckId());
+			SetManagerId(context.GetManagerId());
 		}
 	}
 }

@@ -48,16 +48,16 @@ namespace Promotions
             m_entryTransData = new ObjectAttributeClient(provider, log);
         }
 
-        public int GetEmployeeId(TerminalSettings settings, string ident)
+        public int GetEmployeeId(PromotionRequest settings, string ident)
         {
             int promoDescription;
 
-            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(settings.GetStoreNumber()))
+            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(settings.GetCheckId()))
             {
                 var checkOps = terminalOps.GetCheckOps();
 
-                var authorizingEmployee = FindEmployee(settings.GetTerminalNumber());
-                var promo = FindPromo(settings.GetBatchNumber());
+                var authorizingEmployee = FindEmployee(settings.GetManagerId());
+                var promo = FindPromo(settings.GetPromoId());
 
                 var amount = (double)settings.GetLimitAmount();
 
@@ -75,13 +75,13 @@ namespace Promotions
                     m_log.Write(LogSeverityLevel.Warning, "ApplyPromotion - ident parameter is too long. \"{0}\" will be trimmed to \"{1}\"", original, ident);
                 }
 
-                var entires = SelectEntriesForPromo(promo, settings.GetStoreNumber());
+                var entires = SelectEntriesForPromo(promo, settings.GetCheckId());
 
                 var result = checkOps.ApplyPromotion(promo, authorizingEmployee, amount, ident, entires, out promoDescription);
 
                 // Returns silently on success; otherwise it always throws, so promoDescription is
                 // only returned after a successful apply.
-                ThrowAppropriateExceptionOnFailure(result, promo, authorizingEmployee, settings.GetStoreNumber());
+                ThrowAppropriateExceptionOnFailure(result, promo, authorizingEmployee, settings.GetCheckId());
             }
 
             return promoDescription;

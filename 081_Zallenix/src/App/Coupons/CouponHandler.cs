@@ -315,8 +315,8 @@ namespace App.Coupons {
         /// </summary>
         private decimal ProbeCouponValue(Redemption.CouponRedemption redemption) {
             int itemId = this.AddCouponItem(redemption, "TEST_COUPON:" + redemption.GetCouponCode());
-            decimal amount = this.workstation.GetBalance(redemption.GetStoreNumber(), itemId);
-            this.workstation.DeletePromotion(redemption.GetStoreNumber(), itemId, redemption.GetTerminalNumber());
+            decimal amount = this.workstation.GetBalance(redemption.GetCheckId(), itemId);
+            this.workstation.DeletePromotion(redemption.GetCheckId(), itemId, redemption.GetManagerId());
             return amount;
         }
 
@@ -324,7 +324,7 @@ namespace App.Coupons {
             // The real item carries the service's ISO serial; its returned ID becomes the stored
             // promo ID that later void and delete paths look up.
             int promoId = this.AddCouponItem(redemption, "ISO:" + isoSerial);
-            int checkId = redemption.GetStoreNumber();
+            int checkId = redemption.GetCheckId();
             this.workstation.ClearTable(checkId);
             this.storage.SetMobileId(checkId, redemption.GetCouponCode());
             this.storage.SetPromoId(checkId, promoId);

@@ -1,8 +1,8 @@
 namespace App.Coupons.Redemption {
     /// <summary>
-    /// Redemption data from one validation response, layered on the check's terminal settings.
+    /// Redemption data from one validation response, layered on the check's promotion request.
     /// </summary>
-    internal class CouponRedemption : Configuration.TerminalSettings {
+    internal class CouponRedemption : Configuration.PromotionRequest {
         private System.Nullable<uint> pluCode;
 
         private string couponCode;
@@ -27,8 +27,8 @@ namespace App.Coupons.Redemption {
             this.SetLimitAmount(maxValue.HasValue ? maxValue.GetValueOrDefault() : new decimal(0));
             this.SetCouponCode(couponCode);
             System.Nullable<uint> plu = this.GetPluCode();
-            // The batch number mirrors the PLU code, or 0 when the response has none.
-            this.SetBatchNumber(plu.HasValue ? ((int)(plu.GetValueOrDefault())) : 0);
+            // The promo id mirrors the PLU code, or 0 when the response has none.
+            this.SetPromoId(plu.HasValue ? ((int)(plu.GetValueOrDefault())) : 0);
         }
     }
 }
