@@ -16,7 +16,7 @@ namespace Zallenix.Tests
         private static readonly ILogWriter Log = new NullLogWriter();
 
         /// <summary>
-        /// The POS workstation: keeps the table names written, lists no item on any table and reports
+        /// The POS workstation: keeps the check attributes written, lists no item on any table and reports
         /// a check without items when Empty is set; every other call answers its type's default.
         /// </summary>
         private class Workstation : RealProxy
@@ -34,13 +34,13 @@ namespace Zallenix.Tests
                 Type type = ((MethodInfo)call.MethodBase).ReturnType;
                 object value = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
                 string name;
-                if (call.MethodName == "SetTableName")
+                if (call.MethodName == "SetCheckAttribute")
                     Names[call.Args[0] + "/" + call.Args[1]] = (string)call.Args[2];
-                else if (call.MethodName == "GetTableName" && Names.TryGetValue(call.Args[0] + "/" + call.Args[1], out name))
+                else if (call.MethodName == "GetCheckAttribute" && Names.TryGetValue(call.Args[0] + "/" + call.Args[1], out name))
                     value = name;
-                else if (call.MethodName == "IsAuthorized")
+                else if (call.MethodName == "IsCheckEmpty")
                     value = Empty;
-                else if (call.MethodName == "GetItems")
+                else if (call.MethodName == "GetPromotionsForChecksOnTable")
                     value = new List<CheckItems.IdCollector>();
                 return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
             }

@@ -7,27 +7,27 @@ namespace Aloha
     /// </summary>
     internal interface IWorkstation
     {
-        int GetEmployeeId(Configuration.PromotionRequest settings, string value);
-        void DeletePromotion(int sourceId, int targetId, int itemId);
-        bool IsTableOpen(int tableId);
-        bool IsLocked(int checkId);
+        int ApplyPromotion(Configuration.PromotionRequest settings, string ident);
+        void DeletePromotion(int checkId, int promoId, int authorizingEmployeeId);
+        bool HasMinAccessLevel(int employeeId);
+        bool HasMaxAccessLevel(int employeeId);
         int GetCurrentCheck();
-        void ClearTable(int tableId);
-        string GetTableName(int tableId, string defaultName);
-        void SetTableName(int tableId, string name, string text);
+        void RefreshCheckDisplay(int checkId);
+        string GetCheckAttribute(int checkId, string key);
+        void SetCheckAttribute(int checkId, string key, string value);
         /// <summary>
         /// Registers a handler for manager confirmations of the given approval kind.
         /// </summary>
         void RegisterHandler(ManagerDialogs.IManagerConfirmationHandler handler, Approvals.ApprovalKind kind);
-        void DisplayMessage(string message);
-        void Lock();
-        bool IsAuthorized(int employeeId);
+        void SetTenderDialogIdentField(string ident);
+        void WaitForNavigationToFinish();
+        bool IsCheckEmpty(int checkId);
         /// <summary>
-        /// Tells whether items can move from the source to the target check before TransferItems.
+        /// Tells whether the promotion is on the check.
         /// </summary>
-        bool CanTransfer(int sourceId, int targetId);
-        decimal GetBalance(int checkId, int tableId);
-        IEnumerable<int> GetItemIds();
-        IList<CheckItems.IdCollector> GetItems(int checkId);
+        bool HasPromotion(int checkId, int promoId);
+        decimal GetPromotionAmount(int checkId, int promoId);
+        IEnumerable<int> GetOpenCheckIds();
+        IList<CheckItems.IdCollector> GetPromotionsForChecksOnTable(int tableId);
     }
 }

@@ -157,7 +157,7 @@ namespace Carryover
             attributeContainer.ObjectType = StorageObject.Check;
             attributeContainer.Objects = new System.Collections.Generic.List<ObjectAttributeObject>();
 
-            var checkIds = this.zallenixConnect.GetWorkstation().GetItemIds();
+            var checkIds = this.zallenixConnect.GetWorkstation().GetOpenCheckIds();
             foreach (var id in checkIds)
             {
                 var datafile = new ObjectAttributeObject();
@@ -338,7 +338,7 @@ namespace Carryover
                     {
                         foreach (var element in item.Elements)
                         {
-                            this.zallenixConnect.GetWorkstation().SetTableName(item.Id, element.Key, element.Value);
+                            this.zallenixConnect.GetWorkstation().SetCheckAttribute(item.Id, element.Key, element.Value);
                         }
                     }
                 }
@@ -350,14 +350,14 @@ namespace Carryover
             var workstation = this.zallenixConnect.GetWorkstation();
             // The terminal number is kept as an attribute on the check itself, visible to every
             // terminal.
-            var carriedOverBy = workstation.GetTableName(checkObject.Id, "givexEODCO");
+            var carriedOverBy = workstation.GetCheckAttribute(checkObject.Id, "givexEODCO");
             if (string.IsNullOrEmpty(carriedOverBy))
             {
-                workstation.SetTableName(checkObject.Id, "givexEODCO", terminal);
+                workstation.SetCheckAttribute(checkObject.Id, "givexEODCO", terminal);
 
                 // Read back after writing: if another terminal wrote at the same time, only the
                 // value that remained wins.
-                carriedOverBy = workstation.GetTableName(checkObject.Id, "givexEODCO");
+                carriedOverBy = workstation.GetCheckAttribute(checkObject.Id, "givexEODCO");
                 if (terminal == carriedOverBy)
                 {
                     return true;

@@ -118,7 +118,7 @@ namespace Coupons
         {
             if (Config.PassReceiptContext)
             {
-                IList<IdCollector> availCoupon = m_AlohaController.GetItems(tableId);
+                IList<IdCollector> availCoupon = m_AlohaController.GetPromotionsForChecksOnTable(tableId);
                 foreach (IdCollector coupon in availCoupon)
                 {
                     // The value from Limit is used as the table id for the per-item loyalty

@@ -48,7 +48,7 @@ namespace Promotions
             m_entryTransData = new ObjectAttributeClient(provider, log);
         }
 
-        public int GetEmployeeId(PromotionRequest settings, string ident)
+        public int ApplyPromotion(PromotionRequest settings, string ident)
         {
             int promoDescription;
 
@@ -169,12 +169,12 @@ namespace Promotions
             }
         }
 
-        public bool CanTransfer(int checkNumber, int promotionId)
+        public bool HasPromotion(int checkNumber, int promotionId)
         {
             return GetCheckPromotion(checkNumber, promotionId) != null;
         }
 
-        public decimal GetBalance(int checkNumber, int promotionId)
+        public decimal GetPromotionAmount(int checkNumber, int promotionId)
         {
             var checkPromotion = GetCheckPromotion(checkNumber, promotionId);
 
@@ -216,7 +216,7 @@ namespace Promotions
             return currentCheckId;
         }
 
-        public void ClearTable(int checkNumber)
+        public void RefreshCheckDisplay(int checkNumber)
         {
             try
             {
@@ -232,14 +232,14 @@ namespace Promotions
             }
         }
 
-        public void DisplayMessage(string s)
+        public void SetTenderDialogIdentField(string s)
         {
             m_employeePOSContext.EnsureReady();
 
             m_employeePOSContext.EnsureLocalTerminal();
 
-            // The tender dialog API can be unavailable. Then the message is only logged and never
-            // shown.
+            // The tender dialog API can be unavailable. Then the field is not set and only a warning
+            // is logged.
             if (m_tenderDialog == null)
             {
                 m_log.Write(LogSeverityLevel.Warning, "Missing Fenvivia interface IARadTenderDialog");
@@ -250,9 +250,9 @@ namespace Promotions
             }
         }
 
-        public void Lock()
+        public void WaitForNavigationToFinish()
         {
-            // Blocks the calling thread for 500 ms; nothing is actually locked.
+            // Blocks the calling thread for 500 ms.
             Thread.Sleep(WaitTimeForNavigationToFinishMs);
         }
 
@@ -260,7 +260,7 @@ namespace Promotions
         /// This is an iterator, so EnsureReady and GetAllChecks run on the first MoveNext, not when
         /// the method is called.
         /// </summary>
-        public IEnumerable<int> GetItemIds()
+        public IEnumerable<int> GetOpenCheckIds()
         {
             m_employeePOSContext.EnsureReady();
 
@@ -291,7 +291,7 @@ namespace Promotions
             }
         }
 
-        public bool IsAuthorized(int checkNumber)
+        public bool IsCheckEmpty(int checkNumber)
         {
             m_employeePOSContext.EnsureReady();
 
@@ -310,7 +310,7 @@ namespace Promotions
             }
         }
 
-        public bool IsTableOpen(int authorizingEmployeeId)
+        public bool HasMinAccessLevel(int authorizingEmployeeId)
         {
             var authorizingEmployee = FindEmployee(authorizingEmployeeId);
 
@@ -323,7 +323,7 @@ namespace Promotions
             return CheckAccessLevelForFunction(employee, ManagerFunctionTypes.None);
         }
 
-        public bool IsLocked(int authorizingEmployeeId)
+        public bool HasMaxAccessLevel(int authorizingEmployeeId)
         {
             var authorizingEmployee = FindEmployee(authorizingEmployeeId);
 
@@ -353,12 +353,12 @@ namespace Promotions
             }
         }
 
-        public string GetTableName(int checkNumber, string key)
+        public string GetCheckAttribute(int checkNumber, string key)
         {
             return m_entryTransData.GetObjectAttribute(StorageObject.Check, checkNumber, key);
         }
 
-        public void SetTableName(int checkNumber, string key, string value)
+        public void SetCheckAttribute(int checkNumber, string key, string value)
         {
             m_entryTransData.SetObjectAttribute(StorageObject.Check, checkNumber, key, value);
         }
@@ -387,7 +387,7 @@ namespace Promotions
             dialog.StartDialog();           
         }
 
-        public IList<IdCollector> GetItems(int tableNumber)
+        public IList<IdCollector> GetPromotionsForChecksOnTable(int tableNumber)
         {
             var checkPromotionsList = new List<IdCollector>();
 

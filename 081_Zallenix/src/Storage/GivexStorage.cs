@@ -9,7 +9,7 @@ using HeaderCollections;
 namespace Storage
 {
     /// <summary>
-    /// Keeps loyalty values per table as named strings through the workstation's table names.
+    /// Keeps loyalty values per check as named strings through the workstation's check attributes.
     /// Getters return -1 when a value is missing or does not parse.
     /// </summary>
     internal class GivexStorage
@@ -35,7 +35,7 @@ namespace Storage
 
         private void SetSessionData(int tableId, string key, string value)
         {
-            m_m_AlohaController.SetTableName(tableId, key, value);
+            m_m_AlohaController.SetCheckAttribute(tableId, key, value);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Storage
 
         private string GetSessionData(int tableId, string key)
         {
-            return m_m_AlohaController.GetTableName(tableId, key);
+            return m_m_AlohaController.GetCheckAttribute(tableId, key);
         }
 
         private int? GetIntSessionData(int tableId, string key)

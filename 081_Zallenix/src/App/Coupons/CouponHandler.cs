@@ -203,7 +203,7 @@ namespace App.Coupons {
 
         /// <summary>
         /// A stored promo ID of zero or less means no coupon. The coupon is voided only when the
-        /// workstation reports the promo item cannot be transferred.
+        /// workstation reports the promo item is no longer on the check.
         /// </summary>
         public void DeleteItems(CheckContexts.CheckContext check) {
             this.GetLogWriter().WriteFunctionStart("DeleteItems", new object[] {
@@ -211,7 +211,7 @@ namespace App.Coupons {
             int checkId = check.GetCheckId();
             int promoId = this.storage.GetPromoId(checkId);
             if ((((promoId > 0)
-                        && (this.workstation.CanTransfer(checkId, promoId) == false)))) { {
+                        && (this.workstation.HasPromotion(checkId, promoId) == false)))) { {
                     this.storage.ClearPromoId(checkId);
                     this.VoidCoupon(check);
                 }
@@ -226,12 +226,13 @@ namespace App.Coupons {
         }
 
         /// <summary>
-        /// The workstation is locked before reading the current check. If the current check differs
-        /// from the requested one, the current check wins and the requested ID is only logged.
+        /// The workstation waits for navigation to finish before reading the current check. If the
+        /// current check differs from the requested one, the current check wins and the requested ID
+        /// is only logged.
         /// </summary>
         public void SetCouponAsTenderCardNumber(CheckContexts.CheckContext check) {
             int checkId = check.GetCheckId();
-            this.workstation.Lock();
+            this.workstation.WaitForNavigationToFinish();
             int currentCheckId = this.workstation.GetCurrentCheck();
             if ((currentCheckId != checkId)) { {
                     this.GetLogWriter().Write(TelteBex.LogSeverityLevel.NOTICE, "SetCouponAsTenderCardNumber: current check changed. Assuming the new one is correct: {0}. Old check ID: {1}", new object[] {
@@ -244,7 +245,7 @@ namespace App.Coupons {
                     string mobileId = this.storage.GetMobileId(checkId);
                     if (string.IsNullOrEmpty(mobileId) == false) { {
                             this.GetLogWriter().Write(TelteBex.LogSeverityLevel.NOTICE, "Setting card number on tender screen to Mobile ID: " + mobileId);
-                            this.workstation.DisplayMessage(mobileId);
+                            this.workstation.SetTenderDialogIdentField(mobileId);
                         }
                     }
                     else { {
@@ -315,7 +316,7 @@ namespace App.Coupons {
         /// </summary>
         private decimal ProbeCouponValue(Redemption.CouponRedemption redemption) {
             int itemId = this.AddCouponItem(redemption, "TEST_COUPON:" + redemption.GetCouponCode());
-            decimal amount = this.workstation.GetBalance(redemption.GetCheckId(), itemId);
+            decimal amount = this.workstation.GetPromotionAmount(redemption.GetCheckId(), itemId);
             this.workstation.DeletePromotion(redemption.GetCheckId(), itemId, redemption.GetManagerId());
             return amount;
         }
@@ -325,7 +326,7 @@ namespace App.Coupons {
             // promo ID that later void and delete paths look up.
             int promoId = this.AddCouponItem(redemption, "ISO:" + isoSerial);
             int checkId = redemption.GetCheckId();
-            this.workstation.ClearTable(checkId);
+            this.workstation.RefreshCheckDisplay(checkId);
             this.storage.SetMobileId(checkId, redemption.GetCouponCode());
             this.storage.SetPromoId(checkId, promoId);
             this.storage.SetAmount(checkId, amount);
@@ -338,7 +339,7 @@ namespace App.Coupons {
                     throw new Zallenix.Loyalty.Givex.Messaging.LoyaltyServiceException("No reward applied. Please try again");
                 }
             }
-            return this.workstation.GetEmployeeId(redemption, itemText);
+            return this.workstation.ApplyPromotion(redemption, itemText);
         }
 
         /// <summary>
@@ -366,7 +367,7 @@ namespace App.Coupons {
             int promoId = this.storage.GetPromoId(checkId);
             if (promoId > 0) { {
                     this.workstation.DeletePromotion(checkId, promoId, managerId);
-                    this.workstation.ClearTable(checkId);
+                    this.workstation.RefreshCheckDisplay(checkId);
                 }
             }
             this.storage.ClearAllParameters(checkId);
@@ -392,7 +393,7 @@ namespace App.Coupons {
         /// exception into the "item not located" message.
         /// </summary>
         private void EnsureCheckHasItems(CheckContexts.CheckContext check) {
-            if (this.workstation.IsAuthorized(check.GetCheckId())) { {
+            if (this.workstation.IsCheckEmpty(check.GetCheckId())) { {
                     throw new ConnectErrors.CodedConnectException(check.GetCheckId());
                 }
             }
