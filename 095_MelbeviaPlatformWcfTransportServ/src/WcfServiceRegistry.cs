@@ -307,10 +307,10 @@ namespace Melbevia.Platform.WcfTransport.Server
                         // parameterless constructor, so settings in the element are lost except
                         // the throttling limits copied below. A type without such a constructor is
                         // skipped silently.
-                        ConstructorInfo obj = ext.BehaviorType.GetConstructor(Type.EmptyTypes);
-                        if (obj != null)
+                        ConstructorInfo constructor = ext.BehaviorType.GetConstructor(Type.EmptyTypes);
+                        if (constructor != null)
                         {
-                            IServiceBehavior behavior = obj.Invoke(new object[] { }) as IServiceBehavior;
+                            IServiceBehavior behavior = constructor.Invoke(new object[] { }) as IServiceBehavior;
                             if (ext is ServiceThrottlingElement && behavior is ServiceThrottlingBehavior)
                             {
                                 (behavior as ServiceThrottlingBehavior).MaxConcurrentCalls = (ext as ServiceThrottlingElement).MaxConcurrentCalls;
@@ -379,13 +379,13 @@ namespace Melbevia.Platform.WcfTransport.Server
             else
             {
                 // Create a service object
-                ConstructorInfo obj = serviceType.GetConstructor(Type.EmptyTypes);
+                ConstructorInfo constructor = serviceType.GetConstructor(Type.EmptyTypes);
                 // A type without a public parameterless constructor yields no instance and this
                 // method returns null; the caller then fails with a NullReferenceException when
                 // adding the endpoint, which the catch in AddService logs and rethrows.
-                if (obj != null)
+                if (constructor != null)
                 {
-                    serviceInstance = obj.Invoke(new object[] { });
+                    serviceInstance = constructor.Invoke(new object[] { });
 
                     // Add it to the singleton services
                     SingletonService singletonService = new SingletonService();
