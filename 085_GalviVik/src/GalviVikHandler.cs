@@ -98,8 +98,7 @@ namespace GalviVik
         public RESTResponse HandleAction(HttpRequest req, string termIdStr, string actionNameRaw)
         {
             Debout.Write("GET Action received termIdStr:{0}, actionNameUrl:{1}", termIdStr, actionNameRaw);
-            RESTResponse resp = ProcessRequest(RequestType.Action, req, termIdStr, actionNameRaw);
-            return resp;
+            return ProcessRequest(RequestType.Action, req, termIdStr, actionNameRaw);
         }
 #endregion
 
@@ -108,8 +107,7 @@ namespace GalviVik
         public RESTResponse HandleInput(HttpRequest req, string termIdStr, string inputNameRaw)
         {
             Debout.Write("POST Input received termIdStr:{0}, inputNameUrl:{1}", termIdStr, inputNameRaw);
-            RESTResponse resp = ProcessRequest(RequestType.Input, req, termIdStr, inputNameRaw);
-            return resp;
+            return ProcessRequest(RequestType.Input, req, termIdStr, inputNameRaw);
         }
 #endregion
 
@@ -118,8 +116,7 @@ namespace GalviVik
         public RESTResponse HandleResources(HttpRequest req, string termIdStr, string resourceNameRaw)
         {
             Debout.Write("GET Resources received termIdStr:{0}, resource:{1}", termIdStr, resourceNameRaw);
-            RESTResponse resp = ProcessRequest(RequestType.Resource, req, termIdStr, resourceNameRaw);
-            return resp;
+            return ProcessRequest(RequestType.Resource, req, termIdStr, resourceNameRaw);
         }
 #endregion
 

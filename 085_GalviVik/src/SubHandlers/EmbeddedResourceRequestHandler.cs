@@ -66,9 +66,7 @@ namespace GalviVik.SubHandlers
 
             // With acceptListedOnly false every resource name is accepted, so this handler claims
             // all Resource requests and shadows any resource handler registered after it.
-            bool canHandle = !m_ListedOnly || (m_ResourceMapping != null && m_ResourceMapping.ContainsKey(resourceNameLower));
-
-            return canHandle;
+            return !m_ListedOnly || (m_ResourceMapping != null && m_ResourceMapping.ContainsKey(resourceNameLower));
         }
 
         protected override RESTResponse HandleResource(string resourceName)
