@@ -307,13 +307,13 @@ namespace SolvaVo
             // The list is copied into a new array so the caller receives an array type.
             var value = ((HttpBody) response).GetValue<IList<memberLookupType>>();
 
-            var retbytes = new memberLookupType[value.Count];
+            var lookupTypes = new memberLookupType[value.Count];
             for (var i = 0; i < value.Count; i++)
             {
-                retbytes[i] = value[i];
+                lookupTypes[i] = value[i];
             }
 
-            return Debout.WriteFunctionReturning("SupportedLookupTypes", retbytes);
+            return Debout.WriteFunctionReturning("SupportedLookupTypes", lookupTypes);
         }
 
         #endregion SupportedLookupTypes
@@ -455,13 +455,13 @@ namespace SolvaVo
                 var value = ((HttpBody) response).GetValue<IList<LoyaltyMemberCheckInfo>>();
 
                 // An empty list from the server gives an empty array, not null.
-                var retbytes = new LoyaltyMemberCheckInfo[value.Count];
+                var checkInfos = new LoyaltyMemberCheckInfo[value.Count];
                 for (var i = 0; i < value.Count; i++)
                 {
-                    retbytes[i] = value[i];
+                    checkInfos[i] = value[i];
                 }
 
-                return Debout.WriteFunctionReturning("GetLoyaltyCheckInfo", retbytes);
+                return Debout.WriteFunctionReturning("GetLoyaltyCheckInfo", checkInfos);
             }
             catch (Exception ex)
             {
@@ -481,15 +481,15 @@ namespace SolvaVo
         /// approval itself, so this must not be given a default empty delegate like the other
         /// events.
         /// </summary>
-        LoyaltyCallbackDelegate _loyaltyOperationComplete;
+        LoyaltyCallbackDelegate _loyaltyCallback;
 
         /// <summary>
         /// Event for loyalty callback requests.
         /// </summary>
         public event LoyaltyCallbackDelegate LoyaltyCallbackEvent
         {
-            add { _loyaltyOperationComplete += value; }
-            remove { _loyaltyOperationComplete -= value; }
+            add { _loyaltyCallback += value; }
+            remove { _loyaltyCallback -= value; }
         }
 
         #endregion LoyaltyCallbackEvent
@@ -675,7 +675,7 @@ namespace SolvaVo
 
                 // With no subscriber, the callback is refused at once by sending ApprovalStatus
                 // false back to the server, so the request never stays unanswered.
-                if (_loyaltyOperationComplete == null)
+                if (_loyaltyCallback == null)
                 {
                     // This makes an outgoing request to the server while the incoming callback is
                     // still being handled; if it fails, the callback is answered with 500.
@@ -685,7 +685,7 @@ namespace SolvaVo
                 {
                     // A subscriber is expected to respond later through LoyaltyCallbackComplete;
                     // this handler sends 204 without waiting for that answer.
-                    _loyaltyOperationComplete(request);
+                    _loyaltyCallback(request);
                 }
 
                 status = System.Net.HttpStatusCode.NoContent;
