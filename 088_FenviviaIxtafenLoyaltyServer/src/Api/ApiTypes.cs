@@ -334,11 +334,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
                 // text.
                 greeting += acceptance.GetRewardCheckText();
 
-                bool printAsVoucher = sourceResponse.printAsVoucher;
-
                 // Voucher mode: the discount lines stay on the check, and the greeting is printed
                 // as a separate document inside the voucher block.
-                if (printAsVoucher)
+                if (sourceResponse.printAsVoucher)
                 {
                     checkText += "<COMMANDS>" + discountText + "</COMMANDS>";
 
@@ -493,7 +491,6 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
                     // a zero adjustment and add no discount line.
                     if (reward.rewardType == RewardType.Percent || reward.rewardType == RewardType.Amount)
                     {                        
-                        long discountID = reward.discountID;
                         bool upToDiscount = reward.discountUpToDiscountAmount;
 
                         #region "apply reward to the check"

@@ -366,7 +366,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
                             .Substring(printHeaderLength,
                                        voucherString.Length - printHeaderLength - printFooterLength);
                     }
-                    vouchers[i++] = voucherString.ToString();
+                    vouchers[i++] = voucherString;
                 }
             }
             return vouchers;
@@ -602,8 +602,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         /// </summary>
         public StoreConfiguration TxGetStoreConfiguration()
         {
-            var transactionId = Guid.NewGuid();
-            return TxGetStoreConfiguration(transactionId);
+            return TxGetStoreConfiguration(Guid.NewGuid());
         }
 
         public StoreConfiguration TxGetStoreConfiguration(Guid transactionId)
@@ -638,9 +637,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
 
             // format the claim ID
             claimId = String.Format("*{0}-{1}-{2}",
-                Extensions.DecimalToArbitrarySystem(storeId, 32).ToString(),
-                Extensions.DecimalToArbitrarySystem(checkId, 32).ToString(),
-                Extensions.DecimalToArbitrarySystem(date, 32).ToString());
+                Extensions.DecimalToArbitrarySystem(storeId, 32),
+                Extensions.DecimalToArbitrarySystem(checkId, 32),
+                Extensions.DecimalToArbitrarySystem(date, 32));
 
             // substitute easily confused characters
             return claimId.Replace('0', 'w')
@@ -689,7 +688,6 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
                 storeId = store
             };
 
-            var txid = transId.ToString();
             var postParams = CreatePostOptions(request, METHOD_DYNAMIC_COMP_GET_CONFIG, transId.ToString());
             var queryResponse = PostQueryAckLocked(postParams, transId.ToString());
             return ((PropertyBagImpl)queryResponse).ToObject<TxGetDynamicCompConfigResult>();
