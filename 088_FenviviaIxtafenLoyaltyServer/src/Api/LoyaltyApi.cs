@@ -114,7 +114,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
 
         /// <summary>
         /// A null response gives an empty table with no columns. Any failure while building the
-        /// table becomes an API response exception with code 1280.
+        /// table becomes an API response exception with code FQ_ERROR_LOOKUP_ERROR (1280).
         /// </summary>
         private DataTable GetLookupResults(Common.PropBag.PropertyBag queryResponse)
         {
@@ -127,7 +127,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
             }
             catch (Exception ex)
             {
-                throw new EFreqApiResponseException(1280, ex.Message);
+                throw new EFreqApiResponseException(ApiConstants.FQ_ERROR_LOOKUP_ERROR, ex.Message);
             }
             return dt;
         }
@@ -164,7 +164,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
 
         /// <summary>
         /// Any failure reading the property, whether it is missing or of the wrong type, is
-        /// reported as code 65280 naming the property.
+        /// reported as code FQ_ERROR_DELAYED_UNKNOWN (65280) naming the property.
         /// </summary>
         private T GetRequiredProperty<T>(ReadOnlyPropertyBag bag, string name)
         {
@@ -174,7 +174,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
             }
             catch (Exception)
             {
-                throw new EFreqApiResponseException(65280, String.Format("Property '{0}' not found", name));
+                throw new EFreqApiResponseException(ApiConstants.FQ_ERROR_DELAYED_UNKNOWN, String.Format("Property '{0}' not found", name));
             }
         }
 
