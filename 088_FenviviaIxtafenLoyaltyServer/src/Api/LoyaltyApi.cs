@@ -413,13 +413,13 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         /// The loop does not stop at the first match, so when several bags match, the last one's
         /// text is used.
         /// </summary>
-        private string GetVoucherTextForReward(RewardDetails item, ReadOnlyPropertyBag[] reward)
+        private string GetVoucherTextForReward(RewardDetails item, ReadOnlyPropertyBag[] rewardBags)
         {
             var voucherText = "";
-            for (int i = 0; i < reward.Length; i++)
+            for (int i = 0; i < rewardBags.Length; i++)
             {
-                if (!IsSameReward(item, reward[i])) continue;
-                voucherText = ((PropertyBagImpl)reward[i]).ExtractLongString(VOUCHER_TEXT_BAG_ENTRY);
+                if (!IsSameReward(item, rewardBags[i])) continue;
+                voucherText = ((PropertyBagImpl)rewardBags[i]).ExtractLongString(VOUCHER_TEXT_BAG_ENTRY);
             }
             return voucherText;
         }
@@ -627,13 +627,13 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
             int date = dateOfBusiness.Month * 1000000 + dateOfBusiness.Day * 10000 + dateOfBusiness.Year;
 
             // shift all parts by the lowest two bits of the check ID
-            int b0 = checkId & 3;
+            int shift = checkId & 3;
             // The shift amount is 0 to 3. For example, check 6 gives a shift of 2, so store 12
             // becomes 48, check 6 becomes 24 and date 3072015 becomes 12288060. The largest date,
             // 12319999, shifted by 3 is 98559992, which still fits in an int.
-            storeId <<= b0;
-            checkId <<= b0;
-            date <<= b0;
+            storeId <<= shift;
+            checkId <<= shift;
+            date <<= shift;
 
             // format the claim ID
             claimId = String.Format("*{0}-{1}-{2}",
@@ -788,23 +788,23 @@ namespace Fenvivia.Ixtafen.Loyalty.Server.Api
         /// </summary>
         private static void MapBonusPlanAttributes(PropertyBag queryResponse, TxGetBonusPlanStandingsResponse response)
         {
-            var bonusplan = (ReadOnlyPropertyBag[])((ReadOnlyPropertyBag)queryResponse).getProperty("bonusPlanStandings");
-            foreach (var b in bonusplan)
+            var standingBags = (ReadOnlyPropertyBag[])((ReadOnlyPropertyBag)queryResponse).getProperty("bonusPlanStandings");
+            foreach (var standingBag in standingBags)
             {
-                var d = (PropertyBagImpl)b.getProperty("bonusPlanAttributes");
-                var e = d.getEntries();
-                if (e.Length == 0) continue;
-                var bpid = (uint)b.getProperty("BPID");
-                var st = response.bonusPlanStandings.Find(x => x.BPID == bpid);
-                st.bonusPlanAttributes = new List<BonusPlanAttribute>();
-                foreach (var e1 in e)
+                var attributeBag = (PropertyBagImpl)standingBag.getProperty("bonusPlanAttributes");
+                var attributeEntries = attributeBag.getEntries();
+                if (attributeEntries.Length == 0) continue;
+                var bpid = (uint)standingBag.getProperty("BPID");
+                var standing = response.bonusPlanStandings.Find(x => x.BPID == bpid);
+                standing.bonusPlanAttributes = new List<BonusPlanAttribute>();
+                foreach (var entry in attributeEntries)
                 {
-                    var attrb = new BonusPlanAttribute()
+                    var attribute = new BonusPlanAttribute()
                                     {
-                                        Name = e1.m_Name,
-                                        Value = (string)e1.m_Value
+                                        Name = entry.m_Name,
+                                        Value = (string)entry.m_Value
                                     };
-                    st.bonusPlanAttributes.Add(attrb);
+                    standing.bonusPlanAttributes.Add(attribute);
                 }
             }
         }
