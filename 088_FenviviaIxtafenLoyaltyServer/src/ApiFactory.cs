@@ -13,7 +13,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server
     {
         public static ILoyaltyApi Create(ApiOptions options)
         {
-            LoyaltyApiOptions secondLayerOptions = new LoyaltyApiOptions
+            LoyaltyApiOptions clientOptions = new LoyaltyApiOptions
                                                    {
                                                        Company = options.Company,
                                                        StoreId = options.StoreId,
@@ -22,7 +22,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Server
 
             // AutoConnect is always false here, and ApiOptions has no setting for it.
             // CompleteAssignment and AutoAssign are not passed to either layer.
-            EFreqCommOptions thirdLayerOptions = new EFreqCommOptions
+            EFreqCommOptions commOptions = new EFreqCommOptions
                                                  {
                                                      AutoConnect = false,
                                                      Company = options.Company,
@@ -39,10 +39,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Server
 
             if (options.UseRest)
             {
-                return RestApi.Create(secondLayerOptions, thirdLayerOptions);
+                return RestApi.Create(clientOptions, commOptions);
             }
 
-            return LoyaltyApi.Create(secondLayerOptions, thirdLayerOptions);
+            return LoyaltyApi.Create(clientOptions, commOptions);
         }
     }
 }
