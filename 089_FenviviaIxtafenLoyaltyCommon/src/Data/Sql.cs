@@ -15,8 +15,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data
 		/// <returns></returns>
 		public static SqlBuilder Create(string sqlString)
 		{
-			SqlBuilder sb = sqlString;
-			return sb;
+			return sqlString;
 		}
 
 		/// <summary>

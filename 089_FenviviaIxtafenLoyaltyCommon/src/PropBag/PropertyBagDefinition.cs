@@ -247,8 +247,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             pbd.m_Name = name;
             pbd.m_DataType = PropertyBagDataTypes.C_FMT_PERCENT;
             // The range is fixed and inclusive. For example, 0.25 passes and 1.5 is out of range.
-            pbd.m_RealNumberLow = (double)0;
-            pbd.m_RealNumberHigh = (double)1;
+            pbd.m_RealNumberLow = 0;
+            pbd.m_RealNumberHigh = 1;
             m_Entries.Add(name, pbd);
         }
       
@@ -389,8 +389,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                 case PropertyBagDataTypes.C_FMT_UBYTE : {
                         // Unboxing needs an exact Int32, which validateType has already ensured.
                         int intval = (int)(inputValue);
-                        int liv = (int)intval;
-                        if (liv < entry.m_WholeNumberLow || liv > entry.m_WholeNumberHigh) invalidData = true;
+                        if (intval < entry.m_WholeNumberLow || intval > entry.m_WholeNumberHigh) invalidData = true;
                     }
 				    break;
                 case PropertyBagDataTypes.C_FMT_UINT :
@@ -398,8 +397,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                         // UINT and ULONG are both held as Int64, so the entry's range is their
                         // only limit. For example, UINT is normally 0..4294967295.
                         Int64 lVal = (Int64)(inputValue);
-                        long liv = (long)lVal;
-                        if (liv < entry.m_WholeNumberLow || liv > entry.m_WholeNumberHigh) invalidData = true;
+                        if (lVal < entry.m_WholeNumberLow || lVal > entry.m_WholeNumberHigh) invalidData = true;
 				    }
 				    break;
                 case PropertyBagDataTypes.C_FMT_BAG : {

@@ -57,8 +57,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Configuration.Custom
             // Values longer than 1023 chars are cut short by the API. The part before the first
             // null char is the value, or defaultValue when the key is missing.
             GetPrivateProfileString(category, key, defaultValue, returnString, 1024, iniFile);
-            string returnVal = returnString.Split('\0')[0];
-            return returnVal;
+            return returnString.Split('\0')[0];
         }
 
 
