@@ -260,10 +260,6 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                     }
                     else { 
                         // Type 13 entries that are not both Object arrays always compare unequal.
-                        String otherType = otherEntry.m_Value.GetType().ToString(); 
-                        
-                        String myType = myEntry.m_Value.GetType().ToString();
-                        
                         return false;
                     } 
                 } 
@@ -276,8 +272,6 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                 } 
             }
             if (m_Properties.Count != otherBag.m_Properties.Count) {
-                int thisCount = m_Properties.Count; 
-                int thatCount = otherBag.m_Properties.Count;
                 otherKeys.Sort(); 
                 return false;
             } 
