@@ -39,14 +39,15 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
          public void addProperty(String name, int dataType, Object value)   
         {
             if (value == null) {
-                // Only type codes 1, 2, 3 and 11 accept a null value; any other code throws a
-                // validation exception with CODE_NULL_VALUE before the definition is consulted.
+                // Only DT_STRING, DT_TIME_OF_DAY, DT_TIME_EX and DT_DATE accept a null value; any
+                // other code throws a validation exception with CODE_NULL_VALUE before the
+                // definition is consulted.
                 switch (dataType)
                 {
-                    case 1:
-                    case 2:
-                    case 3:
-                    case 11:
+                    case PropertyBag.DT_STRING:
+                    case PropertyBag.DT_TIME_OF_DAY:
+                    case PropertyBag.DT_TIME_EX:
+                    case PropertyBag.DT_DATE:
                         break;
                     default:
                         DataValidationError dve = new DataValidationError(DataValidationError.CODE_NULL_VALUE, name, "Data type does not support null.");
@@ -236,8 +237,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                 {
                     return (false); 
                 } 
-                else if (otherEntry.m_Type == 13 
-                    && myEntry.m_Type == 13) 
+                else if (otherEntry.m_Type == PropertyBag.DT_ARRAY 
+                    && myEntry.m_Type == PropertyBag.DT_ARRAY) 
                 {
                     if (otherEntry.m_Value is Object[] && myEntry.m_Value is Object[]) 
                     {
@@ -259,7 +260,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
                         }                     
                     }
                     else { 
-                        // Type 13 entries that are not both Object arrays always compare unequal.
+                        // DT_ARRAY entries that are not both Object arrays always compare unequal.
                         return false;
                     } 
                 } 
