@@ -10,19 +10,19 @@ namespace PayPalSetup
 {
     internal class AcceptPayPalResponse{
         ILogWriter debout;
-        public AcceptPayPalResponse(ILogWriter l)
+        public AcceptPayPalResponse(ILogWriter log)
         {
-            debout = l;
+            debout = log;
         }
 
-        public void SendResponse(string s, string uri)
+        public void SendResponse(string code, string uri)
         {
-            debout.WriteFunctionStartCustom("LogApi", "SendResponse", new object[] { s, uri });
+            debout.WriteFunctionStartCustom("LogApi", "SendResponse", new object[] { code, uri });
             try
             {
                 System.ServiceModel.ChannelFactory<ITokenReceiver> pipeFactory = new System.ServiceModel.ChannelFactory<ITokenReceiver>(new System.ServiceModel.NetNamedPipeBinding(), new System.ServiceModel.EndpointAddress("net.pipe://localhost/ReceiveToken"));
                 ITokenReceiver pipeProxy = pipeFactory.CreateChannel();
-                pipeProxy.ReceiveToken(s, uri);
+                pipeProxy.ReceiveToken(code, uri);
             }
             catch (Exception ex)
             {

@@ -17,9 +17,9 @@ namespace PayPalSetup
     class AtgSettingWriter
     {
         ILogWriter debout;
-        public AtgSettingWriter(ILogWriter l)
+        public AtgSettingWriter(ILogWriter log)
         {
-            debout = l;
+            debout = log;
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace PayPalSetup
                 XElement node = file.Element("AtgSettings");
 
                 // Counts matched parts, so creation resumes at the first missing one.
-                var x = 0;
+                var partIndex = 0;
                 foreach (var part in path)
                 {
                     debout.Write("Looking for {0} in {1}/{2}", part, node.Name, node.Attribute("key"));
@@ -77,10 +77,10 @@ namespace PayPalSetup
                     {
                         // Creates all remaining parts in one pass; the break then ends the outer
                         // walk.
-                        for (; x < path.Length; x++)
+                        for (; partIndex < path.Length; partIndex++)
                         {
                             XElement newnode = new XElement("AtgSetting");
-                            newnode.SetAttributeValue("key", path[x]);
+                            newnode.SetAttributeValue("key", path[partIndex]);
                             node.Add(newnode);
                             node = newnode;
                         }
@@ -89,7 +89,7 @@ namespace PayPalSetup
                     }
 
                     node = cand;
-                    x++;
+                    partIndex++;
                 }
 
                 node.SetAttributeValue("value", value);

@@ -22,9 +22,9 @@ namespace PayPalSetup
 
         public event EventHandler Received;
 
-        public TokenReceiver(ILogWriter l)
+        public TokenReceiver(ILogWriter log)
         {
-            debout = l;
+            debout = log;
         }
 
         public void Start(Uri baseUri)
