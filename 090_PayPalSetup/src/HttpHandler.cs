@@ -18,7 +18,7 @@ namespace PayPalSetup
 				ILogWriter debout = DeboutWriter.ProvideLogWriter("PayPalSetup", "DEBOUT.PayPalSetup");
 				// Outside sandbox mode, LogApi output is switched off, so the code and URL below
 				// are not written.
-				if (!Utils.Sandbox) ((object)debout as DeboutWriter).SetCustomDeboutOff("LogApi");
+				if (!Utils.Sandbox) (debout as DeboutWriter).SetCustomDeboutOff("LogApi");
 				debout.WriteCustom("LogApi", "In HttpHandler Get /setup");
 				debout.WriteCustom("LogApi", "Got Request.Url = {0}", Request.Url.ToString());
 
