@@ -15,11 +15,11 @@ namespace Melbevia.Platform.Configuration
 
 		protected abstract void ConfigureFromObject(IConfigurable configurable, object obj);
 
-		public AssemblyConfigurator(Type interfaceType, params string[] assemblyName) {
+		public AssemblyConfigurator(Type interfaceType, params string[] assemblyNames) {
 			m_RequestedInterfaceType = interfaceType;
 			// The names are copied so later changes to the caller's array do not alter what
 			// Configure loads.
-			m_Assemblies = (string[]) assemblyName.Clone();
+			m_Assemblies = (string[]) assemblyNames.Clone();
 		}
 		
 		public override void Configure(IConfigurable configurable) {
@@ -37,9 +37,9 @@ namespace Melbevia.Platform.Configuration
 							// GetConstructor returns null and the Invoke call fails.
 							if (!type.IsAbstract && type.GetInterface(m_RequestedInterfaceType.FullName) != null)
 							{
-								ConstructorInfo ci = type.GetConstructor(Type.EmptyTypes);
-								object obj = ci.Invoke(null);
-								ConfigureFromObject(configurable, obj);
+								ConstructorInfo constructor = type.GetConstructor(Type.EmptyTypes);
+								object instance = constructor.Invoke(null);
+								ConfigureFromObject(configurable, instance);
 							}				
 						}
 					}
