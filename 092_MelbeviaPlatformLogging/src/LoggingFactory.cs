@@ -96,7 +96,7 @@ namespace Melbevia.Platform.Logging
     /// <returns></returns>
     public static bool InitializeLogging(string assemblyName, string providerName)
     {
-      ILoggingProvider p = GetLoggingProvider(assemblyName, providerName);
+      GetLoggingProvider(assemblyName, providerName);
 
       // The cached field is tested rather than p; the two are the same object because
       // GetLoggingProvider returns the cached provider.
@@ -125,7 +125,7 @@ namespace Melbevia.Platform.Logging
     /// <returns></returns>
     public static bool InitializeLogging(string assemblyName, string providerName, IConfigurator config)
     {
-      ILoggingProvider p = GetLoggingProvider(assemblyName, providerName);
+      GetLoggingProvider(assemblyName, providerName);
 
       if (s_LoggingProvider != null)
       {

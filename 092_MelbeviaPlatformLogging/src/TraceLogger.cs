@@ -137,7 +137,7 @@ namespace Melbevia.Platform.Logging
       {
         s_SwitchTable = new System.Collections.Hashtable();
       }
-      if (!s_SwitchTable.Contains((object)switchName))
+      if (!s_SwitchTable.Contains(switchName))
       {
         s_SwitchTable.Add(switchName, new System.Diagnostics.TraceSwitch(switchName, switchName));
       }
