@@ -35,8 +35,8 @@ namespace Melbevia.Platform.Logging
       {
         try
         {
-          StreamWriter s;
-          s = new StreamWriter(m_FileName, true);
+          StreamWriter writer;
+          writer = new StreamWriter(m_FileName, true);
           try
           {
             // Convert time to string instead of DateTime.ToString() ..the latter gives long
@@ -44,11 +44,11 @@ namespace Melbevia.Platform.Logging
             System.DateTime now = DateTime.Now;
             // Use the dd MMM yy format to make it shorter (no "/"s).
             string logString = now.ToString("dd MMM yy HH:mm:ss.ff ") + message;
-            s.WriteLine(logString);
+            writer.WriteLine(logString);
           }
           finally
           {
-            s.Close();
+            writer.Close();
           }
         }
         catch

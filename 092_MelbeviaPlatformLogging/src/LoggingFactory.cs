@@ -51,10 +51,10 @@ namespace Melbevia.Platform.Logging
       {
         // Assembly.Load is outside the try, so a missing assembly propagates to the caller instead
         // of reaching the retry.
-        Assembly a = Assembly.Load(assemblyName);
+        Assembly assembly = Assembly.Load(assemblyName);
         try
         {
-          s_LoggingProvider = (ILoggingProvider)a.CreateInstance(typeName);
+          s_LoggingProvider = (ILoggingProvider)assembly.CreateInstance(typeName);
         }
         catch (InvalidCastException)
         {
@@ -63,8 +63,8 @@ namespace Melbevia.Platform.Logging
           {
             assemblyName += String.Format(", Version={0}",
                 (Assembly.GetExecutingAssembly().GetName().Version.ToString()));
-            a = Assembly.Load(assemblyName);
-            s_LoggingProvider = (ILoggingProvider)a.CreateInstance(typeName);
+            assembly = Assembly.Load(assemblyName);
+            s_LoggingProvider = (ILoggingProvider)assembly.CreateInstance(typeName);
           }
         }
       }
@@ -261,7 +261,7 @@ namespace Melbevia.Platform.Logging
     public static ILogger GetLogger()
     {
       // Name it with the current class
-      string nm = "UNKNOWN";
+      string callerTypeName = "UNKNOWN";
       try
       {
         // Skipping one frame names the logger after the caller's declaring type rather than
@@ -269,14 +269,14 @@ namespace Melbevia.Platform.Logging
         StackTrace st = new StackTrace(1, false);
         if (st.FrameCount > 0)
         {
-          nm = st.GetFrame(0).GetMethod().DeclaringType.Name;
+          callerTypeName = st.GetFrame(0).GetMethod().DeclaringType.Name;
         }
       } 
       catch (System.Security.SecurityException)
       {
         // SWALLOWED
       }
-      return GetLogger(nm);
+      return GetLogger(callerTypeName);
     }
 
     public static ILogger GetLogger(System.Type module)
