@@ -52,9 +52,7 @@ namespace Melbevia.Platform.WcfTransport
 		{
 			get
 			{
-				string[] retVal = null;
-				retVal = (string[]) _whiteListedInterfaces.ToArray(typeof(System.String));
-				return retVal;
+				return (string[]) _whiteListedInterfaces.ToArray(typeof(System.String));
 			}
 		}
 
@@ -411,8 +409,7 @@ namespace Melbevia.Platform.WcfTransport
 		/// <returns>The ServiceInterface attribute object.</returns>
 		protected virtual ServiceInterfaceAttribute GetServiceInterfaceAttribute(Type serviceInterface)
 		{
-			ServiceInterfaceAttribute retVal = (ServiceInterfaceAttribute)Attribute.GetCustomAttribute(serviceInterface, typeof(ServiceInterfaceAttribute));
-			return retVal;
+			return (ServiceInterfaceAttribute)Attribute.GetCustomAttribute(serviceInterface, typeof(ServiceInterfaceAttribute));
 		}
 
 		/// <summary>
