@@ -21,11 +21,11 @@ namespace Melbevia.Platform.WcfTransport
 		/// determine if one of the assemblies in the AppDomain should be pulled in as an configuration
 		/// assembly.
 		/// </summary>
-		/// <param name="assemblyName">The (optional) list of assembly names (sans the extension) which will be used to filter which
+		/// <param name="assemblyNames">The (optional) list of assembly names (sans the extension) which will be used to filter which
 		/// assemblies in the AppDomain will be used to configure the instance.</param>
 		/// <returns>A new instance of the ServiceAssemblyManagerConfigurator.</returns>
-		public ServiceAssemblyManagerConfigurator(params string[] assemblyName)
-			: base(typeof(IServiceAssemblyConfiguration), assemblyName)
+		public ServiceAssemblyManagerConfigurator(params string[] assemblyNames)
+			: base(typeof(IServiceAssemblyConfiguration), assemblyNames)
 		{}
 
 		/// <summary>

@@ -122,27 +122,27 @@ namespace Melbevia.Platform.WcfTransport
 			// Every type is offered, including classes; each ServiceInterface-marked interface they
 			// implement that does not require explicit registration is then registered, so a shared
 			// interface can be registered once per implementing class.
-			foreach( Type sc in assembly.GetTypes() )
+			foreach( Type type in assembly.GetTypes() )
 			{
-				ServiceInterfaceAttribute serviceInterfaceAttribute = (ServiceInterfaceAttribute)Attribute.GetCustomAttribute(sc, typeof(ServiceInterfaceAttribute));
+				ServiceInterfaceAttribute serviceInterfaceAttribute = (ServiceInterfaceAttribute)Attribute.GetCustomAttribute(type, typeof(ServiceInterfaceAttribute));
 				// Only types marked RequireExplicitRegistration are skipped here; unmarked classes
 				// still pass through to have their interfaces checked.
 				if (serviceInterfaceAttribute == null
 					||
 					!(serviceInterfaceAttribute.RequireExplicitRegistration))
 				{
-					if (sc.IsInterface)
+					if (type.IsInterface)
 					{
-						RegisterSingleService(null, sc, filter);
+						RegisterSingleService(null, type, filter);
 					}
 					else
 					{
-						foreach (Type sic in sc.GetInterfaces())
+						foreach (Type serviceInterface in type.GetInterfaces())
 						{
-							ServiceInterfaceAttribute sicAttribute = GetServiceInterfaceAttribute(sic);
-							if (sicAttribute == null || !sicAttribute.RequireExplicitRegistration)
+							ServiceInterfaceAttribute interfaceAttribute = GetServiceInterfaceAttribute(serviceInterface);
+							if (interfaceAttribute == null || !interfaceAttribute.RequireExplicitRegistration)
 							{
-								RegisterSingleService(sc, sic, filter);
+								RegisterSingleService(type, serviceInterface, filter);
 							}
 						}
 					}
@@ -199,9 +199,9 @@ namespace Melbevia.Platform.WcfTransport
 			}
 			else
 			{
-				foreach( Type sic in serviceClass.GetInterfaces() )
+				foreach( Type serviceInterface in serviceClass.GetInterfaces() )
 				{
-					RegisterSingleService( serviceClass, sic, ServiceRegistryFilter.All );
+					RegisterSingleService( serviceClass, serviceInterface, ServiceRegistryFilter.All );
 				}
 			}
 		}
@@ -217,9 +217,9 @@ namespace Melbevia.Platform.WcfTransport
 			}
 			else
 			{
-				foreach( Type sic in serviceClass.GetInterfaces() )
+				foreach( Type serviceInterface in serviceClass.GetInterfaces() )
 				{
-					RegisterSingleService( serviceClass, sic, filter );
+					RegisterSingleService( serviceClass, serviceInterface, filter );
 				}
 			}
 		}
