@@ -445,8 +445,7 @@ namespace Melbevia.Platform.WcfTransport.Management
             {
                 _masterRecoverySeconds = value;
 
-                int tempMilliseconds = _masterRecoverySeconds * 1000;
-                _faultMasterRecoveryTimeToWait = new TimeSpan(0, 0, 0, 0, tempMilliseconds);
+                _faultMasterRecoveryTimeToWait = new TimeSpan(0, 0, 0, 0, _masterRecoverySeconds * 1000);
             }
         }
         #endregion
@@ -590,7 +589,7 @@ namespace Melbevia.Platform.WcfTransport.Management
         {
             int interval = 0;
             if (_serverAliveSeconds > 1)
-                interval = (int)(_serverAliveSeconds / 2) * 1000;
+                interval = (_serverAliveSeconds / 2) * 1000;
             else
                 interval = 800;
 
