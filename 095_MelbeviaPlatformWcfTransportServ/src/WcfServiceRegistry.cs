@@ -43,16 +43,16 @@ namespace Melbevia.Platform.WcfTransport.Server
             _log.Info("Registering services on {0}", _serviceUri);
 
             // Find all of the exposed service behaviors
-            System.Configuration.Configuration c = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            System.Configuration.Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             // The names in the configuration file's serviceBehaviors section are collected once
             // here. For a duplicate name, the first entry wins.
-            if (c != null)
+            if (configuration != null)
             {
-                ConfigurationSectionGroup cSectionGroup = c.GetSectionGroup("system.serviceModel");
-                if (cSectionGroup is ServiceModelSectionGroup)
+                ConfigurationSectionGroup sectionGroup = configuration.GetSectionGroup("system.serviceModel");
+                if (sectionGroup is ServiceModelSectionGroup)
                 {
-                    ServiceModelSectionGroup sg = cSectionGroup as ServiceModelSectionGroup;
-                    foreach (ServiceBehaviorElement serviceBehavior in sg.Behaviors.ServiceBehaviors)
+                    ServiceModelSectionGroup serviceModelGroup = sectionGroup as ServiceModelSectionGroup;
+                    foreach (ServiceBehaviorElement serviceBehavior in serviceModelGroup.Behaviors.ServiceBehaviors)
                         if (!_serviceBehaviorElements.ContainsKey(serviceBehavior.Name))
                             _serviceBehaviorElements.Add(serviceBehavior.Name, serviceBehavior);
                 }
@@ -358,9 +358,9 @@ namespace Melbevia.Platform.WcfTransport.Server
                 // it is.
                 if (!service.Description.Behaviors.Contains(typeof(ServiceMetadataBehavior)))
                 {
-                    ServiceMetadataBehavior smb = new ServiceMetadataBehavior();
-                    smb.HttpGetEnabled = true;
-                    service.Description.Behaviors.Add(smb);
+                    ServiceMetadataBehavior metadataBehavior = new ServiceMetadataBehavior();
+                    metadataBehavior.HttpGetEnabled = true;
+                    service.Description.Behaviors.Add(metadataBehavior);
                 }
             }
         }
