@@ -139,17 +139,17 @@ namespace Melbevia.Platform.WcfTransport.Server
             lock (_subscriptions)
             {
                 // Get interface collection
-                SubscriptionsByClient subscriptionsByInterfaces = GetSubscriptionsByInterface(callbackType);
+                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-                if (subscriptionsByInterfaces != null)
+                if (clientSubscriptions != null)
                 {
                     // A client id holds at most one entry per callback type. A repeat call
                     // replaces the CallbackInfo, tag included, and raises ClientUpdated instead of
                     // ClientAdded.
-                    if (!subscriptionsByInterfaces.ContainsKey(clientId))
+                    if (!clientSubscriptions.ContainsKey(clientId))
                     {
                         // Add it
-                        subscriptionsByInterfaces.Add(clientId, new CallbackInfo(clientId, clientTag, callback));
+                        clientSubscriptions.Add(clientId, new CallbackInfo(clientId, clientTag, callback));
 
                         FireClientAddedEvent(clientId, clientTag, callbackType);
 
@@ -165,7 +165,7 @@ namespace Melbevia.Platform.WcfTransport.Server
                     else
                     {
                         // Update it with new callback
-                        subscriptionsByInterfaces[clientId] = new CallbackInfo(clientId, clientTag, callback);
+                        clientSubscriptions[clientId] = new CallbackInfo(clientId, clientTag, callback);
                         
                         FireClientUpdatedEvent(clientId, clientTag, callbackType);
 
@@ -316,13 +316,13 @@ namespace Melbevia.Platform.WcfTransport.Server
             {
                 object result = null;
 
-                SubscriptionsByClient interfaces = GetSubscriptionsByInterface(callbackType);
+                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
                 // Returns null both for an unknown client and for a client whose callback object
                 // is null.
-                if (interfaces != null && interfaces.ContainsKey(clientId))
+                if (clientSubscriptions != null && clientSubscriptions.ContainsKey(clientId))
                 {
-                    result = interfaces[clientId].CallbackObject;
+                    result = clientSubscriptions[clientId].CallbackObject;
                 }
 
                 return result;
@@ -338,11 +338,11 @@ namespace Melbevia.Platform.WcfTransport.Server
         {
             CallbackInfo info = null;
 
-            SubscriptionsByClient interfaces = GetSubscriptionsByInterface(callbackType);
+            SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-            if (interfaces != null)
+            if (clientSubscriptions != null)
             {
-                foreach (KeyValuePair<Guid, CallbackInfo> pair in interfaces)
+                foreach (KeyValuePair<Guid, CallbackInfo> pair in clientSubscriptions)
                 {
                     // String equality, first match in dictionary order. A null tag matches the
                     // first client added without a tag. Duplicate tags return only one client.
@@ -364,14 +364,14 @@ namespace Melbevia.Platform.WcfTransport.Server
         {
             get
             {
-                SubscriptionsByClient interfaces = GetSubscriptionsByInterface(callbackType);
+                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-                if (interfaces != null)
+                if (clientSubscriptions != null)
                 {
                     // Copy the callback objects
                     List<object> list = new List<object>();
 
-                    foreach (CallbackInfo callbackInfo in interfaces.Values)
+                    foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
                     {
                         list.Add(callbackInfo.CallbackObject);
                     }
@@ -394,14 +394,14 @@ namespace Melbevia.Platform.WcfTransport.Server
         /// </summary>
         public IEnumerable<KeyValuePair<Guid, object>> GetEnumerator(Type callbackType)
         {
-            SubscriptionsByClient interfaces = GetSubscriptionsByInterface(callbackType);
+            SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-            if (interfaces != null)
+            if (clientSubscriptions != null)
             {
                 // Copy the callback objects
                 List<KeyValuePair<Guid, object>> list = new List<KeyValuePair<Guid, object>>();
 
-                foreach (CallbackInfo callbackInfo in interfaces.Values)
+                foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
                 {
                     list.Add(new KeyValuePair<Guid, object>(callbackInfo.ClientId, callbackInfo.CallbackObject));
                 }
