@@ -334,7 +334,7 @@ namespace Melbevia.Platform.WcfTransport.Server
             try
             {
                 if (callback != null)
-                    handle = QueueCallback(clientId, (TInterfaceType)callback, waitForCallback);
+                    handle = QueueCallback(clientId, callback, waitForCallback);
 
                 if (waitForCallback && handle != null && !handle.WaitOne(timeoutMilliseconds, false))
                     Log.Error("Timeout in Wait during callback. The callback handle did not signal completion");
