@@ -89,7 +89,6 @@ namespace Melbevia.Platform.WpfShell
     /// </returns>
     public bool IsFeatureDefined(string featureId)
     {
-      bool returnValue = false;
       // An unknown id gives null from the Hashtable rather than throwing.
       AppFeature feature = (AppFeature) m_Features[featureId];
 
@@ -98,7 +97,7 @@ namespace Melbevia.Platform.WpfShell
         return IsFeatureDefined(feature);
       }
 
-      return returnValue;
+      return false;
     }
 
     private bool IsFeatureDefined(AppFeature feature)
@@ -167,7 +166,7 @@ namespace Melbevia.Platform.WpfShell
       // ids are skipped.
       foreach (string id in configuredFeatures)
       {
-        feature = (AppFeature) FindFeature(id);
+        feature = FindFeature(id);
 
         if( feature != null)
         {
