@@ -152,18 +152,18 @@ namespace Melbevia.Platform.WpfShell
     public virtual void CloseParentWindow()
     {
       Window thisWindow = null;
-      DependencyObject obj = System.Windows.LogicalTreeHelper.GetParent(this);
+      DependencyObject ancestor = System.Windows.LogicalTreeHelper.GetParent(this);
       
       // Keeps walking to the root, so the outermost Window found in the logical tree is closed,
       // not the nearest one.
-      while(obj != null)
+      while(ancestor != null)
       {
-        if(obj is Window)
+        if(ancestor is Window)
         {
-          thisWindow = obj as Window;
+          thisWindow = ancestor as Window;
         }
         
-        obj = System.Windows.LogicalTreeHelper.GetParent(obj);
+        ancestor = System.Windows.LogicalTreeHelper.GetParent(ancestor);
       }
       
       if(thisWindow != null)
@@ -175,19 +175,19 @@ namespace Melbevia.Platform.WpfShell
     public virtual Window GetParentWindow()
     {
       Window thisWindow = null;
-      DependencyObject obj = LogicalTreeHelper.GetParent(this);
+      DependencyObject ancestor = LogicalTreeHelper.GetParent(this);
 
       // Stops at the nearest Window, unlike CloseParentWindow; returns null when the applet is not
       // in a window.
-      while (obj != null)
+      while (ancestor != null)
       {
-        if (obj is Window)
+        if (ancestor is Window)
         {
-          thisWindow = obj as Window;
+          thisWindow = ancestor as Window;
           break;
         }
 
-        obj = LogicalTreeHelper.GetParent(obj);
+        ancestor = LogicalTreeHelper.GetParent(ancestor);
       }
 
       return thisWindow;

@@ -12,8 +12,8 @@ namespace Melbevia.Platform.WpfShell
   /// </summary>
   public class AppletAssemblyConfigurator : AssemblyConfigurator
   {
-    public AppletAssemblyConfigurator(params string[] assemblyName)
-      : base(typeof(IAppletManagerConfiguration), assemblyName)
+    public AppletAssemblyConfigurator(params string[] assemblyNames)
+      : base(typeof(IAppletManagerConfiguration), assemblyNames)
     {
     }
     

@@ -35,13 +35,13 @@ namespace Melbevia.Platform.WpfShell
         /// </summary>
         public void RegisterInterface(object sender, Type interfaceType)
         {
-            ObjectsByClassType lDictByClass = GetObjectDictionaryForInterface(interfaceType);
-            if (lDictByClass != null)
+            ObjectsByClassType objectsByClass = GetObjectDictionaryForInterface(interfaceType);
+            if (objectsByClass != null)
             {
-                Type lClassType = sender.GetType();
+                Type classType = sender.GetType();
                 // Keyed by the sender's runtime type, so a later instance of the same class
                 // replaces the earlier one under this interface.
-                lDictByClass[lClassType] = sender;
+                objectsByClass[classType] = sender;
             }
         }
         public void RegisterInterfaces(object sender, IList<Type> interfaceTypes)
@@ -53,28 +53,28 @@ namespace Melbevia.Platform.WpfShell
         }
         public int GetCountForInterface(Type interfaceType)
         {
-            int lCount = 0;
-            ObjectsByClassType lDictByClass = GetObjectDictionaryForInterface(interfaceType);
-            if (lDictByClass != null)
+            int count = 0;
+            ObjectsByClassType objectsByClass = GetObjectDictionaryForInterface(interfaceType);
+            if (objectsByClass != null)
             {
-                lCount = lDictByClass.Count;
+                count = objectsByClass.Count;
             }
-            return lCount;
+            return count;
         }
         public IList<object> GetObjectsForInterface(Type interfaceType)
         {
             // Returns a new list each call, empty for an unregistered interface. Changing it
             // leaves the broker untouched.
-            IList<object> lReturnValue = new List<object>();
-            ObjectsByClassType lDictByClass = GetObjectDictionaryForInterface(interfaceType);
-            if (lDictByClass != null)
+            IList<object> objects = new List<object>();
+            ObjectsByClassType objectsByClass = GetObjectDictionaryForInterface(interfaceType);
+            if (objectsByClass != null)
             {
-                foreach (object obj in lDictByClass.Values)
+                foreach (object obj in objectsByClass.Values)
                 {
-                    lReturnValue.Add(obj);
+                    objects.Add(obj);
                 }
             }
-            return lReturnValue;
+            return objects;
         }
         #endregion
 
@@ -85,17 +85,17 @@ namespace Melbevia.Platform.WpfShell
         /// </summary>
         private ObjectsByClassType GetObjectDictionaryForInterface(Type interfaceType)
         {
-            ObjectsByClassType lDictByClass = null;
+            ObjectsByClassType objectsByClass = null;
             if (_brokeredObjects.ContainsKey(interfaceType))
             {
-                lDictByClass = _brokeredObjects[interfaceType];
+                objectsByClass = _brokeredObjects[interfaceType];
             }
             else
             {
-                lDictByClass = new ObjectsByClassType();
-                _brokeredObjects.Add(interfaceType, lDictByClass);
+                objectsByClass = new ObjectsByClassType();
+                _brokeredObjects.Add(interfaceType, objectsByClass);
             }
-            return lDictByClass;
+            return objectsByClass;
         }
         #endregion
 

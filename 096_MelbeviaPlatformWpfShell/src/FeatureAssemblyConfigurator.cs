@@ -8,8 +8,8 @@ namespace Melbevia.Platform.WpfShell
   /// </summary>
   public class FeatureAssemblyConfigurator : AssemblyConfigurator
   {
-    public FeatureAssemblyConfigurator(params string[] assemblyName)
-      : base(typeof(IFeatureManagerConfiguration), assemblyName)
+    public FeatureAssemblyConfigurator(params string[] assemblyNames)
+      : base(typeof(IFeatureManagerConfiguration), assemblyNames)
     {
     }
     

@@ -18,7 +18,7 @@ namespace Melbevia.Platform.WpfShell
 		/// <summary>
 		/// Scans the named assemblies for types implementing IMenuManagerConfiguration.
 		/// </summary>
-		public MenuAssemblyConfigurator(params string[] assemblyName) : base( typeof(IMenuManagerConfiguration), assemblyName )
+		public MenuAssemblyConfigurator(params string[] assemblyNames) : base( typeof(IMenuManagerConfiguration), assemblyNames )
 		{
 		}
 

@@ -73,27 +73,27 @@ namespace Melbevia.Platform.WpfShell
 			DataTable table = dataset.Tables[ 0 ];
 
 			// Add one row per menu item
-			int row;
+			int rowId;
 			DataRow dataRow;
 
 			// Row IDs are 1-based positions in GetMenus, e.g. the third item writes or updates the
 			// row with ID 3.
-			row = 1;
+			rowId = 1;
 
 			// Update? Or insert?
 			foreach ( MenuItemDefinition item in GetMenus() )
 			{
 				// The ID is placed into the filter text as a number.
-				DataRow[] indexRows = table.Select( colId + " = " + row );
+				DataRow[] indexRows = table.Select( colId + " = " + rowId );
 
 				// One match is updated, none appends a row of nulls, and more than one throws.
 				if ( indexRows.Length == 1 )
 					dataRow = indexRows[ 0 ];
 				else if ( indexRows.Length == 0 )
 					dataRow = table.Rows.Add( new object[ table.Columns.Count ] );
-				else throw new System.ApplicationException( "More than one matching row found for ID " + row );
+				else throw new System.ApplicationException( "More than one matching row found for ID " + rowId );
 
-				dataRow[ colId ] = row;		// Might get overwritten by null values for unexpected columns
+				dataRow[ colId ] = rowId;		// Might get overwritten by null values for unexpected columns
 				// Falls back to the caption id itself when no text is found.
 				dataRow[ colName ] = m_TextManager.GetText( item.CaptionId, item.CaptionId );
 				// An empty feature id is stored as null; a null FeatureId throws here.
@@ -101,7 +101,7 @@ namespace Melbevia.Platform.WpfShell
 				// Relative position is the dotted hierarchy string.
 				dataRow[ colRelPosition ] = item.Hierarchy;
 
-				row++;
+				rowId++;
 			}
 		}
 

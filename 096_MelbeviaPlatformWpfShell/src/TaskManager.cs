@@ -175,19 +175,19 @@ namespace Melbevia.Platform.WpfShell
 		/// <summary>
 		/// Walks the Subcribers for the Event, and notifies them of the change.
 		/// </summary>
-		/// <param name="fi">The form instance that was added or removed.</param>
+		/// <param name="formInstance">The form instance that was added or removed.</param>
 		/// <param name="type">The notification type.</param>
-		private void OnStackChangeNotification( FormFeatureInstance fi, FormInstanceNotificationType type )
+		private void OnStackChangeNotification( FormFeatureInstance formInstance, FormInstanceNotificationType type )
 		{
 			// Notify the subscribers.
 			if (StackChangeNotification != null)
 			{
 				// Handlers run in subscription order on the calling thread; an exception in one
 				// stops the rest and reaches the caller.
-				FormInstanceNotificationEventArgs myEvent = new FormInstanceNotificationEventArgs( fi, type );
+				FormInstanceNotificationEventArgs eventArgs = new FormInstanceNotificationEventArgs( formInstance, type );
 			
 				// Pass the event to the handlers
-				StackChangeNotification( this, myEvent );
+				StackChangeNotification( this, eventArgs );
 			}
 		}
 	}
