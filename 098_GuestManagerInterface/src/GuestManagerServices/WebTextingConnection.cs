@@ -147,9 +147,9 @@ namespace GuestManagerServices
 
         private WebTextResponse ExecuteWebRequest(WebTextRequest request)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(WebTextRequest));
+            XmlSerializer requestSerializer = new XmlSerializer(typeof(WebTextRequest));
             MemoryStream ms = new MemoryStream();
-            serializer.Serialize(ms, request);
+            requestSerializer.Serialize(ms, request);
             byte[] Data = ms.GetBuffer();
             byte[] Encrypted = m_WebCrypt.Encrypt(Data, ExtendedKey);
             string Base64Data = Convert.ToBase64String(Encrypted);
@@ -168,9 +168,9 @@ namespace GuestManagerServices
 
             ms = new MemoryStream(ResponseData);
 
-            XmlSerializer serializer2 = new XmlSerializer(typeof(WebTextResponse));
+            XmlSerializer responseSerializer = new XmlSerializer(typeof(WebTextResponse));
 
-            WebTextResponse response = serializer2.Deserialize(ms) as WebTextResponse;
+            WebTextResponse response = responseSerializer.Deserialize(ms) as WebTextResponse;
             return response;
         }
 
@@ -203,9 +203,9 @@ namespace GuestManagerServices
             }
             stream = resp.GetResponseStream();
             StreamReader sr = new StreamReader(stream, Encoding);
-            string str = sr.ReadToEnd();
+            string responseText = sr.ReadToEnd();
             resp.Close();
-            return str;
+            return responseText;
         }
 
         #region Events and Logging
