@@ -170,8 +170,7 @@ namespace GuestManagerServices
 
             XmlSerializer responseSerializer = new XmlSerializer(typeof(WebTextResponse));
 
-            WebTextResponse response = responseSerializer.Deserialize(ms) as WebTextResponse;
-            return response;
+            return responseSerializer.Deserialize(ms) as WebTextResponse;
         }
 
         private string PostData(string Data)
