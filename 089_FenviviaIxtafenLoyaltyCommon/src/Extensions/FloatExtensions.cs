@@ -30,11 +30,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static float XSum(this IEnumerable<float> source)
         {
             float sum = 0;
-            float v;
             foreach (float i in source)
             {
-                v = i;
-                sum += v;
+                sum += i;
             }
             return sum;
         }
@@ -61,13 +59,11 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static float XMin(this IEnumerable<float> source)
         {
             float min = float.MaxValue;
-            float v;
             float count = 0;
 
             foreach (float i in source)
             {
-                v = i;
-                if (v < min) { min = v; }
+                if (i < min) { min = i; }
                 count++;
             }
 
@@ -85,13 +81,11 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static float XMax(this IEnumerable<float> source)
         {
             float max = float.MinValue;
-            float v;
             float count = 0;
 
             foreach (float i in source)
             {
-                v = i;
-                if (v > max) { max = v; }
+                if (i > max) { max = i; }
                 count++;
             }
 
