@@ -208,9 +208,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
 
                     source.ForEach(item =>
                                        {
-                                           PropertyInfo[] props1 = item.GetType().GetProperties();
+                                           PropertyInfo[] itemProperties = item.GetType().GetProperties();
                                            dr = dt.NewRow();
-                                           Array.ForEach(props1, p =>
+                                           Array.ForEach(itemProperties, p =>
                                                                      {
                                                                          // Null property values are skipped, so those cells
                                                                          // keep the column default, which is DBNull.

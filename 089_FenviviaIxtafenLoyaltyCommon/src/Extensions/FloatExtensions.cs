@@ -30,9 +30,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static float XSum(this IEnumerable<float> source)
         {
             float sum = 0;
-            foreach (float i in source)
+            foreach (float item in source)
             {
-                sum += i;
+                sum += item;
             }
             return sum;
         }
@@ -45,8 +45,8 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
         public static float? XSum(this IEnumerable<float?> source)
         {
             float sum = 0;
-            foreach (float? i in source)
-                sum += i.HasValue ? (float)i : 0;
+            foreach (float? item in source)
+                sum += item.HasValue ? (float)item : 0;
             return sum;
         }
 
@@ -61,9 +61,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
             float min = float.MaxValue;
             float count = 0;
 
-            foreach (float i in source)
+            foreach (float item in source)
             {
-                if (i < min) { min = i; }
+                if (item < min) { min = item; }
                 count++;
             }
 
@@ -83,9 +83,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Extensions
             float max = float.MinValue;
             float count = 0;
 
-            foreach (float i in source)
+            foreach (float item in source)
             {
-                if (i > max) { max = i; }
+                if (item > max) { max = item; }
                 count++;
             }
 

@@ -295,20 +295,20 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             rep.Append("(");
             if (m_Properties.Count > 0) { 
                 foreach (KeyValuePair<String, Object> entry in m_Properties) { 
-                    PropertyBagEntry i = (PropertyBagEntry)entry.Value; 
-                    rep.Append(i.m_Name);
+                    PropertyBagEntry bagEntry = (PropertyBagEntry)entry.Value; 
+                    rep.Append(bagEntry.m_Name);
                         rep.Append("="); 
-                    if (i.m_Value == (null)) { 
+                    if (bagEntry.m_Value == (null)) { 
                         rep.Append("<null>"); 
-                    } else if (i.m_Value is Object[]) { 
-                        Object[] paramValues = (Object[])i.m_Value; 
+                    } else if (bagEntry.m_Value is Object[]) { 
+                        Object[] paramValues = (Object[])bagEntry.m_Value; 
                         for (int j=0; j<paramValues.Length; j++) { 
                             // A null item inside an array throws NullReferenceException here.
                             rep.Append(paramValues[j].ToString()); 
                             rep.Append(",\n"); 
                         } 
                     } else { 
-                        rep.Append(i.m_Value.ToString()); 
+                        rep.Append(bagEntry.m_Value.ToString()); 
                     } 
                     rep.Append(",\n"); 
                 } 

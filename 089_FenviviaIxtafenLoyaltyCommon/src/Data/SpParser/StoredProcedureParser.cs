@@ -16,13 +16,13 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser
 
         public static StoredProcedureDefinition Parse(string input)
         {
-            TextReader input2 = new StringReader(input);
+            TextReader reader = new StringReader(input);
             StoredProcedureParser parser = new StoredProcedureParser();
             parser._scanner = new StoredProcedureScanner();
 
             // The scanner yields tokens lazily. MoveNext primes the enumerator so Current holds
             // the first token before any rule reads it.
-            parser._ts = parser._scanner.Scan(input2);
+            parser._ts = parser._scanner.Scan(reader);
             parser._ts.MoveNext();
 
             parser.SpSpec();
@@ -146,9 +146,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser
             switch (kind)
             {
                 case Kind.Identifier:
-                    Token t1 = _ts.Current;
+                    Token firstIdentifier = _ts.Current;
                     MoveNext();
-                    SpNameTail(t1);
+                    SpNameTail(firstIdentifier);
                     break;
 
                 default:
