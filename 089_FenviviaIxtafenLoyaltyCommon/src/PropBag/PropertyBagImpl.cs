@@ -15,9 +15,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.PropBag
             public int m_Type;
             public Object m_Value;
             /// <summary>
-            /// -1 marks an entry whose type has not been set yet.
+            /// C_FMT_UNKNOWN (-1) marks an entry whose type has not been set yet.
             /// </summary>
-            public PropertyBagEntry() { m_Type = -1; } 
+            public PropertyBagEntry() { m_Type = PropertyBagDataTypes.C_FMT_UNKNOWN; } 
         }
 
         /// <summary>
