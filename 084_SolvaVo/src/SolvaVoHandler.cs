@@ -305,7 +305,7 @@ namespace SolvaVo
                 throw new RESTException(response);
 
             // The list is copied into a new array so the caller receives an array type.
-            var value = ((HttpBody) response).GetValue<IList<memberLookupType>>();
+            var value = response.GetValue<IList<memberLookupType>>();
 
             var lookupTypes = new memberLookupType[value.Count];
             for (var i = 0; i < value.Count; i++)
@@ -411,7 +411,7 @@ namespace SolvaVo
                 if (response.StatusCode != System.Net.HttpStatusCode.OK)
                     throw new RESTException(response);
 
-                var stats = ((HttpBody) response).GetValue<int>();
+                var stats = response.GetValue<int>();
 
                 return Debout.WriteFunctionReturning("RequestLoyaltyStatus", stats);
             }
@@ -452,7 +452,7 @@ namespace SolvaVo
                 if (response.StatusCode != System.Net.HttpStatusCode.OK)
                     throw new RESTException(response);
 
-                var value = ((HttpBody) response).GetValue<IList<LoyaltyMemberCheckInfo>>();
+                var value = response.GetValue<IList<LoyaltyMemberCheckInfo>>();
 
                 // An empty list from the server gives an empty array, not null.
                 var checkInfos = new LoyaltyMemberCheckInfo[value.Count];
