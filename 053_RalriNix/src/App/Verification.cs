@@ -1,7 +1,7 @@
 using App.Callbacks;
-using NQnWGOeRaygTCE4Ngj;
+using App.Verification;
 
-namespace NQnWGOeRaygTCE4Ngj
+namespace App.Verification
 {
     /// <summary>How a verification ended: approved, refused, or closed without an answer.</summary>
     internal enum VerificationOutcome

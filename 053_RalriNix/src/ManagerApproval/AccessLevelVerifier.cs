@@ -4,7 +4,6 @@ namespace ManagerApproval {
     using TelteBex;
     using AtgConnect;
     using RalreTia.POS.UI;
-    using NQnWGOeRaygTCE4Ngj;
     using System;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;

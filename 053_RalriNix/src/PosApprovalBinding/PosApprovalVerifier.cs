@@ -1,8 +1,8 @@
 namespace PosApprovalBinding {
+    using App.Verification;
     using AtgConnect;
     using Dalrorex.AlohaConnection;
     using ManagerApproval;
-    using NQnWGOeRaygTCE4Ngj;
     using System.Runtime.InteropServices;
     using VerificationStates;
 
