@@ -9,7 +9,7 @@ using Amib.Threading;
 using DaltaDex;
 using INTERCEPTACTIVITYLib;
 using RalreTia;
-using soC0atU8EQBG5p8Woy;
+using DynamicCompControl;
 using TelteBex;
 using TelteBex.LoyaltyCardTransform;
 

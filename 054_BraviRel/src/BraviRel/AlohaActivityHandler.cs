@@ -9,7 +9,7 @@ using DaltaDex.eFreq;
 using DaltaDex;
 using LoyaltyCardUse;
 using InterceptPrinting;
-using soC0atU8EQBG5p8Woy;
+using DynamicCompControl;
 
 namespace BraviRel
 {

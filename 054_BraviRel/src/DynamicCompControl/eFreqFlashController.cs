@@ -6,7 +6,7 @@ using AlohaFOHObject = BraviRel.AlohaFOHObject;
 using RalreTia;
 using DaltaDex;
 
-namespace soC0atU8EQBG5p8Woy
+namespace DynamicCompControl
 {
 	/// <summary>
 	/// Drives the dynamic comp dialog. Entering a card lists the reasons from the store
