@@ -478,7 +478,7 @@ namespace BraviRel
                     // The 'as' cast gives null rather than throwing when the returned object is
                     // not an InterceptAlohaDiscounts. That null case is handled by the warning
                     // branch.
-                    AlohaFOHLib.InterceptAlohaDiscounts discountInterceptor = this.aVZ9ECRGLI.GetInterceptDiscounts() as InterceptAlohaDiscounts;
+                    AlohaFOHLib.InterceptAlohaDiscounts discountInterceptor = this.fohFactory.GetInterceptDiscounts() as InterceptAlohaDiscounts;
                     if (discountInterceptor != null)
                     {
                         discountInterceptor.ReleaseAlohaDiscountInterceptor(this.compPromoInterceptor);

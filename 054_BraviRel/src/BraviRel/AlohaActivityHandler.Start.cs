@@ -24,7 +24,7 @@ namespace BraviRel
     public partial class AlohaActivityHandler
     {
         private ILogWriter logWriter;
-        private AlohaFOHFactory aVZ9ECRGLI;
+        private AlohaFOHFactory fohFactory;
         private CashierActivity cashierActivity;
         private Connection connection;
         private AtgSetting settings;
@@ -105,8 +105,8 @@ namespace BraviRel
                 remotingConnStatus.Debout = logWriter;
                 SmtThreadPool = SmtThreadPool ?? new SmartThreadPool();
 
-                aVZ9ECRGLI = new AlohaFOHFactory();
-                AlohaFohObj = AlohaFOHObject.CreateObject(aVZ9ECRGLI, logWriter);
+                fohFactory = new AlohaFOHFactory();
+                AlohaFohObj = AlohaFOHObject.CreateObject(fohFactory, logWriter);
                 cachedAlohaFohObject = AlohaFohObj;
                 connection = new Connection(logWriter, sourceTermId);
                 DetermineTerminalSetting(sourceTermId);
@@ -182,7 +182,7 @@ namespace BraviRel
         {
             try
             {
-                var args = new GlobalBarcodeInterceptorParams(this, new AtgLoyaltyInterceptor(aVZ9ECRGLI.GetInterceptPeripherals()),
+                var args = new GlobalBarcodeInterceptorParams(this, new AtgLoyaltyInterceptor(fohFactory.GetInterceptPeripherals()),
                     new eFreqMagCardValidater(logWriter, AlohaFohObj, GetActiveFOHTermId(), true), false, logWriter);
                 barcodeInterceptor = GlobalBarcodeInterceptor.CreateInstance(args, false, true);
             }
@@ -230,7 +230,7 @@ namespace BraviRel
         {
             compPromoInterceptor = new InterceptCompPromo(new List<DiscountData>(AlohaFohObj.CompDataFromDB.Values),
                 new List<DiscountData>(AlohaFohObj.PromoDataFromDB.Values), logWriter, PromptForCompCode);
-            var discounts = aVZ9ECRGLI.GetInterceptDiscounts();
+            var discounts = fohFactory.GetInterceptDiscounts();
             if (discounts != null)
             {
                 discounts.RegisterAlohaDiscountInterceptor(compPromoInterceptor);
