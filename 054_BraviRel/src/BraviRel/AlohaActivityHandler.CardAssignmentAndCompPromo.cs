@@ -401,7 +401,7 @@ namespace BraviRel
             // gives 0x0100 and aborts, while 3 gives 0 and is only logged. Any negative code has
             // this byte set (-101 masks to 0xff00), which is why the caller must filter out
             // AssignResultOffline before calling here.
-            long result = ((long)aResult.Code & 0xff00);
+            long result = (aResult.Code & 0xff00);
 
             if (result != 0)
             {

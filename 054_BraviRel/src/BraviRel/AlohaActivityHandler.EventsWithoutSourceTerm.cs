@@ -540,7 +540,7 @@ namespace BraviRel
             bool IsTransactionObjectAvailable = false;
             try
             {
-                RequiredData requiredData = RequiredData.GetRequiredData((IAlohaFOHObject)AlohaFohObj, termId, checkId, tableId);
+                RequiredData requiredData = RequiredData.GetRequiredData(AlohaFohObj, termId, checkId, tableId);
                 // The current check and employee are recorded before the cards are read. They are
                 // updated even when the check has no cards or a later step fails.
                 this.currentCheckId = checkId;

@@ -165,7 +165,7 @@ namespace BraviRel
 				// If GetLocalState returned null, the call below throws and the catch returns 0.
 				FenviviaObject localState = GetLocalState(termId);
 
-				FenviviaEnum CurrentCheckEnum = (FenviviaEnum)localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_CHECK);
+				FenviviaEnum CurrentCheckEnum = localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_CHECK);
 				pCurrentCheck = CurrentCheckEnum.First();
 				checkId = pCurrentCheck.GetLongVal("ID");
 			}
@@ -188,7 +188,7 @@ namespace BraviRel
 
 				FenviviaObject localState = GetLocalState(termId);
 
-				FenviviaEnum CurrentCheckEnum = (FenviviaEnum)localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_EMPLOYEE);
+				FenviviaEnum CurrentCheckEnum = localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_EMPLOYEE);
 				pCurrentEmployee = CurrentCheckEnum.First();
 				employeeId = pCurrentEmployee.GetLongVal("ID");
 			}
@@ -242,7 +242,7 @@ namespace BraviRel
 					var checkObject = _AlohaBusinessObjectsInterface.GetCheckObject(termId, checkId);
 					// Uses the first check object. -1 means the business objects interface is
 					// missing or the call failed.
-					return (int)checkObject[0].OrderMode;
+					return checkObject[0].OrderMode;
 				}
 			}
 			catch (Exception Error)
@@ -311,7 +311,7 @@ namespace BraviRel
 				var checkObj = checkObject.FirstOrDefault();
 				if (checkObj.OpenTime != 0)
 				{
-					openTime = (int)checkObj.OpenTime;
+					openTime = checkObj.OpenTime;
 				}
 			}
 			return openTime;
@@ -396,7 +396,7 @@ namespace BraviRel
 			try
 			{
 				FenviviaObject localState = GetLocalState(termId);
-				FENVIVIA.FenviviaEnum pCurrentQueueEnum = (FENVIVIA.FenviviaEnum)localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_QUEUE);
+				FENVIVIA.FenviviaEnum pCurrentQueueEnum = localState.GetEnum((int)COMEnums.COMLOCALSTATE_CURRENT_QUEUE);
 				pCurrentQueue = pCurrentQueueEnum.First();
 				queueId = pCurrentQueue.GetLongVal("ID");
 			}
@@ -475,7 +475,7 @@ namespace BraviRel
 				if (empId > 0)
 				{
 					FenviviaEnum pEnum = _fenviviaDepotObj.FindObjectFromId(500, empId);
-					FENVIVIA.FenviviaObject pEmp = (FENVIVIA.FenviviaObject)pEnum.First();
+					FENVIVIA.FenviviaObject pEmp = pEnum.First();
 					string empFirst = pEmp.GetStringVal("FIRSTNAME");
 					string empLast = pEmp.GetStringVal("LASTNAME");
 					empName = empFirst + " " + empLast;
@@ -563,7 +563,7 @@ namespace BraviRel
 				if (empId > 0)
 				{
 					FenviviaEnum pEnm = _fenviviaDepotObj.FindObjectFromId((int)COMEnums.COMEMPLOYEE_ENUM, empId);
-					FENVIVIA.FenviviaObject pEmp = (FENVIVIA.FenviviaObject)pEnm.First();
+					FENVIVIA.FenviviaObject pEmp = pEnm.First();
 					empNickName = pEmp.GetStringVal("NICKNAME");
 
 					if (string.IsNullOrEmpty(empNickName))
@@ -584,7 +584,7 @@ namespace BraviRel
 				// Returns null on any failure. CurrentShift, EmpLoginTerminal and ClockedIn
 				// dereference it directly, so a missing employee throws to their caller.
 				FenviviaEnum pEnm = _fenviviaDepotObj.FindObjectFromId(500, currentEmployeeId);
-				FENVIVIA.FenviviaObject pEmp = (FENVIVIA.FenviviaObject) pEnm.First();
+				FENVIVIA.FenviviaObject pEmp = pEnm.First();
 				return pEmp;
 			}
 			catch (Exception)
@@ -644,7 +644,7 @@ namespace BraviRel
 						pEmp.GetEnum(
 							(int)COMEnums.COMEMPLOYEE_SHIFT_BASE + CurrentShift(empId));
 
-				FENVIVIA.FenviviaObject help = (FENVIVIA.FenviviaObject)pEmpShift.First();
+				FENVIVIA.FenviviaObject help = pEmpShift.First();
 				return help.GetLongVal("JOBCODE");
 			}
 			catch (Exception Error)
@@ -665,7 +665,7 @@ namespace BraviRel
 				FenviviaEnum pEnm = _fenviviaDepotObj.FindObjectFromId((int)COMEnums.COMTIME_CHECK_ENUM, checkId);
 				if (pEnm != null)
 				{
-					pCheck = (FENVIVIA.FenviviaObject)pEnm.First();
+					pCheck = pEnm.First();
 				}
 			}
 			catch (Exception Error)
@@ -817,7 +817,7 @@ namespace BraviRel
 			try
 			{
 				FenviviaEnum pEnum = _fenviviaDepotObj.GetEnum((int)COMEnums.COMTENDER_ENUM);
-				pDetails = (FENVIVIA.FenviviaObject)pEnum.FindFromLongAttr("ID", tenderId);
+				pDetails = pEnum.FindFromLongAttr("ID", tenderId);
 				tenderName = pDetails.GetStringVal("NAME");
 			}
 			catch (System.Runtime.InteropServices.COMException e)
@@ -1281,8 +1281,8 @@ namespace BraviRel
 					{
 						// The entry object must match on both entry id and item id to supply an
 						// order time.
-						var entryObj = myEntries.FirstOrDefault(x => (int)x.Id == checkEntry.entryIdEx && (int)x.ItemId == checkEntry.itemIdEx);
-						orderTime = (int)entryObj.Time;
+						var entryObj = myEntries.FirstOrDefault(x => x.Id == checkEntry.entryIdEx && x.ItemId == checkEntry.itemIdEx);
+						orderTime = entryObj.Time;
 					}
 					// Only a positive order time replaces the current time set in
 					// parseFenviviaEntriesObjectsNew.
@@ -1671,10 +1671,10 @@ namespace BraviRel
 				pCheck = GetAlohaCheck(checkId);
 				if (pCheck != null)
 				{
-					pEnum = (FENVIVIA.FenviviaEnum)pCheck.GetEnum((int)COMEnums.COMCHECK_ENTRIES);
+					pEnum = pCheck.GetEnum((int)COMEnums.COMCHECK_ENTRIES);
 					if (pEnum != null)
 					{
-						pEntry = (FENVIVIA.FenviviaObject)pEnum.First();
+						pEntry = pEnum.First();
 						while (pEntry != null)
 						{
 							long menuCode = pEntry.GetLongVal("MOD_CODE");
@@ -1685,7 +1685,7 @@ namespace BraviRel
 							{
 								return pEntry.GetLongVal("ID");
 							}
-							pEntry = (FENVIVIA.FenviviaObject)pEnum.Next();
+							pEntry = pEnum.Next();
 						}
 					}
 				}
@@ -3079,7 +3079,7 @@ namespace BraviRel
 				// Uses the first check object. 0 is returned on any failure, including a missing
 				// business objects interface.
 				FENVIVIA.CheckObject[] checkObject = _AlohaBusinessObjectsInterface.GetCheckObject(termId, checkId);
-				rval = (int)checkObject[0].RevenueId;
+				rval = checkObject[0].RevenueId;
 			}
 			catch (Exception e)
 			{

@@ -1694,7 +1694,7 @@ namespace BraviRel
                 {
                     EfreqApiThinClientException apiException =
                         (EfreqApiThinClientException)ex;
-                    result.Code = (long) apiException.ErrorCode;
+                    result.Code = apiException.ErrorCode;
                     result.Message = apiException.ErrorMessage;
                     DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_2,
                         "CashierActivity SendFinalizeUsingThinClient exception -> " + apiException.ErrorMessage);
@@ -1926,7 +1926,7 @@ namespace BraviRel
                 else if (ex.GetType() == typeof(EfreqApiThinClientException))
                 {
                     EfreqApiThinClientException apiException = (EfreqApiThinClientException)ex;
-                    result.Code = (long)apiException.ErrorCode;
+                    result.Code = apiException.ErrorCode;
                     result.Message = apiException.ErrorMessage;
                     DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_2,
                         "CashierActivity MemberRewardPrintUsingThinClient exception -> " + apiException.ErrorMessage);
@@ -2496,7 +2496,7 @@ namespace BraviRel
                                     throw new Exception("Entry not found");
                                 }
                                 var chgObj = new eFreqPriceChange
-                                                 {checkEntryId = (int) info.checkItemID};
+                                                 {checkEntryId = info.checkItemID};
                                 var newPrice = Convert.ToDouble(Convert.ToDecimal(entryPrice) - info.discount);
 
                                 chgObj.newPrice = newPrice < 0.001 ? 0 : newPrice;
@@ -2518,14 +2518,14 @@ namespace BraviRel
                             DeboutObj.Write("Total discount used {0} ", 
                                 theReward.checkItemDiscounts.Sum(
                                 item => 
-                                    priceChange.Where(chg => item.checkItemID == (int) chg.checkEntryId).Sum(chg => item.discount)));
+                                    priceChange.Where(chg => item.checkItemID == chg.checkEntryId).Sum(chg => item.discount)));
                             acceptedRewards.Add(new ELAcceptedReward()
                                                     {
                                                         discountAmount =
                                                             theReward.checkItemDiscounts.Sum(
                                                                 info =>
                                                                 priceChange.Where(
-                                                                    chg => info.checkItemID == (int) chg.checkEntryId)
+                                                                    chg => info.checkItemID == chg.checkEntryId)
                                                                     .Sum(chg => info.discount)),
                                                         hstRewardProgramID = theReward.hstRewardProgramID,
                                                         iteration = theReward.iteration,
@@ -2638,7 +2638,7 @@ namespace BraviRel
                                     throw new Exception("Entry not found");
                                 }
                                 var chgObj = new eFreqPriceChange
-                                                 {checkEntryId = (int) info.checkItemID};
+                                                 {checkEntryId = info.checkItemID};
                                 var newPrice = Convert.ToDouble(Convert.ToDecimal(entryPrice) - info.discount);
 
                                 chgObj.newPrice = newPrice < 0.001 ? 0 : newPrice;
@@ -2650,7 +2650,7 @@ namespace BraviRel
 
                             decimal totalDiscount = theReward.checkItemDiscounts.Sum(
                                     item =>
-                                    priceChange.Where(chg => item.checkItemID == (int)chg.checkEntryId).Sum(chg => item.discount));
+                                    priceChange.Where(chg => item.checkItemID == chg.checkEntryId).Sum(chg => item.discount));
                             DeboutObj.Write("Total discount used {0} ", totalDiscount);
                             acceptedRewards.Add(new ELAcceptedReward()
                                                     {

@@ -51,7 +51,7 @@ namespace BraviRel
                 {
                     oldHandler = result;
                     newHandler = oldHandler + value;
-                    result = (StoreConfigurationUpdatedDelegate)System.Threading.Interlocked.CompareExchange(
+                    result = System.Threading.Interlocked.CompareExchange(
                       ref this.StoreConfigurationUpdated_,
                       newHandler, oldHandler);
                 }

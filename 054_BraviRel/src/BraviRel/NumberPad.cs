@@ -144,7 +144,7 @@ namespace BraviRel
 			_efreqSetting = AtgSettings.Instance.EfreqIniSettings;
 
 			//set up colors for the page
-			pbLogo.Image = (System.Drawing.Image)options.GetLogo();
+			pbLogo.Image = options.GetLogo();
 
 			//set up text...
 			string txt = options.Message.Replace("\\n", Environment.NewLine);
@@ -568,7 +568,7 @@ namespace BraviRel
 				// Currency entry shifts the amount left one digit and adds the new digit as cents:
 				// 0 -> 0.01 -> 0.12 -> 1.25 for keys 1, 2, 5, shown as "$1.25<<".
 				this.m_dCurrTextBox *= 10.0;
-				this.m_dCurrTextBox += (double)(c - '0') * 0.01;
+				this.m_dCurrTextBox += (c - '0') * 0.01;
 				this.AddCursor();
 			}
 			else

@@ -221,7 +221,7 @@ namespace BraviRel
                 {
                     try
                     {
-                        ((SybeDorServiceBase)_dynamicCompInterface).Ping();
+                        _dynamicCompInterface.Ping();
                         _logger.Write(LogSeverityLevel.Arbitrary_4, "Ping!");
                     }
                     catch (Exception)
@@ -239,7 +239,7 @@ namespace BraviRel
                     // If this Ping fails, the outer catch clears the field, so the next call
                     // connects again.
                     _dynamicCompInterface = _client.Connect<IDynamicCompInterface>(serverName, 8899, "DaltaDex.IDynamicCompInterface.rem", "remoting-tcp");
-                    ((SybeDorServiceBase)_dynamicCompInterface).Ping();
+                    _dynamicCompInterface.Ping();
                     _logger.Write(LogSeverityLevel.Arbitrary_4, "Ping!!!");
                 }
                 return _dynamicCompInterface;

@@ -252,7 +252,7 @@ namespace BraviRel
                             mLastReady = mReady;
                         }
                         //Sleep between each connection check
-                        if (!Utils.WaitForDuration((int)(this.mOnlineSleepTime), ref this.mQuitConnecting))
+                        if (!Utils.WaitForDuration(this.mOnlineSleepTime, ref this.mQuitConnecting))
                         {
                             break;
                         }
@@ -270,7 +270,7 @@ namespace BraviRel
                             mLastReady = mReady;
                         }
                         //Sleep between each connection attempt
-                        if (!Utils.WaitForDuration((int)(this.mOfflineSleepTime), ref this.mQuitConnecting))
+                        if (!Utils.WaitForDuration(this.mOfflineSleepTime, ref this.mQuitConnecting))
                         {
                             break;
                         }

@@ -13,7 +13,7 @@ namespace LoyaltyRestHost
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public LoyaltyIntegrationRestBuilder(SyveTix.Http.HttpProducerFactoryBase httpProducerFactory, BraviRel.ClientIntegration.LoyaltyClientIntegration clientIntegration, string hostAddress)
-			: base((DaltaDex.ILoyaltyClientIntegration)clientIntegration, httpProducerFactory, hostAddress)
+			: base(clientIntegration, httpProducerFactory, hostAddress)
 		{
 			_loyaltyClientIntegration = clientIntegration;
 		}
