@@ -62,7 +62,7 @@ namespace BelriLio
                     // This method returns before any of them has finished, and the discarded work
                     // item result means nothing here waits for or sees a subscriber's outcome.
                     threadPool.QueueWorkItem((arg) => {
-                        ((ApplyPaymentDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -110,7 +110,7 @@ namespace BelriLio
                 {
                     ApplyPromoDelegate fn2 = fn as ApplyPromoDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((ApplyPromoDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -150,7 +150,7 @@ namespace BelriLio
                 {
                     AssignCashDrawerDelegate fn2 = fn as AssignCashDrawerDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((AssignCashDrawerDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,DrawerId
                               ,IsPublic);
@@ -190,7 +190,7 @@ namespace BelriLio
                 {
                     AuthorizePaymentDelegate fn2 = fn as AuthorizePaymentDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((AuthorizePaymentDelegate)arg)(termId
+                        arg(termId
                               ,TableId
                               ,CheckId
                               ,PaymentId
@@ -231,7 +231,7 @@ namespace BelriLio
                 {
                     CancelAddItemDelegate fn2 = fn as CancelAddItemDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((CancelAddItemDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,QueueId
                               ,TableId
@@ -273,7 +273,7 @@ namespace BelriLio
                     // Strings are immutable, so a queued call sees the same names even when it
                     // runs after this method has returned.
                     threadPool.QueueWorkItem((arg) => {
-                        ((ClockInDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,EmpName
                               ,JobcodeId
@@ -308,7 +308,7 @@ namespace BelriLio
                 {
                     ClockOutDelegate fn2 = fn as ClockOutDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((ClockOutDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,EmpName);
                     }, fn2);
@@ -344,7 +344,7 @@ namespace BelriLio
                 {
                     CloseCheckDelegate fn2 = fn as CloseCheckDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((CloseCheckDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,QueueId
                               ,TableId
@@ -380,7 +380,7 @@ namespace BelriLio
                 {
                     CloseTableDelegate fn2 = fn as CloseTableDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((CloseTableDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,QueueId
                               ,TableId);
@@ -425,7 +425,7 @@ namespace BelriLio
                 {
                     CombineOrderDelegate fn2 = fn as CombineOrderDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((CombineOrderDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,SrcQueueId
                               ,SrcTableId
@@ -465,7 +465,7 @@ namespace BelriLio
                 {
                     DeassignCashDrawerDelegate fn2 = fn as DeassignCashDrawerDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeassignCashDrawerDelegate)arg)(termId
+                        arg(termId
                               ,EmployeeId
                               ,DrawerId
                               ,IsPublic);
@@ -508,7 +508,7 @@ namespace BelriLio
                 {
                     DeleteCompDelegate fn2 = fn as DeleteCompDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeleteCompDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -554,7 +554,7 @@ namespace BelriLio
                 {
                     DeleteItemsDelegate fn2 = fn as DeleteItemsDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeleteItemsDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -591,7 +591,7 @@ namespace BelriLio
                 {
                     DeleteLoyaltyMemberDelegate fn2 = fn as DeleteLoyaltyMemberDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeleteLoyaltyMemberDelegate)arg)(termId
+                        arg(termId
                               ,CheckId
                               ,LoyaltyCardNumber);
                     }, fn2);
@@ -634,7 +634,7 @@ namespace BelriLio
                 {
                     DeletePaymentDelegate fn2 = fn as DeletePaymentDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeletePaymentDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -681,7 +681,7 @@ namespace BelriLio
                 {
                     DeletePromoDelegate fn2 = fn as DeletePromoDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((DeletePromoDelegate)arg)(termId
+                        arg(termId
                               ,ManagerId
                               ,EmployeeId
                               ,QueueId
@@ -717,7 +717,7 @@ namespace BelriLio
                 {
                     EndOfDayDelegate fn2 = fn as EndOfDayDelegate;
                     threadPool.QueueWorkItem((arg) => {
-                        ((EndOfDayDelegate)arg)(termId
+                        arg(termId
                               ,IsMaster);
                     }, fn2);
                 }

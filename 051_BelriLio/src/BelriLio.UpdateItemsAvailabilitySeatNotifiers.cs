@@ -19,7 +19,7 @@ namespace BelriLio {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void NotifyUpdateItems(SybeDorAlohaActivityReceiver.UpdateItemsDelegate del) {
 				try {
-					Debout.Write(2, "Invoking UpdateItemsEvent on {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
+					Debout.Write(2, "Invoking UpdateItemsEvent on {0}", new object[]{System.Convert.ToString(del.Target)});
 					del(termId, EmployeeId, QueueId, TableId, CheckId);
 				} catch (System.Exception ex) {
 					// Any exception type is treated as a lost client. Removing del means later
@@ -50,7 +50,7 @@ namespace BelriLio {
 				try {
 					// Because this log call is inside the try, a failure while logging also
 					// unsubscribes del.
-					Debout.Write("Invoking ItemAvailabilityEvent on: {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
+					Debout.Write("Invoking ItemAvailabilityEvent on: {0}", new object[]{System.Convert.ToString(del.Target)});
 					del(termId, itemId, itemCount, isAvailable, timeStamp);
 				} catch (System.Exception ex) {
 					// Removing del means later raises of ItemAvailabilityEvent skip this
@@ -78,7 +78,7 @@ namespace BelriLio {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public void NotifyOrderScreenTableCheckSeatChanged(SybeDorAlohaActivityReceiver.OrderScreen_TableCheckSeatChangedDelegate del) {
 				try {
-					Debout.Write(2, "Invoking OrderScreen_TableCheckSeatChanged on {0}", new object[]{System.Convert.ToString(((System.Delegate)(del)).Target)});
+					Debout.Write(2, "Invoking OrderScreen_TableCheckSeatChanged on {0}", new object[]{System.Convert.ToString(del.Target)});
 					del(SourceTermId, ManagerId, EmployeeId, QueueId, TableId, CheckId, SeatNum);
 				} catch (System.Exception ex) {
 					// Removing del means later raises of OrderScreen_TableCheckSeatChangedEvent
