@@ -32,7 +32,7 @@ namespace Melbevia.Platform.Runtime
 				}
 				else
 				{
-					object currObject = (object)m_ObjectStore[objectKey];
+					object currObject = m_ObjectStore[objectKey];
 					if (!IsTheSameType(currObject.GetType(), value.GetType()))
 					{
 						throw new InvalidOperationException(string.Format("Error in AppContext.SetObject. Object with a key of {0} already exists as a different type", objectKey.ToString()));
@@ -53,7 +53,7 @@ namespace Melbevia.Platform.Runtime
 		{
 			if (m_ObjectStore.Contains(objectKey))
 			{
-				object currObject = (object)m_ObjectStore[objectKey];
+				object currObject = m_ObjectStore[objectKey];
 				if (IsTheSameType(currObject.GetType(), requestedType))
 				{
 					return currObject;
@@ -70,7 +70,7 @@ namespace Melbevia.Platform.Runtime
 		{
 			if (m_ObjectStore.Contains(objectKey))
 			{
-				object currObject = (object)m_ObjectStore[objectKey];
+				object currObject = m_ObjectStore[objectKey];
 				if (IsTheSameType(currObject.GetType(), requestedType))
 				{
 					m_ObjectStore.Remove(objectKey);
