@@ -86,19 +86,19 @@ namespace BraviRel
             }
         }
 
-        private void OnNumberPadDone(AtgDialogDoneArgs a)
+        private void OnNumberPadDone(AtgDialogDoneArgs args)
         {
             ExitOnPosForcedLogOut -= numberPadControl.PosForcedTimeOut;
-            ReleaseDialogWait(a.Sender);
+            ReleaseDialogWait(args.Sender);
         }
 
-        private void OnKeyboardDone(AtgDialogDoneArgs a)
+        private void OnKeyboardDone(AtgDialogDoneArgs args)
         {
             ExitOnPosForcedLogOut -= keyboardControl.PosForcedTimeOut;
-            ReleaseDialogWait(a.Sender);
+            ReleaseDialogWait(args.Sender);
         }
 
-        private void ReleaseDialogWait(object a)
+        private void ReleaseDialogWait(object sender)
         {
             isAwaitingDialog = false;
         }
@@ -447,9 +447,9 @@ namespace BraviRel
         {
         }
 
-        private void HandleVerificationState(LoyaltyResults.VerificationResult a, LoyaltyVerificationState state)
+        private void HandleVerificationState(LoyaltyResults.VerificationResult result, LoyaltyVerificationState state)
         {
-            switch (a)
+            switch (result)
             {
                 case LoyaltyResults.VerificationResult.DataProcessedAndSent:
                     ShowWaitScreenEx();
@@ -474,9 +474,9 @@ namespace BraviRel
         {
         }
 
-        private static string GetCardNumber(CardDetail a)
+        private static string GetCardNumber(CardDetail card)
         {
-            return a.CardNumber;
+            return card.CardNumber;
         }
 
         private GlobalBarcodeInterceptor GetBarcodeInterceptor()

@@ -80,10 +80,10 @@ namespace BraviRel
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool IsLocalTerminal(int a)
+        private bool IsLocalTerminal(int sourceTermId)
         {
             // This is true only when the event came from this terminal.
-            return a == GetLocalTerminalId();
+            return sourceTermId == GetLocalTerminalId();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -501,18 +501,18 @@ namespace BraviRel
 
 		private void RemoveCursor()
 		{
-			string text = this.m_TextBoxes[this._currentField].Text;
+			string fieldText = this.m_TextBoxes[this._currentField].Text;
 			// Drops the two-character "<<" cursor, so the label must hold the cursor before this
 			// runs. The text is then re-parsed; anything unparsable leaves the amount at 0.
-			text = text.Substring(0, text.Length - 2);
-			text = text.TrimStart(new char[]
+			fieldText = fieldText.Substring(0, fieldText.Length - 2);
+			fieldText = fieldText.TrimStart(new char[]
 			{
 				'$'
 			});
-			this.m_TextBoxes[this._currentField].Text = text;
+			this.m_TextBoxes[this._currentField].Text = fieldText;
 			try
 			{
-				this.m_dCurrTextBox = System.Convert.ToDouble(text);
+				this.m_dCurrTextBox = System.Convert.ToDouble(fieldText);
 			}
 			catch (System.Exception)
 			{

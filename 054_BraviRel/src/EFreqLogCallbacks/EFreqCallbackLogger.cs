@@ -16,20 +16,20 @@ namespace EFreqLogCallbacks
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void WriteLog(IntPtr handle, int code, string message)
         {
-            string text;
+            string logLine;
             // Code 0 logs the message as it is and 61440 marks it as info. Three codes are tagged
             // fatal, and any other code is logged as an error with its number.
             switch (code)
             {
-                case 0: text = message; break;
-                case 61440: text = "Info: " + message; break;
+                case 0: logLine = message; break;
+                case 61440: logLine = "Info: " + message; break;
                 case 61696:
                 case 61952:
                 case 62208:
-                    text = "Fatal " + code + " - " + message;
+                    logLine = "Fatal " + code + " - " + message;
                     break;
                 default:
-                    text = "Error " + code + " - " + message;
+                    logLine = "Error " + code + " - " + message;
                     break;
             }
             // The field is public and may be set from outside. If it is still null at the first
@@ -39,7 +39,7 @@ namespace EFreqLogCallbacks
                 sharedLogWriter = DeboutWriter.ProvideLogWriter("BraviRel", "DEBOUT.BraviRel");
                 sharedLogWriter.Write(LogSeverityLevel.Start, "CallbackImp.FqLog is created...");
             }
-            sharedLogWriter.Write(LogSeverityLevel.Debug, text);
+            sharedLogWriter.Write(LogSeverityLevel.Debug, logLine);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ClearHandle(IntPtr handle)

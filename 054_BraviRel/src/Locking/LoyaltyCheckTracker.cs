@@ -50,11 +50,11 @@ namespace Locking
                 bool first = false;
                 lock (lock_object)
                 {
-                    int num = 0;
-                    if (mPendingCounts.TryGetValue(checkId, out num))
+                    int pendingCount = 0;
+                    if (mPendingCounts.TryGetValue(checkId, out pendingCount))
                     {
-                        mPendingCounts[checkId] = ++num;
-                        GetLogWriter().Write(LogSeverityLevel.Debug, "RetainLoyaltyCheckOperation() CheckId- {0} ***COUNT = {1}", checkId, num);
+                        mPendingCounts[checkId] = ++pendingCount;
+                        GetLogWriter().Write(LogSeverityLevel.Debug, "RetainLoyaltyCheckOperation() CheckId- {0} ***COUNT = {1}", checkId, pendingCount);
                     }
                     else
                     {
@@ -102,14 +102,14 @@ namespace Locking
                 bool last = false;
                 lock (lock_object)
                 {
-                    int num = 0;
+                    int pendingCount = 0;
                     // Releasing a check with no entry does nothing, so extra releases cannot drive
                     // a count below zero.
-                    if ((mPendingCounts.TryGetValue(checkId, out num)))
+                    if ((mPendingCounts.TryGetValue(checkId, out pendingCount)))
                     {
                         // Reaching zero removes the entry instead of storing 0, so a missing key
                         // means not pending.
-                        if ((num - 1) <= 0)
+                        if ((pendingCount - 1) <= 0)
                         {
                             mPendingCounts.Remove(checkId);
                             last = true;
@@ -117,8 +117,8 @@ namespace Locking
                         }
                         else
                         {
-                            mPendingCounts[checkId] = --num;
-                            GetLogWriter().Write(LogSeverityLevel.Debug, "ReleaseLoyaltyCheckOperation() CheckId- {0} ***COUNT = {1}", checkId, num);
+                            mPendingCounts[checkId] = --pendingCount;
+                            GetLogWriter().Write(LogSeverityLevel.Debug, "ReleaseLoyaltyCheckOperation() CheckId- {0} ***COUNT = {1}", checkId, pendingCount);
                         }
                     }
                 }
@@ -152,12 +152,12 @@ namespace Locking
         {
             try
             {
-                int num = 0;
+                int pendingCount = 0;
                 lock (lock_object)
                 {
-                    if (mPendingCounts.TryGetValue(checkId, out num))
+                    if (mPendingCounts.TryGetValue(checkId, out pendingCount))
                     {
-                        return (num > 0);
+                        return (pendingCount > 0);
                     }
                 }
             }
