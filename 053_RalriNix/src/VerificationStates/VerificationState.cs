@@ -89,14 +89,14 @@ namespace VerificationStates {
         /// The constructor throws if the connector is not ready or the comp id is unknown. An
         /// employee id of 0 leaves no employee, and that always forces manager approval.
         /// </summary>
-        public VerificationState(AlohaConnector obj, int employeeId, int compId) {
-            if (!obj.GetIsReady())
+        public VerificationState(AlohaConnector connector, int employeeId, int compId) {
+            if (!connector.GetIsReady())
                 throw new InvalidOperationException("AtgConnect is not ready, cannot create instance of VerificationState");
 
             this.CompId = compId;
-            this.SetEmployee(FindEmployee(employeeId, obj));
+            this.SetEmployee(FindEmployee(employeeId, connector));
 
-            CompType type = obj.GetAlohaEntities().FindComp(compId);
+            CompType type = connector.GetAlohaEntities().FindComp(compId);
             if (type == null)
                 throw new InvalidOperationException(String.Format("Could not find CompType for comp id {0}", compId));
 
@@ -108,13 +108,13 @@ namespace VerificationStates {
         /// <summary>
         /// An id of 0 means no employee and skips the lookup.
         /// </summary>
-        private IEmployeeOps FindEmployee(int employeeId, AlohaConnector obj) {
+        private IEmployeeOps FindEmployee(int employeeId, AlohaConnector connector) {
             if (employeeId == 0)
                 return null;
 
             IEmployeeOps employeeOps;
-            Employee found = obj.GetAlohaEntities().FindEmployee(employeeId);
-            obj.GetTerminalOps().GetEmployeeOps(found, out employeeOps);
+            Employee found = connector.GetAlohaEntities().FindEmployee(employeeId);
+            connector.GetTerminalOps().GetEmployeeOps(found, out employeeOps);
             return employeeOps;
         }
     }

@@ -118,14 +118,14 @@ namespace Dalrorex.AlohaConnection
 			{
 				try
 				{
-					string text = "AlohaEntities ReadyStateChnged fired IsReady: " + args.NewState + ", old state: " + this.GetIsReady();
+					string logLine = "AlohaEntities ReadyStateChnged fired IsReady: " + args.NewState + ", old state: " + this.GetIsReady();
 					if (!string.IsNullOrEmpty(args.Line1))
 					{
-						text = text + ", OldState: " + args.Line1;
+						logLine = logLine + ", OldState: " + args.Line1;
 					}
-					this.logWriter.Write(text);
+					this.logWriter.Write(logLine);
 					// Taken before isReady is updated, so subscribers hear only real changes.
-					bool flag = !(this.GetIsReady() == args.NewState);
+					bool stateChanged = !(this.GetIsReady() == args.NewState);
 					this.SetIsReady(args.NewState);
 					if (this.GetIsReady())
 					{
@@ -137,7 +137,7 @@ namespace Dalrorex.AlohaConnection
 							return;
 						}
 					}
-					if (flag && this.ReadyStateChanged != null)
+					if (stateChanged && this.ReadyStateChanged != null)
 					{
 						this.ReadyStateChanged(args);
 					}
