@@ -17,15 +17,15 @@ namespace EFreqLogCallbacks
         public static void WriteLog(IntPtr handle, int code, string message)
         {
             string logLine;
-            // Code 0 logs the message as it is and 61440 marks it as info. Three codes are tagged
+            // FQ_OK logs the message as it is and FQ_LOG_INFO marks it as info. Three codes are tagged
             // fatal, and any other code is logged as an error with its number.
             switch (code)
             {
-                case 0: logLine = message; break;
-                case 61440: logLine = "Info: " + message; break;
-                case 61696:
-                case 61952:
-                case 62208:
+                case (int)EFreqDLLWrapper.Error_Codes.FQ_OK: logLine = message; break;
+                case (int)EFreqDLLWrapper.Error_Codes.FQ_LOG_INFO: logLine = "Info: " + message; break;
+                case (int)EFreqDLLWrapper.Error_Codes.FQ_LOG_FATAL_DEFECT:
+                case (int)EFreqDLLWrapper.Error_Codes.FQ_LOG_FATAL_DISK:
+                case (int)EFreqDLLWrapper.Error_Codes.FQ_LOG_FATAL_OS:
                     logLine = "Fatal " + code + " - " + message;
                     break;
                 default:
