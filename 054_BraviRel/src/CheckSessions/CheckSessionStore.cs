@@ -244,7 +244,7 @@ namespace CheckSessions
 
                         // Slot 465 is read here but never counted. Past 464 the fallback is the
                         // last occupied slot found, so the caller writes into that occupied slot.
-                        if (cardNumberIndex > 464)  // Ticket 2314  Pre-dev22060187 10.3 Increased number of cards to 465 
+                        if (cardNumberIndex > 464)  // The number of cards was increased to 465
                         {
                             Logger.Write(LogSeverityLevel.Warning, "Card count index has reached {0}. Existing GetNextAvailableCardnumberIndex to prevent endless loop.", 464);
                             cardNumberIndex = defaultCardNumberIndex;
@@ -336,7 +336,7 @@ namespace CheckSessions
                         string lcardKey = "eFqCard" + Convert.ToString(lindex);
                         string lcardNumber = GetSessionDataFromCheck(memberInformation_.checkId, lcardKey,termNum_);
 
-                        if (lindex > 464) // Ticket 2314  Pre-dev22060187 10.3 Increased number of cards to 465 
+                        if (lindex > 464) // The number of cards was increased to 465
                         {
                             Logger.Write(LogSeverityLevel.Information, "Max card search index was reached.");
                             break;
@@ -457,7 +457,7 @@ namespace CheckSessions
                         {
                             string lcardKey = "eFqCard" + Convert.ToString(lcurrentCardsIndex);
 
-                            if (lcurrentCardsIndex > 464)  // Ticket 2314  Pre-dev22060187 10.3 Increased number of cards to 465 
+                            if (lcurrentCardsIndex > 464)  // The number of cards was increased to 465
                             {
                                 Logger.Write(LogSeverityLevel.Warning, "Card count index has reached {0}. Existing GetSessionFromCheck to prevent endless loop.", 464);
                                 Logger.Write(LogSeverityLevel.Warning, "Found {0} out of  {1} in session information", lindex + 1, lnumberOfCardNumbers);
