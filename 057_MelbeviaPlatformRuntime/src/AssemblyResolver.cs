@@ -56,7 +56,6 @@ namespace Melbevia.Platform.Runtime
 
 			try
 			{
-				Assembly referencedAssembly;
 				// An already loaded assembly with the same simple name is returned whatever its
 				// version, to avoid loading a second copy.
 				foreach(Assembly currentAssembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -69,8 +68,7 @@ namespace Melbevia.Platform.Runtime
 
 					if (currentAssemblyName == assemblyName)
 					{
-						referencedAssembly = currentAssembly;
-						return referencedAssembly;
+						return currentAssembly;
 					}
 				}
 				Assembly theDLLAssembly = Assembly.LoadFrom(targetPath);
