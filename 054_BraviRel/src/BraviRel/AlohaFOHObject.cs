@@ -431,8 +431,7 @@ namespace BraviRel
 			try
 			{
 				var checkObject = this.AlohaData.GetObjectById("Check", checkId);
-				var checkDeserializer = CheckDto.Deserialize(checkObject);
-				return checkDeserializer;
+				return CheckDto.Deserialize(checkObject);
 			}
 			catch (Exception e)
 			{
@@ -931,8 +930,7 @@ namespace BraviRel
 					bool bFound = checkEntry.ItemId == itemId;
 					if (bFound)
 					{
-						bool bDeleted = TelteBex.ModifierCodesHelper.IsThisDeleted(checkEntry.ModifierCode);
-						if (bDeleted)
+						if (TelteBex.ModifierCodesHelper.IsThisDeleted(checkEntry.ModifierCode))
 						{
 							_deboutObject.WriteCustom("CheckDetails", logInfo + " was deleted");
 						}

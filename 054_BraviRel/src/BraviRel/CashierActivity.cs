@@ -216,8 +216,7 @@ namespace BraviRel
         public ZallenixLoyaltyResult PerformLookUp(string lookupData, out DataTable result)
         {
             var r = new Random();
-            ZallenixLoyaltyResult rslt = PerformLookUpWithWaiter(r.Next(), lookupData, out result);
-            return rslt;
+            return PerformLookUpWithWaiter(r.Next(), lookupData, out result);
         }
 
         private ZallenixLoyaltyResult PerformLookUpWithWaiter(int lookupId, string lookupData, out DataTable result)

@@ -589,8 +589,7 @@ namespace BraviRel
                 }
 
                 // Comp or Promo..
-                bool retValDisc = AlohaFOHObj.ApplyRealTimeEFreqDiscounts(termId, employeeId, rewardsDetail.CheckId, comp, promo, rewardsDetail.PriceChangeCount, ref priceChanges);
-                if (!retValDisc)
+                if (!AlohaFOHObj.ApplyRealTimeEFreqDiscounts(termId, employeeId, rewardsDetail.CheckId, comp, promo, rewardsDetail.PriceChangeCount, ref priceChanges))
                 {
                     retVal = new ZallenixLoyaltyResult(-2, "ApplyEFreqDiscounts: eFreq discounts couldn't be applied", false, TransactionType.LOYALTY_STATUS);
                 }

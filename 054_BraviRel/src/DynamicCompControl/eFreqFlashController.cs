@@ -191,8 +191,7 @@ namespace DynamicCompControl
 						// Balance is read for CardNumber, but the limits and the request use the
 						// dialog's Value1, so both must name the same card.
 						double cardBalance = this.iDynCompInterface.GetDynamicCompBalanceRequest(CardNumber);
-						bool result = this.GetMaxAmountAndBalancePerTransaction(this.GetDynamicCompDlg().Value1, out maxBalancePerCard, out maxAmountPerTransaction);
-						if (!result)
+						if (!this.GetMaxAmountAndBalancePerTransaction(this.GetDynamicCompDlg().Value1, out maxBalancePerCard, out maxAmountPerTransaction))
 						{
 							this._ActivityHandler.ShowMessageBox("We were not able to process this transaction. Please try again.", null, null, null, null);
 							this._LogWriter.Write(LogSeverityLevel.LOG_WARNING, "We could not get the maxPerTransaction and maxPerBalance.");
