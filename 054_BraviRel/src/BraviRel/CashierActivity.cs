@@ -1644,8 +1644,8 @@ namespace BraviRel
             var result = new ZallenixLoyaltyResult(-1, "Unable to send Close message to Loyalty", true, TransactionType.CLOSE_CARD);
             try
             {
-                IEnterpriseLoyalty rslt = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
-                if (rslt != null)
+                IEnterpriseLoyalty enterpriseLoyalty = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
+                if (enterpriseLoyalty != null)
                 {
                     if (transData != null)
                     {
@@ -1669,7 +1669,7 @@ namespace BraviRel
                         DeboutObj.Write(3, "#~~~#");
 
                         //* Send the Close message
-                        rslt.Close(transData);
+                        enterpriseLoyalty.Close(transData);
                         result.Code = 0;
                         result.Message = "OK";
                         DeboutObj.Write("SendFinalizeUsingThinClient complete");                 
@@ -1776,13 +1776,13 @@ namespace BraviRel
             DateTime st = DateTime.Now;
             try
             {
-                IEnterpriseLoyalty rslt = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
-                if (rslt != null)
+                IEnterpriseLoyalty enterpriseLoyalty = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
+                if (enterpriseLoyalty != null)
                 {
                     //* Populate the eFreq transaction
                     eFreqTransactionData transData = EFreqTransactionMapHandler.GetTransaction((uint)checkId);
 
-                    rslt.Delete(transData);
+                    enterpriseLoyalty.Delete(transData);
                     DeboutObj.Write("SendVoidLoyaltyUsingThinClient complete ");
                     EFreqTransactionMapHandler.RemoveTransaction((uint)checkId);
 
@@ -1895,14 +1895,14 @@ namespace BraviRel
             var result = new ZallenixLoyaltyResult(-1, "Unable to print Member report, Please retry.", true, TransactionType.REPORT);
             try
             {
-                IEnterpriseLoyalty rslt = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
-                if (rslt != null)
+                IEnterpriseLoyalty enterpriseLoyalty = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
+                if (enterpriseLoyalty != null)
                 {
                     DeboutObj.WriteCustom("LoyaltyX", "CA XXX MemberRewardPrintUsingThinClient ReportEFreqMember");
 
                     DeboutObj.Write(3, "#~~~#");
 
-                    string rewardMemberResponse = rslt.ReportEFreqMember(cardNumber);
+                    string rewardMemberResponse = enterpriseLoyalty.ReportEFreqMember(cardNumber);
                     string printVoucherText = PrintHelper.PrintVoucherText(rewardMemberResponse, DeboutObj);
                     DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_4, printVoucherText);
                     AlohaFOHObj.PrintToFenvivia(printVoucherText);
@@ -2184,8 +2184,8 @@ namespace BraviRel
             DeboutObj.WriteFunctionEnclosed(String.Format("CashierActivity SendAssignMessageEnterpriseLoyalty checkId ={0}, cardNumber= {1}", checkId, cardNumber));
             try
             {
-                IEnterpriseLoyalty rslt = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
-                if (rslt != null)
+                IEnterpriseLoyalty enterpriseLoyalty = _thirdPartyRemotingInterface.GetEnterpriseLoyalty();
+                if (enterpriseLoyalty != null)
                 {
                     // 1. Lock an area of code
                     LoyaltyCheckTracker.RetainLoyaltyCheck(checkId);
@@ -2201,7 +2201,7 @@ namespace BraviRel
                         bool isOfflineException = false;
                         try
                         {
-                            response = rslt.AssignCard(transactionData);
+                            response = enterpriseLoyalty.AssignCard(transactionData);
                         }
                         catch (AssignAbortException ErrorException)
                         {
@@ -2272,7 +2272,7 @@ namespace BraviRel
                             bool pass = false;
                             try
                             {
-                                PerformApiAccept(rslt, eFreqTransData, acceptedRewards, rejectedRewards);
+                                PerformApiAccept(enterpriseLoyalty, eFreqTransData, acceptedRewards, rejectedRewards);
                                 eFreqTransData = EFreqTransactionMapHandler.GetTransaction((uint)checkId);
                                 pass = true;
                             }
@@ -2354,13 +2354,13 @@ namespace BraviRel
             return result;
         }
 
-        private void PerformApiAccept(IEnterpriseLoyalty rslt, eFreqTransactionData transData, List<ELAcceptedReward> acceptedRewards, List<ELRejectedReward> rejectedRewards)
+        private void PerformApiAccept(IEnterpriseLoyalty enterpriseLoyalty, eFreqTransactionData transData, List<ELAcceptedReward> acceptedRewards, List<ELRejectedReward> rejectedRewards)
         {
             DeboutObj.WriteFunctionEnclosed("PerformApiAccept");
             // 6.1 Perform Api Accept
-            if (rslt != null)
+            if (enterpriseLoyalty != null)
             {
-                rslt.AcceptRewards(transData, acceptedRewards, rejectedRewards);
+                enterpriseLoyalty.AcceptRewards(transData, acceptedRewards, rejectedRewards);
             }
             DeboutObj.WriteFunctionEnclosed("PerformApiAccept", false);
 
