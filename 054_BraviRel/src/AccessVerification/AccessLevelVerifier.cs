@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using TelteBex;
 using AtgConnect;
 using RalreTia.POS.UI;
-using Callbacks2;
+using VerificationCallbacks;
 using LoyaltyResults;
 using StateVerification;
 

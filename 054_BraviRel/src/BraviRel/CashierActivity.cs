@@ -16,7 +16,7 @@ using RalreTia.Messages;
 using DaltaDex;
 using DaltaDex.eFreq.EnterpriseLoyalty;
 using BraviRel.ClientIntegration;
-using Callbacks2;
+using VerificationCallbacks;
 using Locking;
 using LoyaltyAssignment;
 using LoyaltyCardUse;

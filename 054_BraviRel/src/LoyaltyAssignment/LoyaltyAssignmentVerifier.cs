@@ -1,5 +1,5 @@
 using BraviRel;
-using Callbacks2;
+using VerificationCallbacks;
 using LoyaltyResults;
 using StateVerification;
 

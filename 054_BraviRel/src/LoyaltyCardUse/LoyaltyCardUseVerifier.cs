@@ -5,7 +5,7 @@ using BraviRel;
 using BraviRel.Properties;
 using RalreTia.POS.UI;
 using LoyaltyResults;
-using LoyaltyVerification2;
+using LoyaltyAccessVerification;
 
 namespace LoyaltyCardUse
 {

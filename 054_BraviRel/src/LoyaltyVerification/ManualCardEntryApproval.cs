@@ -5,7 +5,7 @@ namespace LoyaltyVerification
     using RalreTia.POS;
     using RalreTia.POS.UI;
     using LoyaltyResults;
-    using LoyaltyVerification2;
+    using LoyaltyAccessVerification;
 
     /// <summary>
     /// Asks for a manager when a card number is typed by hand and the primary magnetic card rule is

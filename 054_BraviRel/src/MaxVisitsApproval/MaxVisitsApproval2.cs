@@ -5,7 +5,7 @@ namespace MaxVisitsApproval
     using RalreTia.POS;
     using RalreTia.POS.UI;
     using LoyaltyResults;
-    using LoyaltyVerification2;
+    using LoyaltyAccessVerification;
 
     /// <summary>
     /// Asks for a manager when assigning a member failed because the member reached the visit

@@ -5,7 +5,7 @@ namespace MemberLookupApproval
     using RalreTia.POS;
     using RalreTia.POS.UI;
     using LoyaltyResults;
-    using LoyaltyVerification2;
+    using LoyaltyAccessVerification;
 
     [System.Runtime.InteropServices.ComVisible(false)]
     internal class MemberLookupApproval2 : LoyaltyAccessLevelVerifier

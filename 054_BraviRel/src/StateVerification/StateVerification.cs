@@ -20,7 +20,7 @@ namespace LoyaltyResults
     }
 }
 
-namespace Callbacks2
+namespace VerificationCallbacks
 {
     using LoyaltyResults;
 
@@ -30,7 +30,7 @@ namespace Callbacks2
 
 namespace StateVerification
 {
-    using Callbacks2;
+    using VerificationCallbacks;
 
     /// <summary>A check on a state; the result reaches the caller through the callback, maybe later.</summary>
     internal interface IStateVerifier<TState>

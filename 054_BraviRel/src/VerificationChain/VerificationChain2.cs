@@ -1,6 +1,6 @@
 namespace VerificationChain
 {
-    using Callbacks2;
+    using VerificationCallbacks;
     using LoyaltyResults;
     using StateVerification;
     using System;

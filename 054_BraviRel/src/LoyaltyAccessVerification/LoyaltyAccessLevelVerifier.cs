@@ -3,7 +3,7 @@ using AccessVerification;
 using AtgConnect;
 using BraviRel;
 
-namespace LoyaltyVerification2
+namespace LoyaltyAccessVerification
 {
 	[ComVisible(false)]
     internal abstract partial class LoyaltyAccessLevelVerifier : AccessLevelVerifier<LoyaltyVerificationState>
