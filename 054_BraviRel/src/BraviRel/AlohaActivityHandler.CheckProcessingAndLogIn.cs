@@ -593,7 +593,7 @@ namespace BraviRel
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void VerifyLoyaltyMember(DaltaDex.memberLookupType lookupType, bool IsReport)
 		{
-			var instance = new MemberLookupApproval.MemberLookupApproval2(connection, logWriter, settings);
+			var instance = new MemberLookupApproval.MemberLookupManagerApproval(connection, logWriter, settings);
 			var state = new LoyaltyVerificationState(connection, CurrentEmployee);
 			state.CheckId = currentCheckId;
 			// The callback acts only on a successful lookup that returns a member with a non-zero

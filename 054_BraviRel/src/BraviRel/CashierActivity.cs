@@ -1147,10 +1147,10 @@ namespace BraviRel
                         (args.ErrorCode & 4) != 0
                 };
 
-                VerificationChain2<LoyaltyVerificationState> runner = new
-                    VerificationChain2<LoyaltyVerificationState>();
+                VerifierChain<LoyaltyVerificationState> runner = new
+                    VerifierChain<LoyaltyVerificationState>();
                 runner.AddVerifier(new LoyaltyAssignmentVerifier());
-                runner.AddVerifier(new MaxVisitsApproval2(_connection, DeboutObj, ClientSetting));
+                runner.AddVerifier(new MaxVisitsManagerApproval(_connection, DeboutObj, ClientSetting));
                 runner.AddVerifier(new ManualCardEntryApproval(_connection, DeboutObj, ClientSetting, AtgSettings.Instance.AlohaIniSettings));
                 runner.AddVerifier(new LoyaltyCardUseVerifier(_connection, DeboutObj, ClientSetting));
 

@@ -11,14 +11,14 @@ namespace VerificationChain
     /// List of verifiers, to run in order.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class VerificationChain2<TState> : IEnumerable<IStateVerifier<TState>>, IEnumerable, IStateVerifier<TState>
+    internal class VerifierChain<TState> : IEnumerable<IStateVerifier<TState>>, IEnumerable, IStateVerifier<TState>
     {
         /// <summary>
         /// Verifiers run in the order they were added.
         /// </summary>
         private List<IStateVerifier<TState>> verifiers;
 
-        public VerificationChain2()
+        public VerifierChain()
         {
             this.verifiers = new List<IStateVerifier<TState>>();
         }

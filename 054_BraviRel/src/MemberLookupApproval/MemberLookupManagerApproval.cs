@@ -8,13 +8,13 @@ namespace MemberLookupApproval
     using LoyaltyAccessVerification;
 
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class MemberLookupApproval2 : LoyaltyAccessLevelVerifier
+    internal class MemberLookupManagerApproval : LoyaltyAccessLevelVerifier
     {
         /// <summary>
         /// NeedsManagerApproval is not overridden, so the base check alone decides when a lookup
         /// prompts.
         /// </summary>
-        public MemberLookupApproval2(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.PromptToEnterMemberID, connection, logWriter)
+        public MemberLookupManagerApproval(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.PromptToEnterMemberID, connection, logWriter)
         {
             base.SetCaption(BraviRel.Properties.Resources.MemberLookupApprovalMessage);
             if (appSettings != null)

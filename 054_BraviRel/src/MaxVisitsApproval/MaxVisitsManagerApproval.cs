@@ -12,9 +12,9 @@ namespace MaxVisitsApproval
     /// limit.
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    internal class MaxVisitsApproval2 : LoyaltyAccessLevelVerifier
+    internal class MaxVisitsManagerApproval : LoyaltyAccessLevelVerifier
     {
-        public MaxVisitsApproval2(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.MemberReachedMaxVisitThreshold, connection, logWriter)
+        public MaxVisitsManagerApproval(Connection connection, ILogWriter logWriter, AtgSetting appSettings) : base(ManagerFunctionTypes.MemberReachedMaxVisitThreshold, connection, logWriter)
         {
             base.SetCaption(BraviRel.Properties.Resources.MemberMaxVisitThresholdMessage);
             if (appSettings != null)
