@@ -57,9 +57,9 @@ namespace VerificationChain
                 {
                     // A snapshot, so verifiers added during a walk neither join it nor make its
                     // enumerator throw.
-                    IStateVerifier<TState>[] array = new IStateVerifier<TState>[list.Count];
-                    list.CopyTo(array);
-                    this.enumerator = ((IEnumerable<IStateVerifier<TState>>) array).GetEnumerator();
+                    IStateVerifier<TState>[] snapshot = new IStateVerifier<TState>[list.Count];
+                    list.CopyTo(snapshot);
+                    this.enumerator = ((IEnumerable<IStateVerifier<TState>>) snapshot).GetEnumerator();
                     this.callback = callback;
                 }
             }
