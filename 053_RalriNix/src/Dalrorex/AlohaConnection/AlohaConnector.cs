@@ -104,9 +104,9 @@ namespace Dalrorex.AlohaConnection
 					this.logWriter.Write("AlohaEntities.IsReady == false");
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				this.logWriter.WriteException("InitEntities() threw", ex2, "InitEntities", 79);
+				this.logWriter.WriteException("InitEntities() threw", ex, "InitEntities", 79);
 				return false;
 			}
 			return true;
