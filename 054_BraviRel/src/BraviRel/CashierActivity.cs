@@ -1588,10 +1588,7 @@ namespace BraviRel
                         string voucherText = transData.GetVoucherTextToPrint();
                         if (!AlohaFOHObj.VoucherPrintedAlready(voucherText, (int)transData.CheckID, transData.TermId, transData.EmployeeID))
                         {
-                            // We have observed from time to time that voucher print might fail on R6 setups.
-                            // Trapping the exception and attempting to print one more time was originally added 
-                            // on 08-29-2011 to solve this issue. (In SendFinalizeUsingThinClient) Did a code review 
-                            // today (09-01-2011) and copied the logic to SendFinalizeUsingEFreq.
+                            // Voucher printing has been seen to fail now and then on R6 setups.
                             string printVoucherText = PrintHelper.PrintVoucherText(voucherText, DeboutObj);
                             if (!string.IsNullOrEmpty(printVoucherText))
                             {
@@ -1653,10 +1650,7 @@ namespace BraviRel
                         string voucherText = transData.GetVoucherTextToPrint();
                         if (!AlohaFOHObj.VoucherPrintedAlready(voucherText, (int)transData.CheckID, transData.TermId, transData.EmployeeID))
                         {
-                            // We have observed from time to time that voucher print might fail on R6 setups.
-                            // Trapping the exception and attempting to print one more time was originally added 
-                            // on 08-29-2011 to solve this issue. (In SendFinalizeUsingThinClient) Did a code review 
-                            // today (09-01-2011) and copied the logic to SendFinalizeUsingEFreq.
+                            // Voucher printing has been seen to fail now and then on R6 setups.
                             string printVoucherText = PrintHelper.PrintVoucherText(voucherText, DeboutObj);
                             if (!string.IsNullOrEmpty(printVoucherText))
                             {
