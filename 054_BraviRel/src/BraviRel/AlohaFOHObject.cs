@@ -643,8 +643,8 @@ namespace BraviRel
 						pEmp.GetEnum(
 							(int)COMEnums.COMEMPLOYEE_SHIFT_BASE + CurrentShift(empId));
 
-				FENVIVIA.FenviviaObject help = pEmpShift.First();
-				return help.GetLongVal("JOBCODE");
+				FENVIVIA.FenviviaObject pShift = pEmpShift.First();
+				return pShift.GetLongVal("JOBCODE");
 			}
 			catch (Exception Error)
 			{
