@@ -881,7 +881,7 @@ namespace BraviRel
                 errorCode &= 0xFF00;
                 // Only the high byte is compared, so for example 0x1042 and 0x10FF both match
                 // here. Every other code is returned masked, so 0x2305 comes back as 0x2300.
-                if (errorCode == 0x1000)
+                if (errorCode == (int)eAssignmentResult.ServerError_s65536_256)
                 {
                     int checkId;
                     DateTime date;
