@@ -473,7 +473,7 @@ namespace BraviRel
 				// Non-positive ids and lookup failures give an empty string.
 				if (empId > 0)
 				{
-					FenviviaEnum pEnum = _fenviviaDepotObj.FindObjectFromId(500, empId);
+					FenviviaEnum pEnum = _fenviviaDepotObj.FindObjectFromId((int)COMEnums.COMEMPLOYEE_ENUM, empId);
 					FENVIVIA.FenviviaObject pEmp = pEnum.First();
 					string empFirst = pEmp.GetStringVal("FIRSTNAME");
 					string empLast = pEmp.GetStringVal("LASTNAME");
@@ -582,7 +582,7 @@ namespace BraviRel
 			{
 				// Returns null on any failure. CurrentShift, EmpLoginTerminal and ClockedIn
 				// dereference it directly, so a missing employee throws to their caller.
-				FenviviaEnum pEnm = _fenviviaDepotObj.FindObjectFromId(500, currentEmployeeId);
+				FenviviaEnum pEnm = _fenviviaDepotObj.FindObjectFromId((int)COMEnums.COMEMPLOYEE_ENUM, currentEmployeeId);
 				FENVIVIA.FenviviaObject pEmp = pEnm.First();
 				return pEmp;
 			}
