@@ -478,7 +478,7 @@ namespace BraviRel
 				AlohaFohObj.LoadPromos();
 				logWriter.Write(LogSeverityLevel.Debug4, @"Read Promo data :" + Convert.ToString(AlohaFohObj.PromoDataFromDB.Count) + @" items");
 
-				isInitialized2 = true;
+				isInitializationComplete = true;
 
 				// the loyalty module loaded and even f we are offline start the interface
 				// otherwise, cashiers will continue waiting indefinitely

@@ -49,7 +49,7 @@ namespace BraviRel
         private int lastQueueId;
         private int? cachedTerminalId;
         private bool isAwaitingDialog;
-        private bool isInitialized2;
+        private bool isInitializationComplete;
         // Check processing on close goes to the pool so the POS is not held up.
         private bool useThreadPool = true;
         // Redeem is offered on every assignment unless the pad is used without it.
