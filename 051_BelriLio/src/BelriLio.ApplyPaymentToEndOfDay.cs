@@ -54,7 +54,7 @@ namespace BelriLio
                     // calls exactly one subscriber. The event values the lambda captures are ints
                     // that this method never reassigns, so a queued call sees the values of this
                     // call even when it runs after the method has returned.
-                    ApplyPaymentDelegate fn2 = fn as ApplyPaymentDelegate;
+                    ApplyPaymentDelegate subscriber = fn as ApplyPaymentDelegate;
                     // Each subscriber gets its own work item, so one that throws or blocks does
                     // not stop the rest from being called. Invoking the multicast delegate
                     // directly would stop at the first exception. The work items run concurrently,
@@ -70,7 +70,7 @@ namespace BelriLio
                               ,CheckId
                               ,TenderId
                               ,PaymentId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace BelriLio
                 Delegate[] fns = ApplyPromoEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    ApplyPromoDelegate fn2 = fn as ApplyPromoDelegate;
+                    ApplyPromoDelegate subscriber = fn as ApplyPromoDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,ManagerId
@@ -118,7 +118,7 @@ namespace BelriLio
                               ,CheckId
                               ,PromotionId
                               ,PromoId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -148,13 +148,13 @@ namespace BelriLio
                 Delegate[] fns = AssignCashDrawerEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    AssignCashDrawerDelegate fn2 = fn as AssignCashDrawerDelegate;
+                    AssignCashDrawerDelegate subscriber = fn as AssignCashDrawerDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
                               ,DrawerId
                               ,IsPublic);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -188,7 +188,7 @@ namespace BelriLio
                 Delegate[] fns = AuthorizePaymentEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    AuthorizePaymentDelegate fn2 = fn as AuthorizePaymentDelegate;
+                    AuthorizePaymentDelegate subscriber = fn as AuthorizePaymentDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,TableId
@@ -196,7 +196,7 @@ namespace BelriLio
                               ,PaymentId
                               ,TransactionType
                               ,TransactionResult);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace BelriLio
                 Delegate[] fns = CancelAddItemEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    CancelAddItemDelegate fn2 = fn as CancelAddItemDelegate;
+                    CancelAddItemDelegate subscriber = fn as CancelAddItemDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
@@ -237,7 +237,7 @@ namespace BelriLio
                               ,TableId
                               ,CheckId
                               ,EntryId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace BelriLio
                 Delegate[] fns = ClockInEvent.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    ClockInDelegate fn2 = fn as ClockInDelegate;
+                    ClockInDelegate subscriber = fn as ClockInDelegate;
                     // Strings are immutable, so a queued call sees the same names even when it
                     // runs after this method has returned.
                     threadPool.QueueWorkItem((arg) => {
@@ -278,7 +278,7 @@ namespace BelriLio
                               ,EmpName
                               ,JobcodeId
                               ,JobName);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -306,12 +306,12 @@ namespace BelriLio
                 Delegate[] fns = clockOutHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    ClockOutDelegate fn2 = fn as ClockOutDelegate;
+                    ClockOutDelegate subscriber = fn as ClockOutDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
                               ,EmpName);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -342,14 +342,14 @@ namespace BelriLio
                 Delegate[] fns = closeCheckHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    CloseCheckDelegate fn2 = fn as CloseCheckDelegate;
+                    CloseCheckDelegate subscriber = fn as CloseCheckDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
                               ,QueueId
                               ,TableId
                               ,CheckId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -378,13 +378,13 @@ namespace BelriLio
                 Delegate[] fns = closeTableHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    CloseTableDelegate fn2 = fn as CloseTableDelegate;
+                    CloseTableDelegate subscriber = fn as CloseTableDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
                               ,QueueId
                               ,TableId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -423,7 +423,7 @@ namespace BelriLio
                 Delegate[] fns = combineOrderHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    CombineOrderDelegate fn2 = fn as CombineOrderDelegate;
+                    CombineOrderDelegate subscriber = fn as CombineOrderDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
@@ -433,7 +433,7 @@ namespace BelriLio
                               ,DstQueueId
                               ,DstTableId
                               ,DstCheckId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -463,13 +463,13 @@ namespace BelriLio
                 Delegate[] fns = deassignCashDrawerHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeassignCashDrawerDelegate fn2 = fn as DeassignCashDrawerDelegate;
+                    DeassignCashDrawerDelegate subscriber = fn as DeassignCashDrawerDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,EmployeeId
                               ,DrawerId
                               ,IsPublic);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -506,7 +506,7 @@ namespace BelriLio
                 Delegate[] fns = deleteCompHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeleteCompDelegate fn2 = fn as DeleteCompDelegate;
+                    DeleteCompDelegate subscriber = fn as DeleteCompDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,ManagerId
@@ -516,7 +516,7 @@ namespace BelriLio
                               ,CheckId
                               ,CompTypeId
                               ,CompId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -552,7 +552,7 @@ namespace BelriLio
                 Delegate[] fns = deleteItemsHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeleteItemsDelegate fn2 = fn as DeleteItemsDelegate;
+                    DeleteItemsDelegate subscriber = fn as DeleteItemsDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,ManagerId
@@ -561,7 +561,7 @@ namespace BelriLio
                               ,TableId
                               ,CheckId
                               ,ReasonId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -589,12 +589,12 @@ namespace BelriLio
                 Delegate[] fns = deleteLoyaltyMemberHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeleteLoyaltyMemberDelegate fn2 = fn as DeleteLoyaltyMemberDelegate;
+                    DeleteLoyaltyMemberDelegate subscriber = fn as DeleteLoyaltyMemberDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,CheckId
                               ,LoyaltyCardNumber);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -632,7 +632,7 @@ namespace BelriLio
                 Delegate[] fns = deletePaymentHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeletePaymentDelegate fn2 = fn as DeletePaymentDelegate;
+                    DeletePaymentDelegate subscriber = fn as DeletePaymentDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,ManagerId
@@ -642,7 +642,7 @@ namespace BelriLio
                               ,CheckId
                               ,TenderId
                               ,PaymentId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -679,7 +679,7 @@ namespace BelriLio
                 Delegate[] fns = deletePromoHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    DeletePromoDelegate fn2 = fn as DeletePromoDelegate;
+                    DeletePromoDelegate subscriber = fn as DeletePromoDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,ManagerId
@@ -689,7 +689,7 @@ namespace BelriLio
                               ,CheckId
                               ,PromotionId
                               ,PromoId);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
@@ -715,11 +715,11 @@ namespace BelriLio
                 Delegate[] fns = endOfDayHandler.GetInvocationList();
                 foreach (Delegate fn in fns)
                 {
-                    EndOfDayDelegate fn2 = fn as EndOfDayDelegate;
+                    EndOfDayDelegate subscriber = fn as EndOfDayDelegate;
                     threadPool.QueueWorkItem((arg) => {
                         arg(termId
                               ,IsMaster);
-                    }, fn2);
+                    }, subscriber);
                 }
             }
         }
