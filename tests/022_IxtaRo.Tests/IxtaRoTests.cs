@@ -10,7 +10,7 @@ using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using Fenvivia.Ixtafen.Loyalty.Server.Exceptions;
 using global::IxtaRo.Interfaces;
 using global::IxtaRo.OfflineManagement;
-using MxyeZgiyHyNDE0jaiZ;
+using LoyaltyRetry;
 using StoreConfigFile;
 using SybeDorEnterpriseLoyaltyClient;
 using TelteBex;

@@ -15,6 +15,7 @@ namespace IxtaRo
     using SybeDorEnterpriseLoyaltyClient;
     using Loyalty.Client;
     using LoyaltyApiLogging;
+    using LoyaltyRetry;
     using LoyaltyIntegration;
     using Fenvivia.Ixtafen.Loyalty.Server;
     using Fenvivia.Ixtafen.Loyalty.Server.Api;
@@ -346,7 +347,7 @@ namespace IxtaRo
 
             // Three attempts spaced 2000 ms apart, outermost so each retry also passes through
             // logging and automation.
-            return new MxyeZgiyHyNDE0jaiZ.RetryingLoyaltyApi(
+            return new RetryingLoyaltyApi(
                 log.ProvidePrefixWriter("LoyaltyRetry"),
                 3,
                 2000,

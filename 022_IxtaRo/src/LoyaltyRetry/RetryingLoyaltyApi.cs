@@ -4,7 +4,7 @@ using Fenvivia.Ixtafen.Loyalty.Server.Api;
 using IxtaRo.OfflineManagement;
 using TelteBex;
 
-namespace MxyeZgiyHyNDE0jaiZ
+namespace LoyaltyRetry
 {
     /// <summary>
     /// Tries each loyalty server call up to the given number of times, pausing the given number of
