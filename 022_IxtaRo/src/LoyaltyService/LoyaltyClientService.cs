@@ -37,34 +37,34 @@ namespace LoyaltyService {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DataTable LookupMember(string storeId, string[] terms, MemberLookupType lookupType) {
-            string text;
+            string searchValue;
             switch (lookupType) {
                 case MemberLookupType.Email: {
                     // Free-text terms are XML-escaped before being put in the search element. Card
                     // numbers go through as raw text with no wrapper.
-                    text = $"<email>{System.Security.SecurityElement.Escape(terms[0])}</email>";
+                    searchValue = $"<email>{System.Security.SecurityElement.Escape(terms[0])}</email>";
                     break;
                 }
                 case MemberLookupType.FirstName: {
-                    text = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first></name>";
+                    searchValue = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first></name>";
                     break;
                 }
                 case MemberLookupType.LastName: {
-                    text = $"<name><last>{System.Security.SecurityElement.Escape(terms[0])}</last></name>";
+                    searchValue = $"<name><last>{System.Security.SecurityElement.Escape(terms[0])}</last></name>";
                     break;
                 }
                 case MemberLookupType.FirstThenLastName: {
                     // The first and last name lookup needs at least two terms. The other types
                     // read only terms[0].
-                    text = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first><last>{System.Security.SecurityElement.Escape(terms[1])}</last></name>";
+                    searchValue = $"<name><first>{System.Security.SecurityElement.Escape(terms[0])}</first><last>{System.Security.SecurityElement.Escape(terms[1])}</last></name>";
                     break;
                 }
                 case MemberLookupType.Phone: {
-                    text = $"<phone>{System.Security.SecurityElement.Escape(terms[0])}</phone>";
+                    searchValue = $"<phone>{System.Security.SecurityElement.Escape(terms[0])}</phone>";
                     break;
                 }
                 case MemberLookupType.Generic: {
-                    text = terms[0];
+                    searchValue = terms[0];
                     break;
                 }
                 default: {
@@ -72,23 +72,22 @@ namespace LoyaltyService {
                 }
             }
             this.logWriter.Write("About to call lookup with searchValueString \"{0}\"", new object[] {
-                text
+                searchValue
             });
-            TxLookupResponse response = this.loyaltyApi.TxLookup(new System.Guid(storeId), text);
+            TxLookupResponse response = this.loyaltyApi.TxLookup(new System.Guid(storeId), searchValue);
             // A null response yields null, not an empty table.
             return response?.Results;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MemberLookupType[] GetLookupTypes() {
-            MemberLookupType[] res_1 = new MemberLookupType[] {
+            return new MemberLookupType[] {
             MemberLookupType.Generic,
             MemberLookupType.FirstName,
             MemberLookupType.LastName,
             MemberLookupType.FirstThenLastName,
             MemberLookupType.Phone,
             MemberLookupType.Email};
-            return res_1;
         }
 
         public event ConfigurationUpdated ConfigurationChanged = delegate { };
@@ -146,8 +145,7 @@ namespace LoyaltyService {
                 // The wait is capped at 5 seconds. On timeout, config is usually still null and
                 // the caller falls back to the cached file. The queued work item keeps running,
                 // and a late result is not used here.
-                bool flag = autoResetEvent.WaitOne(System.TimeSpan.FromSeconds(5.0));
-                if (!flag) {
+                if (!autoResetEvent.WaitOne(System.TimeSpan.FromSeconds(5.0))) {
                     logWriter.Write(LogSeverityLevel.Debug, "Unable to download initial configuration in time, will attempt to use default configuration.");
                 }
             }
@@ -332,7 +330,7 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static LoyaltyAssignmentInfo CreateAssignmentInfo(string fallbackMemberId, int assignmentId, TxAssignResponse result, LoyaltyManagerApproval managerApproval,
                                                               bool wasOnline, bool redeemRewards) {
-            var retInfo = new LoyaltyAssignmentInfo() {
+            return new LoyaltyAssignmentInfo() {
             MemberId = result.cardNumber ?? fallbackMemberId,
             MemberText = result.memberText,
             PrintAsVoucher = result.printAsVoucher,
@@ -347,7 +345,6 @@ namespace LoyaltyService {
             RejectedHeadCheckText = result.rejectedHeadCheckText,
             RejectedTailCheckText = result.rejectedTailCheckText
             };
-            return retInfo;
         }
 
         private static LoyaltyBonusPlanInfo ToBonusPlanInfo(BonusPlanStanding bpStanding) {
@@ -472,8 +469,7 @@ namespace LoyaltyService {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public LoyaltyMemberInfo GetMemberProfile(string storeId, string cardNumber) {
             var result = this.loyaltyApi.TxGetMemberProfile((System.Guid.NewGuid()), new Fenvivia.Ixtafen.Loyalty.Server.Api.TxGetMemberProfileRequest() { cardNumber = cardNumber });
-            var retInfo = ToMemberInfo(cardNumber, result);
-            return retInfo;
+            return ToMemberInfo(cardNumber, result);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -639,8 +635,8 @@ namespace LoyaltyService {
         public ApplyCouponResultCode ApplyCouponToEntries(string storeId, int checkId, int businessDate, double storeNumber, int operatorId, string couponCode, System.Collections.Generic.IList<int> entryIds, bool queued) {
             // Check entry IDs are translated to item IDs for the server. The original entry IDs
             // are kept for the local check update.
-            System.Collections.Generic.IList<int> list = dataAccess.ItemIdsFromCheckEntries(checkId, entryIds);
-            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = (System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(list, ToCouponItem))), TimeOfDay = System.DateTime.Now};
+            System.Collections.Generic.IList<int> itemIds = dataAccess.ItemIdsFromCheckEntries(checkId, entryIds);
+            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = (System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem))), TimeOfDay = System.DateTime.Now};
             
             ApplyCouponResultCode result = SubmitCouponApplication(storeId, checkId, couponInfo, string.Empty, queued);
             // The coupon is recorded on the local check only after the server reports success.
