@@ -100,7 +100,7 @@ namespace LoyaltyService {
                 // start can fall back to it. A null result is still passed to the file manager.
                 StoreConfiguration original = this.TryToDownloadConfig();
                 this.configFileManager.Configuration = original;
-                config = this.ConvertConfiguration((original));
+                config = this.ConvertConfiguration(original);
             }
             catch (System.Exception ex) {
                 this.logWriter.WriteException("RequestStoreConfiguration", ex, "RequestStoreConfiguration", 114);
@@ -117,7 +117,7 @@ namespace LoyaltyService {
                     this.ConfigurationChanged.Invoke(config, true);
                     // The sorted view is captured only on the default path. Later polled results
                     // are compared against it, so identical data is not announced twice.
-                    this.orderedDefaultConfig = System.Linq.Enumerable.OrderBy(config, (r => r.Key));
+                    this.orderedDefaultConfig = System.Linq.Enumerable.OrderBy(config, r => r.Key);
                 }
 
                 // Polling starts whenever the download failed, even if no cached config was found
@@ -167,12 +167,12 @@ namespace LoyaltyService {
         private void OnStoreConfigurationChanged(StoreConfiguration config) {
             try {
                 this.configFileManager.Configuration = config;
-                IDictionary<string, string> dictionary = this.ConvertConfiguration((config));
+                IDictionary<string, string> dictionary = this.ConvertConfiguration(config);
                 // When a default config was raised earlier, the polled config is compared with it
                 // as key-sorted pairs. If they are equal, no second ConfigurationChanged is
                 // raised. The comparison is on ordered sequences because dictionary enumeration
                 // order is not fixed.
-                if (this.orderedDefaultConfig != null && System.Linq.Enumerable.SequenceEqual(this.orderedDefaultConfig, System.Linq.Enumerable.OrderBy(dictionary, (r => r.Key)))) {
+                if (this.orderedDefaultConfig != null && System.Linq.Enumerable.SequenceEqual(this.orderedDefaultConfig, System.Linq.Enumerable.OrderBy(dictionary, r => r.Key))) {
                     return;
                 }
 
@@ -203,7 +203,7 @@ namespace LoyaltyService {
                 // Every public instance property is copied as a string under its upper-cased name.
                 // Properties whose value is null are left out. A property that throws on read is
                 // logged and skipped, and the rest are still converted.
-                foreach (PropertyInfo propInfo in ((System.Type)config.GetType()).GetProperties(BindingFlags.Instance | BindingFlags.Public)) {
+                foreach (PropertyInfo propInfo in config.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)) {
                     try {
                         if (propInfo.Name == null) {
                             continue;
@@ -245,7 +245,7 @@ namespace LoyaltyService {
             }
 
             try {
-                return ((Newtonsoft.Json.JsonConvert.SerializeObject(loyaltyList)));
+                return Newtonsoft.Json.JsonConvert.SerializeObject(loyaltyList);
             }
             catch (System.Exception ex) {
                 this.logWriter.Write(LogSeverityLevel.Error, "Could not serialize card series to JSON: " + ex.Message);
@@ -257,14 +257,14 @@ namespace LoyaltyService {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public IList<LoyaltyBonusPlanInfo> GetBonusPlanStandings(string storeId, string cardNumber, bool availableItemsReturn, bool purchasedItemsReturn) {
-            var result = (loyaltyApi.TxGetBonusPlanStandings((new System.Guid(storeId)), new TxGetBonusPlanStandingsRequest() {
+            var result = loyaltyApi.TxGetBonusPlanStandings(new System.Guid(storeId), new TxGetBonusPlanStandingsRequest() {
                 availableItemsReturn = availableItemsReturn,
                 cardNumber = cardNumber,
                 purchasedItemsReturn = purchasedItemsReturn
-            }));
+            });
             // Null standings give an empty list. Each item lists inside a standing is mapped
             // without a null guard.
-            return ((System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select((result.bonusPlanStandings ?? new List<BonusPlanStanding>()), ToBonusPlanInfo))));
+            return System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(result.bonusPlanStandings ?? new List<BonusPlanStanding>(), ToBonusPlanInfo));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -276,7 +276,7 @@ namespace LoyaltyService {
             // IsForgottenCard is set after CreateAssignmentInfo, which always sets it to false.
             loyaltyInfo.IsForgottenCard = true;
             this.dataAccess.AssignCard(checkId, employeeId, managerApproval, claimId, claimId, entries, loyaltyInfo);
-            return (((LoyaltyAssignmentInfo) loyaltyInfo));
+            return loyaltyInfo;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -293,7 +293,7 @@ namespace LoyaltyService {
                 string fullName = memberInfo.FullName;
                 var info = this.CallLoyaltyAssign(storeId, checkId, cardNumber, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
                 this.dataAccess.AssignCard(checkId, employeeId, managerApproval, cardNumber, fullName, entries, info);
-                return ((info));
+                return info;
             }
         }
 
@@ -308,15 +308,15 @@ namespace LoyaltyService {
                 string fullName = memberInfo.FullName;
                 var info = this.CallLoyaltyAssign(storeId, checkId, cardNumberFromTrack, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
                 this.dataAccess.AssignCard(checkId, employeeId, managerApproval, cardNumberFromTrack, fullName, entries, info);
-                return ((info));
+                return info;
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private List<CheckItem> ToCheckItems(IList<int> entries) {
-            return entries == null ? new List<CheckItem>() : (System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(entries, (d => new CheckItem() {
+            return entries == null ? new List<CheckItem>() : System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(entries, d => new CheckItem() {
                 itemID = d
-            }))));
+            }));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -468,13 +468,13 @@ namespace LoyaltyService {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public LoyaltyMemberInfo GetMemberProfile(string storeId, string cardNumber) {
-            var result = this.loyaltyApi.TxGetMemberProfile((System.Guid.NewGuid()), new Fenvivia.Ixtafen.Loyalty.Server.Api.TxGetMemberProfileRequest() { cardNumber = cardNumber });
+            var result = this.loyaltyApi.TxGetMemberProfile(System.Guid.NewGuid(), new Fenvivia.Ixtafen.Loyalty.Server.Api.TxGetMemberProfileRequest() { cardNumber = cardNumber });
             return ToMemberInfo(cardNumber, result);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private LoyaltyMemberInfo ToMemberInfo(string cardNumber, TxGetMemberProfileResponse result) {
-            return (new LoyaltyMemberInfo() {
+            return new LoyaltyMemberInfo() {
                 CardNumber = result.cardNumber,
                 Address1 = result.profile.address1,
                 Address2 = result.profile.address2,
@@ -493,22 +493,22 @@ namespace LoyaltyService {
                 PostalCode = result.profile.postalCode,
                 ProfileExists = result.profile.profileExists,
                 StateProvince = result.profile.stateProvince
-            });
+            };
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static System.Nullable<System.DateTime> ParseVanityDate(WSVanityDate date) {
             System.DateTime dateOnly;
             // A null date or an unparseable string gives a null DateTime? instead of throwing.
-            return (((date != null) && System.DateTime.TryParse((date.date), out dateOnly)) ? (new System.Nullable<System.DateTime> (dateOnly)) : (new System.Nullable<System.DateTime> ()));
+            return (date != null && System.DateTime.TryParse(date.date, out dateOnly)) ? new System.Nullable<System.DateTime>(dateOnly) : new System.Nullable<System.DateTime>();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public LoyaltyReport GetReport(string storeId, string cardNumber) {
-            TxReportResponse response = this.loyaltyApi.TxReport((new System.Guid(storeId)), new TxReportRequest() { cardNumber = cardNumber, dateOfBusiness = dataAccess.GetDOB() });
+            TxReportResponse response = this.loyaltyApi.TxReport(new System.Guid(storeId), new TxReportRequest() { cardNumber = cardNumber, dateOfBusiness = dataAccess.GetDOB() });
             // The report text is formatted with the voucher print helper before it is returned.
             string reportString = RalreTia.Messages.PrintHelper.PrintVoucherText(response.reportText, logWriter);
-            return (new LoyaltyReport() { ReportText = reportString });
+            return new LoyaltyReport() { ReportText = reportString };
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -539,7 +539,7 @@ namespace LoyaltyService {
             using (dataAccess.CheckFlagsManager.CacheCheckData((uint)checkId))
             using (TerminalCheck checkOps = dataAccess.GetCheckOps(checkId)) {
                 logWriter.Write("About to call TxAssign");
-                TxAssignResponse response = this.loyaltyApi.TxAssign((new System.Guid(storeId)), new TxAssignRequest() {
+                TxAssignResponse response = this.loyaltyApi.TxAssign(new System.Guid(storeId), new TxAssignRequest() {
                     assignmentIndex = assignmentIndex,
                     cardNumber = cardNumber,
                     checkDetail = new CheckDetail() {
@@ -553,7 +553,7 @@ namespace LoyaltyService {
                         revenueCenterID = checkOps.CheckOps.RevenueId,
                         tableDefID = checkOps.CheckOps.TableDefId,
                         tableID = checkOps.CheckOps.TableId,
-                        total = (decimal)(double)checkOps.CheckOps.CompleteTotal
+                        total = (decimal)checkOps.CheckOps.CompleteTotal
                     },
                     checkID = checkId,
                     dateOfBusiness = dataAccess.GetDOB(),
@@ -611,12 +611,12 @@ namespace LoyaltyService {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetClaimId(int checkId) {
-            return loyaltyApi.GetClaimId((dataAccess.GetStoreId()), checkId, dataAccess.GetDOB());
+            return loyaltyApi.GetClaimId(dataAccess.GetStoreId(), checkId, dataAccess.GetDOB());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public object DeleteCheckCard(string storeId, int checkId, string cardNumber, int assignmentId) {
-            loyaltyApi.TxDelete((new System.Guid(storeId)), new TxDeleteRequest() { dateOfBusiness = dataAccess.GetDOB(), assignmentIndex = assignmentId, cardNumber = cardNumber, checkID = checkId});
+            loyaltyApi.TxDelete(new System.Guid(storeId), new TxDeleteRequest() { dateOfBusiness = dataAccess.GetDOB(), assignmentIndex = assignmentId, cardNumber = cardNumber, checkID = checkId});
             return null;
         }
 
@@ -636,7 +636,7 @@ namespace LoyaltyService {
             // Check entry IDs are translated to item IDs for the server. The original entry IDs
             // are kept for the local check update.
             System.Collections.Generic.IList<int> itemIds = dataAccess.ItemIdsFromCheckEntries(checkId, entryIds);
-            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = (System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem))), TimeOfDay = System.DateTime.Now};
+            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem)), TimeOfDay = System.DateTime.Now};
             
             ApplyCouponResultCode result = SubmitCouponApplication(storeId, checkId, couponInfo, string.Empty, queued);
             // The coupon is recorded on the local check only after the server reports success.
@@ -665,7 +665,7 @@ namespace LoyaltyService {
             logWriter.Write("Transfering card {0} from check {1}, DOB {2:yyyy/MM/dd} to check {3}, DOB {4:yyyy/MM/dd}. AssignmentID={5}", TelteBex.Utils.MaskCreditCardNumber(cardNumber), checkId, businessDateYesterday, checkId, businessDate, assignIdx);
             // On the new day the assignment restarts at index 1. The local index is reset right
             // after, so later assignments continue from there.
-            loyaltyApi.TxTransfer((new System.Guid(storeId)), new TxTransferRequest() { cardNumber = cardNumber, oldAssignmentIndex = assignIdx, oldDateOfBusiness = businessDateYesterday, oldCheckID = checkId, newAssignmentIndex = 1, newDateOfBusiness = businessDate, newCheckID = checkId });
+            loyaltyApi.TxTransfer(new System.Guid(storeId), new TxTransferRequest() { cardNumber = cardNumber, oldAssignmentIndex = assignIdx, oldDateOfBusiness = businessDateYesterday, oldCheckID = checkId, newAssignmentIndex = 1, newDateOfBusiness = businessDate, newCheckID = checkId });
             dataAccess.ResetAssignmentIndex(checkId, cardNumber);
             return null;
         }
@@ -738,7 +738,7 @@ namespace LoyaltyService {
         private static AcceptedReward ToAcceptedReward(RewardDetails d) {
             // The accepted amount is the sum of the reward's per-item discounts. For example,
             // discounts of 1.50 and 2.00 give 3.50.
-            return EnterpriseLoyaltyMapping.RewardMapper.MapAcceptedReward(d, System.Linq.Enumerable.Sum(d.checkItemDiscounts, (GetDiscount)));
+            return EnterpriseLoyaltyMapping.RewardMapper.MapAcceptedReward(d, System.Linq.Enumerable.Sum(d.checkItemDiscounts, GetDiscount));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
