@@ -121,7 +121,7 @@ public class DisplayBoardConfiguration {
         try {
             var fenviviaDepot = GetFenviviaDepot();
             // Board records are read first so the control-terminal records can attach to them.
-            var displayBoardEnum = fenviviaDepot.GetEnum(128);
+            var displayBoardEnum = fenviviaDepot.GetEnum((int)FenviviaClasses.EXTERNALDISPLAYDEFN);
 
             var data = new List<DisplayBoardData>();
             try {
@@ -136,7 +136,7 @@ public class DisplayBoardConfiguration {
 
             // Control-terminal records map terminals to boards; a record pointing at an unknown
             // board makes Find return null, and the rest of this list is then skipped.
-            var controlTermEnum = fenviviaDepot.GetEnum(265);
+            var controlTermEnum = fenviviaDepot.GetEnum((int)FenviviaClasses.EXTERNALDISPLAYTERMINAL);
             try {
                 foreach (FenviviaObject obj in controlTermEnum) {
                     var dbId = obj.GetLongVal("DSPLYID");
