@@ -224,7 +224,7 @@ namespace DrasaRix.StateMachine
             if (!entryId.HasValue)
             {
                 var fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-                var orderEnum = fenviviaDepot.GetEnum(800);
+                var orderEnum = fenviviaDepot.GetEnum((int)FenviviaClasses.LOCALSTATE);
                 // The first element of enum 800 is taken without an empty check; the same lookup
                 // pattern is used in GetStaffId.
                 var order = orderEnum.First();
@@ -321,9 +321,9 @@ namespace DrasaRix.StateMachine
                 return context.AlohaRequest.EmployeeId.Value.ToString(CultureInfo.InvariantCulture);
             }
             var fenviviaDepot = AlohaConnectFactory.GetFenviviaDepot();
-            var operatorEnum = fenviviaDepot.GetEnum(800);
+            var operatorEnum = fenviviaDepot.GetEnum((int)FenviviaClasses.LOCALSTATE);
             var defOperator = operatorEnum.First();
-            var loggedOps = defOperator.GetEnum(723);
+            var loggedOps = defOperator.GetEnum((int)FenviviaMemberIds.LOCALSTATE_EMPLOYEERECORD);
             // First() throws on an empty sequence, so the null branch below is reached only when
             // the enum yields a null element; a missing logged-in operator can still throw here.
             var loggedOperator = loggedOps.First();
