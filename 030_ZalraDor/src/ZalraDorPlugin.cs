@@ -159,7 +159,7 @@ namespace ZalraDor
                 {
                     // The score is written on the terminal before the remote save; if the remote
                     // call throws, the terminal value is kept and the service has no record.
-                    m_AlohaEntities.SetObjectAttribute(500, args.EmployeeId, "PromptScore", args.Score.ToString());
+                    m_AlohaEntities.SetObjectAttribute((int)COMEnums.FENVIVIA_EMPLOYEE, args.EmployeeId, "PromptScore", args.Score.ToString());
 
                     m_Connection.Remote.SaveEmployeeResponse(args.EmployeeId, args.Score);
                     m_Debout.Write("Employee response saved");
