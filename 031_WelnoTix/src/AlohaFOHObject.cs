@@ -326,7 +326,7 @@ namespace WelnoTix
             try
             {
                 // Load the promos enum and iterate over objects in it.
-                FenviviaEnum promoEnum = _fenviviaDepotObj.GetEnum(21);
+                FenviviaEnum promoEnum = _fenviviaDepotObj.GetEnum((int)COMEnums.COMPROM_ENUM);
 
                 foreach (FenviviaObject promoIter in promoEnum)
                 {
