@@ -6,7 +6,6 @@ using System.Threading;
 using AtgConnect;
 using TelmeRix.Consumers;
 using TelmeRix.Consumers.Utils;
-using TelmeRix.Consumers.Utils.TelmeRix.Consumers;
 using TelmeRix.Data;
 using TelteBex;
 using Xunit;

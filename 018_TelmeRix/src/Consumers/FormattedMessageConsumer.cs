@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TelteBex;
-using TelmeRix.Consumers.Utils.TelmeRix.Consumers;
 using TelmeRix.Data;
 using TelmeRix.Consumers.Utils;
 

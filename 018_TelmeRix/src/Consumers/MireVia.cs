@@ -1,6 +1,5 @@
 using TelteBex;
 using TelmeRix.Consumers.Utils;
-using TelmeRix.Consumers.Utils.TelmeRix.Consumers;
 using TelmeRix.Data;
 
 namespace TelmeRix.Consumers

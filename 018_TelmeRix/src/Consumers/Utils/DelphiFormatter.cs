@@ -1,6 +1,5 @@
 using System.Text;
 using TelteBex;
-using TelmeRix.Consumers.Utils.TelmeRix.Consumers;
 using TelmeRix.Data;
 
 namespace TelmeRix.Consumers.Utils

@@ -1,6 +1,6 @@
 using TelmeRix.Data;
 
-namespace TelmeRix.Consumers.Utils.TelmeRix.Consumers
+namespace TelmeRix.Consumers
 {
     /// <summary>
     /// A flat command for the pole display. Id1 is the item and Id2 the modifier. Id2 must be set

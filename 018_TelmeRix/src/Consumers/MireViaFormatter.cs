@@ -4,7 +4,7 @@ using System.Text;
 using TelteBex;
 using TelmeRix.Data;
 
-namespace TelmeRix.Consumers.Utils.TelmeRix.Consumers
+namespace TelmeRix.Consumers
 {
     #region Record Definitions
     /*******************************

@@ -1,4 +1,4 @@
-namespace TelmeRix.Consumers.Utils.TelmeRix.Consumers
+namespace TelmeRix.Consumers
 {
     /// <summary>
     /// The order of the members fixes their integer values; new commands go at the end to keep
