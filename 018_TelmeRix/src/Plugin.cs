@@ -348,9 +348,7 @@ namespace TelmeRix
 		{
 			var client = new SafeTCPClient(data.Address, _debout.ProvidePrefixWriter("SafeTCPClient"));
 
-            var result = new SummitCOD(data.Id, termId, router, monitor, routeHelper, client, _debout.ProvidePrefixWriter("SummitCOD"));
-
-		    return result;
+            return new SummitCOD(data.Id, termId, router, monitor, routeHelper, client, _debout.ProvidePrefixWriter("SummitCOD"));
 		}
 
 		/// <summary>	Shuts down this plugin. </summary>

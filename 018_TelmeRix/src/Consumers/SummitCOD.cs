@@ -296,9 +296,7 @@ namespace TelmeRix.Consumers
                 CheckTree currentTree = GetCheckTree(startOrderDto.CheckId);
                 CODOrder order = new CODOrder(GetNextCODOrderID(startOrderDto.CheckId), ORDER_TYPE_COD_ORDER, startOrderDto, currentTree);
 
-                bool result = SendMessage(order);
-
-                if (!result)
+                if (!SendMessage(order))
                 {
                     _debout.Write("Start order command failed");
                 }

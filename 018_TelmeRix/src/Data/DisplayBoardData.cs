@@ -109,8 +109,7 @@ public class DisplayBoardData {
         // 12.2.0.768.
         var minVer = new Version(12, 2, 0, 768);
         var posVer = AtgSettings.Instance.POSVersion;
-        var result = posVer.CompareTo(minVer) >= 0;
-        return result;
+        return posVer.CompareTo(minVer) >= 0;
     }
 }
 }
