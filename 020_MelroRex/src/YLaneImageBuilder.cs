@@ -62,8 +62,7 @@ namespace MelroRex
             //convert to jpeg memory stream and then encode as b64
             MemoryStream ms = new MemoryStream();
             bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-            string b64fiti = Convert.ToBase64String(ms.ToArray());
-            return b64fiti;
+            return Convert.ToBase64String(ms.ToArray());
         }
 
         static string BuildMessage(int checkId, int laneId)
