@@ -65,9 +65,7 @@ namespace AtgIxdavelRewardsLoyaltyClient.Controllers
                 // is missing, nothing is added.
                 if (!m_PosController.TryGetCheckAttribute(checkID, "HRLNumber", out string cardNumber)) { return xmlIn; }
 
-                var result = AddPrintXmlFooter(xmlIn, cardNumber);
-
-                return result;
+                return AddPrintXmlFooter(xmlIn, cardNumber);
             }
             catch (Exception ex)
             {
