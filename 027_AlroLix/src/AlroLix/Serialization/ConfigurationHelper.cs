@@ -25,8 +25,7 @@ namespace AlroLix.Serialization
             {
                 using (var configurationStream = new FileStream(filename, FileMode.Open))
                 {
-                    T result = ConfigurationHelper.LoadFromStream<T>(configurationStream);
-                    return result;
+                    return ConfigurationHelper.LoadFromStream<T>(configurationStream);
                 }
             }
             catch (Exception)
@@ -68,8 +67,7 @@ namespace AlroLix.Serialization
         public static T LoadFromStream<T>(Stream stream)
         {
             var serializer = new XmlSerializer(typeof(T));
-            var result = (T)serializer.Deserialize(stream);
-            return result;
+            return (T)serializer.Deserialize(stream);
         }
 
         public static bool SaveToStream<T>(T configuration, Stream stream)
