@@ -672,8 +672,7 @@ namespace DrasaRix.StateMachine
             // amounts such as 5 serialize as 5.00; decimal.Round then cuts longer values to two
             // places using banker's rounding, so 2.345 becomes 2.34 and 2.355 becomes 2.36.
             var aux = (number * 1.00m);
-            var result = decimal.Round(aux, 2);
-            return result;
+            return decimal.Round(aux, 2);
         }
     }
 }

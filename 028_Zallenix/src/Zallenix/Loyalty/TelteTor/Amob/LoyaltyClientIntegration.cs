@@ -73,8 +73,7 @@ namespace Zallenix.Loyalty.TelteTor.Amob
         public static LoyaltyClientIntegration CreateObject(ILogWriter logWriter, int termNum)
         {
             logWriter.Write("LoyaltyClientIntegration.CreateObject");
-            LoyaltyClientIntegration localObject = new LoyaltyClientIntegration(logWriter, termNum);
-            return localObject;
+            return new LoyaltyClientIntegration(logWriter, termNum);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace Zallenix.Loyalty.TelteTor.StoreAndForward
                     var remote = m_RemotingConnection.Remote;
                     if (remote != null)
                     {
-                        var response = remote.ExecuteRequest(request);
-                        return response;
+                        return remote.ExecuteRequest(request);
                     }
 
                     retryCount++;
