@@ -244,17 +244,17 @@ namespace RenvaVia.Processor.BRARETEC
     [Flags]
     public enum EnumStatusBit
     {
-      EmptyMask = (int)0x00,          //No bits are set
+      EmptyMask = 0x00,          //No bits are set
 
-      Approved = (int)0x01,       //Approved bit is set
-      Confirmed = (int)0x02,    //Confirmed bit is set
-      Voided = (int)0x04,       //Voided bit is set
+      Approved = 0x01,       //Approved bit is set
+      Confirmed = 0x02,    //Confirmed bit is set
+      Voided = 0x04,       //Voided bit is set
 
-      ApprovedOffline = (int)0x08,      //ApprovedOffline bit is set
-      ConfirmedOffline = (int)0x10,      //ConfirmedOffline bit is set
-      VoidedOffline = (int)0x20,      //VoidedOffline bit is set
+      ApprovedOffline = 0x08,      //ApprovedOffline bit is set
+      ConfirmedOffline = 0x10,      //ConfirmedOffline bit is set
+      VoidedOffline = 0x20,      //VoidedOffline bit is set
 
-      FakeApproved = (int)0x40        //FakeApproved bit is set
+      FakeApproved = 0x40        //FakeApproved bit is set
     }
 
     public static string GetPOSType(EnumPosType posType)
