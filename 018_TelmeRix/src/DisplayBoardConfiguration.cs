@@ -140,7 +140,7 @@ public class DisplayBoardConfiguration {
             try {
                 foreach (FenviviaObject obj in controlTermEnum) {
                     var dbId = obj.GetLongVal("DSPLYID");
-                    var initCtlTerm = (int)obj.GetLongVal("INITCTLTRM");
+                    var initCtlTerm = obj.GetLongVal("INITCTLTRM");
                     data.Find(x => x.Id == dbId).ControlTerminals.Add(initCtlTerm);
                 }
             } catch (Exception ex) {

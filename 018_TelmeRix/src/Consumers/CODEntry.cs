@@ -48,7 +48,7 @@ namespace TelmeRix.Consumers
                                   displayInfo.Entry.Name;
             Price = GetPrice(displayInfo.Entry.Price);
             Quantity = displayInfo.Quantity;
-            ParentID = (UInt32)(displayInfo.Entry.Parent != null ? displayInfo.Entry.Parent.Id.Id : 0);
+            ParentID = displayInfo.Entry.Parent != null ? displayInfo.Entry.Parent.Id.Id : 0;
             // Any entry with a parent counts as a modifier, whatever its depth.
             IsModifier = (displayInfo.Entry.Parent != null) ? true : false;
         }

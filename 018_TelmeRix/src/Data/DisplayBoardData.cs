@@ -38,9 +38,9 @@ public class DisplayBoardData {
         // loader.
         var data = new DisplayBoardData {
             Id = fenviviaObj.GetLongVal("ID"),
-            ComPort = (int)fenviviaObj.GetLongVal("PORT"),
+            ComPort = fenviviaObj.GetLongVal("PORT"),
             Type = (DisplayBoardTypes) fenviviaObj.GetLongVal("TYPE"),
-            Terminal = (int)fenviviaObj.GetLongVal("TERMINAL"),
+            Terminal = fenviviaObj.GetLongVal("TERMINAL"),
             IsActive = (fenviviaObj.GetBoolVal("ISACTIVE") != 0),
             DisplayPrices = (fenviviaObj.GetBoolVal("DISPLAYPRI") != 0)
         };
@@ -83,7 +83,7 @@ public class DisplayBoardData {
         //get control term from the display board record if POSVer < 12.2.768
         if (!IsAutoRoutingSupported()) {
             try {
-                data.ControlTerminals.Add((int)fenviviaObj.GetLongVal("INITCTLTRM"));
+                data.ControlTerminals.Add(fenviviaObj.GetLongVal("INITCTLTRM"));
             } catch(Exception) {
                 throw;
             }
