@@ -83,9 +83,7 @@ namespace DraneLor
             HttpStatusCode result = HttpStatusCode.BadRequest;
             try
             {
-                // The cast assumes the request is an HttpBody. If it is not, the
-                // InvalidCastException is caught below and the reply is BadRequest.
-                DisplayUpdateData data = ((HttpBody)request).GetValue<DisplayUpdateData>();
+                DisplayUpdateData data = request.GetValue<DisplayUpdateData>();
                 // Having no subscriber is not an error. The body is still read and NoContent is
                 // returned.
                 if (this.StartOrderEvent != null)
@@ -119,7 +117,7 @@ namespace DraneLor
             HttpStatusCode result = HttpStatusCode.BadRequest;
             try
             {
-                DisplayUpdateData data = ((HttpBody)request).GetValue<DisplayUpdateData>();
+                DisplayUpdateData data = request.GetValue<DisplayUpdateData>();
                 if (this.EndOrderEvent != null)
                 {
                     this.EndOrderEvent(data);
@@ -145,7 +143,7 @@ namespace DraneLor
             HttpStatusCode result = HttpStatusCode.BadRequest;
             try
             {
-                DisplayUpdateData data = ((HttpBody)request).GetValue<DisplayUpdateData>();
+                DisplayUpdateData data = request.GetValue<DisplayUpdateData>();
                 if (this.UpdateOrderEvent != null)
                 {
                     this.UpdateOrderEvent(data);
@@ -171,7 +169,7 @@ namespace DraneLor
             HttpStatusCode result = HttpStatusCode.BadRequest;
             try
             {
-                DisplayCancelData data = ((HttpBody)request).GetValue<DisplayCancelData>();
+                DisplayCancelData data = request.GetValue<DisplayCancelData>();
                 if (this.CancelOrderEvent != null)
                 {
                     // Only TerminalId and CheckId from the cancel body reach subscribers.
@@ -199,7 +197,7 @@ namespace DraneLor
             {
                 // The body is a bare integer terminal id. A body that does not parse as int gives
                 // BadRequest.
-                int terminalId = ((HttpBody)request).GetValue<int>();
+                int terminalId = request.GetValue<int>();
                 if (this.LogInEvent != null)
                 {
                     this.LogInEvent(terminalId);
@@ -224,7 +222,7 @@ namespace DraneLor
             HttpStatusCode result = HttpStatusCode.BadRequest;
             try
             {
-                int terminalId = ((HttpBody)request).GetValue<int>();
+                int terminalId = request.GetValue<int>();
                 if (this.LogOutEvent != null)
                 {
                     this.LogOutEvent(terminalId);
