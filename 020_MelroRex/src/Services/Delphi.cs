@@ -215,7 +215,7 @@ namespace MelroRex.Services
         {
             // The response is empty because this board never answers.
             MessageAdded(this, new MessageAddedArgs(client, record, new byte[0]));
-            return (byte)0;
+            return 0;
         }
 
         /// <summary>
