@@ -15,14 +15,13 @@ namespace EnterpriseLoyaltyMapping
         [EnterpriseLoyaltyAttributes.InternalMarker]
         public static AcceptedReward MapAcceptedReward(RewardDetails details, decimal discount)
         {
-            // The ids are cast to Int64 here because the accepted reward fields use that type.
             var reward = new AcceptedReward
             {
                 discountAmount = discount,
-                hstRewardProgramID = (Int64)details.hstRewardProgramID,
-                iteration = (Int64)details.iteration,
-                rewardProgramID = (Int64)details.rewardProgramID,
-                tierID = (Int64)details.tierID
+                hstRewardProgramID = details.hstRewardProgramID,
+                iteration = details.iteration,
+                rewardProgramID = details.rewardProgramID,
+                tierID = details.tierID
             };
 
             return reward;

@@ -505,7 +505,7 @@ namespace Loyalty.Client
                 // A non-zero API code is cast straight to ErrorCodes, so the numeric values of the
                 // two enums have to stay aligned. Renumbering either one silently changes the
                 // codes that reach subscribers.
-                var code = (int)(exception as EFreqApiException).ErrorCode;
+                var code = (exception as EFreqApiException).ErrorCode;
                 if (code != 0)
                     return (ErrorCodes)code;
 
