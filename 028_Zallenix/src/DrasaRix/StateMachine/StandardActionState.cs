@@ -209,7 +209,7 @@ namespace DrasaRix.StateMachine
                     // Runs in the finally block, so the entries that did get applied are stored on
                     // the check even when a later promo or comp step throws. A list left null by
                     // an earlier throw is passed as null.
-                    CheckAttrHelper.Store(context.CheckOps, itemsInfo, promosInfo, compsInfo, ((ResMsg01)resMsg).ResHdr.ActCd);
+                    CheckAttrHelper.Store(context.CheckOps, itemsInfo, promosInfo, compsInfo, resMsg.ResHdr.ActCd);
 
                     // CreateMsgDetails looks up each MinorID with FirstOrDefault and reads the
                     // result straight away. An entry with no matching MinorId, or a list left null
@@ -225,8 +225,8 @@ namespace DrasaRix.StateMachine
                             context.StateMachine.PushRequest(
                                 new ConfirmationRequest(
                                     "_SendConfirmationMsg",
-                                    ((ResMsg01)resMsg).ResHdr.ResID,
-                                    ((ResMsg01)resMsg).ResHdr.ActCd,
+                                    resMsg.ResHdr.ResID,
+                                    resMsg.ResHdr.ActCd,
                                     confirmMsgDetails,
                                     context.Workflow.WebServiceDefinition.Timeout
                                 ) { 
@@ -459,7 +459,7 @@ namespace DrasaRix.StateMachine
                         info.MinorId = c_AddItemMinorId;
                         itemsInfo.Add(info);
                         m_Debout.Write("Appending MinorIds to map...");
-                        CheckAttrHelper.Store(context.CheckOps, itemsInfo, null, null, ((ResMsg01)resMsg).ResHdr.ActCd);
+                        CheckAttrHelper.Store(context.CheckOps, itemsInfo, null, null, resMsg.ResHdr.ActCd);
                     }
                     else
                     {
@@ -477,8 +477,8 @@ namespace DrasaRix.StateMachine
                         context.StateMachine.PushRequest(
                             new ConfirmationRequest(
                                 "_SendConfirmationMsg",
-                                ((ResMsg01)resMsg).ResHdr.ResID,
-                                ((ResMsg01)resMsg).ResHdr.ActCd,
+                                resMsg.ResHdr.ResID,
+                                resMsg.ResHdr.ActCd,
                                 confirmMsgDetails,
                                 context.Workflow.WebServiceDefinition.Timeout
                             ),
@@ -560,7 +560,7 @@ namespace DrasaRix.StateMachine
                 {
                     string minorId = resItem.MinorID.ToString();
                     AddEntryInfo itemResult = itemInfo.FirstOrDefault(x => x.MinorId == minorId);
-                    msgDetails.Add(new MsgDetail() { Applied = itemResult.IsApplied, MinorID = (int)resItem.MinorID, EntID = itemResult.EntryId ?? 0, Reason = itemResult.Message });
+                    msgDetails.Add(new MsgDetail() { Applied = itemResult.IsApplied, MinorID = resItem.MinorID, EntID = itemResult.EntryId ?? 0, Reason = itemResult.Message });
                 }
             }
             if (resMsg.ResPromos != null)
@@ -569,7 +569,7 @@ namespace DrasaRix.StateMachine
                 {
                     string minorId = resPromo.MinorID.ToString();
                     AddEntryInfo promoResult = promoInfo.FirstOrDefault(x => x.MinorId == minorId);
-                    msgDetails.Add(new MsgDetail() { Applied = promoResult.IsApplied, MinorID = (int)resPromo.MinorID, EntID = promoResult.EntryId ?? 0, Reason = promoResult.Message });
+                    msgDetails.Add(new MsgDetail() { Applied = promoResult.IsApplied, MinorID = resPromo.MinorID, EntID = promoResult.EntryId ?? 0, Reason = promoResult.Message });
                 }
             }
             if (resMsg.ResComps != null)
@@ -578,7 +578,7 @@ namespace DrasaRix.StateMachine
                 {
                     string minorId = resComp.MinorID.ToString();
                     AddEntryInfo compResult = compInfo.FirstOrDefault(x => x.MinorId == minorId);
-                    msgDetails.Add(new MsgDetail() { Applied = compResult.IsApplied, MinorID = (int)resComp.MinorID, EntID = compResult.EntryId ?? 0, Reason = compResult.Message });
+                    msgDetails.Add(new MsgDetail() { Applied = compResult.IsApplied, MinorID = resComp.MinorID, EntID = compResult.EntryId ?? 0, Reason = compResult.Message });
                 }
             }
             return msgDetails;
