@@ -189,12 +189,12 @@ namespace CyreRo
             if (hResponse.StatusCode != HttpStatusCode.OK) {
                 throw new RESTException(hResponse);
             }
-            IList<memberLookupType> list = hResponse.GetValue<IList<memberLookupType>>();
+            IList<memberLookupType> lookupTypes = hResponse.GetValue<IList<memberLookupType>>();
             // Copies the list into an array to match the interface's return type; an empty list
             // gives an empty array.
-            memberLookupType[] result = new memberLookupType[list.Count];
-            for (int i = 0; i < list.Count; i++) {
-                result[i] = list[i];
+            memberLookupType[] result = new memberLookupType[lookupTypes.Count];
+            for (int i = 0; i < lookupTypes.Count; i++) {
+                result[i] = lookupTypes[i];
             }
             return Debout.WriteFunctionReturning<memberLookupType[]>("SupportedLookupTypes", result);
         }
@@ -273,10 +273,10 @@ namespace CyreRo
                     throw new RESTException(hResponse);
                 }
                 // Empty list from the server yields an empty array, not null.
-                IList<LoyaltyMemberCheckInfo> list = hResponse.GetValue<IList<LoyaltyMemberCheckInfo>>();
-                LoyaltyMemberCheckInfo[] result = new LoyaltyMemberCheckInfo[list.Count];
-                for (int i = 0; i < list.Count; i++) {
-                    result[i] = list[i];
+                IList<LoyaltyMemberCheckInfo> checkInfos = hResponse.GetValue<IList<LoyaltyMemberCheckInfo>>();
+                LoyaltyMemberCheckInfo[] result = new LoyaltyMemberCheckInfo[checkInfos.Count];
+                for (int i = 0; i < checkInfos.Count; i++) {
+                    result[i] = checkInfos[i];
                 }
                 return Debout.WriteFunctionReturning<LoyaltyMemberCheckInfo[]>("GetLoyaltyCheckInfo", result);
             }
