@@ -218,11 +218,11 @@ namespace BriraLix
                 throw new RESTException(response);
             }
             // Copies the deserialised list into the array the interface returns.
-            var tmp = response.GetValue<IList<memberLookupType>>();
-            var results = new memberLookupType[tmp.Count];
-            for (var i = 0; i < tmp.Count; i++)
+            var lookupTypes = response.GetValue<IList<memberLookupType>>();
+            var results = new memberLookupType[lookupTypes.Count];
+            for (var i = 0; i < lookupTypes.Count; i++)
             {
-                results[i] = tmp[i];
+                results[i] = lookupTypes[i];
             }
             return Debout.WriteFunctionReturning(nameof(SupportedLookupTypes), results);
         }
@@ -300,11 +300,11 @@ namespace BriraLix
                 {
                     throw new RESTException(response);
                 }
-                var tmp = response.GetValue<IList<LoyaltyMemberCheckInfo>>();
-                var results = new LoyaltyMemberCheckInfo[tmp.Count];
-                for (var i = 0; i < tmp.Count; i++)
+                var checkInfos = response.GetValue<IList<LoyaltyMemberCheckInfo>>();
+                var results = new LoyaltyMemberCheckInfo[checkInfos.Count];
+                for (var i = 0; i < checkInfos.Count; i++)
                 {
-                    results[i] = tmp[i];
+                    results[i] = checkInfos[i];
                 }
                 return Debout.WriteFunctionReturning(nameof(GetLoyaltyCheckInfo), results);
             }
