@@ -852,8 +852,8 @@ namespace LoyaltyIntegration
         /// </summary>
         public string GetEmployeeNicknameFromId(uint id)
         {
-            var terminalOps = m_alohaEntities.FindEmployee((int)id);
-            return terminalOps.NickName;
+            var employee = m_alohaEntities.FindEmployee((int)id);
+            return employee.NickName;
         }
 
         private struct AssignmentSlot
