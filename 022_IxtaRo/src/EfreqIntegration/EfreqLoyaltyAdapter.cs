@@ -375,28 +375,28 @@ namespace EfreqIntegration
             });
         }
 
-        private void FinalizeImpl(FinalizeArgs policeObj)
+        private void FinalizeImpl(FinalizeArgs args)
         {
             m_log.WriteFunctionStart("FinalizeImpl",
-            policeObj);
+            args);
 
             try
             {
                 // Overwrite flags are cleared before the close request is sent. They are cleared
                 // even if the close fails.
-                m_databaseHandler.CheckFlagsManager.PurgeOverwriteFlags(policeObj.CheckId);
+                m_databaseHandler.CheckFlagsManager.PurgeOverwriteFlags(args.CheckId);
 
-                using (m_databaseHandler.CheckFlagsManager.CacheCheckData(policeObj.RawCheckDto))
+                using (m_databaseHandler.CheckFlagsManager.CacheCheckData(args.RawCheckDto))
                 {
                     TxCloseRequest closeRequest = new TxCloseRequest()
                     {
-                        assignmentIndex = policeObj.AssignmentId,
-                        cardNumber = policeObj.CardNumber,
-                        employeeID = policeObj.EmployeeId,
-                        gcTenderAmount = policeObj.GiftCardTenderAmount,
-                        checkID = (int)policeObj.CheckId,
-                        revisedCheckTotal = policeObj.RevisedCheckTotal,
-                        tableID = policeObj.TableId,
+                        assignmentIndex = args.AssignmentId,
+                        cardNumber = args.CardNumber,
+                        employeeID = args.EmployeeId,
+                        gcTenderAmount = args.GiftCardTenderAmount,
+                        checkID = (int)args.CheckId,
+                        revisedCheckTotal = args.RevisedCheckTotal,
+                        tableID = args.TableId,
                         dateOfBusiness = m_databaseHandler.GetDOB()
                     };
 
