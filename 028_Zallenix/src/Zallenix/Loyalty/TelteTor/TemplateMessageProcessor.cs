@@ -45,14 +45,14 @@ namespace Zallenix.Loyalty.TelteTor
             // unchanged.
             if (checkOps != null)
             {
-                double zomat00 = 0;
-                checkOps.GetCheckBalance(out zomat00);
-                messageBuilder.Replace("<TtlAmt>", zomat00.ToString(CultureInfo.InvariantCulture));
+                double balance = 0;
+                checkOps.GetCheckBalance(out balance);
+                messageBuilder.Replace("<TtlAmt>", balance.ToString(CultureInfo.InvariantCulture));
 
                 // The balance in hundredths, rounded. For example, 12.345 gives 1234 because
                 // Convert.ToInt32 rounds half to even.
-                var dal00SenA = Convert.ToInt32(100.0 * zomat00);
-                messageBuilder.Replace("<Amount00>", dal00SenA.ToString(CultureInfo.InvariantCulture));
+                var balanceInHundredths = Convert.ToInt32(100.0 * balance);
+                messageBuilder.Replace("<Amount00>", balanceInHundredths.ToString(CultureInfo.InvariantCulture));
                 messageBuilder.Replace("<CheckNo>", Utils.GetHumanReadableId(checkOps.Id).ToString());
                 messageBuilder.Replace("<TableNo>", checkOps.TableDefId.ToString());
             }
