@@ -23,7 +23,7 @@ namespace WelnoTix
         private IARadFenviviaFuncs21 _radApi21;                     //Functions for RADPrint that we use
         private SybeDorEFreqHelper _eFreqZallenixHelper;                //Functions for EFreq that we use
         private SybeDorLoyaltyHelper _eFreqLoyaltyHelper;          //Functions for Loyalty that we use
-        private SybeDorRefreshDisplay _zallenixRefreshCheck;            //Functions for refreshing display (workaround for 27 bug)
+        private SybeDorRefreshDisplay _zallenixRefreshCheck;            //Functions for refreshing display (a workaround for a display bug)
         private int _loggedInEmpId = 9999;                      //The empId of the Employee that is signed into Aloha POS
         public int LoggedInEmpId
         {
