@@ -158,12 +158,12 @@ namespace RenvaVia.Processor.BRARETEC
             {
                 return null;
             }
-            List<LockCode> list = new List<LockCode>(count);
+            List<LockCode> lockCodes = new List<LockCode>(count);
             for (int slot = 1; slot <= count; slot++)
             {
-                list.Add(GetLockCode(checkId, slot));
+                lockCodes.Add(GetLockCode(checkId, slot));
             }
-            return list;
+            return lockCodes;
         }
 
         /// <summary>
@@ -171,8 +171,8 @@ namespace RenvaVia.Processor.BRARETEC
         /// </summary>
         public LockCode FindLockCode(int checkId, int checkEntryId)
         {
-            List<LockCode> list = GetAllLockCodes(checkId);
-            return list == null ? null : list.Find(lockCode => lockCode.CheckEntryId == checkEntryId);
+            List<LockCode> lockCodes = GetAllLockCodes(checkId);
+            return lockCodes == null ? null : lockCodes.Find(lockCode => lockCode.CheckEntryId == checkEntryId);
         }
     }
 }
