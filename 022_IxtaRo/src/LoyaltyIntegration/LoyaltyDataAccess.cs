@@ -423,9 +423,9 @@ namespace LoyaltyIntegration
             {
                 AlohaData ad = AlohaEntitiesFactory.GetAlohaData();
                 byte[] blob = ad.GetAllObjects("Check[ObjectAttribute, .loyalty_members[.card_info]]");
-                var list = CheckCollectionDto.Deserialize(blob);
-                if (list != null && list.Items != null)
-                    return list.Items;
+                var checks = CheckCollectionDto.Deserialize(blob);
+                if (checks != null && checks.Items != null)
+                    return checks.Items;
                 else
                     return Enumerable.Empty<CheckDto>();
             }
