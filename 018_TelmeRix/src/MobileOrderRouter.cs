@@ -471,13 +471,13 @@ namespace TelmeRix
             /// The loaded flag is set before parsing, so a missing or non-numeric attribute yields
             /// null and is never retried.
             /// </summary>
-            private int? LoadOnce(string name, ref bool flag, ref int? storage)
+            private int? LoadOnce(string name, ref bool loaded, ref int? storage)
             {
-                if (flag)
+                if (loaded)
                 {
                     return storage;
                 }
-                flag = true;
+                loaded = true;
 
                 try
                 {
@@ -500,13 +500,13 @@ namespace TelmeRix
             /// <summary>
             /// A missing attribute leaves the cached summary as null.
             /// </summary>
-            private string LoadOnce(string name, ref bool flag, ref string storage)
+            private string LoadOnce(string name, ref bool loaded, ref string storage)
             {
-                if (flag)
+                if (loaded)
                 {
                     return storage;
                 }
-                flag = true;
+                loaded = true;
 
                 try
                 {
