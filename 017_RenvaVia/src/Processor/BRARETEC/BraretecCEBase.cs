@@ -295,10 +295,10 @@ namespace RenvaVia.Processor.BRARETEC
       return ((_StatusBits & (uint)bit) != 0); //0x00000000 mask
     }
 
-    private void SetBit(EnumStatusBit bit, bool flag)
+    private void SetBit(EnumStatusBit bit, bool on)
     {
       //turn bit on or off
-      if (flag)
+      if (on)
         _StatusBits |= (uint)bit; //turn bit on
       else
         _StatusBits &= ~((uint)bit); //turn bit off
