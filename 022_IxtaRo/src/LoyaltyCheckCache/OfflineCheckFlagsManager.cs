@@ -122,20 +122,20 @@ namespace LoyaltyCheckCache
         /// Stores an override that lasts until PurgeOverwriteFlags is called for the check; a later
         /// call replaces the earlier value.
         /// </summary>
-        public void SetCheckOnlineFlag(uint checkID, bool flag)
+        public void SetCheckOnlineFlag(uint checkID, bool online)
         {
-            log.WriteFunctionStart("SetCheckOnlineFlag", new object[] { checkID, flag });
-            checkOnlineOverwriteFlags[checkID] = flag;
+            log.WriteFunctionStart("SetCheckOnlineFlag", new object[] { checkID, online });
+            checkOnlineOverwriteFlags[checkID] = online;
         }
 
-        public void SetCardAssignedOnlineFlag(uint checkID, string cardNumber, bool flag)
+        public void SetCardAssignedOnlineFlag(uint checkID, string cardNumber, bool online)
         {
-            log.WriteFunctionStart("SetCardAssignedOnlineFlag", new object[] { checkID, cardNumber, flag });
-            cardAssignedOnlineOverwriteFlags[ConstructCardAssignedOnlineOverwriteFlagKey(checkID, cardNumber)] = flag;
+            log.WriteFunctionStart("SetCardAssignedOnlineFlag", new object[] { checkID, cardNumber, online });
+            cardAssignedOnlineOverwriteFlags[ConstructCardAssignedOnlineOverwriteFlagKey(checkID, cardNumber)] = online;
             // A card marked offline also forces the whole check offline, but marking a card online
             // leaves the check override unchanged.
-            if (!flag)
-                SetCheckOnlineFlag(checkID, flag);
+            if (!online)
+                SetCheckOnlineFlag(checkID, online);
         }
 
         public void PurgeOverwriteFlags(uint checkID)
