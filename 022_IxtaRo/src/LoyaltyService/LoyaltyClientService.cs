@@ -626,7 +626,7 @@ namespace LoyaltyService {
             // nonzero value bypasses the visit check.
             if (managerApproval.maxChecks == 0) {
                 if (this.dataAccess.ReachedMaximumVisitsLimit(trackData)) {
-                    throw new EFreqApiException(769, "The member has reached the maximum visit per day limit.");
+                    throw new EFreqApiException((int)ErrorCodes.ManagerOverrideRequiredMaxChecks, "The member has reached the maximum visit per day limit.");
                 }
             }
         }
