@@ -663,7 +663,7 @@ namespace DrasaRix.StateMachine
         {
             // Modifier codes 8 and 12 are the only codes treated as deleted here; such entries and
             // their whole modifier subtree are left out of every item list.
-            return entry.ModifierCode == 8 || entry.ModifierCode == 12;
+            return entry.ModifierCode == (uint)ModCodes.BackOut || entry.ModifierCode == (uint)ModCodes.Void;
         }
 
         private static decimal FormatTwoDecimalNumbers(decimal number)
