@@ -313,7 +313,7 @@ namespace DrasaRix.StateMachine
                     // Kinds 1, 2 and 6 are spend-get promos. Their discounted entries are selected
                     // with type 1 so they are kept apart from the required entries. Every other
                     // kind selects both lists with type 0.
-                    bool isSpendGetPromo = alohaPromo.Kind == 1 || alohaPromo.Kind == 2 || alohaPromo.Kind == 6;
+                    bool isSpendGetPromo = alohaPromo.Kind == (int)PromoKind.PK_BOGO || alohaPromo.Kind == (int)PromoKind.PK_COMBO || alohaPromo.Kind == (int)PromoKind.PK_QCOMBO;
                     if (isSpendGetPromo)
                     {
                         foreach (ReqEnt reqEnt in resPromo.ReqEnts)
