@@ -141,7 +141,7 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
                 {
                     // Only the error codes accepted by RequiresMemberName are wrapped with the
                     // member's name. ConvertLoyaltyException later reads that name back through
-                    // GetMessageText. All other loyalty errors are rethrown unchanged.
+                    // GetMemberName. All other loyalty errors are rethrown unchanged.
                     throw new LoyaltyExceptionWithMember(lex, GetMemberName(args));
                 }
 
@@ -353,7 +353,7 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
         LoyaltyExceptionWithMember exWithTrainMember = originalException as LoyaltyExceptionWithMember;
         // This is null unless the exception was wrapped with a member name. The converted
         // exceptions then carry no name.
-        string trainModeMemberName = (exWithTrainMember != null) ? exWithTrainMember.GetMessageText() : null;
+        string trainModeMemberName = (exWithTrainMember != null) ? exWithTrainMember.GetMemberName() : null;
 
 
         // Codes that are not listed here fall through, and the original exception is returned as
@@ -455,7 +455,7 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
         string memberName;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public String GetMessageText()
+        public String GetMemberName()
         {
             return memberName;
         }
