@@ -55,10 +55,10 @@ namespace TelvaFen
 
 		public AlohaActivityHandler()
 		{
-			bool zallenixSetting = AtgSettings.Instance.GetSettingByKey("AtgPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
+			bool pluginEnabled = AtgSettings.Instance.GetSettingByKey("AtgPlugIns").GetBoolValue("ZallenixSmartFuelLoyalty", false);
 			// The constructor throws to refuse loading when the plug-in is disabled or this
 			// terminal is the interface server.
-			if (!zallenixSetting)
+			if (!pluginEnabled)
 			{
 				Debout.Log.Write("Cannot load ZallenixSmartFuelLoyalty : ZallenixSmartFuelLoyalty is turned off in ZallenixPlugIns configuration");
 				throw new Exception("Client Cannot Load because feature is turned off in configuration file");
@@ -132,25 +132,25 @@ namespace TelvaFen
 		private string BuildSmartFuelTransactionId(DateTime dateTime)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			string text = this.m_settings.GetStringValue(AlohaActivityHandler.SmartFuelStoreId);
+			string storeId = this.m_settings.GetStringValue(AlohaActivityHandler.SmartFuelStoreId);
 			// Pads the store id on the left to four characters; a longer id is left as is, so the
 			// transaction id grows.
-			while (text.Length < AlohaActivityHandler.StoreNumberLength)
+			while (storeId.Length < AlohaActivityHandler.StoreNumberLength)
 			{
-				text = text.Insert(0, "0");
+				storeId = storeId.Insert(0, "0");
 			}
-			string text2 = string.Format("{0:yyMMdd}", dateTime);
-			string text3 = string.Format("{0:HHmmss}", dateTime);
-			string text4 = string.Format("{0:D2}", this.LocalTermId);
+			string siteDate = string.Format("{0:yyMMdd}", dateTime);
+			string siteTime = string.Format("{0:HHmmss}", dateTime);
+			string terminalId = string.Format("{0:D2}", this.LocalTermId);
 			int currentCheckIdFromLocalState = this.m_alohaFohObject.GetCurrentCheckIdFromLocalState();
 			// D6 pads to at least six digits but never shortens; terminal ids of 100 and above
 			// push the value past six digits, and the trim below keeps the last six.
-			string text5 = string.Format("{0:D6}", this.GetHumanCheckId(currentCheckIdFromLocalState, this.LocalTermId));
-			if (!string.IsNullOrEmpty(text5) && text5.Length > 6)
+			string checkNumber = string.Format("{0:D6}", this.GetHumanCheckId(currentCheckIdFromLocalState, this.LocalTermId));
+			if (!string.IsNullOrEmpty(checkNumber) && checkNumber.Length > 6)
 			{
-				text5 = text5.Substring(text5.Length - 6);
+				checkNumber = checkNumber.Substring(checkNumber.Length - 6);
 			}
-			stringBuilder.Append(text).Append(text2).Append(text3).Append(text4).Append(text5);
+			stringBuilder.Append(storeId).Append(siteDate).Append(siteTime).Append(terminalId).Append(checkNumber);
 			// Layout: zero-padded store id, yyMMdd, HHmmss, two-digit terminal, six-digit check
 			// number. Store "12", terminal 3, check 42 at 2024-05-06 14:30:15 gives
 			// "00122405061430150330042".
@@ -212,34 +212,34 @@ namespace TelvaFen
 
 		private ICollection<SFItemInfo> CollectItemsInfosFromCheck(int checkId)
 		{
-			Dictionary<int, SFItemInfo> dictionary = new Dictionary<int, SFItemInfo>();
-			int intValue = this.m_settings.GetIntValue(SmartFuelConstants.OpenItemIdKey);
+			Dictionary<int, SFItemInfo> itemInfosByCatalogId = new Dictionary<int, SFItemInfo>();
+			int openItemId = this.m_settings.GetIntValue(SmartFuelConstants.OpenItemIdKey);
 			IList<CheckEntry> validItemsAndPromosFromCheck = this.GetValidItemsAndPromosFromCheck(checkId);
-			foreach (CheckEntry current in validItemsAndPromosFromCheck)
+			foreach (CheckEntry entry in validItemsAndPromosFromCheck)
 			{
-				int catalogId = current.CatalogId;
+				int catalogId = entry.CatalogId;
 				// The loyalty open item marks the check and is not a purchase, so it is left out
 				// of the totals.
-				if (catalogId != intValue)
+				if (catalogId != openItemId)
 				{
-					SFItemInfo sFItemInfo = null;
-					dictionary.TryGetValue(catalogId, out sFItemInfo);
+					SFItemInfo itemInfo = null;
+					itemInfosByCatalogId.TryGetValue(catalogId, out itemInfo);
 					// Entries sharing a catalog id are merged into one line, with counts and cents
 					// summed.
-					if (sFItemInfo == null)
+					if (itemInfo == null)
 					{
-						sFItemInfo = new SFItemInfo(current.CatalogId, current.ItemCount, current.PriceCents);
-						dictionary.Add(catalogId, sFItemInfo);
+						itemInfo = new SFItemInfo(entry.CatalogId, entry.ItemCount, entry.PriceCents);
+						itemInfosByCatalogId.Add(catalogId, itemInfo);
 					}
 					else
 					{
-						sFItemInfo.ItemCount += current.ItemCount;
-						sFItemInfo.TotalPriceCents += current.PriceCents;
+						itemInfo.ItemCount += entry.ItemCount;
+						itemInfo.TotalPriceCents += entry.PriceCents;
 					}
 				}
 			}
 			// Returns an empty collection when the check has no items or reading it failed.
-			return dictionary.Values;
+			return itemInfosByCatalogId.Values;
 		}
 
 		private FenviviaObject GetCurrentCheck()
@@ -247,82 +247,82 @@ namespace TelvaFen
 			FenviviaDepot fenviviaDepot = this.m_alohaFohFactory.GetFenviviaDepot();
 			// Takes the first record of each enumeration, so this returns the terminal's current
 			// check, not the one identified by the id passed by callers.
-			FenviviaEnum @enum = fenviviaDepot.GetEnum(800);
-			FenviviaObject fenviviaObject = @enum.First();
-			FenviviaEnum enum2 = fenviviaObject.GetEnum(722);
-			FenviviaObject fenviviaObject2 = enum2.First();
-			return fenviviaObject2;
+			FenviviaEnum localStates = fenviviaDepot.GetEnum(800);
+			FenviviaObject localState = localStates.First();
+			FenviviaEnum currentChecks = localState.GetEnum(722);
+			FenviviaObject currentCheck = currentChecks.First();
+			return currentCheck;
 		}
 
 		private List<CheckEntry> CollectItemEntriesFromCheck(FenviviaObject currentCheck)
 		{
-			List<CheckEntry> list = new List<CheckEntry>();
+			List<CheckEntry> entries = new List<CheckEntry>();
 			try
 			{
 				FenviviaEnum fenviviaEnum = currentCheck.GetEnum(542);
-				COMUtils.CollectItemEntriesFromCheck(fenviviaEnum, list);
+				COMUtils.CollectItemEntriesFromCheck(fenviviaEnum, entries);
 			}
 			catch (Exception e)
 			{
 				Debout.Log.Write(LogSeverityLevel.ERROR, "DoCollectItemEntriesFromCheck" + e.ToString());
 			}
-			return list;
+			return entries;
 		}
 
 		private IList<CheckEntry> CollectPromoEntriesFromCheck(FenviviaObject currentCheck, Dictionary<int, CheckEntry> itemDictionary, IList<int> promoItemEntryIds)
 		{
 			// Stays null if the call throws before assigning.
-			IList<CheckEntry> list = null;
+			IList<CheckEntry> promoEntries = null;
 			try
 			{
 				FenviviaEnum fenviviaEnum = currentCheck.GetEnum(544);
-				list = COMUtils.CollectVmMarkerEntriesFromPromos(fenviviaEnum, itemDictionary, this.m_vmMarkerCategoryItemIds, promoItemEntryIds);
+				promoEntries = COMUtils.CollectVmMarkerEntriesFromPromos(fenviviaEnum, itemDictionary, this.m_vmMarkerCategoryItemIds, promoItemEntryIds);
 			}
 			catch (Exception e)
 			{
 				Debout.Log.WriteException("CollectPromoEntriesFromCheck", e, "CollectPromoEntriesFromCheck", 280);
 			}
 			// The helper can leave the list null after an exception; callers always get a list.
-			if (list == null)
+			if (promoEntries == null)
 			{
-				list = new List<CheckEntry>();
+				promoEntries = new List<CheckEntry>();
 			}
-			return list;
+			return promoEntries;
 		}
 
 		private IList<CheckEntry> GetValidItemsAndPromosFromCheck(int checkId)
 		{
-			List<CheckEntry> list = new List<CheckEntry>();
+			List<CheckEntry> validEntries = new List<CheckEntry>();
 			try
 			{
 				FenviviaObject currentCheck = this.GetCurrentCheck();
-				List<CheckEntry> list2 = this.CollectItemEntriesFromCheck(currentCheck);
-				Dictionary<int, CheckEntry> dictionary = new Dictionary<int, CheckEntry>();
-				foreach (CheckEntry current in list2)
+				List<CheckEntry> itemEntries = this.CollectItemEntriesFromCheck(currentCheck);
+				Dictionary<int, CheckEntry> itemsByEntryId = new Dictionary<int, CheckEntry>();
+				foreach (CheckEntry entry in itemEntries)
 				{
 					// Keyed by entry id; a repeated id keeps the last entry.
-					dictionary[current.EntryId] = current;
+					itemsByEntryId[entry.EntryId] = entry;
 				}
-				IList<int> list3 = new List<int>();
-				IList<CheckEntry> list4 = this.CollectPromoEntriesFromCheck(currentCheck, dictionary, list3);
+				IList<int> promoItemEntryIds = new List<int>();
+				IList<CheckEntry> promoEntries = this.CollectPromoEntriesFromCheck(currentCheck, itemsByEntryId, promoItemEntryIds);
 				// Items that a promo already covers are removed so they are not counted twice next
 				// to the promo entries.
-				foreach (int current2 in list3)
+				foreach (int entryId in promoItemEntryIds)
 				{
-					dictionary.Remove(current2);
+					itemsByEntryId.Remove(entryId);
 				}
-				foreach (CheckEntry current3 in dictionary.Values)
+				foreach (CheckEntry item in itemsByEntryId.Values)
 				{
-					list.Add(current3);
+					validEntries.Add(item);
 				}
-				list.AddRange(list4);
+				validEntries.AddRange(promoEntries);
 			}
 			catch (Exception ex)
 			{
 				Debout.Log.Write(LogSeverityLevel.ERROR, ex.ToString());
 			}
 			// On any failure the list is returned empty or partial rather than throwing.
-			return list;
+			return validEntries;
 		}
 
 		private void PersistUnprocessedTransactionRequest(SmartFuelAccumulationRequest request)
@@ -363,12 +363,12 @@ namespace TelvaFen
 				try
 				{
 					Debout.Log.Write(LogSeverityLevel.VERBOSE, string.Format("AlohaActivity.AssignCardToCheck called", new object[0]));
-					string text = (string)cardNumberObj;
+					string cardNumber = (string)cardNumberObj;
 					// Lazy setup also runs here because a swipe can arrive before Startup has
 					// finished; on failure the swipe is dropped.
 					if (this.InitMainObjects())
 					{
-						if (CardValidator.IsValidSmartFuelCard(text))
+						if (CardValidator.IsValidSmartFuelCard(cardNumber))
 						{
 							int currentCheckIdFromLocalState = this.m_alohaFohObject.GetCurrentCheckIdFromLocalState();
 							string sfTransactionIdFromCheck = this.m_cashierActivity.GetSfTransactionIdFromCheck(currentCheckIdFromLocalState);
@@ -376,11 +376,11 @@ namespace TelvaFen
 							// swipes leave the existing tag and file alone.
 							if (string.IsNullOrEmpty(sfTransactionIdFromCheck))
 							{
-								SmartFuelAccumulationRequest request = this.BuildSmartFuelAccumulationRequest(text);
-								bool flag = this.m_cashierActivity.AssignOpenItemToCheck(currentCheckIdFromLocalState, request.SfTransactionId, text);
+								SmartFuelAccumulationRequest request = this.BuildSmartFuelAccumulationRequest(cardNumber);
+								bool itemAssigned = this.m_cashierActivity.AssignOpenItemToCheck(currentCheckIdFromLocalState, request.SfTransactionId, cardNumber);
 								// The request is saved only after the open item has been added to
 								// the check, so there is never a file without a check tag.
-								if (flag)
+								if (itemAssigned)
 								{
 									this.PersistUnprocessedTransactionRequest(request);
 								}
@@ -424,8 +424,8 @@ namespace TelvaFen
 				{
 					// Queued requests are kept under the LOCALDIR environment directory;
 					// CreateDirectory does nothing if the folder already exists.
-					string environmentVariable = Environment.GetEnvironmentVariable("LOCALDIR");
-					this.m_pathToQueuedFohTransactions = Path.Combine(environmentVariable, SmartFuelConstants.FohQueuedTransactionDir);
+					string localDir = Environment.GetEnvironmentVariable("LOCALDIR");
+					this.m_pathToQueuedFohTransactions = Path.Combine(localDir, SmartFuelConstants.FohQueuedTransactionDir);
 					Directory.CreateDirectory(this.m_pathToQueuedFohTransactions);
 				}
 				if (this.m_vmMarkerCategoryItemIds == null)
@@ -443,8 +443,8 @@ namespace TelvaFen
 
 		private Dictionary<int, bool> InitVmMarkerCategoryItemIds()
 		{
-			int intValue = this.m_settings.GetIntValue(SmartFuelConstants.ValueMealMarkerCategoryKey);
-			Dictionary<int, bool> result = COMUtils.CollectItemIdsFromCategory(this.m_alohaFohFactory.GetFenviviaDepot(), intValue);
+			int categoryId = this.m_settings.GetIntValue(SmartFuelConstants.ValueMealMarkerCategoryKey);
+			Dictionary<int, bool> result = COMUtils.CollectItemIdsFromCategory(this.m_alohaFohFactory.GetFenviviaDepot(), categoryId);
 			return result;
 		}
 
@@ -455,28 +455,28 @@ namespace TelvaFen
 			string sfTransactionIdFromCheck = this.m_cashierActivity.GetSfTransactionIdFromCheck(CheckId);
 			if (!string.IsNullOrEmpty(sfTransactionIdFromCheck))
 			{
-				int intValue = this.m_settings.GetIntValue(SmartFuelConstants.OpenItemIdKey);
+				int openItemId = this.m_settings.GetIntValue(SmartFuelConstants.OpenItemIdKey);
 				FenviviaObject localState = this.m_alohaFohObject.GetLocalState();
-				FenviviaEnum @enum = localState.GetEnum(731);
-				bool flag = false;
-				foreach (FenviviaObject current in @enum)
+				FenviviaEnum records = localState.GetEnum(731);
+				bool openItemDeleted = false;
+				foreach (FenviviaObject record in records)
 				{
-					int longVal = current.GetLongVal("TYPE");
+					int type = record.GetLongVal("TYPE");
 					// Looks for a TYPE 0 record whose DATA equals the loyalty open-item id,
 					// meaning that item is among the ones being deleted.
-					if (longVal == 0)
+					if (type == 0)
 					{
-						int longVal2 = current.GetLongVal("DATA");
-						if (intValue == longVal2)
+						int data = record.GetLongVal("DATA");
+						if (openItemId == data)
 						{
-							flag = true;
+							openItemDeleted = true;
 							break;
 						}
 					}
 				}
 				// Clears the check tag and then the saved request, so a later swipe can tag the
 				// check afresh.
-				if (flag)
+				if (openItemDeleted)
 				{
 					this.m_alohaFohObject.SetDataOnCheckEx(CheckId, SmartFuelConstants.SFTXNID, "");
 					this.DeleteCashedTransactionRequest(sfTransactionIdFromCheck);
