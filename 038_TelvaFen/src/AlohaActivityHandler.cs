@@ -126,7 +126,7 @@ namespace TelvaFen
 		{
 			// Only the low 16 bits of the check id are kept. Terminal 3, check 42 gives 30042; a
 			// masked value of 10000 or more spills into the terminal digits.
-			return (long)(termId * 10000 + (checkId & 65535));
+			return termId * 10000 + (checkId & 65535);
 		}
 
 		private string BuildSmartFuelTransactionId(DateTime dateTime)
@@ -250,8 +250,7 @@ namespace TelvaFen
 			FenviviaEnum localStates = fenviviaDepot.GetEnum(800);
 			FenviviaObject localState = localStates.First();
 			FenviviaEnum currentChecks = localState.GetEnum(722);
-			FenviviaObject currentCheck = currentChecks.First();
-			return currentCheck;
+			return currentChecks.First();
 		}
 
 		private List<CheckEntry> CollectItemEntriesFromCheck(FenviviaObject currentCheck)
@@ -444,8 +443,7 @@ namespace TelvaFen
 		private Dictionary<int, bool> InitVmMarkerCategoryItemIds()
 		{
 			int categoryId = this.m_settings.GetIntValue(SmartFuelConstants.ValueMealMarkerCategoryKey);
-			Dictionary<int, bool> result = COMUtils.CollectItemIdsFromCategory(this.m_alohaFohFactory.GetFenviviaDepot(), categoryId);
-			return result;
+			return COMUtils.CollectItemIdsFromCategory(this.m_alohaFohFactory.GetFenviviaDepot(), categoryId);
 		}
 
 		public void DeleteItems(int ManagerId, int EmployeeId, int QueueId, int TableId, int CheckId, int ReasonId)

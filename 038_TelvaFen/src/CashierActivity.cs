@@ -121,8 +121,7 @@ namespace TelvaFen
             m_alohaFohObject.GetTotalIncludingTax(checkId, ref total);
             // A zero total counts as a refund too, as does a total that could not be read, because
             // the total starts at 0.
-            bool IsRefundSale = total <= 0;
-            return IsRefundSale;
+            return total <= 0;
         }
 
         public bool IsReprint(int checkId)
