@@ -414,7 +414,7 @@ public class RealTimeUpdate
         // The writer is kept statically so AppendToFile can log. Calls on other instances replace
         // it.
         RealTimeUpdate.logWriter = logWriter;
-        bool flag = true;
+        bool succeeded = true;
         try
         {
             FileInfo fileInfo = new FileInfo(txnFileName);
@@ -432,7 +432,7 @@ public class RealTimeUpdate
                 {
                     string msg = string.Format("[WriteOutLocalRealTimeUpdate] Couldn't open TOFOH.TXN for {0}", txnFileName);
                     RealTimeUpdate.logWriter.Write(msg);
-                    flag = false;
+                    succeeded = false;
                 }
                 else
                 {
@@ -440,18 +440,18 @@ public class RealTimeUpdate
                 }
             }
             // On open failure this returns false without writing anything.
-            if (!flag)
+            if (!succeeded)
             {
-                return flag;
+                return succeeded;
             }
             RealTimeUpdate.logWriter.Write("[WriteOutLocalRealTimeUpdate] TXN file opens successfully.");
             // Disposing the stream flushes and releases the appended record before the result is
             // logged.
             using (fileStream)
             {
-                flag = this.AppendToFile(fileStream);
+                succeeded = this.AppendToFile(fileStream);
             }
-            string result = (flag == true) ? "True" : "False";
+            string result = (succeeded == true) ? "True" : "False";
             RealTimeUpdate.logWriter.Write("[WriteOutLocalRealTimeUpdate] Call Result={0}", new object[]
             {
                 result
@@ -459,10 +459,10 @@ public class RealTimeUpdate
         }
         catch (Exception ex)
         {
-            flag = false;
+            succeeded = false;
             RealTimeUpdate.logWriter.WriteException("[WriteOutLocalRealTimeUpdate] Exception occurs - ", ex, "WriteOutLocalRealTimeUpdate", 141);
         }
-        return flag;
+        return succeeded;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -509,7 +509,7 @@ public class XmlConverter
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string ToXml(object sourceObject)
     {
-        string text = string.Empty;
+        string xml = string.Empty;
         try
         {
             StringBuilder output = new StringBuilder();
@@ -525,7 +525,7 @@ public class XmlConverter
                 XmlSerializerNamespaces empty = new XmlSerializerNamespaces();
                 empty.Add(string.Empty, string.Empty);
                 xsSubmit.Serialize(xmlWriter, sourceObject, empty);
-                text = output.ToString();
+                xml = output.ToString();
             }
         }
         catch (Exception ex)
@@ -533,7 +533,7 @@ public class XmlConverter
             // On any failure, including a null source, the result is an empty string.
             Console.WriteLine(ex.Message);
         }
-        return text;
+        return xml;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

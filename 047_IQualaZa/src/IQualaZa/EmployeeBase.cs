@@ -190,20 +190,20 @@ namespace IQualaZa
 		private string GetStringColumnValue(string columnName)
 		{
 			string value = string.Empty;
-			string str2 = string.Empty;
+			string columnValue = string.Empty;
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value))
 				{
-					str2 = value;
+					columnValue = value;
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return str2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -214,20 +214,20 @@ namespace IQualaZa
 		private int GetIntegerColumnValue(string columnName)
 		{
 			string value = string.Empty;
-			int num2 = 0;
+			int columnValue = 0;
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value) && (value.Equals(string.Empty) == false))
 				{
-					num2 = Convert.ToInt32(value);
+					columnValue = Convert.ToInt32(value);
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return num2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -238,20 +238,20 @@ namespace IQualaZa
 		private double GetDoubleColumnValue(string columnName)
 		{
 			string value = string.Empty;
-			double num2 = 0.0;
+			double columnValue = 0.0;
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value) && (value.Equals(string.Empty) == false))
 				{
-					num2 = Convert.ToDouble(value);
+					columnValue = Convert.ToDouble(value);
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return num2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -261,20 +261,20 @@ namespace IQualaZa
 		private byte GetByteColumnValue(string columnName)
 		{
 			string value = string.Empty;
-			byte num2 = 0;
+			byte columnValue = 0;
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value) && (value.Equals(string.Empty) == false))
 				{
-					num2 = Convert.ToByte(value);
+					columnValue = Convert.ToByte(value);
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return num2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -284,20 +284,20 @@ namespace IQualaZa
 		private bool GetBoolColumnValue(string columnName)
 		{
 			string value = string.Empty;
-			bool flag2 = false;
+			bool columnValue = false;
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value) && (value.Equals(string.Empty) == false))
 				{
-					flag2 = Convert.ToBoolean(value);
+					columnValue = Convert.ToBoolean(value);
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return flag2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -311,28 +311,28 @@ namespace IQualaZa
 			string value = string.Empty;
 			// 0x3e8 is 1000. This fallback is what reaches the message when no usable date is
 			// given.
-			DateTime time2 = new DateTime(0x3e8, 1, 1);
+			DateTime columnValue = new DateTime(0x3e8, 1, 1);
 
 			try
 			{
 				if (employeeColumns.TryGetValue(columnName, out value) && (value.Equals(string.Empty) == false))
 				{
-					string str2 = value.Trim();
-					string[] strArray = str2.Split(new char[] { '-' });
-					int month = Convert.ToInt32(strArray[0].ToString());
-					int day = Convert.ToInt32(strArray[1].ToString());
-					int year = Convert.ToInt32(strArray[2].ToString());
+					string trimmedValue = value.Trim();
+					string[] dateParts = trimmedValue.Split(new char[] { '-' });
+					int month = Convert.ToInt32(dateParts[0].ToString());
+					int day = Convert.ToInt32(dateParts[1].ToString());
+					int year = Convert.ToInt32(dateParts[2].ToString());
 
 					// Kind is UTC, but only year, month and day are packed, so the time and kind
 					// never reach the message.
-					time2 = new DateTime(year, month, day, 0, 0, 0, DateTimeKind.Utc);
+					columnValue = new DateTime(year, month, day, 0, 0, 0, DateTimeKind.Utc);
 				}
 			}
 			catch (Exception)
 			{
 			}
 
-			return time2;
+			return columnValue;
 		}
 
 		/// <summary>
@@ -348,11 +348,11 @@ namespace IQualaZa
 
 			logWriter.Write("[WriteEmployeeUpdateMessageViaZALLENIX] Write txn file to foh.");
 
-			bool flag2 = realTimeUpdate.WriteOutLocalRealTimeUpdate(txnFileFullName, logWriter);
+			bool written = realTimeUpdate.WriteOutLocalRealTimeUpdate(txnFileFullName, logWriter);
 
-			logWriter.Write("[WriteEmployeeUpdateMessageViaZALLENIX] Call Result={0}", new object[] { flag2 ? "True" : "False" });
+			logWriter.Write("[WriteEmployeeUpdateMessageViaZALLENIX] Call Result={0}", new object[] { written ? "True" : "False" });
 
-			return flag2;
+			return written;
 		}
 
 		/// <summary>
@@ -396,25 +396,25 @@ namespace IQualaZa
 
 			// These arrays fix the order: all ten job codes, then all ten pay rates, then all ten
 			// access values, not interleaved per job.
-			int[] numArray = new int[10] { jobCode1, jobCode2, jobCode3, jobCode4, jobCode5, jobCode6, jobCode7, jobCode8, jobCode9, jobCode10 };
-			double[] numArray2 = new double[10] { payRate1, payRate2, payRate3, payRate4, payRate5, payRate6, payRate7, payRate8, payRate9, payRate10 };
-			int[] numArray3 = new int[10] { access1, access2, access3, access4, access5, access6, access7, access8, access9, access10 };
+			int[] jobCodes = new int[10] { jobCode1, jobCode2, jobCode3, jobCode4, jobCode5, jobCode6, jobCode7, jobCode8, jobCode9, jobCode10 };
+			double[] payRates = new double[10] { payRate1, payRate2, payRate3, payRate4, payRate5, payRate6, payRate7, payRate8, payRate9, payRate10 };
+			int[] accessValues = new int[10] { access1, access2, access3, access4, access5, access6, access7, access8, access9, access10 };
 
 			// Job codes and access values are narrowed to 16 bits. Anything above 65535 wraps, so
 			// 70000 is written as 4464.
 			for (int i = 0; i < 10; i++)
 			{
-				builder.SetBytes((ushort)numArray[i]);
+				builder.SetBytes((ushort)jobCodes[i]);
 			}
 
 			for (int j = 0; j < 10; j++)
 			{
-				builder.SetBytes(numArray2[j]);
+				builder.SetBytes(payRates[j]);
 			}
 
 			for (int k = 0; k < 10; k++)
 			{
-				builder.SetBytes((ushort)numArray3[k]);
+				builder.SetBytes((ushort)accessValues[k]);
 			}
 
 			builder.SetBytes(marital);

@@ -291,18 +291,18 @@ namespace IQualaZa
 					// repeated within or across the two lists makes Add throw, and the parse
 					// fails. A node lacking a name or value attribute also fails the parse.
 					string name = node.Attributes.GetNamedItem("name").Value.ToUpper().ToString();
-					string value2 = node.Attributes.GetNamedItem("value").Value;
-					EmployeeColumnInfoList.Add(name, value2);
+					string value = node.Attributes.GetNamedItem("value").Value;
+					EmployeeColumnInfoList.Add(name, value);
 				}
 
 				// UpdateInfo entries are added first. ID and TYPE may come from either list, but
 				// only once.
 				xmlNodeList = EmployeeUpdateXmlDoc.DocumentElement.SelectNodes("EmployeeUpdateList/EmployeeInfo");
-				foreach (XmlNode node2 in xmlNodeList)
+				foreach (XmlNode node in xmlNodeList)
 				{
-					string name2 = node2.Attributes.GetNamedItem("name").Value.ToUpper().ToString();
-					string value3 = node2.Attributes.GetNamedItem("value").Value;
-					EmployeeColumnInfoList.Add(name2, value3);
+					string name = node.Attributes.GetNamedItem("name").Value.ToUpper().ToString();
+					string value = node.Attributes.GetNamedItem("value").Value;
+					EmployeeColumnInfoList.Add(name, value);
 				}
 
 				if (EmployeeColumnInfoList.TryGetValue("ID", out empID))
