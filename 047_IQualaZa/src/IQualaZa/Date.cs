@@ -345,7 +345,7 @@ namespace IQualaZa
         {
             // The result is rebuilt through Date(DateTime). Stepping past DateTime's range throws
             // ArgumentOutOfRangeException.
-            return new Date(m_DateTimeValue.AddDays((double)days));
+            return new Date(m_DateTimeValue.AddDays(days));
         }
 
         /// <summary>

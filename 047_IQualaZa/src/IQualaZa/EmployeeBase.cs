@@ -392,7 +392,7 @@ namespace IQualaZa
 			builder.SetBytes((uint)userNumber);
 			builder.SetBytes((uint)zapId);
 			builder.SetBytes((uint)secLevel);
-			builder.SetBytes((double)withExtra);
+			builder.SetBytes(withExtra);
 
 			// These arrays fix the order: all ten job codes, then all ten pay rates, then all ten
 			// access values, not interleaved per job.
