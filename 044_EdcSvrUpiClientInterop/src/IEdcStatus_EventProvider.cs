@@ -48,7 +48,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_IStatus(IEdcStatus_IStatusEventHandler A_1)
+        public void add_IStatus(IEdcStatus_IStatusEventHandler handler)
         {
             // Locks on this instance so that adds and removes can't interleave while the list and
             // the connection point change together.
@@ -70,7 +70,7 @@ namespace EdcSvr.UpiClient.Interop
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 // The cookie is kept so that remove can Unadvise exactly this connection.
                 sh.m_dwCookie = theCookie;
-                sh.m_IStatusDelegate = A_1;
+                sh.m_IStatusDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -83,7 +83,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_IStatus(IEdcStatus_IStatusEventHandler A_1)
+        public void remove_IStatus(IEdcStatus_IStatusEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -100,7 +100,7 @@ namespace EdcSvr.UpiClient.Interop
                         // Only a sink holding this handler type can match, since each sink has
                         // just one delegate field set. A handler that was never added, or a null
                         // one, matches nothing and the call does nothing.
-                        if ((sh.m_IStatusDelegate != null) && (sh.m_IStatusDelegate.Equals(A_1)))
+                        if ((sh.m_IStatusDelegate != null) && (sh.m_IStatusDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -132,7 +132,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_IStatusPos(IEdcStatus_IStatusPosEventHandler A_1)
+        public void add_IStatusPos(IEdcStatus_IStatusPosEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -147,7 +147,7 @@ namespace EdcSvr.UpiClient.Interop
                 // This uses the same per-handler sink and cookie as add_IStatus.
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 sh.m_dwCookie = theCookie;
-                sh.m_IStatusPosDelegate = A_1;
+                sh.m_IStatusPosDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -160,7 +160,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_IStatusPos(IEdcStatus_IStatusPosEventHandler A_1)
+        public void remove_IStatusPos(IEdcStatus_IStatusPosEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -172,7 +172,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int ix = 0; ix < ixCnt; ++ix)
                     {
                         IEdcStatus_SinkHelper sh = (IEdcStatus_SinkHelper)this.m_aEventSinkHelpers[ix];
-                        if ((sh.m_IStatusPosDelegate != null) && (sh.m_IStatusPosDelegate.Equals(A_1)))
+                        if ((sh.m_IStatusPosDelegate != null) && (sh.m_IStatusPosDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -199,7 +199,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_IDisplay(IEdcStatus_IDisplayEventHandler A_1)
+        public void add_IDisplay(IEdcStatus_IDisplayEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -214,7 +214,7 @@ namespace EdcSvr.UpiClient.Interop
                 // This uses the same per-handler sink and cookie as add_IStatus.
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 sh.m_dwCookie = theCookie;
-                sh.m_IDisplayDelegate = A_1;
+                sh.m_IDisplayDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -227,7 +227,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_IDisplay(IEdcStatus_IDisplayEventHandler A_1)
+        public void remove_IDisplay(IEdcStatus_IDisplayEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -239,7 +239,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int ix = 0; ix < ixCnt; ++ix)
                     {
                         IEdcStatus_SinkHelper sh = (IEdcStatus_SinkHelper)this.m_aEventSinkHelpers[ix];
-                        if ((sh.m_IDisplayDelegate != null) && (sh.m_IDisplayDelegate.Equals(A_1)))
+                        if ((sh.m_IDisplayDelegate != null) && (sh.m_IDisplayDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -266,7 +266,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_ISevereError(IEdcStatus_ISevereErrorEventHandler A_1)
+        public void add_ISevereError(IEdcStatus_ISevereErrorEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -281,7 +281,7 @@ namespace EdcSvr.UpiClient.Interop
                 // This uses the same per-handler sink and cookie as add_IStatus.
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 sh.m_dwCookie = theCookie;
-                sh.m_ISevereErrorDelegate = A_1;
+                sh.m_ISevereErrorDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -294,7 +294,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_ISevereError(IEdcStatus_ISevereErrorEventHandler A_1)
+        public void remove_ISevereError(IEdcStatus_ISevereErrorEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -306,7 +306,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int ix = 0; ix < ixCnt; ++ix)
                     {
                         IEdcStatus_SinkHelper sh = (IEdcStatus_SinkHelper)this.m_aEventSinkHelpers[ix];
-                        if ((sh.m_ISevereErrorDelegate != null) && (sh.m_ISevereErrorDelegate.Equals(A_1)))
+                        if ((sh.m_ISevereErrorDelegate != null) && (sh.m_ISevereErrorDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -333,7 +333,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_IServerShutdownWarn(IEdcStatus_IServerShutdownWarnEventHandler A_1)
+        public void add_IServerShutdownWarn(IEdcStatus_IServerShutdownWarnEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -348,7 +348,7 @@ namespace EdcSvr.UpiClient.Interop
                 // This uses the same per-handler sink and cookie as add_IStatus.
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 sh.m_dwCookie = theCookie;
-                sh.m_IServerShutdownWarnDelegate = A_1;
+                sh.m_IServerShutdownWarnDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -361,7 +361,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_IServerShutdownWarn(IEdcStatus_IServerShutdownWarnEventHandler A_1)
+        public void remove_IServerShutdownWarn(IEdcStatus_IServerShutdownWarnEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -373,7 +373,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int ix = 0; ix < ixCnt; ++ix)
                     {
                         IEdcStatus_SinkHelper sh = (IEdcStatus_SinkHelper)this.m_aEventSinkHelpers[ix];
-                        if ((sh.m_IServerShutdownWarnDelegate != null) && (sh.m_IServerShutdownWarnDelegate.Equals(A_1)))
+                        if ((sh.m_IServerShutdownWarnDelegate != null) && (sh.m_IServerShutdownWarnDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -400,7 +400,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Add the event handler.  If handler was the first to be added, will hook up to actual COM   
         /// connection point, and will advise it of the new connection.
         /// </summary>
-        public void add_IClientLoginStatus(IEdcStatus_IClientLoginStatusEventHandler A_1)
+        public void add_IClientLoginStatus(IEdcStatus_IClientLoginStatusEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -415,7 +415,7 @@ namespace EdcSvr.UpiClient.Interop
                 // This uses the same per-handler sink and cookie as add_IStatus.
                 this.m_ConnectionPoint.Advise(sh, out theCookie);
                 sh.m_dwCookie = theCookie;
-                sh.m_IClientLoginStatusDelegate = A_1;
+                sh.m_IClientLoginStatusDelegate = handler;
                 this.m_aEventSinkHelpers.Add(sh);
             }
             finally
@@ -428,7 +428,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Remove the event handler.  If handler was the last to be removed, will unhook from actual COM 
         ///	connection point, and will unadvise it of the removed connection.
         /// </summary>
-        public void remove_IClientLoginStatus(IEdcStatus_IClientLoginStatusEventHandler A_1)
+        public void remove_IClientLoginStatus(IEdcStatus_IClientLoginStatusEventHandler handler)
         {
             Monitor.Enter(this);
 
@@ -440,7 +440,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int ix = 0; ix < ixCnt; ++ix)
                     {
                         IEdcStatus_SinkHelper sh = (IEdcStatus_SinkHelper)this.m_aEventSinkHelpers[ix];
-                        if ((sh.m_IClientLoginStatusDelegate != null) && (sh.m_IClientLoginStatusDelegate.Equals(A_1)))
+                        if ((sh.m_IClientLoginStatusDelegate != null) && (sh.m_IClientLoginStatusDelegate.Equals(handler)))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(ix);
                             this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -464,13 +464,13 @@ namespace EdcSvr.UpiClient.Interop
         }
 
         /// <summary>
-        /// A_1 must be the COM object that raises the events. The cast throws InvalidCastException
+        /// eventSource must be the COM object that raises the events. The cast throws InvalidCastException
         /// if it doesn't implement IConnectionPointContainer. No connection is made until a handler
         /// is added.
         /// </summary>
-        public IEdcStatus_EventProvider(Object A_1)
+        public IEdcStatus_EventProvider(Object eventSource)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)eventSource;
         }
 
         public void Dispose()

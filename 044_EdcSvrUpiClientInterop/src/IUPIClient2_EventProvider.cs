@@ -20,7 +20,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_GetPluginNameDelegate is set on this sink, which is the field
         /// remove_GetPluginName matches on.
         /// </summary>
-        public void add_GetPluginName(IUPIClient2_GetPluginNameEventHandler A_1)
+        public void add_GetPluginName(IUPIClient2_GetPluginNameEventHandler handler)
         {
             // Adds and removes all lock this instance, so the list and the connection point always
             // change together.
@@ -33,15 +33,15 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
                 // Each handler gets its own sink and its own Advise call. The returned cookie is
                 // stored on that sink because Unadvise needs it to detach exactly this
                 // subscription.
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_GetPluginNameDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_GetPluginNameDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -52,7 +52,7 @@ namespace EdcSvr.UpiClient.Interop
         /// <summary>
         /// Only m_InitDelegate is set on this sink, which is the field remove_Init matches on.
         /// </summary>
-        public void add_Init(IUPIClient2_InitEventHandler A_1)
+        public void add_Init(IUPIClient2_InitEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -61,12 +61,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_InitDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_InitDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -78,7 +78,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_ConfigureDelegate is set on this sink, so remove_Configure is the only removal
         /// that finds it.
         /// </summary>
-        public void add_Configure(IUPIClient2_ConfigureEventHandler A_1)
+        public void add_Configure(IUPIClient2_ConfigureEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -87,12 +87,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_ConfigureDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_ConfigureDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -104,7 +104,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_ProcessRequestDelegate is set on this sink, so remove_ProcessRequest is the only
         /// removal that finds it.
         /// </summary>
-        public void add_ProcessRequest(IUPIClient2_ProcessRequestEventHandler A_1)
+        public void add_ProcessRequest(IUPIClient2_ProcessRequestEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -113,12 +113,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_ProcessRequestDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_ProcessRequestDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -130,7 +130,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_ShutDownDelegate is set on this sink, so remove_ShutDown is the only removal that
         /// finds it.
         /// </summary>
-        public void add_ShutDown(IUPIClient2_ShutDownEventHandler A_1)
+        public void add_ShutDown(IUPIClient2_ShutDownEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -139,12 +139,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_ShutDownDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_ShutDownDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -156,7 +156,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_IsCardTypeSupportedDelegate is set on this sink, so remove_IsCardTypeSupported is
         /// the only removal that finds it.
         /// </summary>
-        public void add_IsCardTypeSupported(IUPIClient2_IsCardTypeSupportedEventHandler A_1)
+        public void add_IsCardTypeSupported(IUPIClient2_IsCardTypeSupportedEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -165,12 +165,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_IsCardTypeSupportedDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_IsCardTypeSupportedDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -182,7 +182,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_GetSettlementProcessorIDDelegate is set on this sink, so
         /// remove_GetSettlementProcessorID is the only removal that finds it.
         /// </summary>
-        public void add_GetSettlementProcessorID(IUPIClient2_GetSettlementProcessorIDEventHandler A_1)
+        public void add_GetSettlementProcessorID(IUPIClient2_GetSettlementProcessorIDEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -191,12 +191,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_GetSettlementProcessorIDDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_GetSettlementProcessorIDDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -208,7 +208,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_ConfigureWithIndexDelegate is set on this sink, so remove_ConfigureWithIndex is
         /// the only removal that finds it.
         /// </summary>
-        public void add_ConfigureWithIndex(IUPIClient2_ConfigureWithIndexEventHandler A_1)
+        public void add_ConfigureWithIndex(IUPIClient2_ConfigureWithIndexEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -217,12 +217,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_ConfigureWithIndexDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_ConfigureWithIndexDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -234,7 +234,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Only m_GetVersionDelegate is set on this sink, so remove_GetVersion is the only removal
         /// that finds it.
         /// </summary>
-        public void add_GetVersion(IUPIClient2_GetVersionEventHandler A_1)
+        public void add_GetVersion(IUPIClient2_GetVersionEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -243,12 +243,12 @@ namespace EdcSvr.UpiClient.Interop
                 {
                     this.Init();
                 }
-                IUPIClient2_SinkHelper obj2 = new IUPIClient2_SinkHelper();
+                IUPIClient2_SinkHelper helper = new IUPIClient2_SinkHelper();
                 int pdwCookie = 0;
-                this.m_ConnectionPoint.Advise(obj2, out pdwCookie);
-                obj2.m_dwCookie = pdwCookie;
-                obj2.m_GetVersionDelegate = A_1;
-                this.m_aEventSinkHelpers.Add(obj2);
+                this.m_ConnectionPoint.Advise(helper, out pdwCookie);
+                helper.m_dwCookie = pdwCookie;
+                helper.m_GetVersionDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -275,7 +275,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a GetPluginName delegate, so handlers attached to other events stay
         /// connected.
         /// </summary>
-        public void remove_GetPluginName(IUPIClient2_GetPluginNameEventHandler A_1)
+        public void remove_GetPluginName(IUPIClient2_GetPluginNameEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -290,7 +290,7 @@ namespace EdcSvr.UpiClient.Interop
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
                         // Delegate equality compares target and method, so a fresh delegate built
                         // from the same method and object matches the one that was added.
-                        if ((helper.m_GetPluginNameDelegate != null) && helper.m_GetPluginNameDelegate.Equals(A_1))
+                        if ((helper.m_GetPluginNameDelegate != null) && helper.m_GetPluginNameDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -322,7 +322,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without an Init delegate, so handlers attached to other events stay
         /// connected.
         /// </summary>
-        public void remove_Init(IUPIClient2_InitEventHandler A_1)
+        public void remove_Init(IUPIClient2_InitEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -333,7 +333,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_InitDelegate != null) && helper.m_InitDelegate.Equals(A_1))
+                        if ((helper.m_InitDelegate != null) && helper.m_InitDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -358,7 +358,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a Configure delegate. ConfigureWithIndex handlers live in a separate
         /// field and are not touched.
         /// </summary>
-        public void remove_Configure(IUPIClient2_ConfigureEventHandler A_1)
+        public void remove_Configure(IUPIClient2_ConfigureEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -369,7 +369,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_ConfigureDelegate != null) && helper.m_ConfigureDelegate.Equals(A_1))
+                        if ((helper.m_ConfigureDelegate != null) && helper.m_ConfigureDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -394,7 +394,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a ProcessRequest delegate, so handlers attached to other events stay
         /// connected.
         /// </summary>
-        public void remove_ProcessRequest(IUPIClient2_ProcessRequestEventHandler A_1)
+        public void remove_ProcessRequest(IUPIClient2_ProcessRequestEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -405,7 +405,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_ProcessRequestDelegate != null) && helper.m_ProcessRequestDelegate.Equals(A_1))
+                        if ((helper.m_ProcessRequestDelegate != null) && helper.m_ProcessRequestDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -430,7 +430,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a ShutDown delegate, so handlers attached to other events stay
         /// connected.
         /// </summary>
-        public void remove_ShutDown(IUPIClient2_ShutDownEventHandler A_1)
+        public void remove_ShutDown(IUPIClient2_ShutDownEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -441,7 +441,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_ShutDownDelegate != null) && helper.m_ShutDownDelegate.Equals(A_1))
+                        if ((helper.m_ShutDownDelegate != null) && helper.m_ShutDownDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -466,7 +466,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without an IsCardTypeSupported delegate, so handlers attached to other
         /// events stay connected.
         /// </summary>
-        public void remove_IsCardTypeSupported(IUPIClient2_IsCardTypeSupportedEventHandler A_1)
+        public void remove_IsCardTypeSupported(IUPIClient2_IsCardTypeSupportedEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -477,7 +477,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_IsCardTypeSupportedDelegate != null) && helper.m_IsCardTypeSupportedDelegate.Equals(A_1))
+                        if ((helper.m_IsCardTypeSupportedDelegate != null) && helper.m_IsCardTypeSupportedDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -502,7 +502,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a GetSettlementProcessorID delegate, so handlers attached to other
         /// events stay connected.
         /// </summary>
-        public void remove_GetSettlementProcessorID(IUPIClient2_GetSettlementProcessorIDEventHandler A_1)
+        public void remove_GetSettlementProcessorID(IUPIClient2_GetSettlementProcessorIDEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -513,7 +513,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_GetSettlementProcessorIDDelegate != null) && helper.m_GetSettlementProcessorIDDelegate.Equals(A_1))
+                        if ((helper.m_GetSettlementProcessorIDDelegate != null) && helper.m_GetSettlementProcessorIDDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -538,7 +538,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a ConfigureWithIndex delegate. Plain Configure handlers are not
         /// touched.
         /// </summary>
-        public void remove_ConfigureWithIndex(IUPIClient2_ConfigureWithIndexEventHandler A_1)
+        public void remove_ConfigureWithIndex(IUPIClient2_ConfigureWithIndexEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -549,7 +549,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_ConfigureWithIndexDelegate != null) && helper.m_ConfigureWithIndexDelegate.Equals(A_1))
+                        if ((helper.m_ConfigureWithIndexDelegate != null) && helper.m_ConfigureWithIndexDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -574,7 +574,7 @@ namespace EdcSvr.UpiClient.Interop
         /// Skips sinks without a GetVersion delegate, so handlers attached to other events stay
         /// connected.
         /// </summary>
-        public void remove_GetVersion(IUPIClient2_GetVersionEventHandler A_1)
+        public void remove_GetVersion(IUPIClient2_GetVersionEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -585,7 +585,7 @@ namespace EdcSvr.UpiClient.Interop
                     for (int i = 0; i < count; i++)
                     {
                         IUPIClient2_SinkHelper helper = (IUPIClient2_SinkHelper)this.m_aEventSinkHelpers[i];
-                        if ((helper.m_GetVersionDelegate != null) && helper.m_GetVersionDelegate.Equals(A_1))
+                        if ((helper.m_GetVersionDelegate != null) && helper.m_GetVersionDelegate.Equals(handler))
                         {
                             this.m_aEventSinkHelpers.RemoveAt(i);
                             this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
@@ -609,6 +609,6 @@ namespace EdcSvr.UpiClient.Interop
         /// The source object must implement IConnectionPointContainer or this cast throws. Nothing
         /// is connected until the first handler is added.
         /// </summary>
-        public IUPIClient2_EventProvider(object A_1) { this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1; }
+        public IUPIClient2_EventProvider(object eventSource) { this.m_ConnectionPointContainer = (IConnectionPointContainer)eventSource; }
     }
 }
