@@ -43,11 +43,11 @@ namespace EdcSvr.UpiClient.Interop
 			return null;
 		}
 
-		public void Init(EdcUPI A_1)
+		public void Init(EdcUPI callback)
 		{
 			if (m_InitDelegate != null)
 			{
-				m_InitDelegate(A_1);
+				m_InitDelegate(callback);
 			}
 		}
 
@@ -60,14 +60,14 @@ namespace EdcSvr.UpiClient.Interop
 		}
 
 		/// <summary>
-		/// A_2 is passed by ref so the handler's assignment reaches the caller; with no handler it
+		/// syncResponse is passed by ref so the handler's assignment reaches the caller; with no handler it
 		/// returns unchanged.
 		/// </summary>
-		public UPIRESPONSETYPE ProcessRequest(string A_1, ref string A_2)
+		public UPIRESPONSETYPE ProcessRequest(string request, ref string syncResponse)
 		{
 			if (m_ProcessRequestDelegate != null)
 			{
-				return m_ProcessRequestDelegate(A_1, ref A_2);
+				return m_ProcessRequestDelegate(request, ref syncResponse);
 			}
 			// With no handler the response is the enum's zero value.
 			return default(UPIRESPONSETYPE);

@@ -57,11 +57,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public void ISevereError(int A_1)
+		public void ISevereError(int nError)
 		{
             if (m_ISevereErrorDelegate != null)
             {
-                m_ISevereErrorDelegate(A_1);
+                m_ISevereErrorDelegate(nError);
             }
 		}
 
@@ -73,11 +73,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public void IClientLoginStatus(int A_1)
+		public void IClientLoginStatus(int nConnectedClients)
 		{
             if (m_IClientLoginStatusDelegate != null)
             {
-                m_IClientLoginStatusDelegate(A_1);
+                m_IClientLoginStatusDelegate(nConnectedClients);
             }
 		}
 
@@ -158,11 +158,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public void Init(EdcUPI A_1)
+		public void Init(EdcUPI callback)
 		{
             if (m_InitDelegate != null)
             {
-                m_InitDelegate(A_1);
+                m_InitDelegate(callback);
             }
 		}
 
@@ -174,13 +174,13 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public UPIRESPONSETYPE ProcessRequest(string A_1, ref string A_2)
+		public UPIRESPONSETYPE ProcessRequest(string request, ref string syncResponse)
 		{
             if (m_ProcessRequestDelegate != null)
             {
-                // A_2 is passed by ref so a value the handler assigns flows back to the COM
+                // syncResponse is passed by ref so a value the handler assigns flows back to the COM
                 // caller; with no handler it is returned unchanged.
-                return m_ProcessRequestDelegate(A_1,ref A_2);
+                return m_ProcessRequestDelegate(request,ref syncResponse);
             }
             else
             {
@@ -199,11 +199,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public bool IsCardTypeSupported(int A_1)
+		public bool IsCardTypeSupported(int nCardType)
 		{
             if (m_IsCardTypeSupportedDelegate != null)
             {
-                return m_IsCardTypeSupportedDelegate( A_1);
+                return m_IsCardTypeSupportedDelegate( nCardType);
             }
             else
             {
@@ -212,11 +212,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public int GetSettlementProcessorID(int A_1)
+		public int GetSettlementProcessorID(int processorindex)
 		{
             if (m_GetSettlementProcessorIDDelegate != null)
             {
-                return m_GetSettlementProcessorIDDelegate(A_1);
+                return m_GetSettlementProcessorIDDelegate(processorindex);
             }
             else
             {
@@ -226,19 +226,19 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public void ConfigureWithIndex(int A_1)
+		public void ConfigureWithIndex(int nIndex)
 		{
             if (m_ConfigureWithIndexDelegate != null)
             {
-                m_ConfigureWithIndexDelegate( A_1);
+                m_ConfigureWithIndexDelegate( nIndex);
             }
 		}
 
-		public bool IsRealtimeReversalRequired(int A_1, int A_2)
+		public bool IsRealtimeReversalRequired(int nCardType, int processorindex)
 		{
             if (m_IsRealtimeReversalRequiredDelegate != null)
             {
-                return m_IsRealtimeReversalRequiredDelegate(A_1, A_2);
+                return m_IsRealtimeReversalRequiredDelegate(nCardType, processorindex);
             }
             else
             {
@@ -247,11 +247,11 @@ namespace EdcSvr.UpiClient.Interop
             }
 		}
 
-		public bool RequiresUniquePosTerminalIdForSettlement(int A_1)
+		public bool RequiresUniquePosTerminalIdForSettlement(int processorindex)
 		{
             if (m_RequiresUniquePosTerminalIdForSettlementDelegate != null)
             {
-                return m_RequiresUniquePosTerminalIdForSettlementDelegate(A_1);
+                return m_RequiresUniquePosTerminalIdForSettlementDelegate(processorindex);
             }
             else
             {

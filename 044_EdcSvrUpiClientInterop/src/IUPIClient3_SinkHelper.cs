@@ -71,11 +71,11 @@ namespace EdcSvr.UpiClient.Interop
             return default(string);
         }
 
-        public void Init(EdcUPI A_1)
+        public void Init(EdcUPI callback)
         {
             if (m_InitDelegate != null)
             {
-                m_InitDelegate(A_1);
+                m_InitDelegate(callback);
             }
         }
 
@@ -87,13 +87,13 @@ namespace EdcSvr.UpiClient.Interop
             }
         }
 
-        public UPIRESPONSETYPE ProcessRequest(string A_1, ref string A_2)
+        public UPIRESPONSETYPE ProcessRequest(string request, ref string syncResponse)
         {
-            // A_2 is passed by ref so the handler can replace the caller's string; with no handler
+            // syncResponse is passed by ref so the handler can replace the caller's string; with no handler
             // it is left unchanged.
             if (m_ProcessRequestDelegate != null)
             {
-                return m_ProcessRequestDelegate(A_1, ref A_2);
+                return m_ProcessRequestDelegate(request, ref syncResponse);
             }
             // The fallback is the enum's zero value, whichever member that is.
             return default(UPIRESPONSETYPE);
@@ -107,39 +107,39 @@ namespace EdcSvr.UpiClient.Interop
             }
         }
 
-        public bool IsCardTypeSupported(int A_1)
+        public bool IsCardTypeSupported(int nCardType)
         {
             if (m_IsCardTypeSupportedDelegate != null)
             {
-                return m_IsCardTypeSupportedDelegate(A_1);
+                return m_IsCardTypeSupportedDelegate(nCardType);
             }
             // No handler means no card type is reported as supported.
             return false;
         }
 
-        public int GetSettlementProcessorID(int A_1)
+        public int GetSettlementProcessorID(int processorindex)
         {
             if (m_GetSettlementProcessorIDDelegate != null)
             {
-                return m_GetSettlementProcessorIDDelegate(A_1);
+                return m_GetSettlementProcessorIDDelegate(processorindex);
             }
             // No handler yields processor ID 0.
             return 0;
         }
 
-        public void ConfigureWithIndex(int A_1)
+        public void ConfigureWithIndex(int nIndex)
         {
             if (m_ConfigureWithIndexDelegate != null)
             {
-                m_ConfigureWithIndexDelegate(A_1);
+                m_ConfigureWithIndexDelegate(nIndex);
             }
         }
 
-        public bool IsRealtimeReversalRequired(int A_1, int A_2)
+        public bool IsRealtimeReversalRequired(int nCardType, int processorindex)
         {
             if (m_IsRealtimeReversalRequiredDelegate != null)
             {
-                return m_IsRealtimeReversalRequiredDelegate(A_1, A_2);
+                return m_IsRealtimeReversalRequiredDelegate(nCardType, processorindex);
             }
             // No handler means a realtime reversal is never reported as required.
             return false;

@@ -59,22 +59,22 @@ if(m_GetPluginNameDelegate != null)
 return m_GetPluginNameDelegate();
 return null;
     }
-    public void Init(EdcSvr.UpiClient.Interop.EdcUPI A_1)
+    public void Init(EdcSvr.UpiClient.Interop.EdcUPI callback)
     {
       if(m_InitDelegate != null)
-        m_InitDelegate(A_1);
+        m_InitDelegate(callback);
     }
     public void Configure()
     {
       if(m_ConfigureDelegate != null)
         m_ConfigureDelegate();
     }
-    public EdcSvr.UpiClient.Interop.UPIRESPONSETYPE ProcessRequest(string A_1, ref string A_2)
+    public EdcSvr.UpiClient.Interop.UPIRESPONSETYPE ProcessRequest(string request, ref string syncResponse)
     {
-      // A_2 is passed by ref, so the handler's changes reach the caller; with no handler A_2 is
+      // syncResponse is passed by ref, so the handler's changes reach the caller; with no handler syncResponse is
       // left unchanged.
       if(m_ProcessRequestDelegate != null)
-return m_ProcessRequestDelegate(A_1, ref A_2);
+return m_ProcessRequestDelegate(request, ref syncResponse);
 // The fallback is the enum's zero value, which need not be a named member.
 UPIRESPONSETYPE ret = default(UPIRESPONSETYPE);
 return ret;
@@ -84,24 +84,24 @@ return ret;
       if(m_ShutDownDelegate != null)
         m_ShutDownDelegate();
     }
-    public bool IsCardTypeSupported(int A_1)
+    public bool IsCardTypeSupported(int nCardType)
     {
 if(m_IsCardTypeSupportedDelegate != null)
-return m_IsCardTypeSupportedDelegate(A_1);
+return m_IsCardTypeSupportedDelegate(nCardType);
 // With no handler every card type reads as unsupported.
 return false;
     }
-    public int GetSettlementProcessorID(int A_1)
+    public int GetSettlementProcessorID(int processorindex)
     {
 if(m_GetSettlementProcessorIDDelegate != null)
-return m_GetSettlementProcessorIDDelegate(A_1);
-// With no handler the processor ID is 0 for any A_1.
+return m_GetSettlementProcessorIDDelegate(processorindex);
+// With no handler the processor ID is 0 for any processorindex.
 return 0;
     }
-    public void ConfigureWithIndex(int A_1)
+    public void ConfigureWithIndex(int nIndex)
     {
       if(m_ConfigureWithIndexDelegate != null)
-        m_ConfigureWithIndexDelegate(A_1);
+        m_ConfigureWithIndexDelegate(nIndex);
     }
 
     internal IUPIClient2_SinkHelper()
