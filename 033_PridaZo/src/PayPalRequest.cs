@@ -249,24 +249,24 @@ namespace PridaZo
 
                     debout.WriteCustom("LogApi", "Got StatusCode {0}, attempting to reauthorize", response.StatusCode);
                     _access.Refresh();
-                    HttpWebRequest request2 = BuiltRequest(Uri);
-                    request2.Headers.Add("Authorization", $"Bearer {_access.Access}");
+                    HttpWebRequest retryRequest = BuiltRequest(Uri);
+                    retryRequest.Headers.Add("Authorization", $"Bearer {_access.Access}");
                     if(dataToSend != null)
                     {
-                        request2.ContentLength = dataToSend.Length;
-                        if (string.IsNullOrEmpty(request2.ContentType))
+                        retryRequest.ContentLength = dataToSend.Length;
+                        if (string.IsNullOrEmpty(retryRequest.ContentType))
                         {
-                            request2.ContentType = "application/json;charset=UTF-8";
+                            retryRequest.ContentType = "application/json;charset=UTF-8";
                         }
-                        using (var stream = request2.GetRequestStream())
+                        using (var stream = retryRequest.GetRequestStream())
                         {
                             stream.Write(dataToSend, 0, dataToSend.Length);
                         }
                     }
-                    LogRequest(request2, Data);
+                    LogRequest(retryRequest, Data);
                     try
                     {
-                        response = (HttpWebResponse)request2.GetResponse();
+                        response = (HttpWebResponse)retryRequest.GetResponse();
                     }
                     catch(WebException e)
                     {
