@@ -31,8 +31,7 @@ namespace PridaZo
         {
             using (var st = new StringReader(data))
             {
-                T obj = (T)serializer.Deserialize(st, typeof(T));
-                return obj;
+                return (T)serializer.Deserialize(st, typeof(T));
             }
         }
     }
