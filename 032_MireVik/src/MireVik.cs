@@ -406,7 +406,7 @@ namespace MireVik
                 tax.name = "Tax";
                 tax.quantity = 1;
                 // Tax goes in as a single line, after all entries and payments.
-                tax.unitPrice = (double)check.Tax;
+                tax.unitPrice = check.Tax;
                 items.Add(tax);
                 total += tax.unitPrice;
 
