@@ -47,13 +47,13 @@ namespace TaldeTra
 
                 foreach (DataRow dataRow in dataset.Tables[0].Rows)
                 {
-                    var obj = (ITable)Activator.CreateInstance(tTable);
+                    var record = (ITable)Activator.CreateInstance(tTable);
 
-                    foreach (var p in tTable.GetProperties())
+                    foreach (var property in tTable.GetProperties())
                     {
-                        if (dataColumns.ContainsKey(p.Name))
+                        if (dataColumns.ContainsKey(property.Name))
                         {
-                            var value = dataRow[dataColumns[p.Name]];
+                            var value = dataRow[dataColumns[property.Name]];
 
                             // DBNull cells are skipped, leaving the property at its default, e.g.
                             // 0 for int.
@@ -61,11 +61,11 @@ namespace TaldeTra
                             {
                                 // Convert.ChangeType needs the underlying type, since it cannot
                                 // convert to a Nullable<T> directly.
-                                p.SetValue(obj, Convert.ChangeType(value, GetNonNullableType(p.PropertyType)), null);
+                                property.SetValue(record, Convert.ChangeType(value, GetNonNullableType(property.PropertyType)), null);
                             }
                         }
                     }
-                    yield return obj;
+                    yield return record;
                 }
             }
         }
