@@ -464,18 +464,18 @@ namespace AtgPaymentCodeApp
             ICheckEntry[] result = null;
             try
             {
-                IARadApi7 api2 = null;
-                api2 = ComObjectFactory.GetRadApi();
-                if (api2 != null)
+                IARadApi7 radApi = null;
+                radApi = ComObjectFactory.GetRadApi();
+                if (radApi != null)
                 {
-                    result = api2.GetCheckEntries(checkId);
+                    result = radApi.GetCheckEntries(checkId);
                 }
             }
             catch (System.Runtime.InteropServices.COMException e)
             {
-                string empty = string.Empty;
-                COMErrorCodeClass.ParseHResult(e, ref empty);
-                this.logWriter.Write(LogSeverityLevel.Error, "GetCheckEntries Error -> " + empty);
+                string errMsg = string.Empty;
+                COMErrorCodeClass.ParseHResult(e, ref errMsg);
+                this.logWriter.Write(LogSeverityLevel.Error, "GetCheckEntries Error -> " + errMsg);
             }
             return result;
         }
@@ -483,7 +483,7 @@ namespace AtgPaymentCodeApp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool IsItemFoundOnCheck(int checkId, int itemId, out string itemName)
         {
-            string empty = string.Empty;
+            string errMsg = string.Empty;
             itemName = "";
             try
             {
@@ -511,8 +511,8 @@ namespace AtgPaymentCodeApp
             }
             catch (Exception ex)
             {
-                COMErrorCodeClass.ParseHResult(ex, ref empty);
-                this.logWriter.Write(LogSeverityLevel.Error, "IsItemFoundOnCheck Error -> " + empty);
+                COMErrorCodeClass.ParseHResult(ex, ref errMsg);
+                this.logWriter.Write(LogSeverityLevel.Error, "IsItemFoundOnCheck Error -> " + errMsg);
             }
             this.logWriter.Write(LogSeverityLevel.Debug, "IsItemFoundOnCheck - not found");
             return false;

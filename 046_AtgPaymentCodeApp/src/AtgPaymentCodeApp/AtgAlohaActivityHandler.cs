@@ -129,9 +129,9 @@ namespace AtgPaymentCodeApp
                 // builds a proxy and makes no connection, so this method returns true even when
                 // the server is unreachable. The first real call fails instead, inside the
                 // handlers' catch blocks.
-                System.Object obj = Activator.GetObject(typeof(SybeDorMobilePayCodeHandler),
+                System.Object objMfeCodeHandler = Activator.GetObject(typeof(SybeDorMobilePayCodeHandler),
                     urlPrefix + ":8899/AtgMessageHandler.AtgMFECodeHandler.rem");
-                objRemotingMFECode = obj as SybeDorMobilePayCodeHandler;
+                objRemotingMFECode = objMfeCodeHandler as SybeDorMobilePayCodeHandler;
 
                 System.Object objAtgMsgHandler = Activator.GetObject(typeof(SybeDorMessageHandler),
                     urlPrefix + ":8899/AtgMessageHandler.rem");
