@@ -456,7 +456,7 @@ namespace AtgPaymentCodeApp
         {
             // The lock makes a second swipe wait until the match and assignment for the first code
             // have finished.
-            lock (((object)this))
+            lock (this)
             {
                 m_logger.Write(LogSeverityLevel.LOG_FRAMEWORK,"Received Mag card swipe in SetQrCodeTextBox text");
                 try
