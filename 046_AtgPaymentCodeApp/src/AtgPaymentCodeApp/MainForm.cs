@@ -265,11 +265,11 @@ namespace AtgPaymentCodeApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         void ListView1SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            ListView.SelectedListViewItemCollection i = listViewUnAssigned.SelectedItems;
-            if (i.Count != 0)
+            ListView.SelectedListViewItemCollection selectedItems = listViewUnAssigned.SelectedItems;
+            if (selectedItems.Count != 0)
             {
-                m_PhoneNickName = i[0].SubItems[0].Text;
-                m_QrCodetextValue = i[0].SubItems[1].Text;
+                m_PhoneNickName = selectedItems[0].SubItems[0].Text;
+                m_QrCodetextValue = selectedItems[0].SubItems[1].Text;
             }
         }
 
@@ -279,19 +279,19 @@ namespace AtgPaymentCodeApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ListView2SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            ListView.SelectedListViewItemCollection i = listViewAssigned.SelectedItems;
-            if (i.Count != 0)
+            ListView.SelectedListViewItemCollection selectedItems = listViewAssigned.SelectedItems;
+            if (selectedItems.Count != 0)
             {
                 // Column 3 holds the human-readable check number. It is mapped back to the system
                 // id so it can be compared with the open check passed to SetParams.
-                int val = Convert.ToInt32(i[0].SubItems[3].Text); //get the checkid
-                int logicalval = (int)AlohaFOHMethods.GetSystemCheckId(val);
+                int humanCheckId = Convert.ToInt32(selectedItems[0].SubItems[3].Text); //get the checkid
+                int systemCheckId = (int)AlohaFOHMethods.GetSystemCheckId(humanCheckId);
                 // m_CheckIdvalue must parse as an int, so SetParams has to run before a row in the
                 // Assigned list is selected.
-                int k_managerId = Convert.ToInt32(m_CheckIdvalue);
+                int openCheckId = Convert.ToInt32(m_CheckIdvalue);
                 // Un-Assign is enabled only for a row that belongs to the open check. For any
                 // other row the stored selection fields keep whatever they held before.
-                if(logicalval != k_managerId)
+                if(systemCheckId != openCheckId)
                 {
                     btnUnAssign.Enabled = false;
                     return;
@@ -299,9 +299,9 @@ namespace AtgPaymentCodeApp
                 else
                     btnUnAssign.Enabled = true;
 
-                m_selectedUnAssignQRCode = i[0].SubItems[0].Text;
-                m_selectedUnAssignPhoneName = i[0].SubItems[1].Text;
-                m_selectedUnAssignCheckId = i[0].SubItems[3].Text;
+                m_selectedUnAssignQRCode = selectedItems[0].SubItems[0].Text;
+                m_selectedUnAssignPhoneName = selectedItems[0].SubItems[1].Text;
+                m_selectedUnAssignCheckId = selectedItems[0].SubItems[3].Text;
             }
         }
 
@@ -326,32 +326,32 @@ namespace AtgPaymentCodeApp
                     if(!String.IsNullOrEmpty(eachinfo.GetCustomerName()) && !String.IsNullOrEmpty(eachinfo.GetTrack3()))
                     {
                         // assigned list
-                        ListViewItem newCountry = new ListViewItem(eachinfo.GetTrack1());
+                        ListViewItem row = new ListViewItem(eachinfo.GetTrack1());
                         Font font = new Font("Calibri",14);
-                        newCountry.Font = font;
+                        row.Font = font;
                         m_itemFonts.Add(font);
-                        newCountry.UseItemStyleForSubItems=true;
+                        row.UseItemStyleForSubItems=true;
                         // Sub-item order must match the Assigned column headers: nickname, code,
                         // table, check. The selection handler reads the check number back from
                         // index 3.
-                        newCountry.SubItems.Add(eachinfo.GetTrack2());
-                        newCountry.SubItems.Add(eachinfo.GetCustomerName());
-                        newCountry.SubItems.Add(eachinfo.GetTrack3());
-                        int val = Convert.ToInt32(eachinfo.GetTrack3()); //get the check id
-                        int logicalval = (int)AlohaFOHMethods.GetSystemCheckId(val);
-                        int k_managerId = Convert.ToInt32(m_CheckIdvalue);
-                            listViewAssigned.Items.Add(newCountry);
+                        row.SubItems.Add(eachinfo.GetTrack2());
+                        row.SubItems.Add(eachinfo.GetCustomerName());
+                        row.SubItems.Add(eachinfo.GetTrack3());
+                        int humanCheckId = Convert.ToInt32(eachinfo.GetTrack3()); //get the check id
+                        int systemCheckId = (int)AlohaFOHMethods.GetSystemCheckId(humanCheckId);
+                        int openCheckId = Convert.ToInt32(m_CheckIdvalue);
+                            listViewAssigned.Items.Add(row);
                     }
                     else
                     {
                         // unassigned list
-                        ListViewItem newCountry = new ListViewItem(eachinfo.GetTrack1());
+                        ListViewItem row = new ListViewItem(eachinfo.GetTrack1());
                         Font font = new Font("Calibri",14);
-                        newCountry.Font = font;
+                        row.Font = font;
                         m_itemFonts.Add(font);
-                        newCountry.UseItemStyleForSubItems=true;
-                        newCountry.SubItems.Add(eachinfo.GetTrack2());
-                        listViewUnAssigned.Items.Add(newCountry);
+                        row.UseItemStyleForSubItems=true;
+                        row.SubItems.Add(eachinfo.GetTrack2());
+                        listViewUnAssigned.Items.Add(row);
                     }
                 }
             }
@@ -690,10 +690,10 @@ namespace AtgPaymentCodeApp
                         m_managerId = m_alohaMethods.GetLocalStateEmployeeId();
                         // The stored check number is the human-readable one, so it is mapped back
                         // to the system id before removal.
-                        int val = Convert.ToInt32(m_selectedUnAssignCheckId);
-                        int logicalval = (int)AlohaFOHMethods.GetSystemCheckId(val);
-                        m_logger.Write(LogSeverityLevel.LOG_FRAMEWORK, string.Format("UnAssignCheck parameters checkId={0}, ManagerId={1}, PhoneNameToUnAssign={2}",logicalval, m_managerId, m_selectedUnAssignQRCode));
-                        m_alohaMethods.RemoveMPCodeFromCheck(logicalval,m_managerId,m_selectedUnAssignQRCode);
+                        int humanCheckId = Convert.ToInt32(m_selectedUnAssignCheckId);
+                        int systemCheckId = (int)AlohaFOHMethods.GetSystemCheckId(humanCheckId);
+                        m_logger.Write(LogSeverityLevel.LOG_FRAMEWORK, string.Format("UnAssignCheck parameters checkId={0}, ManagerId={1}, PhoneNameToUnAssign={2}",systemCheckId, m_managerId, m_selectedUnAssignQRCode));
+                        m_alohaMethods.RemoveMPCodeFromCheck(systemCheckId,m_managerId,m_selectedUnAssignQRCode);
                     }                   
                 }
                 else
