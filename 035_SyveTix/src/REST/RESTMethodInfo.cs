@@ -226,10 +226,10 @@ namespace SyveTix.REST
 			this.debout.WriteCustom("RESTDebug", "In Invoke, req = {0}, data = {1}", request, data);
 			this.debout.WriteCustom("RESTDebug", "In Invoke for {0} with data {1}", this.underlying.Name, data != null ? data.ToString(Newtonsoft.Json.Formatting.Indented) : "null");
 			try {
-				List<object> parameters1 = new List<object>();
+				List<object> invokeArguments = new List<object>();
 				if (!this.underlying.IsStatic) {
 					this.debout.WriteCustom("RESTDebug", "First Parameter {0}", this.wrappedObj);
-					parameters1.Add(this.wrappedObj);
+					invokeArguments.Add(this.wrappedObj);
 				}
 
 				foreach (RESTMethodParameterInfo param in this._parameterInfos) {
@@ -253,7 +253,7 @@ namespace SyveTix.REST
 						}
 					}
 
-					parameters1.Add(instance);
+					invokeArguments.Add(instance);
 				}
 
 				this.debout.WriteCustom("RESTDebug", "Data Collected, ready to invoke {0} ", this.underlying.Name);
@@ -266,7 +266,7 @@ namespace SyveTix.REST
 				}
 
 				// call the wrapped function
-				object result = this.dynamicMethod.Invoke(this.wrappedObj, invokeAttr, binder, parameters1.ToArray(), culture);
+				object result = this.dynamicMethod.Invoke(this.wrappedObj, invokeAttr, binder, invokeArguments.ToArray(), culture);
 
 				return this.ConvertReturn(this.underlying.ReturnType, result);
 			} catch (System.Reflection.TargetInvocationException e) {
