@@ -594,8 +594,7 @@ namespace TalteMex
             // 2. The OR only stays unambiguous while the suffix fits in 32 bits; past that it
             // spills into the prefix bits.
             newIdSuffix += 1;
-            Int64 result = newIdPrefix | newIdSuffix;
-            return result;
+            return newIdPrefix | newIdSuffix;
         }
         private void ShutdownLogger()
         {
