@@ -50,8 +50,7 @@ namespace TelnoRio
 
         public static string GetFenviviaEnvironmentPath()
         {
-            string fenviviaPath = Environment.GetEnvironmentVariable(FenviviaPathEnvironmentVariable);
-            return fenviviaPath;
+            return Environment.GetEnvironmentVariable(FenviviaPathEnvironmentVariable);
         }
  
         /// <summary>
@@ -68,8 +67,7 @@ namespace TelnoRio
 
         public static string GetDataDirectory(string fenviviaPath)
         {
-            string dataDirectory = Path.Combine(fenviviaPath, DataDirectory);
-            return dataDirectory;
+            return Path.Combine(fenviviaPath, DataDirectory);
         }
 
         public static string GetAlohaTempDirectory(string fenviviaPath)
@@ -87,20 +85,17 @@ namespace TelnoRio
 
         public static string GetNewDataDirectory(string fenviviaPath)
         {
-            string newDataDirectory = Path.Combine(fenviviaPath, NewDataDirectory);
-            return newDataDirectory;
+            return Path.Combine(fenviviaPath, NewDataDirectory);
         }
 
         public static string GetBinDirectory(string fenviviaPath)
         {
-            string binDirectory = Path.Combine(fenviviaPath, BinDirectory);
-            return binDirectory;
+            return Path.Combine(fenviviaPath, BinDirectory);
         }
 
         public static string GetFenviviaTempDirectory(string fenviviaPath)
         {
-            string tmpDirectory = Path.Combine(fenviviaPath, FenviviaTempDirectory);
-            return tmpDirectory;
+            return Path.Combine(fenviviaPath, FenviviaTempDirectory);
         }
 
         /// <summary>
@@ -108,33 +103,28 @@ namespace TelnoRio
         /// </summary>
         public static string GetFOHStopFileName(string fenviviaPath)
         {
-            string fohFile = Path.Combine(GetFenviviaTempDirectory(fenviviaPath), FenviviaFOHStopFile);
-            return fohFile;
+            return Path.Combine(GetFenviviaTempDirectory(fenviviaPath), FenviviaFOHStopFile);
         }
 
         public static string GetQuickServiceMarkerFileName(string fenviviaPath)
         {
-            string marker = Path.Combine(fenviviaPath, QuickServiceMarkerFile);
-            return marker;
+            return Path.Combine(fenviviaPath, QuickServiceMarkerFile);
         }
 
         public static string GetTransLogFileName(string fenviviaPath)
         {
             // With root c:\aloha this gives c:\aloha\data\trans.log.
-            string transFile = Path.Combine(GetDataDirectory(fenviviaPath), TransLogFile);
-            return transFile;
+            return Path.Combine(GetDataDirectory(fenviviaPath), TransLogFile);
         }
 
         public static string GetDatabaseUpgradeExe(string fenviviaPath)
         {
-            string dbUpFile = Path.Combine(GetBinDirectory(fenviviaPath), DatabaseUpgradeFile);
-            return dbUpFile;
+            return Path.Combine(GetBinDirectory(fenviviaPath), DatabaseUpgradeFile);
         }
 
         public static string GetAlohaUpdateDirectory(string fenviviaPath)
         {
-            string alohaUpdateDir = Path.Combine(fenviviaPath, AlohaUpdateDirectory);
-            return alohaUpdateDir;
+            return Path.Combine(fenviviaPath, AlohaUpdateDirectory);
         }
 
         /// <summary>
@@ -143,28 +133,24 @@ namespace TelnoRio
         /// </summary>
         public static string GetBackupDirectory(string fenviviaPath)
         {
-            string rollback = Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), BackupDirectory);
-            return rollback;
+            return Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), BackupDirectory);
         }
 
         public static string GetDiagDirectory(string fenviviaPath)
         {
             // This "Tmp" is under AlohaUpdate. It is a different folder from the root-level "tmp"
             // returned by GetFenviviaTempDirectory.
-            string diagFolder = Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), DiagDirectory);
-            return diagFolder;
+            return Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), DiagDirectory);
         }
 
         public static string GetUpdateVersionDirectory(string fenviviaPath)
         {
-            string versionDir = Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), VersionDirectory);
-            return versionDir;
+            return Path.Combine(GetAlohaUpdateDirectory(fenviviaPath), VersionDirectory);
         }
 
         public static string GetAlohaIniFileName(string fenviviaPath)
         {
-            string alohaIni = Path.Combine(GetDataDirectory(fenviviaPath), AlohaIniFile);
-            return alohaIni;
+            return Path.Combine(GetDataDirectory(fenviviaPath), AlohaIniFile);
         }
 
         /// <summary>
@@ -172,8 +158,7 @@ namespace TelnoRio
         /// </summary>
         public static string GetNewAlohaIniFileName(string fenviviaPath)
         {
-            string newAlohaIni = Path.Combine(GetNewDataDirectory(fenviviaPath), AlohaIniFile);
-            return newAlohaIni;
+            return Path.Combine(GetNewDataDirectory(fenviviaPath), AlohaIniFile);
         }
 
         #endregion
