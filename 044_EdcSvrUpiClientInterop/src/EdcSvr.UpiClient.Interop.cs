@@ -186,8 +186,7 @@ namespace EdcSvr.UpiClient.Interop
             {
                 // With no handler the result is the enum's zero value, whatever member that is,
                 // not a chosen failure code.
-                UPIRESPONSETYPE retVal = default(UPIRESPONSETYPE);
-                return retVal;
+                return default(UPIRESPONSETYPE);
             }
 		}
 
