@@ -126,8 +126,7 @@ namespace AtgPaymentCodeApp
             ulong termNum = (ulong)(alohaTypeId >> 20);
             ulong checkNum = (ulong)alohaTypeId & 0xFFFF;
 
-            ulong humanCheckId = termNum * 10000 + checkNum;
-            return humanCheckId;
+            return termNum * 10000 + checkNum;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
