@@ -40,7 +40,7 @@ namespace TaldeTra
 		private void InitializeLoyaltyServiceConnection()
 		{
             Debout.Log.Write("TeamCardLoyaltyController: InitializeLoyaltyServiceConnection");
-			m_TeamCardLoyaltyServiceConnection = new RemotingConnection<ITeamCardLoyaltyService>("ObdaTra.TeamCardLoyaltyService.rem", 8899, Debout.Log);
+			m_TeamCardLoyaltyServiceConnection = new RemotingConnection<ITeamCardLoyaltyService>(SyvaTix.Settings.RemoteConnectionServiceUri, SyvaTix.Settings.RemoteConnectionServicePort, Debout.Log);
 			// StartMonitor keeps the Online flag current; CheckCard reads that flag instead of
 			// attempting a call.
 			m_TeamCardLoyaltyServiceConnection.StartMonitor();
