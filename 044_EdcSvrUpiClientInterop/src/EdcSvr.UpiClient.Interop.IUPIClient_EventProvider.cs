@@ -42,7 +42,7 @@ namespace EdcSvr.UpiClient.Interop {
                 // Each handler gets its own sink and its own Advise cookie, which remove_ later
                 // hands back to Unadvise. If Advise throws, the helper is never added to the list,
                 // so the list holds only sinks that were advised.
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_GetVersionDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -104,7 +104,7 @@ namespace EdcSvr.UpiClient.Interop {
                 }
                 helper = new IUPIClient_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_GetPluginNameDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -154,7 +154,7 @@ namespace EdcSvr.UpiClient.Interop {
                 }
                 helper = new IUPIClient_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_InitDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -204,7 +204,7 @@ namespace EdcSvr.UpiClient.Interop {
                 }
                 helper = new IUPIClient_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_ConfigureDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -255,7 +255,7 @@ namespace EdcSvr.UpiClient.Interop {
                 }
                 helper = new IUPIClient_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_ProcessRequestDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
@@ -305,7 +305,7 @@ namespace EdcSvr.UpiClient.Interop {
                 }
                 helper = new IUPIClient_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise((object)helper, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 helper.m_dwCookie = cookie;
                 helper.m_ShutDownDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
