@@ -98,7 +98,7 @@ namespace EdcSvr.UpiClient.Interop
                 130, 0x22, 0x24, 0x45, 0x60, 0x40, 0xe9, 0x43, 0xbc, 0xdb, 0x2e, 0xcb, 0xa7, 5, 0x85, 0x56
              });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -790,7 +790,7 @@ namespace EdcSvr.UpiClient.Interop
                 0xe1, 0x72, 0x5e, 140, 0x9c, 150, 0xd2, 70, 0x83, 0xf5, 0xdd, 0xa8, 0x63, 0x80, 0x2e, 0xc0
              });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint) ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

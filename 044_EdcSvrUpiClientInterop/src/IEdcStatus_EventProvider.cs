@@ -40,7 +40,7 @@ namespace EdcSvr.UpiClient.Interop
             // caller's finally still releases the lock.
             m_ConnectionPointContainer.FindConnectionPoint(ref theGUID, out cp);
 
-            this.m_ConnectionPoint = (IConnectionPoint)cp;
+            this.m_ConnectionPoint = cp;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -267,7 +267,7 @@ namespace EdcSvr.UpiClient.Interop
             // A failing HRESULT is thrown as an exception before either field is set. The provider
             // then stays uninitialised and the next add tries again.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
