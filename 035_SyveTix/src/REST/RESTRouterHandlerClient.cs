@@ -415,7 +415,7 @@ namespace SyveTix.REST
                 {
                     // Non-200 responses and any exception both give defaultValue, so a caller
                     // cannot tell a failure from a real value equal to the default.
-                    return ((T)response.GetValue<T>());
+                    return response.GetValue<T>();
                 }
             }
             catch (Exception excep)
@@ -435,7 +435,7 @@ namespace SyveTix.REST
                 HttpResponse response = Producer.SendHttpRequest(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    return ((T)response.GetValue<T>());
+                    return response.GetValue<T>();
                 }
             }
             catch (Exception excep)
