@@ -49,14 +49,14 @@ namespace TelvaFen
             {
                 // A missing terminal, or any COM failure, leaves the result false, so callers
                 // cannot tell an error from a non-server terminal.
-                FenviviaEnum terms = ((IFenviviaDepot)m_fenviviaDepot).FindObjectFromId(TerminalsDepotObjectId, termId);
+                FenviviaEnum terms = m_fenviviaDepot.FindObjectFromId(TerminalsDepotObjectId, termId);
                 if (terms != null)
                 {
-                    FenviviaObject term = ((IFenviviaEnum)terms).First();
+                    FenviviaObject term = terms.First();
                     if (term != null)
                     {
                         // The attribute is read as an integer; any positive value counts as true.
-                        IsServerTerminal = ((IFenviviaObject)term).GetBoolVal("SERVERTERM") > 0;
+                        IsServerTerminal = term.GetBoolVal("SERVERTERM") > 0;
                     }
                 }
             }
