@@ -63,7 +63,7 @@ namespace TaldeTra
                     .GetIntValue("OpenItemId");
 
                 // Check if the item that was deleted was the team card open item
-                if (checkItemInfo.Any(item => (int)item.ItemId == teamCardOpenItemId))
+                if (checkItemInfo.Any(item => item.ItemId == teamCardOpenItemId))
                 {
                     var memberUnassignment = new AlohaActivityMemberUnassignment(checkId, m_AlohaPosClient, m_LoyaltyController, m_ViewsController, m_PrintingController);
                     memberUnassignment.Execute();
