@@ -515,8 +515,8 @@ namespace AtgPelmenixInterface
         void HandleTableEvents(Table t)
         {
             // Open Table
-            TableStatus oldStatus = Statuses.ContainsKey((int)t.Number) ? Statuses[ (int)t.Number ] : TableStatus.Unknown;
-            Statuses[ (int)t.Number ] = t.Status;
+            TableStatus oldStatus = Statuses.ContainsKey(t.Number) ? Statuses[ t.Number ] : TableStatus.Unknown;
+            Statuses[ t.Number ] = t.Status;
 
             // This is a move: the opened table holds a party already recorded at a different table
             // number. It raises only the move event and skips the open/close checks, so the party
@@ -526,7 +526,7 @@ namespace AtgPelmenixInterface
                 int oldTable = GuestTables[t.CurrentPartyId];
                 // Record the new table before building the event, so any later report for this
                 // party compares against the table it is on now.
-                GuestTables[t.CurrentPartyId] = (int)t.Number;
+                GuestTables[t.CurrentPartyId] = t.Number;
 
                 debout.Write("Moving guest from {0} to {1}", oldTable, t.Number);
 
@@ -542,7 +542,7 @@ namespace AtgPelmenixInterface
                 // Every table report refreshes the party-to-table entry, keyed by CurrentPartyId
                 // as reported. A later open of another table with the same party is then seen as a
                 // move.
-                GuestTables[t.CurrentPartyId] = (int)t.Number;
+                GuestTables[t.CurrentPartyId] = t.Number;
 
                 // Open fires only on a transition into Opened while no check time has been set. A
                 // table reported again while already open, or one that already has a check, raises
@@ -555,7 +555,7 @@ namespace AtgPelmenixInterface
                 }
                 // Close Table
                 if ((t.Status == TableStatus.Open) && (oldStatus == TableStatus.Seated) && RemoveTableEvent != null)
-                    RemoveTableEvent( (int)t.Number );
+                    RemoveTableEvent( t.Number );
             }
         }
 
