@@ -194,8 +194,8 @@ namespace TelvaFen
 						if (!this.m_cashierActivity.IsReprint(CheckId))
 						{
 							SmartFuelAccumulationRequest request = this.RetrieveCashedTransactionRequest(sfTransactionIdFromCheck);
-							ICollection<SFItemInfo> sFItemInfosFromCheck = this.CollectItemsInfosFromCheck(CheckId);
-							request.SetItemInfos(sFItemInfosFromCheck);
+							ICollection<SFItemInfo> itemInfos = this.CollectItemsInfosFromCheck(CheckId);
+							request.SetItemInfos(itemInfos);
 							this.m_cashierActivity.Authorize(CheckId, request);
 							// The file is deleted after Authorize returns; if Authorize throws,
 							// the catch below skips this and the file stays on disk.
