@@ -4,7 +4,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using AlohaFOHDriver;
 using AlohaFOHLib;
-using App.ItemMatching;
+using App.AttributeStores;
 using CheckSession;
 using DaltaDex;
 using Errors;
@@ -77,7 +77,7 @@ namespace Zallenix.Tests
             }
         }
 
-        private class CheckAttributes : IItemMatcher
+        private class CheckAttributes : IAttributeStore
         {
             private readonly Dictionary<string, string> values = new Dictionary<string, string>();
             public bool IsEnabled { get { return true; } }
@@ -86,7 +86,7 @@ namespace Zallenix.Tests
                 string value;
                 return values.TryGetValue(checkNumber + "/" + key, out value) ? value : null;
             }
-            public bool IsMatch(StorageClassId storageClassId, int checkNumber, string key, string value)
+            public bool SetObjectAttribute(StorageClassId storageClassId, int checkNumber, string key, string value)
             {
                 values[checkNumber + "/" + key] = value;
                 return true;

@@ -10,7 +10,7 @@ using AtgConnect;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using App.Connection;
-using App.ItemMatching;
+using App.AttributeStores;
 using App.Lifecycle;
 using App.LoyaltyRules;
 using App.PosConfiguration;
@@ -184,7 +184,7 @@ namespace CarryoverProcessing
         private CarryoverContainer EODCarryover()
         {
             ILoyaltyRules carryover = new OpenItemEntries(atgConnect, OpenItemId, logWriter);
-            IItemMatcher dataAccess = new AtgAttributeStore(atgConnect, logWriter);
+            IAttributeStore dataAccess = new AtgAttributeStore(atgConnect, logWriter);
             var modifier = new CheckSessionStorage(dataAccess, slotIdNumber, logWriter);
             var container = new ObjectAttributeContainer()
             {
@@ -264,7 +264,7 @@ namespace CarryoverProcessing
             // branch, is logged as UNKNOWN and is still renamed below, so it is not retried.
             if (CarryoverOccurredThisBusinessDay(carryover))
             {
-                IItemMatcher attributeAccess = new AtgAttributeStore(atgConnect, logWriter);
+                IAttributeStore attributeAccess = new AtgAttributeStore(atgConnect, logWriter);
                 foreach (ObjectAttributeContainer objTypeAndAttr in carryover.ObjectTypes)
                 {
                     if (objTypeAndAttr.ObjectType == StorageClassId.OPENCHECK && objTypeAndAttr.Objects != null)
@@ -361,7 +361,7 @@ namespace CarryoverProcessing
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void LoadCarryoverData(IItemMatcher attributeAccess, ObjectAttributeContainer carryover)
+        private void LoadCarryoverData(IAttributeStore attributeAccess, ObjectAttributeContainer carryover)
         {
             string slotIdString = slotIdNumber.ToString();
             foreach (var objects in carryover.Objects)
@@ -377,14 +377,14 @@ namespace CarryoverProcessing
                         {
                             // The return value is not used. The call is made once for each stored
                             // key/value pair.
-                            attributeAccess.IsMatch(StorageClassId.OPENCHECK, objects.Id, element.Key, element.Value);
+                            attributeAccess.SetObjectAttribute(StorageClassId.OPENCHECK, objects.Id, element.Key, element.Value);
                         }
                     }
                 }
             }
         }
 
-        private bool CheckCarryoverOccurred(IItemMatcher attributeAccess, string slotIdString, ObjectAttributeObject objects)
+        private bool CheckCarryoverOccurred(IAttributeStore attributeAccess, string slotIdString, ObjectAttributeObject objects)
         {
             // Only an empty emn8EODCO value lets this till try to claim the check. Any other
             // value, even this till's own slot id, returns false and is logged.
@@ -392,7 +392,7 @@ namespace CarryoverProcessing
             if (String.IsNullOrEmpty(temp))
             {
                 //"read" the value on the check
-                attributeAccess.IsMatch(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO", slotIdString);
+                attributeAccess.SetObjectAttribute(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO", slotIdString);
                 temp = attributeAccess.GetObjectAttribute(StorageClassId.OPENCHECK, objects.Id, "emn8EODCO");
                 // The claim holds only if the value read after the write equals this till's slot
                 // id.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using App.DiscountStorage;
-using App.ItemMatching;
+using App.AttributeStores;
 using App.Serialization;
 using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.Client;
@@ -28,7 +28,7 @@ namespace CheckSession
         /// <summary>
         /// Initializes a new instance of the <see cref="CheckSessionStorage"/> class.
         /// </summary>
-        public CheckSessionStorage(IItemMatcher alohaModel, int cashierId, ILogWriter logWriter)
+        public CheckSessionStorage(IAttributeStore alohaModel, int cashierId, ILogWriter logWriter)
         {
             if (alohaModel == null)
                 throw new ArgumentNullException("alohaModel");
@@ -135,8 +135,7 @@ namespace CheckSession
             // Invariant culture matches the ChangeType call in LoadValue, so a value such as 1.5
             // reads back the same on any locale.
             string converted = Convert.ToString(value, CultureInfo.InvariantCulture);
-            // The attribute is written through IsMatch.
-            _alohaModel.IsMatch(StorageClassId.EMN8Session,
+            _alohaModel.SetObjectAttribute(StorageClassId.EMN8Session,
                                                check, attributeName, converted);
 
             _logWriter.WriteFunctionEnd(2, "CheckSessionStorage.StoreValue");
@@ -421,7 +420,7 @@ namespace CheckSession
 
         #endregion
 
-        private readonly IItemMatcher _alohaModel;
+        private readonly IAttributeStore _alohaModel;
         private readonly int _cashierId;
         private readonly ILogWriter _logWriter;
         private readonly ObjectAttributeStore _scheduler;

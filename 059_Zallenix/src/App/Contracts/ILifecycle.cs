@@ -10,7 +10,7 @@ using AtgConnect;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using App.Connection;
-using App.ItemMatching;
+using App.AttributeStores;
 using App.LoyaltyRules;
 using App.PosConfiguration;
 using CheckSession;

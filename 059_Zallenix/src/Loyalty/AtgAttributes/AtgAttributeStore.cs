@@ -2,7 +2,7 @@ using System;
 using TelteBex;
 using AtgConnect;
 using App.Connection;
-using App.ItemMatching;
+using App.AttributeStores;
 using Zallenix.Loyalty.JALLAREL;
 
 namespace Loyalty.AtgAttributes
@@ -12,7 +12,7 @@ namespace Loyalty.AtgAttributes
 	/// StorageClassId.Check maps to a COM object type; any other class throws
 	/// NotSupportedException.
 	/// </summary>
-	internal class AtgAttributeStore : IItemMatcher
+	internal class AtgAttributeStore : IAttributeStore
 	{
 		private readonly IConnectionHost _atgConnect;
 		private readonly ILogWriter _logWriter;
@@ -55,7 +55,7 @@ namespace Loyalty.AtgAttributes
 		/// Stores value under key on the check. Returns false when there are no terminal ops, and
 		/// true only when the write succeeds.
 		/// </summary>
-		public bool IsMatch(StorageClassId storageClassId, int checkNumber, string key, string value)
+		public bool SetObjectAttribute(StorageClassId storageClassId, int checkNumber, string key, string value)
 		{
 			COMEnums objectType = ToObjectType(storageClassId);
 			ITerminalOps terminalOps = _atgConnect.GetTerminalOps();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Zallenix.Loyalty.JALLAREL;
 using App.Identity;
-using App.ItemMatching;
+using App.AttributeStores;
 using App.Serialization;
 
 namespace Loyalty.AttributeStorage
@@ -15,12 +15,12 @@ namespace Loyalty.AttributeStorage
 	/// </summary>
 	internal class ObjectAttributeStore
 	{
-		private readonly IItemMatcher _alohaModel;
+		private readonly IAttributeStore _alohaModel;
 		private readonly StorageClassId _storageClassId;
 		private string _objectType;
 		private string _mapKey;
 
-		public ObjectAttributeStore(IItemMatcher alohaModel, StorageClassId storageClassId, string objectType)
+		public ObjectAttributeStore(IAttributeStore alohaModel, StorageClassId storageClassId, string objectType)
 		{
 			if (alohaModel == null)
 				throw new ArgumentNullException("alohaModel");
@@ -215,7 +215,7 @@ namespace Loyalty.AttributeStorage
 
 		private bool SetAttribute(int checkNumber, string key, string value)
 		{
-			return _alohaModel.IsMatch(_storageClassId, checkNumber, key, value);
+			return _alohaModel.SetObjectAttribute(_storageClassId, checkNumber, key, value);
 		}
 
 		private string GetMap(int checkNumber)

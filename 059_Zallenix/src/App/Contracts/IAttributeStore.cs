@@ -4,12 +4,12 @@ using AtgConnect;
 using App.Connection;
 using Zallenix.Loyalty.JALLAREL;
 
-namespace App.ItemMatching
+namespace App.AttributeStores
 {
-    internal interface IItemMatcher
+    internal interface IAttributeStore
     {
         string GetObjectAttribute(StorageClassId storageClassId, int checkNumber, string key);
         bool IsEnabled { get; }
-        bool IsMatch(StorageClassId storageClassId, int checkNumber, string key, string value);
+        bool SetObjectAttribute(StorageClassId storageClassId, int checkNumber, string key, string value);
     }
 }
