@@ -635,7 +635,7 @@ namespace AtgConnect
             {
                 checkOps = new CheckOps(checkId, _term);
                 // Add this to the collection of NestedOps
-                NestedOps.Add((CheckOps)checkOps);
+                NestedOps.Add(checkOps);
             }
             checks.Add(checkOps);
         }

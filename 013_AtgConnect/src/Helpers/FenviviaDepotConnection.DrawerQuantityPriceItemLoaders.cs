@@ -20,7 +20,7 @@ namespace AtgConnect.Helpers
             {
                 return new LaborCategory
                 {
-                    Id = (int) GetLongVal(laborObject, "ID"),
+                    Id = GetLongVal(laborObject, "ID"),
                     Ownerid = GetLongVal(laborObject, "OWNERID"),
                     Usernumber = GetLongVal(laborObject, "USERNUMBER"),
                     Name = GetStringVal(laborObject, "NAME"),

@@ -302,7 +302,7 @@ namespace AtgConnect.Helpers
                 tender.PmsTenderId = GetLongVal(tenderObject, "PMSTDRID");
                 tender.PmsDefaultRoom = GetStringVal(tenderObject, "PMSROOM");
                 // Narrowed to int from the long reader. The DTO path applies the same cast.
-                tender.SmartCardDeviceId = (int)GetLongVal(tenderObject, "SMARTCARD");
+                tender.SmartCardDeviceId = GetLongVal(tenderObject, "SMARTCARD");
                 tender.ForeignCurrencyId = GetLongVal(tenderObject, "FCURRNCYID");
                 // ForeignCurrencyId must be set before this lookup, because the lookup reads it
                 // back from the tender. The currency map comes from the constructor and is shared

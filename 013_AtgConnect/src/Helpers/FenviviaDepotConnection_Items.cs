@@ -266,7 +266,7 @@ namespace AtgConnect.Helpers
         Infolocat = GetLongVal(orderObject, "INFOLOCAT"),
         IsNontaxable = GetBoolVal(orderObject, "NONTAXABLE"),
         Items = GetLongVal(orderObject, "ITEMS"),
-        Ownerid = (long)GetLongVal(orderObject, "OWNERID"),
+        Ownerid = GetLongVal(orderObject, "OWNERID"),
         Ovexpprtid = GetLongVal(orderObject, "OVEXPPRTID"),
         Orderedtms = GetBoolVal(orderObject, "ORDEREDTMS"),
         PrintDirection = GetBoolVal(orderObject, "PDIRECTION"),
@@ -285,7 +285,7 @@ namespace AtgConnect.Helpers
         TaxId2 = GetLongVal(orderObject, "TAXID2"),
         Tippable = GetBoolVal(orderObject, "TIPPABLE"),
         Trailer = GetStringVal(orderObject, "TRAILER"),
-        Usernumber = (long)GetLongVal(orderObject, "USERNUMBER"),
+        Usernumber = GetLongVal(orderObject, "USERNUMBER"),
         VideoRouting = GetLongVal(orderObject, "VROUTING"),
         Vouchprtid = GetLongVal(orderObject, "VOUCHPRTID"),
         Xpobarcode = GetBoolVal(orderObject, "XPOBARCODE")
@@ -358,11 +358,11 @@ namespace AtgConnect.Helpers
         Id = GetLongVal(pettyCashObject, "ID"),
         Deposit = GetBoolVal(pettyCashObject, "DEPOSIT"),
         Name = GetStringVal(pettyCashObject, "NAME"),
-        Ownerid = (long)GetLongVal(pettyCashObject, "OWNERID"),
+        Ownerid = GetLongVal(pettyCashObject, "OWNERID"),
         Startbank = GetBoolVal(pettyCashObject, "STARTBANK"),
         Tender = GetLongVal(pettyCashObject, "TENDER"),
         Type = GetLongVal(pettyCashObject, "TYPE"),
-        Usernumber = (long)GetLongVal(pettyCashObject, "USERNUMBER")
+        Usernumber = GetLongVal(pettyCashObject, "USERNUMBER")
       };
       return pettyCash;
 

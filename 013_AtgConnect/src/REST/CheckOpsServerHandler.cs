@@ -2751,7 +2751,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<int>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2770,7 +2770,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<bool>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2791,7 +2791,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<string>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2810,7 +2810,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<double>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2835,7 +2835,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<DateTime?>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTrans(key, value);
     }
 
@@ -2857,7 +2857,7 @@ namespace AtgConnect.REST
       var value = parameters["value"].Value<string>();
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveLongString(keyBase, value);
     }
 
@@ -2880,7 +2880,7 @@ namespace AtgConnect.REST
       var items = parameters["items"].Value<JToken>().ToObject<TransDataItem[]>(AtgRestServer.JsonSerializerNoPreserveRef);
       
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return saveTransData.SaveTransItems(items);
     }
 
@@ -2895,7 +2895,7 @@ namespace AtgConnect.REST
       int value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2914,7 +2914,7 @@ namespace AtgConnect.REST
       bool value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2933,7 +2933,7 @@ namespace AtgConnect.REST
       string value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2952,7 +2952,7 @@ namespace AtgConnect.REST
       double value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2971,7 +2971,7 @@ namespace AtgConnect.REST
       DateTime? value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreTrans(key, out value))},
@@ -2990,7 +2990,7 @@ namespace AtgConnect.REST
       string value;
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
             {"AtgResult", JToken.FromObject(saveTransData.RestoreLongString(keyBase, out value))},
@@ -3013,7 +3013,7 @@ namespace AtgConnect.REST
       var items = parameters["items"].Value<JToken>().ToObject<TransDataItem[]>();
 
       var checkOps = AlohaEnts.FindOps(uuid) as ICheckOps;
-      ISaveTransData saveTransData = (ISaveTransData)checkOps;
+      ISaveTransData saveTransData = checkOps;
       return new JObject
         {
           {"AtgResult", JToken.FromObject(saveTransData.RestoreTransItems(ref items))},

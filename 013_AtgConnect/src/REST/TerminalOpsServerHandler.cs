@@ -52,7 +52,7 @@ namespace AtgConnect.REST
             // With nobody logged in, the response body is null rather than an error.
             if (ts.CurrentLoggedInEmployee != null)
             {
-                return ((IOpsBase)ts.CurrentLoggedInEmployee).UUID;
+                return ts.CurrentLoggedInEmployee.UUID;
             }
 
             return null;
@@ -116,7 +116,7 @@ namespace AtgConnect.REST
             // object.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogIn(manualEmployeeNumber, out employeeOps));
             // The employee ops UUID is read only after LogIn has filled employeeOps.
-            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : employeeOps.UUID;
 
             return returnObj;
 
@@ -135,7 +135,7 @@ namespace AtgConnect.REST
             // The order matters here: LogInPassword must run, and so assign employeeOps, before
             // its UUID is read on the next line.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogInPassword(manualEmployeePassword, out employeeOps));
-            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : employeeOps.UUID;
 
             return returnObj;
 
@@ -153,7 +153,7 @@ namespace AtgConnect.REST
             // This keeps the same response shape as LogInReturning, with the keys AtgResult and
             // emp, so clients can parse all three returning variants alike.
             returnObj["AtgResult"] = JToken.FromObject(TerminalOps.LogInMagcard(magcardPassword, out employeeOps));
-            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : employeeOps.UUID;
 
             return returnObj;
         }
@@ -183,7 +183,7 @@ namespace AtgConnect.REST
             // The employee ops handle created here stays registered under its UUID until
             // CloseEmployeeOps is called with that UUID.
             returnObj["AtgResult"] = JToken.FromObject(ts.GetEmployeeOps(empDef, out employeeOps));
-            returnObj["emp"] = employeeOps == null ? null : ((IOpsBase)employeeOps).UUID;
+            returnObj["emp"] = employeeOps == null ? null : employeeOps.UUID;
 
             return returnObj;
         }
@@ -272,7 +272,7 @@ namespace AtgConnect.REST
             // The table ops returned under "tableOps" is the handle later passed to CloseTable,
             // CloseTableOps or EndGetTable.
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTable(table, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
 
             return returnObj;
@@ -293,7 +293,7 @@ namespace AtgConnect.REST
             // This calls the AddTable overload that takes a description. Apart from that, the
             // request and response shapes match AddTable.
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTable(table, tableDescription, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
 
             return returnObj;
@@ -329,7 +329,7 @@ namespace AtgConnect.REST
 
             // A tab is opened by name alone and comes back as table ops, just like a table.
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTab(tabName, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
 
@@ -346,7 +346,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTab(tabName, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
 
@@ -363,7 +363,7 @@ namespace AtgConnect.REST
 
             // GetTab looks up a tab by name and returns its ops UUID in the same shape as AddTab.
             returnObj["AtgResult"] = JToken.FromObject(ts.GetTab(tabName, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
         }
@@ -395,7 +395,7 @@ namespace AtgConnect.REST
             // The locked variants mirror AddTable and AddTab in their parameters and response
             // keys, and differ only in the terminal method they call.
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTableLocked(table, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
 
             return returnObj;
@@ -414,7 +414,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTableLocked(table, tableDescription, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
 
             return returnObj;
@@ -431,7 +431,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTabLocked(tabName, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
 
@@ -448,7 +448,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.AddTabLocked(tabName, numGuests, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
 
@@ -471,7 +471,7 @@ namespace AtgConnect.REST
             // The table is located by number and name together. BeginGetTableId is the variant
             // that uses an id instead.
             returnObj["AtgResult"] = JToken.FromObject(ts.BeginGetTable(tableNum, tableName, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
         }
@@ -486,7 +486,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.BeginGetTable(tableId, out tableOps));
-            returnObj["tableOps"] = ((IOpsBase)tableOps).UUID;
+            returnObj["tableOps"] = tableOps.UUID;
 
             return returnObj;
         }
@@ -517,7 +517,7 @@ namespace AtgConnect.REST
             // BeginGetCheck pairs with EndGetCheck. The "checkOps" UUID returned here is the value
             // that EndGetCheck expects.
             returnObj["AtgResult"] = JToken.FromObject(ts.BeginGetCheck(checkId, out chkOps));
-            returnObj["checkOps"] = ((IOpsBase)chkOps).UUID;
+            returnObj["checkOps"] = chkOps.UUID;
 
             return returnObj;
         }
@@ -617,7 +617,7 @@ namespace AtgConnect.REST
             // The queue ops UUID is returned under the key "queue", while CloseQueueOps reads it
             // from "queueOps".
             returnObj["AtgResult"] = JToken.FromObject(ts.GetQueue(queueId, out queueOps));
-            returnObj["queue"] = ((IOpsBase)queueOps).UUID;
+            returnObj["queue"] = queueOps.UUID;
 
             return returnObj;
         }
@@ -812,7 +812,7 @@ namespace AtgConnect.REST
             // The recalled check comes back as a check ops UUID, and can be released with
             // CloseCheckOps.
             returnObj["AtgResult"] = JToken.FromObject(ts.RecallOrder(checkId, out checkOps));
-            returnObj["checkOps"] = ((IOpsBase)checkOps).UUID;
+            returnObj["checkOps"] = checkOps.UUID;
 
             return returnObj;
         }
@@ -831,7 +831,7 @@ namespace AtgConnect.REST
             // The manager password is forwarded for the recall. The response shape is the same as
             // RecallOrder.
             returnObj["AtgResult"] = JToken.FromObject(ts.RecallOrderMgrPassword(checkId, managerPassword, out checkOps));
-            returnObj["checkOps"] = ((IOpsBase)checkOps).UUID;
+            returnObj["checkOps"] = checkOps.UUID;
 
             return returnObj;
         }
@@ -848,7 +848,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.RecallOrderMgrMagcard(checkId, managerMagCard, out checkOps));
-            returnObj["checkOps"] = ((IOpsBase)checkOps).UUID;
+            returnObj["checkOps"] = checkOps.UUID;
 
             return returnObj;
         }
@@ -864,7 +864,7 @@ namespace AtgConnect.REST
             JObject returnObj = new JObject();
 
             returnObj["AtgResult"] = JToken.FromObject(ts.GetCheckOps(checkId, out checkOps));
-            returnObj["checkOps"] = ((IOpsBase)checkOps).UUID;
+            returnObj["checkOps"] = checkOps.UUID;
 
             return returnObj;
         }
@@ -1003,7 +1003,7 @@ namespace AtgConnect.REST
 
             // The found table ops is returned as its UUID string rather than as a serialized
             // object.
-            return ((IOpsBase)ts.FindTable(tableId)).UUID;
+            return ts.FindTable(tableId).UUID;
         }
 
         [RESTHandler("^/(.+?)/FindOpenTable?.+$")]
@@ -1013,7 +1013,7 @@ namespace AtgConnect.REST
             ITerminalOps ts = AlohaEnts.FindOps(uuid) as ITerminalOps;
 
             // This is the same as FindTable, but the terminal limits the search to open tables.
-            return ((IOpsBase)ts.FindOpenTable(tableId)).UUID;
+            return ts.FindOpenTable(tableId).UUID;
         }
 
         [RESTHandler("^/(.+?)/IsTableOpen$", RESTHandlerAttribute.MethodType.POST)]
