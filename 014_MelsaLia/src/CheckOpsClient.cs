@@ -1543,7 +1543,7 @@ namespace MelsaLia
                 // The target check is named by its UUID, not serialized. The cast is needed
                 // because UUID is implemented explicitly on IOpsBase. If toCheck is not an
                 // IOpsBase, the cast throws and the catch below returns that as a ZallenixResult.
-                jo["toCheck"] = ((IOpsBase)toCheck).UUID;
+                jo["toCheck"] = toCheck.UUID;
                 jo["entries"] = JToken.FromObject(intList);
                 return PostToServerZallenixResult("/MoveEntries", jo);
             }
@@ -1561,7 +1561,7 @@ namespace MelsaLia
                 jo["manager"] = JToken.FromObject(manager);
                 // Same UUID reference for the target check as the Entry-list overload. The ids are
                 // sent as given.
-                jo["toCheck"] = ((IOpsBase)toCheck).UUID;
+                jo["toCheck"] = toCheck.UUID;
                 jo["entries"] = JToken.FromObject(entryIds);
                 return PostToServerZallenixResult("/MoveEntries", jo);
             }

@@ -23,7 +23,7 @@ namespace PrefixedDebout
 
         internal ILogWriter InnerWriter()
         {
-            return (ILogWriter)innerWriter;
+            return innerWriter;
         }
     }
 }
