@@ -396,26 +396,26 @@ namespace TelmeRix
         }
 
         /// <summary>
-        /// The ids passed in are board ids, despite the loop variable name. A stored record with a
-        /// check id becomes a temporary route; one without becomes a permanent default.
+        /// A stored record with a check id becomes a temporary route; one without becomes a
+        /// permanent default.
         /// </summary>
-        private void LoadUpdatedRoutes(IEnumerable<int> toArray)
+        private void LoadUpdatedRoutes(IEnumerable<int> displayIds)
         {
             RouteInfo info;
-            foreach (var term in toArray)
+            foreach (var displayId in displayIds)
             {
                 try
                 {
-                    info = _storageHelper.LocalRouteStorage.LoadRoute(term);
+                    info = _storageHelper.LocalRouteStorage.LoadRoute(displayId);
                     if (info != null)
                     {
                         if (info.CheckId.HasValue)
                         {
-                            AddTemporaryRoute(info.TermId, term, info.CheckId.Value);
+                            AddTemporaryRoute(info.TermId, displayId, info.CheckId.Value);
                         }
                         else
                         {
-                            _termToDisplayBoardDictionary[info.TermId] = term;
+                            _termToDisplayBoardDictionary[info.TermId] = displayId;
                         }
                     }
 
