@@ -115,25 +115,25 @@ namespace LoyaltyIntegration
         public IOfflineCheckFlagsManager CheckFlagsManager { get { return m_CheckFlagsManager; } }
 
         /// <summary>
-        /// Gets the assignment index for the specified agent id
+        /// Gets the assignment index for the specified card number
         /// </summary>
         /// <param name="checkId">Check id</param>
-        public int GetAssignmentIndex(int checkId, string agentId)
+        public int GetAssignmentIndex(int checkId, string cardNumber)
         {
             string attribute;
-            string combo = GetSeedAndCreationTime(checkId, agentId, out attribute);
-            return YieldNextIndex(agentId, combo);
+            string combo = FindAssignmentSlot(checkId, cardNumber, out attribute);
+            return GetSlotIndex(cardNumber, combo);
         }
         /// <summary>
         /// Linear probing over the check attributes agnId000..agnId999, starting at
-        /// HashInt(agentId). Probing stops at an empty slot, at a slot whose value starts with
-        /// agentId (case-insensitive), or after wrapping back to the seed. attrName is the last
+        /// HashInt(cardNumber). Probing stops at an empty slot, at a slot whose value starts with
+        /// cardNumber (case-insensitive), or after wrapping back to the seed. attrName is the last
         /// slot probed, which is where the caller stores.
         /// </summary>
-        private string GetSeedAndCreationTime(int checkId, string agentId, out string attrName)
+        private string FindAssignmentSlot(int checkId, string cardNumber, out string attrName)
         {
             int count;
-            count = (int)HashInt(agentId);
+            count = (int)HashInt(cardNumber);
             int firstSeed = count;
 
             string combo = string.Empty;
@@ -147,12 +147,12 @@ namespace LoyaltyIntegration
                 // Wraps the probe from agnId999 back to agnId000.
                 count %= 1000;
             }
-            while (!String.IsNullOrEmpty(combo) && !combo.StartsWith(agentId, StringComparison.OrdinalIgnoreCase) && count != firstSeed);
+            while (!String.IsNullOrEmpty(combo) && !combo.StartsWith(cardNumber, StringComparison.OrdinalIgnoreCase) && count != firstSeed);
 
-            // An empty slot means this agent has no entry yet. It is reported as index 0 so the
+            // An empty slot means this card has no entry yet. It is reported as index 0 so the
             // first increment yields 1.
             if (combo.Equals(string.Empty))
-                return string.Format("{0};{1}", agentId, 0);
+                return string.Format("{0};{1}", cardNumber, 0);
             else
                 return combo;
         }
@@ -170,48 +170,48 @@ namespace LoyaltyIntegration
             return hash % 1000;
         }
         /// <summary>
-        /// Stored format is "agentId;index". AssignmentSlot parses it by splitting on ';', so
-        /// agentId must not contain ';'.
+        /// Stored format is "cardNumber;index". AssignmentSlot parses it by splitting on ';', so
+        /// cardNumber must not contain ';'.
         /// </summary>
-        private void StoreSeedAndAssignmentTime(int checkId, string agentId, string attribute, int index)
+        private void StoreAssignmentSlot(int checkId, string cardNumber, string attribute, int index)
         {
-            string combo = string.Format("{0};{1}", agentId, index);
+            string combo = string.Format("{0};{1}", cardNumber, index);
             m_fenviviaFuncs.SetObjectAttribute(OBJ_CHECK, checkId, attribute, combo);
         }
 
 
         /// <summary>
-        /// The slot value alone determines the index. agentId is not consulted here.
+        /// The slot value alone determines the index. cardNumber is not consulted here.
         /// </summary>
-        private static int YieldNextIndex(string agentId, string agentCheckIdCombo)
+        private static int GetSlotIndex(string cardNumber, string slotValue)
         {
-            return new AssignmentSlot(agentCheckIdCombo).GetIndex();
+            return new AssignmentSlot(slotValue).GetIndex();
            
         }
 
         /// <summary>
-        /// Increases the next valid assignment index for the specified agent id
+        /// Increases the next valid assignment index for the specified card number
         /// </summary>
         /// <param name="checkId">Check id</param>
-        public int IncrementAssignmentIndex(int checkId, string agentId)
+        public int IncrementAssignmentIndex(int checkId, string cardNumber)
         {
             // These value are stitched together in a single attribute to avoid 
             // data upgrades in production environments
             string attribute;
-            string combo = GetSeedAndCreationTime(checkId, agentId, out attribute);
-            var index = YieldNextIndex(agentId, combo);
-            StoreSeedAndAssignmentTime(checkId, agentId, attribute, index + 1);
+            string combo = FindAssignmentSlot(checkId, cardNumber, out attribute);
+            var index = GetSlotIndex(cardNumber, combo);
+            StoreAssignmentSlot(checkId, cardNumber, attribute, index + 1);
             return index + 1;
         }
 
         /// <summary>
         /// Writes index 1 whether or not the slot already existed.
         /// </summary>
-        public void ResetAssignmentIndex(int checkId, string agentId)
+        public void ResetAssignmentIndex(int checkId, string cardNumber)
         {
             string attribute;
-            string combo = GetSeedAndCreationTime(checkId, agentId, out attribute);
-            StoreSeedAndAssignmentTime(checkId, agentId, attribute, 1);
+            string combo = FindAssignmentSlot(checkId, cardNumber, out attribute);
+            StoreAssignmentSlot(checkId, cardNumber, attribute, 1);
         }
 
         /// <summary>
@@ -477,15 +477,15 @@ namespace LoyaltyIntegration
             m_fenviviaFuncs.SetObjectAttribute(OBJ_CHECK, (int)check.Id,
                 "newEfreqEOD", GetDOB().Ticks.ToString());
 
-            CorrectForGhostedSeedAndTime(check);
+            ResetGhostedAssignmentSlots(check);
         }
 
         /// <summary>
-        /// After end of day, slots belonging to cards no longer on the check keep their agent key
+        /// After end of day, slots belonging to cards no longer on the check keep their card number
         /// but drop to index 0. A card later reassigned then restarts at 1 via
         /// IncrementAssignmentIndex.
         /// </summary>
-        private void CorrectForGhostedSeedAndTime(CheckDto check)
+        private void ResetGhostedAssignmentSlots(CheckDto check)
         {
             if(check.Attributes != null && check.Attributes.Count > 0)
             {
@@ -503,12 +503,12 @@ namespace LoyaltyIntegration
                     // check are left as they are.
                     if(key.StartsWith("agnId"))
                     {
-                        // We save the agent checkid combination in the attribute
+                        // We keep the card number in the attribute
                         // but force the index to 0.
                         if(!idSet.Contains(key))
                         {
-                            var agentSeedAndTime = new AssignmentSlot(attribute.Value);
-                            StoreSeedAndAssignmentTime(checkId, agentSeedAndTime.GetKey(), key, 0);
+                            var slot = new AssignmentSlot(attribute.Value);
+                            StoreAssignmentSlot(checkId, slot.GetKey(), key, 0);
                         }
                     }
                 }
@@ -518,7 +518,7 @@ namespace LoyaltyIntegration
         private string GetCardAttributeName(int checkId, string cardNumber)
         {
             string attribute;
-            GetSeedAndCreationTime(checkId, cardNumber, out attribute);
+            FindAssignmentSlot(checkId, cardNumber, out attribute);
             return attribute;
         }
 
