@@ -278,10 +278,10 @@ namespace IxtaRo
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ConfigurationUpdatedHandler(IDictionary<string, string> data, bool nextProgram)
+        private void ConfigurationUpdatedHandler(IDictionary<string, string> data, bool cached)
         {
-            // nextProgram is forwarded as received and not interpreted here.
-            _ConfigurationUpdated?.Invoke(data, nextProgram);
+            // cached is forwarded as received and not interpreted here.
+            _ConfigurationUpdated?.Invoke(data, cached);
         }
 
         private ExternalLoyaltyInterface m_api;

@@ -27,7 +27,7 @@ namespace Loyalty.Client
             m_oLog = log;
             // The lambda reads the ConfigurationUpdated field each time it fires, so handlers
             // added after construction still receive changes from the service.
-            m_oService.ConfigurationChanged += (data, enableLog) => ConfigurationUpdated(data, enableLog);
+            m_oService.ConfigurationChanged += (data, cached) => ConfigurationUpdated(data, cached);
         }
 
         #region ExternalLoyaltyInterface Members
@@ -547,7 +547,7 @@ namespace Loyalty.Client
         /// Initialized with an empty delegate for the same reason: forwarded configuration changes
         /// must not throw when nobody has subscribed yet.
         /// </summary>
-        public event ConfigurationUpdated ConfigurationUpdated = delegate(IDictionary<string, string> data, bool enableLog) { };
+        public event ConfigurationUpdated ConfigurationUpdated = delegate(IDictionary<string, string> data, bool cached) { };
         /// <summary>
         /// Passes the request on to the service. Any resulting configuration arrives through the
         /// ConfigurationUpdated event, not as a return value.
