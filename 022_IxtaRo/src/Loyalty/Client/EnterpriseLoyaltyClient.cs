@@ -290,7 +290,7 @@ namespace Loyalty.Client
         }
         #endregion
         #region RequestLoyaltyStatus
-        public int RequestLoyaltyStatus(int checkId, string messageFlag)
+        public int RequestLoyaltyStatus(int checkId, string cardId)
         {
             throw new NotSupportedException();
         }
@@ -354,7 +354,7 @@ namespace Loyalty.Client
         }
         #endregion
         #region GetLoyaltyCheckInfo
-        public LoyaltyMemberCheckInfo[] GetLoyaltyCheckInfo(int checkId, int action)
+        public LoyaltyMemberCheckInfo[] GetLoyaltyCheckInfo(int checkId, int empId)
         {
             throw new NotSupportedException();
         }
