@@ -36,7 +36,7 @@ namespace LoyaltyService {
         public event LoyaltyOperationResult OperationResultReceived = delegate { };
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DataTable LookupMember(string storeId, string[] terms, MemberLookupType lookupType) {
+        public DataTable LookupMember(string requestId, string[] terms, MemberLookupType lookupType) {
             string searchValue;
             switch (lookupType) {
                 case MemberLookupType.Email: {
@@ -74,7 +74,7 @@ namespace LoyaltyService {
             this.logWriter.Write("About to call lookup with searchValueString \"{0}\"", new object[] {
                 searchValue
             });
-            TxLookupResponse response = this.loyaltyApi.TxLookup(new System.Guid(storeId), searchValue);
+            TxLookupResponse response = this.loyaltyApi.TxLookup(new System.Guid(requestId), searchValue);
             // A null response yields null, not an empty table.
             return response?.Results;
         }
@@ -256,8 +256,8 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public IList<LoyaltyBonusPlanInfo> GetBonusPlanStandings(string storeId, string cardNumber, bool availableItemsReturn, bool purchasedItemsReturn) {
-            var result = loyaltyApi.TxGetBonusPlanStandings(new System.Guid(storeId), new TxGetBonusPlanStandingsRequest() {
+        public IList<LoyaltyBonusPlanInfo> GetBonusPlanStandings(string requestId, string cardNumber, bool availableItemsReturn, bool purchasedItemsReturn) {
+            var result = loyaltyApi.TxGetBonusPlanStandings(new System.Guid(requestId), new TxGetBonusPlanStandingsRequest() {
                 availableItemsReturn = availableItemsReturn,
                 cardNumber = cardNumber,
                 purchasedItemsReturn = purchasedItemsReturn
@@ -268,11 +268,11 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyAssignmentInfo AssignForgottenCard(string storeId, int checkId, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries) {
+        public LoyaltyAssignmentInfo AssignForgottenCard(string requestId, int checkId, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries) {
             // A forgotten card has no card number, so the claim ID stands in as both the card
             // number and the name stored with the assignment.
             string claimId = this.GetClaimId(checkId);
-            var loyaltyInfo = this.CallLoyaltyAssign(storeId, checkId, claimId, employeeId, managerApproval, this.ToCheckItems(entries), true);
+            var loyaltyInfo = this.CallLoyaltyAssign(requestId, checkId, claimId, employeeId, managerApproval, this.ToCheckItems(entries), true);
             // IsForgottenCard is set after CreateAssignmentInfo, which always sets it to false.
             loyaltyInfo.IsForgottenCard = true;
             this.dataAccess.AssignCard(checkId, employeeId, managerApproval, claimId, claimId, entries, loyaltyInfo);
@@ -280,7 +280,7 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyAssignmentInfo AssignCardByNumber(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries, bool wasOnline) {
+        public LoyaltyAssignmentInfo AssignCardByNumber(string requestId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries, bool wasOnline) {
             // The visit limit is checked before the check data is cached or the server is called.
             // A member at the limit throws EFreqApiException 769 without assigning anything.
             this.EnforceVisitLimit(cardNumber, managerApproval);
@@ -291,14 +291,14 @@ namespace LoyaltyService {
                 // The member's full name is fetched before assignment and stored with the card
                 // locally.
                 string fullName = memberInfo.FullName;
-                var info = this.CallLoyaltyAssign(storeId, checkId, cardNumber, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
+                var info = this.CallLoyaltyAssign(requestId, checkId, cardNumber, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
                 this.dataAccess.AssignCard(checkId, employeeId, managerApproval, cardNumber, fullName, entries, info);
                 return info;
             }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyAssignmentInfo AssignCardFromTrack(string storeId, int checkId, string track2, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries, bool wasOnline) {
+        public LoyaltyAssignmentInfo AssignCardFromTrack(string requestId, int checkId, string track2, int employeeId, LoyaltyManagerApproval managerApproval, IList<int> entries, bool wasOnline) {
             // The card number is taken from track 2 before the visit limit is checked, so the
             // limit applies to the bare number.
             string cardNumberFromTrack = TelteBex.Utils.GetCardNumberFromTrack(track2);
@@ -306,7 +306,7 @@ namespace LoyaltyService {
             using (dataAccess.CheckFlagsManager.CacheCheckData((uint)checkId)) {
                 LoyaltyMemberInfo memberInfo = this.GetMemberProfile(System.Guid.NewGuid().ToString(), cardNumberFromTrack);
                 string fullName = memberInfo.FullName;
-                var info = this.CallLoyaltyAssign(storeId, checkId, cardNumberFromTrack, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
+                var info = this.CallLoyaltyAssign(requestId, checkId, cardNumberFromTrack, employeeId, managerApproval, this.ToCheckItems(entries), wasOnline);
                 this.dataAccess.AssignCard(checkId, employeeId, managerApproval, cardNumberFromTrack, fullName, entries, info);
                 return info;
             }
@@ -320,7 +320,7 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool DeleteCard(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval) {
+        public bool DeleteCard(string requestId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval) {
             dataAccess.DeleteCard(checkId, employeeId, managerApproval, cardNumber);
             // The return value is the check's stored online flag, not whether the delete
             // succeeded.
@@ -401,15 +401,15 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ApplyCouponResultCode SubmitCouponApplication(string storeId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
-            this.logWriter.WriteFunctionStart("ApplyCoupon", storeId, checkId, coupon, track2, queued);
+        public ApplyCouponResultCode SubmitCouponApplication(string requestId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
+            this.logWriter.WriteFunctionStart("ApplyCoupon", requestId, checkId, coupon, track2, queued);
             try
             {
                 // A null item list is treated as empty, so an item-less coupon is still submitted.
                 var couponItems = coupon.ItemIds ?? new List<LoyaltyCouponItem>();
                 this.logWriter.Write("Coupon Item Ids: {0}.", string.Join(", ", System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(couponItems, d => d.ItemId.ToString()))));
 
-                bool response = this.loyaltyApi.ApplyCoupon(new System.Guid(storeId), new TxApplyCouponRequest() { coupon = new CouponInfo() {cardNumber = coupon.CardNumber, checkID= coupon.CheckId, dateOfBusiness = coupon.DateOfBusiness, employeeID = coupon.EmployeeId, itemIDs = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(couponItems, d => new CouponItem() {itemID = d.ItemId})), timeStamp = coupon.TimeOfDay }, queued = queued});
+                bool response = this.loyaltyApi.ApplyCoupon(new System.Guid(requestId), new TxApplyCouponRequest() { coupon = new CouponInfo() {cardNumber = coupon.CardNumber, checkID= coupon.CheckId, dateOfBusiness = coupon.DateOfBusiness, employeeID = coupon.EmployeeId, itemIDs = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(couponItems, d => new CouponItem() {itemID = d.ItemId})), timeStamp = coupon.TimeOfDay }, queued = queued});
                 // A false reply from the server maps to Invalid rather than Unknown.
                 return response ? ApplyCouponResultCode.Ok : ApplyCouponResultCode.Invalid;
             }
@@ -450,12 +450,12 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ResetCouponItems(string storeId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
-            this.logWriter.WriteFunctionStart("ResetCoupon", storeId, checkId, coupon, track2, queued);
+        public void ResetCouponItems(string requestId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
+            this.logWriter.WriteFunctionStart("ResetCoupon", requestId, checkId, coupon, track2, queued);
             try
             {
                 // ItemIds is not null-guarded here, unlike in SubmitCouponApplication.
-                this.loyaltyApi.ResetCoupons(new System.Guid(storeId), new TxResetCouponRequest() { coupons = new System.Collections.Generic.List<CouponInfo>() { new CouponInfo() { cardNumber = coupon.CardNumber, checkID = coupon.CheckId, dateOfBusiness = coupon.DateOfBusiness, employeeID = coupon.EmployeeId, itemIDs = coupon.ItemIds.Select(d => new CouponItem() {itemID = d.ItemId}).ToList(), timeStamp = coupon.TimeOfDay } }, queued = queued });
+                this.loyaltyApi.ResetCoupons(new System.Guid(requestId), new TxResetCouponRequest() { coupons = new System.Collections.Generic.List<CouponInfo>() { new CouponInfo() { cardNumber = coupon.CardNumber, checkID = coupon.CheckId, dateOfBusiness = coupon.DateOfBusiness, employeeID = coupon.EmployeeId, itemIDs = coupon.ItemIds.Select(d => new CouponItem() {itemID = d.ItemId}).ToList(), timeStamp = coupon.TimeOfDay } }, queued = queued });
             }
             catch (System.Exception ex) {
                 this.logWriter.WriteException("ResetCoupon", ex);
@@ -467,7 +467,7 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyMemberInfo GetMemberProfile(string storeId, string cardNumber) {
+        public LoyaltyMemberInfo GetMemberProfile(string requestId, string cardNumber) {
             var result = this.loyaltyApi.TxGetMemberProfile(System.Guid.NewGuid(), new Fenvivia.Ixtafen.Loyalty.Server.Api.TxGetMemberProfileRequest() { cardNumber = cardNumber });
             return ToMemberInfo(cardNumber, result);
         }
@@ -504,16 +504,16 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyReport GetReport(string storeId, string cardNumber) {
-            TxReportResponse response = this.loyaltyApi.TxReport(new System.Guid(storeId), new TxReportRequest() { cardNumber = cardNumber, dateOfBusiness = dataAccess.GetDOB() });
+        public LoyaltyReport GetReport(string requestId, string cardNumber) {
+            TxReportResponse response = this.loyaltyApi.TxReport(new System.Guid(requestId), new TxReportRequest() { cardNumber = cardNumber, dateOfBusiness = dataAccess.GetDOB() });
             // The report text is formatted with the voucher print helper before it is returned.
             string reportString = RalreTia.Messages.PrintHelper.PrintVoucherText(response.reportText, logWriter);
             return new LoyaltyReport() { ReportText = reportString };
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyAssignmentInfo AssignCardToLoyalty(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, AssignOptions options) {
-            logWriter.WriteFunctionStart("AssignCardToLoyalty", storeId, checkId);
+        public LoyaltyAssignmentInfo AssignCardToLoyalty(string requestId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, AssignOptions options) {
+            logWriter.WriteFunctionStart("AssignCardToLoyalty", requestId, checkId);
             // SkipMaxVisitsCheck skips the visit-limit check. Without it, this method enforces
             // the limit like the other assignment paths.
             if ((options & AssignOptions.SkipMaxVisitsCheck) == AssignOptions.None)
@@ -521,12 +521,12 @@ namespace LoyaltyService {
 
             // No check items are sent here, the call is always treated as online, and nothing is
             // written to local storage.
-            return this.CallLoyaltyAssign(storeId, checkId, cardNumber, employeeId, managerApproval, new List<CheckItem>(), true);
+            return this.CallLoyaltyAssign(requestId, checkId, cardNumber, employeeId, managerApproval, new List<CheckItem>(), true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private LoyaltyAssignmentInfo CallLoyaltyAssign(string storeId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, List<CheckItem> entries, bool online) {
-            logWriter.WriteFunctionStart("CallLoyaltyAssign", storeId, checkId, cardNumber, employeeId);
+        private LoyaltyAssignmentInfo CallLoyaltyAssign(string requestId, int checkId, string cardNumber, int employeeId, LoyaltyManagerApproval managerApproval, List<CheckItem> entries, bool online) {
+            logWriter.WriteFunctionStart("CallLoyaltyAssign", requestId, checkId, cardNumber, employeeId);
             var config = this.configFileManager.Configuration;
             // When a cached config exists, the card is checked against it before the index is
             // consumed. A throw from CheckCard leaves the index unchanged.
@@ -539,7 +539,7 @@ namespace LoyaltyService {
             using (dataAccess.CheckFlagsManager.CacheCheckData((uint)checkId))
             using (TerminalCheck checkOps = dataAccess.GetCheckOps(checkId)) {
                 logWriter.Write("About to call TxAssign");
-                TxAssignResponse response = this.loyaltyApi.TxAssign(new System.Guid(storeId), new TxAssignRequest() {
+                TxAssignResponse response = this.loyaltyApi.TxAssign(new System.Guid(requestId), new TxAssignRequest() {
                     assignmentIndex = assignmentIndex,
                     cardNumber = cardNumber,
                     checkDetail = new CheckDetail() {
@@ -604,7 +604,7 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public object AssignCards(string storeId, int checkId, int employeeId, LoyaltyAssignmentInfo[] assignInfo) {
+        public object AssignCards(string requestId, int checkId, int employeeId, LoyaltyAssignmentInfo[] assignInfo) {
             dataAccess.AssignCards(checkId, employeeId, assignInfo);
             return null;
         }
@@ -615,8 +615,8 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public object DeleteCheckCard(string storeId, int checkId, string cardNumber, int assignmentId) {
-            loyaltyApi.TxDelete(new System.Guid(storeId), new TxDeleteRequest() { dateOfBusiness = dataAccess.GetDOB(), assignmentIndex = assignmentId, cardNumber = cardNumber, checkID = checkId});
+        public object DeleteCheckCard(string requestId, int checkId, string cardNumber, int assignmentId) {
+            loyaltyApi.TxDelete(new System.Guid(requestId), new TxDeleteRequest() { dateOfBusiness = dataAccess.GetDOB(), assignmentIndex = assignmentId, cardNumber = cardNumber, checkID = checkId});
             return null;
         }
 
@@ -632,13 +632,13 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ApplyCouponResultCode ApplyCouponToEntries(string storeId, int checkId, int businessDate, double storeNumber, int operatorId, string couponCode, System.Collections.Generic.IList<int> entryIds, bool queued) {
+        public ApplyCouponResultCode ApplyCouponToEntries(string requestId, int checkId, int businessDate, double storeNumber, int operatorId, string couponCode, System.Collections.Generic.IList<int> entryIds, bool queued) {
             // Check entry IDs are translated to item IDs for the server. The original entry IDs
             // are kept for the local check update.
             System.Collections.Generic.IList<int> itemIds = dataAccess.ItemIdsFromCheckEntries(checkId, entryIds);
             LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem)), TimeOfDay = System.DateTime.Now};
             
-            ApplyCouponResultCode result = SubmitCouponApplication(storeId, checkId, couponInfo, string.Empty, queued);
+            ApplyCouponResultCode result = SubmitCouponApplication(requestId, checkId, couponInfo, string.Empty, queued);
             // The coupon is recorded on the local check only after the server reports success.
             // Other result codes leave the check unchanged.
             if (result == ApplyCouponResultCode.Ok)
@@ -647,15 +647,15 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyAssignmentInfo AssignMemberlessCard(string storeId, int checkId, int employeeId) {
+        public LoyaltyAssignmentInfo AssignMemberlessCard(string requestId, int checkId, int employeeId) {
             string memberlessCard = dataAccess.GetMemberlessCard();
             // The memberless card uses a default approval, so maxChecks is 0 and the visit limit
             // is enforced. No entries are sent and the card is treated as online.
-            return AssignCardByNumber(storeId, checkId, memberlessCard, employeeId, new LoyaltyManagerApproval(), new List<int>(), true);
+            return AssignCardByNumber(requestId, checkId, memberlessCard, employeeId, new LoyaltyManagerApproval(), new List<int>(), true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public object TransferCard(string storeId, int checkId, string cardNumber) {
+        public object TransferCard(string requestId, int checkId, string cardNumber) {
             int assignIdx = dataAccess.GetAssignmentIndex(checkId, cardNumber);
             System.DateTime businessDate = dataAccess.GetDOB();
             // The old assignment is assumed to be on the same check ID one business day earlier.
@@ -665,13 +665,13 @@ namespace LoyaltyService {
             logWriter.Write("Transfering card {0} from check {1}, DOB {2:yyyy/MM/dd} to check {3}, DOB {4:yyyy/MM/dd}. AssignmentID={5}", TelteBex.Utils.MaskCreditCardNumber(cardNumber), checkId, businessDateYesterday, checkId, businessDate, assignIdx);
             // On the new day the assignment restarts at index 1. The local index is reset right
             // after, so later assignments continue from there.
-            loyaltyApi.TxTransfer(new System.Guid(storeId), new TxTransferRequest() { cardNumber = cardNumber, oldAssignmentIndex = assignIdx, oldDateOfBusiness = businessDateYesterday, oldCheckID = checkId, newAssignmentIndex = 1, newDateOfBusiness = businessDate, newCheckID = checkId });
+            loyaltyApi.TxTransfer(new System.Guid(requestId), new TxTransferRequest() { cardNumber = cardNumber, oldAssignmentIndex = assignIdx, oldDateOfBusiness = businessDateYesterday, oldCheckID = checkId, newAssignmentIndex = 1, newDateOfBusiness = businessDate, newCheckID = checkId });
             dataAccess.ResetAssignmentIndex(checkId, cardNumber);
             return null;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DynamicCompConfig[] GetDynamicCompConfig(string storeId) {
+        public DynamicCompConfig[] GetDynamicCompConfig(string requestId) {
             // The dynamic comp methods return fixed stub values after an artificial delay. The
             // balance is always 13.95 plus the amount, so an amount of 5 gives 18.95.
             System.Threading.Thread.Sleep(2000);
@@ -716,14 +716,14 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public System.Decimal GetDynamicCompBalance(string storeId, string cardNumber) {
+        public System.Decimal GetDynamicCompBalance(string requestId, string cardNumber) {
             System.Threading.Thread.Sleep(1000);
             logWriter.Write(LogSeverityLevel.Error, "Dynamic Comp feature is not currently supported. GetDynamicCompBalance will return stub data.");
             return 13.95M;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public DynamicCompProcessResult ProcessDynamicComp(string storeId, string cardNumber, decimal amount, int reason) {
+        public DynamicCompProcessResult ProcessDynamicComp(string requestId, string cardNumber, decimal amount, int reason) {
             System.Threading.Thread.Sleep(1000);
             logWriter.Write(LogSeverityLevel.Error, "Dynamic Comp feature is not currently supported. ProcessDynamicComp will return stub data.");
             DynamicCompProcessResult result = new DynamicCompProcessResult() {
