@@ -632,17 +632,17 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ApplyCouponResultCode ApplyCouponToEntries(string requestId, int checkId, int businessDate, double storeNumber, int operatorId, string couponCode, System.Collections.Generic.IList<int> entryIds, bool queued) {
+        public ApplyCouponResultCode ApplyCouponToEntries(string requestId, int checkId, int compTypeId, double amount, int employeeId, string couponCode, System.Collections.Generic.IList<int> entryIds, bool queued) {
             // Check entry IDs are translated to item IDs for the server. The original entry IDs
             // are kept for the local check update.
             System.Collections.Generic.IList<int> itemIds = dataAccess.ItemIdsFromCheckEntries(checkId, entryIds);
-            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = operatorId, ItemIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem)), TimeOfDay = System.DateTime.Now};
+            LoyaltyCouponInfo couponInfo = new LoyaltyCouponInfo() {CardNumber = couponCode, CheckId = checkId, DateOfBusiness = dataAccess.GetDOB(), EmployeeId = employeeId, ItemIds = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(itemIds, ToCouponItem)), TimeOfDay = System.DateTime.Now};
             
             ApplyCouponResultCode result = SubmitCouponApplication(requestId, checkId, couponInfo, string.Empty, queued);
             // The coupon is recorded on the local check only after the server reports success.
             // Other result codes leave the check unchanged.
             if (result == ApplyCouponResultCode.Ok)
-                dataAccess.ApplyCouponToCheck(checkId, storeNumber, businessDate, operatorId, entryIds);
+                dataAccess.ApplyCouponToCheck(checkId, amount, compTypeId, employeeId, entryIds);
             return result;
         }
 
