@@ -184,11 +184,11 @@ namespace Loyalty.Client
         /// Synchronous like SupportedLookupTypes: the card id is returned directly and no result
         /// event is raised.
         /// </summary>
-        public string GetForgottenCardId(int empId)
+        public string GetForgottenCardId(int checkId)
         {
-            m_oLog.WriteFunctionStart("GetForgottenCardId", empId);
+            m_oLog.WriteFunctionStart("GetForgottenCardId", checkId);
 
-            string cardId = m_oService.GetClaimId(empId);
+            string cardId = m_oService.GetClaimId(checkId);
 
             return m_oLog.WriteFunctionReturning("GetForgottenCardId", cardId);
         }
