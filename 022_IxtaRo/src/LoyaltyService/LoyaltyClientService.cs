@@ -621,11 +621,11 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void EnforceVisitLimit(string trackData, LoyaltyManagerApproval managerApproval) {
+        private void EnforceVisitLimit(string cardNumber, LoyaltyManagerApproval managerApproval) {
             // The limit is enforced only when the manager approval has maxChecks equal to 0. Any
             // nonzero value bypasses the visit check.
             if (managerApproval.maxChecks == 0) {
-                if (this.dataAccess.ReachedMaximumVisitsLimit(trackData)) {
+                if (this.dataAccess.ReachedMaximumVisitsLimit(cardNumber)) {
                     throw new EFreqApiException((int)ErrorCodes.ManagerOverrideRequiredMaxChecks, "The member has reached the maximum visit per day limit.");
                 }
             }
