@@ -401,8 +401,8 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ApplyCouponResultCode SubmitCouponApplication(string requestId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
-            this.logWriter.WriteFunctionStart("ApplyCoupon", requestId, checkId, coupon, track2, queued);
+        public ApplyCouponResultCode SubmitCouponApplication(string requestId, int checkId, LoyaltyCouponInfo coupon, string messageFlag, bool queued) {
+            this.logWriter.WriteFunctionStart("ApplyCoupon", requestId, checkId, coupon, messageFlag, queued);
             try
             {
                 // A null item list is treated as empty, so an item-less coupon is still submitted.
@@ -450,8 +450,8 @@ namespace LoyaltyService {
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void ResetCouponItems(string requestId, int checkId, LoyaltyCouponInfo coupon, string track2, bool queued) {
-            this.logWriter.WriteFunctionStart("ResetCoupon", requestId, checkId, coupon, track2, queued);
+        public void ResetCouponItems(string requestId, int checkId, LoyaltyCouponInfo coupon, string messageFlag, bool queued) {
+            this.logWriter.WriteFunctionStart("ResetCoupon", requestId, checkId, coupon, messageFlag, queued);
             try
             {
                 // ItemIds is not null-guarded here, unlike in SubmitCouponApplication.
