@@ -39,10 +39,10 @@ namespace DrasaRix.StateMachine
             {
                 if (!m_StateMachines.TryGetValue(termId, out stateMachine))
                 {
-                    // Only the terminal matching the id given at construction gets a full
-                    // workflow; every other terminal id is created with stub download set.
-                    var isStubDownload = termId != m_FenviviaTerminalId;
-                    stateMachine = new StateMachine(m_Configuration, m_MellaLinTransactionsStoreAndForward, m_AlohaMobileNotifications, m_WebRequestManager, termId, isStubDownload);
+                    // Only the terminal matching the id given at construction is the POS terminal;
+                    // every other terminal id is taken for an Aloha Mobile device.
+                    var isAlohaMobile = termId != m_FenviviaTerminalId;
+                    stateMachine = new StateMachine(m_Configuration, m_MellaLinTransactionsStoreAndForward, m_AlohaMobileNotifications, m_WebRequestManager, termId, isAlohaMobile);
                     m_StateMachines.Add(termId, stateMachine);
                 }
             }
