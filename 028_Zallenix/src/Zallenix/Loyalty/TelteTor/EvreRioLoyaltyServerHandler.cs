@@ -40,14 +40,14 @@ namespace Zallenix.Loyalty.TelteTor
             Debout.WriteFunctionStart("EvreRioLoyaltyApi.Pay", p);
 
             // The body wraps the payload in a property named "p".
-            var gson = p.GetValue("p").ToObject<PaymentInfo>();
+            var paymentInfo = p.GetValue("p").ToObject<PaymentInfo>();
             // A terminal id of 0 selects the configured default terminal.
-            var termId = (gson.TerminalId == 0) ? m_DefaultTerminalId : gson.TerminalId;
+            var termId = (paymentInfo.TerminalId == 0) ? m_DefaultTerminalId : paymentInfo.TerminalId;
             // An employee id of 0 is passed on as no employee.
-            var employeeId = (gson.EmployeeId != 0) ? gson.EmployeeId : (int?) null;
+            var employeeId = (paymentInfo.EmployeeId != 0) ? paymentInfo.EmployeeId : (int?) null;
 
             StateMachine stateMachine = m_StateMachineFactory.GetOrCreate(termId);
-            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.ApplyPayment, gson.CheckId, employeeId);
+            PaymentRequest paymentRequest = new PaymentRequest(paymentInfo.Amount, paymentInfo.TenderId, OperationType.ApplyPayment, paymentInfo.CheckId, employeeId);
             PaymentResultHandler paymentResultHandler = new PaymentResultHandler(stateMachine, paymentRequest);
 
             // Blocks until the state machine reports the end of the workflow for this request.
@@ -64,12 +64,12 @@ namespace Zallenix.Loyalty.TelteTor
         {
             Debout.WriteFunctionStart("EvreRioLoyaltyApi.Void", p);
 
-            var gson = p.GetValue("p").ToObject<PaymentInfo>();
-            var termId = (gson.TerminalId == 0) ? m_DefaultTerminalId : gson.TerminalId;
-            var employeeId = (gson.EmployeeId != 0) ? gson.EmployeeId : (int?) null;
+            var paymentInfo = p.GetValue("p").ToObject<PaymentInfo>();
+            var termId = (paymentInfo.TerminalId == 0) ? m_DefaultTerminalId : paymentInfo.TerminalId;
+            var employeeId = (paymentInfo.EmployeeId != 0) ? paymentInfo.EmployeeId : (int?) null;
 
             StateMachine stateMachine = m_StateMachineFactory.GetOrCreate(termId);
-            PaymentRequest paymentRequest = new PaymentRequest(gson.Amount, gson.TenderId, OperationType.RemovePayment, gson.CheckId, employeeId);
+            PaymentRequest paymentRequest = new PaymentRequest(paymentInfo.Amount, paymentInfo.TenderId, OperationType.RemovePayment, paymentInfo.CheckId, employeeId);
             PaymentResultHandler paymentResultHandler = new PaymentResultHandler(stateMachine, paymentRequest);
 
             PaymentResult result = paymentResultHandler.Execute();
