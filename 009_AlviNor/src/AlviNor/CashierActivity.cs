@@ -1754,9 +1754,9 @@ namespace AlviNor
 		/// all are in use. The FOH promo id from ApplyPromo is stored there, and
 		/// "braretecDiscntCnt" is set to that slot number.
 		/// </summary>
-		public void SetLoyaltyPromoOnCheck(int checkId, int entryId, int sequenceId, int promoId)
+		public void SetLoyaltyPromoOnCheck(int checkId, int entryId, int sequenceId, int promoCheckEntryId)
 		{
-			Debout.Write(2, "SetLoyaltyPromoOnCheck(checkId={0}, entryId={1}, sequenceId={2}, promoId={3}) called", checkId, entryId, sequenceId, promoId);
+			Debout.Write(2, "SetLoyaltyPromoOnCheck(checkId={0}, entryId={1}, sequenceId={2}, promoId={3}) called", checkId, entryId, sequenceId, promoCheckEntryId);
 			var promoCount = GetSessionDataIntFromCheck(checkId, "braretecDiscntCnt");
 
 			// Find an empty storage space for this promo
@@ -1769,7 +1769,7 @@ namespace AlviNor
 				}
 			}
 			SetSessionDataOnCheck(checkId, "braretecDiscntCnt", i.ToString());
-			SetDataOnCheck(checkId, "braretecDiscnt", promoId.ToString(), i);
+			SetDataOnCheck(checkId, "braretecDiscnt", promoCheckEntryId.ToString(), i);
 		}
 
 		/// <summary>
