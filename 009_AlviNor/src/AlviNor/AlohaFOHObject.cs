@@ -509,7 +509,7 @@ namespace AlviNor
         }
 
         /// <summary>
-        /// Only the subtotal is handed back; rawTotal is read and dropped. On failure, total keeps
+        /// Only the subtotal is handed back; the tax is read and dropped. On failure, total keeps
         /// whatever value the caller passed in.
         /// </summary>
         public void GetTotal(int checkId, ref double total)
@@ -517,9 +517,9 @@ namespace AlviNor
             try
             {
                 double subtotal = 0;
-                double rawTotal = 0;
+                double tax = 0;
 
-                m_FenviviaFuncsObj.GetCheckTotal(checkId, out subtotal, out rawTotal);
+                m_FenviviaFuncsObj.GetCheckTotal(checkId, out subtotal, out tax);
 
                 double final = 0;
                 final = subtotal;
