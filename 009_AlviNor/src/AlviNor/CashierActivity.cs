@@ -773,10 +773,10 @@ namespace AlviNor
 
 		public void SetOpenItemOnCheck(int termId, int checkIdValue, string cardNumber, int seatNum, double amount)
 		{
-			int itemMsg;
+			int openItemEntryId;
 			int splMsgEntryId;
 			if (_alohaFOHObj.SetOpenItemWithData(termId, checkIdValue, amount, Utils.MaskCreditCardNumber(cardNumber),
-				seatNum, out itemMsg, out splMsgEntryId))
+				seatNum, out openItemEntryId, out splMsgEntryId))
 			{
 				SessionData sessionData = GetSessionFromCheck(termId, checkIdValue);
 				if (sessionData != null)
@@ -785,14 +785,14 @@ namespace AlviNor
 											   {
 												   CheckId = checkIdValue,
 												   SeatNum = seatNum,
-												   OpenItemEntryId = itemMsg,
+												   OpenItemEntryId = openItemEntryId,
 												   SpecialMessageEntryId = splMsgEntryId,
 												   CheckClosed = false
 											   };
 					Debout.Write(LogSeverityLevel.Debug,
 						String.Format(
 							"SetOpenItemWithData -> Setting the openItem message entry ids on Session, check={0}, card={1}, OpenItemEntryid ={2}, spcMsgEntryId={3}",
-							sessionData.CheckId, Utils.MaskCreditCardNumber(sessionData.CardNumber), itemMsg, splMsgEntryId));
+							sessionData.CheckId, Utils.MaskCreditCardNumber(sessionData.CardNumber), openItemEntryId, splMsgEntryId));
 					sessionData.CheckInformation = checkInformation;
 					SetSessionOnCheck(checkIdValue, sessionData);
 				}
@@ -1146,9 +1146,9 @@ namespace AlviNor
 		{
 			try
 			{
-				int itemMsg;
+				int openItemEntryId;
 				int splMsgEntryId;
-				if (_alohaFOHObj.SetItemWithData(AtgSettings.Instance.TermNum, checkIdValue, subscriptionItem.ItemId, subscriptionItem.Amount, cardNumber, seatNum, out itemMsg, out splMsgEntryId))
+				if (_alohaFOHObj.SetItemWithData(AtgSettings.Instance.TermNum, checkIdValue, subscriptionItem.ItemId, subscriptionItem.Amount, cardNumber, seatNum, out openItemEntryId, out splMsgEntryId))
 				{
 					SetCardAttributeOnCheck(checkIdValue, cardNumber);
 					SessionData sessionData = GetSessionFromCheck(checkIdValue);
@@ -1158,7 +1158,7 @@ namespace AlviNor
 															   {
 																   CheckId = checkIdValue,
 																   SeatNum = seatNum,
-																   OpenItemEntryId = itemMsg,
+																   OpenItemEntryId = openItemEntryId,
 																   SpecialMessageEntryId = splMsgEntryId,
 																   CheckClosed = false
 															   };
