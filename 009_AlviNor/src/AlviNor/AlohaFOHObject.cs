@@ -832,7 +832,7 @@ namespace AlviNor
         /// </summary>
         public int GetOrderInfoEx(int termId, int checkId, int openItemEntryId, int specialMessageEntryId, bool skipPromoCompEntry, out List<Item> items)
         {
-            int entryCount = 0;
+            int returnCode = 0;
             Item itemObj = null;
             items = new List<Item>();
 
@@ -908,10 +908,10 @@ namespace AlviNor
             catch (Exception ex)
             {
                 Debout.WriteException("GetOrderInfoEx", ex);
-                entryCount = -1; //Error
+                returnCode = -1; //Error
             }
 
-            return entryCount;
+            return returnCode;
         }
 
         /// <summary>
@@ -920,7 +920,7 @@ namespace AlviNor
         /// </summary>
         public int GetOrderInfo(int checkId, int openItemEntryId, int specialMessageEntryId, out List<Item> items)
         {
-            int entryCount = 0;
+            int returnCode = 0;
             Item itemObj = null;
             items = new List<Item>();
 
@@ -981,10 +981,10 @@ namespace AlviNor
             catch (Exception ex)
             {
                 Debout.WriteException("GetOrderInfo", ex);
-                entryCount = -1; //Error
+                returnCode = -1; //Error
             }
 
-            return entryCount;
+            return returnCode;
         }
 
         /// <summary>
