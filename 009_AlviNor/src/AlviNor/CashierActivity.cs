@@ -142,9 +142,9 @@ namespace AlviNor
 					var connectionString = GetServerUri();
 					if (string.IsNullOrEmpty(connectionString))
 						return null;
-					var request = Activator.GetObject(typeof(ILoyaltyRequestProcessor), connectionString + ":8899/DaltaDex.ILoyaltyRequestProcessor.rem");
+					var proxy = Activator.GetObject(typeof(ILoyaltyRequestProcessor), connectionString + ":8899/DaltaDex.ILoyaltyRequestProcessor.rem");
 
-					loyaltyRequestProcessorObj = request as ILoyaltyRequestProcessor;
+					loyaltyRequestProcessorObj = proxy as ILoyaltyRequestProcessor;
 
 					loyaltyRequestProcessorObj.Connect("Kobie", -1);
 				}
@@ -169,8 +169,8 @@ namespace AlviNor
 					var connectionString = GetServerUri();
 					if (string.IsNullOrEmpty(connectionString))
 						return null;
-					var request = Activator.GetObject(typeof(ILoyaltySession), connectionString + ":8899/DaltaDex.ILoyaltySession.rem");
-					loyaltySession = request as ILoyaltySession;
+					var proxy = Activator.GetObject(typeof(ILoyaltySession), connectionString + ":8899/DaltaDex.ILoyaltySession.rem");
+					loyaltySession = proxy as ILoyaltySession;
 				}
 				return loyaltySession;
 			}
