@@ -2212,11 +2212,11 @@ namespace AlviNor
 		{
 			get
 			{
-				// "lastName, firstName"
+				// "firstName, lastName"
 				string sEmployeeFirstName;
 				string sEmployeeLastName;
-				AlohaFOHObj.GetEmployeeName(LoggedInEmpId, out sEmployeeLastName, out sEmployeeFirstName);
-				return string.Format("{0}, {1}", sEmployeeLastName, sEmployeeFirstName);
+				AlohaFOHObj.GetEmployeeName(LoggedInEmpId, out sEmployeeFirstName, out sEmployeeLastName);
+				return string.Format("{0}, {1}", sEmployeeFirstName, sEmployeeLastName);
 			}
 		}
 
