@@ -2206,7 +2206,7 @@ namespace AlviNor
 		}
 
 		/// <summary>
-		/// Returns empid of logged in user. only this employee can manipulate this property
+		/// Returns the name of the logged in employee.
 		/// </summary>
 		private string CE_EmployeeName
 		{
