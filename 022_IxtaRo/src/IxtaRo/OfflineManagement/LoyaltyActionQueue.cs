@@ -52,7 +52,7 @@ namespace IxtaRo.OfflineManagement
             }
         }
 
-        private string getLcDayOfYr
+        private string LocalDateStamp
         {
             get
             {
@@ -79,7 +79,7 @@ namespace IxtaRo.OfflineManagement
                 return null;
             }
 
-            fmtString = string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}", e.CheckId, getLcDayOfYr, e.CardNumber, e.Action);
+            fmtString = string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}", e.CheckId, LocalDateStamp, e.CardNumber, e.Action);
 
             ret = Path.Combine(d, fmtString + ".xml");
 
@@ -105,10 +105,10 @@ namespace IxtaRo.OfflineManagement
                 return null;
             }
 
-            fmtString = string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}_Error{4}", e.CheckId, getLcDayOfYr, e.CardNumber, e.Action, exceptioncode);
+            fmtString = string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}_Error{4}", e.CheckId, LocalDateStamp, e.CardNumber, e.Action, exceptioncode);
 
             index = 0;
-            ret = Path.Combine(d, string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}_Error{4}", e.CheckId, getLcDayOfYr, e.CardNumber, e.Action, exceptioncode) + ".fai");
+            ret = Path.Combine(d, string.Format("OffLoyCardTran_{0}_{1}_{2}_{3}_Error{4}", e.CheckId, LocalDateStamp, e.CardNumber, e.Action, exceptioncode) + ".fai");
 
             // This uses the same suffix rule as queued files, so repeated failures with the same
             // error code each get their own .fai file.
