@@ -46,7 +46,7 @@ namespace IxtaRo.OfflineManagement
 
         public virtual void QueueAction(LoyaltyAction action)
         {
-            using (StreamWriter writer = new StreamWriter(GetTempFilename(filedir, action)))
+            using (StreamWriter writer = new StreamWriter(GetQueueFilename(filedir, action)))
             {
                 writer.Write(DataContract.SerializeObject<LoyaltyAction>(action));
             }
@@ -68,7 +68,7 @@ namespace IxtaRo.OfflineManagement
             }
         }
 
-        private string GetTempFilename(string d, LoyaltyAction e)
+        private string GetQueueFilename(string d, LoyaltyAction e)
         {
             string fmtString;
             string ret;
