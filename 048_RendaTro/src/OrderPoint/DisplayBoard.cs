@@ -32,8 +32,8 @@ namespace RendaTro.OrderPoint
         {
 
             double subTotal;
-            double total;
-            AlohaFOHObject.GetCheckTotal(checkId, out subTotal, out total);
+            double tax;
+            AlohaFOHObject.GetCheckTotal(checkId, out subTotal, out tax);
 
             int employeeId = AlohaFOHObject.GetLocalStateEmployeeId();
             DisplayEntryObject2[] entries = AlohaFOHObject.GetDisplayEntryObjects2OnCheck(Terminal, checkId);
@@ -42,7 +42,7 @@ namespace RendaTro.OrderPoint
 
             DisplayCompObject[] comps = AlohaFOHObject.GetDisplayCompObjectOnCheck(Terminal, checkId);
             IDictionary<int, IList<int>> allPromoItemIds = AlohaFOHObject.GetAllDisplayPromoItemIds(entries, Terminal, checkId);
-            return new DisplayUpdateData(entries, promos, comps, allPromoItemIds, subTotal, total, checkId, Terminal, employeeId);
+            return new DisplayUpdateData(entries, promos, comps, allPromoItemIds, subTotal, tax, checkId, Terminal, employeeId);
         }
    
         public override void CancelOrder(int checkId)
