@@ -370,12 +370,12 @@ namespace TelmeRix.Consumers.Utils
 
                     if (code >= 0)
                     {
-                        if (code != 21)
+                        if (code != FormattedMessageConsumer.NAK)
                         {
                             // Device returned an unexpected value
                             Debout.Write(LogSeverityLevel.Critical, "SendReceive(string, byte) : Received byte value ({0}) instead of expected Success byte value ({1})", code, successByte);
                         }
-                        else if (successByte == 6)
+                        else if (successByte == FormattedMessageConsumer.ACK)
                         {
                             // Device has NAK'ed the message
                             Debout.Write(LogSeverityLevel.Critical, "SendReceive(string, byte) : Received <NAK> instead of <ACK>");
@@ -627,12 +627,12 @@ namespace TelmeRix.Consumers.Utils
                     // Received Nothing, or invalid data
                     Debout.Write(3, LogSeverityLevel.Progress, "Stream.ReadByte Reached the end of the stream");
                 }
-                else if (value == 21)
+                else if (value == FormattedMessageConsumer.NAK)
                 {
                     // Receive received NAK
                     Debout.Write(LogSeverityLevel.Warning, "Received: NAK");
                 }
-                else if (value == 6)
+                else if (value == FormattedMessageConsumer.ACK)
                 {
                     // Receive received ACK
                     Debout.Write(3, LogSeverityLevel.Progress, "Received: ACK");
