@@ -407,7 +407,7 @@ namespace BraviRel
             {
                 // This is assigned before the abort event is raised, so it already holds this
                 // check id while the event handler runs.
-                cashierActivity.pendingCount = checkId;
+                cashierActivity.sendAssignCheckId = checkId;
 
                 cashierActivity._assignAbortWrapper_AssignAbortEvent(
                    new AssignAbortArgs(checkId, (int)aResult.Code, aResult.Message));

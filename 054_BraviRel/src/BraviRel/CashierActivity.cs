@@ -294,7 +294,7 @@ namespace BraviRel
 
                     AddEfreqSubscriptions(EFreqTransactionMapHandler, eFreqTransData);
                     DeboutObj.WriteCustom("LoyaltyX", "CA.SendAssignMessage XXX Assign " + cardNumber);
-                    pendingCount = checkId;
+                    sendAssignCheckId = checkId;
                     r = eFreqTransaction.AssignCard(cardNumber, checkId);
 
                     // Only support offline assignments if BOH is up. 
@@ -378,7 +378,7 @@ namespace BraviRel
                 {
                     // make sure to clean up 
                     RemoveEfreqSubscriptions(EFreqTransactionMapHandler, EFreqTransactionMapHandler.GetTransaction((uint)checkId));
-                    pendingCount = 0;
+                    sendAssignCheckId = 0;
                 }
                 DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_2,
                     "CashierActivity SendAssignMessage exception -> " + ex.Message);
@@ -435,10 +435,10 @@ namespace BraviRel
             DeboutObj.Write("/ --- _eFreqTransaction_AssignCompleteEvent LoyaltyX XXX {0} {1}", args.CheckId,
                        args.CardNumber);
              DateTime st = DateTime.Now;
-            if (args.CheckId != pendingCount)
+            if (args.CheckId != sendAssignCheckId)
             {
                 DeboutObj.Write(" --- _eFreqTransaction_AssignCompleteEvent !!!! Args.CheckId == {0}, _sendAssignCheckId == {1}, event not handled", args.CheckId,
-                    pendingCount);
+                    sendAssignCheckId);
                 LoyaltyCheckTracker.ReleaseLoyaltyCheck(args.CheckId);
                 return;
             }
@@ -910,10 +910,10 @@ namespace BraviRel
                 exception = ex;
             }
             
-            if (args.CheckId != pendingCount)
+            if (args.CheckId != sendAssignCheckId)
             {
                 DeboutObj.Write("Args.CheckId == {0}, _sendAssignCheckId == {1}, event not handled", args.CheckId,
-                     pendingCount);
+                     sendAssignCheckId);
 
                 WaitScreenEx.Stop();
                 LoyaltyCheckTracker.ReleaseLoyaltyCheck(args.CheckId);
@@ -1008,7 +1008,7 @@ namespace BraviRel
                                             }
 
                                             DeboutObj.Write(LogSeverityLevel.DEBOUT_LOG_LVL_2, "MoveCard - AssignCardToCheck after manager approval override returned error {0}, handling error by aborting action.", result);
-                                            pendingCount = args.CheckId;
+                                            sendAssignCheckId = args.CheckId;
                                             AlohaFOHObj.RemoveRealTimeEfreqDiscounts(transactionData,
                                                                                      transactionData.CardNumber);
                                             StopWaitAndShowMessage(LoyaltyConstants.MemberMoveError);
@@ -1218,7 +1218,7 @@ namespace BraviRel
                 DeboutObj.Write(
                     "TryAssigningCardAfterManagerApproval.AssignCardToCheck returned code {0}, handling error again",
                     result);
-                pendingCount = checkId;
+                sendAssignCheckId = checkId;
                 LoyaltyCheckTracker.RetainLoyaltyCheck(checkId);
                 _assignAbortWrapper_AssignAbortEvent(
                     new AssignAbortArgs(checkId, (int)result.Code, result.Message)
@@ -1230,10 +1230,10 @@ namespace BraviRel
         {
             DeboutObj.Write("/-------------------- _eFreqTransaction_ProposedRewardsEvent LoyaltyX Event -----------\\");
 
-            if (args.CheckId != pendingCount)
+            if (args.CheckId != sendAssignCheckId)
             {
                 DeboutObj.Write("\\----------------- _eFreqTransaction_ProposedRewardsEvent Args.CheckId == {0}, _sendAssignCheckId == {1}, event not handled, returning false ----/",
-                               args.CheckId, pendingCount);
+                               args.CheckId, sendAssignCheckId);
                 return false;
             }
 
@@ -2183,7 +2183,7 @@ namespace BraviRel
                 {
                     // 1. Lock an area of code
                     LoyaltyCheckTracker.RetainLoyaltyCheck(checkId);
-                    pendingCount = checkId;
+                    sendAssignCheckId = checkId;
 
                     // Only support offline assignments if BOH is up.
                     if (AlohaActivityHandler.IsBOHLoyaltyServerOnline())
@@ -2334,7 +2334,7 @@ namespace BraviRel
             catch (Exception ex)
             {
                 readyEvent.Set();
-                pendingCount = 0;
+                sendAssignCheckId = 0;
                 DeboutObj.WriteException("CashierActivity.SendAssignMessageEnterpriseLoyalty", ex);
                 result.Code =(long) eAssignmentResult.UnknownError;
                 result.Message = "Unknown Error. Please retry.";

@@ -25,7 +25,7 @@ namespace BraviRel
 
         #region declaration
 
-        internal int pendingCount;
+        internal int sendAssignCheckId;
         internal ManualResetEvent readyEvent;
 
         /// <summary>
