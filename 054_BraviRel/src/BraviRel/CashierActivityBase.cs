@@ -35,7 +35,7 @@ namespace BraviRel
         private TelteBex.AtgSetting m_ClientSetting = null;
         private WaitScreen m_waitScreen = null;
         private bool dlgClosed = false;
-        private CheckSessions.CheckSessionStore tranCount;
+        private CheckSessions.CheckSessionStore checkSessionStore;
         private CardAssignHandlersCollection _loyaltyAssignHandlers;
 
         public POSCurrentVersionType CurrentPOSVersion;
@@ -69,7 +69,7 @@ namespace BraviRel
             _connection = atgConnection;
             m_AlohaFOHObj.AtgConnector = atgConnection;
 
-            TranCount = new CheckSessions.CheckSessionStore(CashierActivityBase.DeboutObj, m_AlohaFOHObj);
+            CheckSessionStore = new CheckSessions.CheckSessionStore(CashierActivityBase.DeboutObj, m_AlohaFOHObj);
 
             _loyaltyAssignHandlers = new CardAssignHandlersCollection(CashierActivityBase.DeboutObj);
         }
@@ -78,10 +78,10 @@ namespace BraviRel
 
         #region properties defination
 
-        internal CheckSessions.CheckSessionStore TranCount
+        internal CheckSessions.CheckSessionStore CheckSessionStore
         {
-            get { return tranCount; }
-            private set { tranCount = value; }
+            get { return checkSessionStore; }
+            private set { checkSessionStore = value; }
         }
 
         public static ILogWriter DeboutObj
