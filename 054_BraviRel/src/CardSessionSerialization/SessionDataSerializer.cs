@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using EFreqManagerState;
+using EFreqMemberInformation;
 
 namespace CardSessionSerialization
 {
@@ -13,7 +13,7 @@ namespace CardSessionSerialization
         /// slot. The display text must not contain ';', because Deserialize and IsSameCard cut at
         /// it.
         /// </summary>
-        public static string Serialize(ManagerState memberInformation_)
+        public static string Serialize(MemberInformation memberInformation_)
         {
             if (memberInformation_ == null)
             {
@@ -28,7 +28,7 @@ namespace CardSessionSerialization
             return sessionCardData.ToString();
         }
 
-        public static void Deserialize(ManagerState memberInformation_, string cardData_)
+        public static void Deserialize(MemberInformation memberInformation_, string cardData_)
         {
             // When flag 528 is on, the target is left exactly as the caller built it.
             if (FeatureFlags.FeatureFlags.IsEnabled(528))
@@ -54,14 +54,14 @@ namespace CardSessionSerialization
             int source = 0;
             // An unparsable mode or category becomes 0. Fields after the third are ignored.
             int.TryParse(split[1], out source);
-            memberInformation_.mode = (ManagerState.CardMode)source;
+            memberInformation_.mode = (MemberInformation.CardMode)source;
             if (source == 1)
             {
                 memberInformation_.SetDescription(memberInformation_.GetDisplayText());
             }
             int status = 0;
             int.TryParse(split[2], out status);
-            memberInformation_.category = (ManagerState.CardStatus)status;
+            memberInformation_.category = (MemberInformation.CardStatus)status;
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace CardSessionSerialization
         /// first ';' is dropped. The comparison ignores case under the invariant culture. A null
         /// card number matches only a null display text.
         /// </summary>
-        public static bool IsSameCard(ManagerState memberInformation_, string cardNumber_)
+        public static bool IsSameCard(MemberInformation memberInformation_, string cardNumber_)
         {
             if (memberInformation_ == null)
             {

@@ -2,7 +2,7 @@ using System;
 using TelteBex;
 using BraviRel;
 using CardSessionSerialization;
-using EFreqManagerState;
+using EFreqMemberInformation;
 
 
 
@@ -22,7 +22,7 @@ namespace CheckSessions
         /// <summary>
         /// Shared zero-length fallback; it is only read, never written.
         /// </summary>
-        private static ManagerState[] _emptyMemberInformation = new ManagerState[0];
+        private static MemberInformation[] _emptyMemberInformation = new MemberInformation[0];
         protected ILogWriter Logger { get; private set; }
 
         public CheckSessionStore(ILogWriter logWriter_,AlohaFOHObject alohaFOHObject_)
@@ -38,7 +38,7 @@ namespace CheckSessions
         /// <param name="memberInformation_"></param>
         /// <param name="termNum_"></param>
         /// </summary>
-        public void SetCardSessionsOnCheck(int checkId_, ManagerState[] memberInformation_,int termNum_ )
+        public void SetCardSessionsOnCheck(int checkId_, MemberInformation[] memberInformation_,int termNum_ )
         {
             if (!FeatureFlags.FeatureFlags.IsEnabled(504)) // Check to ignore all
                 return;
@@ -51,7 +51,7 @@ namespace CheckSessions
 
                 if (numberOfMembers > 0)
                 {
-                    ManagerState[] sessionDataInformation = null;
+                    MemberInformation[] sessionDataInformation = null;
 
                     // Existing cards are read back only when the next free slot is past 1; at slot
                     // 1 the check is treated as holding no cards yet.
@@ -62,20 +62,20 @@ namespace CheckSessions
                     }
 
                     // Changed to prevent empty set from causing a null reference exception in cases where data wasn't found or wasn't determined correctly - 20091222
-                    ManagerState[] c = sessionDataInformation;
+                    MemberInformation[] c = sessionDataInformation;
                     if (sessionDataInformation == null)
                     {
                         c = _emptyMemberInformation;
                     }
-                    int lcardTotal = Array.FindAll(c, delegate(ManagerState mcollEntry) { return mcollEntry != null; }).Length;
+                    int lcardTotal = Array.FindAll(c, delegate(MemberInformation mcollEntry) { return mcollEntry != null; }).Length;
 
 
                     string[] lcardNumberInSession = Array.ConvertAll(c,
-                        delegate(ManagerState mcollEntry) { return mcollEntry == null ? null : mcollEntry.GetDisplayText(); });
+                        delegate(MemberInformation mcollEntry) { return mcollEntry == null ? null : mcollEntry.GetDisplayText(); });
 
                     //Adds only new cardnumber in the session - 20090916
 
-                    foreach (ManagerState memberToCheck in memberInformation_)
+                    foreach (MemberInformation memberToCheck in memberInformation_)
                     {
                         // Cards already on the check are skipped and use no slot. Matching here is
                         // exact string equality on the display text, not the case-insensitive
@@ -125,7 +125,7 @@ namespace CheckSessions
             try
             {
                 // Reads with the terminal number from AtgSettings, not one supplied by the caller.
-                ManagerState[] sessionDataInformation = GetCardSessions(checkId_);
+                MemberInformation[] sessionDataInformation = GetCardSessions(checkId_);
 
                 if (sessionDataInformation != null)
                 {
@@ -158,14 +158,14 @@ namespace CheckSessions
         /// matching memberInformation_'s display text. Its eFqCardMgr overrides slot is left as it
         /// is.
         /// </summary>
-        public void UpdateMemberSessionData(int checkId_, string cardNumber_, ManagerState memberInformation_)
+        public void UpdateMemberSessionData(int checkId_, string cardNumber_, MemberInformation memberInformation_)
         {
             if (FeatureFlags.FeatureFlags.IsEnabled(512)) // Check to ignore all
                 return;
 
             try
             {
-                ManagerState[] sessionDataInformation = GetCardSessions(checkId_);
+                MemberInformation[] sessionDataInformation = GetCardSessions(checkId_);
                 if (sessionDataInformation != null)
                 {
                     for (int i=0;i< sessionDataInformation.Length;i++)
@@ -190,7 +190,7 @@ namespace CheckSessions
         /// The first slot (1..464) holding this card, or 0. Slots are scanned, so empty slots left
         /// by deleted cards before it do not matter.
         /// </summary>
-        private int FindCardSlot(int checkId_, ManagerState card_)
+        private int FindCardSlot(int checkId_, MemberInformation card_)
         {
             for (int lslot = 1; lslot <= 464; lslot++)
             {
@@ -287,7 +287,7 @@ namespace CheckSessions
         {
             // Builds a throwaway card holding only the check id and display text, which is all the
             // delete needs.
-            ManagerState memberInformation = new ManagerState();
+            MemberInformation memberInformation = new MemberInformation();
             memberInformation.checkId = checkId_;
             memberInformation.SetDisplayText(cardNumber_);
             DeleteCardFromCheck(memberInformation,termNum_);
@@ -299,7 +299,7 @@ namespace CheckSessions
         /// <param name="memberInformation_"></param>
         /// <param name="termNum_"></param>
         /// </summary>
-        public void DeleteCardFromCheck(ManagerState memberInformation_,int termNum_)
+        public void DeleteCardFromCheck(MemberInformation memberInformation_,int termNum_)
         {
             if (FeatureFlags.FeatureFlags.IsEnabled(516))
                 return;
@@ -418,7 +418,7 @@ namespace CheckSessions
             }
         }
 
-        public ManagerState[] GetCardSessions(int checkId_)
+        public MemberInformation[] GetCardSessions(int checkId_)
         {
             return GetCardSessions(AtgSettings.Instance.TermNum, checkId_);
         }
@@ -428,9 +428,9 @@ namespace CheckSessions
         /// positive. Otherwise the array has eFqCardCnt entries. Entries not filled before the scan
         /// stops, or before an exception, stay null, so callers must check each entry.
         /// </summary>
-        public ManagerState[] GetCardSessions(int termNum_ , int checkId_)
+        public MemberInformation[] GetCardSessions(int termNum_ , int checkId_)
         {
-            ManagerState[] lcollEntries = null;
+            MemberInformation[] lcollEntries = null;
 
             try
             {
@@ -450,7 +450,7 @@ namespace CheckSessions
                     if (lnumberOfCardNumbers > 0)
                     {
                         //Allocate the collection memory to the world xml data 
-                        lcollEntries = new ManagerState[lnumberOfCardNumbers];
+                        lcollEntries = new MemberInformation[lnumberOfCardNumbers];
 
                         int lcurrentCardsIndex = 1;
                         while (true)
@@ -470,7 +470,7 @@ namespace CheckSessions
                                 continue;
                             }
 
-                            ManagerState lmemberInfo = new ManagerState();
+                            MemberInformation lmemberInfo = new MemberInformation();
                             string lcardMgrKey = "eFqCardMgr" + Convert.ToString(lcurrentCardsIndex);
 
 
@@ -490,7 +490,7 @@ namespace CheckSessions
                             SessionDataSerializer.Deserialize(lmemberInfo, sessionData);
                             
                             //Ensure the card is not in the list yet.
-                            if (Array.FindIndex(lcollEntries, delegate(ManagerState collEntry) { return collEntry != null && collEntry.GetDisplayText() == lmemberInfo.GetDisplayText(); }) == -1)
+                            if (Array.FindIndex(lcollEntries, delegate(MemberInformation collEntry) { return collEntry != null && collEntry.GetDisplayText() == lmemberInfo.GetDisplayText(); }) == -1)
                             {
                                 // Overrides are loaded only for the first slot holding a given
                                 // display text. Later duplicates are skipped and do not count

@@ -1,20 +1,20 @@
 using BraviRel;
 using efreqWrapper;
 
-namespace EFreqManagerState
+namespace EFreqMemberInformation
 {
-	internal partial class ManagerState
+	internal partial class MemberInformation
 	{
 		// How the card came on the check and its status; stored as numbers in the check session data.
 		public enum CardMode { }
 
 		public enum CardStatus { }
 
-		public ManagerState.CardMode mode;
+		public MemberInformation.CardMode mode;
 
 		public ManagerOverrides overrides;
 
-		public ManagerState.CardStatus category;
+		public MemberInformation.CardStatus category;
 
 		public string statusText;
 
@@ -34,11 +34,11 @@ namespace EFreqManagerState
 		/// default gives each enum field its zero value. Description and display text start null,
 		/// and enabled and visible start false.
 		/// </summary>
-		public ManagerState()
+		public MemberInformation()
 		{
-			this.mode = default(ManagerState.CardMode);
+			this.mode = default(MemberInformation.CardMode);
 			this.overrides = new ManagerOverrides();
-			this.category = default(ManagerState.CardStatus);
+			this.category = default(MemberInformation.CardStatus);
 			this.statusText = string.Empty;
 			this.errorCode = default(EFreqDLLWrapper.Error_Codes);
 		}
