@@ -38,8 +38,8 @@ namespace LoyaltyServices
         private Boolean _lookupCompleted = false;
         private Boolean _timerFlag = false;
         private Boolean displayRewardInfo;
-        private int trancdValue;
-        private int revenueValue;
+        private int lookupCheckId;
+        private int lookupTermId;
         private MemberEntryScreen memberEntry;
         private MemberLookupSelection memSelect;
         /// <summary>
@@ -100,7 +100,7 @@ namespace LoyaltyServices
             return memberEntry;
         }
 
-        public void SearchMemberOnFrequencyServer(MemberEntryScreen memberEntry, memberLookupType memberLookupType_i, int checkID)
+        public void SearchMemberOnFrequencyServer(MemberEntryScreen memberEntry, memberLookupType memberLookupType_i, int termId)
         {
             if (!FeatureFlags.FeatureFlags.IsEnabled(628))
                 return;
@@ -134,7 +134,7 @@ namespace LoyaltyServices
                         break;
                 }
 
-                int tranID = alohaFOHObj.GetCurrentCheckIdFromLocalState(checkID);
+                int tranID = alohaFOHObj.GetCurrentCheckIdFromLocalState(termId);
 
                 // This call only starts the lookup. The outcome arrives through the complete and
                 // abort handlers attached just before it.
@@ -214,7 +214,7 @@ namespace LoyaltyServices
         /// <summary>
         /// Displays the Member Entry Dialog window.
         /// </summary>
-        public void DisplayMemberEntryDialog(int numRedeemValue, memberLookupType memLookupType_i, bool displayRI_i, int revenueCenter)
+        public void DisplayMemberEntryDialog(int checkId, memberLookupType memLookupType_i, bool displayRI_i, int termId)
         {
             if (!FeatureFlags.FeatureFlags.IsEnabled(632))
                 return;
@@ -223,11 +223,11 @@ namespace LoyaltyServices
                 logWriter.Write(TelteBex.LogSeverityLevel.Debug, "....................................................");
                 logWriter.Write(TelteBex.LogSeverityLevel.Debug, "MemberLookup DisplayMemberEntryDialog");
 
-                // trancdValue is later passed as the transaction code for printing or attaching;
-                // zero there means the current time is used. revenueValue is the argument handed
+                // lookupCheckId is later passed as the transaction code for printing or attaching;
+                // zero there means the current time is used. lookupTermId is the argument handed
                 // to GetCurrentCheckIdFromLocalState when checking event check ids.
-                trancdValue = numRedeemValue;
-                revenueValue = revenueCenter;
+                lookupCheckId = checkId;
+                lookupTermId = termId;
 
                 if (!AlohaActivityHandler.IsBOHLoyaltyServerOnline())
                 {
@@ -288,7 +288,7 @@ namespace LoyaltyServices
                 }
 
                 WaitScreenEx.Start(true);
-                SearchMemberOnFrequencyServer(memberEntryForm, memberEntryForm.MemberLookupValue, revenueValue);
+                SearchMemberOnFrequencyServer(memberEntryForm, memberEntryForm.MemberLookupValue, lookupTermId);
                 // The selection dialog is shown only when the complete handler both set the flag
                 // and stored arguments. Otherwise the abort message is shown if present, or a
                 // generic failure message.
@@ -352,7 +352,7 @@ namespace LoyaltyServices
             {
                 logWriter.Write("_eFreqTransaction_LookupCompleteEvent called");
 
-                int tranId = alohaFOHObj.GetCurrentCheckIdFromLocalState(revenueValue);
+                int tranId = alohaFOHObj.GetCurrentCheckIdFromLocalState(lookupTermId);
 
                 // An event for another check is ignored. It returns false and the handler stays
                 // attached.
@@ -408,7 +408,7 @@ namespace LoyaltyServices
             // the current check ends the wait early.
             _lookupAbortArgs = lookupAbortEventArgs;
 
-            int tranId = alohaFOHObj.GetCurrentCheckIdFromLocalState(revenueValue);
+            int tranId = alohaFOHObj.GetCurrentCheckIdFromLocalState(lookupTermId);
 
             if (lookupAbortEventArgs.CheckId != tranId)
             {
@@ -516,7 +516,7 @@ namespace LoyaltyServices
                 if (this.displayRewardInfo)
                 {
                     // A zero transaction code is replaced by the current time from TimeHandler.
-                    int _curTranCd = this.trancdValue != 0 ? this.trancdValue : TimeHandler.GetCurrentTimeT();
+                    int _curTranCd = this.lookupCheckId != 0 ? this.lookupCheckId : TimeHandler.GetCurrentTimeT();
                     this.alohaActivityHandler.PrintMemberRewardInformation(_curTranCd, ms.memberInfo.CardNumber);
                 }
                 else
@@ -527,7 +527,7 @@ namespace LoyaltyServices
                     Amib.Threading.SmartThreadPool smtThreadPool = AlohaActivityHandler.SmtThreadPool;
                     smtThreadPool.QueueWorkItem(new Amib.Threading.Action(delegate
                     {
-                        this.alohaActivityHandler.AssociateCardNumberWithCheck(this.trancdValue, ms.memberInfo.CardNumber, string.Empty,
+                        this.alohaActivityHandler.AssociateCardNumberWithCheck(this.lookupCheckId, ms.memberInfo.CardNumber, string.Empty,
                                               ms.memberInfo.FirstName, ms.memberInfo.LastName, true,
                                               this.alohaActivityHandler.CurrentRedeemFlag(null),
                                               false, this.alohaFOHObj.GetCurrentLocalStateId());
