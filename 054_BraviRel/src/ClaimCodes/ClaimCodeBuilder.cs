@@ -107,9 +107,9 @@ namespace ClaimCodes
             {
                 // Each part is written in base 24 with no fixed width. Store 25 with shift 2 gives
                 // 100, which is written as "44".
-                aeidString = CalculateNineCharacterString((aeid << shiftCount), 24);
-                checkNumberString = CalculateNineCharacterString((_CheckNumber << shiftCount), 24);
-                dateString = CalculateNineCharacterString((_Date << shiftCount), 24);
+                aeidString = ConvertFromBase10((aeid << shiftCount), 24);
+                checkNumberString = ConvertFromBase10((_CheckNumber << shiftCount), 24);
+                dateString = ConvertFromBase10((_Date << shiftCount), 24);
 
                 // The parts are joined without separators; dashes are inserted at fixed positions
                 // below.
@@ -170,9 +170,9 @@ namespace ClaimCodes
             else
             {
                 // Base 32 here, so the same value 100 is written as "34".
-                aeidString = CalculateNineCharacterString((aeid << shiftCount), 32);
-                checkNumberString = CalculateNineCharacterString((_CheckNumber << shiftCount), 32);
-                dateString = CalculateNineCharacterString((_Date << shiftCount), 32);
+                aeidString = ConvertFromBase10((aeid << shiftCount), 32);
+                checkNumberString = ConvertFromBase10((_CheckNumber << shiftCount), 32);
+                dateString = ConvertFromBase10((_Date << shiftCount), 32);
 
                 claimId = string.Format("*{0}-{1}-{2}", aeidString, checkNumberString, dateString);
 
@@ -192,7 +192,7 @@ namespace ClaimCodes
         /// then reverses it. The do-while emits "0" for a zero value. In base 24 the digits are 0
         /// to 9 and a to n.
         /// </summary>
-        private static string CalculateNineCharacterString(int value, int baseValue)
+        private static string ConvertFromBase10(int value, int baseValue)
         {
             StringBuilder sb = new StringBuilder();
             do
