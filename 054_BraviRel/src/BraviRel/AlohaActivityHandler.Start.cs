@@ -35,7 +35,7 @@ namespace BraviRel
         private MemberRewardInfo memberRewardInfo;
         private GlobalBarcodeInterceptor barcodeInterceptor;
         private InterceptCompPromo compPromoInterceptor;
-        private eFreqFlashController dynamicCompHandler;
+        private DynamicCompController dynamicCompHandler;
         private PosForcedLogOut posForcedLogOutHandler;
         private RECT windowBounds;
         private AlohaFOHObject cachedAlohaFohObject;

@@ -431,7 +431,7 @@ namespace BraviRel
 				// reused afterwards.
 				if(dynamicCompHandler == null)
 	            {
-	                dynamicCompHandler = new eFreqFlashController(this, logWriter, AlohaFohObj, GetActiveFOHTermId(), currentCheckId);
+	                dynamicCompHandler = new DynamicCompController(this, logWriter, AlohaFohObj, GetActiveFOHTermId(), currentCheckId);
 	            }
                 dynamicCompHandler.ShowDynamicComp(new eFreqMagCardValidater(logWriter, AlohaFohObj, GetActiveFOHTermId(), true));
 	        }

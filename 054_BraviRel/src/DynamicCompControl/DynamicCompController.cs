@@ -12,7 +12,7 @@ namespace DynamicCompControl
 	/// Drives the dynamic comp dialog. Entering a card lists the reasons from the store
 	/// configuration, and entering an amount checks the card limits before value is added.
 	/// </summary>
-	internal class eFreqFlashController
+	internal class DynamicCompController
 	{
 		private AlohaActivityHandler _ActivityHandler;
 
@@ -30,7 +30,7 @@ namespace DynamicCompControl
 
 		private AlohaFOHObject _alohaFOHObject;
 
-		public eFreqFlashController(AlohaActivityHandler ActivityHandler, ILogWriter LogWriter, AlohaFOHObject AlohaFOHObject, int terminalId, int index)
+		public DynamicCompController(AlohaActivityHandler ActivityHandler, ILogWriter LogWriter, AlohaFOHObject AlohaFOHObject, int terminalId, int index)
 		{
 			this._ActivityHandler = ActivityHandler;
 			this._LogWriter = LogWriter;
