@@ -24,19 +24,19 @@ namespace DynamicCompControl
 
 		private DynamicCompConfig[] _dynamicCompConfig;
 
-		private int _index;
+		private int _checkId;
 
 		private int _terminalId;
 
 		private AlohaFOHObject _alohaFOHObject;
 
-		public DynamicCompController(AlohaActivityHandler ActivityHandler, ILogWriter LogWriter, AlohaFOHObject AlohaFOHObject, int terminalId, int index)
+		public DynamicCompController(AlohaActivityHandler ActivityHandler, ILogWriter LogWriter, AlohaFOHObject AlohaFOHObject, int terminalId, int checkId)
 		{
 			this._ActivityHandler = ActivityHandler;
 			this._LogWriter = LogWriter;
 			this.SetFohObject(AlohaFOHObject);
 			this.SetTerminalId(terminalId);
-			this.SetIndex(index);
+			this.SetCheckId(checkId);
 			// Fetched once, at construction. A null activity handler makes the constructor throw.
 			this.iDynCompInterface = this._ActivityHandler.FOHActivityHandler().GetDynamicCompInterface();
 		}
@@ -140,14 +140,14 @@ namespace DynamicCompControl
 			return this._compDlg;
 		}
 
-		public int GetIndex()
+		public int GetCheckId()
 		{
-			return this._index;
+			return this._checkId;
 		}
 
-		public void SetIndex(int index)
+		public void SetCheckId(int checkId)
 		{
-			this._index = index;
+			this._checkId = checkId;
 		}
 
 		public int GetTerminalId()
