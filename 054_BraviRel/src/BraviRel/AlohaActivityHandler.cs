@@ -447,7 +447,7 @@ namespace BraviRel
         /// </summary>
         private void DynamicCompMethod()
         {
-            var autoEvent = new LoyaltyCardUseVerifier(connection, logWriter, settings);
+            var cardUseVerifier = new LoyaltyCardUseVerifier(connection, logWriter, settings);
             // The state starts with CanEmployeeUseLoyaltyCard true; the outcome arrives through
             // the HandleVerificationState callback.
             var verificationState = new LoyaltyVerificationState(connection, CurrentEmployee)
@@ -455,7 +455,7 @@ namespace BraviRel
                 CanEmployeeUseLoyaltyCard = true
             };
             
-            autoEvent.Verify(verificationState, HandleVerificationState);
+            cardUseVerifier.Verify(verificationState, HandleVerificationState);
         }
 
         private MemberRewardInfo GetMemberRewardsScreen()
