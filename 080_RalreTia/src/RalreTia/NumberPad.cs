@@ -759,7 +759,7 @@ namespace RalreTia
         public string Value4 { get; private set; }
         public string Value5 { get; private set; }
 
-        private void orEdditorderAttempt(object sender, EventArgs e)
+        private void NumberPad_VisibleChanged(object sender, EventArgs e)
         {
             // This is raised on VisibleChanged. Each time the form becomes visible, the fields go
             // back to their defaults and the cursor returns to field 1, so a reused instance
@@ -1393,7 +1393,7 @@ namespace RalreTia
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Name = "NumberPad";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.VisibleChanged += new System.EventHandler(this.orEdditorderAttempt);
+            this.VisibleChanged += new System.EventHandler(this.NumberPad_VisibleChanged);
             this.groupBox1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pbLogo)).EndInit();
             this.ResumeLayout(false);
