@@ -18,7 +18,7 @@ namespace RalreTia
     {
         #region FormInstances
 
-        private UnusedHolder mFormInstances;
+        private CursorAnchor cursorAnchor;
         private IMagCardData _mInterceptMagcard;
 
         private Type _mMagCardDataType;
@@ -93,7 +93,7 @@ namespace RalreTia
 
         public AtgFormBase(TelteBex.ILogWriter log, string createdBy, System.Drawing.Rectangle screenBounds)
         {
-            mFormInstances = new UnusedHolder();
+            cursorAnchor = new CursorAnchor();
 
             BarcodeDataString = "";
 
@@ -161,9 +161,9 @@ namespace RalreTia
                     LogWriter.Write("AtgFormBase using cursor: {0}", cursorType);
 
                     // The cursor is loaded as an embedded resource named relative to the namespace
-                    // of UnusedHolder's type. A missing resource is logged, and the default cursor
+                    // of CursorAnchor's type. A missing resource is logged, and the default cursor
                     // stays.
-                    Cursor myCursor = new Cursor(mFormInstances.GetType(), cursorType);
+                    Cursor myCursor = new Cursor(cursorAnchor.GetType(), cursorType);
                     this.Cursor = myCursor;
 
                 }

@@ -46,7 +46,7 @@ namespace RalreTia
         /// </summary>
         public bool KeepMagcardValidatorAlive { get; set; }
 
-        private UnusedHolder _MEMCARD;
+        private CursorAnchor _cursorAnchor;
         private IMagCardData _mInterceptMagCard;
         private Type _mMagCardDataType;
         private IMagCardInterceptor _mMagCardRegister;
@@ -63,7 +63,7 @@ namespace RalreTia
         public AtgWindowBase(ILogWriter log, string createdBy)
             : base(log)
         {
-            _MEMCARD = new UnusedHolder();
+            _cursorAnchor = new CursorAnchor();
             _swipedCardData = "";
             _createdBy = createdBy;
 
@@ -105,9 +105,9 @@ namespace RalreTia
                 }
                 LogWriter.Write("AtgWindowBase using cursor: {0}", cursorFileName);
                 // The cursor is loaded as a manifest resource named relative to the namespace of
-                // UnusedHolder's type. If it is missing, the catch keeps the default cursor
+                // CursorAnchor's type. If it is missing, the catch keeps the default cursor
                 // instead of failing the constructor.
-                var c = new Cursor(_MEMCARD.GetType(), cursorFileName);
+                var c = new Cursor(_cursorAnchor.GetType(), cursorFileName);
                 Cursor = c;
             }
             catch (Exception)
