@@ -23,7 +23,7 @@ namespace RalreTia
 
         private ILogWriter _deboutObject = null;
 
-        private AlohaFOHFactoryBase _serverConnection;
+        private AlohaFOHFactoryBase _alohaFOHFactory;
         private IFenviviaFuncs17 _fenviviaFuncs;
         private FenviviaDepot _fenviviaDepot;
         private SybeDorAlohaBusinessObjects _businessObjects;
@@ -43,7 +43,7 @@ namespace RalreTia
             _deboutObject.Write(LogSeverityLevel.MsgDebug, "AlohaFOHObject is created...");
             _deboutObject.Write(LogSeverityLevel.MsgDebug, ".....................................");
 
-            _serverConnection = factory;
+            _alohaFOHFactory = factory;
 
             // These are fetched without a guard, so a factory failure here escapes the
             // constructor.
@@ -684,7 +684,7 @@ namespace RalreTia
             try
             {
                 // A missing API returns null entries without logging. Callers must check for null.
-                IARadApi7 oRadApi = _serverConnection.GetARadAPI<IARadApi7>();
+                IARadApi7 oRadApi = _alohaFOHFactory.GetARadAPI<IARadApi7>();
                 if (oRadApi != null)
                 {
                     oEntries = oRadApi.GetCheckEntries(checkId);
@@ -705,7 +705,7 @@ namespace RalreTia
             {
                 // As with GetCheckEntries, a null result means either a missing API or a logged
                 // COM error.
-                IARadFenviviaFuncs23 oRadApi = _serverConnection.GetARadAPI<IARadFenviviaFuncs23>();
+                IARadFenviviaFuncs23 oRadApi = _alohaFOHFactory.GetARadAPI<IARadFenviviaFuncs23>();
                 if (oRadApi != null)
                 {
                     oEntries = oRadApi.GetCheckEntriesNewEx(termId, checkId);
@@ -1119,7 +1119,7 @@ namespace RalreTia
             int result = 0;
             try
             {
-                FenviviaPrinter oPrinter = _serverConnection.GetFenviviaPrinter();
+                FenviviaPrinter oPrinter = _alohaFOHFactory.GetFenviviaPrinter();
                 // A missing printer is not an error here, and 0 is still returned.
                 if (oPrinter != null)
                 {
@@ -1336,7 +1336,7 @@ namespace RalreTia
             try
             {
                 _deboutObject.Write("ResetLogoutTimer Called");
-                SybeDorFenviviaHelper fenviviaHelper = _serverConnection.GetAtgFenviviaHelper();
+                SybeDorFenviviaHelper fenviviaHelper = _alohaFOHFactory.GetAtgFenviviaHelper();
                 // A null helper is only logged, and the timer is left as it was.
                 if (fenviviaHelper != null)
                 {
