@@ -17,7 +17,7 @@ namespace NumberPadInput
 		bool _selected;                        // Selected
 		string _value;                         // Value
 		Callbacks.ICallbackReceiver _owner;    // Receiver of change notifications
-		string _rawValue;                      // Default value
+		string _defaultValue;
 		int _maxLength;
 		RalreTia.NumberPadOptions.NumberPadTypes _padType; // InputType
 		Label _displayLabel;                   // Shows the formatted value
@@ -53,9 +53,9 @@ namespace NumberPadInput
 			}
 		}
 
-		public virtual string GetRawValue() => _rawValue;
+		public virtual string GetDefaultValue() => _defaultValue;
 
-		public virtual void SetRawValue(string value) => _rawValue = value;
+		public virtual void SetDefaultValue(string value) => _defaultValue = value;
 
 		public virtual string FormattedValue => Value;
 
@@ -85,7 +85,7 @@ namespace NumberPadInput
 
 		public virtual void Clear() => Value = string.Empty;
 
-		public virtual void Reset() => Value = GetRawValue();
+		public virtual void Reset() => Value = GetDefaultValue();
 
 		public virtual void AppendText(string digit) => Value = (Value ?? String.Empty) + (digit ?? String.Empty);
 
@@ -146,11 +146,11 @@ namespace NumberPadInput
 			result.SetDisplayLabel(valueDisplay);
 			result.SetCaptionLabel(labelDisplay);
 			// A null default is stored as an empty string, so Reset never assigns null.
-			result.SetRawValue(valueDefault ?? String.Empty);
+			result.SetDefaultValue(valueDefault ?? String.Empty);
 			// The default has to be stored before this line, because the initial value is read
 			// back from it. This assignment already calls UpdateDisplay, so the display label has
 			// to be set first.
-			result.Value        = result.GetRawValue();
+			result.Value        = result.GetDefaultValue();
 			result.SetPadType(inputType);
 			// The labelDefaultIndex argument is the value stored as the maximum length.
 			result.SetMaxLength(labelDefaultIndex);
@@ -239,9 +239,9 @@ namespace NumberPadInput
 				}
 			}
 
-			public override string GetRawValue() => _defaultAmount.ToString(_format);
+			public override string GetDefaultValue() => _defaultAmount.ToString(_format);
 
-			public override void SetRawValue(string value) => _defaultAmount = ParseAmount(value);
+			public override void SetDefaultValue(string value) => _defaultAmount = ParseAmount(value);
 
 			public override string FormattedValue => String.Format(_format, _settings.CurrencyFormat, _amount);
 

@@ -220,7 +220,7 @@ namespace RalreTia.Controls
         {
             if(_inputLines != null && _inputLines.Count > inputLineIndex && inputLineIndex >= 0)
             {
-                _inputLines[inputLineIndex].SetRawValue(defaultValue);
+                _inputLines[inputLineIndex].SetDefaultValue(defaultValue);
             }
         }
 
