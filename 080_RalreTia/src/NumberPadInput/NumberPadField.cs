@@ -18,7 +18,7 @@ namespace NumberPadInput
 		string _value;                         // Value
 		Callbacks.ICallbackReceiver _owner;    // Receiver of change notifications
 		string _defaultValue;
-		int _maxLength;
+		int _lineIndex;
 		RalreTia.NumberPadOptions.NumberPadTypes _padType; // InputType
 		Label _displayLabel;                   // Shows the formatted value
 		Label _captionLabel;                   // Caption
@@ -61,9 +61,9 @@ namespace NumberPadInput
 
 		public virtual bool IsEmpty => String.IsNullOrEmpty(Value);
 
-		public int GetMaxLength() => _maxLength;
+		public int GetLineIndex() => _lineIndex;
 
-		private void SetMaxLength(int value) => _maxLength = value;
+		private void SetLineIndex(int value) => _lineIndex = value;
 
 		public RalreTia.NumberPadOptions.NumberPadTypes GetPadType() => _padType;
 
@@ -125,7 +125,7 @@ namespace NumberPadInput
 			Label                          valueDisplay,
 			string                         valueDefault,
 			RalreTia.NumberPadOptions.NumberPadTypes inputType, 
-			int                            labelDefaultIndex, 
+			int                            lineIndex, 
 			NumberPadSettings              settings)
 		{
 			NumberPadField result = null;
@@ -152,8 +152,7 @@ namespace NumberPadInput
 			// to be set first.
 			result.Value        = result.GetDefaultValue();
 			result.SetPadType(inputType);
-			// The labelDefaultIndex argument is the value stored as the maximum length.
-			result.SetMaxLength(labelDefaultIndex);
+			result.SetLineIndex(lineIndex);
 			// The owner is set last, so building the field sends no notification.
 			result.SetOwner(eventSubscriber);
 
