@@ -273,17 +273,17 @@ namespace RalreTia
             // listener is registered.
             System.Windows.Forms.Application.DoEvents();
             System.Threading.Thread.Sleep(100);
-            MagCardWorkerInit2();
+            RegisterMagCardListener();
         }
 
         private void MagCardWorkerClose()
         {
             System.Windows.Forms.Application.DoEvents();
             System.Threading.Thread.Sleep(100);
-            MagCardWorkerClose2();
+            UnregisterMagCardListener();
         }
 
-        private void MagCardWorkerInit2()
+        private void RegisterMagCardListener()
         {
             DateTime start = DateTime.Now;
             if (_mMagCardRegister != null && MagCardHelper != null)
@@ -302,9 +302,9 @@ namespace RalreTia
             }
             LogWriter.WriteTiming("MagCardWorkerInit", start);
 
-        } // MagCardWorkerInit2
+        } // RegisterMagCardListener
 
-        private void MagCardWorkerClose2()
+        private void UnregisterMagCardListener()
         {
             try
             {
@@ -330,7 +330,7 @@ namespace RalreTia
                 LogWriter.WriteException("AtgWindowBase.MagCardWorkerClose", exc, "MagCardWorkerClose", 340);
             } // catch
 
-        } // MagCardWorkerClose2
+        } // UnregisterMagCardListener
 
         public Form Form => this;
 
