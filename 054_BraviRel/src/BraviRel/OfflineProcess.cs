@@ -253,7 +253,7 @@ namespace BraviRel
                 // including the early returns and exceptions.
                 _offlineProcessingDone = false;
 
-                // DeleteFailedFile copies error files into this folder, so it must exist first.
+                // PostOfflineFileProcess copies error files into this folder, so it must exist first.
                 if (!Directory.Exists(strFailPath))
                 {
                     Directory.CreateDirectory(strFailPath);
@@ -332,7 +332,7 @@ namespace BraviRel
                                     // Stays false when the void fails, when assign returns a
                                     // negative code other than -3, and for unhandled statuses. The
                                     // file then remains in OFFLINE and is retried on every pass.
-                                    bool bDeleteFailedFile = false;
+                                    bool bFileProcessed = false;
                                     OfflineProcess.FileProcessStatus offlineFileProcessResult = OfflineProcess.FileProcessStatus.PROCESSED;
                                     int errValue = 0;
 
@@ -346,7 +346,7 @@ namespace BraviRel
                                             {
                                                 _dWriter.Write("+++ LoyaltyX OfflineProcessingThread voided (DeleteCard)");
 
-                                                bDeleteFailedFile = true;
+                                                bFileProcessed = true;
 
                                                 _cashierActivity.EFreqTransactionMapHandler.RemoveTransaction(offlineEfreqTransactionData.CheckID);
 
@@ -371,7 +371,7 @@ namespace BraviRel
                                             // removed only when close returns 0.
                                             if (errValue == 0 || errValue == 4176)
                                             {
-                                                bDeleteFailedFile = true;
+                                                bFileProcessed = true;
 
                                                 int iWaitTimeToCloseAfterAssignQueued = GetWaitTimeToCloseAfterAssignQueued();
 
@@ -388,14 +388,14 @@ namespace BraviRel
                                             }
                                             else if (errValue == -3)
                                             {
-                                                bDeleteFailedFile = true;
+                                                bFileProcessed = true;
                                                 _dWriter.Write("LoyaltyX _cashierActivity.AssignOfflineCardToCheck returned AssignAbort");
                                                 offlineFileProcessResult = OfflineProcess.FileProcessStatus.ERROR_RETURNED;
                                                 _cashierActivity.EFreqTransactionMapHandler.RemoveTransaction(offlineEfreqTransactionData.CheckID);
                                             }
                                             else if (errValue > 0)
                                             {
-                                                bDeleteFailedFile = true;
+                                                bFileProcessed = true;
                                                 _dWriter.Write("LoyaltyX _cashierActivity.AssignOfflineCardToCheck returned {0}, deleting the file", errValue.ToString());
                                                 offlineFileProcessResult = OfflineProcess.FileProcessStatus.ERROR_RETURNED;
                                                 _cashierActivity.EFreqTransactionMapHandler.RemoveTransaction(offlineEfreqTransactionData.CheckID);
@@ -423,7 +423,7 @@ namespace BraviRel
                                                 _dWriter.Write("OfflineProcessing CASE: TransactionStatus.AssignCallbackSuccess Cannot Process");
                                                 offlineFileProcessResult = OfflineProcess.FileProcessStatus.ERROR_RETURNED;
                                             }
-                                            bDeleteFailedFile = true;
+                                            bFileProcessed = true;
                                             _cashierActivity.EFreqTransactionMapHandler.RemoveTransaction(offlineEfreqTransactionData.CheckID);
                                         }
                                         break;
@@ -437,9 +437,9 @@ namespace BraviRel
                                         break;
                                     }
 
-                                    if (bDeleteFailedFile)
+                                    if (bFileProcessed)
                                     {
-                                        DeleteFailedFile(fileInfo, offlineFileProcessResult, errValue);
+                                        PostOfflineFileProcess(fileInfo, offlineFileProcessResult, errValue);
                                     }
                                 }
                                 else
@@ -545,7 +545,7 @@ namespace BraviRel
             return bResult;
         }
 
-        private void DeleteFailedFile(FileInfo fileInfo, FileProcessStatus offlineFileProcessResult, int result)
+        private void PostOfflineFileProcess(FileInfo fileInfo, FileProcessStatus offlineFileProcessResult, int result)
         {
             try
             {
@@ -660,7 +660,7 @@ namespace BraviRel
         #region FileProcessStatus
 
         /// <summary>
-        /// Selects the target name in DeleteFailedFile: PROCESSED stays in OFFLINE and
+        /// Selects the target name in PostOfflineFileProcess: PROCESSED stays in OFFLINE and
         /// ERROR_RETURNED moves to Failed.
         /// </summary>
         private enum FileProcessStatus
