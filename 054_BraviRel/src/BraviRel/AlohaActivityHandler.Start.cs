@@ -316,7 +316,7 @@ namespace BraviRel
             return currentCheckId;
         }
 
-        internal RemoteInterfaces FOHActivityHandler()
+        internal RemoteInterfaces GetRemotingInterface()
         {
             return cashierActivity.GetRemotingInterface();
         }

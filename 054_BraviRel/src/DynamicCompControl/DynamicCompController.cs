@@ -38,7 +38,7 @@ namespace DynamicCompControl
 			this.SetTerminalId(terminalId);
 			this.SetCheckId(checkId);
 			// Fetched once, at construction. A null activity handler makes the constructor throw.
-			this.iDynCompInterface = this._ActivityHandler.FOHActivityHandler().GetDynamicCompInterface();
+			this.iDynCompInterface = this._ActivityHandler.GetRemotingInterface().GetDynamicCompInterface();
 		}
 
 		public void ShowDynamicComp(IMagCardHelper args)
