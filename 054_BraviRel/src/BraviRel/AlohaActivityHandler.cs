@@ -448,11 +448,11 @@ namespace BraviRel
         private void DynamicCompMethod()
         {
             var cardUseVerifier = new LoyaltyCardUseVerifier(connection, logWriter, settings);
-            // The state starts with CanEmployeeUseLoyaltyCard true; the outcome arrives through
+            // The state starts with CardUseNeedsApproval true; the outcome arrives through
             // the HandleVerificationState callback.
             var verificationState = new LoyaltyVerificationState(connection, CurrentEmployee)
             {
-                CanEmployeeUseLoyaltyCard = true
+                CardUseNeedsApproval = true
             };
             
             cardUseVerifier.Verify(verificationState, HandleVerificationState);

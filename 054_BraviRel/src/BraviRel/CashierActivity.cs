@@ -1143,7 +1143,7 @@ namespace BraviRel
                         (args.ErrorCode & 2) != 0,
                     AssignFailedBecauseMaxVisits =
                         (args.ErrorCode & 1) != 0,
-                    CanEmployeeUseLoyaltyCard =
+                    CardUseNeedsApproval =
                         (args.ErrorCode & 4) != 0
                 };
 

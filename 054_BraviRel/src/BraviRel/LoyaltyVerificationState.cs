@@ -107,9 +107,9 @@ namespace BraviRel
         }
 
         /// <summary>
-        /// The employee will be able to use a series gift card.
+        /// The card's use needs approval (series card use): the current employee's access level or a manager.
         /// </summary>
-        public bool CanEmployeeUseLoyaltyCard
+        public bool CardUseNeedsApproval
         {
             get;
             set;

@@ -27,7 +27,7 @@ namespace LoyaltyAssignment
 				isApprovalNeeded = true;
 			}
 
-			if (state.CanEmployeeUseLoyaltyCard && null != state.ManagerForSeriesCardUse)
+			if (state.CardUseNeedsApproval && null != state.ManagerForSeriesCardUse)
 			{
 				isApprovalNeeded = true;
 			}

@@ -26,12 +26,12 @@ namespace LoyaltyCardUse
 		}
 
 		/// <summary>
-		/// Only cards flagged CanEmployeeUseLoyaltyCard are checked. Any other card gets Success
+		/// Only cards flagged CardUseNeedsApproval are checked. Any other card gets Success
 		/// with no dialog.
 		/// </summary>
 		protected override bool NeedsManagerApproval(LoyaltyVerificationState state)
 		{
-            return state.CanEmployeeUseLoyaltyCard && base.NeedsManagerApproval( state );
+            return state.CardUseNeedsApproval && base.NeedsManagerApproval( state );
 		}
 
 		protected override LoyaltyVerificationState UpdateStateWithDialogResult(VerificationResult result, ManagerConfirmationDialogClosedEventArgs args, LoyaltyVerificationState state )
@@ -46,7 +46,7 @@ namespace LoyaltyCardUse
 
 		protected override LoyaltyVerificationState UpdateStateWhenNotNeedingApproval(LoyaltyVerificationState state)
 		{
-		    if (state.CanEmployeeUseLoyaltyCard)
+		    if (state.CardUseNeedsApproval)
 		    {
 		        // An employee with the access level is recorded as their own approver.
 		        state.ManagerForSeriesCardUse = state.CurrentEmployee;
