@@ -213,7 +213,7 @@ namespace BraviRel
         {
             if (start)
             {
-                remotingConnStatus.ConnectionThread();
+                remotingConnStatus.BeginConnecting();
             }
             else
             {

@@ -144,7 +144,7 @@ namespace BraviRel
 		/// Starts the thread that will attempt to connect to the server.  The connection value will be periodically checked and events will be fired to tell
 		/// client objects to create/dispose remoting objects
 		/// </summary>
-		public void ConnectionThread()
+		public void BeginConnecting()
 		{
             // When not live, this returns before the Debout check and no thread is started.
             if (!AlohaActivityHandler.IsLiveEfreq)
