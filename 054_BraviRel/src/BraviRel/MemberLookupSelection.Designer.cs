@@ -127,7 +127,7 @@ namespace BraviRel
             this.btnScrollPageDown.StartColor = System.Drawing.Color.Transparent;
             this.btnScrollPageDown.TabIndex = 59;
             this.btnScrollPageDown.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.btnScrollPageDown.Click += new System.EventHandler(this.btnScrollRightPage_Click);
+            this.btnScrollPageDown.Click += new System.EventHandler(this.btnScrollPageDown_Click);
             this.btnScrollPageDown.Click += new System.EventHandler(this.OnResetLogoutTimerBtnClick);
             // 
             // btnScrollLineDown
@@ -193,7 +193,7 @@ namespace BraviRel
             this.btnScrollPageUp.StartColor = System.Drawing.Color.Transparent;
             this.btnScrollPageUp.TabIndex = 56;
             this.btnScrollPageUp.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.btnScrollPageUp.Click += new System.EventHandler(this.btnScrollLeftPage_Click);
+            this.btnScrollPageUp.Click += new System.EventHandler(this.btnScrollPageUp_Click);
             this.btnScrollPageUp.Click += new System.EventHandler(this.OnResetLogoutTimerBtnClick);
             // 
             // btnScrollLeft
@@ -215,7 +215,7 @@ namespace BraviRel
             this.btnScrollLeft.StartColor = System.Drawing.Color.Transparent;
             this.btnScrollLeft.TabIndex = 55;
             this.btnScrollLeft.TextImageRelation = System.Windows.Forms.TextImageRelation.TextBeforeImage;
-            this.btnScrollLeft.Click += new System.EventHandler(this.btnScrollPageLeft_Click);
+            this.btnScrollLeft.Click += new System.EventHandler(this.btnScrollLeft_Click);
             this.btnScrollLeft.Click += new System.EventHandler(this.OnResetLogoutTimerBtnClick);
             // 
             // pbLogo

@@ -264,26 +264,23 @@ namespace BraviRel
 
         private void btnScrollRight_Click(object sender, EventArgs e)
         {
-            // btnScrollRight is wired here, and btnScrollLeft goes to btnScrollPageLeft_Click.
             SendMessage(listViewWithoutScrollBar1.Handle, 0x114, (IntPtr)3, IntPtr.Zero);
             listViewWithoutScrollBar1.Update();
         }
 
-        private void btnScrollPageLeft_Click(object sender, EventArgs e)
+        private void btnScrollLeft_Click(object sender, EventArgs e)
         {
             SendMessage(listViewWithoutScrollBar1.Handle, 0x114, (IntPtr)2, IntPtr.Zero);
             listViewWithoutScrollBar1.Update();
         }
 
-        private void btnScrollLeftPage_Click(object sender, EventArgs e)
+        private void btnScrollPageUp_Click(object sender, EventArgs e)
         {
-            // btnScrollPageUp is wired here, and btnScrollPageDown goes to
-            // btnScrollRightPage_Click.
             SendMessage(listViewWithoutScrollBar1.Handle, 0x115, (IntPtr)2, IntPtr.Zero);
             listViewWithoutScrollBar1.Update();
         }
 
-        private void btnScrollRightPage_Click(object sender, EventArgs e)
+        private void btnScrollPageDown_Click(object sender, EventArgs e)
         {
             SendMessage(listViewWithoutScrollBar1.Handle, 0x115, (IntPtr)3, IntPtr.Zero);
             listViewWithoutScrollBar1.Update();
