@@ -457,14 +457,12 @@ namespace RalreTia
         {
             try
             {
-                double gift;
+                double tax;
                 double subTotal;
-                double tot;
-                // Only the subtotal is reported. The gift amount is read and then dropped, and on
+                // Only the subtotal is reported. The tax is read and then dropped, and on
                 // a COM error the caller's total is left as it was.
-                _fenviviaFuncs.GetCheckTotal(checkId, out subTotal, out gift);
-                tot = subTotal;
-                total = tot;
+                _fenviviaFuncs.GetCheckTotal(checkId, out subTotal, out tax);
+                total = subTotal;
             }
             catch (COMException e)
             {
