@@ -860,11 +860,10 @@ namespace BraviRel
 			{
 				if (checkId > 0)
 				{
-					double checkTotal, tenderAmt;
-					checkTotal = tenderAmt = 0;
-					_fenviviaFuncsObj.GetCheckTotal(checkId, out checkTotal, out tenderAmt);
-					double val = checkTotal;
-					total = val;
+					double subtotal, tax;
+					subtotal = tax = 0;
+					_fenviviaFuncsObj.GetCheckTotal(checkId, out subtotal, out tax);
+					total = subtotal;
 				}
 			}
 			catch (System.Runtime.InteropServices.COMException Error)
