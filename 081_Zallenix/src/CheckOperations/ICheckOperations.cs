@@ -3,22 +3,19 @@ using TelteBex;
 namespace CheckOperations
 {
     /// <summary>
-    /// Operations on checks and tables in the point-of-sale, plus logging and status display.
+    /// The activity plug-in's events: log-in and log-out, custom activities, end of day and the check
+    /// events, plus the log writer.
     /// </summary>
     internal interface ICheckOperations
     {
         ILogWriter GetLogWriter();
         void CloseCheck(QuadTypes.IntQuad check);
-        void ChangeTable(int tableId);
-        void ReleaseTable(int tableId);
+        void EmployeeLoggedIn(int employeeId);
+        void EmployeeLoggedOut(int employeeId);
         void Initialize();
-        void ShowStatus(string message);
-        /// <summary>
-        /// Marks the terminal busy during a long operation; expected to be cleared with false
-        /// afterwards.
-        /// </summary>
-        void SetBusy(bool busy);
-        void ApplyPromotion(FourIntTypes.IntQuartet promotion);
+        void ProcessCustomActivity(string activityName);
+        void ProcessEndOfDay(bool isMaster);
+        void UpdateItems(FourIntTypes.IntQuartet items);
         void DeletePromo(SevenIntTypes.SevenIntTuple promo);
         void DeleteItems(SixIntTypes.SixIntTuple items);
     }

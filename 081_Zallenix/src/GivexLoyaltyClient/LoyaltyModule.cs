@@ -119,7 +119,7 @@ namespace GivexLoyaltyClient
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ShowStatus(string activityName)
+        public void ProcessCustomActivity(string activityName)
         {
             if (activityName != null)
             {
@@ -177,18 +177,18 @@ namespace GivexLoyaltyClient
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ChangeTable(int employeeId)
+        public void EmployeeLoggedIn(int employeeId)
         {
             loggedInEmployee = employeeId;
         }
 
         /// <summary>
-        /// Forces a logout only when an employee was recorded by ChangeTable. The field is cleared
+        /// Forces a logout only when an employee was recorded by EmployeeLoggedIn. The field is cleared
         /// first, so a second release in a row finds zero and only logs "ForceLogout skipped". The
         /// employeeId argument is not used.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ReleaseTable(int employeeId)
+        public void EmployeeLoggedOut(int employeeId)
         {
             // Any value of zero or less counts as no one logged in.
             bool forceLogoutRequired = loggedInEmployee > 0;
@@ -216,7 +216,7 @@ namespace GivexLoyaltyClient
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ApplyPromotion(IntQuartet e)
+        public void UpdateItems(IntQuartet e)
         {
             // The third field is passed as the item data for the split check.
             activity.UpdateItemsOnSplitCheck(new CheckContext(e.Fourth, e.First), e.Third);
@@ -236,7 +236,8 @@ namespace GivexLoyaltyClient
         }
 
         /// <summary>
-        /// The context carries the employee last set by ChangeTable, so it is 0 after ReleaseTable.
+        /// The context carries the employee last set by EmployeeLoggedIn, so it is 0 after
+        /// EmployeeLoggedOut.
         /// The check id comes from the current workstation site status. The context is logged each
         /// time it is built.
         /// </summary>
@@ -261,10 +262,10 @@ namespace GivexLoyaltyClient
         }
 
         /// <summary>
-        /// isUserInitiated is not used; every call begins the process lifecycle.
+        /// isMaster is not used; every call begins the process lifecycle.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetBusy(bool isUserInitiated)
+        public void ProcessEndOfDay(bool isMaster)
         {
             atgLoyaltyConfig.Begin();
         }

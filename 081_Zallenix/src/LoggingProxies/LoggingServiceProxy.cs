@@ -50,26 +50,24 @@ namespace LoggingProxies
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void ChangeTable(int value)
+		public void EmployeeLoggedIn(int employeeId)
 		{
 			try
 			{
-				this.inner.ChangeTable(value);
+				this.inner.EmployeeLoggedIn(employeeId);
 			}
 			catch (Exception e)
 			{
-				// The log labels here and below do not match the method being forwarded. Search
-				// the logs by these labels, not by the method names.
 				this.GetLogWriter().WriteException("EmployeeLoggedIn", e, "EmployeeLoggedIn", 49);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void ReleaseTable(int value)
+		public void EmployeeLoggedOut(int employeeId)
 		{
 			try
 			{
-				this.inner.ReleaseTable(value);
+				this.inner.EmployeeLoggedOut(employeeId);
 			}
 			catch (Exception e)
 			{
@@ -91,11 +89,11 @@ namespace LoggingProxies
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void ShowStatus(string text)
+		public void ProcessCustomActivity(string activityName)
 		{
 			try
 			{
-				this.inner.ShowStatus(text);
+				this.inner.ProcessCustomActivity(activityName);
 			}
 			catch (Exception e)
 			{
@@ -104,11 +102,11 @@ namespace LoggingProxies
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetBusy(bool busy)
+		public void ProcessEndOfDay(bool isMaster)
 		{
 			try
 			{
-				this.inner.SetBusy(busy);
+				this.inner.ProcessEndOfDay(isMaster);
 			}
 			catch (Exception e)
 			{
@@ -117,11 +115,11 @@ namespace LoggingProxies
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void ApplyPromotion(FourIntTypes.IntQuartet promotion)
+		public void UpdateItems(FourIntTypes.IntQuartet items)
 		{
 			try
 			{
-				this.inner.ApplyPromotion(promotion);
+				this.inner.UpdateItems(items);
 			}
 			catch (Exception e)
 			{

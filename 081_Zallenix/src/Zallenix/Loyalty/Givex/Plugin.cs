@@ -55,7 +55,7 @@ namespace Zallenix.Loyalty.Givex
         {
             if (this.checkOperations != null)
             {
-                this.checkOperations.ShowStatus(etsPolarisData);
+                this.checkOperations.ProcessCustomActivity(etsPolarisData);
             }
         }
 
@@ -63,10 +63,10 @@ namespace Zallenix.Loyalty.Givex
         {
             if (this.checkOperations != null)
             {
-                // The master flag is logged before SetBusy so the log shows which terminal ran end
-                // of day even if SetBusy throws.
+                // The master flag is logged before ProcessEndOfDay so the log shows which terminal
+                // ran end of day even if ProcessEndOfDay throws.
                 this.checkOperations.GetLogWriter().Write("EndOfDay: IsMaster={0}", new object[] { isMaster });
-                this.checkOperations.SetBusy(isMaster);
+                this.checkOperations.ProcessEndOfDay(isMaster);
             }
         }
 
@@ -74,9 +74,9 @@ namespace Zallenix.Loyalty.Givex
         {
             if (this.checkOperations != null)
             {
-                // Log in maps to ChangeTable and log out to ReleaseTable, keyed only by employee
-                // number; the event code and extra text are dropped.
-                this.checkOperations.ChangeTable(employeeNum);
+                // Log in and log out are keyed only by employee number; the event code and extra
+                // text are dropped.
+                this.checkOperations.EmployeeLoggedIn(employeeNum);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Zallenix.Loyalty.Givex
         {
             if (this.checkOperations != null)
             {
-                this.checkOperations.ReleaseTable(employeeNum);
+                this.checkOperations.EmployeeLoggedOut(employeeNum);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Zallenix.Loyalty.Givex
             {
                 // The event code is dropped; the four counts are passed in the same order the host
                 // supplies them.
-                this.checkOperations.ApplyPromotion(new FourIntTypes.IntQuartet(totalItems, totalDeletedItems, masterNumber, totalMasterItems));
+                this.checkOperations.UpdateItems(new FourIntTypes.IntQuartet(totalItems, totalDeletedItems, masterNumber, totalMasterItems));
             }
         }
 
