@@ -37,29 +37,28 @@ namespace Zallenix.Loyalty.Givex
         {
         }
 
-        private void OnCloseCheck(int checkNumber, int empNum, int year, int month, int day)
+        private void OnCloseCheck(int termId, int employeeId, int queueId, int tableId, int checkId)
         {
             if (this.checkOperations != null)
             {
-                // The check number is not forwarded; CloseCheck receives only the employee number
-                // and the date parts, in the order employee, year, month, day.
-                this.checkOperations.CloseCheck(new QuadTypes.IntQuad(empNum, year, month, day));
+                // The terminal id is not forwarded; CloseCheck receives the employee, queue, table
+                // and check ids, in that order.
+                this.checkOperations.CloseCheck(new QuadTypes.IntQuad(employeeId, queueId, tableId, checkId));
             }
         }
 
         /// <summary>
-        /// The activity code is ignored; every custom activity is forwarded as a status display of
-        /// its data string.
+        /// The terminal id is ignored; every custom activity is forwarded by its name.
         /// </summary>
-        private void OnCustomActivity(int code, string etsPolarisData)
+        private void OnCustomActivity(int termId, string name)
         {
             if (this.checkOperations != null)
             {
-                this.checkOperations.ProcessCustomActivity(etsPolarisData);
+                this.checkOperations.ProcessCustomActivity(name);
             }
         }
 
-        private void OnEndOfDay(int empNum, bool isMaster)
+        private void OnEndOfDay(int termId, bool isMaster)
         {
             if (this.checkOperations != null)
             {
@@ -70,51 +69,51 @@ namespace Zallenix.Loyalty.Givex
             }
         }
 
-        private void OnLogIn(int code, int employeeNum, string extra)
+        private void OnLogIn(int termId, int employeeId, string name)
         {
             if (this.checkOperations != null)
             {
-                // Log in and log out are keyed only by employee number; the event code and extra
-                // text are dropped.
-                this.checkOperations.EmployeeLoggedIn(employeeNum);
+                // Log in and log out are keyed only by employee id; the terminal id and the name
+                // are dropped.
+                this.checkOperations.EmployeeLoggedIn(employeeId);
             }
         }
 
-        private void OnLogOut(int code, int employeeNum, string extra)
+        private void OnLogOut(int termId, int employeeId, string name)
         {
             if (this.checkOperations != null)
             {
-                this.checkOperations.EmployeeLoggedOut(employeeNum);
+                this.checkOperations.EmployeeLoggedOut(employeeId);
             }
         }
 
-        private void OnUpdateItems(int code, int totalItems, int totalDeletedItems, int masterNumber, int totalMasterItems)
+        private void OnUpdateItems(int termId, int employeeId, int queueId, int tableId, int checkId)
         {
             if (this.checkOperations != null)
             {
-                // The event code is dropped; the four counts are passed in the same order the host
+                // The terminal id is dropped; the four ids are passed in the same order the host
                 // supplies them.
-                this.checkOperations.UpdateItems(new FourIntTypes.IntQuartet(totalItems, totalDeletedItems, masterNumber, totalMasterItems));
+                this.checkOperations.UpdateItems(new FourIntTypes.IntQuartet(employeeId, queueId, tableId, checkId));
             }
         }
 
-        private void OnDeletePromo(int code, int checkNumber, int year, int month, int day, int lastFsTransNo, int numPromosAvail, int promoId)
+        private void OnDeletePromo(int termId, int managerId, int employeeId, int queueId, int tableId, int checkId, int promotionId, int promoId)
         {
             if (this.checkOperations != null)
             {
-                // Argument order inside the tuple must match the handler signature: check, year,
-                // month, day, transaction number, promos available, promo id.
-                this.checkOperations.DeletePromo(new SevenIntTypes.SevenIntTuple(checkNumber, year, month, day, lastFsTransNo, numPromosAvail, promoId));
+                // Argument order inside the tuple must match the handler signature: manager,
+                // employee, queue, table, check, promotion id, promo id.
+                this.checkOperations.DeletePromo(new SevenIntTypes.SevenIntTuple(managerId, employeeId, queueId, tableId, checkId, promotionId, promoId));
             }
         }
 
-        private void OnPostDeleteItems(int code, int checkNumber, int year, int month, int day, int lastFsTransNo, int numDeletedItems)
+        private void OnPostDeleteItems(int termId, int managerId, int employeeId, int queueId, int tableId, int checkId, int reasonId)
         {
             if (this.checkOperations != null)
             {
-                // Same leading five fields as DeletePromo, with the deleted item count last
-                // instead of promo values.
-                this.checkOperations.DeleteItems(new SixIntTypes.SixIntTuple(checkNumber, year, month, day, lastFsTransNo, numDeletedItems));
+                // Same leading five fields as DeletePromo, with the reason id last instead of the
+                // promotion ids.
+                this.checkOperations.DeleteItems(new SixIntTypes.SixIntTuple(managerId, employeeId, queueId, tableId, checkId, reasonId));
             }
         }
     }
