@@ -48,12 +48,12 @@ namespace Carryover
             platformNumber = settings.GetTerminalNumber();
             dayOfBusiness = settings.GetDateOfBusiness();
 
-            // Each transition to ready reruns End, so restoring may run many times a day; claimed
+            // Each transition to ready reruns ProcessCarryover, so restoring may run many times a day; claimed
             // checks and renamed files keep reruns from applying data twice.
             zallenixConnect.ReadyStateChanged += new ReadyStateChangedDel(OnReadyStateChanged);
         }
 
-        public void Begin()
+        public void ProcessEndOfDay()
         {
             // Nothing is written while disconnected, since the open checks cannot be read.
             if (!zallenixConnect.IsConnected() || !this.carryoverEnabled)
@@ -83,7 +83,7 @@ namespace Carryover
             }
         }
         
-        public void End()
+        public void ProcessCarryover()
         {
             if (this.carryoverEnabled)
             {
@@ -126,7 +126,7 @@ namespace Carryover
         {
             if (args.NewState)
             {
-                this.End();
+                this.ProcessCarryover();
             }
         }
         

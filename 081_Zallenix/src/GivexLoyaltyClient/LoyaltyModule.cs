@@ -37,21 +37,21 @@ namespace GivexLoyaltyClient
     {
         private IConnectionStatus atgStatus;
         private ICheckHandler dialogController;
-        private IProcessLifecycle atgLoyaltyConfig;
+        private IProcessLifecycle carryoverProcessor;
         private ILoyaltyActivity activity;
         private IKeypadScreen messageProvider;
         private IRemoteConnection loyaltyStatus;
         private int loggedInEmployee;
         private ILogWriter logWriter;
 
-        public LoyaltyModule(IKeypadScreen messageProvider, ICheckHandler dialogController, IRemoteConnection loyaltyStatus, IConnectionStatus atgStatus, ILoyaltyActivity activity, IProcessLifecycle atgLoyaltyConfig, ILogWriter logWriter)
+        public LoyaltyModule(IKeypadScreen messageProvider, ICheckHandler dialogController, IRemoteConnection loyaltyStatus, IConnectionStatus atgStatus, ILoyaltyActivity activity, IProcessLifecycle carryoverProcessor, ILogWriter logWriter)
         {
             this.messageProvider = messageProvider;
             this.dialogController = dialogController;
             this.loyaltyStatus = loyaltyStatus;
             this.atgStatus = atgStatus;
             this.activity = activity;
-            this.atgLoyaltyConfig = atgLoyaltyConfig;
+            this.carryoverProcessor = carryoverProcessor;
             SetLogWriter(logWriter);
         }
 
@@ -262,12 +262,12 @@ namespace GivexLoyaltyClient
         }
 
         /// <summary>
-        /// isMaster is not used; every call begins the process lifecycle.
+        /// isMaster is not used; every call saves the carry-over.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ProcessEndOfDay(bool isMaster)
         {
-            atgLoyaltyConfig.Begin();
+            carryoverProcessor.ProcessEndOfDay();
         }
 
         /// <summary>

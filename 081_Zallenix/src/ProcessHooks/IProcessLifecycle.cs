@@ -1,11 +1,11 @@
 namespace ProcessHooks
 {
     /// <summary>
-    /// Paired hooks; Begin is expected to come before the matching End.
+    /// The carry-over of check attributes: saved at end of day, restored on the next connection.
     /// </summary>
     internal interface IProcessLifecycle
     {
-        void Begin();
-        void End();
+        void ProcessEndOfDay();
+        void ProcessCarryover();
     }
 }
