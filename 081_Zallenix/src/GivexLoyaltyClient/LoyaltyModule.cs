@@ -71,7 +71,7 @@ namespace GivexLoyaltyClient
         public void Initialize()
         {
             WriteBuildVersion();
-            messageProvider.SetLogWriter(GetLogWriter());
+            messageProvider.CheckConfiguration(GetLogWriter());
 
             Application.EnableVisualStyles();
 

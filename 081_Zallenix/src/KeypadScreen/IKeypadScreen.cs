@@ -19,8 +19,8 @@ namespace KeypadScreen
         IList<string> ConfirmationText { get; }
         string GetCarryoverPath();
         /// <summary>
-        /// Sets where the screen writes its log entries.
+        /// Works out whether the screen is interactive and logs missing service credentials.
         /// </summary>
-        void SetLogWriter(ILogWriter logWriter);
+        void CheckConfiguration(ILogWriter logWriter);
     }
 }

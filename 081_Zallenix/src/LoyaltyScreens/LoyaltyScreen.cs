@@ -285,12 +285,11 @@ namespace LoyaltyScreens
 		}
 
 		/// <summary>
-		/// Despite its name, this method does not store the writer. It recomputes whether the
-		/// screen is interactive and writes configuration warnings to the given writer. The writer
-		/// must not be null.
+		/// Recomputes whether the screen is interactive and writes configuration warnings to the
+		/// given writer, which is not stored. The writer must not be null.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void SetLogWriter(ILogWriter writer)
+		public void CheckConfiguration(ILogWriter writer)
 		{
 			// The screen counts as interactive only when it has positive height and width. For
 			// example, 0x480 gives false.
