@@ -3,27 +3,27 @@ namespace CheckItems
     using System.Collections.Generic;
 
     /// <summary>
-    /// Gathers integer ids into a list; the limit is stored but never enforced by Add.
+    /// Gathers the promotion ids of one check into a list.
     /// </summary>
     internal class IdCollector
     {
-        private int limit;
+        private int checkId;
         private IList<int> items;
 
-        public int Limit()
+        public int CheckId()
         {
-            return this.limit;
+            return this.checkId;
         }
 
-        private void SetLimit(int value)
+        private void SetCheckId(int value)
         {
-            this.limit = value;
+            this.checkId = value;
         }
 
         /// <summary>
         /// Returns the live list, so callers can change it directly.
         /// </summary>
-        public IList<int> Items()
+        public IList<int> PromotionIds()
         {
             return this.items;
         }
@@ -33,15 +33,15 @@ namespace CheckItems
             this.items = value;
         }
         
-        public IdCollector(int limit)
+        public IdCollector(int checkId)
         {
-            this.SetLimit(limit);
+            this.SetCheckId(checkId);
             this.SetItems(new List<int>());
         }
 
         public void Add(int id)
         {
-            this.Items().Add(id);
+            this.PromotionIds().Add(id);
         }
 
         /// <summary>

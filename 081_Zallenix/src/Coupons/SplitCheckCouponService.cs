@@ -110,27 +110,25 @@ namespace Coupons
         }
 
         /// <summary>
-        /// Called through Participate to fill the table before it is read. Each item is always
-        /// added; a coupon is added only for items with a non-empty mobile id, using that item's
-        /// stored promotion and extension data.
+        /// Called through GetOrCreateTable to fill the table before it is read. Each check on the
+        /// table is always added; a coupon is added only for checks with a non-empty mobile id,
+        /// using that check's stored promotion and extension data.
         /// </summary>
         private void StoreReceiptContext(CheckContext context, int tableId, PromoTable inquiry)
         {
             if (Config.PassReceiptContext)
             {
-                IList<IdCollector> availCoupon = m_AlohaController.GetPromotionsForChecksOnTable(tableId);
-                foreach (IdCollector coupon in availCoupon)
+                IList<IdCollector> checksOnTable = m_AlohaController.GetPromotionsForChecksOnTable(tableId);
+                foreach (IdCollector checkPromotions in checksOnTable)
                 {
-                    // The value from Limit is used as the table id for the per-item loyalty
-                    // lookups.
-                    int itemTableId = coupon.Limit();
-                    inquiry.AddItem(coupon);
-                    string item = m_Storage.GetMobileId(itemTableId);
-                    if (!string.IsNullOrEmpty(item))
+                    int checkId = checkPromotions.CheckId();
+                    inquiry.AddCheck(checkPromotions);
+                    string mobileId = m_Storage.GetMobileId(checkId);
+                    if (!string.IsNullOrEmpty(mobileId))
                     {
-                        int promotionId = m_Storage.GetPromoId(itemTableId);
-                        IHeaderCollection extensionData = m_Storage.GetExtensionData(itemTableId);
-                        inquiry.AddCoupon(promotionId, item, extensionData);
+                        int promotionId = m_Storage.GetPromoId(checkId);
+                        IHeaderCollection extensionData = m_Storage.GetExtensionData(checkId);
+                        inquiry.AddCoupon(promotionId, mobileId, extensionData);
                     }
                 }
             }

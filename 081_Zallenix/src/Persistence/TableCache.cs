@@ -77,7 +77,7 @@ namespace Persistence
         // released.
         if (m_Tables.TryGetValue(tableId, out table))
         {
-          table.RemoveItem(checkId);
+          table.RemoveCheck(checkId);
           if (table.IsEmpty())
           {
             m_Tables.Remove(tableId);

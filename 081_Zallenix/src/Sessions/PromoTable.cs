@@ -7,32 +7,33 @@ namespace Sessions
   using System.Runtime.CompilerServices;
 
   /// <summary>
-  /// Holds check item collectors keyed by item and coupons keyed by promo id for one table.
+  /// Holds the promotion ids of each check, keyed by check id, and coupons keyed by promo id for
+  /// one table.
   /// </summary>
   internal class PromoTable
   {
-    private Dictionary<int, IdCollector> m_Items;
+    private Dictionary<int, IdCollector> m_Checks;
 
     private Dictionary<int, CouponEntry> m_Coupons;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public IList<int> GetItemIds(int itemKey)
+    public IList<int> GetPromotionIds(int checkId)
     {
       IdCollector collector;
-      // A missing key leaves collector null, so an empty list is returned for an unknown itemKey.
-      if (!m_Items.TryGetValue(itemKey, out collector) || collector == null)
+      // A missing key leaves collector null, so an empty list is returned for an unknown checkId.
+      if (!m_Checks.TryGetValue(checkId, out collector) || collector == null)
       {
         return new List<int>();
       }
-      return collector.Items();
+      return collector.PromotionIds();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public IList<CouponEntry> GetCoupons(int itemKey)
+    public IList<CouponEntry> GetCoupons(int checkId)
     {
-      // An unknown itemKey gives null, not an empty list, so a caller can tell an item that is not
+      // An unknown checkId gives null, not an empty list, so a caller can tell a check that is not
       // in the table from one without coupons.
-      if (!m_Items.ContainsKey(itemKey))
+      if (!m_Checks.ContainsKey(checkId))
       {
         return null;
       }
@@ -40,7 +41,7 @@ namespace Sessions
       CouponEntry coupon;
       // Ids with no matching coupon are skipped, so the result may be shorter than the id list or
       // empty.
-      foreach (int id in GetItemIds(itemKey))
+      foreach (int id in GetPromotionIds(checkId))
       {
         coupon = FindCoupon(id);
         if (coupon != null)
@@ -62,11 +63,9 @@ namespace Sessions
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void AddItem(IdCollector collector)
+    public void AddCheck(IdCollector collector)
     {
-      // Collectors are keyed by Limit(), so that value is what RemoveItem and GetItemIds must be
-      // given.
-      m_Items[collector.Limit()] = collector;
+      m_Checks[collector.CheckId()] = collector;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,22 +77,22 @@ namespace Sessions
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void RemoveItem(int itemKey)
+    public void RemoveCheck(int checkId)
     {
-      m_Items.Remove(itemKey);
+      m_Checks.Remove(checkId);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsEmpty()
     {
-      // Emptiness depends only on items; stored coupons do not keep a table alive.
-      return m_Items.Count == 0;
+      // Emptiness depends only on checks; stored coupons do not keep a table alive.
+      return m_Checks.Count == 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public PromoTable()
     {
-      m_Items = new Dictionary<int, IdCollector>();
+      m_Checks = new Dictionary<int, IdCollector>();
       m_Coupons = new Dictionary<int, CouponEntry>();
     }
   }
