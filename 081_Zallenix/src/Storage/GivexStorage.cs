@@ -33,28 +33,28 @@ namespace Storage
             m_log = log;
         }
 
-        private void SetSessionData(int tableId, string key, string value)
+        private void SetSessionData(int checkId, string key, string value)
         {
-            m_m_AlohaController.SetCheckAttribute(tableId, key, value);
+            m_m_AlohaController.SetCheckAttribute(checkId, key, value);
         }
 
         /// <summary>
         /// Formatted with the invariant culture so GetDecimalSessionData and GetIntSessionData can
         /// parse it back, e.g. 12.5 stays "12.5" and never "12,5".
         /// </summary>
-        private void SetSessionData(int tableId, string key, IFormattable value)
+        private void SetSessionData(int checkId, string key, IFormattable value)
         {
-            SetSessionData(tableId, key, value.ToString(null, CultureInfo.InvariantCulture));
+            SetSessionData(checkId, key, value.ToString(null, CultureInfo.InvariantCulture));
         }
 
-        private string GetSessionData(int tableId, string key)
+        private string GetSessionData(int checkId, string key)
         {
-            return m_m_AlohaController.GetCheckAttribute(tableId, key);
+            return m_m_AlohaController.GetCheckAttribute(checkId, key);
         }
 
-        private int? GetIntSessionData(int tableId, string key)
+        private int? GetIntSessionData(int checkId, string key)
         {
-            string value = GetSessionData(tableId, key);
+            string value = GetSessionData(checkId, key);
             int intValue;
             // Parsed with the current culture, unlike the decimal read.
             if (int.TryParse(value, out intValue))
@@ -62,98 +62,98 @@ namespace Storage
             return null;
         }
 
-        private decimal? GetDecimalSessionData(int tableId, string key)
+        private decimal? GetDecimalSessionData(int checkId, string key)
         {
-            string value = GetSessionData(tableId, key);
+            string value = GetSessionData(checkId, key);
             decimal decValue;
             if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out decValue))
                 return decValue;
             return null;
         }
 
-        public void SetMobileId(int tableId, string receiptId)
+        public void SetMobileId(int checkId, string mobileId)
         {
-            SetSessionData(tableId, "giveXmobID", receiptId);
+            SetSessionData(checkId, "giveXmobID", mobileId);
         }
 
-        public void ClearMobileId(int tableId)
+        public void ClearMobileId(int checkId)
         {
-            SetSessionData(tableId, "giveXmobID", string.Empty);
+            SetSessionData(checkId, "giveXmobID", string.Empty);
         }
 
-        public string GetMobileId(int tableId)
+        public string GetMobileId(int checkId)
         {
-            return GetSessionData(tableId, "giveXmobID");
+            return GetSessionData(checkId, "giveXmobID");
         }
 
-        public void SetPromoId(int tableId, int promotionId)
+        public void SetPromoId(int checkId, int promotionId)
         {
-            SetSessionData(tableId, "giveXpromo", promotionId);
+            SetSessionData(checkId, "giveXpromo", promotionId);
         }
 
-        public void ClearPromoId(int tableId)
+        public void ClearPromoId(int checkId)
         {
-            SetSessionData(tableId, "giveXpromo", string.Empty);
+            SetSessionData(checkId, "giveXpromo", string.Empty);
         }
 
-        public int GetPromoId(int tableId)
+        public int GetPromoId(int checkId)
         {
-            int? promotionId = GetIntSessionData(tableId, "giveXpromo");
+            int? promotionId = GetIntSessionData(checkId, "giveXpromo");
             // -1 means no promotion stored or unparsable text.
             return promotionId != null ? promotionId.GetValueOrDefault() : -1;
         }
 
-        public void SetAmount(int tableId, decimal amount)
+        public void SetAmount(int checkId, decimal amount)
         {
-            SetSessionData(tableId, "giveXamt", amount);
+            SetSessionData(checkId, "giveXamt", amount);
         }
 
-        public void ClearAmount(int tableId)
+        public void ClearAmount(int checkId)
         {
-            SetSessionData(tableId, "giveXamt", string.Empty);
+            SetSessionData(checkId, "giveXamt", string.Empty);
         }
 
-        public decimal GetAmount(int tableId)
+        public decimal GetAmount(int checkId)
         {
-            decimal? amount = GetDecimalSessionData(tableId, "giveXamt");
+            decimal? amount = GetDecimalSessionData(checkId, "giveXamt");
             // -1 means no amount stored or unparsable text, so a stored -1 cannot be told apart
             // from a missing one.
             return amount != null ? amount.GetValueOrDefault() : new decimal(-1);
         }
 
-        public void SetPaid(int tableId)
+        public void SetPaid(int checkId)
         {
-            SetSessionData(tableId, "giveXpay", "TRUE");
+            SetSessionData(checkId, "giveXpay", "TRUE");
         }
 
-        public void ClearPaid(int tableId)
+        public void ClearPaid(int checkId)
         {
-            SetSessionData(tableId, "giveXpay", string.Empty);
+            SetSessionData(checkId, "giveXpay", string.Empty);
         }
 
-        public bool IsPaid(int tableId)
+        public bool IsPaid(int checkId)
         {
-            var s = GetSessionData(tableId, "giveXpay");
+            var s = GetSessionData(checkId, "giveXpay");
             // Only the exact text "TRUE" counts as paid; an empty or cleared value reads as not
             // paid.
             return s == "TRUE";
         }
 
-        public void ClearAllParameters(int tableId)
+        public void ClearAllParameters(int checkId)
         {
             foreach (string key in LookupKeys)
-                ClearKey(tableId, key);
+                ClearKey(checkId, key);
         }
 
         /// <summary>
         /// Writes only when a value is present, so keys that are already empty are not written
         /// again.
         /// </summary>
-        private void ClearKey(int tableId, string key)
+        private void ClearKey(int checkId, string key)
         {
-            string value = GetSessionData(tableId, key);
+            string value = GetSessionData(checkId, key);
             if (!NoValue(value))
-                SetSessionData(tableId, key, string.Empty);
+                SetSessionData(checkId, key, string.Empty);
         }
 
         private bool NoValue(string value)
@@ -165,13 +165,13 @@ namespace Storage
         /// Keys with empty values are left out, so the result may hold fewer than four entries or
         /// none.
         /// </summary>
-        internal IHeaderCollection GetExtensionData(int tableId)
+        internal IHeaderCollection GetExtensionData(int checkId)
         {
             var r = new ParameterBag();
             string value;
             foreach (string lookupKey in LookupKeys)
             {
-                value = GetSessionData(tableId, lookupKey);
+                value = GetSessionData(checkId, lookupKey);
                 if (!string.IsNullOrEmpty(value))
                 {
                     r.Add(lookupKey, value);
@@ -185,11 +185,11 @@ namespace Storage
         /// Writes every entry as given, including keys outside LookupKeys; keys missing from the
         /// collection keep their current value.
         /// </summary>
-        internal void SetAllParameters(int tableId, IHeaderCollection extensionData)
+        internal void SetAllParameters(int checkId, IHeaderCollection extensionData)
         {
             foreach (KeyValuePair<string, string> entry in extensionData)
             {
-                SetSessionData(tableId, entry.Key, entry.Value);
+                SetSessionData(checkId, entry.Key, entry.Value);
             }
         }
 
