@@ -3,16 +3,17 @@ using CheckContexts;
 namespace CheckHandlers
 {
     /// <summary>
-    /// Handles check processing, discounts and tenders, on top of the logout host's UI.
+    /// Shows the mobile ID pads for redeem and void and the payment confirmation, on top of the
+    /// logout host's UI.
     /// </summary>
     internal interface ICheckHandler : LogoutHost.ILogoutHost
     {
-        void ProcessCheck(CheckContext context);
-        void ApplyDiscount(CheckContext context, string code);
-        void ValidateCode(CheckContext context, string code);
+        void ShowMobileIdPad(CheckContext context);
+        void ShowRedeemMobileIdPad(CheckContext context, string mobileId);
+        void ShowVoidMobileIdPad(CheckContext context, string mobileId);
         /// <summary>
         /// Takes a copy of the check context, not the live one.
         /// </summary>
-        void HandleTender(CheckContextCopies.CheckContextCopy context);
+        void ShowPaymentConfirmation(CheckContextCopies.CheckContextCopy context);
     }
 }

@@ -113,22 +113,22 @@ namespace CouponDialogs
         /// prefilled with the mobile id returned by the lookup.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ProcessCheck(CheckContext context)
+        public void ShowMobileIdPad(CheckContext context)
         {
-            string mid;
-            bool couponContained = activity.CheckContainsCoupon(context, out mid);
+            string mobileId;
+            bool couponContained = activity.CheckContainsCoupon(context, out mobileId);
             if (couponContained)
             {
-                ValidateCode(context, mid);
+                ShowVoidMobileIdPad(context, mobileId);
             }
             else
             {
-                ApplyDiscount(context, mid);
+                ShowRedeemMobileIdPad(context, mobileId);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ApplyDiscount(CheckContext context, string mid)
+        public void ShowRedeemMobileIdPad(CheckContext context, string mobileId)
         {
             // Runs on the UI synchronization context, and Send blocks the caller until the form is
             // shown. The check context travels as the form Tag so the done handler knows which
@@ -142,14 +142,14 @@ namespace CouponDialogs
                                                           }
                                                           GetUiProvider().ShowForm(MobileIdNumberPad);
                                                           MobileIdNumberPad.Tag = tag;
-                                                          MobileIdNumberPad.SetDefaultValue(mid);
+                                                          MobileIdNumberPad.SetDefaultValue(mobileId);
                                                           MobileIdNumberPad.Show();
                                                       };
             SynchronizationContext.Send(dialogProvider,context);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ValidateCode(CheckContext context, string mid)
+        public void ShowVoidMobileIdPad(CheckContext context, string mobileId)
         {
             SendOrPostCallback dialogProvider = delegate(object tag)
                                                       {
@@ -160,14 +160,14 @@ namespace CouponDialogs
                                                           }
                                                           GetUiProvider().ShowForm(CreateVoidMobileNumberPad);
                                                           CreateVoidMobileNumberPad.Tag = tag;
-                                                          CreateVoidMobileNumberPad.SetDefaultValue(mid);
+                                                          CreateVoidMobileNumberPad.SetDefaultValue(mobileId);
                                                           CreateVoidMobileNumberPad.Show();
                                                       };
             SynchronizationContext.Send(dialogProvider, context);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void HandleTender(CheckContextCopy paymentRequest)
+        public void ShowPaymentConfirmation(CheckContextCopy paymentRequest)
         {
             // A new confirmation form is created on every call, so its DialogDone handler is
             // attached fresh each time. The CheckContextCopy is stored as the Tag and read back

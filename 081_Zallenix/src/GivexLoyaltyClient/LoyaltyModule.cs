@@ -160,7 +160,7 @@ namespace GivexLoyaltyClient
             switch (activityName)
             {
                 case "GIVEX_MOBILEID":
-                    dialogController.ProcessCheck(CreateFohContext());
+                    dialogController.ShowMobileIdPad(CreateFohContext());
                     break;
             }
         }
