@@ -41,11 +41,11 @@ namespace CouponDialogs
             this.activity = activity;
             this.workerDelegates = workerDelegates;
             this.messageProvider = messageProvider;
-            activity.OperationFailed += WorkerDialogManagerConfirmationIfNeeded;
+            activity.OperationFailed += ShowOperationFailure;
             activity.LengthyOperationStarted += WaitScreenStart;
             activity.LengthyOperationEnded += WaitScreenEnd;
-            activity.ApplyCouponEnded += ShowPaymentConfirmationForm;
-            activity.ManagerApprovalRequired += WorkerDialogManagerVoidConfirmationIfNeeded;
+            activity.ApplyCouponEnded += OnApplyCouponEnded;
+            activity.ManagerApprovalRequired += ShowManagerApproval;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -81,7 +81,7 @@ namespace CouponDialogs
         /// Separate cached pad for voids. The last argument is false here and true for the redeem
         /// pad.
         /// </summary>
-        private MobileIdNumberPad CreateVoidMobileNumberPad
+        private MobileIdNumberPad VoidMobileIdNumberPad
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -153,15 +153,15 @@ namespace CouponDialogs
         {
             SendOrPostCallback dialogProvider = delegate(object tag)
                                                       {
-                                                          if (!CreateVoidMobileNumberPad.IsDialogDoneSet)
+                                                          if (!VoidMobileIdNumberPad.IsDialogDoneSet)
                                                           {
-                                                              CreateVoidMobileNumberPad.DialogDone +=
+                                                              VoidMobileIdNumberPad.DialogDone +=
                                                                   VoidDialogDone;
                                                           }
-                                                          GetUiProvider().ShowForm(CreateVoidMobileNumberPad);
-                                                          CreateVoidMobileNumberPad.Tag = tag;
-                                                          CreateVoidMobileNumberPad.SetDefaultValue(mobileId);
-                                                          CreateVoidMobileNumberPad.Show();
+                                                          GetUiProvider().ShowForm(VoidMobileIdNumberPad);
+                                                          VoidMobileIdNumberPad.Tag = tag;
+                                                          VoidMobileIdNumberPad.SetDefaultValue(mobileId);
+                                                          VoidMobileIdNumberPad.Show();
                                                       };
             SynchronizationContext.Send(dialogProvider, context);
         }
@@ -277,7 +277,7 @@ namespace CouponDialogs
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WorkerDialogManagerConfirmationIfNeeded(string id, string message)
+        private void ShowOperationFailure(string methodName, string message)
         {
             ShowMessage(message);
         }
@@ -287,7 +287,7 @@ namespace CouponDialogs
         /// logs an error and registers nothing.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WorkerDialogManagerVoidConfirmationIfNeeded(RequestInfo loyaltyRequestInfo)
+        private void ShowManagerApproval(RequestInfo loyaltyRequestInfo)
         {
             IManagerConfirmationHandler confirmationHandler = null;
             switch (loyaltyRequestInfo.Options)
@@ -311,13 +311,12 @@ namespace CouponDialogs
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ShowPaymentConfirmationForm(CheckContext paymentRequest, string redemptionBarcode, bool showConfirmDialog)
+        private void OnApplyCouponEnded(CheckContext context, string couponCode, bool couponValid)
         {
-            // Marks the coupon for payment only when showConfirmDialog is true; no form is shown
-            // here.
-            if (showConfirmDialog)
+            // Marks the coupon for payment only when it was accepted.
+            if (couponValid)
             {
-                activity.MarkCouponForPayment(paymentRequest, redemptionBarcode);
+                activity.MarkCouponForPayment(context, couponCode);
             }
         }
 
