@@ -290,7 +290,7 @@ namespace CouponDialogs
         private void ShowManagerApproval(RequestInfo loyaltyRequestInfo)
         {
             IManagerConfirmationHandler confirmationHandler = null;
-            switch (loyaltyRequestInfo.Options)
+            switch (loyaltyRequestInfo.Kind)
             {
                 case ApprovalKind.REDEEM:
                     confirmationHandler = new ManagerApprovedRedeem(this, loyaltyRequestInfo);
@@ -302,7 +302,7 @@ namespace CouponDialogs
             }
             if (confirmationHandler != null)
             {
-                workerDelegates.RegisterHandler(confirmationHandler, loyaltyRequestInfo.Options);
+                workerDelegates.RegisterHandler(confirmationHandler, loyaltyRequestInfo.Kind);
                 return;
             }
 
@@ -365,8 +365,8 @@ namespace CouponDialogs
             public ManagerApprovedRedeem(CouponDialogHandler owner, RequestInfo requestInfo)
             {
                 this.owner = owner;
-                context = requestInfo.Session;
-                couponCode = requestInfo.Label;
+                context = requestInfo.Context;
+                couponCode = requestInfo.CouponCode;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -398,7 +398,7 @@ namespace CouponDialogs
             public ManagerApprovedVoid(CouponDialogHandler owner, RequestInfo requestInfo)
             {
                 this.owner = owner;
-                context = requestInfo.Session;
+                context = requestInfo.Context;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -191,16 +191,16 @@ namespace Eventing {
         }
         
         /// <summary>
-        /// This packages the check context, the approval kind and the label into a RequestInfo and
+        /// This packages the check context, the approval kind and the coupon code into a RequestInfo and
         /// raises ManagerApprovalRequired. The request is simply dropped when no handler is
         /// subscribed.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected void RequestManagerApproval(CheckContexts.CheckContext context, Approvals.ApprovalKind kind, string label) {
+        protected void RequestManagerApproval(CheckContexts.CheckContext context, Approvals.ApprovalKind kind, string couponCode) {
             RequestModels.RequestInfo request = new RequestModels.RequestInfo();
-            request.Session = context;
-            request.Options = kind;
-            request.Label = label;
+            request.Context = context;
+            request.Kind = kind;
+            request.CouponCode = couponCode;
             this.RaiseManagerApprovalRequired(request);
         }
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

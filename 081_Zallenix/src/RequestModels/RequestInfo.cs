@@ -5,14 +5,14 @@ namespace RequestModels
   using Approvals;
 
   /// <summary>
-  /// Carries the check session, approval kind and label for one request.
+  /// Carries the check context, approval kind and coupon code for one request.
   /// </summary>
   internal class RequestInfo
   {
-    public CheckContext Session { get; set; }
+    public CheckContext Context { get; set; }
 
-    public ApprovalKind Options { get; set; }
+    public ApprovalKind Kind { get; set; }
 
-    public string Label { get; set; }
+    public string CouponCode { get; set; }
   }
 }
