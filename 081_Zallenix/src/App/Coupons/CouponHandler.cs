@@ -218,8 +218,8 @@ namespace App.Coupons {
             }
         }
 
-        public void UpdateItemsOnSplitCheck(CheckContexts.CheckContext check, int sourceCheckId) {
-            this.splitCheckCoupons.OnCoupons(check, sourceCheckId);
+        public void UpdateItemsOnSplitCheck(CheckContexts.CheckContext check, int tableId) {
+            this.splitCheckCoupons.OnCoupons(check, tableId);
         }
 
         public void ApplyPayment(CheckContexts.CheckContext check, string cardNumber) {
