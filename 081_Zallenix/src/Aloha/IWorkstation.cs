@@ -7,7 +7,7 @@ namespace Aloha
     /// </summary>
     internal interface IWorkstation
     {
-        int ApplyPromotion(Configuration.PromotionRequest settings, string ident);
+        int ApplyPromotion(Configuration.PromotionRequest request, string ident);
         void DeletePromotion(int checkId, int promoId, int authorizingEmployeeId);
         bool HasMinAccessLevel(int employeeId);
         bool HasMaxAccessLevel(int employeeId);

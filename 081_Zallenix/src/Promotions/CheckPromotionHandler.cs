@@ -48,18 +48,18 @@ namespace Promotions
             m_entryTransData = new ObjectAttributeClient(provider, log);
         }
 
-        public int ApplyPromotion(PromotionRequest settings, string ident)
+        public int ApplyPromotion(PromotionRequest request, string ident)
         {
-            int promoDescription;
+            int promoId;
 
-            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(settings.GetCheckId()))
+            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(request.GetCheckId()))
             {
                 var checkOps = terminalOps.GetCheckOps();
 
-                var authorizingEmployee = FindEmployee(settings.GetManagerId());
-                var promo = FindPromo(settings.GetPromoId());
+                var authorizingEmployee = FindEmployee(request.GetManagerId());
+                var promo = FindPromo(request.GetPromoId());
 
-                var amount = (double)settings.GetLimitAmount();
+                var amount = (double)request.GetLimitAmount();
 
                 // A null ident is sent as an empty string.
                 ident = ident ?? String.Empty;
@@ -75,16 +75,16 @@ namespace Promotions
                     m_log.Write(LogSeverityLevel.Warning, "ApplyPromotion - ident parameter is too long. \"{0}\" will be trimmed to \"{1}\"", original, ident);
                 }
 
-                var entires = SelectEntriesForPromo(promo, settings.GetCheckId());
+                var entires = SelectEntriesForPromo(promo, request.GetCheckId());
 
-                var result = checkOps.ApplyPromotion(promo, authorizingEmployee, amount, ident, entires, out promoDescription);
+                var result = checkOps.ApplyPromotion(promo, authorizingEmployee, amount, ident, entires, out promoId);
 
-                // Returns silently on success; otherwise it always throws, so promoDescription is
-                // only returned after a successful apply.
-                ThrowAppropriateExceptionOnFailure(result, promo, authorizingEmployee, settings.GetCheckId());
+                // Returns silently on success; otherwise it always throws, so promoId is only
+                // returned after a successful apply.
+                ThrowAppropriateExceptionOnFailure(result, promo, authorizingEmployee, request.GetCheckId());
             }
 
-            return promoDescription;
+            return promoId;
         }
 
         private Entry[] SelectEntriesForPromo(PromoType promo, int checkNumber)
