@@ -203,14 +203,14 @@ namespace GivexClient
       }
     }
 
-    private void LogExceptionResult(string requestXml, string responseString, Exception e)
+    private void LogExceptionResult(string requestString, string responseString, Exception e)
     {
       const string NULL = "null";
-      // Both the request and the reply are masked before logging.
-      Logger.Write(LogSeverityLevel.Error, "GetResponseForRequest threw an exception {0}.\nRequest = {1}\nResponse = {2}", e.GetType().Name, MaskForLog(requestXml) ?? NULL, MaskForLog(responseString) ?? NULL);
+      // Both the request and the reply are decoded before logging.
+      Logger.Write(LogSeverityLevel.Error, "GetResponseForRequest threw an exception {0}.\nRequest = {1}\nResponse = {2}", e.GetType().Name, DecodeForLog(requestString) ?? NULL, DecodeForLog(responseString) ?? NULL);
     }
 
-    private string MaskForLog(string value)
+    private string DecodeForLog(string value)
     {
       if (value == null)
       {
@@ -219,11 +219,11 @@ namespace GivexClient
 
       try
       {
-        return Serializer.MaskValue(value);
+        return Serializer.DecodeForLog(value);
       }
       catch
       {
-        // If masking fails, only the length is logged so the raw value never reaches the log.
+        // If decoding fails, only the length is logged so the raw value never reaches the log.
         return "(length " + value.Length + ")";
       }
     }
@@ -245,13 +245,13 @@ namespace GivexClient
     }
 
     /// <summary>
-    /// The category names the custom log channel; a masking failure logs only the value's length.
+    /// The category names the custom log channel; a decoding failure logs only the value's length.
     /// </summary>
     private void LogRequestOrResponse(string category, string displayName, string value)
     {
       try
       {
-        string formattedValue = Serializer.MaskValue(value);
+        string formattedValue = Serializer.DecodeForLog(value);
         Logger.WriteCustom(category, displayName + ": " + formattedValue);
       }
       catch

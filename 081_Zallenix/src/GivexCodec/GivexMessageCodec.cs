@@ -33,7 +33,7 @@ namespace GivexCodec
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public string MaskValue(string value)
+    public string DecodeForLog(string value)
     {
       byte[] data = Convert.FromBase64String(value);
       // Bytes outside ASCII become '?', which is acceptable for log output only.

@@ -10,9 +10,9 @@ namespace ResponseParsing
         string SerializeRequest(object request);
         TResult ParseResponse<TResult>(string response) where TResult : GivexResponse;
         /// <summary>
-        /// Hides part of a sensitive value before it is logged or shown.
+        /// Decodes a serialized message into readable text for the log; nothing is hidden.
         /// </summary>
-        string MaskValue(string value);
+        string DecodeForLog(string value);
         string GetSessionId();
     }
 }
