@@ -120,7 +120,7 @@ namespace GivexClient
         LogRequest(requestStringValue);
 
         var handleRequestResult =
-          Connector.GetProcessor().HandleRequest(Serializer.GetSessionId(), requestStringValue);
+          Connector.GetProcessor().HandleRequest(Serializer.GetProviderName(), requestStringValue);
         responseString = handleRequestResult.Message;
 
         LogResponse(responseString);

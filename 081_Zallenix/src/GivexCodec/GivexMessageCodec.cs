@@ -45,9 +45,9 @@ namespace GivexCodec
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public string GetSessionId()
+    public string GetProviderName()
     {
-      // Always the same session id, matching the name passed to Connect by the provider.
+      // Always the same provider name, the one passed to Connect by the provider.
       return "Givex";
     }
 

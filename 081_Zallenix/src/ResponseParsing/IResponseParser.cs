@@ -13,6 +13,6 @@ namespace ResponseParsing
         /// Decodes a serialized message into readable text for the log; nothing is hidden.
         /// </summary>
         string DecodeForLog(string value);
-        string GetSessionId();
+        string GetProviderName();
     }
 }
