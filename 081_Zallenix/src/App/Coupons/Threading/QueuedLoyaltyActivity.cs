@@ -74,8 +74,8 @@ namespace App.Coupons.Threading {
             this.Enqueue(command);
         }
 
-        public void UpdateItemsOnSplitCheck(CheckContexts.CheckContext check, int sourceCheckId) {
-            Commands.ICommand<CheckContexts.CheckContext> command = this.invoker.CreateInvocation<int>(new ActivityInvocations.ActivityInvoker<CheckContexts.CheckContext>.ContextAction<int>(this.innerActivity.UpdateItemsOnSplitCheck), check, sourceCheckId);
+        public void UpdateItemsOnSplitCheck(CheckContexts.CheckContext check, int tableId) {
+            Commands.ICommand<CheckContexts.CheckContext> command = this.invoker.CreateInvocation<int>(new ActivityInvocations.ActivityInvoker<CheckContexts.CheckContext>.ContextAction<int>(this.innerActivity.UpdateItemsOnSplitCheck), check, tableId);
             this.Enqueue(command);
         }
 
