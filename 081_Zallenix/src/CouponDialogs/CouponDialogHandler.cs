@@ -70,10 +70,10 @@ namespace CouponDialogs
             get
             {
                 return mobileIdNumberPad ??
-                       (mobileIdNumberPad = GetUiProvider().ShowMobileIdNumberPad(messageProvider.KeypadText,
-                                                                                  "Enter: ",
-                                                                                  " Redeem\nMobile ID",
-                                                                                  true));
+                       (mobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(messageProvider.KeypadText,
+                                                                                    "Enter: ",
+                                                                                    " Redeem\nMobile ID",
+                                                                                    true));
             }
         }
 
@@ -87,10 +87,10 @@ namespace CouponDialogs
             get
             {
                 return voidMobileIdNumberPad ??
-                       (voidMobileIdNumberPad = GetUiProvider().ShowMobileIdNumberPad(messageProvider.KeypadText,
-                                                                                      "Void: ",
-                                                                                      "    Void\nMobile ID",
-                                                                                      false));
+                       (voidMobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(messageProvider.KeypadText,
+                                                                                        "Void: ",
+                                                                                        "    Void\nMobile ID",
+                                                                                        false));
             }
         }
 

@@ -10,11 +10,11 @@ namespace DialogFactory
     internal interface IDialogFactory : UserInterface.IUserInterface
     {
         /// <summary>
-        /// When allowEmpty is false, the pad is expected to demand a value.
+        /// Creates the pad without showing it; showKeypad false leaves its keypad hidden.
         /// </summary>
-        MobileIdNumberPad ShowMobileIdNumberPad(IList<string> headerLines, string caption, string initialValue, bool allowEmpty);
+        MobileIdNumberPad CreateMobileIdNumberPad(IList<string> headerLines, string inputLineCaption, string confirmButtonText, bool showKeypad);
         ConfirmDialog CreateConfirmDialog(IList<string> message, string caption);
-        NumberPad CreateKeypad(string caption, string initialValue);
+        NumberPad CreateKeypad(string caption, string message);
         void ShowForm(AtgFormBase form);
     }
 }

@@ -44,7 +44,7 @@ namespace Givex.Ui.Prompts
           return new string[] {string.Empty};
         }
 
-        public MobileIdNumberPad ShowMobileIdNumberPad(IList<string> headerLines, string inputLineCaption, string confirmButtonText, bool showKeypad)
+        public MobileIdNumberPad CreateMobileIdNumberPad(IList<string> headerLines, string inputLineCaption, string confirmButtonText, bool showKeypad)
         {
             MobileIdNumberPad numberPad = null;
             headerLines = SafeHeader(headerLines);
