@@ -24,7 +24,7 @@ namespace CouponDialogs
 {
     internal partial class CouponDialogHandler : ScreenControllerBase<IDialogFactory>, ICheckHandler, ILogoutHost
     {
-        private IKeypadScreen messageProvider;
+        private IKeypadScreen settings;
         private ILoyaltyActivity activity;
         private IWorkstation workerDelegates;
 
@@ -35,12 +35,12 @@ namespace CouponDialogs
         /// Shows the activity's failures, wait screens, payment confirmations and manager approvals
         /// on the UI provider.
         /// </summary>
-        public CouponDialogHandler(ILoyaltyActivity activity, IDialogFactory uiProvider, IWorkstation workerDelegates, IKeypadScreen messageProvider, ILogWriter logWriter)
+        public CouponDialogHandler(ILoyaltyActivity activity, IDialogFactory uiProvider, IWorkstation workerDelegates, IKeypadScreen settings, ILogWriter logWriter)
             : base(uiProvider, logWriter)
         {
             this.activity = activity;
             this.workerDelegates = workerDelegates;
-            this.messageProvider = messageProvider;
+            this.settings = settings;
             activity.OperationFailed += ShowOperationFailure;
             activity.LengthyOperationStarted += WaitScreenStart;
             activity.LengthyOperationEnded += WaitScreenEnd;
@@ -70,7 +70,7 @@ namespace CouponDialogs
             get
             {
                 return mobileIdNumberPad ??
-                       (mobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(messageProvider.KeypadText,
+                       (mobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(settings.KeypadText,
                                                                                     "Enter: ",
                                                                                     " Redeem\nMobile ID",
                                                                                     true));
@@ -87,7 +87,7 @@ namespace CouponDialogs
             get
             {
                 return voidMobileIdNumberPad ??
-                       (voidMobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(messageProvider.KeypadText,
+                       (voidMobileIdNumberPad = GetUiProvider().CreateMobileIdNumberPad(settings.KeypadText,
                                                                                         "Void: ",
                                                                                         "    Void\nMobile ID",
                                                                                         false));
@@ -176,7 +176,7 @@ namespace CouponDialogs
                                                       {
                                                           var confirmationDialog =
                                                               GetUiProvider().CreateConfirmDialog(
-                                                                  messageProvider.ConfirmationText, null);
+                                                                  settings.ConfirmationText, null);
 
                                                           confirmationDialog.DialogDone += PaymentConfirmationDialogDone;
                                                           GetUiProvider().ShowForm(confirmationDialog);

@@ -39,14 +39,14 @@ namespace GivexLoyaltyClient
         private ICheckHandler dialogController;
         private IProcessLifecycle carryoverProcessor;
         private ILoyaltyActivity activity;
-        private IKeypadScreen messageProvider;
+        private IKeypadScreen settings;
         private IRemoteConnection loyaltyStatus;
         private int loggedInEmployee;
         private ILogWriter logWriter;
 
-        public LoyaltyModule(IKeypadScreen messageProvider, ICheckHandler dialogController, IRemoteConnection loyaltyStatus, IConnectionStatus atgStatus, ILoyaltyActivity activity, IProcessLifecycle carryoverProcessor, ILogWriter logWriter)
+        public LoyaltyModule(IKeypadScreen settings, ICheckHandler dialogController, IRemoteConnection loyaltyStatus, IConnectionStatus atgStatus, ILoyaltyActivity activity, IProcessLifecycle carryoverProcessor, ILogWriter logWriter)
         {
-            this.messageProvider = messageProvider;
+            this.settings = settings;
             this.dialogController = dialogController;
             this.loyaltyStatus = loyaltyStatus;
             this.atgStatus = atgStatus;
@@ -71,7 +71,7 @@ namespace GivexLoyaltyClient
         public void Initialize()
         {
             WriteBuildVersion();
-            messageProvider.CheckConfiguration(GetLogWriter());
+            settings.CheckConfiguration(GetLogWriter());
 
             Application.EnableVisualStyles();
 
@@ -289,18 +289,18 @@ namespace GivexLoyaltyClient
                 
                 SmartThreadPool thisMachine = new SmartThreadPool(new STPStartInfo { MinWorkerThreads = 2, MaxWorkerThreads = 4 });
 
-                LoyaltyScreen genericConfigAccessor = 
+                LoyaltyScreen settings = 
                     new LoyaltyScreen(AtgSettings.Instance);
 
-                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(genericConfigAccessor.GetTerminalNumber(), logWriter);
-                PromptProvider promptProvider = new PromptProvider(genericConfigAccessor, logWriter);
-                LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(genericConfigAccessor, logWriter);
-                GivexCouponClient performer = new GivexCouponClient(genericConfigAccessor, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
+                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(settings.GetTerminalNumber(), logWriter);
+                PromptProvider promptProvider = new PromptProvider(settings, logWriter);
+                LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(settings, logWriter);
+                GivexCouponClient performer = new GivexCouponClient(settings, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
                 CouponHandler loyaltyEftPayment = new CouponHandler(performer, atgStatusHolder.GetWorkstation(), logWriter);
                 QueuedLoyaltyActivity queuedActivity = new QueuedLoyaltyActivity(loyaltyEftPayment, thisMachine, logWriter);
-                CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgStatusHolder.GetWorkstation(), genericConfigAccessor, logWriter);
-                CarryoverProcessor carryoverProcessor = new CarryoverProcessor(atgStatusHolder, genericConfigAccessor, logWriter);
-                LoyaltyModule moduleController = new LoyaltyModule(genericConfigAccessor, dialogController, loyaltyProcessorProvider, atgStatusHolder, queuedActivity, carryoverProcessor, logWriter);
+                CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgStatusHolder.GetWorkstation(), settings, logWriter);
+                CarryoverProcessor carryoverProcessor = new CarryoverProcessor(atgStatusHolder, settings, logWriter);
+                LoyaltyModule moduleController = new LoyaltyModule(settings, dialogController, loyaltyProcessorProvider, atgStatusHolder, queuedActivity, carryoverProcessor, logWriter);
 
                 // Callers get the module wrapped in a logging proxy, not the module itself.
                 return new LoggingServiceProxy(moduleController);

@@ -16,8 +16,8 @@ namespace Givex.Ui.Prompts
 {
     internal class PromptProvider : MessageBoxHost<IKeypadScreen>, IDialogFactory, IUserInterface
     {
-        public PromptProvider( IKeypadScreen controls, ILogWriter traceCallback )
-            : base(controls,traceCallback)
+        public PromptProvider( IKeypadScreen settings, ILogWriter logWriter )
+            : base(settings,logWriter)
         {
             // The rounded style is set once here, before any prompt is created.
             SetButtonStyle(FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded);
