@@ -287,20 +287,20 @@ namespace GivexLoyaltyClient
                 // be logged in the catch.
                 logWriter = DeboutWriter.ProvideLogWriter("AtgGivexLoyaltyClient", "DEBOUT.AtgGivexLoyaltyClient");
                 
-                SmartThreadPool thisMachine = new SmartThreadPool(new STPStartInfo { MinWorkerThreads = 2, MaxWorkerThreads = 4 });
+                SmartThreadPool threadPool = new SmartThreadPool(new STPStartInfo { MinWorkerThreads = 2, MaxWorkerThreads = 4 });
 
                 LoyaltyScreen settings = 
                     new LoyaltyScreen(AtgSettings.Instance);
 
-                AtgConnectProvider atgStatusHolder = new AtgConnectProvider(settings.GetTerminalNumber(), logWriter);
+                AtgConnectProvider atgConnectProvider = new AtgConnectProvider(settings.GetTerminalNumber(), logWriter);
                 PromptProvider promptProvider = new PromptProvider(settings, logWriter);
                 LoyaltyProcessorProvider loyaltyProcessorProvider = new LoyaltyProcessorProvider(settings, logWriter);
-                GivexCouponClient performer = new GivexCouponClient(settings, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
-                CouponHandler loyaltyEftPayment = new CouponHandler(performer, atgStatusHolder.GetWorkstation(), logWriter);
-                QueuedLoyaltyActivity queuedActivity = new QueuedLoyaltyActivity(loyaltyEftPayment, thisMachine, logWriter);
-                CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgStatusHolder.GetWorkstation(), settings, logWriter);
-                CarryoverProcessor carryoverProcessor = new CarryoverProcessor(atgStatusHolder, settings, logWriter);
-                LoyaltyModule moduleController = new LoyaltyModule(settings, dialogController, loyaltyProcessorProvider, atgStatusHolder, queuedActivity, carryoverProcessor, logWriter);
+                GivexCouponClient couponClient = new GivexCouponClient(settings, new GivexMessageCodec(), loyaltyProcessorProvider, logWriter);
+                CouponHandler couponHandler = new CouponHandler(couponClient, atgConnectProvider.GetWorkstation(), logWriter);
+                QueuedLoyaltyActivity queuedActivity = new QueuedLoyaltyActivity(couponHandler, threadPool, logWriter);
+                CouponDialogHandler dialogController = new CouponDialogHandler(queuedActivity, promptProvider, atgConnectProvider.GetWorkstation(), settings, logWriter);
+                CarryoverProcessor carryoverProcessor = new CarryoverProcessor(atgConnectProvider, settings, logWriter);
+                LoyaltyModule moduleController = new LoyaltyModule(settings, dialogController, loyaltyProcessorProvider, atgConnectProvider, queuedActivity, carryoverProcessor, logWriter);
 
                 // Callers get the module wrapped in a logging proxy, not the module itself.
                 return new LoggingServiceProxy(moduleController);
