@@ -26,7 +26,7 @@ namespace CouponDialogs
     {
         private IKeypadScreen settings;
         private ILoyaltyActivity activity;
-        private IWorkstation workerDelegates;
+        private IWorkstation workstation;
 
         private MobileIdNumberPad mobileIdNumberPad;
         private MobileIdNumberPad voidMobileIdNumberPad;
@@ -35,11 +35,11 @@ namespace CouponDialogs
         /// Shows the activity's failures, wait screens, payment confirmations and manager approvals
         /// on the UI provider.
         /// </summary>
-        public CouponDialogHandler(ILoyaltyActivity activity, IDialogFactory uiProvider, IWorkstation workerDelegates, IKeypadScreen settings, ILogWriter logWriter)
+        public CouponDialogHandler(ILoyaltyActivity activity, IDialogFactory uiProvider, IWorkstation workstation, IKeypadScreen settings, ILogWriter logWriter)
             : base(uiProvider, logWriter)
         {
             this.activity = activity;
-            this.workerDelegates = workerDelegates;
+            this.workstation = workstation;
             this.settings = settings;
             activity.OperationFailed += ShowOperationFailure;
             activity.LengthyOperationStarted += WaitScreenStart;
@@ -302,7 +302,7 @@ namespace CouponDialogs
             }
             if (confirmationHandler != null)
             {
-                workerDelegates.RegisterHandler(confirmationHandler, loyaltyRequestInfo.Kind);
+                workstation.RegisterHandler(confirmationHandler, loyaltyRequestInfo.Kind);
                 return;
             }
 

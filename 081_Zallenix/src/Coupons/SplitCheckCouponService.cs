@@ -15,21 +15,21 @@ namespace Coupons
 {
     internal class SplitCheckCouponService
     {
-        private readonly IWorkstation m_AlohaController;
+        private readonly IWorkstation m_Workstation;
         private readonly TableCache m_FohReceiptContextStorage;
         private readonly ILogWriter m_Log;
         private readonly GivexStorage m_Storage;
 
-        public SplitCheckCouponService(IWorkstation alohaController, GivexStorage storage, ILogWriter logWriter)
+        public SplitCheckCouponService(IWorkstation workstation, GivexStorage storage, ILogWriter logWriter)
         {
-            if (alohaController == null)
-                throw new ArgumentNullException("alohaController");
+            if (workstation == null)
+                throw new ArgumentNullException("workstation");
             if (storage == null)
                 throw new ArgumentNullException("storage");
             if (logWriter == null)
                 throw new ArgumentNullException("logWriter");
             m_Storage = storage;
-            m_AlohaController = alohaController;
+            m_Workstation = workstation;
             m_Log = logWriter;
             m_FohReceiptContextStorage = new TableCache(logWriter);
         }
@@ -100,7 +100,7 @@ namespace Coupons
                     try
                     {
                         m_Log.Write("RemoveCoupon: Context={0}, Coupon={1}", context, coupon);
-                        m_AlohaController.DeletePromotion(context.GetCheckId(), coupon.PromoId, context.GetManagerId());
+                        m_Workstation.DeletePromotion(context.GetCheckId(), coupon.PromoId, context.GetManagerId());
                     }
                     catch (Exception ex)
                     {
@@ -118,7 +118,7 @@ namespace Coupons
         {
             if (Config.PassReceiptContext)
             {
-                IList<IdCollector> checksOnTable = m_AlohaController.GetPromotionsForChecksOnTable(tableId);
+                IList<IdCollector> checksOnTable = m_Workstation.GetPromotionsForChecksOnTable(tableId);
                 foreach (IdCollector checkPromotions in checksOnTable)
                 {
                     int checkId = checkPromotions.CheckId();

@@ -16,9 +16,9 @@ namespace Storage
     {
         private readonly string[] LookupKeys;
         private ILogWriter m_log;
-        private IWorkstation m_m_AlohaController;
+        private IWorkstation m_Workstation;
 
-        public GivexStorage(IWorkstation m_AlohaController, ILogWriter log)
+        public GivexStorage(IWorkstation workstation, ILogWriter log)
         {
             // Order matters only for GetExtensionData, which returns values in this order;
             // ClearAllParameters clears exactly these keys.
@@ -29,13 +29,13 @@ namespace Storage
                 "giveXpay",
                 "giveXamt"
             };
-            m_m_AlohaController = m_AlohaController;
+            m_Workstation = workstation;
             m_log = log;
         }
 
         private void SetSessionData(int checkId, string key, string value)
         {
-            m_m_AlohaController.SetCheckAttribute(checkId, key, value);
+            m_Workstation.SetCheckAttribute(checkId, key, value);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Storage
 
         private string GetSessionData(int checkId, string key)
         {
-            return m_m_AlohaController.GetCheckAttribute(checkId, key);
+            return m_Workstation.GetCheckAttribute(checkId, key);
         }
 
         private int? GetIntSessionData(int checkId, string key)

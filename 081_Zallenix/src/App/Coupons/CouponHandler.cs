@@ -27,13 +27,13 @@ namespace App.Coupons {
     /// All three dependencies are required; storage and the split-check service are built here from
     /// the same workstation and log writer, so they share one view of the check.
     /// </summary>
-    public CouponHandler(CouponService.ICouponService loyaltyService, Aloha.IWorkstation alohaController, TelteBex.ILogWriter logWriter) {
+    public CouponHandler(CouponService.ICouponService loyaltyService, Aloha.IWorkstation workstation, TelteBex.ILogWriter logWriter) {
             if ((loyaltyService == null)) { {
                     throw new System.ArgumentNullException("loyaltyService");
                 }
             }
-            if ((alohaController == null)) { {
-                    throw new System.ArgumentNullException("alohaController");
+            if ((workstation == null)) { {
+                    throw new System.ArgumentNullException("workstation");
                 }
             }
             if ((logWriter == null)) { {
@@ -42,9 +42,9 @@ namespace App.Coupons {
             }
             this.SetLogWriter(logWriter);
             this.couponService = loyaltyService;
-            this.workstation = alohaController;
-            this.storage = new Storage.GivexStorage(alohaController, logWriter);
-            this.splitCheckCoupons = new global::Coupons.SplitCheckCouponService(alohaController, this.storage, logWriter);
+            this.workstation = workstation;
+            this.storage = new Storage.GivexStorage(workstation, logWriter);
+            this.splitCheckCoupons = new global::Coupons.SplitCheckCouponService(workstation, this.storage, logWriter);
         }
 
         /// <summary>
