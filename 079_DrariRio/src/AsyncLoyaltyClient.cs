@@ -51,9 +51,9 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public string GetForgottenCardId(int memberAssignmentId)
+    public string GetForgottenCardId(int checkId)
     {
-        return loyaltyProxy.GetForgottenCardId(memberAssignmentId);
+        return loyaltyProxy.GetForgottenCardId(checkId);
     }
 
     /// <summary>

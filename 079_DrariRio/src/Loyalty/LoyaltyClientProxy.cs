@@ -98,9 +98,9 @@ namespace Loyalty
         /// its result is returned directly, with no request id.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public string GetForgottenCardId(int id)
+        public string GetForgottenCardId(int checkId)
         {
-            return this.loyaltyInterface.GetForgottenCardId(id);
+            return this.loyaltyInterface.GetForgottenCardId(checkId);
         }
 
         /// <summary>
