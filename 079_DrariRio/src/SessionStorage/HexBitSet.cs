@@ -131,17 +131,17 @@ namespace SessionStorage
 		public bool ClearSlot(int index)
 		{
 			StringBuilder currentMapCopy = new StringBuilder(ReadMap() ?? string.Empty);
-			bool currentSetting = SetMapBit(index, currentMapCopy);
+			bool wasSet = ClearMapBit(index, currentMapCopy);
 			// Trailing zero digits are trimmed so the map stays as short as possible.
 			// FindFirstFreeIndex can then reuse the freed high slots.
 			TrimMap(currentMapCopy);
 
 			// The map is written only if the bit was actually set. The slot's chunk keys are not
 			// erased.
-			return currentSetting && WriteMap(currentMapCopy.ToString());
+			return wasSet && WriteMap(currentMapCopy.ToString());
 		}
 
-		private static bool SetMapBit(int index, StringBuilder mapBuffer)
+		private static bool ClearMapBit(int index, StringBuilder mapBuffer)
 		{
 			int arrayIndex = index / 4;
 			int bitIndex = index % 4;
