@@ -22,11 +22,11 @@ namespace DrariRio
 
 		public void SetContext(LoyaltyContext context)
 		{
-			CachedAttributeStore scopeContext = 
+			CachedAttributeStore attributeStore = 
 				new CachedAttributeStore(atgConnect, context.CheckId, 
 					context.CheckData.ObjectAttributes, atgLogWriter);
 
-			checkScopedMemberList = new HexBitSet(scopeContext, "eFreqUI");
+			checkScopedMemberList = new HexBitSet(attributeStore, "eFreqUI");
 		}
 
 		/// <summary>

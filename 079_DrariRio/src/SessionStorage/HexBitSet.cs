@@ -34,13 +34,13 @@ namespace SessionStorage
 		    }
 	    }
 
-	    public HexBitSet(IAttributeStore alohaModel, string groupName)
+	    public HexBitSet(IAttributeStore attributeStore, string groupName)
 		{
-			if (alohaModel == null)
+			if (attributeStore == null)
 			{
-				throw new ArgumentNullException("alohaModel");
+				throw new ArgumentNullException("attributeStore");
 			}
-			alohaContext = alohaModel;
+			this.attributeStore = attributeStore;
 			Name = groupName;
 		}
 
@@ -189,7 +189,7 @@ namespace SessionStorage
 			{
 				entryKey = ChunkKey(index, collectedChunks);
 				
-				value = alohaContext.GetAttribute(entryKey);
+				value = attributeStore.GetAttribute(entryKey);
 
 				if (string.IsNullOrEmpty(value) == true)
 					break;
@@ -225,7 +225,7 @@ namespace SessionStorage
 			for (int chunkIndex = 0; chunkIndex < chunks.Length; chunkIndex++)
 			{
 				string key = ChunkKey(index, chunkIndex);
-				result &= alohaContext.SetAttribute(key, chunks[chunkIndex]);
+				result &= attributeStore.SetAttribute(key, chunks[chunkIndex]);
 			}
 
 			return result;
@@ -252,12 +252,12 @@ namespace SessionStorage
 
 		private string ReadMap()
 		{
-			return alohaContext.GetAttribute(map);
+			return attributeStore.GetAttribute(map);
 		}
 
 		private bool WriteMap(string value)
 		{
-			return alohaContext.SetAttribute(map, value);
+			return attributeStore.SetAttribute(map, value);
 		}
 
 		private string ChunkKey(int listItem, int chunkIndex)
@@ -437,7 +437,7 @@ namespace SessionStorage
 	        public const int MaxLengthInChunk = 38;
 	    }
 
-	    private IAttributeStore alohaContext;
+	    private IAttributeStore attributeStore;
 	    string name;
 	    string map;
 	}
