@@ -33,8 +33,8 @@ namespace DrariRio
         {
             // Fonts live under the "UserInterfaceFonts" child of the colour setting, with the font
             // chosen by fontSettingKey. Colours are read from the parent setting itself.
-            AtgSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
-            AtgSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            AtgSetting fontsSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            AtgSetting fontSetting = GetChildSetting(fontsSetting, fontSettingKey);
             this.Font = CreateFont(fontSetting);
             this.ApplyColors(setting);
         }
@@ -43,8 +43,8 @@ namespace DrariRio
         public DialogSettings(AtgSettings settings, string settingName, string fontSettingKey)
         {
             AtgSetting setting = GetSetting(settings, settingName);
-            AtgSetting colorSetting = GetChildSetting(setting, "UserInterfaceFonts");
-            AtgSetting fontSetting = GetChildSetting(colorSetting, fontSettingKey);
+            AtgSetting fontsSetting = GetChildSetting(setting, "UserInterfaceFonts");
+            AtgSetting fontSetting = GetChildSetting(fontsSetting, fontSettingKey);
             this.Font = CreateFont(fontSetting);
             this.ApplyColors(setting);
         }
