@@ -374,17 +374,16 @@ namespace CompCoupons
         {
             //cleanup reset logout timeout
             LogoutCall -= _numberPad.PosForcedTimeOut;
-            RemovedEvent(args.Sender);
+            SetResultReady(args.Sender);
         }
 
         private void OnDoneKb(AtgDialogDoneArgs args)
         {
             //cleanup reset logout timeout
             LogoutCall -= _couponKeyboard.PosForcedTimeOut;
-            RemovedEvent(args.Sender);
+            SetResultReady(args.Sender);
         }
-        //Set _resultReady to True
-        private void RemovedEvent(object obj)
+        private void SetResultReady(object sender)
         {
             _resultReady = true;
         }
