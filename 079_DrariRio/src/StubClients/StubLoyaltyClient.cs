@@ -22,7 +22,7 @@ namespace StubClients
             return instance;
         }
 
-        public void GetReportAsync(string reportName, LoyaltyAsyncCompleted<SybeDorEnterpriseLoyaltyClient.LoyaltyReport> action)
+        public void GetReportAsync(string cardId, LoyaltyAsyncCompleted<SybeDorEnterpriseLoyaltyClient.LoyaltyReport> action)
         {
             this.CompleteWithFault(action);
         }
@@ -101,7 +101,7 @@ namespace StubClients
             throw new OperationUnavailableException();
         }
 
-        public string GetForgottenCardId(int masterEmployeeNumber)
+        public string GetForgottenCardId(int checkId)
         {
             throw new OperationUnavailableException();
         }
