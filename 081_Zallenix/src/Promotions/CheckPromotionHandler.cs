@@ -32,29 +32,29 @@ namespace Promotions
 
         private readonly Entry[] m_emptyEntryArray = new Entry[] { };
 
-        private readonly AtgConnectProvider m_employeePOSContext;
+        private readonly AtgConnectProvider m_provider;
 
         private readonly ILogWriter m_log;
 
         private readonly IARadTenderDialog m_tenderDialog;
 
-        private readonly ObjectAttributeClient m_entryTransData;
+        private readonly ObjectAttributeClient m_objectAttributes;
 
         public CheckPromotionHandler(AtgConnectProvider provider, ILogWriter log)
         {
-            m_employeePOSContext = provider;
+            m_provider = provider;
             m_log = log;
             m_tenderDialog = AlohaConnectFactory.GetARadApi<IARadTenderDialog>();
-            m_entryTransData = new ObjectAttributeClient(provider, log);
+            m_objectAttributes = new ObjectAttributeClient(provider, log);
         }
 
         public int ApplyPromotion(PromotionRequest request, string ident)
         {
             int promoId;
 
-            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(request.GetCheckId()))
+            using (var checkOpsHolder = m_provider.CreateCheckOpsHolder(request.GetCheckId()))
             {
-                var checkOps = terminalOps.GetCheckOps();
+                var checkOps = checkOpsHolder.GetCheckOps();
 
                 var authorizingEmployee = FindEmployee(request.GetManagerId());
                 var promo = FindPromo(request.GetPromoId());
@@ -99,7 +99,7 @@ namespace Promotions
             {
                 try
                 {
-                    var entries = m_employeePOSContext.GetLocalTerminalOps().GetCheckEntries(checkNumber);
+                    var entries = m_provider.GetLocalTerminalOps().GetCheckEntries(checkNumber);
 
                     Entry entry = null;
 
@@ -140,7 +140,7 @@ namespace Promotions
 
         private string GetCategoryName(int category)
         {
-            var categoryEntity = m_employeePOSContext.GetAlohaEntities().FindCategory(category);
+            var categoryEntity = m_provider.GetAlohaEntities().FindCategory(category);
 
             // An unknown category still yields a printable name for the exception message.
             var categoryName = categoryEntity != null ? categoryEntity.Name : "Unknown";
@@ -155,9 +155,9 @@ namespace Promotions
 
         public void DeletePromotion(int checkId, int promoId, int authorizingEmployeeId)
         {
-            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(checkId))
+            using (var checkOpsHolder = m_provider.CreateCheckOpsHolder(checkId))
             {
-                var checkOps = terminalOps.GetCheckOps();
+                var checkOps = checkOpsHolder.GetCheckOps();
 
                 var authorizingEmployee = FindEmployee(authorizingEmployeeId);
 
@@ -191,9 +191,9 @@ namespace Promotions
 
         private CheckPromotion GetCheckPromotion(int checkNumber, int promotionId)
         {
-            using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(checkNumber))
+            using (var checkOpsHolder = m_provider.CreateCheckOpsHolder(checkNumber))
             {
-                var checkOps = terminalOps.GetCheckOps();
+                var checkOps = checkOpsHolder.GetCheckOps();
 
                 // Returns the first promotion whose Id matches. Null means the promotion is not on
                 // this check.
@@ -211,7 +211,7 @@ namespace Promotions
 
         public int GetCurrentCheck()
         {
-            var currentCheckId = m_employeePOSContext.GetAlohaEntities().GetCurrentCheckId();
+            var currentCheckId = m_provider.GetAlohaEntities().GetCurrentCheckId();
 
             return currentCheckId;
         }
@@ -220,9 +220,9 @@ namespace Promotions
         {
             try
             {
-                using (var terminalOps = m_employeePOSContext.CreateCheckOpsHolder(checkNumber))
+                using (var checkOpsHolder = m_provider.CreateCheckOpsHolder(checkNumber))
                 {
-                    terminalOps.GetCheckOps().RefreshCheckDisplay();
+                    checkOpsHolder.GetCheckOps().RefreshCheckDisplay();
                 }
             }
             catch (Exception e)
@@ -234,9 +234,9 @@ namespace Promotions
 
         public void SetTenderDialogIdentField(string s)
         {
-            m_employeePOSContext.EnsureReady();
+            m_provider.EnsureReady();
 
-            m_employeePOSContext.EnsureLocalTerminal();
+            m_provider.EnsureLocalTerminal();
 
             // The tender dialog API can be unavailable. Then the field is not set and only a warning
             // is logged.
@@ -246,7 +246,7 @@ namespace Promotions
             }
             else
             {
-                m_tenderDialog.SetTenderDialogIdentField(m_employeePOSContext.GetLocalTerminalOps().Id, s);
+                m_tenderDialog.SetTenderDialogIdentField(m_provider.GetLocalTerminalOps().Id, s);
             }
         }
 
@@ -262,11 +262,11 @@ namespace Promotions
         /// </summary>
         public IEnumerable<int> GetOpenCheckIds()
         {
-            m_employeePOSContext.EnsureReady();
+            m_provider.EnsureReady();
 
-            m_employeePOSContext.EnsureLocalTerminal();
+            m_provider.EnsureLocalTerminal();
 
-            var terminalOps = m_employeePOSContext.GetLocalTerminalOps();
+            var terminalOps = m_provider.GetLocalTerminalOps();
 
             var checkOpsList = terminalOps.GetAllChecks();
 
@@ -293,13 +293,13 @@ namespace Promotions
 
         public bool IsCheckEmpty(int checkNumber)
         {
-            m_employeePOSContext.EnsureReady();
+            m_provider.EnsureReady();
 
-            m_employeePOSContext.EnsureLocalTerminal();
+            m_provider.EnsureLocalTerminal();
 
             try
             {
-                var entries = m_employeePOSContext.GetLocalTerminalOps().GetCheckEntries(checkNumber);
+                var entries = m_provider.GetLocalTerminalOps().GetCheckEntries(checkNumber);
                 // True when the check has no entries. Failing to read the entries yields false.
                 return Utils.IsNullOrEmpty(entries);
             }
@@ -337,7 +337,7 @@ namespace Promotions
 
         private bool CheckAccessLevelForFunction(Employee employee, ManagerFunctionTypes function)
         {
-            using (var employeeOps = m_employeePOSContext.CreateEmployeeOpsHolder(employee))
+            using (var employeeOps = m_provider.CreateEmployeeOpsHolder(employee))
             {
                 var employeeOperations = employeeOps.GetEmployeeOps();
 
@@ -355,17 +355,17 @@ namespace Promotions
 
         public string GetCheckAttribute(int checkNumber, string key)
         {
-            return m_entryTransData.GetObjectAttribute(StorageObject.Check, checkNumber, key);
+            return m_objectAttributes.GetObjectAttribute(StorageObject.Check, checkNumber, key);
         }
 
         public void SetCheckAttribute(int checkNumber, string key, string value)
         {
-            m_entryTransData.SetObjectAttribute(StorageObject.Check, checkNumber, key, value);
+            m_objectAttributes.SetObjectAttribute(StorageObject.Check, checkNumber, key, value);
         }
 
         public void RegisterHandler(IManagerConfirmationHandler handler, ApprovalKind accessRequired)
         {
-            var dialog = new ManagerConfirmationDialog(m_employeePOSContext.GetLocalTerminalOps(), m_log);
+            var dialog = new ManagerConfirmationDialog(m_provider.GetLocalTerminalOps(), m_log);
 
             // Other ApprovalKind values leave the dialog's default access level.
             switch (accessRequired)
@@ -391,9 +391,9 @@ namespace Promotions
         {
             var checkPromotionsList = new List<IdCollector>();
 
-            using (var tableData = m_employeePOSContext.CreateTableOpsHolder(tableNumber))
+            using (var tableOpsHolder = m_provider.CreateTableOpsHolder(tableNumber))
             {
-                var tableOps = tableData.TableOps;
+                var tableOps = tableOpsHolder.TableOps;
 
                 foreach (var checkOps in tableOps.GetChecks())
                 {
@@ -474,7 +474,7 @@ namespace Promotions
 
             try
             {
-                entries = m_employeePOSContext.GetLocalTerminalOps().GetCheckEntries(checkNumber);
+                entries = m_provider.GetLocalTerminalOps().GetCheckEntries(checkNumber);
             }
             catch (Exception e)
             {
@@ -528,7 +528,7 @@ namespace Promotions
 
         private Employee FindEmployee(int employeeNumber)
         {
-            var employee = m_employeePOSContext.GetAlohaEntities().FindEmployee(employeeNumber);
+            var employee = m_provider.GetAlohaEntities().FindEmployee(employeeNumber);
 
             // Throws rather than returning null, so callers never receive a missing employee.
             if (employee == null)
@@ -541,15 +541,15 @@ namespace Promotions
 
         private PromoType FindPromo(int promoNumber)
         {
-            var checkPromotion = m_employeePOSContext.GetAlohaEntities().FindPromo(promoNumber);
+            var promo = m_provider.GetAlohaEntities().FindPromo(promoNumber);
 
             // Throws rather than returning null, so callers never receive a missing promo.
-            if (checkPromotion == null)
+            if (promo == null)
             {
                 throw new EntityNotFoundException("Promo", promoNumber);
             }
 
-            return checkPromotion;
+            return promo;
         }
 
         private bool IsEntryEligibleForPromo(Entry entry, int eligibleCategory)
@@ -578,11 +578,11 @@ namespace Promotions
         {
             Dictionary<long, bool> eligibleItems = null;
 
-            var entries = m_employeePOSContext.GetCategoryItems();
+            var categoryItems = m_provider.GetCategoryItems();
 
             // An item is eligible when its id is a key in the category's map. The stored bool is
             // not examined.
-            if (entries.TryGetValue(categoryId, out eligibleItems))
+            if (categoryItems.TryGetValue(categoryId, out eligibleItems))
             {
                 var result = false;
                 return eligibleItems.TryGetValue(itemId, out result);
