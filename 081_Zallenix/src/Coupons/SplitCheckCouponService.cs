@@ -42,8 +42,8 @@ namespace Coupons
         {
             try
             {
-                PromoTable inquiry = GetRcaInquiry(context, tableId);
-                AcceptApprovedCoupons(context, inquiry);
+                PromoTable table = GetRcaInquiry(context, tableId);
+                AcceptApprovedCoupons(context, table);
             }
             finally
             {
@@ -67,18 +67,18 @@ namespace Coupons
         /// loyalty values for the check are cleared first, so with no entries the check ends with
         /// none. A check that is not in the table is left as it is.
         /// </summary>
-        private void AcceptApprovedCoupons(CheckContext context, PromoTable inquiry)
+        private void AcceptApprovedCoupons(CheckContext context, PromoTable table)
         {
-            IList<CouponEntry> transactions = inquiry.GetCoupons(context.GetCheckId());
-            if (transactions == null)
+            IList<CouponEntry> coupons = table.GetCoupons(context.GetCheckId());
+            if (coupons == null)
                 return;
             m_Storage.ClearAllParameters(context.GetCheckId());
-            if (transactions.Count > 0)
+            if (coupons.Count > 0)
             {
                 // Removal runs before acceptance; the check's values are then overwritten by the
                 // kept coupon's data.
-                RemoveCoupons(System.Linq.Enumerable.Skip(transactions, 1), context);
-                AcceptCoupon(transactions[0], context);
+                RemoveCoupons(System.Linq.Enumerable.Skip(coupons, 1), context);
+                AcceptCoupon(coupons[0], context);
             }
         }
 
@@ -114,7 +114,7 @@ namespace Coupons
         /// table is always added; a coupon is added only for checks with a non-empty mobile id,
         /// using that check's stored promotion and extension data.
         /// </summary>
-        private void StoreReceiptContext(CheckContext context, int tableId, PromoTable inquiry)
+        private void StoreReceiptContext(CheckContext context, int tableId, PromoTable table)
         {
             if (Config.PassReceiptContext)
             {
@@ -122,13 +122,13 @@ namespace Coupons
                 foreach (IdCollector checkPromotions in checksOnTable)
                 {
                     int checkId = checkPromotions.CheckId();
-                    inquiry.AddCheck(checkPromotions);
+                    table.AddCheck(checkPromotions);
                     string mobileId = m_Storage.GetMobileId(checkId);
                     if (!string.IsNullOrEmpty(mobileId))
                     {
                         int promotionId = m_Storage.GetPromoId(checkId);
                         IHeaderCollection extensionData = m_Storage.GetExtensionData(checkId);
-                        inquiry.AddCoupon(promotionId, mobileId, extensionData);
+                        table.AddCoupon(promotionId, mobileId, extensionData);
                     }
                 }
             }
