@@ -13,7 +13,7 @@ namespace PosKeypad {
    internal class InputField: IInputLine {
       private bool mSelected;
       private string mValue;
-      private IPrintable mHost;
+      private IInputFieldHost mHost;
       private string mInitialValue;
       private int mMaximumLength;
       private NumberPadOptions.NumberPadTypes mNumberPadType;
@@ -27,7 +27,7 @@ namespace PosKeypad {
       /// The pad type picks the subclass: Limited gives cents-based currency entry, Secure gives a
       /// masked display, anything else plain text. A null value becomes empty.
       /// </summary>
-      public static InputField Create(IPrintable form, Label label, Label formattedValueLabel,
+      public static InputField Create(IInputFieldHost form, Label label, Label formattedValueLabel,
                                       string value, NumberPadOptions.NumberPadTypes numberPadType, int maxLength) {
          InputField result = null;
          switch(numberPadType) {
@@ -171,11 +171,11 @@ namespace PosKeypad {
 
       #region IInputLine Members
 
-      public IPrintable GetHost() {
+      public IInputFieldHost GetHost() {
          return mHost;
       }
 
-      public void SetHost(IPrintable host) {
+      public void SetHost(IInputFieldHost host) {
          mHost = host;
       }
 
@@ -255,7 +255,7 @@ namespace PosKeypad {
 
       protected void NotifyHost() {
             if (GetHost() != null) {
-                GetHost().PrintReceipt(this);
+                GetHost().OnInputChanged(this);
             }
       }
 

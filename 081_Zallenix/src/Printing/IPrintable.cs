@@ -3,10 +3,10 @@ using PosKeypad;
 namespace Printing
 {
     /// <summary>
-    /// Something that can print a receipt for a keypad input field.
+    /// The host of keypad input fields, told when a field's value changes.
     /// </summary>
-    internal interface IPrintable
+    internal interface IInputFieldHost
     {
-        void PrintReceipt(InputField field);
+        void OnInputChanged(InputField field);
     }
 }

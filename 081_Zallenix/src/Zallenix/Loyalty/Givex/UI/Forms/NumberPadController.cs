@@ -14,7 +14,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
     /// Class to manage the behavior of the number pad form
     /// </summary>
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class NumberPadController : IPrintable
+    public class NumberPadController : IInputFieldHost
     {
         /// <summary>
         /// Caption shown on the pound key
@@ -447,7 +447,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         /// Forwards a line's change notification to CurrentInputChanged with this controller as
         /// sender.
         /// </summary>
-        void IPrintable.PrintReceipt(InputField input)
+        void IInputFieldHost.OnInputChanged(InputField input)
         {
             if (this.CurrentInputChanged != null)
                 this.CurrentInputChanged(this, input);
