@@ -15,7 +15,7 @@ namespace PosKeypad {
       private string mValue;
       private IInputFieldHost mHost;
       private string mInitialValue;
-      private int mMaximumLength;
+      private int mLineNumber;
       private NumberPadOptions.NumberPadTypes mNumberPadType;
       private Label mFormattedValueLabel;
       private Label mLabel;
@@ -28,7 +28,7 @@ namespace PosKeypad {
       /// masked display, anything else plain text. A null value becomes empty.
       /// </summary>
       public static InputField Create(IInputFieldHost form, Label label, Label formattedValueLabel,
-                                      string value, NumberPadOptions.NumberPadTypes numberPadType, int maxLength) {
+                                      string value, NumberPadOptions.NumberPadTypes numberPadType, int lineNumber) {
          InputField result = null;
          switch(numberPadType) {
             case NumberPadOptions.NumberPadTypes.Currency:
@@ -49,7 +49,7 @@ namespace PosKeypad {
          // The host is set last, so filling in the initial value does not notify the host.
          result.SetValue(result.GetInitialValue());
          result.SetPadType(numberPadType);
-         result.SetMaxLength(maxLength);
+         result.SetLineNumber(lineNumber);
          result.SetHost(form);
          return result;
       }
@@ -221,12 +221,12 @@ namespace PosKeypad {
             get { return string.IsNullOrEmpty(Value); }
       }
 
-      public int GetMaxLength() {
-         return mMaximumLength;
+      public int GetLineNumber() {
+         return mLineNumber;
       }
 
-      private void SetMaxLength(int value) {
-         mMaximumLength = value;
+      private void SetLineNumber(int value) {
+         mLineNumber = value;
       }
 
       public NumberPadOptions.NumberPadTypes GetPadType() {

@@ -397,12 +397,12 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         /// </summary>
         private void SaveCurrentInputLineValue()
         {
-            if (this.IsCurrentInputLineValid && this.FetchCurrentNumber().GetMaxLength() < this.values.Length)
+            if (this.IsCurrentInputLineValid && this.FetchCurrentNumber().GetLineNumber() < this.values.Length)
             {
-                // The slot in values is chosen by the line's GetMaxLength(), not by its position,
-                // so Value1..Value5 map to max lengths 0..4; a line whose max length is 5 or more
-                // is neither stored nor deselected.
-                this.values[this.FetchCurrentNumber().GetMaxLength()] = this.FetchCurrentNumber().Value;
+                // The slot in values is chosen by the line's number among the lines set up with a
+                // caption, so Value1..Value5 map to lines 0..4; a line numbered 5 or more is
+                // neither stored nor deselected.
+                this.values[this.FetchCurrentNumber().GetLineNumber()] = this.FetchCurrentNumber().Value;
                 this.FetchCurrentNumber().Selected = false;
             }
         }
