@@ -24,8 +24,8 @@ namespace PosKeypad {
       }
 
       /// <summary>
-      /// The pad type picks the subclass: Limited gives cents-based currency entry, Secure gives a
-      /// masked display, anything else plain text. A null value becomes empty.
+      /// The pad type picks the subclass: Currency gives cents-based currency entry, Password gives
+      /// a masked display, anything else plain text. A null value becomes empty.
       /// </summary>
       public static InputField Create(IInputFieldHost form, Label label, Label formattedValueLabel,
                                       string value, NumberPadOptions.NumberPadTypes numberPadType, int lineNumber) {
