@@ -81,10 +81,10 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         public event InputChangedEvent CurrentInputChanged;
         #region private methods
         /// <summary>
-        /// method to fetch current number
+        /// method to fetch the current input line
         /// </summary>
         /// <returns>returns value</returns>
-        private InputField FetchCurrentNumber()
+        private InputField FetchCurrentInput()
         {
             return this.inputs[this.index];
         }
@@ -109,7 +109,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             {
                 // Writes are dropped once every line has been passed.
                 if (this.IsCurrentInputLineValid)
-                    this.FetchCurrentNumber().SetValue(value);
+                    this.FetchCurrentInput().SetValue(value);
             }
             get
             {
@@ -117,7 +117,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
                 if (!this.IsCurrentInputLineValid)
                     return null;
                 else
-                    return this.FetchCurrentNumber().Value;
+                    return this.FetchCurrentInput().Value;
             }
         }
 
@@ -178,10 +178,10 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         {
             if (this.IsCurrentInputLineValid)
             {
-                this.FetchCurrentNumber().Selected = true;
+                this.FetchCurrentInput().Selected = true;
                 // If the first line starts with a default value, typing will overwrite it rather
                 // than append.
-                this.isCurrentValueNew = !this.FetchCurrentNumber().IsEmpty;
+                this.isCurrentValueNew = !this.FetchCurrentInput().IsEmpty;
             }
 
             this.RefreshPoundKey();
@@ -239,11 +239,11 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             // it.
             if (this.isCurrentValueNew)
             {
-                this.FetchCurrentNumber().Clear();
+                this.FetchCurrentInput().Clear();
                 this.isCurrentValueNew = false;
             }
 
-            this.FetchCurrentNumber().FillInWith(buttonText);
+            this.FetchCurrentInput().FillInWith(buttonText);
             this.RefreshPoundKey();
         }
 
@@ -252,7 +252,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         /// </summary>
         public void ClickClearButton()
         {
-            this.FetchCurrentNumber().Clear();
+            this.FetchCurrentInput().Clear();
             this.RefreshPoundKey();
         }
 
@@ -266,7 +266,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             // instead of moving on, and the caption goes back to "OK".
             if (this.isWithPoundKey && this.wasCurrentInputLineFilled)
             {
-                this.FetchCurrentNumber().FillInWith(senderText);
+                this.FetchCurrentInput().FillInWith(senderText);
                 this.wasCurrentInputLineFilled = false;
                 OnTogglePoundKey(PoundKeyMode.OK);
             }
@@ -288,7 +288,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
 
                 // A line already holding a value is marked so that the first digit or backspace
                 // clears it instead of adding to or trimming it.
-                this.isCurrentValueNew = !this.FetchCurrentNumber().IsEmpty;
+                this.isCurrentValueNew = !this.FetchCurrentInput().IsEmpty;
             }
         }
 
@@ -301,11 +301,11 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
             {
                 if (this.isCurrentValueNew)
                 {
-                    this.FetchCurrentNumber().Clear();
+                    this.FetchCurrentInput().Clear();
                     this.isCurrentValueNew = false;
                 }
                 else
-                    this.FetchCurrentNumber().Backspace();
+                    this.FetchCurrentInput().Backspace();
 
                 this.RefreshPoundKey();
             }
@@ -336,7 +336,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         {
             // Refreshes only when the line's emptiness no longer matches the caption state, e.g.
             // an empty line with the flag false means "OK" must become "#".
-            return this.isWithPoundKey && this.IsCurrentInputLineValid && (this.FetchCurrentNumber().IsEmpty != this.wasCurrentInputLineFilled);
+            return this.isWithPoundKey && this.IsCurrentInputLineValid && (this.FetchCurrentInput().IsEmpty != this.wasCurrentInputLineFilled);
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         {
             this.index = 0;
             if (this.IsCurrentInputLineValid)
-                this.FetchCurrentNumber().Selected = true;
+                this.FetchCurrentInput().Selected = true;
         }
 
         /// <summary>
@@ -397,13 +397,13 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         /// </summary>
         private void SaveCurrentInputLineValue()
         {
-            if (this.IsCurrentInputLineValid && this.FetchCurrentNumber().GetLineNumber() < this.values.Length)
+            if (this.IsCurrentInputLineValid && this.FetchCurrentInput().GetLineNumber() < this.values.Length)
             {
                 // The slot in values is chosen by the line's number among the lines set up with a
                 // caption, so Value1..Value5 map to lines 0..4; a line numbered 5 or more is
                 // neither stored nor deselected.
-                this.values[this.FetchCurrentNumber().GetLineNumber()] = this.FetchCurrentNumber().Value;
-                this.FetchCurrentNumber().Selected = false;
+                this.values[this.FetchCurrentInput().GetLineNumber()] = this.FetchCurrentInput().Value;
+                this.FetchCurrentInput().Selected = false;
             }
         }
 
@@ -414,10 +414,10 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         {
             if (this.IsCurrentInputLineValid)
             {
-                this.FetchCurrentNumber().Selected = true;
+                this.FetchCurrentInput().Selected = true;
                 // Reset on the newly selected line reverts it to its default value, so edits made
                 // before moving back onto a line are not kept.
-                this.FetchCurrentNumber().Reset();
+                this.FetchCurrentInput().Reset();
             }
         }
 
@@ -433,11 +433,11 @@ namespace Zallenix.Loyalty.Givex.UI.Forms
         /// <summary>
         /// OnTogglePoundKey
         /// </summary>
-        /// <param name="numberType">numberType</param>
-        private void OnTogglePoundKey(PoundKeyMode numberType)
+        /// <param name="mode">mode</param>
+        private void OnTogglePoundKey(PoundKeyMode mode)
         {
             // Subscribers get the caption text itself, "#" or "OK".
-            string TogglePoundKeyValue = numberType == PoundKeyMode.Pound ? "#" : "OK";
+            string TogglePoundKeyValue = mode == PoundKeyMode.Pound ? "#" : "OK";
             if (this.TogglePoundKey != null)
             {
                 this.TogglePoundKey(TogglePoundKeyValue);
