@@ -21,7 +21,7 @@ namespace GetterSerialization {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public IItemFormatter BuildRecordReader() {
+        public FieldExtractor BuildRecordReader() {
             // Sized from the highest offset; two properties sharing an offset leave only the last
             // one enumerated in that slot.
             var getters = new IGetter[GetRecordLength()];
@@ -30,7 +30,7 @@ namespace GetterSerialization {
                 getters[offset] = CreateGetter(prop);
             }
             var reader = new GetterRecordReader(getters);
-            return new IItemFormatter(reader.ReadRecord);
+            return new FieldExtractor(reader.ReadRecord);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

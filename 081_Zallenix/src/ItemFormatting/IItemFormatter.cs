@@ -1,7 +1,7 @@
 namespace ItemFormatting
 {
     /// <summary>
-    /// Formats an object as several display lines.
+    /// Reads an object's indexed properties as text fields, one per index.
     /// </summary>
-    internal delegate string[] IItemFormatter(object obj);
+    internal delegate string[] FieldExtractor(object obj);
 }

@@ -15,10 +15,10 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization {
             
             private RequestType requestType;
             
-            private readonly ItemFormatting.IItemFormatter fieldExtractor;
+            private readonly ItemFormatting.FieldExtractor fieldExtractor;
             
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public SerializerEntry(ItemFormatting.IItemFormatter fieldExtractor) {
+            public SerializerEntry(ItemFormatting.FieldExtractor fieldExtractor) {
                 this.fieldExtractor = fieldExtractor;
             }
             
@@ -118,7 +118,7 @@ namespace Zallenix.Loyalty.Givex.Messaging.Serialization {
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private ItemFormatting.IItemFormatter CreateFieldExtractor(System.Type type) {
+        private ItemFormatting.FieldExtractor CreateFieldExtractor(System.Type type) {
             GetterSerialization.GetterBasedSerializer serializer = new GetterSerialization.GetterBasedSerializer(type, this.converters);
             return serializer.BuildRecordReader();
         }
