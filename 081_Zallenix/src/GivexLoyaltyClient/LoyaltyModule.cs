@@ -204,35 +204,28 @@ namespace GivexLoyaltyClient
 
         }
 
-        /// <summary>
-        /// The check context is built from the fourth and first tuple fields. The other operation
-        /// handlers below take their fields from different positions in their tuples, so keep each
-        /// mapping in step with its tuple type.
-        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CloseCheck(IntQuad e)
         {
-            activity.CloseCheck(new CheckContext(e.Fourth, e.First));
+            activity.CloseCheck(new CheckContext(e.CheckId, e.EmployeeId));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateItems(IntQuartet e)
         {
-            // The third field is passed as the item data for the split check.
-            activity.UpdateItemsOnSplitCheck(new CheckContext(e.Fourth, e.First), e.Third);
+            activity.UpdateItemsOnSplitCheck(new CheckContext(e.CheckId, e.EmployeeId), e.TableId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeletePromo(SevenIntTuple e)
         {
-            // The seventh field identifies the promo to delete.
-            activity.DeletePromo(new CheckContext(e.Fifth, e.Second), e.Seventh);
+            activity.DeletePromo(new CheckContext(e.CheckId, e.EmployeeId), e.PromoId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeleteItems(SixIntTuple e)
         {
-            activity.DeleteItems(new CheckContext(e.Fifth, e.Second));
+            activity.DeleteItems(new CheckContext(e.CheckId, e.EmployeeId));
         }
 
         /// <summary>

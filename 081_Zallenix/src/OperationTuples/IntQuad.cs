@@ -1,21 +1,21 @@
 namespace QuadTypes
 {
     /// <summary>
-    /// The integer arguments of one host event, in the order the plug-in passes them.
+    /// The ids of one host event, in the order the plug-in passes them.
     /// </summary>
     internal sealed class IntQuad
     {
-        public IntQuad(int first, int second, int third, int fourth)
+        public IntQuad(int employeeId, int queueId, int tableId, int checkId)
         {
-            First = first;
-            Second = second;
-            Third = third;
-            Fourth = fourth;
+            EmployeeId = employeeId;
+            QueueId = queueId;
+            TableId = tableId;
+            CheckId = checkId;
         }
 
-        public int First { get; }
-        public int Second { get; }
-        public int Third { get; }
-        public int Fourth { get; }
+        public int EmployeeId { get; }
+        public int QueueId { get; }
+        public int TableId { get; }
+        public int CheckId { get; }
     }
 }

@@ -1,27 +1,27 @@
 namespace SevenIntTypes
 {
     /// <summary>
-    /// The integer arguments of one host event, in the order the plug-in passes them.
+    /// The ids of one host event, in the order the plug-in passes them.
     /// </summary>
     internal sealed class SevenIntTuple
     {
-        public SevenIntTuple(int first, int second, int third, int fourth, int fifth, int sixth, int seventh)
+        public SevenIntTuple(int managerId, int employeeId, int queueId, int tableId, int checkId, int promotionId, int promoId)
         {
-            First = first;
-            Second = second;
-            Third = third;
-            Fourth = fourth;
-            Fifth = fifth;
-            Sixth = sixth;
-            Seventh = seventh;
+            ManagerId = managerId;
+            EmployeeId = employeeId;
+            QueueId = queueId;
+            TableId = tableId;
+            CheckId = checkId;
+            PromotionId = promotionId;
+            PromoId = promoId;
         }
 
-        public int First { get; }
-        public int Second { get; }
-        public int Third { get; }
-        public int Fourth { get; }
-        public int Fifth { get; }
-        public int Sixth { get; }
-        public int Seventh { get; }
+        public int ManagerId { get; }
+        public int EmployeeId { get; }
+        public int QueueId { get; }
+        public int TableId { get; }
+        public int CheckId { get; }
+        public int PromotionId { get; }
+        public int PromoId { get; }
     }
 }

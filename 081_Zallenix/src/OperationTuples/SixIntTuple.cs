@@ -1,25 +1,25 @@
 namespace SixIntTypes
 {
     /// <summary>
-    /// The integer arguments of one host event, in the order the plug-in passes them.
+    /// The ids of one host event, in the order the plug-in passes them.
     /// </summary>
     internal sealed class SixIntTuple
     {
-        public SixIntTuple(int first, int second, int third, int fourth, int fifth, int sixth)
+        public SixIntTuple(int managerId, int employeeId, int queueId, int tableId, int checkId, int reasonId)
         {
-            First = first;
-            Second = second;
-            Third = third;
-            Fourth = fourth;
-            Fifth = fifth;
-            Sixth = sixth;
+            ManagerId = managerId;
+            EmployeeId = employeeId;
+            QueueId = queueId;
+            TableId = tableId;
+            CheckId = checkId;
+            ReasonId = reasonId;
         }
 
-        public int First { get; }
-        public int Second { get; }
-        public int Third { get; }
-        public int Fourth { get; }
-        public int Fifth { get; }
-        public int Sixth { get; }
+        public int ManagerId { get; }
+        public int EmployeeId { get; }
+        public int QueueId { get; }
+        public int TableId { get; }
+        public int CheckId { get; }
+        public int ReasonId { get; }
     }
 }
