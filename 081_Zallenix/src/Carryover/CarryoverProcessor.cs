@@ -22,7 +22,7 @@ namespace Carryover
         private bool carryoverEnabled;
         private DateTime dayOfBusiness;
         private string carryoverDataFilePath;
-        private int platformNumber;
+        private int terminalNumber;
 
         public CarryoverProcessor(IConnectionStatus zallenixConnect, IKeypadScreen settings, ILogWriter logWriter)
         {
@@ -45,7 +45,7 @@ namespace Carryover
             // seen by this instance.
             carryoverEnabled = settings.IsCarryoverEnabled();
             carryoverDataFilePath = settings.GetCarryoverPath();
-            platformNumber = settings.GetTerminalNumber();
+            terminalNumber = settings.GetTerminalNumber();
             dayOfBusiness = settings.GetDateOfBusiness();
 
             // Each transition to ready reruns ProcessCarryover, so restoring may run many times a day; claimed
@@ -160,21 +160,21 @@ namespace Carryover
             var checkIds = this.zallenixConnect.GetWorkstation().GetOpenCheckIds();
             foreach (var id in checkIds)
             {
-                var datafile = new ObjectAttributeObject();
-                datafile.Id = id;
-                datafile.Elements = new System.Collections.Generic.List<ObjectAttributeElement>();
+                var checkObject = new ObjectAttributeObject();
+                checkObject.Id = id;
+                checkObject.Elements = new System.Collections.Generic.List<ObjectAttributeElement>();
 
                 var attributes = storage.GetExtensionData(id);
                 foreach (var item in attributes)
                 {
                     var element = new ObjectAttributeElement(item.Key, item.Value);
-                    datafile.Elements.Add(element);
+                    checkObject.Elements.Add(element);
                 }
 
                 // Checks without attributes are left out so the file holds only data to restore.
-                if (datafile.Elements.Count > 0)
+                if (checkObject.Elements.Count > 0)
                 {
-                    attributeContainer.Objects.Add(datafile);
+                    attributeContainer.Objects.Add(checkObject);
                 }
             }
 
@@ -325,7 +325,7 @@ namespace Carryover
 
         private void ApplyCarryoverData(ObjectAttributeContainer container)
         {
-            var terminal = this.platformNumber.ToString();
+            var terminal = this.terminalNumber.ToString();
             foreach (var item in container.Objects)
             {
                 // Only checks with data are claimed, so empty entries never block another
