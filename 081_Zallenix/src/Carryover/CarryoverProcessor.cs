@@ -48,8 +48,8 @@ namespace Carryover
             terminalNumber = settings.GetTerminalNumber();
             dayOfBusiness = settings.GetDateOfBusiness();
 
-            // Each transition to ready reruns ProcessCarryover, so restoring may run many times a day; claimed
-            // checks and renamed files keep reruns from applying data twice.
+            // Each transition to ready reruns ProcessCarryover, so restoring may run many times a
+            // day; claimed checks and renamed files keep reruns from applying data twice.
             zallenixConnect.ReadyStateChanged += new ReadyStateChangedDel(OnReadyStateChanged);
         }
 
