@@ -332,7 +332,7 @@ namespace DrariRio
 					// continues this processing: it skips StartProcessing, so the wait screen is
 					// not started again and an action set by OnCancel stays; the return skips
 					// FinishProcessing, which the retry reaches on its own.
-					if (HandleSecondOpenAssignment(ref args, e))
+					if (TryAutoApprove(ref args, e))
 					{
 						LogWriter.Write(LogSeverityLevel.Info, "Operation was auto-approved by currently logged in employee [{0}]. Retrying AssignCard.", args.EmployeeId);
 						SendAssignCard(args, member);
@@ -419,7 +419,7 @@ namespace DrariRio
 			ShowView();
         }
 
-        private bool HandleSecondOpenAssignment(ref AssignCardArgs arguments, ManagerRequiredException managerException)
+        private bool TryAutoApprove(ref AssignCardArgs arguments, ManagerRequiredException managerException)
 	    {
             int managerId = 0;
             ManagerFunctionTypes accessFunction = ConvertAccessLevel(managerException.AccessLevel);
