@@ -176,12 +176,12 @@ namespace DrariRio
         }
         private static void DefaultCanceled(CancelType canceltype) { }
 
-        private void RaiseFinished(SelectedMember check)
+        private void RaiseFinished(SelectedMember member)
         {
              // Same as RaiseCanceled: throws when Finished has no handler.
-             Finished(check);
+             Finished(member);
         }
-        private static void DefaultFinished(SelectedMember check) { }
+        private static void DefaultFinished(SelectedMember member) { }
         #endregion
     }
 }
