@@ -31,15 +31,15 @@ namespace DrariRio
         public NumberPad(RalreTia.NumberPadOptions options, LoyaltyScreenController controller, ILogWriter log)
             : base(log, "NumberPad")
         {
-            // The controller is initialized before InitializeComponent and Internals. This is
-            // because Internals reads its prompt, button texts and flags.
+            // The controller is initialized before InitializeComponent and InitializeDialog. This
+            // is because InitializeDialog reads its prompt, button texts and flags.
             controller.Initialize();
 
             fontUtils = new RalreTia.FontUtils(log);
 
             InitializeComponent();
 
-            Internals(options, controller);
+            InitializeDialog(options, controller);
 
             LogWriter.Write("NumberPad Enter...");
         }
@@ -54,11 +54,11 @@ namespace DrariRio
             controller.Initialize();
             fontUtils = new RalreTia.FontUtils(log);
             InitializeComponent();
-            Internals(options, controller);
+            InitializeDialog(options, controller);
             LogWriter.Write("NumberPad Enter...");
         }
 
-        private void Internals(RalreTia.NumberPadOptions options, LoyaltyScreenController controller)
+        private void InitializeDialog(RalreTia.NumberPadOptions options, LoyaltyScreenController controller)
         {
             // Fonts are applied before the controller texts are set. Setting the font does not
             // overwrite the translated captions applied later.
