@@ -295,13 +295,13 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
     /// the delegate method provided.
     /// </summary>
     /// <typeparam name="TResult">The type of the objec</typeparam>
-    /// <param name="threadPool">The thread pool used to execute the operation in the background</param>
+    /// <param name="workItemsGroup">The pool or work items group used to execute the operation in the background</param>
     /// <param name="action">The delegate method to be called upon when the async operation is complete</param>
     /// <param name="operation">The operation to perform on the background thread</param>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private void BackgroundOperationAsync<TResult>(Amib.Threading.IWorkItemsGroup threadPool, LoyaltyAsyncCompleted<TResult> action, OperationDelegate<TResult> operation)
+    private void BackgroundOperationAsync<TResult>(Amib.Threading.IWorkItemsGroup workItemsGroup, LoyaltyAsyncCompleted<TResult> action, OperationDelegate<TResult> operation)
     {
-        threadPool.QueueWorkItem(delegate
+        workItemsGroup.QueueWorkItem(delegate
         {
             // This stays null only on the ThreadAbortException path, which returns before any
             // callback is posted. Every other path sets it.
@@ -350,10 +350,10 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
     [MethodImpl(MethodImplOptions.NoInlining)]
     static SybeDorEnterpriseLoyaltyClient.LoyaltyException ConvertLoyaltyException(SybeDorEnterpriseLoyaltyClient.LoyaltyException originalException)
     {
-        LoyaltyExceptionWithMember exWithTrainMember = originalException as LoyaltyExceptionWithMember;
+        LoyaltyExceptionWithMember exceptionWithMember = originalException as LoyaltyExceptionWithMember;
         // This is null unless the exception was wrapped with a member name. The converted
         // exceptions then carry no name.
-        string trainModeMemberName = (exWithTrainMember != null) ? exWithTrainMember.GetMemberName() : null;
+        string memberName = (exceptionWithMember != null) ? exceptionWithMember.GetMemberName() : null;
 
 
         // Codes that are not listed here fall through, and the original exception is returned as
@@ -368,16 +368,16 @@ internal class AsyncLoyaltyClient : ILoyaltyClientAsync
                 return new InvalidCardException(originalException.Message, originalException);
 
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredMaxChecks:
-                return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.MaximumVisits);
+                return new ManagerRequiredException(originalException.Message, memberName, LoyaltyAccessLevels.MaximumVisits);
 
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.InvalidCardSeries:
-                return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.CardSeries);
+                return new ManagerRequiredException(originalException.Message, memberName, LoyaltyAccessLevels.CardSeries);
 
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.ManagerOverrideRequiredManualEntry:
-                return new ManagerRequiredException(originalException.Message, trainModeMemberName, LoyaltyAccessLevels.ManualEntry);                    
+                return new ManagerRequiredException(originalException.Message, memberName, LoyaltyAccessLevels.ManualEntry);                    
             
             case SybeDorEnterpriseLoyaltyClient.ErrorCodes.MultipleOpenAssignments:
-                return new MultipleAssignmentsException(originalException.Message, trainModeMemberName);
+                return new MultipleAssignmentsException(originalException.Message, memberName);
         }
 
         return originalException;
