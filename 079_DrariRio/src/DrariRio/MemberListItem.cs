@@ -348,7 +348,7 @@ namespace DrariRio
                 }
                 // Any nonzero access level means a manager is needed, even when an error is also
                 // set.
-                if (this.ManagerRequired != 0)
+                if (this.ManagerRequired != LoyaltyAccessLevels.None)
                 {
                     return MemberStatus.ManagerRequired;
                 }
