@@ -133,7 +133,6 @@ namespace DrariRio
 
             ReturnToPreviousScreenButtonText = Translate("Previous Screen");
 
-            //LoyaltyProtocol2_1450_1721_2220_4_1
             TextManualCardEntryRequiresManagerApproval = Translate("Manual entry of this card information requires manager approval.");
             TextMemberLookupRequiresManagerApproval = Translate("Member lookup requires manager approval.");
             // The embedded \n forces a line break in the dialog; translations should keep it so
@@ -155,7 +154,6 @@ namespace DrariRio
             // {0} receives the card number; keep it in the translated text.
             TextMemberReportNotFound = Translate("Member info not found for the card {0}, unable to print member report.");
             TextMemberReportTimedOut = Translate("Unable to print member report for card {0}. Operation timed out.");
-            //LoyaltyProtocol2_1721_1450_None
             TextZallenixConnectIsNotReadyYet = Translate("ZallenixConnect is not ready yet.");
             TextLoyaltyIsNotInitializedYet = Translate("Loyalty module has not been initialized yet.");
             // The double space after the first sentence is part of the translation key; changing
