@@ -113,9 +113,9 @@ namespace SplitCheck
 
         public class CheckTable
         {
-            public void AddEntry(IPointsProvider checkId, CheckSessionManager checkComp, bool containsItemDiscount)
+            public void AddEntry(IMemberEntryInfo memberEntry, CheckSessionManager checkComp, bool containsItemDiscount)
             {
-                _checkInfo[checkId.GetPointsBalance()] = new PromoSession(checkId, checkComp, containsItemDiscount);
+                _checkInfo[memberEntry.GetEntryId()] = new PromoSession(memberEntry, checkComp, containsItemDiscount);
             }
 
             /// <summary>

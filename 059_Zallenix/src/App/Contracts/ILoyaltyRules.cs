@@ -9,9 +9,9 @@ namespace App.LoyaltyRules
     {
         bool IsLocked(int checkId);
         void ShowMemberSummary(int checkId, string customerLine, string pointsLine);
-        IPointsProvider FindDiscount(int checkId);
+        IMemberEntryInfo FindDiscount(int checkId);
         void LoadAttributes(int checkId, System.Collections.Generic.List<Zallenix.Loyalty.JALLAREL.ObjectAttributeElement> list);
-        void RemoveRule(IPointsProvider entryInfo);
-        bool TryAddRule(int checkId, IPointsProvider memberInfo);
+        void RemoveRule(IMemberEntryInfo entryInfo);
+        bool TryAddRule(int checkId, IMemberEntryInfo memberInfo);
     }
 }

@@ -1908,7 +1908,7 @@ namespace Loyalty.Activity
             {
                 System.Collections.Generic.List<AtgConnect.Entry> entries = splitCheckCache.FilterEntries<AtgConnect.Entry>(tableId, checkSnapshot.GetEntryList(), entry => entry.Id);
 
-                IPointsProvider memberEntryInfo = GetLoyaltyRules().FindDiscount(context.GetCheckId());
+                IMemberEntryInfo memberEntryInfo = GetLoyaltyRules().FindDiscount(context.GetCheckId());
 
                 // The member entry has to be first because RestoreSplitMember takes the session
                 // from entries[0].
@@ -1951,7 +1951,7 @@ namespace Loyalty.Activity
 
             System.Collections.Generic.IList<AtgConnect.ICheckOps> checks = tableOps.GetChecks();
 
-            IPointsProvider memberEntryInfo;
+            IMemberEntryInfo memberEntryInfo;
             foreach (AtgConnect.ICheckOps sourceCheckOps in checks)
             {
                 // Every check on the table is marked, but only checks with a loyalty rule get an
@@ -1986,7 +1986,7 @@ namespace Loyalty.Activity
 
         }
 
-        private System.Collections.Generic.List<AtgConnect.Entry> MoveMemberEntryFirst(IPointsProvider memberEntryInfo, System.Collections.Generic.List<AtgConnect.Entry> entries)
+        private System.Collections.Generic.List<AtgConnect.Entry> MoveMemberEntryFirst(IMemberEntryInfo memberEntryInfo, System.Collections.Generic.List<AtgConnect.Entry> entries)
         {
             int index;
             if (null == memberEntryInfo)
@@ -1998,9 +1998,9 @@ namespace Loyalty.Activity
                 index = entries.FindIndex(delegate (AtgConnect.Entry e)
                 {
                     // Entries are matched by comparing the entry id with the value
-                    // GetPointsBalance returns. When nothing matches, index stays -1 and the list
+                    // GetEntryId returns. When nothing matches, index stays -1 and the list
                     // is left as it was.
-                    return (e.Id == memberEntryInfo.GetPointsBalance());
+                    return (e.Id == memberEntryInfo.GetEntryId());
                 });
             }
 
@@ -2014,7 +2014,7 @@ namespace Loyalty.Activity
             return entries;
         }
 
-        private bool HasMemberEntry(IPointsProvider memberEntryInfo)
+        private bool HasMemberEntry(IMemberEntryInfo memberEntryInfo)
         {
             return (null != memberEntryInfo);
         }
@@ -2038,7 +2038,7 @@ namespace Loyalty.Activity
 
                 // Adds the rule for the transferred member entry to the target check, then
                 // replaces the cached and stored member with the split session's member.
-                GetLoyaltyRules().TryAddRule(context.GetCheckId(), promoSession.PointsProvider);
+                GetLoyaltyRules().TryAddRule(context.GetCheckId(), promoSession.MemberEntry);
             }
             else
             {
@@ -2046,7 +2046,7 @@ namespace Loyalty.Activity
                 return null;
             }
 
-            LoyaltyLogger.LogEntryTransferred(Logger(), promoSession.PointsProvider, context.GetCheckId());
+            LoyaltyLogger.LogEntryTransferred(Logger(), promoSession.MemberEntry, context.GetCheckId());
 
             Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = promoSession.Result.Member;
 

@@ -10,7 +10,7 @@ namespace Loyalty.PromoSessions
 	/// </summary>
 	internal class PromoSession
 	{
-		private IPointsProvider _pointsProvider;
+		private IMemberEntryInfo _memberEntry;
 		private int _checkId;
 		private CheckSessionManager _result;
 		private bool _isApplied;
@@ -20,19 +20,19 @@ namespace Loyalty.PromoSessions
 		/// result must not be null. CheckId and DiscountCodes are read from it only here, so
 		/// replacing Result later does not refresh them.
 		/// </summary>
-		public PromoSession(IPointsProvider pointsProvider, CheckSessionManager result, bool isApplied)
+		public PromoSession(IMemberEntryInfo memberEntry, CheckSessionManager result, bool isApplied)
 		{
-			PointsProvider = pointsProvider;
+			MemberEntry = memberEntry;
 			Result = result;
 			IsApplied = isApplied;
 			CheckId = result.CheckId();
 			DiscountCodes = result.GetDiscountCodeItems();
 		}
 
-		public IPointsProvider PointsProvider
+		public IMemberEntryInfo MemberEntry
 		{
-			get { return _pointsProvider; }
-			set { _pointsProvider = value; }
+			get { return _memberEntry; }
+			set { _memberEntry = value; }
 		}
 
 		public int CheckId

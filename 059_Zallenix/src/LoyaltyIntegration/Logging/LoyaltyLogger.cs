@@ -356,16 +356,15 @@ namespace LoyaltyIntegration.Logging
         #region Entries
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogEntryRemoved(ILogWriter log, IPointsProvider entry, int checkId)
+        internal static void LogEntryRemoved(ILogWriter log, IMemberEntryInfo entry, int checkId)
         {
-            // The entry is identified by its points balance from GetPointsBalance.
-            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "Loyalty Entry {0} removed from check {1}", entry.GetPointsBalance(), checkId);
+            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "Loyalty Entry {0} removed from check {1}", entry.GetEntryId(), checkId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogEntryTransferred(ILogWriter log, IPointsProvider entry, int checkId)
+        internal static void LogEntryTransferred(ILogWriter log, IMemberEntryInfo entry, int checkId)
         {
-            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "Loyalty Entry {0} transfered to check {1}", entry.GetPointsBalance(), checkId);
+            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "Loyalty Entry {0} transfered to check {1}", entry.GetEntryId(), checkId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -28,10 +28,10 @@ namespace Terminal.Entries
         }
 
         /// <summary>
-        /// Value holds the check's account value, and GetPointsBalance returns it, so the validate
+        /// Value holds the check's account value, and GetEntryId returns it, so the validate
         /// and store calls below work on that number. FindDiscount puts the check id in ItemId.
         /// </summary>
-        private class MemberEntry : IPointsProvider
+        private class MemberEntry : IMemberEntryInfo
         {
             public int Value;
             public int Sequence;
@@ -39,7 +39,7 @@ namespace Terminal.Entries
             public Entry Member;
             public Item Item;
 
-            public int GetPointsBalance()
+            public int GetEntryId()
             {
                 return Value;
             }
@@ -70,9 +70,9 @@ namespace Terminal.Entries
             m_logWriter = logWriter;
         }
 
-        public void RemoveRule(IPointsProvider entryInfo)
+        public void RemoveRule(IMemberEntryInfo entryInfo)
         {
-            // The cast yields null both for a null argument and for any other IPointsProvider
+            // The cast yields null both for a null argument and for any other IMemberEntryInfo
             // type, so both cases only log a warning and remove nothing.
             MemberEntry concreteEntryInfo = entryInfo as MemberEntry;
 
@@ -115,21 +115,21 @@ namespace Terminal.Entries
             return (accountValue != null && IsValidAccountValue(checkId, accountValue.Value));
         }
 
-        public bool HasDiscount(int checkId, IPointsProvider memberInfo)
+        public bool HasDiscount(int checkId, IMemberEntryInfo memberInfo)
         {
-            return (memberInfo != null && IsValidAccountValue(checkId, memberInfo.GetPointsBalance()));
+            return (memberInfo != null && IsValidAccountValue(checkId, memberInfo.GetEntryId()));
         }
 
         /// <summary>
         /// Sets member account for particular check id if that member is valid.
         /// </summary>
-        public bool TryAddRule(int checkId, IPointsProvider memberInfo)
+        public bool TryAddRule(int checkId, IMemberEntryInfo memberInfo)
         {
             // A null or invalid memberInfo leaves the check's stored account untouched and returns
             // false.
-            if (memberInfo != null && IsValidAccountValue(checkId, memberInfo.GetPointsBalance()))
+            if (memberInfo != null && IsValidAccountValue(checkId, memberInfo.GetEntryId()))
             {
-                SetAccountValueForCheck(checkId, memberInfo.GetPointsBalance());
+                SetAccountValueForCheck(checkId, memberInfo.GetEntryId());
                 return true;
             }
 
@@ -149,7 +149,7 @@ namespace Terminal.Entries
         #endregion
 
         // Take check id and return suitable member info.
-        public IPointsProvider FindDiscount(int checkId)
+        public IMemberEntryInfo FindDiscount(int checkId)
         {
             int? accountId = GetAccountValueForCheck(checkId);
 
