@@ -12,7 +12,7 @@ using Newtonsoft.Json.Converters;
 using App.Connection;
 using App.AttributeStores;
 using App.Lifecycle;
-using App.LoyaltyRules;
+using App.MemberEntries;
 using App.PosConfiguration;
 using CheckSession;
 using Loyalty.AtgAttributes;
@@ -183,7 +183,7 @@ namespace CarryoverProcessing
 
         private CarryoverContainer EODCarryover()
         {
-            ILoyaltyRules carryover = new OpenItemEntries(atgConnect, OpenItemId, logWriter);
+            IMemberEntries memberEntries = new OpenItemEntries(atgConnect, OpenItemId, logWriter);
             IAttributeStore dataAccess = new AtgAttributeStore(atgConnect, logWriter);
             var modifier = new CheckSessionStorage(dataAccess, slotIdNumber, logWriter);
             var container = new ObjectAttributeContainer()
@@ -197,7 +197,7 @@ namespace CarryoverProcessing
                 var objAttrObj = modifier.BuildAttributeObject(checkid);   // Modified openItem
                 // Elements are filled before the object is added, so the saved file holds the
                 // loaded attributes.
-                carryover.LoadAttributes(checkid, objAttrObj.Elements);
+                memberEntries.LoadAttributes(checkid, objAttrObj.Elements);
                 container.Objects.Add(objAttrObj);
             }
             return new CarryoverContainer(container, dateTimeLastRun); // List of openItem Attributes for each check

@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using App.Connection;
 using App.AttributeStores;
-using App.LoyaltyRules;
+using App.MemberEntries;
 using App.PosConfiguration;
 using CheckSession;
 using Loyalty.AtgAttributes;

@@ -11,7 +11,7 @@ using App.DiscountAddedEvents;
 using App.DiscountChecks;
 using App.DiscountKinds;
 using App.DiscountRemovedEvents;
-using App.LoyaltyRules;
+using App.MemberEntries;
 using App.MemberHandlers;
 using App.PosConfiguration;
 using App.Promotions;

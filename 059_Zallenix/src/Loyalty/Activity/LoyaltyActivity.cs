@@ -11,7 +11,7 @@ using App.DiscountAddedEvents;
 using App.DiscountChecks;
 using App.DiscountKinds;
 using App.DiscountRemovedEvents;
-using App.LoyaltyRules;
+using App.MemberEntries;
 using App.MemberHandlers;
 using App.PosConfiguration;
 using App.Promotions;
@@ -73,7 +73,7 @@ namespace Loyalty.Activity
 
         private IPosConfiguration posConfiguration;
 
-        private ILoyaltyRules loyaltyRules;
+        private IMemberEntries memberEntries;
 
         private LoyaltyDiscountProcessor discountProcessor;
 
@@ -96,7 +96,7 @@ namespace Loyalty.Activity
             processorCache = new ProcessorCache();
             splitCheckCache = new SplitCheckCache(logger);
             checkSessionStorage = new CheckSessionStorage(new Loyalty.AtgAttributes.AtgAttributeStore(connectionHost, logger), TelteBex.AtgSettings.Instance.TermNum, logger);
-            loyaltyRules = new Terminal.Entries.OpenItemEntries(connectionHost, posConfiguration.OpenItemId, logger);
+            memberEntries = new Terminal.Entries.OpenItemEntries(connectionHost, posConfiguration.OpenItemId, logger);
             SetDiscountProcessor(new LoyaltyDiscountProcessor(logger));
             InitializeDiscountCheck(connectionHost, posConfiguration, logger);
         }
@@ -543,10 +543,10 @@ namespace Loyalty.Activity
         {
             Logger().WriteFunctionStart("LoyaltyActivity.UpdateDiscountsDueToItemRemove", new object[]{context});
 
-            ILoyaltyRules loyaltyRules = GetLoyaltyRules();
+            IMemberEntries memberEntries = GetMemberEntries();
 
-            // A locked check loses its member assignment. Otherwise its discounts are reapplied.
-            if (loyaltyRules.IsLocked(context.GetCheckId()))
+            // A check whose member entry is gone loses its member assignment. Otherwise its discounts are reapplied.
+            if (memberEntries.ClearInvalidMemberAccount(context.GetCheckId()))
             {
                 RemoveMemberAssignment(context.GetCheckId(), context.GetEmployeeIdAlias(), null);
             }
@@ -1401,14 +1401,14 @@ namespace Loyalty.Activity
                     }
 
                     // The account is cleared first, then the order reference, then the check is
-                    // reset and the rule removed. The cache is dropped after the finally block
+                    // reset and the member entry removed. The cache is dropped after the finally block
                     // even if this block is skipped.
                     checkSessionStorage.ClearMemberAccount(checkId);
 
                     checkSession.ClearOrderReference();
 
                     checkSession.ResetCheck(checkSnapshot, employeeId);
-                    GetLoyaltyRules().RemoveRule(GetLoyaltyRules().FindDiscount(checkId));
+                    GetMemberEntries().RemoveMemberEntry(GetMemberEntries().GetMemberEntry(checkId));
                 }
             }
             finally
@@ -1493,7 +1493,7 @@ namespace Loyalty.Activity
             {
                 RaiseLengthyOperationBegan("AssignMember");
 
-                ILoyaltyRules loyaltyRules = GetLoyaltyRules();
+                IMemberEntries memberEntries = GetMemberEntries();
 
                 Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = SignIn(context.GetEmployeeId(), numberKind, numberValue);
 
@@ -1508,7 +1508,7 @@ namespace Loyalty.Activity
                 {
                     string customerLine = "Loyalty Customer: " + (memberSession.IsOnline ? memberSession.FirstName : "Offline");
                     string pointsLine = "Points Available: " + memberSession.LoyaltyPointsBalance;
-                    loyaltyRules.ShowMemberSummary(context.GetCheckId(), customerLine, pointsLine);
+                    memberEntries.ShowMemberSummary(context.GetCheckId(), customerLine, pointsLine);
                 }
 
                 CheckSessionManager checkSession = CreateCheckSession(context.GetCheckId(), memberSession);
@@ -1837,9 +1837,9 @@ namespace Loyalty.Activity
             }
         }
 
-        private ILoyaltyRules GetLoyaltyRules()
+        private IMemberEntries GetMemberEntries()
         {
-            return loyaltyRules;
+            return memberEntries;
         }
 
         private long GetPosTransactionTime()
@@ -1908,7 +1908,7 @@ namespace Loyalty.Activity
             {
                 System.Collections.Generic.List<AtgConnect.Entry> entries = splitCheckCache.FilterEntries<AtgConnect.Entry>(tableId, checkSnapshot.GetEntryList(), entry => entry.Id);
 
-                IMemberEntryInfo memberEntryInfo = GetLoyaltyRules().FindDiscount(context.GetCheckId());
+                IMemberEntryInfo memberEntryInfo = GetMemberEntries().GetMemberEntry(context.GetCheckId());
 
                 // The member entry has to be first because RestoreSplitMember takes the session
                 // from entries[0].
@@ -1954,10 +1954,10 @@ namespace Loyalty.Activity
             IMemberEntryInfo memberEntryInfo;
             foreach (AtgConnect.ICheckOps sourceCheckOps in checks)
             {
-                // Every check on the table is marked, but only checks with a loyalty rule get an
+                // Every check on the table is marked, but only checks with a member entry get an
                 // entry and a session.
                 table.MarkEntry(sourceCheckOps.Id);
-                memberEntryInfo = GetLoyaltyRules().FindDiscount(sourceCheckOps.Id);
+                memberEntryInfo = GetMemberEntries().GetMemberEntry(sourceCheckOps.Id);
                 if (memberEntryInfo != null)
                 {
                     bool logIfMissing = true;
@@ -2036,9 +2036,9 @@ namespace Loyalty.Activity
 
                 promoSession = splitCheckCache.GetEntry(tableId, entry.Id);
 
-                // Adds the rule for the transferred member entry to the target check, then
+                // Sets the transferred member entry as the target check's member account, then
                 // replaces the cached and stored member with the split session's member.
-                GetLoyaltyRules().TryAddRule(context.GetCheckId(), promoSession.MemberEntry);
+                GetMemberEntries().TrySetMemberAccount(context.GetCheckId(), promoSession.MemberEntry);
             }
             else
             {

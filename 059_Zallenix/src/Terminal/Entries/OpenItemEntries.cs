@@ -1,12 +1,12 @@
 using TelteBex;
 using AtgConnect;
 using App.Connection;
-using App.LoyaltyRules;
+using App.MemberEntries;
 using Checkout.Status;
 
 namespace Terminal.Entries
 {
-    internal partial class OpenItemEntries : ILoyaltyRules
+    internal partial class OpenItemEntries : IMemberEntries
     {
         private IConnectionHost m_atgConnect;
         private int m_openItemId;
@@ -29,7 +29,7 @@ namespace Terminal.Entries
 
         /// <summary>
         /// Value holds the check's account value, and GetEntryId returns it, so the validate
-        /// and store calls below work on that number. FindDiscount puts the check id in ItemId.
+        /// and store calls below work on that number. GetMemberEntry puts the check id in ItemId.
         /// </summary>
         private class MemberEntry : IMemberEntryInfo
         {
@@ -70,7 +70,7 @@ namespace Terminal.Entries
             m_logWriter = logWriter;
         }
 
-        public void RemoveRule(IMemberEntryInfo entryInfo)
+        public void RemoveMemberEntry(IMemberEntryInfo entryInfo)
         {
             // The cast yields null both for a null argument and for any other IMemberEntryInfo
             // type, so both cases only log a warning and remove nothing.
@@ -99,7 +99,7 @@ namespace Terminal.Entries
         /// <summary>
         /// Returns if member account is known for particular check id.
         /// </summary>
-        public bool IsEligible(int checkId)
+        public bool HasMemberAccount(int checkId)
         {
             return (GetAccountValueForCheck(checkId) != null);
         }
@@ -107,15 +107,15 @@ namespace Terminal.Entries
         /// <summary>
         /// Returns if member account is set for particular check id and if that member is valid.
         /// </summary>
-        public bool HasDiscount(int checkId)
+        public bool HasValidMemberAccount(int checkId)
         {
             int? accountValue = GetAccountValueForCheck(checkId);
-            // Unlike IsEligible, a stored account counts only if it still passes
+            // Unlike HasMemberAccount, a stored account counts only if it still passes
             // IsValidAccountValue.
             return (accountValue != null && IsValidAccountValue(checkId, accountValue.Value));
         }
 
-        public bool HasDiscount(int checkId, IMemberEntryInfo memberInfo)
+        public bool IsValidMemberEntry(int checkId, IMemberEntryInfo memberInfo)
         {
             return (memberInfo != null && IsValidAccountValue(checkId, memberInfo.GetEntryId()));
         }
@@ -123,7 +123,7 @@ namespace Terminal.Entries
         /// <summary>
         /// Sets member account for particular check id if that member is valid.
         /// </summary>
-        public bool TryAddRule(int checkId, IMemberEntryInfo memberInfo)
+        public bool TrySetMemberAccount(int checkId, IMemberEntryInfo memberInfo)
         {
             // A null or invalid memberInfo leaves the check's stored account untouched and returns
             // false.
@@ -149,7 +149,7 @@ namespace Terminal.Entries
         #endregion
 
         // Take check id and return suitable member info.
-        public IMemberEntryInfo FindDiscount(int checkId)
+        public IMemberEntryInfo GetMemberEntry(int checkId)
         {
             int? accountId = GetAccountValueForCheck(checkId);
 
@@ -166,7 +166,7 @@ namespace Terminal.Entries
         /// Clears member account for given check if it is no longer valid.
         /// </summary>
         public bool 
-            IsLocked(int checkId)
+            ClearInvalidMemberAccount(int checkId)
         {
             // Returns true only when an account was stored and failed validation, after clearing
             // it. No account, or a valid one, returns false and changes nothing.

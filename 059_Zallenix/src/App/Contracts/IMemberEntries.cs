@@ -3,15 +3,15 @@ using AtgConnect;
 using App.Connection;
 using Checkout.Status;
 
-namespace App.LoyaltyRules
+namespace App.MemberEntries
 {
-    internal interface ILoyaltyRules
+    internal interface IMemberEntries
     {
-        bool IsLocked(int checkId);
+        bool ClearInvalidMemberAccount(int checkId);
         void ShowMemberSummary(int checkId, string customerLine, string pointsLine);
-        IMemberEntryInfo FindDiscount(int checkId);
+        IMemberEntryInfo GetMemberEntry(int checkId);
         void LoadAttributes(int checkId, System.Collections.Generic.List<Zallenix.Loyalty.JALLAREL.ObjectAttributeElement> list);
-        void RemoveRule(IMemberEntryInfo entryInfo);
-        bool TryAddRule(int checkId, IMemberEntryInfo memberInfo);
+        void RemoveMemberEntry(IMemberEntryInfo entryInfo);
+        bool TrySetMemberAccount(int checkId, IMemberEntryInfo memberInfo);
     }
 }
