@@ -221,11 +221,11 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteFunctionStart("CloseCheck", args.CheckId, args.TableId, args.EmployeeId);
+            GetLogWriter().WriteFunctionStart("CloseCheck", args.TableId, args.EmployeeId, args.CheckId);
 
-            checkPrinter.DelayCheckPrint(args.TableId);
+            checkPrinter.DelayCheckPrint(args.EmployeeId);
 
-            checkout.SubmitOrder(new MemberCheckInfo(args.TableId, args.EmployeeId));
+            checkout.SubmitOrder(new MemberCheckInfo(args.EmployeeId, args.CheckId));
 
             GetLogWriter().WriteFunctionEnd("CloseCheck");
         }

@@ -13,14 +13,16 @@ namespace CloseCheckEvents
         /// Initializes a new instance of <see cref="CloseCheckEventArgs"/>.
         /// </summary>
         /// 
+        /// <param name="tableId">The POS table Id.</param>
         /// <param name="checkId">The POS check Id.</param>
-        public CloseCheckEventArgs(int checkId, int empId, int tableId)
+        /// <param name="empId">The POS employee Id.</param>
+        public CloseCheckEventArgs(int tableId, int checkId, int empId)
         {
-            // Only the check, employee and table Ids are carried, with no item count. All three
+            // Only the table, check and employee Ids are carried, with no item count. All three
             // must be set before a struct constructor returns.
+            TableId = tableId;
             CheckId = checkId;
             EmployeeId = empId;
-            TableId = tableId;
         }
 
         public override string ToString()
@@ -29,18 +31,20 @@ namespace CloseCheckEvents
             // object array.
             return String.Format(
                 "CloseCheckEventArgs({0}, {1}, {2})",
+                TableId,
                 CheckId,
-                EmployeeId,
-                TableId
+                EmployeeId
             );
         }
 
         // Fields
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
         /// <summary>The POS check Id.</summary>
         public int CheckId;
 
+        /// <summary>The POS employee Id.</summary>
         public int EmployeeId;
-
-        public int TableId;
     }
 }
