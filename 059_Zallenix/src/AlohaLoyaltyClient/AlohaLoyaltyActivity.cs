@@ -213,7 +213,7 @@ namespace AlohaLoyaltyClient
             // is queued for later.
             if (!alohaConnection.IsConnected()) return;
 
-            checkout.InquireBalance(new MemberCheckInfo(args.EmployeeId, args.ItemCount));
+            checkout.InquireBalance(new MemberCheckInfo(args.CheckId, args.EmployeeId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

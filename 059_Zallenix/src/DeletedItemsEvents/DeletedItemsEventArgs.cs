@@ -13,20 +13,19 @@ namespace DeletedItemsEvents
         /// Initializes a new instance of <see cref="DeletedItemsEventArgs"/>.
         /// </summary>
         /// 
-        /// <param name="checkId">The POS check Id.</param>
-        /// <param name="empId">The POS employee Id.</param>
         /// <param name="tableId">The POS table Id.</param>
-        /// <param name="itemCount">The number of items.</param>
-        /// <param name="itemIndex">The item index.</param>
-        public DeletedItemsEventArgs(int checkId, int empId, int tableId, int itemCount, int itemIndex)
+        /// <param name="checkId">The POS check Id.</param>
+        /// <param name="managerId">The POS manager Id.</param>
+        /// <param name="empId">The POS employee Id.</param>
+        /// <param name="reasonId">The void reason Id.</param>
+        public DeletedItemsEventArgs(int tableId, int checkId, int managerId, int empId, int reasonId)
         {
-            // ItemIndex names one item while ItemCount counts items. Neither is checked against
-            // the other, so an index at or past the count is kept as given.
-            CheckId = checkId;
-            EmployeeId = empId;
+            // The Ids are kept as the FOH's DeleteItems passes them, with no check.
             TableId = tableId;
-            ItemCount = itemCount;
-            ItemIndex = itemIndex;
+            CheckId = checkId;
+            ManagerId = managerId;
+            EmployeeId = empId;
+            ReasonId = reasonId;
         }
 
         public override string ToString()
@@ -34,29 +33,29 @@ namespace DeletedItemsEvents
             return String.Format(
                 "DeletedItemsEventArgs({0}, {1}, {2}, {3}, {4})",
                 new object[] {
+                    TableId,
                     CheckId,
                     EmployeeId,
-                    ItemCount,
-                    TableId,
-                    ItemIndex
+                    ManagerId,
+                    ReasonId
                 }
             );
         }
 
         // Fields
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
         /// <summary>The POS check Id.</summary>
         public int CheckId;
+
+        /// <summary>The POS manager Id.</summary>
+        public int ManagerId;
 
         /// <summary>The POS employee Id.</summary>
         public int EmployeeId;
 
-        /// <summary>The POS table Id.</summary>
-        public int TableId;
-
-        /// <summary>The number of items.</summary>
-        public int ItemCount;
-
-        /// <summary>The item index.</summary>
-        public int ItemIndex;
+        /// <summary>The void reason Id.</summary>
+        public int ReasonId;
     }
 }
