@@ -316,12 +316,12 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", args.EmployeeId, args.CheckId, args.PaymentId, args.TableId, args.PaymentAmount, args.TenderId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePayment: CheckId={0}, TableId={1}, EmployeeId={2}, ManagerId={3}, PaymentId={4}, TenderId={5}", args.CheckId, args.TableId, args.EmployeeId, args.ManagerId, args.PaymentId, args.TenderId);
 
-            MemberCheckInfo checkInfo = new MemberCheckInfo(args.EmployeeId, args.PaymentId);
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.CheckId, args.EmployeeId);
 
-            checkInfo.SetTableId(args.CheckId);
-            checkout.VoidPayment(checkInfo, args.PaymentAmount);
+            checkInfo.SetTableId(args.TableId);
+            checkout.VoidPayment(checkInfo, args.PaymentId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

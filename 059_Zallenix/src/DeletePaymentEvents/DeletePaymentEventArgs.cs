@@ -13,18 +13,18 @@ namespace DeletePaymentEvents
         /// Initializes a new instance of <see cref="DeletePaymentEventArgs"/>.
         /// </summary>
         /// 
+        /// <param name="tableId">The POS table Id.</param>
         /// <param name="checkId">The POS check Id.</param>
-        /// <param name="empId">The POS employee Id.</param>
-        /// <param name="paymentAmount">The payment amount.</param>
-        public DeletePaymentEventArgs(int checkId, int empId, int tableId, int paymentId, int paymentAmount, int tenderId)
+        /// <param name="paymentId">The POS payment Id.</param>
+        public DeletePaymentEventArgs(int tableId, int checkId, int managerId, int empId, int paymentId, int tenderId)
         {
             // All six fields are taken as given with no range check. A zero or negative
-            // PaymentAmount or an unknown TenderId is stored unchanged.
-            CheckId = checkId;
-            EmployeeId = empId;
+            // PaymentId or an unknown TenderId is stored unchanged.
             TableId = tableId;
+            CheckId = checkId;
+            ManagerId = managerId;
+            EmployeeId = empId;
             PaymentId = paymentId;
-            PaymentAmount = paymentAmount;
             TenderId = tenderId;
         }
 
@@ -33,30 +33,33 @@ namespace DeletePaymentEvents
             return String.Format(
                 "DeletePaymentEventArgs({0}, {1}, {2}, {3}, {4}, {5})",
                 new object[] {
+                    TableId,
                     CheckId,
                     EmployeeId,
+                    ManagerId,
                     PaymentId,
-                    TableId,
-                    PaymentAmount,
                     TenderId
                 }
             );
         }
 
         // Fields
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
         /// <summary>The POS check Id.</summary>
         public int CheckId;
+
+        /// <summary>The POS manager Id.</summary>
+        public int ManagerId;
 
         /// <summary>The POS employee Id.</summary>
         public int EmployeeId;
 
-        public int TableId;
-
+        /// <summary>The POS payment Id.</summary>
         public int PaymentId;
 
-        /// <summary>The payment amount.</summary>
-        public int PaymentAmount;
-
+        /// <summary>The POS tender Id.</summary>
         public int TenderId;
     }
 }
