@@ -235,9 +235,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", args.CheckId, args.EmployeeId, args.TableId, args.ItemCount);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "OrderedItems({0}, {1}, {2}, {3})", args.TableId, args.CheckId, args.EmployeeId, args.ModeId);
 
-            checkout.UpdateDiscounts(new MemberCheckInfo(args.EmployeeId, args.TableId));
+            checkout.UpdateDiscounts(new MemberCheckInfo(args.CheckId, args.EmployeeId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -13,18 +13,18 @@ namespace OrderedItemsEvents
         /// Initializes a new instance of <see cref="OrderedItemsEventArgs"/>.
         /// </summary>
         /// 
+        /// <param name="tableId">The POS table Id.</param>
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
-        /// <param name="tableId">The POS table Id.</param>
-        /// <param name="itemCount">The number of items.</param>
-        public OrderedItemsEventArgs(int checkId, int empId, int tableId, int itemCount)
+        /// <param name="modeId">The order mode Id.</param>
+        public OrderedItemsEventArgs(int tableId, int checkId, int empId, int modeId)
         {
             // As a value type, each handler gets its own copy of these four fields, so a handler
-            // that changes CheckId or ItemCount does not change the sender's copy.
+            // that changes TableId or ModeId does not change the sender's copy.
+            TableId = tableId;
             CheckId = checkId;
             EmployeeId = empId;
-            TableId = tableId;
-            ItemCount = itemCount;
+            ModeId = modeId;
         }
 
         /// <summary>
@@ -36,25 +36,25 @@ namespace OrderedItemsEvents
             return String.Format(
                 "OrderedItemsEventArgs({0}, {1}, {2}, {3})",
                 new object[] {
+                    TableId,
                     CheckId,
                     EmployeeId,
-                    TableId,
-                    ItemCount
+                    ModeId
                 }
             );
         }
 
         // Fields
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
         /// <summary>The POS check Id.</summary>
         public int CheckId;
 
         /// <summary>The POS employee Id.</summary>
         public int EmployeeId;
 
-        /// <summary>The POS table Id.</summary>
-        public int TableId;
-
-        /// <summary>The number of items.</summary>
-        public int ItemCount;
+        /// <summary>The order mode Id.</summary>
+        public int ModeId;
     }
 }
