@@ -290,12 +290,12 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "UpdateItems: CheckId={0}, TableId={1}", args.EmployeeId, args.CheckId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "UpdateItems: CheckId={0}, TableId={1}", args.CheckId, args.TableId);
 
-            MemberCheckInfo checkInfo = new MemberCheckInfo(args.EmployeeId, args.TableId);
-            checkInfo.SetTableId(args.CheckId);
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.CheckId, args.EmployeeId);
+            checkInfo.SetTableId(args.TableId);
 
-            checkout.SplitCheck(checkInfo, args.CheckId);
+            checkout.SplitCheck(checkInfo, args.TableId);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

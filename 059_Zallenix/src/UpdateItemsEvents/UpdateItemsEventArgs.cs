@@ -13,18 +13,18 @@ namespace UpdateItemsEvents
         /// Initializes a new instance of <see cref="UpdateItemsEventArgs"/>.
         /// </summary>
         /// 
+        /// <param name="tableId">The POS table Id.</param>
         /// <param name="checkId">The POS check Id.</param>
         /// <param name="empId">The POS employee Id.</param>
-        /// <param name="tableId">The POS table Id.</param>
-        /// <param name="itemCount">The number of items.</param>
-        public UpdateItemsEventArgs(int checkId, int empId, int tableId, int itemCount)
+        /// <param name="queueId">The POS queue Id.</param>
+        public UpdateItemsEventArgs(int tableId, int checkId, int empId, int queueId)
         {
             // Same layout as OrderedItemsEventArgs. Every field is assigned because a struct
             // constructor cannot return with a field unset.
+            TableId = tableId;
             CheckId = checkId;
             EmployeeId = empId;
-            TableId = tableId;
-            ItemCount = itemCount;
+            QueueId = queueId;
         }
 
         /// <summary>
@@ -35,25 +35,25 @@ namespace UpdateItemsEvents
             return String.Format(
                 "UpdateItemsEventArgs({0}, {1}, {2}, {3})",
                 new object[] {
+                    TableId,
                     CheckId,
                     EmployeeId,
-                    TableId,
-                    ItemCount
+                    QueueId
                 }
             );
         }
 
         // Fields
+        /// <summary>The POS table Id.</summary>
+        public int TableId;
+
         /// <summary>The POS check Id.</summary>
         public int CheckId;
 
         /// <summary>The POS employee Id.</summary>
         public int EmployeeId;
 
-        /// <summary>The POS table Id.</summary>
-        public int TableId;
-
-        /// <summary>The number of items.</summary>
-        public int ItemCount;
+        /// <summary>The POS queue Id.</summary>
+        public int QueueId;
     }
 }
