@@ -303,9 +303,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ReopenCheck: CheckId={0}, TableId={1}, EmployeeId={2}", args.TableId, args.EmployeeId, args.CheckId);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ReopenCheck: CheckId={0}, TableId={1}, EmployeeId={2}", args.CheckId, args.TableId, args.EmployeeId);
 
-            MemberCheckInfo checkInfo = new MemberCheckInfo(args.TableId, args.CheckId);
+            MemberCheckInfo checkInfo = new MemberCheckInfo(args.CheckId, args.EmployeeId);
             checkInfo.SetState(MemberCheckInfo.CheckState.Reopened);
             
             uiActions.ReopenCheck(checkInfo);
