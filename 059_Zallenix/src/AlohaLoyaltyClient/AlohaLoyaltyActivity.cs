@@ -245,9 +245,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyComp({0}, {1}, {2}, {3}, {4}, {5})", args.compId, args.customerId, args.points, args.amount, args.oldStatus, args.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyComp({0}, {1}, {2}, {3}, {4}, {5})", args.tableId, args.checkId, args.employeeId, args.managerId, args.compTypeId, args.compId);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.points), DiscountChangeEventArgs.CreateComp(args.newStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.checkId, args.employeeId), DiscountChangeEventArgs.CreateComp(args.compId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -255,9 +255,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", args.compId, args.customerId, args.points, args.amount, args.oldStatus, args.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeleteComp({0}, {1}, {2}, {3}, {4}, {5})", args.tableId, args.checkId, args.employeeId, args.managerId, args.compTypeId, args.compId);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.points), DiscountChangeEventArgs.CreateActiveComp(args.newStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.checkId, args.employeeId), DiscountChangeEventArgs.CreateActiveComp(args.compId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -265,9 +265,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyPromo({0}, {1}, {2}, {3}, {4}, {5})", args.promoId, args.customerId, args.amount, args.points, args.oldStatus, args.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "ApplyPromo({0}, {1}, {2}, {3}, {4}, {5})", args.tableId, args.checkId, args.employeeId, args.managerId, args.promotionId, args.promoId);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.amount), DiscountChangeEventArgs.CreatePromo(args.oldStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.checkId, args.employeeId), DiscountChangeEventArgs.CreatePromo(args.promotionId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -275,9 +275,9 @@ namespace AlohaLoyaltyClient
         {
             if (!alohaConnection.IsConnected()) return;
 
-            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePromo({0}, {1}, {2}, {3}, {4}, {5})", args.promoId, args.customerId, args.amount, args.points, args.oldStatus, args.newStatus);
+            GetLogWriter().WriteCustom("DebugEMN8Activity", LogSeverityLevel.Good, "DeletePromo({0}, {1}, {2}, {3}, {4}, {5})", args.tableId, args.checkId, args.employeeId, args.managerId, args.promotionId, args.promoId);
 
-            checkout.ChangeCompensation(new MemberCheckInfo(args.customerId, args.amount), DiscountChangeEventArgs.CreateActivePromo(args.oldStatus));
+            checkout.ChangeCompensation(new MemberCheckInfo(args.checkId, args.employeeId), DiscountChangeEventArgs.CreateActivePromo(args.promotionId));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,30 +1,30 @@
 namespace Loyalty.PromoEvents
 {
 	/// <summary>
-	/// Carries one promotion change: who, how much, and the status before and after.
+	/// Carries one promotion event as the FOH passes it: table, check, manager, employee, promotion and promo.
 	/// </summary>
 	internal struct PromoChangedEventArgs
 	{
+		public int tableId;
+		public int checkId;
+		public int managerId;
+		public int employeeId;
+		public int promotionId;
 		public int promoId;
-		public int customerId;
-		public int points;
-		public int amount;
-		public int oldStatus;
-		public int newStatus;
 
-		public PromoChangedEventArgs(int promoId, int customerId, int points, int amount, int oldStatus, int newStatus)
+		public PromoChangedEventArgs(int tableId, int checkId, int managerId, int employeeId, int promotionId, int promoId)
 		{
+			this.tableId = tableId;
+			this.checkId = checkId;
+			this.managerId = managerId;
+			this.employeeId = employeeId;
+			this.promotionId = promotionId;
 			this.promoId = promoId;
-			this.customerId = customerId;
-			this.points = points;
-			this.amount = amount;
-			this.oldStatus = oldStatus;
-			this.newStatus = newStatus;
 		}
 
 		public override string ToString()
 		{
-			return string.Format("PromoChangedEventArgs({0}, {1}, {2}, {3}, {4}, {5})", promoId, customerId, amount, points, oldStatus, newStatus);
+			return string.Format("PromoChangedEventArgs({0}, {1}, {2}, {3}, {4}, {5})", tableId, checkId, employeeId, managerId, promotionId, promoId);
 		}
 	}
 }
@@ -32,37 +32,36 @@ namespace Loyalty.PromoEvents
 namespace Loyalty.CompEvents
 {
 	/// <summary>
-	/// Carries one comp change. The constructor takes amount before points, the reverse of
-	/// PromoChangedEventArgs, and both are int, so swapped arguments still compile.
+	/// Carries one comp event as the FOH passes it: table, check, manager, employee, comp type and comp.
 	/// </summary>
 	internal struct CompChangedEventArgs
 	{
+		public int tableId;
+		public int checkId;
+		public int managerId;
+		public int employeeId;
+		public int compTypeId;
 		public int compId;
-		public int customerId;
-		public int amount;
-		public int points;
-		public int oldStatus;
-		public int newStatus;
 
 		public CompChangedEventArgs(
-			int compId,
-			int customerId,
-			int amount,
-			int points,
-			int oldStatus,
-			int newStatus)
+			int tableId,
+			int checkId,
+			int managerId,
+			int employeeId,
+			int compTypeId,
+			int compId)
 		{
+			this.tableId = tableId;
+			this.checkId = checkId;
+			this.managerId = managerId;
+			this.employeeId = employeeId;
+			this.compTypeId = compTypeId;
 			this.compId = compId;
-			this.customerId = customerId;
-			this.amount = amount;
-			this.points = points;
-			this.oldStatus = oldStatus;
-			this.newStatus = newStatus;
 		}
 
 		public override string ToString()
 		{
-			return string.Format("CompChangedEventArgs({0}, {1}, {2}, {3}, {4}, {5})", compId, customerId, points, amount, oldStatus, newStatus);
+			return string.Format("CompChangedEventArgs({0}, {1}, {2}, {3}, {4}, {5})", tableId, checkId, employeeId, managerId, compTypeId, compId);
 		}
 	}
 }
