@@ -9,12 +9,12 @@ namespace App.Connection
     internal interface IConnectionHost
     {
         event RemotingConnection<IAlohaEntities>.BackOnlineEventHandler BackOnline;
-        ICheckOps GetCheckOps2(int checkHandle, out AtgResult result);
+        ICheckOps GetCheckOps(int checkHandle, out AtgResult result);
         IAlohaEntities GetEntities();
         IPeripheralInterceptorContainer GetPeripheralInterceptors();
         ITerminalOps GetTerminalOps();
         bool IsConnected();
-        CheckSnapshot ProcessRequest(int checkHandle, CheckOptions options);
+        CheckSnapshot GetCheckSnapshot(int checkHandle, CheckOptions options);
         event ReadyStateChangedDel ReadyStateChanged;
         void Reconnect();
         event RemotingConnection<IAlohaEntities>.WentOfflineEventHandler WentOffline;

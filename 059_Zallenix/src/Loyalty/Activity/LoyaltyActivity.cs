@@ -1817,13 +1817,13 @@ namespace Loyalty.Activity
         /// </summary>
         private CheckSnapshot GetCheckSnapshot(int checkId, CheckOptions options = CheckOptions.RefreshStale)
         {
-            return connectionHost.ProcessRequest(checkId, options);
+            return connectionHost.GetCheckSnapshot(checkId, options);
         }
 
         private AtgConnect.ICheckOps GetCheckOps(int checkId)
         {
             AtgConnect.AtgResult result;
-            return connectionHost.GetCheckOps2(checkId, out result);
+            return connectionHost.GetCheckOps(checkId, out result);
         }
 
         private void CloseCheckOps(ref AtgConnect.ICheckOps checkOps)

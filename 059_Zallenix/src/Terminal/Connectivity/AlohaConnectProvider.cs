@@ -117,7 +117,7 @@ namespace Terminal.Connectivity
                 bool notify = (IsConnected() != args.NewState);
                 m_entitiesIsReady = args.NewState;
 
-                // On a not-ready state the previous terminal ops stay assigned, but GetCheckOps2
+                // On a not-ready state the previous terminal ops stay assigned, but GetCheckOps
                 // checks IsConnected first.
                 if (IsConnected())
                 {
@@ -147,45 +147,45 @@ namespace Terminal.Connectivity
 
         #region CheckHandle Load Sequence
 
-        public CheckSnapshot ProcessRequest(int checkHandle, CheckOptions options)
+        public CheckSnapshot GetCheckSnapshot(int checkHandle, CheckOptions options)
         {
             AtgResult result;
             // The failure result is dropped, so callers only see null.
-            ICheckOps checkOps = GetCheckOps2(checkHandle, out result);
+            ICheckOps checkOps = GetCheckOps(checkHandle, out result);
 
             if (checkOps == null)
             {
                 return null;
             }
 
-            CheckSnapshot entry = new CheckSnapshot(checkOps, GetEntities(), m_writer);
+            CheckSnapshot snapshot = new CheckSnapshot(checkOps, GetEntities(), m_writer);
 
             // Each flag is tested on its own. Any combination loads those parts in the fixed order
             // entries, promotions, comps, payments.
             if ((options & CheckOptions.Entries) == CheckOptions.Entries)
             {
-                entry.LoadEntries();
+                snapshot.LoadEntries();
             }
 
             if ((options & CheckOptions.Promotions) == CheckOptions.Promotions)
             {
-                entry.LoadPromotions();
+                snapshot.LoadPromotions();
             }
 
             if ((options & CheckOptions.Comps) == CheckOptions.Comps)
             {
-                entry.LoadComps();
+                snapshot.LoadComps();
             }
 
             if ((options & CheckOptions.Payments) == CheckOptions.Payments)
             {
-                entry.LoadPayments();
+                snapshot.LoadPayments();
             }
 
-            return entry;
+            return snapshot;
         }
 
-        public ICheckOps GetCheckOps2(int checkHandle, out AtgResult result)
+        public ICheckOps GetCheckOps(int checkHandle, out AtgResult result)
         {
             // Every path assigns result. Code -1 marks both the not-ready case and missing
             // terminal ops.
