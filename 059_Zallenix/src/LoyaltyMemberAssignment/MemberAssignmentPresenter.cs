@@ -582,7 +582,7 @@ InputSource.Keyboard);
 				// Fills %c with the member name, %b with the points balance and %d with the discount
 				// list. For example, a template "%c, balance %b: %d" with name "Ann", balance 4 and
 				// no discounts becomes "Ann, balance 4: Earned points only".
-				var message = presenter.configuration.GetTexts().GetFallbackText().Replace("%c", info.Name).Replace("%b", "" + info.GetPointsBalance()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
+				var message = presenter.configuration.GetTexts().GetMemberSummaryText().Replace("%c", info.Name).Replace("%b", "" + info.GetPointsBalance()).Replace("%d", presenter.FormatDiscounts(info.GetDiscountCodes()));
 				// Without mobile payments, the operator only sees the message and the continue
 				// text, and no authorization is requested.
 				if (presenter.configuration.AllowMobilePayments) {

@@ -350,7 +350,7 @@ namespace LoyaltyMessages
 		/// Environment.NewLine, and the text ends with an empty line.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public string GetFallbackText()
+		public string GetMemberSummaryText()
 		{
 			return "Customer: %c\nPoint Balance: %b\nRedemption Option: %d\n\n";
 		}

@@ -6,7 +6,7 @@ namespace App.Texts
     internal interface ITextResources
     {
         string GetDefaultText();
-        string GetFallbackText();
+        string GetMemberSummaryText();
         string GetErrorText();
         string AtgIsNotReady { get; }
         string CardIsNotRegisteredToLoyalty { get; }
