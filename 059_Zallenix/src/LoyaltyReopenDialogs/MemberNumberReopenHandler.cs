@@ -7,7 +7,7 @@ using App.PosConfiguration;
 using App.UserInterface;
 using Checkout.Contracts;
 using Display;
-using Features;
+using Checkout.Results;
 using Loyalty.MemberPicker;
 using LoyaltyMemberAssignment;
 using MemberBalances;
@@ -132,11 +132,11 @@ namespace LoyaltyReopenDialogs
             }
         }
 
-        protected void OnMobileReopenCompleted(MemberCheckInfo aCheck, FeatureToggle aResult)
+        protected void OnMobileReopenCompleted(MemberCheckInfo aCheck, MobileReopenResult aResult)
         {
-            // When the toggle is off, the check goes back through ReopenCheck instead of the void
+            // When the reopen failed, the check goes back through ReopenCheck instead of the void
             // and reapply.
-            if (!aResult.IsEnabled)
+            if (!aResult.Succeeded)
             {
                 ReopenCheck(aCheck);
                 return;

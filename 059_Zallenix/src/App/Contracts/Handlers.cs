@@ -43,9 +43,9 @@ namespace App.Actions
     internal delegate void ActionHandler(MemberCheck.MemberCheckInfo result, Checkout.Payments.PaymentState state);
 }
 
-namespace App.ArgsHandlers
+namespace App.MobileReopenHandlers
 {
-    internal delegate void ArgsHandler(MemberCheck.MemberCheckInfo result, Features.FeatureToggle message);
+    internal delegate void MobileReopenHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.MobileReopenResult outcome);
 }
 
 namespace App.WorkflowHandlers

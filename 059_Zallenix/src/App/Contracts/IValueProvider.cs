@@ -28,7 +28,7 @@ using DiscountChangeEvents;
 using DiscountRules;
 using Display;
 using Errors;
-using Features;
+using Checkout.Results;
 using Loyalty.Client;
 using Loyalty.PromoSessions;
 using LoyaltyDiscounts;

@@ -35,7 +35,7 @@ namespace Checkout.Events
 
         event App.Actions.ActionHandler ApplyPaymentFailed;
 
-        event App.ArgsHandlers.ArgsHandler MobileAssignmentReopenCompleted;
+        event App.MobileReopenHandlers.MobileReopenHandler MobileAssignmentReopenCompleted;
 
         event App.WorkflowHandlers.WorkflowHandler VoidOrderCompleted;
     }

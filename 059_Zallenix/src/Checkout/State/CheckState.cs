@@ -73,20 +73,20 @@ namespace Checkout.Payments {
     }
 }
 
-namespace Features {
+namespace Checkout.Results {
     /// <summary>
-    /// The toggle is off until it is explicitly enabled.
+    /// Whether reopening a check's mobile assignment succeeded; false until it is set.
     /// </summary>
-    internal class FeatureToggle {
-        private bool isEnabled = false;
-        public bool IsEnabled {
+    internal class MobileReopenResult {
+        private bool succeeded = false;
+        public bool Succeeded {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return isEnabled;
+                return succeeded;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
-                isEnabled = value;
+                succeeded = value;
             }
         }
     }

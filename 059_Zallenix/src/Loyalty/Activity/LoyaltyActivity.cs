@@ -29,7 +29,7 @@ using DiscountChangeEvents;
 using DiscountRules;
 using Display;
 using Errors;
-using Features;
+using Checkout.Results;
 using Loyalty.Client;
 using Loyalty.PromoSessions;
 using LoyaltyDiscounts;
@@ -402,7 +402,7 @@ namespace Loyalty.Activity
 
             // Raised after the finally block, so the outcome is reported only once the progress
             // indicator has ended.
-            var result = new FeatureToggle { IsEnabled = success };
+            var result = new MobileReopenResult { Succeeded = success };
             RaiseMobileAssignmentReopenCompleted(context, result);
         }
 

@@ -1,5 +1,5 @@
 using App.Actions;
-using App.ArgsHandlers;
+using App.MobileReopenHandlers;
 using App.CardHandlers;
 using App.Callbacks;
 using App.ContextHandlers;
@@ -13,7 +13,7 @@ using Checkout.Events;
 using Checkout.Payments;
 using Checkout.State;
 using Display;
-using Features;
+using Checkout.Results;
 using MemberCheck;
 
 namespace Loyalty.Client
@@ -80,7 +80,7 @@ namespace Loyalty.Client
         /// <summary>
         /// called when an operation which re-opens the pending transaction has been called
         /// </summary>
-        public event ArgsHandler MobileAssignmentReopenCompleted;
+        public event MobileReopenHandler MobileAssignmentReopenCompleted;
 
         /// <summary>
         /// called when an order has been voided
@@ -156,9 +156,9 @@ namespace Loyalty.Client
         /// Raises the <see cref="MobileAssignmentReopenCompleted"/> event.
         /// </summary>
         /// <param name="result">The operation result.</param>
-        /// <param name="message">The response from mobile assign.</param>
-        protected void RaiseMobileAssignmentReopenCompleted(MemberCheckInfo result, FeatureToggle message) =>
-            MobileAssignmentReopenCompleted?.Invoke(result, message);
+        /// <param name="outcome">Whether the mobile assignment was reopened.</param>
+        protected void RaiseMobileAssignmentReopenCompleted(MemberCheckInfo result, MobileReopenResult outcome) =>
+            MobileAssignmentReopenCompleted?.Invoke(result, outcome);
 
         /// <summary>
         /// Raises the <see cref="VoidOrderCompleted"/> event.
