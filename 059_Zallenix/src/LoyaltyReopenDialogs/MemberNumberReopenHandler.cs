@@ -6,7 +6,6 @@ using Zallenix.Loyalty.JALLAREL;
 using App.PosConfiguration;
 using App.UserInterface;
 using Checkout.Contracts;
-using Display;
 using Checkout.Results;
 using Loyalty.MemberPicker;
 using LoyaltyMemberAssignment;
@@ -145,9 +144,9 @@ namespace LoyaltyReopenDialogs
             PerformReopen(aCheck);
         }
 
-        protected void OnVoidOrderCompleted(MemberCheckInfo aCheck, PanelVisibility aResult)
+        protected void OnVoidOrderCompleted(MemberCheckInfo aCheck, VoidOrderOutcome aResult)
         {
-            if (!aResult.IsVisible)
+            if (!aResult.Succeeded)
             {
                 loyaltyService.ReopenMobileAssignment(aCheck);
             }

@@ -48,9 +48,9 @@ namespace App.MobileReopenHandlers
     internal delegate void MobileReopenHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.MobileReopenResult outcome);
 }
 
-namespace App.WorkflowHandlers
+namespace App.VoidOrderHandlers
 {
-    internal delegate void WorkflowHandler(MemberCheck.MemberCheckInfo result, Display.PanelVisibility message);
+    internal delegate void VoidOrderHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.VoidOrderOutcome outcome);
 }
 
 namespace App.MemberHandlers

@@ -26,7 +26,6 @@ using Checkout.Status;
 using CompDiscounts;
 using DiscountChangeEvents;
 using DiscountRules;
-using Display;
 using Errors;
 using Checkout.Results;
 using Loyalty.Client;

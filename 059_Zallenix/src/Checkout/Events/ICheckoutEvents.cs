@@ -37,6 +37,6 @@ namespace Checkout.Events
 
         event App.MobileReopenHandlers.MobileReopenHandler MobileAssignmentReopenCompleted;
 
-        event App.WorkflowHandlers.WorkflowHandler VoidOrderCompleted;
+        event App.VoidOrderHandlers.VoidOrderHandler VoidOrderCompleted;
     }
 }

@@ -92,20 +92,20 @@ namespace Checkout.Results {
     }
 }
 
-namespace Display {
+namespace Checkout.Results {
     /// <summary>
-    /// The panel is hidden until IsVisible is set.
+    /// Whether voiding a check's loyalty order succeeded; false until it is set.
     /// </summary>
-    internal class PanelVisibility {
-        private bool isVisible = false;
-        public bool IsVisible {
+    internal class VoidOrderOutcome {
+        private bool succeeded = false;
+        public bool Succeeded {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return isVisible;
+                return succeeded;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
-                isVisible = value;
+                succeeded = value;
             }
         }
     }

@@ -27,7 +27,6 @@ using Checkout.Status;
 using CompDiscounts;
 using DiscountChangeEvents;
 using DiscountRules;
-using Display;
 using Errors;
 using Checkout.Results;
 using Loyalty.Client;
@@ -1230,7 +1229,7 @@ namespace Loyalty.Activity
                 Logger().WriteFunctionEnd("LoyaltyActivity.VoidOrder");
             }
 
-            var voidOrderResult = new PanelVisibility { IsVisible = result };
+            var voidOrderResult = new VoidOrderOutcome { Succeeded = result };
             RaiseVoidOrderCompleted(context, voidOrderResult);
         }
 

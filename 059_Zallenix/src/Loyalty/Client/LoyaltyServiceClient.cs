@@ -8,11 +8,10 @@ using App.ErrorReporting;
 using App.OrderHandlers;
 using App.PromoChanges;
 using App.VoidHandlers;
-using App.WorkflowHandlers;
+using App.VoidOrderHandlers;
 using Checkout.Events;
 using Checkout.Payments;
 using Checkout.State;
-using Display;
 using Checkout.Results;
 using MemberCheck;
 
@@ -85,7 +84,7 @@ namespace Loyalty.Client
         /// <summary>
         /// called when an order has been voided
         /// </summary>
-        public event WorkflowHandler VoidOrderCompleted;
+        public event VoidOrderHandler VoidOrderCompleted;
 
         /// <summary>
         /// called when an operation which retrieves the loyalty card balance has ended
@@ -164,9 +163,9 @@ namespace Loyalty.Client
         /// Raises the <see cref="VoidOrderCompleted"/> event.
         /// </summary>
         /// <param name="result">The operation result.</param>
-        /// <param name="message">The response from VoidOrder.</param>
-        protected void RaiseVoidOrderCompleted(MemberCheckInfo result, PanelVisibility message) =>
-            VoidOrderCompleted?.Invoke(result, message);
+        /// <param name="outcome">Whether the order was voided.</param>
+        protected void RaiseVoidOrderCompleted(MemberCheckInfo result, VoidOrderOutcome outcome) =>
+            VoidOrderCompleted?.Invoke(result, outcome);
 
         /// <summary>
         /// Raises the <see cref="BalanceInquiryCompleted"/> event.
