@@ -13,9 +13,9 @@ namespace App.Callbacks
     internal delegate void CallbackHandler(string command);
 }
 
-namespace App.VoidHandlers
+namespace App.MemberAssignHandlers
 {
-    internal delegate void VoidHandler(MemberCheck.MemberCheckInfo result);
+    internal delegate void MemberAssignHandler(MemberCheck.MemberCheckInfo result);
 }
 
 namespace App.PromoChanges

@@ -13,7 +13,7 @@ namespace Checkout.Events
 
         event App.Callbacks.CallbackHandler LengthyOperationEnded;
 
-        event App.VoidHandlers.VoidHandler MemberAssignCompleted;
+        event App.MemberAssignHandlers.MemberAssignHandler MemberAssignCompleted;
 
         /// <summary>
         /// Compensation and promotion changes use the same PromoChangeHandler signature.

@@ -7,7 +7,7 @@ using App.DiscountEvents;
 using App.ErrorReporting;
 using App.OrderHandlers;
 using App.PromoChanges;
-using App.VoidHandlers;
+using App.MemberAssignHandlers;
 using App.VoidOrderHandlers;
 using Checkout.Events;
 using Checkout.Payments;
@@ -42,7 +42,7 @@ namespace Loyalty.Client
         public event CallbackHandler LengthyOperationEnded;
 
         /// <summary>Called when an operation which changes the assignment membership and points by mobile number has ended.</summary>
-        public event VoidHandler MemberAssignCompleted;
+        public event MemberAssignHandler MemberAssignCompleted;
 
         #region LPS related events
 
