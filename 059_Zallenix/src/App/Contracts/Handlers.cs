@@ -38,9 +38,9 @@ namespace App.ContextHandlers
     internal delegate void ContextHandler(MemberCheck.MemberCheckInfo result);
 }
 
-namespace App.Actions
+namespace App.PaymentFailures
 {
-    internal delegate void ActionHandler(MemberCheck.MemberCheckInfo result, Checkout.Payments.PaymentState state);
+    internal delegate void PaymentFailedHandler(MemberCheck.MemberCheckInfo result, Checkout.Payments.PaymentState state);
 }
 
 namespace App.MobileReopenHandlers

@@ -33,7 +33,7 @@ namespace Checkout.Events
 
         event App.ContextHandlers.ContextHandler RequestPaymentAuthorizationCompleted;
 
-        event App.Actions.ActionHandler ApplyPaymentFailed;
+        event App.PaymentFailures.PaymentFailedHandler ApplyPaymentFailed;
 
         event App.MobileReopenHandlers.MobileReopenHandler MobileAssignmentReopenCompleted;
 

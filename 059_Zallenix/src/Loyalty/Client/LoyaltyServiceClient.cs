@@ -1,4 +1,4 @@
-using App.Actions;
+using App.PaymentFailures;
 using App.MobileReopenHandlers;
 using App.CardHandlers;
 using App.Callbacks;
@@ -74,7 +74,7 @@ namespace Loyalty.Client
         /// <summary>
         /// called when applying a payment has failed.
         /// </summary>
-        public event ActionHandler ApplyPaymentFailed;
+        public event PaymentFailedHandler ApplyPaymentFailed;
 
         /// <summary>
         /// called when an operation which re-opens the pending transaction has been called
