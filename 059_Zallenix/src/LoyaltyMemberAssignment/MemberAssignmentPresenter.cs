@@ -45,17 +45,17 @@ namespace LoyaltyMemberAssignment {
 		}
 		/// <summary>
 		/// Creates the dialog on first use and stores it through the ref field, so later calls
-		/// return the same instance. Text and AlphaNumeric (the full keyboard of the screen input
-		/// type settings) open the text dialog, Numeric the numeric one.
+		/// return the same instance. Text and AlphaNumeric (the screen input type settings) build
+		/// the number pad, Numeric the keyboard.
 		/// </summary>
 		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, DialogMode mode, string header, string text, InputSource source) {
 			if (dialog == null) switch (mode) {
 			case DialogMode.Text:
 			case DialogMode.AlphaNumeric:
-				dialog = posHost.ShowInputDialog(header, text, source);
+				dialog = posHost.CreateNumberPad(header, text, source);
 				break;
 			case DialogMode.Numeric:
-				dialog = posHost.ShowNumericInputDialog(header, text, source);
+				dialog = posHost.CreateKeyboard(header, text, source);
 				break;
 			}
 			return dialog;
@@ -111,7 +111,7 @@ InputSource.Keyboard);
 InputSource.Keyboard);
 		}
 		private Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards RedeemRewardsForm() {
-			if (redeemRewardsForm == null) { redeemRewardsForm = posHost.ShowRedeemRewards(); }
+			if (redeemRewardsForm == null) { redeemRewardsForm = posHost.CreateRewardsDlg(); }
 			return redeemRewardsForm;
 		}
 		/// <summary>

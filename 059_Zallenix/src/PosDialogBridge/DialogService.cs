@@ -161,7 +161,7 @@ namespace PosDialogBridge
             });
         }
 
-        public SybeDorInputDialog ShowInputDialog(string header, string message, InputSource intercept)
+        public SybeDorInputDialog CreateNumberPad(string header, string message, InputSource intercept)
         {
             NumberPad numberPad = null;
 
@@ -208,12 +208,12 @@ namespace PosDialogBridge
             return numberPad;
         }
 
-        public SybeDorInputDialog ShowNumericInputDialog(string header, string message, InputSource intercept)
+        public SybeDorInputDialog CreateKeyboard(string header, string message, InputSource intercept)
         {
             Keyboard keyboard = null;
 
             // This builds a Keyboard, not a NumberPad, from the same number-pad options. Failures
-            // are logged and return null, as in ShowInputDialog.
+            // are logged and return null, as in CreateNumberPad.
             GetSyncContext().Send(new SendOrPostCallback((stateObj) =>
             {
                 try
@@ -249,7 +249,7 @@ namespace PosDialogBridge
             return keyboard;
         }
 
-        public RedeemRewards ShowRedeemRewards()
+        public RedeemRewards CreateRewardsDlg()
         {
             RedeemRewards rewardsDlg = null;
             

@@ -20,9 +20,9 @@ namespace App.UserInterface
         void CloseAll();
         SynchronizationContext GetSyncContext();
         void Refresh();
-        SybeDorInputDialog ShowInputDialog(string header, string message, InputSource intercept);
+        SybeDorInputDialog CreateNumberPad(string header, string message, InputSource intercept);
         void ShowMessage(string message);
-        SybeDorInputDialog ShowNumericInputDialog(string header, string message, InputSource intercept);
-        RedeemRewards ShowRedeemRewards();
+        SybeDorInputDialog CreateKeyboard(string header, string message, InputSource intercept);
+        RedeemRewards CreateRewardsDlg();
     }
 }
