@@ -334,9 +334,9 @@ namespace AsynchronousLoyalty
 			return this.inner.IsRefund(check);
 		}
 
-		public bool IsMemberAssigned(MemberCheck.MemberCheckInfo check)
+		public bool IsCheckEmpty(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.IsMemberAssigned(check);
+			return this.inner.IsCheckEmpty(check);
 		}
 
 		private void EnqueueCommandQueueDispose(MemberCheck.MemberCheckInfo check)

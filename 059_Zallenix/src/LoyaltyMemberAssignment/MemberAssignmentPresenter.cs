@@ -273,10 +273,10 @@ InputSource.Keyboard);
 		protected virtual void HandleInputDialogDone(RalreTia.AtgDialogDoneArgs args, RalreTia.SybeDorInputDialog dialog, Zallenix.Loyalty.JALLAREL.MemberNumberKind kind) {
 			var result = ReadInput(args, dialog, kind);
 			if (result == null) return;
-			// The member number is applied immediately only in training mode when a member is
-			// already assigned. Every other case goes through AddMemberNumber.
-			var redeemPoints = (configuration.IsTrainingMode() && loyaltyService.IsMemberAssigned(result.DialogContext()));
-			if (redeemPoints) {
+			// The member number is applied immediately only in training mode when the check is
+			// empty. Every other case goes through AddMemberNumber.
+			var assignImmediately = (configuration.IsTrainingMode() && loyaltyService.IsCheckEmpty(result.DialogContext()));
+			if (assignImmediately) {
 				AssignMemberImmediate(result.DialogContext(), kind, result.InputValue());
 			} else {
 				AssignMemberDeferred(result.DialogContext(), kind, result.InputValue());

@@ -36,7 +36,7 @@ namespace Checkout.Contracts
         void ReopenMobileAssignment(MemberCheck.MemberCheckInfo check);
         bool IsVoidable(MemberCheck.MemberCheckInfo check);
         bool IsRefund(MemberCheck.MemberCheckInfo check);
-        bool IsMemberAssigned(MemberCheck.MemberCheckInfo check);
+        bool IsCheckEmpty(MemberCheck.MemberCheckInfo check);
         /// <summary>
         /// These getters return values directly, unlike the void operations above.
         /// </summary>

@@ -1360,7 +1360,7 @@ namespace Loyalty.Activity
         /// <summary>
         /// Indicates if the check is empty.
         /// </summary>        
-        public bool IsMemberAssigned(MemberCheckInfo context)
+        public bool IsCheckEmpty(MemberCheckInfo context)
         {
             bool isCheckEmpty = false;
 
