@@ -351,9 +351,9 @@ namespace AlohaLoyaltyClient
             // after logout.
             MemberCheckInfo ctx = new MemberCheckInfo((int)checkId.Value, GetEmployeeId());
 
-            // When CanSplit is false for this check, the receipt prints at once with no member
+            // When no member is assigned to this check, the receipt prints at once with no member
             // details.
-            if (checkout.CanSplit(ctx))
+            if (checkout.IsMemberAssigned(ctx))
             {
                 LoyaltyCheckPrinter.PendingPrint container = checkPrinter.InterceptPrint((int)checkId.Value, xmlPrinterData, null);
 

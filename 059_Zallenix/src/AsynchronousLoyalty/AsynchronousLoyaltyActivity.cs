@@ -228,9 +228,9 @@ namespace AsynchronousLoyalty
 		/// Queries like this go straight to the inner client without queueing. They may see state
 		/// from before pending commands for the check have run.
 		/// </summary>
-		public bool CanSplit(MemberCheck.MemberCheckInfo check)
+		public bool IsMemberAssigned(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.CanSplit(check);
+			return this.inner.IsMemberAssigned(check);
 		}
 
 		public MemberFlags.MemberStatusFlags GetLoyaltyStatus(MemberCheck.MemberCheckInfo check)
@@ -326,7 +326,7 @@ namespace AsynchronousLoyalty
 
 		public bool HasMember(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.CanSplit(check);
+			return this.inner.IsMemberAssigned(check);
 		}
 
 		public bool IsRefund(MemberCheck.MemberCheckInfo check)

@@ -136,7 +136,7 @@ InputSource.Keyboard);
 				}
 			}
 			// Reached when there is no status, or when the existing member is of another kind.
-			if (loyaltyService.CanSplit(check)) {
+			if (loyaltyService.IsMemberAssigned(check)) {
 				logWriter.Write(TelteBex.LogSeverityLevel.Error, "Member is already assigned to this check.");
 				ShowNotice("Member is already assigned to this check.");
 				return true;
@@ -151,7 +151,7 @@ InputSource.Keyboard);
 			return false;
 		}
 		private bool EnsureMemberAssigned(MemberCheck.MemberCheckInfo check) {
-			if (loyaltyService.CanSplit(check)) return true;
+			if (loyaltyService.IsMemberAssigned(check)) return true;
 			logWriter.Write(TelteBex.LogSeverityLevel.Error, "No Loyalty member is assigned to this check.");
 			ShowNotice("No Loyalty member is assigned to this check.\nPlease assign member first.");
 			return false;

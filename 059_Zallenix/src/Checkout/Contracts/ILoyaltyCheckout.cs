@@ -22,7 +22,7 @@ namespace Checkout.Contracts
         void InquireBalance(MemberCheck.MemberCheckInfo check);
         void UpdateDiscounts(MemberCheck.MemberCheckInfo check);
         void ChangeCompensation(MemberCheck.MemberCheckInfo check, DiscountChangeEvents.DiscountChangeEventArgs change);
-        bool CanSplit(MemberCheck.MemberCheckInfo check);
+        bool IsMemberAssigned(MemberCheck.MemberCheckInfo check);
         void SplitCheck(MemberCheck.MemberCheckInfo check, int splitId);
         void ApplyPaymentMethod(MemberCheck.MemberCheckInfo check, App.MemberHandlers.MemberInfoHandler handler);
         void RequestPaymentAuthorization(MemberCheck.MemberCheckInfo check);

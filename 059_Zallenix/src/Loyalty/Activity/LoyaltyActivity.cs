@@ -701,7 +701,7 @@ namespace Loyalty.Activity
         {
             Logger().WriteFunctionStart("LoyaltyActivity.UpdateDiscounts", new object[]{context});
 
-            if (!CanSplit(context))
+            if (!IsMemberAssigned(context))
             {
                 return;
             }
@@ -805,10 +805,10 @@ namespace Loyalty.Activity
         }
 
         /// <summary>
-        /// Returns credentials req and availability information.
+        /// Whether a member account is stored for the check.
         /// </summary>
         /// <param name="context">Context for the operation.</param>
-        public bool CanSplit(MemberCheckInfo context)
+        public bool IsMemberAssigned(MemberCheckInfo context)
         {
             return HasMemberAccount(context.GetCheckId());
         }
