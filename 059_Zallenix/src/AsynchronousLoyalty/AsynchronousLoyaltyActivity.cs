@@ -319,9 +319,9 @@ namespace AsynchronousLoyalty
 			return this.inner.GetPaymentResult(check);
 		}
 
-		public bool IsVoidable(MemberCheck.MemberCheckInfo check)
+		public bool ApplyOrderMode(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.IsVoidable(check);
+			return this.inner.ApplyOrderMode(check);
 		}
 
 		public bool HasMember(MemberCheck.MemberCheckInfo check)

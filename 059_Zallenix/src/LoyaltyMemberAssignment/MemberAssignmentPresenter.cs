@@ -333,9 +333,9 @@ InputSource.Keyboard);
 		private void PaymentDialogDoneImpl(RalreTia.AtgDialogDoneArgs args) {
 			if (args.DialogResult != DialogResult.OK) return;
 			MemberCheck.MemberCheckInfo info = GetContext(args.Tag);
-			// Authorization is requested only when the check is voidable. Otherwise the operator
-			// gets the order-mode failure notice.
-			if (loyaltyService.IsVoidable(info)) {
+			// Authorization is requested only when the check's order mode was applied. Otherwise
+			// the operator gets the order-mode failure notice.
+			if (loyaltyService.ApplyOrderMode(info)) {
 				loyaltyService.RequestPaymentAuthorization(info);
 				return;
 			}

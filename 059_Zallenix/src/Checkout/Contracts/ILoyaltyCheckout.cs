@@ -34,7 +34,7 @@ namespace Checkout.Contracts
         void VoidPayment(MemberCheck.MemberCheckInfo check, int paymentId);
         void VoidOrder(MemberCheck.MemberCheckInfo check);
         void ReopenMobileAssignment(MemberCheck.MemberCheckInfo check);
-        bool IsVoidable(MemberCheck.MemberCheckInfo check);
+        bool ApplyOrderMode(MemberCheck.MemberCheckInfo check);
         bool IsRefund(MemberCheck.MemberCheckInfo check);
         bool IsCheckEmpty(MemberCheck.MemberCheckInfo check);
         /// <summary>

@@ -1316,7 +1316,7 @@ namespace Loyalty.Activity
         /// Orders the items of the check with its current order mode.
         /// </summary>
         /// <returns>True if an order mode is set and the items were ordered</returns>
-        public bool IsVoidable(MemberCheckInfo context)
+        public bool ApplyOrderMode(MemberCheckInfo context)
         {
             AtgConnect.ICheckOps checkOps = null;
             AtgConnect.OrderMode orderModeItem = null;
