@@ -309,9 +309,9 @@ namespace AsynchronousLoyalty
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.ReCloseCheck");
 		}
 
-		public App.ValueProviders.IValueProvider GetValueProvider(MemberCheck.MemberCheckInfo check)
+		public App.MobilePayments.IMobilePaymentInfo GetMobilePaymentInfo(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.GetValueProvider(check);
+			return this.inner.GetMobilePaymentInfo(check);
 		}
 
 		public MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo check)

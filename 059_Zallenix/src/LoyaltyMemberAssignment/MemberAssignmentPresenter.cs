@@ -161,15 +161,15 @@ InputSource.Keyboard);
 		/// either the configured text or the order's own message.
 		/// </summary>
 		private bool CheckOrderMode(MemberCheck.MemberCheckInfo check) {
-			var order = loyaltyService.GetValueProvider(check);
-			if (order != null && order.IsValid()) return true;
-			if (order == null) {
+			var paymentInfo = loyaltyService.GetMobilePaymentInfo(check);
+			if (paymentInfo != null && paymentInfo.IsValid()) return true;
+			if (paymentInfo == null) {
 				logWriter.Write(TelteBex.LogSeverityLevel.Error, "No order mode has been applied.");
 				ShowNotice(configuration.GetTexts().NoOrderModeHasBeenApplied);
 				return false;
 			} else {
-				logWriter.Write(TelteBex.LogSeverityLevel.Error, order.GetMessage());
-				ShowNotice(order.GetMessage());
+				logWriter.Write(TelteBex.LogSeverityLevel.Error, paymentInfo.GetMessage());
+				ShowNotice(paymentInfo.GetMessage());
 				return false;
 			}
 		}

@@ -40,7 +40,7 @@ namespace Checkout.Contracts
         /// <summary>
         /// These getters return values directly, unlike the void operations above.
         /// </summary>
-        App.ValueProviders.IValueProvider GetValueProvider(MemberCheck.MemberCheckInfo check);
+        App.MobilePayments.IMobilePaymentInfo GetMobilePaymentInfo(MemberCheck.MemberCheckInfo check);
         MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo check);
         MemberFlags.MemberStatusFlags GetLoyaltyStatus(MemberCheck.MemberCheckInfo check);
     }

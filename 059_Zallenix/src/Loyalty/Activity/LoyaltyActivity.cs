@@ -15,7 +15,7 @@ using App.MemberEntries;
 using App.MemberHandlers;
 using App.PosConfiguration;
 using App.Promotions;
-using App.ValueProviders;
+using App.MobilePayments;
 using CheckSession;
 using CheckSnapshots;
 using Checkout;
@@ -108,7 +108,7 @@ namespace Loyalty.Activity
         /// Validation result for a mobile-app payment. The checks run in order, and the first
         /// failing one sets the message, which is null when valid.
         /// </summary>
-        private class MobilePaymentInfo : IValueProvider
+        private class MobilePaymentInfo : IMobilePaymentInfo
         {
             public MobilePaymentInfo(bool orderModeApplied, long posPaymentId, double balance, IPosConfiguration configuration)
             {
@@ -979,7 +979,7 @@ namespace Loyalty.Activity
                 return;
             }
 
-            IValueProvider paymentInfo = CreateMobilePaymentInfo(context, checkOps);
+            IMobilePaymentInfo paymentInfo = CreateMobilePaymentInfo(context, checkOps);
 
             if (!paymentInfo.IsValid())
             {
@@ -1045,7 +1045,7 @@ namespace Loyalty.Activity
         /// </summary>
         /// <param name="context">Context for the operation.</param>
         /// <param name="checkOps">checkOps.</param>
-        private IValueProvider CreateMobilePaymentInfo(MemberCheckInfo context, AtgConnect.ICheckOps checkOps)
+        private IMobilePaymentInfo CreateMobilePaymentInfo(MemberCheckInfo context, AtgConnect.ICheckOps checkOps)
         {
             long posPaymentId = checkSessionStorage.LoadValue<long>(context.GetCheckId(), Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.PosPaymentId, 0);
             double orderBalance = GetCheckBalance(checkOps);
@@ -1053,7 +1053,7 @@ namespace Loyalty.Activity
             // the checkOps passed in.
             bool orderModeApplied = HasOrderMode(context);
 
-            IValueProvider paymentInfo = new MobilePaymentInfo(orderModeApplied, posPaymentId, orderBalance, posConfiguration);
+            IMobilePaymentInfo paymentInfo = new MobilePaymentInfo(orderModeApplied, posPaymentId, orderBalance, posConfiguration);
 
             return paymentInfo;
         }
@@ -1062,7 +1062,7 @@ namespace Loyalty.Activity
         /// Gets the MobilePayment info
         /// </summary>
         /// <param name="context">Context for the operation.</param>
-        public IValueProvider GetValueProvider(MemberCheckInfo context)
+        public IMobilePaymentInfo GetMobilePaymentInfo(MemberCheckInfo context)
         {
             AtgConnect.ICheckOps checkOps = null;
             try

@@ -41,9 +41,9 @@ using OfferApplication;
 using ProcessorCaching;
 using SplitCheck;
 
-namespace App.ValueProviders
+namespace App.MobilePayments
 {
-    internal interface IValueProvider
+    internal interface IMobilePaymentInfo
     {
         double GetBalance();
         bool IsValid();
