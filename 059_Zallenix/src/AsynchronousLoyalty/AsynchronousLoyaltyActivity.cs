@@ -314,9 +314,9 @@ namespace AsynchronousLoyalty
 			return this.inner.GetMobilePaymentInfo(check);
 		}
 
-		public MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo check)
+		public StoredMemberPayments.MemberPaymentRecord GetMemberPaymentRecord(MemberCheck.MemberCheckInfo check)
 		{
-			return this.inner.GetPaymentResult(check);
+			return this.inner.GetMemberPaymentRecord(check);
 		}
 
 		public bool ApplyOrderMode(MemberCheck.MemberCheckInfo check)

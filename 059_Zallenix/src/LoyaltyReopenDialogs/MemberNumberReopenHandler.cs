@@ -9,7 +9,7 @@ using Checkout.Contracts;
 using Checkout.Results;
 using Loyalty.MemberPicker;
 using LoyaltyMemberAssignment;
-using MemberBalances;
+using StoredMemberPayments;
 using MemberCheck;
 
 namespace LoyaltyReopenDialogs
@@ -31,14 +31,14 @@ namespace LoyaltyReopenDialogs
 
         public override void ReopenCheck(MemberCheckInfo aCheck)
         {
-            // The state is set before the balance lookup, so it is Reopened even when no balance
-            // exists and nothing else happens.
+            // The state is set before the record lookup, so it is Reopened even when no member is
+            // stored and nothing else happens.
             aCheck.SetState(MemberCheckInfo.CheckState.Reopened);
-            MemberBalance wMyCheck = loyaltyService.GetPaymentResult(aCheck);
-            if (wMyCheck != null)
+            MemberPaymentRecord wPaymentRecord = loyaltyService.GetMemberPaymentRecord(aCheck);
+            if (wPaymentRecord != null)
             {
                 // A short-code member is released rather than voided and reapplied.
-                if (wMyCheck.GetNumberKind() == MemberNumberKind.ShortCode)
+                if (wPaymentRecord.GetNumberKind() == MemberNumberKind.ShortCode)
                 {
                     loyaltyService.ReleaseAccount(aCheck);
                     return;

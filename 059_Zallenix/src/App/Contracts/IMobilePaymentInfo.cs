@@ -33,7 +33,7 @@ using Loyalty.PromoSessions;
 using LoyaltyDiscounts;
 using LoyaltyIntegration.Logging;
 using LoyaltyOrderMapping;
-using MemberBalances;
+using StoredMemberPayments;
 using MemberCheck;
 using MemberFlags;
 using MemberProfiles;

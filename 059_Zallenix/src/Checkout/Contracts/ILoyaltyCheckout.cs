@@ -41,7 +41,7 @@ namespace Checkout.Contracts
         /// These getters return values directly, unlike the void operations above.
         /// </summary>
         App.MobilePayments.IMobilePaymentInfo GetMobilePaymentInfo(MemberCheck.MemberCheckInfo check);
-        MemberBalances.MemberBalance GetPaymentResult(MemberCheck.MemberCheckInfo check);
+        StoredMemberPayments.MemberPaymentRecord GetMemberPaymentRecord(MemberCheck.MemberCheckInfo check);
         MemberFlags.MemberStatusFlags GetLoyaltyStatus(MemberCheck.MemberCheckInfo check);
     }
 }

@@ -34,7 +34,7 @@ using Loyalty.PromoSessions;
 using LoyaltyDiscounts;
 using LoyaltyIntegration.Logging;
 using LoyaltyOrderMapping;
-using MemberBalances;
+using StoredMemberPayments;
 using MemberCheck;
 using MemberFlags;
 using MemberProfiles;
@@ -1020,7 +1020,7 @@ namespace Loyalty.Activity
         /// Gets the mobile payment id and the member number kind of the check.
         /// </summary>
         /// <param name="context">Context for the operation.</param>
-        public MemberBalance GetPaymentResult(MemberCheckInfo context)
+        public MemberPaymentRecord GetMemberPaymentRecord(MemberCheckInfo context)
         {
             Zallenix.Loyalty.JALLAREL.MemberNumberKind kind;
 
@@ -1034,10 +1034,10 @@ namespace Loyalty.Activity
                 return null;
             }
 
-            MemberBalance memberBalance = new MemberBalance();
-            memberBalance.SetPosPaymentId(mobilePaymentId);
-            memberBalance.SetNumberKind(kind);
-            return memberBalance;
+            MemberPaymentRecord paymentRecord = new MemberPaymentRecord();
+            paymentRecord.SetPosPaymentId(mobilePaymentId);
+            paymentRecord.SetNumberKind(kind);
+            return paymentRecord;
         }
 
         /// <summary>

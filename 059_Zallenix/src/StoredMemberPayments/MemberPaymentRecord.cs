@@ -2,12 +2,12 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using TelteBex;
 
-namespace MemberBalances
+namespace StoredMemberPayments
 {
     /// <summary>
     /// The POS payment id and member number kind stored for a check's member.
     /// </summary>
-    internal class MemberBalance
+    internal class MemberPaymentRecord
     {
         // Fields
         /// <summary>The kind of member number.</summary>
@@ -44,7 +44,7 @@ namespace MemberBalances
         /// <summary>
         /// A new instance starts with payment id 0 and the default number kind until both setters are called.
         /// </summary>
-        public MemberBalance()
+        public MemberPaymentRecord()
         {
         }
     }
