@@ -166,18 +166,18 @@ namespace AlohaLoyaltyClient
             posConfiguration.CheckWarnings(GetLogWriter());
 
             Application.EnableVisualStyles();
-            // Handlers are attached before Reconnect so a connection made during that call still
+            // Handlers are attached before Initialize so a connection made during that call still
             // reaches them.
             alohaConnection.BackOnline += OnAtgConnectBackOnline;
             alohaConnection.WentOffline += OnAtgConnectWentOffline;
             alohaConnection.ReadyStateChanged += OnReadyStateChanged;
 
-            alohaConnection.Reconnect();
+            alohaConnection.Initialize();
 
             requestProcessorHost.BackOnline += OnRequestProcessorBackOnline;
             requestProcessorHost.WentOffline += OnRequestProcessorWentOffline;
 
-            requestProcessorHost.Reconnect();
+            requestProcessorHost.Initialize();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -33,7 +33,7 @@ namespace LoyaltyProcessors
         public LoyaltyProcessorProvider(ILogWriter debugLog, IPosConfiguration config, int maxThreads)
         {
             // Only debugLog is checked because every method writes to it directly. config may be
-            // null; Reconnect tests it before use.
+            // null; Initialize tests it before use.
             if (debugLog == null)
             {
                 throw new ArgumentNullException("debugLog");
@@ -152,7 +152,7 @@ namespace LoyaltyProcessors
         /// starts monitoring it. The monitor raises the went-offline and
         /// back-online notifications whenever the connection state changes.
         /// </remarks>
-        public void Reconnect()
+        public void Initialize()
         {
             this.debugLog.WriteFunctionStart("LoyaltyProcessorProvider.Initialize");
 

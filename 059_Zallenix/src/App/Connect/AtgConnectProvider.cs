@@ -43,7 +43,7 @@ namespace App.Connect
             _log = log; _terminalId = terminalId;
         }
 
-        public void Reconnect()
+        public void Initialize()
         {
             _log.WriteFunctionStart("AtgConnectProvider.Initialize");
             try

@@ -16,7 +16,7 @@ namespace App.Connection
         bool IsConnected();
         CheckSnapshot GetCheckSnapshot(int checkHandle, CheckOptions options);
         event ReadyStateChangedDel ReadyStateChanged;
-        void Reconnect();
+        void Initialize();
         event RemotingConnection<IAlohaEntities>.WentOfflineEventHandler WentOffline;
     }
 }

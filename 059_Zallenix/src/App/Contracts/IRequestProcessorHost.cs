@@ -9,7 +9,7 @@ namespace App.RequestHosting
     {
         event RemotingConnection<ILoyaltyRequestProcessor>.BackOnlineEventHandler BackOnline;
         ILoyaltyRequestProcessor GetProcessor();
-        void Reconnect();
+        void Initialize();
         event RemotingConnection<ILoyaltyRequestProcessor>.WentOfflineEventHandler WentOffline;
     }
 }

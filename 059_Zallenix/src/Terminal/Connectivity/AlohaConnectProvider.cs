@@ -64,7 +64,7 @@ namespace Terminal.Connectivity
             m_RVC = RVC;
         }
 
-        public void Reconnect()
+        public void Initialize()
         {
             // Using WriteFunctionStart and WriteFunctionEnd since we don't have IDisposable here.
             m_writer.WriteFunctionStart("AtgConnectProvider.Initialize");
@@ -92,7 +92,7 @@ namespace Terminal.Connectivity
             catch (Exception exception)
             {
                 // Exceptions are logged and not rethrown, so callers get no failure signal from
-                // Reconnect.
+                // Initialize.
                 m_writer.WriteException("AtgConnectProvider.Initialize", exception, "Initialize", 98);
             }
 
