@@ -453,16 +453,16 @@ namespace AlohaLoyaltyClient
         }
 
         /// <summary>
-        /// The loyalty handling is reset only when the POS link turns ready while a request
-        /// processor is present. OnRequestProcessorBackOnline covers the other order, so a reset
-        /// happens whichever side comes up last.
+        /// The saved offline transactions are replayed only when the POS link turns ready while a
+        /// request processor is present. OnRequestProcessorBackOnline covers the other order, so a
+        /// replay happens whichever side comes up last.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnReadyStateChanged(ReadyStateChangedArgs e)
         {
             if (e.NewState && providerHub.GetRequestProcessor() != null)
             {
-                loyaltyHandling.Reset();
+                loyaltyHandling.ProcessSavedTransactions();
             }
         }
 
@@ -471,7 +471,7 @@ namespace AlohaLoyaltyClient
         {
             GetLogWriter().Write(LogSeverityLevel.Error, "Loyalty Request Processor Went Offline");
 
-            // Clearing the processor stops OnReadyStateChanged from resetting until the processor
+            // Clearing the processor stops OnReadyStateChanged from replaying until the processor
             // is back online.
             providerHub.SetRequestProcessor(null);
         }
@@ -483,10 +483,10 @@ namespace AlohaLoyaltyClient
 
             providerHub.SetRequestProcessor(requestProcessorHost.GetProcessor());
 
-            // If the POS link is not up yet, the reset waits for OnReadyStateChanged.
+            // If the POS link is not up yet, the replay waits for OnReadyStateChanged.
             if (alohaConnection.IsConnected())
             {
-                loyaltyHandling.Reset();
+                loyaltyHandling.ProcessSavedTransactions();
             }
         }
 

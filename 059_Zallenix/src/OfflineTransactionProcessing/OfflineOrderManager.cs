@@ -119,7 +119,7 @@ namespace OfflineTransactionProcessing
         /// SetService must be called first. Without a service only a warning is logged. Replay runs
         /// on a pool thread, and this returns at once.
         /// </summary>
-        public void Reset()
+        public void ProcessSavedTransactions()
         {
             if (_loyaltyService == null)
             {

@@ -13,7 +13,7 @@ namespace App.LoyaltyHandling
 {
     internal interface ILoyaltyHandling
     {
-        void Reset();
+        void ProcessSavedTransactions();
         void SubmitOrderRequest(Order order, IMemberSession session, int employeeId);
     }
 }
