@@ -14,7 +14,7 @@ using App.CheckSession;
 using App.Connection;
 using App.Lifecycle;
 using App.LoginActions;
-using App.LoyaltyHandling;
+using App.OfflineOrders;
 using App.PosConfiguration;
 using App.Providers;
 using App.RequestHosting;
@@ -49,7 +49,7 @@ namespace AlohaLoyaltyClient
         private IRequestProcessorHost requestProcessorHost;
         private ILoyaltyCheckout checkout;
         private IUiActions uiActions;
-        private ILoyaltyHandling loyaltyHandling;
+        private IOfflineOrderManager offlineOrderManager;
         private ILifecycle lifecycle;
         private LoyaltyCheckPrinter checkPrinter;
         private ILogWriter logWriter;
@@ -63,7 +63,7 @@ namespace AlohaLoyaltyClient
         /// and balance inquiries go to it.
         /// </summary>
         public AlohaLoyaltyActivity(ILogWriter logWriter, IPosConfiguration posConfiguration, IConnectionHost alohaConnection, IRequestProcessorHost requestProcessorHost,
-            IProviderHub providerHub, ILoyaltyCheckout checkout, IUiActions uiActions, ILoyaltyHandling loyaltyHandling, ILifecycle lifecycle)
+            IProviderHub providerHub, ILoyaltyCheckout checkout, IUiActions uiActions, IOfflineOrderManager offlineOrderManager, ILifecycle lifecycle)
         {
             SetLogWriter(logWriter);
             this.posConfiguration = posConfiguration;
@@ -72,7 +72,7 @@ namespace AlohaLoyaltyClient
             this.providerHub = providerHub;
             this.checkout = checkout;
             this.uiActions = uiActions;
-            this.loyaltyHandling = loyaltyHandling;
+            this.offlineOrderManager = offlineOrderManager;
             this.lifecycle = lifecycle;
             checkPrinter = new LoyaltyCheckPrinter(alohaConnection, posConfiguration.GetMessages(), logWriter);
             checkout.SubmitOrderCompleted += OnOrderSubmitted;
@@ -462,7 +462,7 @@ namespace AlohaLoyaltyClient
         {
             if (e.NewState && providerHub.GetRequestProcessor() != null)
             {
-                loyaltyHandling.ProcessSavedTransactions();
+                offlineOrderManager.ProcessSavedTransactions();
             }
         }
 
@@ -486,7 +486,7 @@ namespace AlohaLoyaltyClient
             // If the POS link is not up yet, the replay waits for OnReadyStateChanged.
             if (alohaConnection.IsConnected())
             {
-                loyaltyHandling.ProcessSavedTransactions();
+                offlineOrderManager.ProcessSavedTransactions();
             }
         }
 

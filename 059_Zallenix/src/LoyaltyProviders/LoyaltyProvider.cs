@@ -21,7 +21,7 @@ namespace LoyaltyProviders
         /// </summary>
         /// <param name="settings">Settings for the loyalty client.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public LoyaltyProvider(App.PosConfiguration.IPosConfiguration settings, App.LoyaltyHandling.ILoyaltyHandling loyaltyHandling, TelteBex.ILogWriter logWriter)
+        public LoyaltyProvider(App.PosConfiguration.IPosConfiguration settings, App.OfflineOrders.IOfflineOrderManager offlineOrderManager, TelteBex.ILogWriter logWriter)
         {
             if (settings == null)
             {
@@ -39,7 +39,7 @@ namespace LoyaltyProviders
             // Requests are built for this site, POS group and terminal number, all read once
             // here.
             requestBuilder = new LoyaltyRequests.LoyaltyRequestBuilder(settings.SiteId, settings.PosGroup, settings.GetTerminalNumber());
-            offlineProcessor = new OfflineRequestProcessing.OfflineLoyaltyProcessor(settings.OfflineMessages, loyaltyHandling, logWriter);
+            offlineProcessor = new OfflineRequestProcessing.OfflineLoyaltyProcessor(settings.OfflineMessages, offlineOrderManager, logWriter);
         }
 
         /// <summary>

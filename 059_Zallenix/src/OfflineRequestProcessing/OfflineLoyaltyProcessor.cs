@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using Zallenix.Loyalty.JALLAREL.WebService.OfflineTransactions;
 
-using App.LoyaltyHandling;
+using App.OfflineOrders;
 using App.Texts;
 using LoyaltyDiscounts;
 
@@ -21,14 +21,14 @@ namespace OfflineRequestProcessing
     {
         private ILogWriter _logWriter;
         private IOfflineTexts _offlineMessages;
-        private ILoyaltyHandling _offlineManager;
+        private IOfflineOrderManager _offlineManager;
 
         private LoyaltyDiscountProcessor DiscountProcessor { get; set; }
 
         /// <summary>
         /// All three dependencies are required. A null one throws before any field is set.
         /// </summary>
-        public OfflineLoyaltyProcessor(IOfflineTexts offlineMessages, ILoyaltyHandling offlineManager, ILogWriter logWriter)
+        public OfflineLoyaltyProcessor(IOfflineTexts offlineMessages, IOfflineOrderManager offlineManager, ILogWriter logWriter)
         {
             if (logWriter == null)
                 throw new ArgumentNullException("logWriter");

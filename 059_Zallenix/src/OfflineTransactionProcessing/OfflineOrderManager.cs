@@ -10,12 +10,12 @@ using Amib.Threading;
 using Zallenix.Loyalty.JALLAREL.WebService.OfflineTransactions;
 using Zallenix.Loyalty.JALLAREL;
 
-using App.LoyaltyHandling;
+using App.OfflineOrders;
 using LoyaltyDiscounts;
 
 namespace OfflineTransactionProcessing
 {
-    class OfflineOrderManager : ILoyaltyHandling
+    class OfflineOrderManager : IOfflineOrderManager
     {
         private Newtonsoft.Json.Formatting _jsonFormatting = Newtonsoft.Json.Formatting.Indented;
         /// <summary>

@@ -8,7 +8,7 @@ using AtgConnect.UserMessages;
 using App.Connection;
 using App.Lifecycle;
 using App.LoginActions;
-using App.LoyaltyHandling;
+using App.OfflineOrders;
 using App.PosConfiguration;
 using App.Providers;
 using App.RequestHosting;

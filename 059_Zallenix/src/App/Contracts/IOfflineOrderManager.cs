@@ -9,9 +9,9 @@ using Zallenix.Loyalty.JALLAREL.WebService.OfflineTransactions;
 using Zallenix.Loyalty.JALLAREL;
 using LoyaltyDiscounts;
 
-namespace App.LoyaltyHandling
+namespace App.OfflineOrders
 {
-    internal interface ILoyaltyHandling
+    internal interface IOfflineOrderManager
     {
         void ProcessSavedTransactions();
         void SubmitOrderRequest(Order order, IMemberSession session, int employeeId);
