@@ -89,10 +89,10 @@ namespace LoyaltyServices
         /// </summary>
         /// <typeparam name="TResult">The expected result type.</typeparam>
         /// <param name="payload">The payload to send</param>
-        /// <param name="methodIndex">Index of the requested mehod</param>
+        /// <param name="employeeId">The POS employee id the request is built for</param>
         /// <returns>The response from the server</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private TResult SendOnline<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int methodIndex) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
+        private TResult SendOnline<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int employeeId) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
         {
             TResult result;
             result = default(TResult);
@@ -100,7 +100,7 @@ namespace LoyaltyServices
             // same instance.
             ILoyaltyRequestProcessor processor = ClassFactory().GetRequestProcessor();
 
-            bool handled = TryHandleRequest(payload, methodIndex, processor, ref result);
+            bool handled = TryHandleRequest(payload, employeeId, processor, ref result);
 
             // Returns a result only when parsing succeeded. Any other outcome returns null, which
             // makes SendRequest take the offline path.
@@ -136,20 +136,20 @@ namespace LoyaltyServices
         /// </summary>
         /// <typeparam name="TResult">The expected result type.</typeparam>
         /// <param name="payload">The payload to send</param>
-        /// <param name="methodIndex">Index of the requested mehod</param>
+        /// <param name="employeeId">The POS employee id the request is built for</param>
         /// <param name="session">Optional. The current member session</param>
         /// <returns>The response from the server</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected TResult SendRequest<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int methodIndex, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
+        protected TResult SendRequest<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int employeeId, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
         {
-            LogWriter().WriteFunctionStart(3, "SendRequestPayload", new object[] { payload, methodIndex, session });
+            LogWriter().WriteFunctionStart(3, "SendRequestPayload", new object[] { payload, employeeId, session });
 
             TResult result;
             result = default(TResult);
 
             if (CanSendOnline(session))
             {
-                result = SendOnline<TResult>(payload, methodIndex);
+                result = SendOnline<TResult>(payload, employeeId);
             }
 
             // A null result covers both cases: online was skipped, or the online reply failed to
@@ -158,7 +158,7 @@ namespace LoyaltyServices
             {
                 // The offline result must not be null, because ThrowOnFailure reads its
                 // StatusCode.
-                result = ClassFactory().GetOfflineProcessor().SendRequestPayload<TResult>(payload, methodIndex, session);
+                result = ClassFactory().GetOfflineProcessor().SendRequestPayload<TResult>(payload, employeeId, session);
                 if (session != null)
                 {
                     // After any fallback the session stays offline, so CanSendOnline rejects it
@@ -179,19 +179,19 @@ namespace LoyaltyServices
         /// </summary>
         /// <typeparam name="TResult">The expected result type.</typeparam>
         /// <param name="payload">The payload to send</param>
-        /// <param name="methodIndex">Index of the requested mehod</param>
+        /// <param name="employeeId">The POS employee id the request is built for</param>
         /// <param name="processor">The request processor to use</param>
         /// <param name="result">The parsed response from the server</param>
         /// <returns>true if the response was parsed without error; otherwise, false.</returns>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private bool TryHandleRequest<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int methodIndex, DaltaDex.ILoyaltyRequestProcessor processor, ref TResult result) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
+        private bool TryHandleRequest<TResult>(Zallenix.Loyalty.JALLAREL.WebService.EMN8Request payload, int employeeId, DaltaDex.ILoyaltyRequestProcessor processor, ref TResult result) where TResult : Zallenix.Loyalty.JALLAREL.WebService.EMN8Result, new()
         {
             bool handled = false;
             if (processor != null)
             {
                 Zallenix.Loyalty.JALLAREL.WebService.ILoyaltyRequestBuilder builder = ClassFactory().GetRequestBuilder();
 
-                string request = builder.BuildRequest(payload, methodIndex);
+                string request = builder.BuildRequest(payload, employeeId);
                 LogDebug(request);
                 // The builder's provider name goes with the request, and only the reply's Message
                 // text is parsed.
