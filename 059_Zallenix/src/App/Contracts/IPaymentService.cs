@@ -4,8 +4,8 @@ namespace Zallenix.Loyalty.JALLAREL.WebService
 {
     internal interface IPaymentService
     {
-        int GiftCardBalanceInquiry(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
-        Zallenix.Loyalty.JALLAREL.WebService.RequestPaymentAuthorizationResult RequestPaymentAuthorization(int paymentAmount, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
-        void VoidPayment(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int terminalId);
+        int GiftCardBalanceInquiry(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int employeeId);
+        Zallenix.Loyalty.JALLAREL.WebService.RequestPaymentAuthorizationResult RequestPaymentAuthorization(int paymentAmount, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int employeeId);
+        void VoidPayment(Zallenix.Loyalty.JALLAREL.WebService.IMemberSession session, int employeeId);
     }
 }
