@@ -117,7 +117,7 @@ namespace CodeScanning
             return v * 0.01;
         }
 
-        public LineKeys.LineKey ReadCodedQuantity()
+        public LineKeys.LineKey ReadLineKey()
         {
             // A line reference is one level character followed directly by eight digits.
             char level = ReadChar();

@@ -371,7 +371,7 @@ namespace LoyaltyDiscounts {
                             continue;
                         }
                         double refPrice = refResult.ReadAmount();   // cell[2+i] contains the reference price
-                        LineKey prodEntryId = refResult.ReadCodedQuantity();    // followed by the reference line key
+                        LineKey prodEntryId = refResult.ReadLineKey();    // followed by the reference line key
                         var orderEntryLoyalty = new Zallenix.Loyalty.JALLAREL.WebService.OrderItem();
                         // Rebuilt lines take the discount id and name read above. Their reference
                         // is filled in below from cell 1.
