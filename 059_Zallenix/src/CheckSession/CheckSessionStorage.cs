@@ -38,7 +38,7 @@ namespace CheckSession
             // Discount records live in the same EMN8Session storage class as the session values
             // but under their own "emn8dsc" name, so clearing discounts leaves the session values
             // alone.
-            _scheduler = new ObjectAttributeStore(alohaModel, StorageClassId.EMN8Session, "emn8dsc");
+            _discountRecords = new ObjectAttributeStore(alohaModel, StorageClassId.EMN8Session, "emn8dsc");
             _alohaModel = alohaModel;
             _logWriter = logWriter;
             _cashierId = cashierId;
@@ -56,7 +56,7 @@ namespace CheckSession
             // A new serializer is created per call because the serializer reuses one buffer
             // between Serialize calls.
             DiscountSerializer serializer = new DiscountSerializer();
-            return _scheduler.UpdateEntries<DiscountSession>(check, removed, discounts, serializer);
+            return _discountRecords.UpdateEntries<DiscountSession>(check, removed, discounts, serializer);
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace CheckSession
             // Each matched id is removed from this map, so the ids left after the loop are
             // discounts stored on the check that the caller's list does not hold.
             var storedList = new Dictionary<int, bool>();
-            foreach (int discountId in _scheduler.GetSetBitIndexes(check))
+            foreach (int discountId in _discountRecords.GetSetBitIndexes(check))
                 storedList[discountId] = true;
 
-            var cache = new RecordCache(_scheduler, check);
+            var cache = new RecordCache(_discountRecords, check);
             for (int index = 0; index < discountList.Count; index++)
             {
                 // Deserialize discount object
@@ -110,7 +110,7 @@ namespace CheckSession
         /// <param name="check">Check model.</param>
         public void ClearDiscounts(int check)
         {
-            _scheduler.ClearAttributes(check);
+            _discountRecords.ClearAttributes(check);
         }
 
         #region ObjectAttributeObject access
@@ -215,7 +215,7 @@ namespace CheckSession
             // Session values are added before the discount records, so they come first in
             // Elements.
             this.ExportValues(check, result);
-            _scheduler.CollectAttributes(check, result.Elements);
+            _discountRecords.CollectAttributes(check, result.Elements);
             
             return result;
         }
@@ -423,7 +423,7 @@ namespace CheckSession
         private readonly IAttributeStore _alohaModel;
         private readonly int _cashierId;
         private readonly ILogWriter _logWriter;
-        private readonly ObjectAttributeStore _scheduler;
+        private readonly ObjectAttributeStore _discountRecords;
     }
 }
 
