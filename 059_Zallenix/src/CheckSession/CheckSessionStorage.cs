@@ -28,7 +28,7 @@ namespace CheckSession
         /// <summary>
         /// Initializes a new instance of the <see cref="CheckSessionStorage"/> class.
         /// </summary>
-        public CheckSessionStorage(IAttributeStore alohaModel, int cashierId, ILogWriter logWriter)
+        public CheckSessionStorage(IAttributeStore alohaModel, int terminalNumber, ILogWriter logWriter)
         {
             if (alohaModel == null)
                 throw new ArgumentNullException("alohaModel");
@@ -41,7 +41,7 @@ namespace CheckSession
             _discountRecords = new ObjectAttributeStore(alohaModel, StorageClassId.EMN8Session, "emn8dsc");
             _alohaModel = alohaModel;
             _logWriter = logWriter;
-            _cashierId = cashierId;
+            _terminalNumber = terminalNumber;
         }
 
         /// <summary>
@@ -353,9 +353,9 @@ namespace CheckSession
             // Whole seconds since the Unix epoch in UTC. Convert.ToUInt32 rounds, and it throws
             // OverflowException once the count leaves the uint range.
             uint ticks = Convert.ToUInt32((DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
-            // For example cashier 5, check 300 and 4096 seconds give "00000005:0000012C:00001000".
+            // For example terminal 5, check 300 and 4096 seconds give "00000005:0000012C:00001000".
             // A negative id prints as its two's-complement bits.
-            string stamp = string.Format("{0:X8}:{1:X8}:{2:X8}", _cashierId, check, ticks);
+            string stamp = string.Format("{0:X8}:{1:X8}:{2:X8}", _terminalNumber, check, ticks);
             this.StoreValue(check, stamp, CheckSessionValue.StorageStamp);
             return stamp;
         }
@@ -421,7 +421,7 @@ namespace CheckSession
         #endregion
 
         private readonly IAttributeStore _alohaModel;
-        private readonly int _cashierId;
+        private readonly int _terminalNumber;
         private readonly ILogWriter _logWriter;
         private readonly ObjectAttributeStore _discountRecords;
     }
