@@ -32,7 +32,7 @@ namespace CompDiscounts {
             return GetAtgConnect().GetEntities().FindComp(compId);
         }
 
-        protected override AtgResult ApplyDiscountToCheck(CheckSnapshot check, CompType compType, DiscountSession discount, Employee employee, IList<Entry> entryList, out int clientNumber) {
+        protected override AtgResult ApplyDiscountToCheck(CheckSnapshot check, CompType compType, DiscountSession discount, Employee employee, IList<Entry> entryList, out int discountId) {
             string compReason = string.Empty;
             double compDiscount = 0;
             // Only comp types that require an entered amount receive the session total. All other
@@ -40,7 +40,7 @@ namespace CompDiscounts {
             if (compType.MustEnterAmount) {
                 compDiscount = discount.GetTotal();
             }
-            return check.GetCheckOps().ApplyComp(compType, employee, compDiscount, compReason, discount.GetDescription(), entryList, out clientNumber);
+            return check.GetCheckOps().ApplyComp(compType, employee, compDiscount, compReason, discount.GetDescription(), entryList, out discountId);
         }
 
         protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckComp posDiscount, Employee employee) {

@@ -155,7 +155,7 @@ namespace DiscountAppliers {
         public abstract DiscountKind DiscountType { get; }
 
         /// <summary>
-        /// Entries and client number are stored on the discount only when the apply succeeds, and
+        /// Entries and discount id are stored on the discount only when the apply succeeds, and
         /// true is returned only then.
         /// </summary>
         protected virtual bool ApplyDiscountTypeToCheck(CheckSnapshot check, Employee employee, TLoyaltyDiscount discount, TDiscountType discountType) {
@@ -166,11 +166,11 @@ namespace DiscountAppliers {
                 LogNoEntries(discount);
                 return false;
             }
-            int clientNumber;
-            AtgResult result = this.ApplyDiscountToCheck(check, discountType, discount, employee, entryList, out clientNumber);
+            int discountId;
+            AtgResult result = this.ApplyDiscountToCheck(check, discountType, discount, employee, entryList, out discountId);
             if (AtgResult.Succeeded(result)) {
                 discount.SetEntries(entryList);
-                discount.SetDiscountId(clientNumber);
+                discount.SetDiscountId(discountId);
                 return true;
             }
             LogApplyFailed(discountType, entryList.Count > 0 ? entryList[0] : null, result);
@@ -193,7 +193,7 @@ namespace DiscountAppliers {
 
         protected abstract TDiscountType FindDiscountTypeEntity(int posDiscountId);
 
-        protected abstract AtgResult ApplyDiscountToCheck(CheckSnapshot check, TDiscountType posDiscountType, TLoyaltyDiscount discount, Employee employee, IList<Entry> entryList, out int clientNumber);
+        protected abstract AtgResult ApplyDiscountToCheck(CheckSnapshot check, TDiscountType posDiscountType, TLoyaltyDiscount discount, Employee employee, IList<Entry> entryList, out int discountId);
 
         protected abstract AtgResult RemoveDiscountFromCheck(CheckSnapshot check, TCheckDiscount posDiscount, Employee employee);
 

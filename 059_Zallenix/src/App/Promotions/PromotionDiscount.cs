@@ -12,8 +12,8 @@ namespace App.Promotions
     //* Handles applying and removing promotions
     internal class PromotionDiscount : EntryDiscounts.EntryDiscountApplier<PromoType, CheckPromotion>
     {
-        public PromotionDiscount(IConnectionHost posConnect, App.PosConfiguration.IPosConfiguration serverApi, ILogWriter popupService) 
-            : base(posConnect, serverApi, popupService)
+        public PromotionDiscount(IConnectionHost atgConnect, App.PosConfiguration.IPosConfiguration settings, ILogWriter logWriter) 
+            : base(atgConnect, settings, logWriter)
         {
         }
 
@@ -41,11 +41,11 @@ namespace App.Promotions
             return GetAtgConnect().GetEntities().FindPromo(discountTypeId);
         }
 
-        protected override AtgResult ApplyDiscountToCheck(CheckSnapshot check, PromoType discountTypeEntity, DiscountSession loyaltyCard, Employee employee, IList<Entry> entryList, out int id)
+        protected override AtgResult ApplyDiscountToCheck(CheckSnapshot check, PromoType discountTypeEntity, DiscountSession discount, Employee employee, IList<Entry> entryList, out int discountId)
         {
             // The POS applies the promotion only to the given entries and returns the new
-            // promotion's id through id.
-            return check.GetCheckOps().ApplyPromotion(discountTypeEntity, employee, 0, string.Empty, entryList, out id);
+            // promotion's id through discountId.
+            return check.GetCheckOps().ApplyPromotion(discountTypeEntity, employee, 0, string.Empty, entryList, out discountId);
         }
 
         protected override AtgResult RemoveDiscountFromCheck(CheckSnapshot check, CheckPromotion discountOnCheckEntity, Employee employee)
