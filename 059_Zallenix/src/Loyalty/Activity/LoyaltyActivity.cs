@@ -261,7 +261,7 @@ namespace Loyalty.Activity
                     GetDiscountCheck().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnCompRemoved);
                     break;
                 case DiscountKind.Promo:
-                    SetDiscountCheck(new PromotionDiscount(host, posConfiguration, writer));
+                    SetDiscountCheck(new PromotionDiscountApplier(host, posConfiguration, writer));
                     GetDiscountCheck().DiscountAddedToCheck += new DiscountAddedHandler<DiscountSession>(OnPromotionAdded);
                     GetDiscountCheck().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnPromotionRemoved);
                     break;

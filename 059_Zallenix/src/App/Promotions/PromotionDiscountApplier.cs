@@ -10,9 +10,9 @@ using LoyaltyDiscounts;
 namespace App.Promotions
 {
     //* Handles applying and removing promotions
-    internal class PromotionDiscount : EntryDiscounts.EntryDiscountApplier<PromoType, CheckPromotion>
+    internal class PromotionDiscountApplier : EntryDiscounts.EntryDiscountApplier<PromoType, CheckPromotion>
     {
-        public PromotionDiscount(IConnectionHost atgConnect, App.PosConfiguration.IPosConfiguration settings, ILogWriter logWriter) 
+        public PromotionDiscountApplier(IConnectionHost atgConnect, App.PosConfiguration.IPosConfiguration settings, ILogWriter logWriter) 
             : base(atgConnect, settings, logWriter)
         {
         }
