@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using TelteBex;
-using App.DiscountChecks;
+using App.DiscountAppliers;
 using CheckSession;
 using LineKeys;
 using LoyaltyDiscounts;
@@ -17,13 +17,13 @@ namespace Checkout
     internal partial class CheckSessionManager
     {
         public CheckSessionManager(IMemberSession member, int checkId, LoyaltyDiscountProcessor discountProcessor, LoyaltyOrderMapping.OrderBuilder orderBuilder,
-            IDiscountCheck<DiscountSession> discountCheck, CheckSessionStorage checkSessionStorage, ILogWriter logger)
+            IDiscountApplier<DiscountSession> discountApplier, CheckSessionStorage checkSessionStorage, ILogWriter logger)
         {
             this.Member = member;
             this.SetCheckId(checkId);
             this.DiscountProcessor = discountProcessor;
             this.OrderBuilder = orderBuilder;
-            this.DiscountCheck = discountCheck;
+            this.DiscountApplier = discountApplier;
             this.checkSessionStorage = checkSessionStorage;
             this.Logger = logger;
             this.appliedDiscounts = new List<DiscountSession>();

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using App.DiscountChecks;
+using App.DiscountAppliers;
 using App.DiscountKinds;
 using Zallenix.Loyalty.JALLAREL.Client;
 using Zallenix.Loyalty.JALLAREL.Helpers;
@@ -50,7 +50,7 @@ namespace Checkout
 
         private ILogWriter Logger { get; set; }
 
-        private IDiscountCheck<DiscountSession> DiscountCheck { get; set; }
+        private IDiscountApplier<DiscountSession> DiscountApplier { get; set; }
 
         public IMemberSession Member { get; private set; }
 
@@ -336,7 +336,7 @@ namespace Checkout
             {
                 RemoveDiscountsFromSessionValue(droppedDiscounts, new DiscountSession[0]);
 
-                this.DiscountCheck.RemoveDiscountsFromCheck(this.checkSnapshot, droppedDiscounts, workstationId);
+                this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, droppedDiscounts, workstationId);
 
                 LoyaltyLogger.LogDiscountChanges(this.Logger, "* Deleting promos on deleted items *", droppedDiscounts);
             }
@@ -421,9 +421,9 @@ namespace Checkout
                 a.Recalculate();
             }
 
-            this.DiscountCheck.RemoveDiscountsFromCheck(this.checkSnapshot, removedDiscounts, workstationId);
+            this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, removedDiscounts, workstationId);
 
-            var appliedDiscounts = this.DiscountCheck.ApplyDiscountsToCheck(this.checkSnapshot, addedDiscounts, workstationId);
+            var appliedDiscounts = this.DiscountApplier.ApplyDiscountsToCheck(this.checkSnapshot, addedDiscounts, workstationId);
             this.appliedDiscounts.AddRange(appliedDiscounts);
 
             SetAllValuesToOrderCheckSession(originalOrder);
@@ -507,7 +507,7 @@ namespace Checkout
             this.checkSessionStorage.ClearDiscounts(this.CheckId());
             this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CheckId()));
 
-            this.DiscountCheck.RemoveDiscountsFromCheck(checkSnapshot, this.appliedDiscounts, workstationId);
+            this.DiscountApplier.RemoveDiscountsFromCheck(checkSnapshot, this.appliedDiscounts, workstationId);
             
             LoyaltyLogger.LogDiscountChanges(this.Logger ,"* Deleting promos on deleted loyalty card *", this.appliedDiscounts);
             

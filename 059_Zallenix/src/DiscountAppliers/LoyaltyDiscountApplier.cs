@@ -3,7 +3,7 @@ namespace DiscountAppliers {
     using System.Collections.Generic;
     using App.Connection;
     using App.DiscountAddedEvents;
-    using App.DiscountChecks;
+    using App.DiscountAppliers;
     using App.DiscountKinds;
     using Zallenix.Loyalty.JALLAREL;
     using App.DiscountRemovedEvents;
@@ -18,7 +18,7 @@ namespace DiscountAppliers {
     /// Base for applying loyalty discounts to a POS check and removing them again. Subclasses
     /// supply the POS lookups and the actual apply and remove calls.
     /// </summary>
-    internal abstract class LoyaltyDiscountApplier<TDiscountType, TCheckDiscount, TLoyaltyDiscount> : IDiscountCheck<TLoyaltyDiscount> where TLoyaltyDiscount : IDiscount {
+    internal abstract class LoyaltyDiscountApplier<TDiscountType, TCheckDiscount, TLoyaltyDiscount> : IDiscountApplier<TLoyaltyDiscount> where TLoyaltyDiscount : IDiscount {
         /// <summary>
         /// A checkpromotion was removed from the POSLink check
         /// </summary>

@@ -8,7 +8,7 @@ using Zallenix.Loyalty.JALLAREL.Helpers;
 using Zallenix.Loyalty.JALLAREL.Client;
 using App.Connection;
 using App.DiscountAddedEvents;
-using App.DiscountChecks;
+using App.DiscountAppliers;
 using App.DiscountKinds;
 using App.DiscountRemovedEvents;
 using App.MemberEntries;

@@ -8,7 +8,7 @@ using Zallenix.Loyalty.JALLAREL.Helpers;
 using Zallenix.Loyalty.JALLAREL.Client;
 using App.Connection;
 using App.DiscountAddedEvents;
-using App.DiscountChecks;
+using App.DiscountAppliers;
 using App.DiscountKinds;
 using App.DiscountRemovedEvents;
 using App.MemberEntries;
@@ -76,7 +76,7 @@ namespace Loyalty.Activity
 
         private LoyaltyDiscountProcessor discountProcessor;
 
-        private IDiscountCheck<DiscountSession> discountCheck;
+        private IDiscountApplier<DiscountSession> discountApplier;
 
         private TelteBex.ILogWriter logger;
 
@@ -97,7 +97,7 @@ namespace Loyalty.Activity
             checkSessionStorage = new CheckSessionStorage(new Loyalty.AtgAttributes.AtgAttributeStore(connectionHost, logger), TelteBex.AtgSettings.Instance.TermNum, logger);
             memberEntries = new Terminal.Entries.OpenItemEntries(connectionHost, posConfiguration.OpenItemId, logger);
             SetDiscountProcessor(new LoyaltyDiscountProcessor(logger));
-            InitializeDiscountCheck(connectionHost, posConfiguration, logger);
+            InitializeDiscountApplier(connectionHost, posConfiguration, logger);
         }
 
         #endregion
@@ -229,14 +229,14 @@ namespace Loyalty.Activity
             discountProcessor = value;
         }
 
-        private IDiscountCheck<DiscountSession> GetDiscountCheck()
+        private IDiscountApplier<DiscountSession> GetDiscountApplier()
         {
-            return discountCheck;
+            return discountApplier;
         }
 
-        private void SetDiscountCheck(IDiscountCheck<DiscountSession> value)
+        private void SetDiscountApplier(IDiscountApplier<DiscountSession> value)
         {
-            discountCheck = value;
+            discountApplier = value;
         }
 
         public TelteBex.ILogWriter Logger()
@@ -249,27 +249,27 @@ namespace Loyalty.Activity
             logger = value;
         }
 
-        private void InitializeDiscountCheck(IConnectionHost host, IPosConfiguration configuration, TelteBex.ILogWriter writer)
+        private void InitializeDiscountApplier(IConnectionHost host, IPosConfiguration configuration, TelteBex.ILogWriter writer)
         {
             // The configured comp type picks the applier and which added/removed handlers are
             // wired. Any other type throws, so only Comp and Promo are supported.
             switch (configuration.GetDefaultCompType())
             {
                 case DiscountKind.Comp:
-                    SetDiscountCheck(new CompDiscountApplier(host, posConfiguration, writer));
-                    GetDiscountCheck().DiscountAddedToCheck += new DiscountAddedHandler<DiscountSession>(OnCompAdded);
-                    GetDiscountCheck().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnCompRemoved);
+                    SetDiscountApplier(new CompDiscountApplier(host, posConfiguration, writer));
+                    GetDiscountApplier().DiscountAddedToCheck += new DiscountAddedHandler<DiscountSession>(OnCompAdded);
+                    GetDiscountApplier().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnCompRemoved);
                     break;
                 case DiscountKind.Promo:
-                    SetDiscountCheck(new PromotionDiscountApplier(host, posConfiguration, writer));
-                    GetDiscountCheck().DiscountAddedToCheck += new DiscountAddedHandler<DiscountSession>(OnPromotionAdded);
-                    GetDiscountCheck().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnPromotionRemoved);
+                    SetDiscountApplier(new PromotionDiscountApplier(host, posConfiguration, writer));
+                    GetDiscountApplier().DiscountAddedToCheck += new DiscountAddedHandler<DiscountSession>(OnPromotionAdded);
+                    GetDiscountApplier().DiscountRemovedFromCheck += new DiscountRemovedHandler<DiscountSession>(OnPromotionRemoved);
                     break;
                 default:
                     throw (new NotSupportedException("Discount type is not supported: " + (configuration.GetDefaultCompType())));
             }
 
-            writer.Write(LogSeverityLevel.Info, "Loyalty discount will be " + (GetDiscountCheck().DiscountTypeName));
+            writer.Write(LogSeverityLevel.Info, "Loyalty discount will be " + (GetDiscountApplier().DiscountTypeName));
         }
 
         #endregion
@@ -1780,7 +1780,7 @@ namespace Loyalty.Activity
 
         private CheckSessionManager CreateCheckSession(int checkId, Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession)
         {
-            CheckSessionManager checkSession = new CheckSessionManager(memberSession, checkId, GetDiscountProcessor(), orderBuilder, GetDiscountCheck(), checkSessionStorage, Logger());
+            CheckSessionManager checkSession = new CheckSessionManager(memberSession, checkId, GetDiscountProcessor(), orderBuilder, GetDiscountApplier(), checkSessionStorage, Logger());
             return checkSession;
         }
 

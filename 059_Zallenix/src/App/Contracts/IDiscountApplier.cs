@@ -3,9 +3,9 @@ using App.DiscountAddedEvents;
 using App.DiscountRemovedEvents;
 using CheckSnapshots;
 
-namespace App.DiscountChecks
+namespace App.DiscountAppliers
 {
-    internal interface IDiscountCheck<TLoyaltyDiscount>
+    internal interface IDiscountApplier<TLoyaltyDiscount>
     {
         IList<TLoyaltyDiscount> ApplyDiscountsToCheck(CheckSnapshot check, IList<TLoyaltyDiscount> discountList, int empId);
         event DiscountAddedHandler<TLoyaltyDiscount> DiscountAddedToCheck;
