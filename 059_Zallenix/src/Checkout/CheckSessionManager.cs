@@ -293,7 +293,7 @@ namespace Checkout
         /// LoadCheckSession runs first so appliedDiscounts includes anything merged from storage
         /// before it is compared with the snapshot.
         /// </summary>
-        public void UpdateCheck(CheckSnapshot checkSnapshot, int workstationId)
+        public void UpdateCheck(CheckSnapshot checkSnapshot, int employeeId)
         {
             this.checkSnapshot = checkSnapshot;
 
@@ -336,7 +336,7 @@ namespace Checkout
             {
                 RemoveDiscountsFromSessionValue(droppedDiscounts, new DiscountSession[0]);
 
-                this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, droppedDiscounts, workstationId);
+                this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, droppedDiscounts, employeeId);
 
                 LoyaltyLogger.LogDiscountChanges(this.Logger, "* Deleting promos on deleted items *", droppedDiscounts);
             }
@@ -398,7 +398,7 @@ namespace Checkout
         /// check happens before new discounts are applied. Storage is synced last, so it sees the
         /// final list.
         /// </summary>
-        public void UpdateOrder(Order orderWithModifiedDiscounts, Order originalOrder, int workstationId)
+        public void UpdateOrder(Order orderWithModifiedDiscounts, Order originalOrder, int employeeId)
         {
             if (null == this.checkSnapshot)
             {
@@ -421,9 +421,9 @@ namespace Checkout
                 a.Recalculate();
             }
 
-            this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, removedDiscounts, workstationId);
+            this.DiscountApplier.RemoveDiscountsFromCheck(this.checkSnapshot, removedDiscounts, employeeId);
 
-            var appliedDiscounts = this.DiscountApplier.ApplyDiscountsToCheck(this.checkSnapshot, addedDiscounts, workstationId);
+            var appliedDiscounts = this.DiscountApplier.ApplyDiscountsToCheck(this.checkSnapshot, addedDiscounts, employeeId);
             this.appliedDiscounts.AddRange(appliedDiscounts);
 
             SetAllValuesToOrderCheckSession(originalOrder);
@@ -502,12 +502,12 @@ namespace Checkout
         /// Storage is cleared and restamped before the check is changed. The log runs before Clear
         /// because it reads the list.
         /// </summary>
-        public void ResetCheck(CheckSnapshot checkSnapshot, int workstationId)
+        public void ResetCheck(CheckSnapshot checkSnapshot, int employeeId)
         {
             this.checkSessionStorage.ClearDiscounts(this.CheckId());
             this.SetCheckReference(this.checkSessionStorage.CreateStorageStamp(this.CheckId()));
 
-            this.DiscountApplier.RemoveDiscountsFromCheck(checkSnapshot, this.appliedDiscounts, workstationId);
+            this.DiscountApplier.RemoveDiscountsFromCheck(checkSnapshot, this.appliedDiscounts, employeeId);
             
             LoyaltyLogger.LogDiscountChanges(this.Logger ,"* Deleting promos on deleted loyalty card *", this.appliedDiscounts);
             
