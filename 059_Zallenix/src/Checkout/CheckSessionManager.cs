@@ -170,7 +170,7 @@ namespace Checkout
         /// Indexes every non-discount item by LaneTransactionItemId, including nested children.
         /// Discount items and everything under them are skipped.
         /// </summary>
-        private static void AddAchievements(IList<OrderItem> itemList, Dictionary<int, OrderItem> accEntries)
+        private static void IndexNonDiscountItems(IList<OrderItem> itemList, Dictionary<int, OrderItem> itemsByLineId)
         {
             if (itemList == null || itemList.Count == 0)
                 return;
@@ -178,8 +178,8 @@ namespace Checkout
             {
                 if (!OrderItemHelper.IsDiscount(item))
                 {
-                    accEntries[item.GetLinkedRecord().ActiveValue()] = item;
-                    AddAchievements(item.ChildItems, accEntries);
+                    itemsByLineId[item.GetLinkedRecord().ActiveValue()] = item;
+                    IndexNonDiscountItems(item.ChildItems, itemsByLineId);
                 }
             }
         }
