@@ -39,7 +39,7 @@ namespace LoyaltyMemberAssignment {
 			checkout.LengthyOperationBegan += OnRefreshRequested;
 			checkout.LengthyOperationEnded += OnCloseRequested;
 			checkout.MemberAssignCompleted += OnMemberAssignCompleted;
-			checkout.ApplyOffersCompleted += OnCheckStateChanged;
+			checkout.ApplyOffersCompleted += OnOffersApplied;
 			checkout.ApplyPaymentFailed += OnMobilePaymentFailed;
 			checkout.SubmitOrderCompleted += OnOrderSubmitted;
 		}
@@ -407,10 +407,10 @@ InputSource.Keyboard);
 			}
 			}
 		}
-		private void OnCheckStateChanged(MemberCheck.MemberCheckInfo check, Checkout.State.CheckState state) {
-			// Mobile payment is started only for short-code members, and only when the state
-			// reports true.
-			if (check.GetNumberKind() != MemberNumberKind.ShortCode || state.IsLocked == false) return;
+		private void OnOffersApplied(MemberCheck.MemberCheckInfo check, Checkout.Results.ApplyOffersOutcome outcome) {
+			// Mobile payment is started only for short-code members, and only when the offers
+			// were applied.
+			if (check.GetNumberKind() != MemberNumberKind.ShortCode || outcome.OffersApplied == false) return;
 			if (!CheckOrderMode(check)) return;
 			RequestMobilePayment(check);
 		}

@@ -25,7 +25,7 @@ namespace App.PromoChanges
 
 namespace App.DiscountEvents
 {
-    internal delegate void DiscountEventHandler(MemberCheck.MemberCheckInfo result, Checkout.State.CheckState state);
+    internal delegate void DiscountEventHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.ApplyOffersOutcome outcome);
 }
 
 namespace App.OrderHandlers

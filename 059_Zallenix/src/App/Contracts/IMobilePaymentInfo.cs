@@ -21,7 +21,6 @@ using Checkout;
 using Checkout.Contracts;
 using Checkout.Events;
 using Checkout.Payments;
-using Checkout.State;
 using Checkout.Status;
 using CompDiscounts;
 using DiscountChangeEvents;

@@ -1,22 +1,22 @@
 using System;
 
-namespace Checkout.State {
+namespace Checkout.Results {
     /// <summary>
-    /// This holds per-check values. It starts unlocked with a zero total and no order until they
-    /// are set.
+    /// The outcome of applying offers to a check: whether they were applied, the order the host
+    /// returned and the check's balance. Not applied, no order and a zero balance until set.
     /// </summary>
-    internal class CheckState {
-        private bool isLocked = false;
+    internal class ApplyOffersOutcome {
+        private bool offersApplied = false;
         private Zallenix.Loyalty.JALLAREL.WebService.Order currentOrder;
-        private double total = 0.0;
-        public bool IsLocked {
+        private double balance = 0.0;
+        public bool OffersApplied {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return isLocked;
+                return offersApplied;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
-                isLocked = value;
+                offersApplied = value;
             }
         }
         public Zallenix.Loyalty.JALLAREL.WebService.Order CurrentOrder {
@@ -29,14 +29,14 @@ namespace Checkout.State {
                 currentOrder = value;
             }
         }
-        public double Total {
+        public double Balance {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
-                return total;
+                return balance;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
-                total = value;
+                balance = value;
             }
         }
     }

@@ -22,7 +22,6 @@ using Checkout;
 using Checkout.Contracts;
 using Checkout.Events;
 using Checkout.Payments;
-using Checkout.State;
 using Checkout.Status;
 using CompDiscounts;
 using DiscountChangeEvents;
@@ -578,11 +577,11 @@ namespace Loyalty.Activity
 
                     Zallenix.Loyalty.JALLAREL.WebService.Order order = checkSession.GetOrder();
 
-                    CheckState checkState = new CheckState();
+                    ApplyOffersOutcome applyOutcome = new ApplyOffersOutcome();
                     try
                     {
-                        checkState.CurrentOrder = loyaltyService.ApplyOffers(order, checkSession.Member, context.GetEmployeeId());
-                        checkState.IsLocked = true;
+                        applyOutcome.CurrentOrder = loyaltyService.ApplyOffers(order, checkSession.Member, context.GetEmployeeId());
+                        applyOutcome.OffersApplied = true;
 
                     }
                     catch (ServiceResultException ex)
@@ -595,28 +594,28 @@ namespace Loyalty.Activity
                         }
 
                         // Code 10 is the one failure treated as success. It raises no failure
-                        // event and still leaves the check locked, like a normal apply.
-                        checkState.IsLocked = ex.IsCode10();
+                        // event and still counts as applied, like a normal apply.
+                        applyOutcome.OffersApplied = ex.IsCode10();
 
                         // The order in the error response is used only if it belongs to the same
                         // POS order that was sent. Otherwise a copy of the sent order is used, so
                         // UpdateOrder always receives a non-null response.
                         if (outcome.Order() != null && outcome.Order().PosOrderId == order.PosOrderId)
                         {
-                            checkState.CurrentOrder = outcome.Order();
+                            applyOutcome.CurrentOrder = outcome.Order();
                         }
                         else
                         {
-                            checkState.CurrentOrder = LoyaltyDiscountProcessor.CopyOrder(order);
+                            applyOutcome.CurrentOrder = LoyaltyDiscountProcessor.CopyOrder(order);
                         }
                     }
 
-                    UpdateOrder(context, checkSnapshot, order, checkState.CurrentOrder, checkSession);
+                    UpdateOrder(context, checkSnapshot, order, applyOutcome.CurrentOrder, checkSession);
 
-                    checkState.Total = GetCheckBalance(checkSnapshot.GetCheckOps());
+                    applyOutcome.Balance = GetCheckBalance(checkSnapshot.GetCheckOps());
 
 
-                    RaiseApplyOffersCompleted(context, checkState);
+                    RaiseApplyOffersCompleted(context, applyOutcome);
                 }
 
             }

@@ -11,7 +11,6 @@ using App.MemberAssignHandlers;
 using App.VoidOrderHandlers;
 using Checkout.Events;
 using Checkout.Payments;
-using Checkout.State;
 using Checkout.Results;
 using MemberCheck;
 
@@ -132,9 +131,9 @@ namespace Loyalty.Client
         /// Raises the <see cref="ApplyOffersCompleted"/> event.
         /// </summary>
         /// <param name="result">The operation result.</param>
-        /// <param name="state">The check state.</param>
-        protected void RaiseApplyOffersCompleted(MemberCheckInfo result, CheckState state) =>
-            ApplyOffersCompleted?.Invoke(result, state);
+        /// <param name="outcome">Whether the offers were applied, the returned order and the balance.</param>
+        protected void RaiseApplyOffersCompleted(MemberCheckInfo result, ApplyOffersOutcome outcome) =>
+            ApplyOffersCompleted?.Invoke(result, outcome);
 
         /// <summary>
         /// Raises the <see cref="SubmitOrderCompleted"/> event.
