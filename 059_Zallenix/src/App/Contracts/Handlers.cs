@@ -23,9 +23,9 @@ namespace App.PromoChanges
     internal delegate void PromoChangeHandler(int checkId, int discountId, DiscountRules.DiscountChange change);
 }
 
-namespace App.DiscountEvents
+namespace App.ApplyOffersHandlers
 {
-    internal delegate void DiscountEventHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.ApplyOffersOutcome outcome);
+    internal delegate void ApplyOffersHandler(MemberCheck.MemberCheckInfo result, Checkout.Results.ApplyOffersOutcome outcome);
 }
 
 namespace App.OrderHandlers

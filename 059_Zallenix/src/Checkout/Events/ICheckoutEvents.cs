@@ -22,7 +22,7 @@ namespace Checkout.Events
 
         event App.PromoChanges.PromoChangeHandler PromotionChanged;
 
-        event App.DiscountEvents.DiscountEventHandler ApplyOffersCompleted;
+        event App.ApplyOffersHandlers.ApplyOffersHandler ApplyOffersCompleted;
 
         /// <summary>
         /// Order submission and balance inquiry results arrive through the same OrderResultHandler.

@@ -3,7 +3,7 @@ using App.MobileReopenHandlers;
 using App.CardHandlers;
 using App.Callbacks;
 using App.ContextHandlers;
-using App.DiscountEvents;
+using App.ApplyOffersHandlers;
 using App.ErrorReporting;
 using App.OrderHandlers;
 using App.PromoChanges;
@@ -58,7 +58,7 @@ namespace Loyalty.Client
         /// <summary>
         /// Called when an operation which updates order details has ended.
         /// </summary>
-        public event DiscountEventHandler ApplyOffersCompleted;
+        public event ApplyOffersHandler ApplyOffersCompleted;
 
         /// <summary>
         /// Called when an operation where order details and payment is sent to the loyalty host for authorization has ended.
