@@ -1,11 +1,11 @@
 namespace App.ErrorReporting
 {
-    internal delegate void ErrorReportHandler(string resultCode, string resultMessage);
+    internal delegate void ErrorReportHandler(string operation, string resultMessage);
 }
 
 namespace App.CardHandlers
 {
-    internal delegate void CardNumberHandler(MemberCheck.MemberCheckInfo result, string message);
+    internal delegate void CardNumberHandler(MemberCheck.MemberCheckInfo result, string memberNumber);
 }
 
 namespace App.Callbacks

@@ -100,16 +100,16 @@ namespace Loyalty.Client
             MemberAssignCompleted?.Invoke(result);
 
         /// <summary>Raises the <see cref="OperationFailed"/> event.</summary>
-        /// <param name="resultCode">The result code.</param>
+        /// <param name="operation">The name of the operation that failed.</param>
         /// <param name="resultMessage">The result message.</param>
-        protected void RaiseOperationFailed(string resultCode, string resultMessage) =>
-            OperationFailed?.Invoke(resultCode, resultMessage);
+        protected void RaiseOperationFailed(string operation, string resultMessage) =>
+            OperationFailed?.Invoke(operation, resultMessage);
 
         /// <summary>Raises the <see cref="LoyaltyCardNotRegistered"/> event.</summary>
         /// <param name="result">The operation result.</param>
-        /// <param name="message">The result message.</param>
-        protected void RaiseLoyaltyCardNotRegistered(MemberCheckInfo result, string message) =>
-            LoyaltyCardNotRegistered?.Invoke(result, message);
+        /// <param name="memberNumber">The member number of the unregistered card.</param>
+        protected void RaiseLoyaltyCardNotRegistered(MemberCheckInfo result, string memberNumber) =>
+            LoyaltyCardNotRegistered?.Invoke(result, memberNumber);
 
         /// <summary>Raises the <see cref="LengthyOperationBegan"/> event.</summary>
         /// <param name="command">The name of the command that has begun.</param>
