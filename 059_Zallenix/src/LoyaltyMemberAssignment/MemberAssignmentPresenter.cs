@@ -213,7 +213,7 @@ InputSource.Keyboard);
 				logWriter.WriteException("BalanceInquiryDialogDone", exception, "BalanceInquiryDialogDone");
 			}
 		}
-		public void ShowStatusMessage(MemberCheck.MemberCheckInfo check, string memberNumber) {
+		public void OfferCardRegistration(MemberCheck.MemberCheckInfo check, string memberNumber) {
 			// The member number is set on a new MemberCheckInfo built from the check, not on the
 			// check that was passed in.
 			var context = new MemberCheck.MemberCheckInfo(check);
@@ -382,7 +382,7 @@ InputSource.Keyboard);
 		private void ShowWarning(string source, string message) { ShowNotice(message); }
 		private void OnLoyaltyCardNotRegistered(MemberCheck.MemberCheckInfo check, string memberNumber) {
 			logWriter.WriteFunctionStart("OnLoyaltyCardNotRegistered", check, memberNumber);
-			ShowStatusMessage(check, memberNumber);
+			OfferCardRegistration(check, memberNumber);
 		}
 		/// <summary>
 		/// A short code applies offers, and a loyalty card goes on to reward redemption. A phone
