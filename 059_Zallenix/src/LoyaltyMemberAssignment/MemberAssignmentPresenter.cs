@@ -21,7 +21,7 @@ namespace LoyaltyMemberAssignment {
 		private SybeDorInputDialog balanceInquiryDialog;
 		private RedeemRewards redeemRewardsForm;
 		private object syncRoot;
-		private int refreshCount;
+		private int waitScreenCount;
 		public System.Threading.SynchronizationContext GetSyncContext() { return posHost.GetSyncContext();
 		}
 		/// <summary>
@@ -36,8 +36,8 @@ namespace LoyaltyMemberAssignment {
 			syncRoot = new object();
 			checkout.OperationFailed += ShowWarning;
 			checkout.LoyaltyCardNotRegistered += OnLoyaltyCardNotRegistered;
-			checkout.LengthyOperationBegan += OnRefreshRequested;
-			checkout.LengthyOperationEnded += OnCloseRequested;
+			checkout.LengthyOperationBegan += OnLengthyOperationBegan;
+			checkout.LengthyOperationEnded += OnLengthyOperationEnded;
 			checkout.MemberAssignCompleted += OnMemberAssignCompleted;
 			checkout.ApplyOffersCompleted += OnOffersApplied;
 			checkout.ApplyPaymentFailed += OnMobilePaymentFailed;
@@ -414,8 +414,8 @@ InputSource.Keyboard);
 			if (!CheckOrderMode(check)) return;
 			RequestMobilePayment(check);
 		}
-		private void OnCloseRequested(string value) { CloseAll(); }
-		private void OnRefreshRequested(string value) { Refresh(); }
+		private void OnLengthyOperationEnded(string value) { HideWaitScreen(); }
+		private void OnLengthyOperationBegan(string value) { ShowWaitScreen(); }
 		private void OnMobilePaymentFailed(MemberCheck.MemberCheckInfo check, Checkout.Payments.PaymentState state) {
 			ShowNotice("The Mobile pay is not running or configured incorrectly.\nContact your manager or support department for assistance.");
 			// The notice is shown before the payment is voided.
@@ -457,23 +457,23 @@ InputSource.Keyboard);
 			return sb.ToString();
 		}
 		/// <summary>
-		/// Each Refresh raises the count, and each CloseAll lowers it. The host closes only when
-		/// the count drops to zero.
+		/// Each ShowWaitScreen raises the count, and each HideWaitScreen lowers it. The host hides
+		/// the screen only when the count drops to zero.
 		/// </summary>
-		public void Refresh() {
+		public void ShowWaitScreen() {
 			lock (syncRoot) {
-				posHost.Refresh();
-				refreshCount += 1;
+				posHost.ShowWaitScreen();
+				waitScreenCount += 1;
 			}
 		}
 		/// <summary>
-		/// After two Refresh calls, the first CloseAll leaves 1 and keeps the screens open. The
-		/// second reaches 0 and closes them.
+		/// After two ShowWaitScreen calls, the first HideWaitScreen leaves 1 and keeps the screen
+		/// shown. The second reaches 0 and hides it.
 		/// </summary>
-		public void CloseAll() {
+		public void HideWaitScreen() {
 			lock (syncRoot) {
-				refreshCount -= 1;
-				if (refreshCount == 0) { posHost.CloseAll(); }
+				waitScreenCount -= 1;
+				if (waitScreenCount == 0) { posHost.HideWaitScreen(); }
 			}
 		}
 		/// <summary>

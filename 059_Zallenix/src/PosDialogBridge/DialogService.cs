@@ -377,7 +377,7 @@ namespace PosDialogBridge
         /// UI screens from making any changes while the WaitScreen
         /// is shown. 
         /// </summary>
-        public void Refresh()
+        public void ShowWaitScreen()
         {
             if (!m_LoyaltyClient.UseWaitScreen)
             {
@@ -403,14 +403,14 @@ namespace PosDialogBridge
         /// <summary>
         /// Removes the wait screen that was created in the above method
         /// </summary>
-        public void CloseAll()
+        public void HideWaitScreen()
         {
             if (!m_LoyaltyClient.UseWaitScreen)
             {
                 return;
             }
 
-            // The screen is hidden rather than disposed, so the next Refresh reuses the same
+            // The screen is hidden rather than disposed, so the next ShowWaitScreen reuses the same
             // instance.
             GetSyncContext().Post(GetDelegateWrapper(HideWaitScreenWorkerThread), GetWaitScreen());
         }

@@ -17,9 +17,9 @@ namespace App.UserInterface
     internal interface IUserInterface
     {
         AtgConfirmDlg CreateConfirmDlg(string message, string question);
-        void CloseAll();
+        void HideWaitScreen();
         SynchronizationContext GetSyncContext();
-        void Refresh();
+        void ShowWaitScreen();
         SybeDorInputDialog CreateNumberPad(string header, string message, InputSource intercept);
         void ShowMessage(string message);
         SybeDorInputDialog CreateKeyboard(string header, string message, InputSource intercept);
