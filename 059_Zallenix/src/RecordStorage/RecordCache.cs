@@ -7,21 +7,21 @@ namespace RecordStorage
     /// </summary>
     class RecordCache
     {
-        private int initialQueryResultCount;
+        private int checkNumber;
         private Loyalty.AttributeStorage.ObjectAttributeStore storage;
         private List<CodeScanning.CodeScanner> records;
-        private int totalCount;
+        private int recordId;
         public int GetLoadedCount() { return records.Count; }
-        public int GetTotalCount() { return totalCount; }
-        public void SetTotalCount(int value) { totalCount = value; }
+        public int GetRecordId() { return recordId; }
+        public void SetRecordId(int value) { recordId = value; }
 
-        public RecordCache(Loyalty.AttributeStorage.ObjectAttributeStore storage, int initQueryResultCount)
+        public RecordCache(Loyalty.AttributeStorage.ObjectAttributeStore storage, int checkNumber)
         {
             if (storage == null)
                 throw new System.ArgumentNullException("storage");
 
             this.storage = storage;
-            initialQueryResultCount = initQueryResultCount;
+            this.checkNumber = checkNumber;
             records = new List<CodeScanning.CodeScanner>();
         }
 
@@ -42,7 +42,7 @@ namespace RecordStorage
 
                 if (records[index] == null)
                 {
-                    string data = storage.GetAttributeValue(initialQueryResultCount, GetTotalCount(), index);                    
+                    string data = storage.GetAttributeValue(checkNumber, GetRecordId(), index);                    
                     // A missing value becomes an empty scanner, so callers test IsSourceEmpty
                     // rather than null.
                     records[index] = new CodeScanning.CodeScanner(data ?? string.Empty);
@@ -53,13 +53,13 @@ namespace RecordStorage
         }
 
         /// <summary>
-        /// Cached scanners are dropped so later reads fetch again with the new total; the initial
-        /// count is kept.
+        /// Cached scanners are dropped so later reads fetch again with the new record id; the check
+        /// number is kept.
         /// </summary>
-        public void Reset(int nextQueryResultCount)
+        public void Reset(int recordId)
         {
             records.Clear();
-            SetTotalCount(nextQueryResultCount);
+            SetRecordId(recordId);
         }
     }
 }
