@@ -386,7 +386,7 @@ namespace LoyaltyPrinting
                     list.Add(new LINEFEED{ Value = 1 });
                     break;
                 case AccountStatus.Offline:
-                    list.AddRange(ToCenteredLines(messages.GetAllMessages()));
+                    list.AddRange(ToCenteredLines(messages.GetOfflineMessage()));
                     list.Add(new LINEFEED{ Value = 1 });
                     break;
             }

@@ -12,9 +12,9 @@ namespace ReceiptLayouts
 	internal class ReceiptLayout : MessageTextBase, IAccrualMessages
 	{
 		/// <summary>
-		/// GetAllMessages hands out this same list reference.
+		/// GetOfflineMessage hands out this same list reference.
 		/// </summary>
-		private IList<string> allMessages;
+		private IList<string> offlineMessage;
 		private IList<string> accrualLimitReachedHeader;
 		private IList<string> accrualLimitReachedFooter;
 		private IList<string> header;
@@ -107,9 +107,9 @@ namespace ReceiptLayouts
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public IList<string> GetAllMessages()
+		public IList<string> GetOfflineMessage()
 		{
-			return this.allMessages;
+			return this.offlineMessage;
 		}
 
 		/// <summary>
@@ -149,13 +149,13 @@ namespace ReceiptLayouts
 			Footer = ReadSettingLines(setting, "Footer", string.Empty);
 			ChitHeader = ReadSettingLines(setting, "ChitHeader", string.Empty);
 			ChitFooter = ReadSettingLines(setting, "ChitFooter", string.Empty);
-			SetAllMessages(ReadSettingLines(setting, "Offline", "Loyalty Offline"));
+			SetOfflineMessage(ReadSettingLines(setting, "Offline", "Loyalty Offline"));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void SetAllMessages(IList<string> value)
+		private void SetOfflineMessage(IList<string> value)
 		{
-			this.allMessages = value;
+			this.offlineMessage = value;
 		}
 	}
 }

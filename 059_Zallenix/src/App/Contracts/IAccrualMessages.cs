@@ -12,7 +12,7 @@ namespace App.AccrualMessages
         IList<string> ChitFooter { get; }
         IList<string> ChitHeader { get; }
         IList<string> Footer { get; }
-        IList<string> GetAllMessages();
+        IList<string> GetOfflineMessage();
         IList<string> Header { get; }
     }
 }
