@@ -236,11 +236,11 @@ namespace LoyaltyIntegration.Logging
         #region UpdateDiscounts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogDiscountChangeUpdate(ILogWriter log, int checkId, DiscountRules.DiscountChange changes, DiscountKind change)
+        internal static void LogDiscountChangeUpdate(ILogWriter log, int discountId, DiscountRules.DiscountChange change, DiscountKind kind)
         {
-            // The placeholders are filled out of order: {2} takes change, {0} takes checkId and
-            // {1} takes changes, each rendered through its own ToString.
-            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "UpdateDiscountsDueToDiscountChangeInfo: {2} = {0}, Change = {1}", checkId, changes, change);
+            // The placeholders are filled out of order: {2} takes kind, {0} takes discountId and
+            // {1} takes change, each rendered through its own ToString.
+            log.WriteCustom("DebugEMN8Discounts", LogSeverityLevel.Verbose, "UpdateDiscountsDueToDiscountChangeInfo: {2} = {0}, Change = {1}", discountId, change, kind);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
