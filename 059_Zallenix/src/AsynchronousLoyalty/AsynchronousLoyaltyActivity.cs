@@ -766,7 +766,7 @@ namespace AsynchronousLoyalty
 				App.ParamHolders.IFirstParam<DiscountChangeEvents.DiscountChangeEventArgs> withParam = command as App.ParamHolders.IFirstParam<DiscountChangeEvents.DiscountChangeEventArgs>;
 				// Commands without a DiscountChangeEventArgs first parameter never match, so other
 				// command types on the same check are untouched.
-				return withParam != null && (command.Context.GetCheckId() == this.args.checkId && withParam.Param1.Value == this.args.discountId && withParam.Param1.State == this.args.change && withParam.Param1.Kind == this.args.discountType) && command.MethodName == this.methodName;
+				return withParam != null && (command.Context.GetCheckId() == this.args.checkId && withParam.Param1.DiscountId == this.args.discountId && withParam.Param1.State == this.args.change && withParam.Param1.Kind == this.args.discountType) && command.MethodName == this.methodName;
 			}
 
 			public AsynchronousLoyaltyActivity.DiscountChangeArgs args;

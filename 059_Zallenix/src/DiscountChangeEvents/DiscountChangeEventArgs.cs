@@ -13,13 +13,13 @@ namespace DiscountChangeEvents
         /// Initializes a new instance of <see cref="DiscountChangeEventArgs"/>.
         /// </summary>
         /// 
-        /// <param name="value">The discount value.</param>
+        /// <param name="discountId">The id of the comp or promotion.</param>
         /// <param name="kind">The kind of discount.</param>
         /// <param name="state">The discount change state.</param>
-        public DiscountChangeEventArgs(int value, App.DiscountKinds.DiscountKind kind, DiscountRules.DiscountChange state)
+        public DiscountChangeEventArgs(int discountId, App.DiscountKinds.DiscountKind kind, DiscountRules.DiscountChange state)
         {
-            // Value is stored as given, with no check on its sign or range.
-            Value = value;
+            // DiscountId is stored as given, with no check on its sign or range.
+            DiscountId = discountId;
             Kind = kind;
             State = state;
         }
@@ -28,24 +28,24 @@ namespace DiscountChangeEvents
         /// The factories fix Kind and State to one of four combinations. CreatePromo and CreateComp
         /// give Inactive, and the CreateActive variants give Active.
         /// </summary>
-        public static DiscountChangeEventArgs CreatePromo(int value)
+        public static DiscountChangeEventArgs CreatePromo(int discountId)
         {
-            return new DiscountChangeEventArgs(value, App.DiscountKinds.DiscountKind.Promo, DiscountRules.DiscountChange.Inactive);
+            return new DiscountChangeEventArgs(discountId, App.DiscountKinds.DiscountKind.Promo, DiscountRules.DiscountChange.Inactive);
         }
 
-        public static DiscountChangeEventArgs CreateComp(int value)
+        public static DiscountChangeEventArgs CreateComp(int discountId)
         {
-            return new DiscountChangeEventArgs(value, App.DiscountKinds.DiscountKind.Comp, DiscountRules.DiscountChange.Inactive);
+            return new DiscountChangeEventArgs(discountId, App.DiscountKinds.DiscountKind.Comp, DiscountRules.DiscountChange.Inactive);
         }
 
-        public static DiscountChangeEventArgs CreateActivePromo(int value)
+        public static DiscountChangeEventArgs CreateActivePromo(int discountId)
         {
-            return new DiscountChangeEventArgs(value, App.DiscountKinds.DiscountKind.Promo, DiscountRules.DiscountChange.Active);
+            return new DiscountChangeEventArgs(discountId, App.DiscountKinds.DiscountKind.Promo, DiscountRules.DiscountChange.Active);
         }
 
-        public static DiscountChangeEventArgs CreateActiveComp(int value)
+        public static DiscountChangeEventArgs CreateActiveComp(int discountId)
         {
-            return new DiscountChangeEventArgs(value, App.DiscountKinds.DiscountKind.Comp, DiscountRules.DiscountChange.Active);
+            return new DiscountChangeEventArgs(discountId, App.DiscountKinds.DiscountKind.Comp, DiscountRules.DiscountChange.Active);
         }
 
         /// <summary>
@@ -56,15 +56,15 @@ namespace DiscountChangeEvents
         {
             return String.Format(
                 "DiscountChangeEventArgs: {0}, {1}, {2}",
-                Value,
+                DiscountId,
                 Kind,
                 State
             );
         }
 
         // Fields
-        /// <summary>The discount value.</summary>
-        public int Value;
+        /// <summary>The id of the comp or promotion.</summary>
+        public int DiscountId;
 
         /// <summary>The kind of discount, either promotion or comp.</summary>
         public App.DiscountKinds.DiscountKind Kind;

@@ -764,7 +764,7 @@ namespace Loyalty.Activity
 
         public void ChangeCompensation(MemberCheckInfo context, DiscountChangeEventArgs e)
         {
-            LoyaltyLogger.LogDiscountChangeUpdate(Logger(), e.Value, e.State, e.Kind);
+            LoyaltyLogger.LogDiscountChangeUpdate(Logger(), e.DiscountId, e.State, e.Kind);
 
             UpdateDiscounts(context);
         }
