@@ -1861,28 +1861,28 @@ namespace Loyalty.Activity
             Logger().WriteException(operation, ex, "HandleWebServiceErrorException", 1292);
         }
 
-        private void OnPromotionRemoved(int checkId, int value, DiscountSession session)
+        private void OnPromotionRemoved(int checkId, int discountId, DiscountSession session)
         {
-            RaisePromotionChanged(checkId, value, DiscountChange.CustomerNotApplicable);
+            RaisePromotionChanged(checkId, discountId, DiscountChange.CustomerNotApplicable);
         }
 
-        private void OnPromotionAdded(int checkId, int value, DiscountSession session)
+        private void OnPromotionAdded(int checkId, int discountId, DiscountSession session)
         {
-            RaisePromotionChanged(checkId, value, DiscountChange.CustomerApplicable);
+            RaisePromotionChanged(checkId, discountId, DiscountChange.CustomerApplicable);
         }
 
-        private void OnCompRemoved(int checkId, int value, DiscountSession session)
+        private void OnCompRemoved(int checkId, int discountId, DiscountSession session)
         {
-            RaiseCompensationChanged(checkId, value, DiscountChange.CustomerNotApplicable);
+            RaiseCompensationChanged(checkId, discountId, DiscountChange.CustomerNotApplicable);
         }
 
         /// <summary>
         /// An added discount maps to CustomerApplicable and a removed one to CustomerNotApplicable,
         /// for both comps and promotions.
         /// </summary>
-        private void OnCompAdded(int checkId, int value, DiscountSession session)
+        private void OnCompAdded(int checkId, int discountId, DiscountSession session)
         {
-            RaiseCompensationChanged(checkId, value, DiscountChange.CustomerApplicable);
+            RaiseCompensationChanged(checkId, discountId, DiscountChange.CustomerApplicable);
         }
 
         /// <summary>
