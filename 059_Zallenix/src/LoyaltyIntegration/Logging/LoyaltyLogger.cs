@@ -93,11 +93,11 @@ namespace LoyaltyIntegration.Logging
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void LogEmployeeChanged(ILogWriter log, int old, LoginAction value)
+        public static void LogEmployeeChanged(ILogWriter log, int employeeId, LoginAction action)
         {
-            // old is written as a number and value through LoginAction's ToString, on the
-            // "DebugEMN8Activity" channel.
-            log.WriteCustom("DebugEMN8Activity", "EmployeeChanged: " + old + " -> " + value);
+            // employeeId is written as a number and action through LoginAction's ToString, on
+            // the "DebugEMN8Activity" channel.
+            log.WriteCustom("DebugEMN8Activity", "EmployeeChanged: " + employeeId + " -> " + action);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -447,9 +447,9 @@ namespace LoyaltyIntegration.Logging
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void LogClosedCheckUpdate(ILogWriter log, MemberCheckInfo checkSnapshot)
+        internal static void LogClosedCheckUpdate(ILogWriter log, MemberCheckInfo check)
         {
-            log.Write(LogSeverityLevel.Warning, "UpdateDiscounts will not be performed, because check {0} is closed.", checkSnapshot.GetCheckId());
+            log.Write(LogSeverityLevel.Warning, "UpdateDiscounts will not be performed, because check {0} is closed.", check.GetCheckId());
         }
 
         #endregion
