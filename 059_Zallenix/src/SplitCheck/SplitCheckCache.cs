@@ -3,7 +3,7 @@ using System;
 using AtgConnect;
 using Checkout;
 using Checkout.Status;
-using Loyalty.PromoSessions;
+using Loyalty.SplitMembers;
 
 namespace SplitCheck
 {
@@ -76,7 +76,7 @@ namespace SplitCheck
         /// <summary>
         /// Null for an unknown table or check.
         /// </summary>
-        public PromoSession GetEntry(int tableId, int checkId)
+        public SplitCheckMember GetEntry(int tableId, int checkId)
         {
             // Return data about a check, or null if not found.
 
@@ -100,7 +100,7 @@ namespace SplitCheck
             foreach (T entry in entries)
             {
                 int entryId = getEntryId(entry);
-                PromoSession checkInfo = GetEntry(tableId, entryId);
+                SplitCheckMember checkInfo = GetEntry(tableId, entryId);
                 if (checkInfo != null)
                 {
                     result.Add(entry);
@@ -115,7 +115,7 @@ namespace SplitCheck
         {
             public void AddEntry(IMemberEntryInfo memberEntry, CheckSessionManager checkComp, bool containsItemDiscount)
             {
-                _checkInfo[memberEntry.GetEntryId()] = new PromoSession(memberEntry, checkComp, containsItemDiscount);
+                _checkInfo[memberEntry.GetEntryId()] = new SplitCheckMember(memberEntry, checkComp, containsItemDiscount);
             }
 
             /// <summary>
@@ -126,9 +126,9 @@ namespace SplitCheck
                 _checkList[checkId] = true;
             }
 
-            public PromoSession GetCheckInfo(int checkId)
+            public SplitCheckMember GetCheckInfo(int checkId)
             {
-                PromoSession result = null;
+                SplitCheckMember result = null;
                 _checkInfo.TryGetValue(checkId, out result);
                 return result;
             }
@@ -148,7 +148,7 @@ namespace SplitCheck
 
             #region Variables
 
-            private Dictionary<int, PromoSession> _checkInfo = new Dictionary<int, PromoSession>();
+            private Dictionary<int, SplitCheckMember> _checkInfo = new Dictionary<int, SplitCheckMember>();
             private Dictionary<int, bool> _checkList = new Dictionary<int, bool>();
 
             #endregion

@@ -28,7 +28,7 @@ using DiscountRules;
 using Errors;
 using Checkout.Results;
 using Loyalty.Client;
-using Loyalty.PromoSessions;
+using Loyalty.SplitMembers;
 using LoyaltyDiscounts;
 using LoyaltyIntegration.Logging;
 using LoyaltyOrderMapping;

@@ -29,7 +29,7 @@ using DiscountRules;
 using Errors;
 using Checkout.Results;
 using Loyalty.Client;
-using Loyalty.PromoSessions;
+using Loyalty.SplitMembers;
 using LoyaltyDiscounts;
 using LoyaltyIntegration.Logging;
 using LoyaltyOrderMapping;
@@ -2025,18 +2025,18 @@ namespace Loyalty.Activity
         /// <param name="entries">The split entries.</param>
         private System.Collections.Generic.IList<Zallenix.Loyalty.JALLAREL.WebService.DiscountCodeItem> RestoreSplitMember(MemberCheckInfo context, int tableId, System.Collections.Generic.List<AtgConnect.Entry> entries)
         {
-            PromoSession promoSession;
+            SplitCheckMember splitMember;
 
             if (entries.Count > 0)
             {
                 AtgConnect.Entry entry = entries[0];
                 entries.RemoveAt(0);
 
-                promoSession = splitCheckCache.GetEntry(tableId, entry.Id);
+                splitMember = splitCheckCache.GetEntry(tableId, entry.Id);
 
                 // Sets the transferred member entry as the target check's member account, then
                 // replaces the cached and stored member with the split session's member.
-                GetMemberEntries().TrySetMemberAccount(context.GetCheckId(), promoSession.MemberEntry);
+                GetMemberEntries().TrySetMemberAccount(context.GetCheckId(), splitMember.MemberEntry);
             }
             else
             {
@@ -2044,15 +2044,15 @@ namespace Loyalty.Activity
                 return null;
             }
 
-            LoyaltyLogger.LogEntryTransferred(Logger(), promoSession.MemberEntry, context.GetCheckId());
+            LoyaltyLogger.LogEntryTransferred(Logger(), splitMember.MemberEntry, context.GetCheckId());
 
-            Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = promoSession.Result.Member;
+            Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = splitMember.CheckSession.Member;
 
             processorCache.Set(context.GetCheckId(), CreateCheckSession(context.GetCheckId(), memberSession));
 
             checkSessionStorage.StoreMemberAccount(context.GetCheckId(), memberSession);
 
-            return promoSession.DiscountCodes;
+            return splitMember.DiscountCodes;
         }
 
         #endregion
