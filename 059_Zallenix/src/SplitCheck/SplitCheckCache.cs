@@ -76,23 +76,23 @@ namespace SplitCheck
         /// <summary>
         /// Null for an unknown table or check.
         /// </summary>
-        public SplitCheckMember GetEntry(int tableId, int checkId)
+        public SplitCheckMember GetEntry(int tableId, int entryId)
         {
-            // Return data about a check, or null if not found.
+            // Return the member carried over for an entry, or null if not found.
 
             lock (_lock)
             {
                 CheckTable tableHelper = null;
                 if (_tableInfo.TryGetValue(tableId, out tableHelper))
                 {
-                    return tableHelper.GetCheckInfo(checkId);
+                    return tableHelper.GetMember(entryId);
                 }
                 return null;
             }
         }
 
         /// <summary>
-        /// Keeps the entries that have check data for the table, in their original order.
+        /// Keeps the entries that have a split member for the table, in their original order.
         /// </summary>
         public List<T> FilterEntries<T>(int tableId, IList<T> entries, Converter<T, int> getEntryId)
         {
@@ -100,8 +100,8 @@ namespace SplitCheck
             foreach (T entry in entries)
             {
                 int entryId = getEntryId(entry);
-                SplitCheckMember checkInfo = GetEntry(tableId, entryId);
-                if (checkInfo != null)
+                SplitCheckMember member = GetEntry(tableId, entryId);
+                if (member != null)
                 {
                     result.Add(entry);
                 }
@@ -113,9 +113,9 @@ namespace SplitCheck
 
         public class CheckTable
         {
-            public void AddEntry(IMemberEntryInfo memberEntry, CheckSessionManager checkComp, bool containsItemDiscount)
+            public void AddEntry(IMemberEntryInfo memberEntry, CheckSessionManager checkSession, bool hasMobileTransaction)
             {
-                _checkInfo[memberEntry.GetEntryId()] = new SplitCheckMember(memberEntry, checkComp, containsItemDiscount);
+                _members[memberEntry.GetEntryId()] = new SplitCheckMember(memberEntry, checkSession, hasMobileTransaction);
             }
 
             /// <summary>
@@ -126,10 +126,10 @@ namespace SplitCheck
                 _checkList[checkId] = true;
             }
 
-            public SplitCheckMember GetCheckInfo(int checkId)
+            public SplitCheckMember GetMember(int entryId)
             {
                 SplitCheckMember result = null;
-                _checkInfo.TryGetValue(checkId, out result);
+                _members.TryGetValue(entryId, out result);
                 return result;
             }
 
@@ -148,7 +148,7 @@ namespace SplitCheck
 
             #region Variables
 
-            private Dictionary<int, SplitCheckMember> _checkInfo = new Dictionary<int, SplitCheckMember>();
+            private Dictionary<int, SplitCheckMember> _members = new Dictionary<int, SplitCheckMember>();
             private Dictionary<int, bool> _checkList = new Dictionary<int, bool>();
 
             #endregion
