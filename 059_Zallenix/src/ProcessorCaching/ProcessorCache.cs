@@ -4,7 +4,7 @@ namespace ProcessorCaching
     using Checkout;
 
     /// <summary>
-    /// A simple store for check session managers keyed on their terminal ID.
+    /// A simple store for check session managers keyed on their check ID.
     /// </summary>
     internal class ProcessorCache
     {
@@ -18,7 +18,7 @@ namespace ProcessorCaching
             // This single object guards every read and write of entries.
             this.syncRoot = new object();
 
-            // Keys compare and hash by their terminal ID alone.
+            // Keys compare and hash by their check ID alone.
             CacheKeyComparer comparer = new CacheKeyComparer();
             this.entries = new System.Collections.Generic.Dictionary<CacheKey, CheckSessionManager>(comparer);
         }
@@ -26,31 +26,31 @@ namespace ProcessorCaching
         /// <summary>
         /// Indicates if the entry already exists.
         /// </summary>
-        /// <param name="terminalID">
-        /// The terminal ID.
+        /// <param name="checkId">
+        /// The check ID.
         /// </param>
         /// <returns>
         /// True if the entry already exists.
         /// </returns>
-        public bool Contains(int terminalID)
+        public bool Contains(int checkId)
         {
-            var key = CacheKey.FromInt(terminalID);
+            var key = CacheKey.FromInt(checkId);
             return this.ContainsKey(ref key);
         }
 
         /// <summary>
         /// Removes an entry.
         /// </summary>
-        /// <param name="terminalID">
-        /// The terminal ID to remove.
+        /// <param name="checkId">
+        /// The check ID to remove.
         /// </param>
-        public void Remove(int terminalID)
+        public void Remove(int checkId)
         {
-            var key = CacheKey.FromInt(terminalID);
+            var key = CacheKey.FromInt(checkId);
 
             lock (this.syncRoot)
             {
-                // Removing a terminal that has no entry does nothing.
+                // Removing a check that has no entry does nothing.
                 this.entries.Remove(key);
             }
         }
@@ -58,20 +58,20 @@ namespace ProcessorCaching
         /// <summary>
         /// Gets an entry.
         /// </summary>
-        /// <param name="terminalID">
-        /// The terminal ID to get.
+        /// <param name="checkId">
+        /// The check ID to get.
         /// </param>
         /// <returns>
         /// The entry, or null if it doesnt exist.
         /// </returns>
-        public CheckSessionManager Get(int terminalID)
+        public CheckSessionManager Get(int checkId)
         {
-            var key = CacheKey.FromInt(terminalID);
+            var key = CacheKey.FromInt(checkId);
 
             lock (this.syncRoot)
             {
                 // The check and the read happen under one lock, so another thread cannot remove
-                // the entry between them. A missing terminal gives null instead of an exception.
+                // the entry between them. A missing check gives null instead of an exception.
                 if (this.entries.ContainsKey(key))
                 {
                     return this.entries[key];
@@ -84,26 +84,26 @@ namespace ProcessorCaching
         /// <summary>
         /// Adds an entry to the store.
         /// </summary>
-        /// <param name="terminalID">
-        /// The terminal to add.
+        /// <param name="checkId">
+        /// The check to add.
         /// </param>
         /// <param name="manager">
-        /// The entry to add with the specified terminal ID.
+        /// The entry to add with the specified check ID.
         /// </param>
-        public void Set(int terminalID, CheckSessionManager manager)
+        public void Set(int checkId, CheckSessionManager manager)
         {
-            // A null manager is ignored, leaving any existing entry for that terminal in place;
+            // A null manager is ignored, leaving any existing entry for that check in place;
             // Remove is the way to clear one.
             if (manager == null)
             {
                 return;
             }
 
-            var key = CacheKey.FromInt(terminalID);
+            var key = CacheKey.FromInt(checkId);
 
             lock (this.syncRoot)
             {
-                // Indexer assignment replaces an existing entry for the same terminal, where Add
+                // Indexer assignment replaces an existing entry for the same check, where Add
                 // would throw.
                 this.entries[key] = manager;
             }
@@ -120,7 +120,7 @@ namespace ProcessorCaching
         }
 
         /// <summary>
-        /// Wraps a terminal ID for use as a dictionary key. Equality comes from CacheKeyComparer.
+        /// Wraps a check ID for use as a dictionary key. Equality comes from CacheKeyComparer.
         /// </summary>
         private struct CacheKey
         {
@@ -137,7 +137,7 @@ namespace ProcessorCaching
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override int GetHashCode()
             {
-                // The hash is the terminal ID itself, so terminal 12 hashes to 12 and distinct IDs
+                // The hash is the check ID itself, so check 12 hashes to 12 and distinct IDs
                 // never share a hash code.
                 return this.Key;
             }
@@ -159,7 +159,7 @@ namespace ProcessorCaching
             /// </returns>
             public bool Equals(ProcessorCache.CacheKey x, ProcessorCache.CacheKey y)
             {
-                // Two keys are equal exactly when their terminal IDs match.
+                // Two keys are equal exactly when their check IDs match.
                 return x.Key == y.Key;
             }
 
