@@ -37,7 +37,7 @@ using MemberCheck;
 using MemberFlags;
 using MemberProfiles;
 using OfferApplication;
-using ProcessorCaching;
+using CheckSessionCaching;
 using SplitCheck;
 
 namespace App.MobilePayments

@@ -38,7 +38,7 @@ using MemberCheck;
 using MemberFlags;
 using MemberProfiles;
 using OfferApplication;
-using ProcessorCaching;
+using CheckSessionCaching;
 using SplitCheck;
 
 namespace Loyalty.Activity
@@ -57,7 +57,7 @@ namespace Loyalty.Activity
         /// In-memory sessions keyed by check id. checkSessionStorage holds the values that are
         /// rebuilt into these sessions.
         /// </summary>
-        private ProcessorCache processorCache;
+        private CheckSessionCache checkSessionCache;
 
         private SplitCheckCache splitCheckCache;
 
@@ -91,7 +91,7 @@ namespace Loyalty.Activity
             this.loyaltyService = loyaltyService;
             this.posConfiguration = posConfiguration;
             this.orderBuilder = orderBuilder;
-            processorCache = new ProcessorCache();
+            checkSessionCache = new CheckSessionCache();
             splitCheckCache = new SplitCheckCache(logger);
             checkSessionStorage = new CheckSessionStorage(new Loyalty.AtgAttributes.AtgAttributeStore(connectionHost, logger), TelteBex.AtgSettings.Instance.TermNum, logger);
             memberEntries = new Terminal.Entries.OpenItemEntries(connectionHost, posConfiguration.OpenItemId, logger);
@@ -413,7 +413,7 @@ namespace Loyalty.Activity
             Logger().WriteFunctionStart("LoyaltyActivity.ForgetMobileAssignment", new object[]{context});
 
             // The cached session is removed even when there is no member account to move.
-            processorCache.Remove(context.GetCheckId());
+            checkSessionCache.Remove(context.GetCheckId());
 
             string memberAccount = checkSessionStorage.LoadValue<string>(context.GetCheckId(), Zallenix.Loyalty.JALLAREL.Client.CheckSessionValue.MemberAccount, string.Empty);
 
@@ -509,7 +509,7 @@ namespace Loyalty.Activity
 
                     // Drops the cached session after submitting, so the next lookup rebuilds it
                     // from storage.
-                    processorCache.Remove(checkId);
+                    checkSessionCache.Remove(checkId);
                 }
             }
             catch (ServiceResultException ex)
@@ -830,7 +830,7 @@ namespace Loyalty.Activity
             // code, unlocked). Null means no member.
             Zallenix.Loyalty.JALLAREL.MemberNumberKind numberKind;
 
-            CheckSessionManager storedMemberInfo = processorCache.Get(context.GetCheckId());
+            CheckSessionManager storedMemberInfo = checkSessionCache.Get(context.GetCheckId());
 
             if (storedMemberInfo != null)
             {
@@ -1417,7 +1417,7 @@ namespace Loyalty.Activity
 
             LoyaltyLogger.LogItemCardDeleted(Logger());
 
-            processorCache.Remove(checkId);
+            checkSessionCache.Remove(checkId);
 
             Logger().WriteFunctionEnd("LoyaltyActivity.RemoveMemberAssignment");
         }
@@ -1513,7 +1513,7 @@ namespace Loyalty.Activity
 
                 // The session is cached before the member account is stored, the same order as in
                 // RestoreCheckSession.
-                processorCache.Set(context.GetCheckId(), checkSession);
+                checkSessionCache.Set(context.GetCheckId(), checkSession);
 
                 checkSessionStorage.StoreMemberAccount(context.GetCheckId(), memberSession);
 
@@ -1663,7 +1663,7 @@ namespace Loyalty.Activity
 
         private CheckSessionManager GetCheckSession(int checkId, int employeeId, bool logIfMissing, bool showProgress)
         {
-            CheckSessionManager checkInfo = processorCache.Get(checkId);
+            CheckSessionManager checkInfo = checkSessionCache.Get(checkId);
 
             // Reloads when nothing is cached for the check, or when storage reports a different
             // member than the cached one. This keeps the cache in line with storage.
@@ -1751,7 +1751,7 @@ namespace Loyalty.Activity
 
                 // The session goes into the cache before the member account is written to storage,
                 // so IsMemberChanged compares it with the stored account.
-                processorCache.Set(checkId, checkInfo);
+                checkSessionCache.Set(checkId, checkInfo);
 
                 checkSessionStorage.StoreMemberAccount(checkId, memberSession);
             }
@@ -2048,7 +2048,7 @@ namespace Loyalty.Activity
 
             Zallenix.Loyalty.JALLAREL.WebService.IMemberSession memberSession = splitMember.CheckSession.Member;
 
-            processorCache.Set(context.GetCheckId(), CreateCheckSession(context.GetCheckId(), memberSession));
+            checkSessionCache.Set(context.GetCheckId(), CreateCheckSession(context.GetCheckId(), memberSession));
 
             checkSessionStorage.StoreMemberAccount(context.GetCheckId(), memberSession);
 

@@ -1,4 +1,4 @@
-namespace ProcessorCaching
+namespace CheckSessionCaching
 {
     using System.Runtime.CompilerServices;
     using Checkout;
@@ -6,14 +6,14 @@ namespace ProcessorCaching
     /// <summary>
     /// A simple store for check session managers keyed on their check ID.
     /// </summary>
-    internal class ProcessorCache
+    internal class CheckSessionCache
     {
         #region Constructors
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ProcessorCache"/> class.
+        /// Initializes a new instance of the <see cref="CheckSessionCache"/> class.
         /// </summary>
-        public ProcessorCache()
+        public CheckSessionCache()
         {
             // This single object guards every read and write of entries.
             this.syncRoot = new object();
@@ -126,9 +126,9 @@ namespace ProcessorCaching
         {
             public int Key;
 
-            public static ProcessorCache.CacheKey FromInt(int value)
+            public static CheckSessionCache.CacheKey FromInt(int value)
             {
-                return new ProcessorCache.CacheKey
+                return new CheckSessionCache.CacheKey
                 {
                     Key = value
                 };
@@ -143,7 +143,7 @@ namespace ProcessorCaching
             }
         }
 
-        private class CacheKeyComparer : System.Collections.Generic.IEqualityComparer<ProcessorCache.CacheKey>
+        private class CacheKeyComparer : System.Collections.Generic.IEqualityComparer<CheckSessionCache.CacheKey>
         {
             /// <summary>
             /// Determines whether the specified objects are equal.
@@ -157,7 +157,7 @@ namespace ProcessorCaching
             /// <returns>
             /// true if the specified objects are equal; otherwise, false.
             /// </returns>
-            public bool Equals(ProcessorCache.CacheKey x, ProcessorCache.CacheKey y)
+            public bool Equals(CheckSessionCache.CacheKey x, CheckSessionCache.CacheKey y)
             {
                 // Two keys are equal exactly when their check IDs match.
                 return x.Key == y.Key;
@@ -172,7 +172,7 @@ namespace ProcessorCaching
             /// <returns>
             /// A hash code for the specified object.
             /// </returns>
-            public int GetHashCode(ProcessorCache.CacheKey obj)
+            public int GetHashCode(CheckSessionCache.CacheKey obj)
             {
                 return obj.GetHashCode();
             }
