@@ -125,7 +125,7 @@ namespace MemberSessions {
         /// Nothing changes if either the sign-in result or the order result is null.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void UpdatePoints(SubmitOrderResult orderResult, int points) {
+        public void UpdatePoints(SubmitOrderResult orderResult, int checkId) {
             if (this.signInResult != null && orderResult != null) {
                 this.signInResult.LoyaltyPointsBalance = orderResult.LoyaltyPointsBalance;
             }

@@ -18,6 +18,6 @@ namespace Zallenix.Loyalty.JALLAREL.WebService
         string ShortCode { get; }
         void SwitchToOffline();
         void SwitchToShortCodeLogin();
-        void UpdatePoints(SubmitOrderResult orderResult, int points);
+        void UpdatePoints(SubmitOrderResult orderResult, int checkId);
     }
 }
