@@ -6,7 +6,7 @@ using Zallenix.Loyalty.JALLAREL.WebService;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using Tokens;
+using RecordSetFilters;
 
 namespace LoyaltyRequests
 {
@@ -136,7 +136,7 @@ namespace LoyaltyRequests
                 json = JsonConvert.SerializeObject(requestWithName, Formatting.None, _jsonSerializerSettings);
             }
 
-            return SessionToken.Join(restMethodAttribute.MethodUrl, json);
+            return RecordSetTypeFilter.Join(restMethodAttribute.MethodUrl, json);
         }
 
         public T ParseResult<T>(string aResult) where T : EMN8Result, new()

@@ -5,7 +5,7 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using Tokens;
+using RecordSetFilters;
 
 namespace Zallenix.Loyalty.JALLAREL.WebService
 {

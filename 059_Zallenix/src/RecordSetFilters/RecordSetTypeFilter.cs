@@ -1,13 +1,13 @@
 using System;
 
-namespace Tokens
+namespace RecordSetFilters
 {
     /// <summary>
     /// Parses filter string in the format X;Y
     /// Where X is a RecordSet code and Y is the actual filter string.
     /// I.e. T;LastUpdated;20140404-001 where T is the Record Set code and "LastUpdated;20140404-001" is the filter string.
     /// </summary>
-    internal struct SessionToken
+    internal struct RecordSetTypeFilter
     {
         /// <summary>
         /// Record Set Code
@@ -22,26 +22,26 @@ namespace Tokens
         /// <summary>
         /// Gets or sets the Record Set Code.
         /// </summary>
-        public string GetKey() { return recordSetTypeCode; }
-        public void SetKey(string value) { recordSetTypeCode = value; }
+        public string GetRecordSetTypeCode() { return recordSetTypeCode; }
+        public void SetRecordSetTypeCode(string value) { recordSetTypeCode = value; }
 
         /// <summary>
         /// Gets or sets the filter string.
         /// </summary>
-        public string GetValue() { return filterString; }
-        public void SetValue(string value) { filterString = value; }
+        public string GetFilterString() { return filterString; }
+        public void SetFilterString(string value) { filterString = value; }
         /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="recordSetTypeCode">Record Set Code</param>
         /// <param name="filterString">Filter string.</param>
-        public SessionToken(string recordSetTypeCode, string filterString)
+        public RecordSetTypeFilter(string recordSetTypeCode, string filterString)
         :this()
         {
             // The :this() chain assigns both fields first, which a struct constructor needs before
-            // it may call SetKey and SetValue.
-            SetKey(recordSetTypeCode);
-            SetValue(filterString);
+            // it may call SetRecordSetTypeCode and SetFilterString.
+            SetRecordSetTypeCode(recordSetTypeCode);
+            SetFilterString(filterString);
         }
 
         /// <summary>
@@ -50,17 +50,17 @@ namespace Tokens
         /// <returns>A string that represents the current object.</returns>
         public override string ToString()
         {
-            return Join(GetKey(), GetValue());
+            return Join(GetRecordSetTypeCode(), GetFilterString());
         }
 
         /// <summary>
         /// Parses an X;Y string to the combined object.
         /// </summary>
         /// <param name="recordSetTypeFilter"></param>
-        public static SessionToken Parse(string recordSetTypeFilter)
+        public static RecordSetTypeFilter Parse(string recordSetTypeFilter)
         {
-            // Splits at the first ';' only, so "T;LastUpdated;20140404-001" gives key "T" and
-            // value "LastUpdated;20140404-001". A null input throws here.
+            // Splits at the first ';' only, so "T;LastUpdated;20140404-001" gives code "T" and
+            // filter "LastUpdated;20140404-001". A null input throws here.
             int pos = recordSetTypeFilter.IndexOf(';');
             string filter = string.Empty;
             string typeCode = string.Empty;
@@ -74,7 +74,7 @@ namespace Tokens
                 typeCode = recordSetTypeFilter.Remove(pos);
             }
 
-            return new SessionToken(typeCode, filter);
+            return new RecordSetTypeFilter(typeCode, filter);
         }
 
         public static string Join(string recordSetTypeCode, string filterString)
