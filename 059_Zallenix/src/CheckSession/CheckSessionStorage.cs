@@ -8,7 +8,7 @@ using Zallenix.Loyalty.JALLAREL;
 using Zallenix.Loyalty.JALLAREL.Client;
 using Zallenix.Loyalty.JALLAREL.WebService;
 using TelteBex;
-using CacheKeys;
+using CodedValues;
 using CheckSnapshots;
 using CodeScanning;
 using DiscountSerialization;
@@ -277,7 +277,7 @@ namespace CheckSession
         /// </summary>
         /// <param name="builder">Builder receiving the member identification.</param>
         /// <param name="member">Member session.</param>
-        private void WriteMemberKey(CacheKeyBuilder builder, IMemberSession member)
+        private void WriteMemberKey(CodedValueWriter builder, IMemberSession member)
         {
             // Format: one hex length digit, a short code of up to 15 characters, one kind letter,
             // then the member id unprefixed. For example short code "AB12", a phone number and id
@@ -326,7 +326,7 @@ namespace CheckSession
         public bool IsMemberChanged(int check, IMemberSession member)
         {
             string stored = this.LoadValue(check, CheckSessionValue.MemberAccount, string.Empty);
-            CacheKeyBuilder persist = new CacheKeyBuilder();
+            CodedValueWriter persist = new CodedValueWriter();
             WriteMemberKey(persist, member);
             string current = persist.ToString();
             // With no member stored, "stored" is empty while "current" always has at least a

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CacheKeys;
+using CodedValues;
 
 namespace ItemCollections
 {
@@ -10,7 +10,7 @@ namespace ItemCollections
     /// </summary>
     class ItemList
     {
-        private List<CacheKeyBuilder> items;
+        private List<CodedValueWriter> items;
         private int size;
         
         public int GetSize() { return size;}
@@ -18,11 +18,11 @@ namespace ItemCollections
 
         public ItemList()
         {
-            items = new List<CacheKeyBuilder>(8);
+            items = new List<CodedValueWriter>(8);
         }
 
         // acquire an item, automatically extending the collection if needed.
-        public CacheKeyBuilder this[int index]
+        public CodedValueWriter this[int index]
         {
             get
             {
@@ -37,7 +37,7 @@ namespace ItemCollections
                 }
 
                 if(items[index] == null)
-                    items[index] = new CacheKeyBuilder();
+                    items[index] = new CodedValueWriter();
 
                 return items[index];
             }

@@ -19,7 +19,7 @@ namespace LoyaltyDiscounts {
     using DiscountLinks;
     using Zallenix.Loyalty.JALLAREL;
     using ItemCollections;
-    using CacheKeys;
+    using CodedValues;
     using CodeScanning;
     using CheckSnapshots;
     using RecordStorage;
@@ -303,7 +303,7 @@ namespace LoyaltyDiscounts {
                 // before reading reference 0 from it.
                 data[2].AppendHex32( OrderItems.Count );
                 for ( int i = 0; i < OrderItems.Count; i++ ) {
-                    CacheKeyBuilder detail = data[2 + i];    // reference info
+                    CodedValueWriter detail = data[2 + i];    // reference info
                     // reference to discount: price
                     detail.AppendMoney( OrderItems[i].Item.Price );
                     // reference to discount: loyalty line key

@@ -13,7 +13,7 @@ using ItemIdentityComparers;
 using DiscountLinks;
 using Zallenix.Loyalty.JALLAREL;
 using ItemCollections;
-using CacheKeys;
+using CodedValues;
 using CodeScanning;
 using CheckSnapshots;
 using RecordStorage;

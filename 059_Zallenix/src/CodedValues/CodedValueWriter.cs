@@ -5,30 +5,30 @@ using Zallenix.Loyalty.JALLAREL;
 using HexCodec;
 using LineKeys;
 
-namespace CacheKeys
+namespace CodedValues
 {
     /// <summary>
     /// Provides functionality for writing simple params to a string.
     /// </summary>
-    internal class CacheKeyBuilder : HexCodecBase
+    internal class CodedValueWriter : HexCodecBase
     {
         private StringBuilder _buffer;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="CacheKeyBuilder"/> class.
+        /// Initializes a new instance of the <see cref="CodedValueWriter"/> class.
         /// </summary>
-        public CacheKeyBuilder()
+        public CodedValueWriter()
         {
             _buffer = new StringBuilder(0x28);
         }
 
-        private CacheKeyBuilder WriteChar(char ch)
+        private CodedValueWriter WriteChar(char ch)
         {
             this._buffer.Append(ch);
             return this;
         }
 
-        public CacheKeyBuilder AppendDiscountKind(DiscountKind type)
+        public CodedValueWriter AppendDiscountKind(DiscountKind type)
         {
             switch (type)
             {
@@ -39,7 +39,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendPriceKind(DefaultMode type)
+        public CodedValueWriter AppendPriceKind(DefaultMode type)
         {
             switch (type)
             {
@@ -50,7 +50,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendDiscountScope(DiscountScope scope)
+        public CodedValueWriter AppendDiscountScope(DiscountScope scope)
         {
             switch (scope)
             {
@@ -61,7 +61,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendMemberNumberKind(MemberNumberKind kind)
+        public CodedValueWriter AppendMemberNumberKind(MemberNumberKind kind)
         {
             switch (kind)
             {
@@ -75,19 +75,19 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendHex32(int code)
+        public CodedValueWriter AppendHex32(int code)
         {
             HexCodecBase.AppendHex(this._buffer, 8, code);
             return this;
         }
 
-        public CacheKeyBuilder AppendHex16(int value)
+        public CodedValueWriter AppendHex16(int value)
         {
             HexCodecBase.AppendHex(this._buffer, 4, value);
             return this;
         }
 
-        public CacheKeyBuilder AppendMoney(double value)
+        public CodedValueWriter AppendMoney(double value)
         {
             // Rounding to cents first, then converting with rounding, absorbs floating error:
             // 12.34 becomes 1234, written "0004D2". Six digits hold up to 16777215 cents. Larger
@@ -97,7 +97,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendKeyPart(LineKey key)
+        public CodedValueWriter AppendKeyPart(LineKey key)
         {
             // Each key part is one kind character followed by eight hex digits, nine characters in
             // all.
@@ -106,7 +106,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendString(string value)
+        public CodedValueWriter AppendString(string value)
         {
             // No length or separator is written, so a reader can only recover this as the
             // remainder of the text.
@@ -114,7 +114,7 @@ namespace CacheKeys
             return this;
         }
 
-        public CacheKeyBuilder AppendLengthPrefixed(string value)
+        public CodedValueWriter AppendLengthPrefixed(string value)
         {
             // The length must fit one hex digit, so null becomes "0" and text over 15 characters
             // is cut: "ABC" gives "3ABC". Codes that share their first 15 characters produce the
