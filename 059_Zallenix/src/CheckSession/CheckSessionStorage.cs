@@ -10,7 +10,6 @@ using Zallenix.Loyalty.JALLAREL.WebService;
 using TelteBex;
 using CodedValues;
 using CheckSnapshots;
-using CodeScanning;
 using DiscountSerialization;
 using ItemCollections;
 using Loyalty.AttributeStorage;
@@ -310,7 +309,7 @@ namespace CheckSession
             if (string.IsNullOrEmpty(stored))
                 return null;
 
-            var reader = new CodeScanner(stored);
+            var reader = new CodedValueReader(stored);
             // The reads follow the order written by WriteMemberKey.
             reader.ReadString(); // Short code, not used here.
             memberNumberKind = reader.ReadMemberNumberKind();

@@ -20,7 +20,6 @@ namespace LoyaltyDiscounts {
     using Zallenix.Loyalty.JALLAREL;
     using ItemCollections;
     using CodedValues;
-    using CodeScanning;
     using CheckSnapshots;
     using RecordStorage;
 
@@ -364,7 +363,7 @@ namespace LoyaltyDiscounts {
                     // Set up each reference 
                     // Reference data is divided, filling the cells from the 2nd cell on
                     for ( int i = 0; i < refCount; i++ ) {
-                        CodeScanner refResult = results[i + 2];   // 2 + i is the correct index.
+                        CodedValueReader refResult = results[i + 2];   // 2 + i is the correct index.
                         // Empty or skipped cells are passed over, so fewer links than refCount can
                         // be built.
                         if ( refResult.IsSourceEmpty() || refResult.IsAtEnd() ) {

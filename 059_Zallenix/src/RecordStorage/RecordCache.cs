@@ -9,7 +9,7 @@ namespace RecordStorage
     {
         private int checkNumber;
         private Loyalty.AttributeStorage.ObjectAttributeStore storage;
-        private List<CodeScanning.CodeScanner> records;
+        private List<CodedValues.CodedValueReader> records;
         private int recordId;
         public int GetLoadedCount() { return records.Count; }
         public int GetRecordId() { return recordId; }
@@ -22,11 +22,11 @@ namespace RecordStorage
 
             this.storage = storage;
             this.checkNumber = checkNumber;
-            records = new List<CodeScanning.CodeScanner>();
+            records = new List<CodedValues.CodedValueReader>();
         }
 
         // acquire a query result, automatically extending the collection if needed.
-        public CodeScanning.CodeScanner this[int index]
+        public CodedValues.CodedValueReader this[int index]
         {
             get
             {
@@ -45,7 +45,7 @@ namespace RecordStorage
                     string data = storage.GetAttributeValue(checkNumber, GetRecordId(), index);                    
                     // A missing value becomes an empty scanner, so callers test IsSourceEmpty
                     // rather than null.
-                    records[index] = new CodeScanning.CodeScanner(data ?? string.Empty);
+                    records[index] = new CodedValues.CodedValueReader(data ?? string.Empty);
                 }
 
                 return records[index];

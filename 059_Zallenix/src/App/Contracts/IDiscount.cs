@@ -14,7 +14,6 @@ using DiscountLinks;
 using Zallenix.Loyalty.JALLAREL;
 using ItemCollections;
 using CodedValues;
-using CodeScanning;
 using CheckSnapshots;
 using RecordStorage;
 

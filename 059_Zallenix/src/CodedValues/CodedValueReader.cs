@@ -1,18 +1,18 @@
 using System;
 using Zallenix.Loyalty.JALLAREL;
 
-namespace CodeScanning
+namespace CodedValues
 {
     /// <summary>
     /// Reads fields one after another from a single coded string, so fields must be read in the
     /// order they were written; each Read call moves the cursor past what it consumed.
     /// </summary>
-    class CodeScanner : HexCodec.HexCodecBase
+    class CodedValueReader : HexCodec.HexCodecBase
     {
         private string rawQuery;
         private int position;
 
-        public CodeScanner(string rawquery)
+        public CodedValueReader(string rawquery)
         {
             rawQuery = rawquery;
             position = 0;
