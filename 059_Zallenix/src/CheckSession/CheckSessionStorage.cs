@@ -11,7 +11,6 @@ using TelteBex;
 using CodedValues;
 using CheckSnapshots;
 using DiscountSerialization;
-using ItemCollections;
 using Loyalty.AttributeStorage;
 using LoyaltyDiscounts;
 using RecordStorage;
@@ -291,7 +290,7 @@ namespace CheckSession
         /// <param name="member">Member session.</param>
         public void StoreMemberAccount(int check, IMemberSession member)
         {
-            var persist = new ItemList();
+            var persist = new CodedValueWriterList();
             persist.ResizeTo(1);
             // This builds the same text as IsMemberChanged, which compares against it character
             // for character.
@@ -455,6 +454,6 @@ namespace DiscountSerialization
             discount.SetId(id);
         }
 
-        private readonly ItemList _buffer = new ItemList();
+        private readonly CodedValueWriterList _buffer = new CodedValueWriterList();
     }
 }

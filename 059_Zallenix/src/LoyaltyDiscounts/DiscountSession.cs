@@ -18,7 +18,6 @@ namespace LoyaltyDiscounts {
     using ItemIdentityComparers;
     using DiscountLinks;
     using Zallenix.Loyalty.JALLAREL;
-    using ItemCollections;
     using CodedValues;
     using CheckSnapshots;
     using RecordStorage;
@@ -281,7 +280,7 @@ namespace LoyaltyDiscounts {
         /// Writes cell 1 and the reference cells first, and writes the header in cell 0 last. The
         /// header is skipped when an entry id is needed and this session already has an id.
         /// </summary>
-        void IDiscountStore.Serialize( bool needsEntryId, ItemList data ) {
+        void IDiscountStore.Serialize( bool needsEntryId, CodedValueWriterList data ) {
             if ( global::FeatureFlags.FeatureFlags.IsEnabled( 244 ) == false ) return;
 
             // Resizing happens before the early returns, so the cell count always follows the

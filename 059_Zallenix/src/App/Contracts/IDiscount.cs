@@ -12,7 +12,6 @@ using LineKeys;
 using ItemIdentityComparers;
 using DiscountLinks;
 using Zallenix.Loyalty.JALLAREL;
-using ItemCollections;
 using CodedValues;
 using CheckSnapshots;
 using RecordStorage;

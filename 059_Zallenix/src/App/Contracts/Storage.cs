@@ -25,7 +25,7 @@ namespace App.DiscountStorage
 {
     internal interface IDiscountStore
     {
-        void Serialize(bool needsEntryId, ItemCollections.ItemList data);
+        void Serialize(bool needsEntryId, CodedValues.CodedValueWriterList data);
         void LoadDiscount(bool needsEntryId, CheckSnapshots.CheckSnapshot data, RecordStorage.RecordCache results);
     }
 }

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using CodedValues;
 
-namespace ItemCollections
+namespace CodedValues
 {
     /// <summary>
     /// Size is a logical bound kept apart from the backing list; builders are created only when an
     /// index is first read.
     /// </summary>
-    class ItemList
+    class CodedValueWriterList
     {
         private List<CodedValueWriter> items;
         private int size;
@@ -16,7 +15,7 @@ namespace ItemCollections
         public int GetSize() { return size;}
         private void SetSize(int value) { size = value; }
 
-        public ItemList()
+        public CodedValueWriterList()
         {
             items = new List<CodedValueWriter>(8);
         }
