@@ -25,7 +25,7 @@ namespace CheckSnapshots
         private double grandTotal;
 
         private int lineCount;
-        private int orderCount;
+        private int checkId;
         private bool isLoaded;
 
         public ICheckOps GetCheckOps() { return checkOps; }
@@ -43,8 +43,8 @@ namespace CheckSnapshots
         public int GetLineCount() { return lineCount; }
         private void SetLineCount(int value) { lineCount = value; }
 
-        public int GetOrderCount() { return orderCount; }
-        private void SetOrderCount(int value) { orderCount = value; }
+        public int GetCheckId() { return checkId; }
+        private void SetCheckId(int value) { checkId = value; }
 
         public bool GetIsLoaded() { return isLoaded; }
         private void SetIsLoaded(bool value) { isLoaded = value; }
@@ -69,7 +69,7 @@ namespace CheckSnapshots
         {
             LogWriter = logWriter;
             SetCheckOps(checkOps);
-            SetOrderCount(checkOps.Id);
+            SetCheckId(checkOps.Id);
             SetLineCount(checkOps.OrderMode);
             SetIsLoaded(checkOps.Closed);
             double tax, subtotal, total;

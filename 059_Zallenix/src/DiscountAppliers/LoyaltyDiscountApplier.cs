@@ -58,7 +58,7 @@ namespace DiscountAppliers {
         public void RemoveDiscountsFromCheck(CheckSnapshot check, IList<TLoyaltyDiscount> loyaltyDiscounts, int empId) {
             // Read before the empty-list check, so check must be non-null even when there is
             // nothing to remove. The value is used only for logging and event arguments.
-            int checkId = check.GetOrderCount();
+            int checkId = check.GetCheckId();
 
             // A null or empty list returns before any employee or check lookup.
             if (loyaltyDiscounts == null || loyaltyDiscounts.Count == 0) {
@@ -137,7 +137,7 @@ namespace DiscountAppliers {
                 foreach (TLoyaltyDiscount discount in appliedDiscounts) {
                     discount.SetDiscountType(DiscountType);
                     if (this.DiscountAddedToCheck != null) {
-                        this.DiscountAddedToCheck(check.GetOrderCount(), discount.GetDiscountId(), discount);
+                        this.DiscountAddedToCheck(check.GetCheckId(), discount.GetDiscountId(), discount);
                     }
                 }
                 return appliedDiscounts;

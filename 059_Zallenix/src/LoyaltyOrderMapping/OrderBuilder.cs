@@ -331,7 +331,7 @@ namespace LoyaltyOrderMapping
                 OrderSubTotal = RoundMoney(subTotal),
                 OrderTax = RoundMoney(taxTotal),
                 OrderTotal = RoundMoney(grandTotal),
-                PosOrderId = check.GetOrderCount(),
+                PosOrderId = check.GetCheckId(),
                 PosTransactionTime = 0L,
                 Destination = GetDestination(check),
                 Reference = string.Empty
