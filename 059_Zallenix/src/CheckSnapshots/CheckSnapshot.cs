@@ -24,7 +24,7 @@ namespace CheckSnapshots
         private double taxTotal;
         private double grandTotal;
 
-        private int lineCount;
+        private int orderModeId;
         private int checkId;
         private bool isLoaded;
 
@@ -40,8 +40,8 @@ namespace CheckSnapshots
         public double GetGrandTotal() { return grandTotal; }
         private void SetGrandTotal(double value) { grandTotal = value; }
 
-        public int GetLineCount() { return lineCount; }
-        private void SetLineCount(int value) { lineCount = value; }
+        public int GetOrderModeId() { return orderModeId; }
+        private void SetOrderModeId(int value) { orderModeId = value; }
 
         public int GetCheckId() { return checkId; }
         private void SetCheckId(int value) { checkId = value; }
@@ -70,7 +70,7 @@ namespace CheckSnapshots
             LogWriter = logWriter;
             SetCheckOps(checkOps);
             SetCheckId(checkOps.Id);
-            SetLineCount(checkOps.OrderMode);
+            SetOrderModeId(checkOps.OrderMode);
             SetIsLoaded(checkOps.Closed);
             double tax, subtotal, total;
             if (AtgResult.Succeeded(checkOps.GetCheckTotals(out tax, out subtotal, out total)))

@@ -344,20 +344,20 @@ namespace LoyaltyOrderMapping
 
         private string GetDestination(CheckSnapshot check)
         {
-            int lineCount = check.GetLineCount();
-            // Line counts 80 to 82 never get a destination.
-            if (lineCount >= 80 && lineCount <= 82)
+            int orderModeId = check.GetOrderModeId();
+            // Order modes 80 to 82 never get a destination.
+            if (orderModeId >= 80 && orderModeId <= 82)
             {
                 return null;
             }
             if (check.GetOrderModeList() != null)
             {
                 OrderMode orderMode = null;
-                // The line count is compared as an order mode id. When several modes match, the
+                // The check's order mode id is looked up in the list. When several modes match, the
                 // last one wins.
                 foreach (OrderMode item in check.GetOrderModeList())
                 {
-                    if (item.Id == lineCount)
+                    if (item.Id == orderModeId)
                     {
                         orderMode = item;
                     }
