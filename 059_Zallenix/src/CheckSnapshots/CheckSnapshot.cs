@@ -26,7 +26,7 @@ namespace CheckSnapshots
 
         private int orderModeId;
         private int checkId;
-        private bool isLoaded;
+        private bool isClosed;
 
         public ICheckOps GetCheckOps() { return checkOps; }
         private void SetCheckOps(ICheckOps value) { checkOps = value; }
@@ -46,8 +46,8 @@ namespace CheckSnapshots
         public int GetCheckId() { return checkId; }
         private void SetCheckId(int value) { checkId = value; }
 
-        public bool GetIsLoaded() { return isLoaded; }
-        private void SetIsLoaded(bool value) { isLoaded = value; }
+        public bool IsClosed() { return isClosed; }
+        private void SetClosed(bool value) { isClosed = value; }
 
         /// <summary>
         /// A null list and an empty list are logged the same way.
@@ -71,7 +71,7 @@ namespace CheckSnapshots
             SetCheckOps(checkOps);
             SetCheckId(checkOps.Id);
             SetOrderModeId(checkOps.OrderMode);
-            SetIsLoaded(checkOps.Closed);
+            SetClosed(checkOps.Closed);
             double tax, subtotal, total;
             if (AtgResult.Succeeded(checkOps.GetCheckTotals(out tax, out subtotal, out total)))
             {

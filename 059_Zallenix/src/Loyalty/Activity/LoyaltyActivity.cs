@@ -711,7 +711,7 @@ namespace Loyalty.Activity
 
             try
             {
-                // A snapshot that is null, reports GetIsLoaded(), or has closed check ops ends the
+                // A snapshot that is null, reports IsClosed(), or has closed check ops ends the
                 // update before any service call.
                 if (IsCheckClosed(context, checkSnapshot))
                     return;
@@ -754,7 +754,7 @@ namespace Loyalty.Activity
         {
             // check if this is a situation where the /discounts service was called on a pending close check
             // this means no ammount will be present and the discount assessment is invalid
-            if (checkSnapshot == null || checkSnapshot.GetIsLoaded() || (checkSnapshot.GetCheckOps() != null && checkSnapshot.GetCheckOps().Closed))
+            if (checkSnapshot == null || checkSnapshot.IsClosed() || (checkSnapshot.GetCheckOps() != null && checkSnapshot.GetCheckOps().Closed))
             {
                 LoyaltyLogger.LogClosedCheckUpdate(Logger(), context);
                 return true;
