@@ -896,14 +896,14 @@ namespace Loyalty.Activity
                 CloseCheckOps(ref checkOps);
 
                 // Offline members report 0 available points.
-                int walletBalance = (member.IsOnline) ? checkSession.GetAvailablePoints() : 0;
+                int availablePoints = (member.IsOnline) ? checkSession.GetAvailablePoints() : 0;
 
                 MemberProfile memberProfile = new MemberProfile();
                 memberProfile.SetCheckId(context.GetCheckId());
                 memberProfile.Name = member.FullName;
-                memberProfile.SetLoyaltyPoints(walletBalance);
+                memberProfile.SetLoyaltyPoints(availablePoints);
                 memberProfile.SetPointsBalance(member.LoyaltyPointsBalance);
-                memberProfile.SetDiscounts(GetLoyaltyDiscounts(member, context.GetCheckId(), walletBalance));
+                memberProfile.SetDiscounts(GetLoyaltyDiscounts(member, context.GetCheckId(), availablePoints));
                 memberProfile.SetNumberKind(member.MemberIdType);
                 memberProfile.SetStatus(member.AccountStatus);
                 memberProfile.SetActive(member.IsOnline);
