@@ -184,8 +184,8 @@ namespace CarryoverProcessing
         private CarryoverContainer EODCarryover()
         {
             IMemberEntries memberEntries = new OpenItemEntries(atgConnect, OpenItemId, logWriter);
-            IAttributeStore dataAccess = new AtgAttributeStore(atgConnect, logWriter);
-            var modifier = new CheckSessionStorage(dataAccess, slotIdNumber, logWriter);
+            IAttributeStore attributeStore = new AtgAttributeStore(atgConnect, logWriter);
+            var checkSessionStorage = new CheckSessionStorage(attributeStore, slotIdNumber, logWriter);
             var container = new ObjectAttributeContainer()
             {
                 ObjectType = StorageClassId.OPENCHECK,
@@ -194,7 +194,7 @@ namespace CarryoverProcessing
             // The check ops are closed only after this loop finishes or throws.
             foreach (int checkid in GetCurrentOpenCheckIds(atgConnect)) // foreach open check
             {
-                var objAttrObj = modifier.BuildAttributeObject(checkid);   // Modified openItem
+                var objAttrObj = checkSessionStorage.BuildAttributeObject(checkid);   // Modified openItem
                 // Elements are filled before the object is added, so the saved file holds the
                 // loaded attributes.
                 memberEntries.LoadAttributes(checkid, objAttrObj.Elements);
