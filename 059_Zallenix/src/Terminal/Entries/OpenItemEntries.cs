@@ -28,20 +28,20 @@ namespace Terminal.Entries
         }
 
         /// <summary>
-        /// Value holds the check's account value, and GetEntryId returns it, so the validate
-        /// and store calls below work on that number. GetMemberEntry puts the check id in ItemId.
+        /// EntryId holds the check's member entry id, and GetEntryId returns it, so the validate
+        /// and store calls below work on that number. GetMemberEntry puts the check id in CheckId.
         /// </summary>
         private class MemberEntry : IMemberEntryInfo
         {
-            public int Value;
+            public int EntryId;
             public int Sequence;
-            public int ItemId;
+            public int CheckId;
             public Entry Member;
             public Item Item;
 
             public int GetEntryId()
             {
-                return Value;
+                return EntryId;
             }
         }
 
@@ -84,13 +84,13 @@ namespace Terminal.Entries
 
             // The fields are cleared only when RemoveMember reports success; on failure the entry
             // keeps its values.
-            if (RemoveMember(concreteEntryInfo.ItemId, concreteEntryInfo.Member, concreteEntryInfo.Value))
+            if (RemoveMember(concreteEntryInfo.CheckId, concreteEntryInfo.Member, concreteEntryInfo.EntryId))
             {
                 concreteEntryInfo.Member = null;
                 concreteEntryInfo.Item = null;
-                concreteEntryInfo.Value = 0;
+                concreteEntryInfo.EntryId = 0;
                 concreteEntryInfo.Sequence = 0;
-                concreteEntryInfo.ItemId = 0;
+                concreteEntryInfo.CheckId = 0;
             }
         }
 
@@ -155,8 +155,8 @@ namespace Terminal.Entries
 
             if (accountId != null)
             {
-                // Only Value and ItemId are set; Sequence, Member and Item keep their defaults.
-                return new MemberEntry { Value = accountId.Value, ItemId = checkId };
+                // Only EntryId and CheckId are set; Sequence, Member and Item keep their defaults.
+                return new MemberEntry { EntryId = accountId.Value, CheckId = checkId };
             }
 
             return null;
