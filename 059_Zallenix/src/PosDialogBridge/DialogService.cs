@@ -24,7 +24,7 @@ namespace PosDialogBridge
         private readonly FancyButtonStyle? m_fancyButtonStyle;
         private WaitScreen m_WaitScreen = null;
 
-        private readonly IPosConfiguration m_LoyaltyClient;
+        private readonly IPosConfiguration m_Settings;
         private readonly ILogWriter m_LogWriter;
         private readonly IConnectionHost m_AtgConnect;
         private readonly IMagCardHelper m_MagCardHelper;
@@ -58,13 +58,13 @@ namespace PosDialogBridge
         }
 
         #region constructors
-        public DialogService(SmartThreadPool smartThreadPool, IPosConfiguration client, IConnectionHost atgConnect, ILogWriter logWriter)
+        public DialogService(SmartThreadPool smartThreadPool, IPosConfiguration settings, IConnectionHost atgConnect, ILogWriter logWriter)
         {
-            if (client == null) throw new ArgumentNullException("settings");
+            if (settings == null) throw new ArgumentNullException("settings");
             if (logWriter == null) throw new ArgumentNullException("logWriter");
             if (atgConnect == null) throw new ArgumentNullException("atgConnect");
 
-            m_LoyaltyClient = client;
+            m_Settings = settings;
             m_LogWriter = logWriter;
             m_AtgConnect = atgConnect;
             m_SmartThreadPool = smartThreadPool;
@@ -82,9 +82,9 @@ namespace PosDialogBridge
 
         private AtgDialogOptions GetDialogOptions()
         {
-            return new AtgDialogOptions(m_LoyaltyClient.BackColor, m_LoyaltyClient.TextColor, string.Empty)
+            return new AtgDialogOptions(m_Settings.BackColor, m_Settings.TextColor, string.Empty)
                        {
-                           LabelFont = m_LoyaltyClient.Font,
+                           LabelFont = m_Settings.Font,
                            ButtonStyle = m_fancyButtonStyle
                        };
         }
@@ -94,13 +94,13 @@ namespace PosDialogBridge
             var logoPath = string.Empty;
 
             return new NumberPadOptions(header,
-                                        m_LoyaltyClient.BackColor,
-                                        m_LoyaltyClient.TextColor,
-                                        m_LoyaltyClient.GradientStart,
-                                        m_LoyaltyClient.GradientEnd,
+                                        m_Settings.BackColor,
+                                        m_Settings.TextColor,
+                                        m_Settings.GradientStart,
+                                        m_Settings.GradientEnd,
                                         logoPath)
             {
-                LabelFont = m_LoyaltyClient.Font,
+                LabelFont = m_Settings.Font,
                 Label1 = message,
                 ShowKeypad = true,
                 ButtonStyle = m_fancyButtonStyle,
@@ -122,7 +122,7 @@ namespace PosDialogBridge
                 lines[0], lines[1], lines[2], lines[3], lines[4]
                 )
             {
-                LabelFont = m_LoyaltyClient.Font,
+                LabelFont = m_Settings.Font,
                 ButtonStyle = m_fancyButtonStyle
             };
         }
@@ -260,8 +260,8 @@ namespace PosDialogBridge
                     var options = GetDialogOptions();
                     // GetDialogOptions sets no gradient, so the rewards dialog adds the configured
                     // gradient colours here.
-                    options.GradientStart = m_LoyaltyClient.GradientStart;
-                    options.GradientEnd = m_LoyaltyClient.GradientEnd;
+                    options.GradientStart = m_Settings.GradientStart;
+                    options.GradientEnd = m_Settings.GradientEnd;
 
                     rewardsDlg = new RedeemRewards(options,
                                                       m_LogWriter,
@@ -359,7 +359,7 @@ namespace PosDialogBridge
         {
             // Returns null when the wait screen is disabled, and callers' handlers ignore a null
             // state.
-            if (!m_LoyaltyClient.UseWaitScreen)
+            if (!m_Settings.UseWaitScreen)
             {
                 return null;
             }
@@ -379,7 +379,7 @@ namespace PosDialogBridge
         /// </summary>
         public void ShowWaitScreen()
         {
-            if (!m_LoyaltyClient.UseWaitScreen)
+            if (!m_Settings.UseWaitScreen)
             {
                 return;
             }
@@ -405,7 +405,7 @@ namespace PosDialogBridge
         /// </summary>
         public void HideWaitScreen()
         {
-            if (!m_LoyaltyClient.UseWaitScreen)
+            if (!m_Settings.UseWaitScreen)
             {
                 return;
             }
