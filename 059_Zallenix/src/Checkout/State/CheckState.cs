@@ -166,82 +166,82 @@ namespace Controllers {
                 int termNum = TelteBex.AtgSettings.Instance.TermNum;
 
                 LoyaltyClient.LoyaltySettings
-                    loyaltyOrderFacade = new LoyaltyClient.LoyaltySettings(
+                    settings = new LoyaltyClient.LoyaltySettings(
                         TelteBex.AtgSettings.Instance);
 
                 Terminal.Connectivity.AlohaConnectProvider
-                    orderProcessor = new Terminal.Connectivity.AlohaConnectProvider(
+                    connectProvider = new Terminal.Connectivity.AlohaConnectProvider(
                         logger, termNum);
 
                 // This is built before the service client that it depends on; SetService below
                 // supplies that client once it exists.
                 OfflineTransactionProcessing.OfflineOrderManager
-                    emn8WebServicesFacade =
+                    offlineOrderManager =
                         new OfflineTransactionProcessing.OfflineOrderManager(
                             threadPool,
-                            loyaltyOrderFacade.GetOfflineTransactionsPath(),
+                            settings.GetOfflineTransactionsPath(),
                             logger);
 
                 LoyaltyProviders.LoyaltyProvider
-                    orderBuilder = new LoyaltyProviders.LoyaltyProvider(
-                        loyaltyOrderFacade, emn8WebServicesFacade, logger);
+                    loyaltyProvider = new LoyaltyProviders.LoyaltyProvider(
+                        settings, offlineOrderManager, logger);
 
                 LoyaltyServices.LoyaltyServiceClient
-                    aloOrderProcessor =
+                    loyaltyService =
                         new LoyaltyServices.LoyaltyServiceClient(
-                            orderBuilder, loyaltyOrderFacade, logger);
+                            loyaltyProvider, settings, logger);
 
                 LoyaltyOrderMapping.OrderBuilder
-                    checkItemProcessor = new LoyaltyOrderMapping.OrderBuilder(
-                        loyaltyOrderFacade.ItemIdColumn,
-                        loyaltyOrderFacade.ComboIdColumn,
-                        loyaltyOrderFacade.OpenItemId,
-                        loyaltyOrderFacade.MobileAppPaymentTenderId,
+                    orderBuilder = new LoyaltyOrderMapping.OrderBuilder(
+                        settings.ItemIdColumn,
+                        settings.ComboIdColumn,
+                        settings.OpenItemId,
+                        settings.MobileAppPaymentTenderId,
                         new Loyalty.CategoryMapping.InverseCategories(
-                            logger, loyaltyOrderFacade, orderProcessor),
+                            logger, settings, connectProvider),
                         logger);
 
-                // The same actionProcessor instance is passed to the main activity and to the
+                // The same asyncActivity instance is passed to the main activity and to the
                 // reopen handler, so both queue work through one shared object.
                 AsynchronousLoyalty.AsynchronousLoyaltyActivity
-                    actionProcessor = new AsynchronousLoyalty.AsynchronousLoyaltyActivity(
+                    asyncActivity = new AsynchronousLoyalty.AsynchronousLoyaltyActivity(
                         threadPool,
                         new Loyalty.Activity.LoyaltyActivity(
-                            orderProcessor, aloOrderProcessor,
-                            loyaltyOrderFacade, checkItemProcessor, logger));
+                            connectProvider, loyaltyService,
+                            settings, orderBuilder, logger));
 
                 PosDialogBridge.DialogService
-                    paymentTenderProcessor =
+                    dialogService =
                         new PosDialogBridge.DialogService(
-                            threadPool, loyaltyOrderFacade,
-                            orderProcessor, logger);
+                            threadPool, settings,
+                            connectProvider, logger);
 
                 // This closes a cycle in the graph. The offline manager had to exist before
-                // orderBuilder, and orderBuilder before aloOrderProcessor, so the service can only
+                // loyaltyProvider, and loyaltyProvider before loyaltyService, so the service can only
                 // be handed back to the offline manager now. It runs before instance is assigned,
                 // so no caller gets a controller whose offline manager lacks its service.
-                emn8WebServicesFacade.SetService(aloOrderProcessor);
+                offlineOrderManager.SetService(loyaltyService);
 
                 // The instance is assigned only after every component is built and wired. If
                 // anything above throws, no partly built controller is kept.
                 instance = new LoyaltyClientController(
                     new AlohaLoyaltyClient.AlohaLoyaltyActivity(
                         logger,
-                        loyaltyOrderFacade,
-                        orderProcessor,
+                        settings,
+                        connectProvider,
                         new LoyaltyProcessors.LoyaltyProcessorProvider(
-                            logger, loyaltyOrderFacade, termNum),
-                        orderBuilder,
-                        actionProcessor,
+                            logger, settings, termNum),
+                        loyaltyProvider,
+                        asyncActivity,
                         new LoyaltyReopenDialogs.MemberNumberReopenHandler(
-                            actionProcessor,
-                            paymentTenderProcessor,
-                            loyaltyOrderFacade,
+                            asyncActivity,
+                            dialogService,
+                            settings,
                             logger),
-                        emn8WebServicesFacade,
+                        offlineOrderManager,
                         new CarryoverProcessing.CarryoverProcessor(
-                            orderProcessor,
-                            loyaltyOrderFacade,
+                            connectProvider,
+                            settings,
                             logger)));
 
                 return instance;
