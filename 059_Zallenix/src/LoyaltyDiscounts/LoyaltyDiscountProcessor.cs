@@ -186,16 +186,16 @@ namespace LoyaltyDiscounts
             }
         }
 
-        public int CountLoyaltyDiscounts(Order updatedOrder)
+        public int RemoveLoyaltyDiscounts(Order updatedOrder)
         {
-            return CountLoyaltyDiscountsInItems(updatedOrder.LineItems);
+            return RemoveLoyaltyDiscountsInItems(updatedOrder.LineItems);
         }
 
         /// <summary>
-        /// Counting also removes: every counted loyalty discount is taken out of its list, so the
-        /// order passed in is changed.
+        /// Every loyalty discount is taken out of its list, so the items passed in are changed;
+        /// the number removed is returned.
         /// </summary>
-        public int CountLoyaltyDiscountsInItems(List<OrderItem> items)
+        public int RemoveLoyaltyDiscountsInItems(List<OrderItem> items)
         {
             int count = 0;
             RemoveLoyaltyDiscountsRecursive(items, null, ref count);

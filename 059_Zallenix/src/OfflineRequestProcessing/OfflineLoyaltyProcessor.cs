@@ -131,13 +131,13 @@ namespace OfflineRequestProcessing
         }
 
         /// <summary>
-        /// originalCount is what CountLoyaltyDiscounts returns for the order. It selects the status
+        /// originalCount is what RemoveLoyaltyDiscounts returns for the order. It selects the status
         /// code of the apply-offers results.
         /// </summary>
         private Order RemoveDiscounts(Order order, out int originalCount)
         {
             Order orderWithoutDiscounts = LoyaltyDiscountProcessor.CopyOrder(order);            
-            originalCount = DiscountProcessor.CountLoyaltyDiscounts(orderWithoutDiscounts);
+            originalCount = DiscountProcessor.RemoveLoyaltyDiscounts(orderWithoutDiscounts);
 
             return orderWithoutDiscounts;
         }

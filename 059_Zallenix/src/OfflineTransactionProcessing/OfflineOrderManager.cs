@@ -366,7 +366,7 @@ namespace OfflineTransactionProcessing
                 List<DiscountCodeItem> discountItems = DiscountProcessor.GetLoyaltyDiscountCodes(transaction.Order);
                 if (discountItems != null && discountItems.Count > 0)
                 {
-                    DiscountProcessor.CountLoyaltyDiscounts(transaction.Order);
+                    DiscountProcessor.RemoveLoyaltyDiscounts(transaction.Order);
                     order = _loyaltyService.ApplyOffers(order, discountItems, memberSession, transaction.EmployeeId);
                 }
 

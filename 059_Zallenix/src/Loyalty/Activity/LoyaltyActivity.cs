@@ -1477,7 +1477,7 @@ namespace Loyalty.Activity
 
                 order = LoyaltyDiscountProcessor.CopyOrder(order);
 
-                GetDiscountProcessor().CountLoyaltyDiscounts(order);
+                GetDiscountProcessor().RemoveLoyaltyDiscounts(order);
 
                 return order;
             }
