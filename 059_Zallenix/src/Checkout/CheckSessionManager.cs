@@ -407,7 +407,7 @@ namespace Checkout
 
             this.DiscountProcessor.RestoreInternalReferences(originalOrder, orderWithModifiedDiscounts);
 
-            var removedDiscounts = GetRemovedDiscounts(this.DiscountProcessor.FindAllLoyaltyDiscounts(originalOrder, orderWithModifiedDiscounts));
+            var removedDiscounts = GetRemovedDiscounts(this.DiscountProcessor.FindRemovedLoyaltyDiscounts(originalOrder, orderWithModifiedDiscounts));
             var addedDiscounts = this.DiscountProcessor.FindDiscountGroups(originalOrder, orderWithModifiedDiscounts);
 
             SyncDiscountOrderItemList(originalOrder.Discounts, removedDiscounts, addedDiscounts);

@@ -109,7 +109,7 @@ namespace LoyaltyDiscounts
         /// <param name="updatedOrder">The new order.</param>
         /// <param name="baseOrder">The old order.</param>
         /// <returns>Loyalty discounts from the base order that are missing in the updated order.</returns>
-        public List<OrderItem> FindAllLoyaltyDiscounts(Order updatedOrder, Order baseOrder)
+        public List<OrderItem> FindRemovedLoyaltyDiscounts(Order updatedOrder, Order baseOrder)
         {
             // Base discounts are added and those still present in the updated order are removed,
             // leaving the ones that disappeared. A later base discount with the same key replaces
