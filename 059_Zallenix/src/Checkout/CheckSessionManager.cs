@@ -398,19 +398,19 @@ namespace Checkout
         /// check happens before new discounts are applied. Storage is synced last, so it sees the
         /// final list.
         /// </summary>
-        public void UpdateOrder(Order orderWithModifiedDiscounts, Order originalOrder, int employeeId)
+        public void UpdateOrder(Order sentOrder, Order responseOrder, int employeeId)
         {
             if (null == this.checkSnapshot)
             {
                 throw new InvalidOperationException("You need to call UpdateCheck to set check snapshot before calling UpdateOrder");
             }
 
-            this.DiscountProcessor.RestoreInternalReferences(originalOrder, orderWithModifiedDiscounts);
+            this.DiscountProcessor.RestoreInternalReferences(responseOrder, sentOrder);
 
-            var removedDiscounts = GetRemovedDiscounts(this.DiscountProcessor.FindRemovedLoyaltyDiscounts(originalOrder, orderWithModifiedDiscounts));
-            var addedDiscounts = this.DiscountProcessor.FindDiscountGroups(originalOrder, orderWithModifiedDiscounts);
+            var removedDiscounts = GetRemovedDiscounts(this.DiscountProcessor.FindRemovedLoyaltyDiscounts(responseOrder, sentOrder));
+            var addedDiscounts = this.DiscountProcessor.FindDiscountGroups(responseOrder, sentOrder);
 
-            SyncDiscountOrderItemList(originalOrder.Discounts, removedDiscounts, addedDiscounts);
+            SyncDiscountOrderItemList(responseOrder.Discounts, removedDiscounts, addedDiscounts);
 
             LoyaltyLogger.LogAddedAndRemovedDiscounts(this.Logger, removedDiscounts, addedDiscounts);
 
@@ -426,7 +426,7 @@ namespace Checkout
             var appliedDiscounts = this.DiscountApplier.ApplyDiscountsToCheck(this.checkSnapshot, addedDiscounts, employeeId);
             this.appliedDiscounts.AddRange(appliedDiscounts);
 
-            SetAllValuesToOrderCheckSession(originalOrder);
+            SetAllValuesToOrderCheckSession(responseOrder);
 
             RemoveDiscountsFromOrderSessionValue(removedDiscounts);
 
