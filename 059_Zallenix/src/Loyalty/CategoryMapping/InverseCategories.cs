@@ -17,8 +17,8 @@ namespace Loyalty.CategoryMapping
     /// </summary>
     class InverseCategories
     {
-        ItemIdColumn loyaltyItemId;
-        ComboIdColumn comboItemId;
+        ItemIdColumn itemIdColumn;
+        ComboIdColumn comboIdColumn;
 
         private ILogWriter Logger;
 
@@ -116,8 +116,8 @@ namespace Loyalty.CategoryMapping
         {
             Logger = logger;
             this.connectionHost = connectionHost;
-            loyaltyItemId = settings.ItemIdColumn;
-            comboItemId = settings.ComboIdColumn;
+            itemIdColumn = settings.ItemIdColumn;
+            comboIdColumn = settings.ComboIdColumn;
             LoyaltyCategoryMapping = settings.AdditionalCategoryDefinition;
             DebugCategoryMappingJson = settings.DebugCategoryMapping;
             if (!string.IsNullOrEmpty(settings.IncludeCategories))
@@ -181,7 +181,7 @@ namespace Loyalty.CategoryMapping
                     result = new Dictionary<int, List<string>>(inverseMapping.Count);
                     foreach (var item in entities.Items)
                     {
-                        long loyaltyItemId = LoyaltyHelpers.ItemLoyalty.GetLoyaltyIdInt(item, this.loyaltyItemId, Logger);
+                        long loyaltyItemId = LoyaltyHelpers.ItemLoyalty.GetLoyaltyIdInt(item, this.itemIdColumn, Logger);
                         // Items sharing a loyalty id receive the same list instance. An unmapped
                         // id gets a new empty list, which is also added to inverseMapping.
                         result[(int)item.Id] = GetList(inverseMapping, loyaltyItemId);
@@ -255,7 +255,7 @@ namespace Loyalty.CategoryMapping
             var labels = new Dictionary<string, List<string>>();
             foreach (var item in items)
             {
-                string combId = LoyaltyHelpers.ItemLoyalty.GetLoyaltyId(item, loyaltyItemId, Logger);
+                string combId = LoyaltyHelpers.ItemLoyalty.GetLoyaltyId(item, itemIdColumn, Logger);
                 // When several items share a loyalty id, the first item's list is kept.
                 if (!labels.ContainsKey(combId))
                     labels[combId] = GetList(itemCategories, item.Id);
@@ -266,7 +266,7 @@ namespace Loyalty.CategoryMapping
             {
                 if (LoyaltyHelpers.PromoComboIds.IsComboKind(promoType))
                 {
-                    string promoTypeComboId = LoyaltyHelpers.PromoComboIds.GetPromoCode(promoType, comboItemId);
+                    string promoTypeComboId = LoyaltyHelpers.PromoComboIds.GetPromoCode(promoType, comboIdColumn);
                     List<string> comboItems;
                     // The promo type shares the item's list instance; it is not copied.
                     if (labels.TryGetValue(promoTypeComboId, out comboItems))
@@ -324,7 +324,7 @@ namespace Loyalty.CategoryMapping
                 var itemLookup = new Dictionary<int, List<int>>();
                 foreach (var item in items)
                 {
-                    string itemLoyaltyid = LoyaltyHelpers.ItemLoyalty.GetLoyaltyId(item, loyaltyItemId, Logger);
+                    string itemLoyaltyid = LoyaltyHelpers.ItemLoyalty.GetLoyaltyId(item, itemIdColumn, Logger);
                     // Non-numeric loyalty ids are skipped. Several POS items may share one loyalty
                     // id.
                     if (int.TryParse(itemLoyaltyid, out parsedId))
