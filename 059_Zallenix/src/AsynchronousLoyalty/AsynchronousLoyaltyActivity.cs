@@ -212,14 +212,14 @@ namespace AsynchronousLoyalty
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.UpdateDiscountsDueToDiscountChange");
 		}
 
-		public void SplitCheck(MemberCheck.MemberCheckInfo check, int splitId)
+		public void SplitCheck(MemberCheck.MemberCheckInfo check, int tableId)
 		{
 			this.Logger().WriteFunctionStart("AsynchronousLoyaltyActivity.SplitCheck", new object[]
 			{
 				check,
-				splitId
+				tableId
 			});
-			App.Commands.ICommand<MemberCheck.MemberCheckInfo> action = this.invoker.CreateWithParam<int>(new ActivityInvoker<MemberCheck.MemberCheckInfo>.OneParamAction<int>(this.inner.SplitCheck), check, splitId);
+			App.Commands.ICommand<MemberCheck.MemberCheckInfo> action = this.invoker.CreateWithParam<int>(new ActivityInvoker<MemberCheck.MemberCheckInfo>.OneParamAction<int>(this.inner.SplitCheck), check, tableId);
 			this.EnqueueAction(check.GetCheckId(), action);
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.SplitCheck");
 		}

@@ -23,7 +23,7 @@ namespace Checkout.Contracts
         void UpdateDiscounts(MemberCheck.MemberCheckInfo check);
         void ChangeCompensation(MemberCheck.MemberCheckInfo check, DiscountChangeEvents.DiscountChangeEventArgs change);
         bool IsMemberAssigned(MemberCheck.MemberCheckInfo check);
-        void SplitCheck(MemberCheck.MemberCheckInfo check, int splitId);
+        void SplitCheck(MemberCheck.MemberCheckInfo check, int tableId);
         void ApplyPaymentMethod(MemberCheck.MemberCheckInfo check, App.MemberHandlers.MemberInfoHandler handler);
         void RequestPaymentAuthorization(MemberCheck.MemberCheckInfo check);
         void VoidPayment(MemberCheck.MemberCheckInfo check);
