@@ -177,14 +177,14 @@ namespace AsynchronousLoyalty
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.ApplyOffers");
 		}
 
-		public void AssignCardNumber(MemberCheck.MemberCheckInfo check, string cardNumber)
+		public void AssignCardNumber(MemberCheck.MemberCheckInfo check, string discountCode)
 		{
 			this.Logger().WriteFunctionStart("AsynchronousLoyaltyActivity.ApplyDiscountCode", new object[]
 			{
 				check,
-				cardNumber
+				discountCode
 			});
-			App.Commands.ICommand<MemberCheck.MemberCheckInfo> action = this.invoker.CreateWithParam<string>(new ActivityInvoker<MemberCheck.MemberCheckInfo>.OneParamAction<string>(this.inner.AssignCardNumber), check, cardNumber);
+			App.Commands.ICommand<MemberCheck.MemberCheckInfo> action = this.invoker.CreateWithParam<string>(new ActivityInvoker<MemberCheck.MemberCheckInfo>.OneParamAction<string>(this.inner.AssignCardNumber), check, discountCode);
 			this.EnqueueAction(check.GetCheckId(), action);
 			this.Logger().WriteFunctionEnd("AsynchronousLoyaltyActivity.ApplyDiscountCode");
 		}

@@ -18,7 +18,7 @@ namespace Checkout.Contracts
         void RegisterMember(MemberCheck.MemberCheckInfo check, string memberNumber);
         void SubmitOrder(MemberCheck.MemberCheckInfo check);
         void ApplyOffers(MemberCheck.MemberCheckInfo check);
-        void AssignCardNumber(MemberCheck.MemberCheckInfo check, string cardNumber);
+        void AssignCardNumber(MemberCheck.MemberCheckInfo check, string discountCode);
         void InquireBalance(MemberCheck.MemberCheckInfo check);
         void UpdateDiscounts(MemberCheck.MemberCheckInfo check);
         void ChangeCompensation(MemberCheck.MemberCheckInfo check, DiscountChangeEvents.DiscountChangeEventArgs change);
