@@ -54,15 +54,15 @@ namespace CodedValues
             }
         }
 
-        public DefaultMode ReadPriceType()
+        public PriceKind ReadPriceType()
         {
             char discountPriceTypeValue = ReadChar();
             switch (discountPriceTypeValue)
             {
                 case 'f':
-                    return DefaultMode.FixedPrice;
+                    return PriceKind.FixedPrice;
                 case 'p':
-                    return DefaultMode.PercentagePrice;
+                    return PriceKind.PercentagePrice;
                 default:
                     throw new NotSupportedException("Unrecognized value of DiscountPriceType: " + discountPriceTypeValue);
             }

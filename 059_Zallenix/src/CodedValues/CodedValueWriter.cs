@@ -39,12 +39,12 @@ namespace CodedValues
             return this;
         }
 
-        public CodedValueWriter AppendPriceKind(DefaultMode type)
+        public CodedValueWriter AppendPriceKind(PriceKind type)
         {
             switch (type)
             {
-                case DefaultMode.FixedPercentage: this.WriteChar('f'); break;
-                case DefaultMode.PriceChange: this.WriteChar('p'); break;
+                case PriceKind.FixedPercentage: this.WriteChar('f'); break;
+                case PriceKind.PriceChange: this.WriteChar('p'); break;
                 default: throw new NotSupportedException("Unrecognized value of DiscountPriceType: " + type);
             }
             return this;

@@ -316,7 +316,7 @@ namespace LoyaltyDiscounts {
             // 0 - DiscountHeader
             data[0].AppendDiscountKind( _discountType )
                 .AppendHex32( GetDiscountId() )
-                .AppendPriceKind( DefaultMode.None )
+                .AppendPriceKind( PriceKind.None )
                 .AppendDiscountScope( GetCategory() )
                 .AppendHex16( LoyaltyCost )
                 .AppendString( GetDiscountCode() );

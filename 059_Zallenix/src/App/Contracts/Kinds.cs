@@ -30,7 +30,7 @@ namespace Zallenix.Loyalty.JALLAREL
     /// The price kind of a discount: the cache key writes 'f' or 'p', the reader maps them back.
     /// A discount without a price change is stored as a fixed price.
     /// </summary>
-    internal enum DefaultMode
+    internal enum PriceKind
     {
         FixedPercentage,
         PriceChange,
