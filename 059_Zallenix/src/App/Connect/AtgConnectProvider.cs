@@ -109,7 +109,7 @@ namespace App.Connect
                 SetConnected(a.NewState);
                 if (IsConnected())
                 {
-                    SetTerminalOps(GetEntities().FindTerminalOps(_terminalId));//#1097 We have to relookup the remote object on the server side when the ready state changes.
+                    SetTerminalOps(GetEntities().FindTerminalOps(_terminalId));// We have to relookup the remote object on the server side when the ready state changes.
                     // Returns without notifying listeners, even when the state changed.
                     // IsConnected stays true here.
                     if (GetTerminalOps() == null) { _log.Write(LogSeverityLevel.crash, "EntitiesReadyStateChanged(): LocalTerminalOps is null"); return; }
