@@ -45,6 +45,7 @@ namespace LorroVel
                 while (true)
                 {
                     messageTrigger.WaitOne();
+                    messageTrigger.Reset();
 
                     //fix for null ref on second usage of this screen (is WPF closing the window and destroying the object on hide?)
                     if (_msgDialog == null)
@@ -57,8 +58,6 @@ namespace LorroVel
                     }
 
                     _msgDialog.ShowDialog();
-
-                    messageTrigger.Reset();
                 }
             }
             catch(ThreadAbortException){/*sometimes this exception is passed to user not from us - ignore it*/ }
