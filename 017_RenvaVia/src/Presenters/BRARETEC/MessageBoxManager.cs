@@ -43,6 +43,7 @@ namespace RenvaVia.Presenters.BRARETEC
                 while (true)
                 {
                     messageTrigger.WaitOne();
+                    messageTrigger.Reset();
                     // The dialog is built on the first message and reused with new data for later
                     // ones.
                     if (_msgDialog == null)
@@ -53,10 +54,9 @@ namespace RenvaVia.Presenters.BRARETEC
                     {
                         _msgDialog.SetData(_alohaRect, _message, _msgType);
                     }
-                    // Blocks this thread until a button hides the dialog; the trigger is reset
-                    // only after that.
+                    // Blocks this thread until a button hides the dialog; a message set meanwhile
+                    // is shown next.
                     _msgDialog.ShowDialog();
-                    messageTrigger.Reset();
                 }
             }
             catch (ThreadAbortException) {}
