@@ -43,12 +43,11 @@ namespace AtgConnect.Helpers
                         tenderGroup.Id = (int)tgt.Id;
                         tenderGroup.Name = tgt.Name;
                         tenderGroup.TenderIds = new List<int>();
-                        // The tenderGroups map takes the last group seen for an Id, while result
-                        // keeps the first. When Ids repeat, tender ids are attached to the later
-                        // object, and that object is not the one returned.
-                        tenderGroups[tenderGroup.Id] = tenderGroup;
+                        // Both maps keep the first group seen for an Id, so tender ids are
+                        // attached to the group that is returned.
                         if (!result.ContainsKey(tenderGroup.Id))
                         {
+                            tenderGroups[tenderGroup.Id] = tenderGroup;
                             result.Add(tenderGroup.Id, tenderGroup);
                         }
                         else
