@@ -80,8 +80,7 @@ namespace AtgConnect
                     message.TextLines[3] = fenviviaObject.GetStringVal("LINE4");
                     message.TextLines[4] = fenviviaObject.GetStringVal("LINE5");
                     message.EmployeeId = fenviviaObject.GetLongVal("EMPLOYEE");
-                    // Both fields are written to EmployeeId, so the JOBCODE value is what remains.
-                    message.EmployeeId = fenviviaObject.GetLongVal("JOBCODE");
+                    message.JobCodeId = fenviviaObject.GetLongVal("JOBCODE");
                     messages.Add(message);
                 }
                 return messages;

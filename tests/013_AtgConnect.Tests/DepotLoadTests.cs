@@ -3,6 +3,7 @@ using System.Reflection;
 using AlohaFOHLib;
 using AtgConnect;
 using AtgConnect.Helpers;
+using AtgConnect.UserMessages;
 using Xunit;
 
 namespace AtgConnect.Tests
@@ -29,8 +30,11 @@ namespace AtgConnect.Tests
     [Collection("POS")]
     public class DepotLoadTests
     {
+        private readonly PosFixture m_Pos;
+
         public DepotLoadTests(PosFixture pos)
         {
+            m_Pos = pos;
         }
 
         [Fact]
@@ -49,6 +53,15 @@ namespace AtgConnect.Tests
             {
                 AlohaConnectFactory.SetConnectFactory(new DirectFohFactory());
             }
+        }
+
+        [Fact]
+        public void ClockInMessage_KeepsItsEmployeeAndJobCode()
+        {
+            ClockInMessage message = Assert.Single(m_Pos.Entities.ClockInMessages);
+            Assert.Equal("Welcome", message.TextLines[0]);
+            Assert.Equal(100, message.EmployeeId);
+            Assert.Equal(2, message.JobCodeId);
         }
     }
 }
