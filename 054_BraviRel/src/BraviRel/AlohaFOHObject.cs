@@ -2876,7 +2876,7 @@ namespace BraviRel
 					msg.TextLines[3] = pFenvivia.GetStringVal("LINE4");
 					msg.TextLines[4] = pFenvivia.GetStringVal("LINE5");
 					msg.EmployeeId = pFenvivia.GetLongVal("EMPLOYEE");
-					msg.EmployeeId = pFenvivia.GetLongVal("JOBCODE");
+					msg.JobCodeId = pFenvivia.GetLongVal("JOBCODE");
 
 					rval.Add(msg);
 				}
