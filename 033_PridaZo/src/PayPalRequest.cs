@@ -243,11 +243,11 @@ namespace PridaZo
                 if(response.StatusCode == HttpStatusCode.Unauthorized || response.StatusCode == HttpStatusCode.Forbidden)
                 {
                     CreateResponse(response);
+                    debout.WriteCustom("LogApi", "Got StatusCode {0}, attempting to reauthorize", response.StatusCode);
                     // Closed before the retry so its connection is released; the finally block
                     // closes only the last response.
                     response.Close();
 
-                    debout.WriteCustom("LogApi", "Got StatusCode {0}, attempting to reauthorize", response.StatusCode);
                     _access.Refresh();
                     HttpWebRequest retryRequest = BuiltRequest(Uri);
                     retryRequest.Headers.Add("Authorization", $"Bearer {_access.Access}");
