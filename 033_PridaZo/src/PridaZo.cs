@@ -675,8 +675,9 @@ namespace PridaZo
                 // Any 2xx counts as success here, unlike CreateInvoice.
                 if (response.ResponseCode >= 200 && response.ResponseCode < 300)     // Order updated successfully)                
                 {
-                    // Stores the locally built invoice, whose total is not filled from the
-                    // response, so a later PerformPayment reads that field as sent here.
+                    // Stores the locally built invoice with the total PayPal computed for the
+                    // update, as CreateInvoice does, so a later PerformPayment records that total.
+                    inv.total = PayPalJsonConvert.DeserializeObject<Invoice>(Encoding.UTF8.GetString(response.GetResponseData())).total;
                     lock (Invoices)
                     {
                         Invoices[InvoiceId] = inv;

@@ -97,6 +97,26 @@ namespace PridaZo.Tests
 			Assert.Equal("", payment[1]);
 		}
 
+		// An item is added to the invoice before it is paid: the payment records the updated total, which a partial refund then reduces.
+		[Fact]
+		public void UpdatedInvoiceIsPaidAndPartlyRefunded()
+		{
+			PayPalTestServer store = new PayPalTestServer(null);
+			Tab smith = store.CheckIn("Smith");
+			PridaZo paypal = Start(store);
+			paypal.Login(1);
+			for (int i = 0; i < 100 && paypal.Tabs == null; i++) Thread.Sleep(50);
+
+			double total;
+			string invoice = paypal.CreateInvoice(new[] { new Item { name = "Burger", quantity = 1, unitPrice = 8.5 } }, 0, out total);
+			Assert.True(paypal.UpdateInvoice(invoice, new[] { new Item { name = "Burger", quantity = 1, unitPrice = 8.5 }, new Item { name = "Fries", quantity = 1, unitPrice = 3.5 } }, 0));
+			string[] payment = paypal.PerformPayment(smith.id, invoice);
+			paypal.Logout(1);
+			Assert.StartsWith("TX-", payment[0]);
+
+			Assert.StartsWith("RF-", paypal.PerformPartialRefund(payment[0], 8.5));
+		}
+
 		// 304 keeps the tabs, any other answer drops them; the last logout stops the polling.
 		[Fact]
 		public void PollAnswersAndLogoutDecideTheTabs()
