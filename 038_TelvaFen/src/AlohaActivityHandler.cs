@@ -294,7 +294,9 @@ namespace TelvaFen
 			List<CheckEntry> validEntries = new List<CheckEntry>();
 			try
 			{
-				FenviviaObject currentCheck = this.GetCurrentCheck();
+				// The check is looked up by the id given: the check being closed need not be the
+				// terminal's current check.
+				FenviviaObject currentCheck = this.m_alohaFohFactory.GetFenviviaDepot().FindObjectFromId(540, checkId).First();
 				List<CheckEntry> itemEntries = this.CollectItemEntriesFromCheck(currentCheck);
 				Dictionary<int, CheckEntry> itemsByEntryId = new Dictionary<int, CheckEntry>();
 				foreach (CheckEntry entry in itemEntries)
