@@ -83,12 +83,13 @@ namespace Aloha.Commands
 							throw new System.IO.InvalidDataException("Invalid field id: 0, something went wrong in the stream");
 							// Any field number without a case is skipped according to its wire
 							// type, so newer senders can add fields without breaking this reader.
-							// Field 1002 has no case and ends up here.
+							// Field 1002 has no case and ends up here, and so does a payload field
+							// with another wire type (goto default).
 							SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
 							break;
 						case 1001:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							// The first occurrence of a field creates the sub-command. A repeated
@@ -105,7 +106,7 @@ namespace Aloha.Commands
 						
 						case 1003:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddItemValue == null)
@@ -117,7 +118,7 @@ namespace Aloha.Commands
 						
 						case 1004:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.OrderUnorderedEntriesValue == null)
@@ -135,7 +136,7 @@ namespace Aloha.Commands
 						
 						case 1006:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.OrderEntriesValue == null)
@@ -147,7 +148,7 @@ namespace Aloha.Commands
 						
 						case 1007:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.HoldEntriesValue == null)
@@ -159,7 +160,7 @@ namespace Aloha.Commands
 						
 						case 1008:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.MoveEntriesToNewSeatValue == null)
@@ -171,7 +172,7 @@ namespace Aloha.Commands
 						
 						case 1009:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ClearEntriesValue == null)
@@ -183,7 +184,7 @@ namespace Aloha.Commands
 						
 						case 1010:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.VoidEntriesValue == null)
@@ -195,7 +196,7 @@ namespace Aloha.Commands
 						
 						case 1011:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.RepeatEntriesValue == null)
@@ -212,7 +213,7 @@ namespace Aloha.Commands
 						
 						case 1013:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ModifyEntryValue == null)
@@ -224,7 +225,7 @@ namespace Aloha.Commands
 						
 						case 1014:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddModifierValue == null)
@@ -236,7 +237,7 @@ namespace Aloha.Commands
 						
 						case 1015:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DeleteModifierValue == null)
@@ -248,7 +249,7 @@ namespace Aloha.Commands
 						
 						case 1016:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ReplaceModifierValue == null)
@@ -260,7 +261,7 @@ namespace Aloha.Commands
 						
 						case 1017:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplyCompValue == null)
@@ -272,7 +273,7 @@ namespace Aloha.Commands
 						
 						case 1018:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DeleteCompValue == null)
@@ -284,7 +285,7 @@ namespace Aloha.Commands
 						
 						case 1019:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplyPromoValue == null)
@@ -296,7 +297,7 @@ namespace Aloha.Commands
 						
 						case 1020:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddPackagePromoValue == null)
@@ -308,7 +309,7 @@ namespace Aloha.Commands
 						
 						case 1021:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DeletePackagePromoValue == null)
@@ -320,7 +321,7 @@ namespace Aloha.Commands
 						
 						case 1022:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DeletePromoValue == null)
@@ -341,7 +342,7 @@ namespace Aloha.Commands
 						
 						case 1025:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.CheckCategoryRequirementsValue == null)
@@ -353,7 +354,7 @@ namespace Aloha.Commands
 						
 						case 1026:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							// Payment sub-commands 1026 to 1030 follow the same create-or-merge
@@ -367,7 +368,7 @@ namespace Aloha.Commands
 						
 						case 1027:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplyPaymentSavedCardValue == null)
@@ -379,7 +380,7 @@ namespace Aloha.Commands
 						
 						case 1028:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AdjustPaymentValue == null)
@@ -391,7 +392,7 @@ namespace Aloha.Commands
 						
 						case 1029:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DeletePaymentValue == null)
@@ -403,7 +404,7 @@ namespace Aloha.Commands
 						
 						case 1030:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplyEqualPayValue == null)
@@ -420,7 +421,7 @@ namespace Aloha.Commands
 						
 						case 1032:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.SetEqualPayGuestValue == null)
@@ -436,7 +437,7 @@ namespace Aloha.Commands
 						
 						case 1034:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.MoveEntriesValue == null)
@@ -448,7 +449,7 @@ namespace Aloha.Commands
 						
 						case 1035:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ReopenCheckValue == null)
@@ -460,7 +461,7 @@ namespace Aloha.Commands
 						
 						case 1036:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							// The property and type names differ in casing
@@ -475,7 +476,7 @@ namespace Aloha.Commands
 						
 						case 1037:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PmsPreauthValue == null)
@@ -487,7 +488,7 @@ namespace Aloha.Commands
 						
 						case 1038:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PrintCheckValue == null)
@@ -499,7 +500,7 @@ namespace Aloha.Commands
 						
 						case 1039:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetPrintCheckValue == null)
@@ -511,7 +512,7 @@ namespace Aloha.Commands
 						
 						case 1040:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.SetTaxExemptValue == null)
@@ -523,7 +524,7 @@ namespace Aloha.Commands
 						
 						case 1041:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.SellGiftCardValue == null)
@@ -535,7 +536,7 @@ namespace Aloha.Commands
 						
 						case 1042:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.VoidGiftCardValue == null)
@@ -547,7 +548,7 @@ namespace Aloha.Commands
 						
 						case 1043:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddGratuityValue == null)
@@ -568,7 +569,7 @@ namespace Aloha.Commands
 						
 						case 1046:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplySpecialMessageValue == null)
@@ -580,7 +581,7 @@ namespace Aloha.Commands
 						
 						case 1047:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PreAuthValue == null)
@@ -592,7 +593,7 @@ namespace Aloha.Commands
 						
 						case 1048:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.IncreasePreAuthValue == null)
@@ -604,7 +605,7 @@ namespace Aloha.Commands
 						
 						case 1049:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ClosePreAuthValue == null)
@@ -616,7 +617,7 @@ namespace Aloha.Commands
 						
 						case 1050:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PrintPreAuthValue == null)
@@ -632,7 +633,7 @@ namespace Aloha.Commands
 						
 						case 1052:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetCheckBalanceForTenderValue == null)
@@ -644,7 +645,7 @@ namespace Aloha.Commands
 						
 						case 1053:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ApplyItemQuantityValue == null)
@@ -656,7 +657,7 @@ namespace Aloha.Commands
 						
 						case 1054:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ChangeSizeValue == null)
@@ -668,7 +669,7 @@ namespace Aloha.Commands
 						
 						case 1055:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.CheckOutValue == null)
@@ -680,7 +681,7 @@ namespace Aloha.Commands
 						
 						case 1056:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ClockInValue == null)
@@ -692,7 +693,7 @@ namespace Aloha.Commands
 						
 						case 1057:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ClockOutValue == null)
@@ -704,7 +705,7 @@ namespace Aloha.Commands
 						
 						case 1058:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddCheckValue == null)
@@ -716,7 +717,7 @@ namespace Aloha.Commands
 						
 						case 1059:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.TransferTableValue == null)
@@ -728,7 +729,7 @@ namespace Aloha.Commands
 						
 						case 1060:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AcceptTableValue == null)
@@ -740,7 +741,7 @@ namespace Aloha.Commands
 						
 						case 1061:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PerformCashDrawerPaidInOutValue == null)
@@ -752,7 +753,7 @@ namespace Aloha.Commands
 						
 						case 1062:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AssignDrawerValue == null)
@@ -764,7 +765,7 @@ namespace Aloha.Commands
 						
 						case 1063:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.OpenDrawerValue == null)
@@ -781,7 +782,7 @@ namespace Aloha.Commands
 						
 						case 1065:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetPendingClockInMessagesValue == null)
@@ -797,7 +798,7 @@ namespace Aloha.Commands
 						
 						case 1067:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AcknowledgeClockInMessagesValue == null)
@@ -813,7 +814,7 @@ namespace Aloha.Commands
 						
 						case 1069:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.IsDrawerConfirmationNeededValue == null)
@@ -825,7 +826,7 @@ namespace Aloha.Commands
 						
 						case 1070:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ConfirmDrawerBalanceValue == null)
@@ -837,7 +838,7 @@ namespace Aloha.Commands
 						
 						case 1071:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.CombineTablesValue == null)
@@ -849,7 +850,7 @@ namespace Aloha.Commands
 						
 						case 1072:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.DetachTablesValue == null)
@@ -861,7 +862,7 @@ namespace Aloha.Commands
 						
 						case 1073:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddTableValue == null)
@@ -873,7 +874,7 @@ namespace Aloha.Commands
 						
 						case 1074:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.AddSavedCardValue == null)
@@ -885,7 +886,7 @@ namespace Aloha.Commands
 						
 						case 1075:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.IsSavedCardAttachedValue == null)
@@ -897,7 +898,7 @@ namespace Aloha.Commands
 						
 						case 1076:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.RenameTableValue == null)
@@ -909,7 +910,7 @@ namespace Aloha.Commands
 						
 						case 1077:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetEmployeeFromLoginInfoValue == null)
@@ -921,7 +922,7 @@ namespace Aloha.Commands
 						
 						case 1078:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.LogInValue == null)
@@ -933,7 +934,7 @@ namespace Aloha.Commands
 						
 						case 1079:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.LogOutValue == null)
@@ -954,7 +955,7 @@ namespace Aloha.Commands
 						
 						case 1082:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.CloseTableValue == null)
@@ -970,7 +971,7 @@ namespace Aloha.Commands
 						
 						case 1084:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.BeginGetTableValue == null)
@@ -982,7 +983,7 @@ namespace Aloha.Commands
 						
 						case 1085:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.EndGetTableValue == null)
@@ -994,7 +995,7 @@ namespace Aloha.Commands
 						
 						case 1086:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.BeginGetCheckValue == null)
@@ -1006,7 +1007,7 @@ namespace Aloha.Commands
 						
 						case 1087:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.EndGetCheckValue == null)
@@ -1022,7 +1023,7 @@ namespace Aloha.Commands
 						
 						case 1089:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.QueryGiftCardBalanceValue == null)
@@ -1034,7 +1035,7 @@ namespace Aloha.Commands
 						
 						case 1090:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetGiftCardActivationStatusValue == null)
@@ -1050,7 +1051,7 @@ namespace Aloha.Commands
 						
 						case 1092:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PmsInquiryValue == null)
@@ -1062,7 +1063,7 @@ namespace Aloha.Commands
 						
 						case 1093:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.RecallOrderValue == null)
@@ -1074,7 +1075,7 @@ namespace Aloha.Commands
 						
 						case 1094:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.PrintXmlStringValue == null)
@@ -1086,7 +1087,7 @@ namespace Aloha.Commands
 						
 						case 1095:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.SetObjectAttributeValue == null)
@@ -1098,7 +1099,7 @@ namespace Aloha.Commands
 						
 						case 1096:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetObjectAttributeValue == null)
@@ -1128,7 +1129,7 @@ namespace Aloha.Commands
 						
 						case 1101:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ChangeCurrentlySelectedSeatValue == null)
@@ -1140,7 +1141,7 @@ namespace Aloha.Commands
 						
 						case 1102:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetAllObjectsValue == null)
@@ -1152,7 +1153,7 @@ namespace Aloha.Commands
 						
 						case 1103:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetObjectByIdValue == null)
@@ -1164,7 +1165,7 @@ namespace Aloha.Commands
 						
 						case 1104:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ResetLogoutTimerValue == null)
@@ -1176,7 +1177,7 @@ namespace Aloha.Commands
 						
 						case 1105:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetCurrentLoggedInEmployeeValue == null)
@@ -1192,7 +1193,7 @@ namespace Aloha.Commands
 						
 						case 1107:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.CloseCheckValue == null)
@@ -1204,7 +1205,7 @@ namespace Aloha.Commands
 						
 						case 1108:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.ClearDanglingLocksValue == null)
@@ -1216,7 +1217,7 @@ namespace Aloha.Commands
 						
 						case 1109:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.LockOrderValue == null)
@@ -1228,7 +1229,7 @@ namespace Aloha.Commands
 						
 						case 1110:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.UnlockOrderValue == null)
@@ -1249,7 +1250,7 @@ namespace Aloha.Commands
 						
 						case 1113:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetCurrentMenuValue == null)
@@ -1261,7 +1262,7 @@ namespace Aloha.Commands
 						
 						case 1114:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetEventsValue == null)
@@ -1273,7 +1274,7 @@ namespace Aloha.Commands
 						
 						case 1115:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetPosStateValue == null)
@@ -1285,7 +1286,7 @@ namespace Aloha.Commands
 						
 						case 1116:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetEntitiesDefinitionValue == null)
@@ -1297,7 +1298,7 @@ namespace Aloha.Commands
 						
 						case 1117:
                             if (key.WireType != SilentOrbit.ProtocolBuffers.Wire.LengthDelimited)
-                                continue;
+                                goto default;
 			
 						
 							if(instance.GetEventsDefinitionValue == null)

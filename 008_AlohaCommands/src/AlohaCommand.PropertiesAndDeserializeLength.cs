@@ -265,7 +265,7 @@ namespace Aloha.Commands
                     // 1012, match no case and are skipped through the default branch.
                     case 1001:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         // Protobuf merge rule: when the same field occurs again, it is merged into
                         // the existing object instead of replacing it. A sub-command that is
                         // already set, for example one left on a reused instance, is updated in
@@ -277,7 +277,7 @@ namespace Aloha.Commands
                         continue;
                     case 1003:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         // Same merge rule as above: a second occurrence of this field updates the
                         // existing object.
                         if (instance.AddItemValue == null)
@@ -287,7 +287,7 @@ namespace Aloha.Commands
                         continue;
                     case 1004:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.OrderUnorderedEntriesValue == null)
                             instance.OrderUnorderedEntriesValue = OrderUnorderedEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -295,7 +295,7 @@ namespace Aloha.Commands
                         continue;
                     case 1006:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.OrderEntriesValue == null)
                             instance.OrderEntriesValue = OrderEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -303,7 +303,7 @@ namespace Aloha.Commands
                         continue;
                     case 1007:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.HoldEntriesValue == null)
                             instance.HoldEntriesValue = HoldEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -311,7 +311,7 @@ namespace Aloha.Commands
                         continue;
                     case 1008:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.MoveEntriesToNewSeatValue == null)
                             instance.MoveEntriesToNewSeatValue = MoveEntriesToNewSeatCommand.DeserializeLengthDelimited(stream);
                         else
@@ -319,7 +319,7 @@ namespace Aloha.Commands
                         continue;
                     case 1009:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ClearEntriesValue == null)
                             instance.ClearEntriesValue = ClearEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -327,7 +327,7 @@ namespace Aloha.Commands
                         continue;
                     case 1010:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.VoidEntriesValue == null)
                             instance.VoidEntriesValue = VoidEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -335,7 +335,7 @@ namespace Aloha.Commands
                         continue;
                     case 1011:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.RepeatEntriesValue == null)
                             instance.RepeatEntriesValue = RepeatEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -343,7 +343,7 @@ namespace Aloha.Commands
                         continue;
                     case 1013:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ModifyEntryValue == null)
                             instance.ModifyEntryValue = ModifyEntryCommand.DeserializeLengthDelimited(stream);
                         else
@@ -351,7 +351,7 @@ namespace Aloha.Commands
                         continue;
                     case 1014:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddModifierValue == null)
                             instance.AddModifierValue = AddModifierCommand.DeserializeLengthDelimited(stream);
                         else
@@ -359,7 +359,7 @@ namespace Aloha.Commands
                         continue;
                     case 1015:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DeleteModifierValue == null)
                             instance.DeleteModifierValue = DeleteModifierCommand.DeserializeLengthDelimited(stream);
                         else
@@ -367,7 +367,7 @@ namespace Aloha.Commands
                         continue;
                     case 1016:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ReplaceModifierValue == null)
                             instance.ReplaceModifierValue = ReplaceModifierCommand.DeserializeLengthDelimited(stream);
                         else
@@ -375,7 +375,7 @@ namespace Aloha.Commands
                         continue;
                     case 1017:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyCompValue == null)
                             instance.ApplyCompValue = ApplyCompCommand.DeserializeLengthDelimited(stream);
                         else
@@ -383,7 +383,7 @@ namespace Aloha.Commands
                         continue;
                     case 1018:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DeleteCompValue == null)
                             instance.DeleteCompValue = DeleteCompCommand.DeserializeLengthDelimited(stream);
                         else
@@ -391,7 +391,7 @@ namespace Aloha.Commands
                         continue;
                     case 1019:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyPromoValue == null)
                             instance.ApplyPromoValue = ApplyPromoCommand.DeserializeLengthDelimited(stream);
                         else
@@ -399,7 +399,7 @@ namespace Aloha.Commands
                         continue;
                     case 1020:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddPackagePromoValue == null)
                             instance.AddPackagePromoValue = AddPackagePromoCommand.DeserializeLengthDelimited(stream);
                         else
@@ -407,7 +407,7 @@ namespace Aloha.Commands
                         continue;
                     case 1021:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DeletePackagePromoValue == null)
                             instance.DeletePackagePromoValue = DeletePackagePromoCommand.DeserializeLengthDelimited(stream);
                         else
@@ -415,7 +415,7 @@ namespace Aloha.Commands
                         continue;
                     case 1022:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DeletePromoValue == null)
                             instance.DeletePromoValue = DeletePromoCommand.DeserializeLengthDelimited(stream);
                         else
@@ -423,7 +423,7 @@ namespace Aloha.Commands
                         continue;
                     case 1025:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.CheckCategoryRequirementsValue == null)
                             instance.CheckCategoryRequirementsValue = CheckCategoryRequirementsCommand.DeserializeLengthDelimited(stream);
                         else
@@ -431,7 +431,7 @@ namespace Aloha.Commands
                         continue;
                     case 1026:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyPaymentValue == null)
                             instance.ApplyPaymentValue = ApplyPaymentCommand.DeserializeLengthDelimited(stream);
                         else
@@ -439,7 +439,7 @@ namespace Aloha.Commands
                         continue;
                     case 1027:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyPaymentSavedCardValue == null)
                             instance.ApplyPaymentSavedCardValue = ApplyPaymentSavedCardCommand.DeserializeLengthDelimited(stream);
                         else
@@ -447,7 +447,7 @@ namespace Aloha.Commands
                         continue;
                     case 1028:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AdjustPaymentValue == null)
                             instance.AdjustPaymentValue = AdjustPaymentCommand.DeserializeLengthDelimited(stream);
                         else
@@ -455,7 +455,7 @@ namespace Aloha.Commands
                         continue;
                     case 1029:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DeletePaymentValue == null)
                             instance.DeletePaymentValue = DeletePaymentCommand.DeserializeLengthDelimited(stream);
                         else
@@ -463,7 +463,7 @@ namespace Aloha.Commands
                         continue;
                     case 1030:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyEqualPayValue == null)
                             instance.ApplyEqualPayValue = ApplyEqualPayCommand.DeserializeLengthDelimited(stream);
                         else
@@ -471,7 +471,7 @@ namespace Aloha.Commands
                         continue;
                     case 1032:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.SetEqualPayGuestValue == null)
                             instance.SetEqualPayGuestValue = SetEqualPayGuestCommand.DeserializeLengthDelimited(stream);
                         else
@@ -479,7 +479,7 @@ namespace Aloha.Commands
                         continue;
                     case 1034:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.MoveEntriesValue == null)
                             instance.MoveEntriesValue = MoveEntriesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -487,7 +487,7 @@ namespace Aloha.Commands
                         continue;
                     case 1035:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ReopenCheckValue == null)
                             instance.ReopenCheckValue = ReopenCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -495,7 +495,7 @@ namespace Aloha.Commands
                         continue;
                     case 1036:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PostPmsTransactionValue == null)
                             instance.PostPmsTransactionValue = PostPMSTransactionCommand.DeserializeLengthDelimited(stream);
                         else
@@ -503,7 +503,7 @@ namespace Aloha.Commands
                         continue;
                     case 1037:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PmsPreauthValue == null)
                             instance.PmsPreauthValue = PMSPreauthCommand.DeserializeLengthDelimited(stream);
                         else
@@ -511,7 +511,7 @@ namespace Aloha.Commands
                         continue;
                     case 1038:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PrintCheckValue == null)
                             instance.PrintCheckValue = PrintCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -519,7 +519,7 @@ namespace Aloha.Commands
                         continue;
                     case 1039:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetPrintCheckValue == null)
                             instance.GetPrintCheckValue = GetPrintCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -527,7 +527,7 @@ namespace Aloha.Commands
                         continue;
                     case 1040:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.SetTaxExemptValue == null)
                             instance.SetTaxExemptValue = SetTaxExemptCommand.DeserializeLengthDelimited(stream);
                         else
@@ -535,7 +535,7 @@ namespace Aloha.Commands
                         continue;
                     case 1041:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.SellGiftCardValue == null)
                             instance.SellGiftCardValue = SellGiftCardCommand.DeserializeLengthDelimited(stream);
                         else
@@ -543,7 +543,7 @@ namespace Aloha.Commands
                         continue;
                     case 1042:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.VoidGiftCardValue == null)
                             instance.VoidGiftCardValue = VoidGiftCardCommand.DeserializeLengthDelimited(stream);
                         else
@@ -551,7 +551,7 @@ namespace Aloha.Commands
                         continue;
                     case 1043:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddGratuityValue == null)
                             instance.AddGratuityValue = AddGratuityCommand.DeserializeLengthDelimited(stream);
                         else
@@ -559,7 +559,7 @@ namespace Aloha.Commands
                         continue;
                     case 1046:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplySpecialMessageValue == null)
                             instance.ApplySpecialMessageValue = ApplySpecialMessageCommand.DeserializeLengthDelimited(stream);
                         else
@@ -567,7 +567,7 @@ namespace Aloha.Commands
                         continue;
                     case 1047:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PreAuthValue == null)
                             instance.PreAuthValue = PreAuthCommand.DeserializeLengthDelimited(stream);
                         else
@@ -575,7 +575,7 @@ namespace Aloha.Commands
                         continue;
                     case 1048:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.IncreasePreAuthValue == null)
                             instance.IncreasePreAuthValue = IncreasePreAuthCommand.DeserializeLengthDelimited(stream);
                         else
@@ -583,7 +583,7 @@ namespace Aloha.Commands
                         continue;
                     case 1049:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ClosePreAuthValue == null)
                             instance.ClosePreAuthValue = ClosePreAuthCommand.DeserializeLengthDelimited(stream);
                         else
@@ -591,7 +591,7 @@ namespace Aloha.Commands
                         continue;
                     case 1050:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PrintPreAuthValue == null)
                             instance.PrintPreAuthValue = PrintPreAuthCommand.DeserializeLengthDelimited(stream);
                         else
@@ -599,7 +599,7 @@ namespace Aloha.Commands
                         continue;
                     case 1052:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetCheckBalanceForTenderValue == null)
                             instance.GetCheckBalanceForTenderValue = GetCheckBalanceForTenderCommand.DeserializeLengthDelimited(stream);
                         else
@@ -607,7 +607,7 @@ namespace Aloha.Commands
                         continue;
                     case 1053:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ApplyItemQuantityValue == null)
                             instance.ApplyItemQuantityValue = ApplyItemQuantityCommand.DeserializeLengthDelimited(stream);
                         else
@@ -615,7 +615,7 @@ namespace Aloha.Commands
                         continue;
                     case 1054:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ChangeSizeValue == null)
                             instance.ChangeSizeValue = ChangeSizeCommand.DeserializeLengthDelimited(stream);
                         else
@@ -623,7 +623,7 @@ namespace Aloha.Commands
                         continue;
                     case 1055:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.CheckOutValue == null)
                             instance.CheckOutValue = CheckOutCommand.DeserializeLengthDelimited(stream);
                         else
@@ -631,7 +631,7 @@ namespace Aloha.Commands
                         continue;
                     case 1056:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ClockInValue == null)
                             instance.ClockInValue = ClockInCommand.DeserializeLengthDelimited(stream);
                         else
@@ -639,7 +639,7 @@ namespace Aloha.Commands
                         continue;
                     case 1057:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ClockOutValue == null)
                             instance.ClockOutValue = ClockOutCommand.DeserializeLengthDelimited(stream);
                         else
@@ -647,7 +647,7 @@ namespace Aloha.Commands
                         continue;
                     case 1058:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddCheckValue == null)
                             instance.AddCheckValue = AddCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -655,7 +655,7 @@ namespace Aloha.Commands
                         continue;
                     case 1059:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.TransferTableValue == null)
                             instance.TransferTableValue = TransferTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -663,7 +663,7 @@ namespace Aloha.Commands
                         continue;
                     case 1060:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AcceptTableValue == null)
                             instance.AcceptTableValue = AcceptTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -671,7 +671,7 @@ namespace Aloha.Commands
                         continue;
                     case 1061:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PerformCashDrawerPaidInOutValue == null)
                             instance.PerformCashDrawerPaidInOutValue = PerformCashDrawerPaidInOutCommand.DeserializeLengthDelimited(stream);
                         else
@@ -679,7 +679,7 @@ namespace Aloha.Commands
                         continue;
                     case 1062:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AssignDrawerValue == null)
                             instance.AssignDrawerValue = AssignDrawerCommand.DeserializeLengthDelimited(stream);
                         else
@@ -687,7 +687,7 @@ namespace Aloha.Commands
                         continue;
                     case 1063:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.OpenDrawerValue == null)
                             instance.OpenDrawerValue = OpenDrawerCommand.DeserializeLengthDelimited(stream);
                         else
@@ -695,7 +695,7 @@ namespace Aloha.Commands
                         continue;
                     case 1065:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetPendingClockInMessagesValue == null)
                             instance.GetPendingClockInMessagesValue = GetPendingClockInMessagesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -703,7 +703,7 @@ namespace Aloha.Commands
                         continue;
                     case 1067:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AcknowledgeClockInMessagesValue == null)
                             instance.AcknowledgeClockInMessagesValue = AcknowledgeClockInMessagesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -711,7 +711,7 @@ namespace Aloha.Commands
                         continue;
                     case 1069:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.IsDrawerConfirmationNeededValue == null)
                             instance.IsDrawerConfirmationNeededValue = IsDrawerConfirmationNeededCommand.DeserializeLengthDelimited(stream);
                         else
@@ -719,7 +719,7 @@ namespace Aloha.Commands
                         continue;
                     case 1070:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ConfirmDrawerBalanceValue == null)
                             instance.ConfirmDrawerBalanceValue = ConfirmDrawerBalanceCommand.DeserializeLengthDelimited(stream);
                         else
@@ -727,7 +727,7 @@ namespace Aloha.Commands
                         continue;
                     case 1071:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.CombineTablesValue == null)
                             instance.CombineTablesValue = CombineTablesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -735,7 +735,7 @@ namespace Aloha.Commands
                         continue;
                     case 1072:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.DetachTablesValue == null)
                             instance.DetachTablesValue = DetachTablesCommand.DeserializeLengthDelimited(stream);
                         else
@@ -743,7 +743,7 @@ namespace Aloha.Commands
                         continue;
                     case 1073:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddTableValue == null)
                             instance.AddTableValue = AddTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -751,7 +751,7 @@ namespace Aloha.Commands
                         continue;
                     case 1074:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.AddSavedCardValue == null)
                             instance.AddSavedCardValue = AddSavedCardCommand.DeserializeLengthDelimited(stream);
                         else
@@ -759,7 +759,7 @@ namespace Aloha.Commands
                         continue;
                     case 1075:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.IsSavedCardAttachedValue == null)
                             instance.IsSavedCardAttachedValue = IsSavedCardAttachedCommand.DeserializeLengthDelimited(stream);
                         else
@@ -767,7 +767,7 @@ namespace Aloha.Commands
                         continue;
                     case 1076:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.RenameTableValue == null)
                             instance.RenameTableValue = RenameTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -775,7 +775,7 @@ namespace Aloha.Commands
                         continue;
                     case 1077:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetEmployeeFromLoginInfoValue == null)
                             instance.GetEmployeeFromLoginInfoValue = GetEmployeeFromLoginInfoCommand.DeserializeLengthDelimited(stream);
                         else
@@ -783,7 +783,7 @@ namespace Aloha.Commands
                         continue;
                     case 1078:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.LogInValue == null)
                             instance.LogInValue = LogInCommand.DeserializeLengthDelimited(stream);
                         else
@@ -791,7 +791,7 @@ namespace Aloha.Commands
                         continue;
                     case 1079:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.LogOutValue == null)
                             instance.LogOutValue = LogOutCommand.DeserializeLengthDelimited(stream);
                         else
@@ -799,7 +799,7 @@ namespace Aloha.Commands
                         continue;
                     case 1082:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.CloseTableValue == null)
                             instance.CloseTableValue = CloseTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -807,7 +807,7 @@ namespace Aloha.Commands
                         continue;
                     case 1084:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.BeginGetTableValue == null)
                             instance.BeginGetTableValue = BeginGetTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -815,7 +815,7 @@ namespace Aloha.Commands
                         continue;
                     case 1085:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.EndGetTableValue == null)
                             instance.EndGetTableValue = EndGetTableCommand.DeserializeLengthDelimited(stream);
                         else
@@ -823,7 +823,7 @@ namespace Aloha.Commands
                         continue;
                     case 1086:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.BeginGetCheckValue == null)
                             instance.BeginGetCheckValue = BeginGetCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -831,7 +831,7 @@ namespace Aloha.Commands
                         continue;
                     case 1087:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.EndGetCheckValue == null)
                             instance.EndGetCheckValue = EndGetCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -839,7 +839,7 @@ namespace Aloha.Commands
                         continue;
                     case 1089:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.QueryGiftCardBalanceValue == null)
                             instance.QueryGiftCardBalanceValue = QueryGiftCardBalanceCommand.DeserializeLengthDelimited(stream);
                         else
@@ -847,7 +847,7 @@ namespace Aloha.Commands
                         continue;
                     case 1090:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetGiftCardActivationStatusValue == null)
                             instance.GetGiftCardActivationStatusValue = GetGiftCardActivationStatusCommand.DeserializeLengthDelimited(stream);
                         else
@@ -855,7 +855,7 @@ namespace Aloha.Commands
                         continue;
                     case 1092:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PmsInquiryValue == null)
                             instance.PmsInquiryValue = PMSInquiryCommand.DeserializeLengthDelimited(stream);
                         else
@@ -863,7 +863,7 @@ namespace Aloha.Commands
                         continue;
                     case 1093:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.RecallOrderValue == null)
                             instance.RecallOrderValue = RecallOrderCommand.DeserializeLengthDelimited(stream);
                         else
@@ -871,7 +871,7 @@ namespace Aloha.Commands
                         continue;
                     case 1094:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.PrintXmlStringValue == null)
                             instance.PrintXmlStringValue = PrintXMLStringCommand.DeserializeLengthDelimited(stream);
                         else
@@ -879,7 +879,7 @@ namespace Aloha.Commands
                         continue;
                     case 1095:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.SetObjectAttributeValue == null)
                             instance.SetObjectAttributeValue = SetObjectAttributeCommand.DeserializeLengthDelimited(stream);
                         else
@@ -887,7 +887,7 @@ namespace Aloha.Commands
                         continue;
                     case 1096:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetObjectAttributeValue == null)
                             instance.GetObjectAttributeValue = GetObjectAttributeCommand.DeserializeLengthDelimited(stream);
                         else
@@ -895,7 +895,7 @@ namespace Aloha.Commands
                         continue;
                     case 1101:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ChangeCurrentlySelectedSeatValue == null)
                             instance.ChangeCurrentlySelectedSeatValue = ChangeCurrentlySelectedSeatCommand.DeserializeLengthDelimited(stream);
                         else
@@ -903,7 +903,7 @@ namespace Aloha.Commands
                         continue;
                     case 1102:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetAllObjectsValue == null)
                             instance.GetAllObjectsValue = GetAllObjectsCommand.DeserializeLengthDelimited(stream);
                         else
@@ -911,7 +911,7 @@ namespace Aloha.Commands
                         continue;
                     case 1103:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetObjectByIdValue == null)
                             instance.GetObjectByIdValue = GetObjectByIdCommand.DeserializeLengthDelimited(stream);
                         else
@@ -919,7 +919,7 @@ namespace Aloha.Commands
                         continue;
                     case 1104:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ResetLogoutTimerValue == null)
                             instance.ResetLogoutTimerValue = ResetLogoutTimerCommand.DeserializeLengthDelimited(stream);
                         else
@@ -927,7 +927,7 @@ namespace Aloha.Commands
                         continue;
                     case 1105:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetCurrentLoggedInEmployeeValue == null)
                             instance.GetCurrentLoggedInEmployeeValue = GetCurrentLoggedInEmployeeCommand.DeserializeLengthDelimited(stream);
                         else
@@ -935,7 +935,7 @@ namespace Aloha.Commands
                         continue;
                     case 1107:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.CloseCheckValue == null)
                             instance.CloseCheckValue = CloseCheckCommand.DeserializeLengthDelimited(stream);
                         else
@@ -943,7 +943,7 @@ namespace Aloha.Commands
                         continue;
                     case 1108:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.ClearDanglingLocksValue == null)
                             instance.ClearDanglingLocksValue = ClearDanglingLocksCommand.DeserializeLengthDelimited(stream);
                         else
@@ -951,7 +951,7 @@ namespace Aloha.Commands
                         continue;
                     case 1109:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.LockOrderValue == null)
                             instance.LockOrderValue = LockOrderCommand.DeserializeLengthDelimited(stream);
                         else
@@ -959,7 +959,7 @@ namespace Aloha.Commands
                         continue;
                     case 1110:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.UnlockOrderValue == null)
                             instance.UnlockOrderValue = UnlockOrderCommand.DeserializeLengthDelimited(stream);
                         else
@@ -967,7 +967,7 @@ namespace Aloha.Commands
                         continue;
                     case 1113:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetCurrentMenuValue == null)
                             instance.GetCurrentMenuValue = GetCurrentMenuCommand.DeserializeLengthDelimited(stream);
                         else
@@ -975,7 +975,7 @@ namespace Aloha.Commands
                         continue;
                     case 1114:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetEventsValue == null)
                             instance.GetEventsValue = GetEventsCommand.DeserializeLengthDelimited(stream);
                         else
@@ -983,7 +983,7 @@ namespace Aloha.Commands
                         continue;
                     case 1115:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetPosStateValue == null)
                             instance.GetPosStateValue = GetPosStateCommand.DeserializeLengthDelimited(stream);
                         else
@@ -991,7 +991,7 @@ namespace Aloha.Commands
                         continue;
                     case 1116:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetEntitiesDefinitionValue == null)
                             instance.GetEntitiesDefinitionValue = GetEntitiesDefinitionCommand.DeserializeLengthDelimited(stream);
                         else
@@ -999,14 +999,15 @@ namespace Aloha.Commands
                         continue;
                     case 1117:
                         if (key.WireType != Wire.LengthDelimited)
-                            continue;
+                            break;
                         if (instance.GetEventsDefinitionValue == null)
                             instance.GetEventsDefinitionValue = GetEventsDefinitionCommand.DeserializeLengthDelimited(stream);
                         else
                             GetEventsDefinitionCommand.DeserializeLengthDelimited(stream, instance.GetEventsDefinitionValue);
                         continue;
-                    // Unknown field numbers fall through to the skip below, so a sender using
-                    // newer field numbers does not break this reader.
+                    // Unknown field numbers, and payload fields with another wire type, fall
+                    // through to the skip below, so a sender using newer field numbers does not
+                    // break this reader.
                     default:
                         break;
                 }

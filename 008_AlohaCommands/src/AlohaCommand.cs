@@ -53,8 +53,9 @@ namespace Aloha.Commands
                         // bytes 0xDA 0x3E: 8026 & 127 = 90, OR 128 gives 0xDA, and 8026 >> 7 = 62,
                         // which is 0x3E.
                         key = ProtocolParser.ReadKey((byte)keyByte, stream);
-                        // Field numbers with no case here drop out of this switch and are skipped
-                        // by SkipKey below. This keeps newer senders with extra fields readable.
+                        // Field numbers with no case here, and payload fields with another wire
+                        // type, drop out of this switch and are skipped by SkipKey below. This
+                        // keeps newer senders with extra fields readable.
                         switch (key.Field)
                         {
                             // Protocol Buffers never use field number 0, so a key decoding to 0
@@ -83,7 +84,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Field 1003 is the AddItem payload. Its tag bytes are 0xDA 0x3E, as
                             // worked out above.
                             case 1003:
@@ -98,7 +99,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Numbering skips 1005 here, and 1002 is absent above. Either field,
                             // if sent, reaches SkipKey and is ignored.
                             case 1004:
@@ -111,7 +112,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1006 to 1011 cover entry handling: ordering, holding, moving
                             // to a seat, clearing, voiding and repeating.
                             case 1006:
@@ -124,7 +125,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1007:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -135,7 +136,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1008:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -146,7 +147,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1009:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -157,7 +158,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1010:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -168,7 +169,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1011:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -179,7 +180,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Field 1012 has no case, so it is skipped like any unknown field.
                             case 1013:
                                 if (key.WireType == Wire.LengthDelimited)
@@ -191,7 +192,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1014 to 1016 handle modifiers. Each payload sits in its own
                             // member, so more than one can be filled from a single stream.
                             case 1014:
@@ -204,7 +205,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1015:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -215,7 +216,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1016:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -226,7 +227,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1017 to 1022 handle comps and promos. Nothing here checks
                             // that the filled payload matches CurrentCommandType.
                             case 1017:
@@ -239,7 +240,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1018:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -250,7 +251,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1019:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -261,7 +262,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1020:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -272,7 +273,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1021:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -283,7 +284,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1022:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -294,7 +295,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1023 and 1024 have no case and are skipped.
                             case 1025:
                                 if (key.WireType == Wire.LengthDelimited)
@@ -306,7 +307,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1026 to 1030 handle payments. Each is merged field by field,
                             // not replaced, when it repeats in a stream.
                             case 1026:
@@ -319,7 +320,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1027:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -330,7 +331,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1028:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -341,7 +342,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1029:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -352,7 +353,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1030:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -363,7 +364,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1031 and 1033 have no case and are skipped.
                             case 1032:
                                 if (key.WireType == Wire.LengthDelimited)
@@ -375,7 +376,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1034:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -386,7 +387,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1035:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -397,7 +398,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // The member names for fields 1036 and 1037 use Pms casing, while
                             // their types use PMS. Both spellings must be kept as they stand.
                             case 1036:
@@ -410,7 +411,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1037:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -421,7 +422,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1038:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -432,7 +433,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1039:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -443,7 +444,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1040:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -454,7 +455,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1041 and 1042 handle gift card sale and void. Gift card
                             // balance and activation status are further down, at fields 1089 and
                             // 1090.
@@ -468,7 +469,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1042:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -479,7 +480,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1043:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -490,7 +491,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1044 and 1045 have no case and are skipped.
                             case 1046:
                                 if (key.WireType == Wire.LengthDelimited)
@@ -502,7 +503,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1047 to 1050 are the pre-auth group. Field 1051 is absent
                             // after them.
                             case 1047:
@@ -515,7 +516,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1048:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -526,7 +527,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1049:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -537,7 +538,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1050:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -548,7 +549,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1052:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -559,7 +560,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1053:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -570,7 +571,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1054:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -581,7 +582,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1055:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -592,7 +593,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1056 and 1057 handle clock in and clock out. The related
                             // pending-message fields are 1065 and 1067.
                             case 1056:
@@ -605,7 +606,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1057:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -616,7 +617,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1058:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -627,7 +628,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1059:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -638,7 +639,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1060:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -649,7 +650,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1061 to 1063 handle drawers, with confirmation at 1069 and
                             // 1070. Field 1064 has no case.
                             case 1061:
@@ -662,7 +663,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1062:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -673,7 +674,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1063:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -684,7 +685,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1065:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -695,7 +696,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1067:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -706,7 +707,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1069:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -717,7 +718,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1070:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -728,7 +729,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1071 to 1076 cover tables and saved cards. Table rename is at
                             // 1076.
                             case 1071:
@@ -741,7 +742,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1072:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -752,7 +753,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1073:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -763,7 +764,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1074:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -774,7 +775,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1075:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -785,7 +786,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1076:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -796,7 +797,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1077 to 1079 handle login lookup, log in and log out. Fields
                             // 1080 and 1081 have no case.
                             case 1077:
@@ -809,7 +810,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1078:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -820,7 +821,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1079:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -831,7 +832,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1082:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -842,7 +843,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Begin and end get table or check are separate fields, 1084 to 1087.
                             // A stream may carry any of them, and each fills only its own member.
                             case 1084:
@@ -855,7 +856,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1085:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -866,7 +867,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1086:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -877,7 +878,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1087:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -888,7 +889,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1089:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -899,7 +900,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1090:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -910,7 +911,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1092:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -921,7 +922,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1093:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -932,7 +933,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // The member PrintXmlStringValue is paired with type
                             // PRintXMLStringCommand's casing as PrintXMLStringCommand. Both names
                             // must be kept as they stand.
@@ -946,7 +947,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1095:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -957,7 +958,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1096:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -968,7 +969,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1097 to 1100 have no case and are skipped.
                             case 1101:
                                 if (key.WireType == Wire.LengthDelimited)
@@ -980,7 +981,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1102:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -991,7 +992,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1103:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1002,7 +1003,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1104:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1013,7 +1014,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1105:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1024,7 +1025,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Field 1106 has no case. Fields 1107 to 1110 handle closing checks
                             // and order locks.
                             case 1107:
@@ -1037,7 +1038,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1108:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1048,7 +1049,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1109:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1059,7 +1060,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1110:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1070,7 +1071,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             // Fields 1111 and 1112 have no case. Fields 1113 to 1117 are queries
                             // for the menu, events, POS state and definitions.
                             case 1113:
@@ -1083,7 +1084,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1114:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1094,7 +1095,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1115:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1105,7 +1106,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1116:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1116,7 +1117,7 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                             case 1117:
                                 if (key.WireType == Wire.LengthDelimited)
                                 {
@@ -1127,9 +1128,10 @@ namespace Aloha.Commands
                                     continue;
                                 }
                                 else
-                                    continue;
+                                    break;
                         }
-                        // Only reached for field numbers with no case above. The wire type in the
+                        // Only reached for field numbers with no case above, or a payload field
+                        // sent with a wire type other than length-delimited. The wire type in the
                         // key decides how many bytes are dropped, so the next tag is read from the
                         // right place.
                         ProtocolParser.SkipKey(stream, key);
