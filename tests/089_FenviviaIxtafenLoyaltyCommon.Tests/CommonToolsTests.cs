@@ -113,6 +113,13 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
         }
 
         [Fact]
+        public void SqlValueIsNotReadForTheNextPlaceholder()
+        {
+            string sql = Sql.Create("UPDATE member SET email = @email WHERE store = @store", "email", "bob@store.com", "store", 7);
+            Assert.Equal("UPDATE member SET email = 'bob@store.com' WHERE store = 7", sql);
+        }
+
+        [Fact]
         public void SqlDecimalKeepsAPointUnderACommaCulture()
         {
             var culture = Thread.CurrentThread.CurrentCulture;

@@ -13,6 +13,10 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     private string _internalString;
     private bool _isPrepared = false;
     private string _parameterizedQuery;
+    // Start and length of each value put into _internalString, in order: placeholders are looked
+    // for only outside them, so the text of a value is never taken for another placeholder.
+    private List<int[]> _values = new List<int[]>();
+    private List<int[]> _parameterizedValues = new List<int[]>();
     private static SQLDialect s_defaultDial;
 
     public static SQLDialect DefaultDialect {
@@ -33,6 +37,7 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     public void Reset() {
       _isPrepared = false;
       _internalString = "";
+      _values.Clear();
     }
 
     public void Append(string format, params object[] args) {
@@ -47,11 +52,18 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     }
 
     public static SqlBuilder operator +(SqlBuilder v1, SqlBuilder v2) {
-      return new SqlBuilder(v1._internalString + v2._internalString + Environment.NewLine);
+      return new SqlBuilder(v1._internalString + v2._internalString + Environment.NewLine).Join(v1, v2);
     }
 
     public static SqlBuilder operator *(SqlBuilder v1, SqlBuilder v2) {
-      return new SqlBuilder(v1._internalString + v2 + "," + Environment.NewLine);
+      return new SqlBuilder(v1._internalString + v2 + "," + Environment.NewLine).Join(v1, v2);
+    }
+
+    // Keeps the values of both halves marked as values in the builder made of them.
+    private SqlBuilder Join(SqlBuilder v1, SqlBuilder v2) {
+      _values.AddRange(v1._values);
+      _values.AddRange(v2._values.Select(v => new[] { v[0] + v1._internalString.Length, v[1] }));
+      return this;
     }
 
     public static implicit operator SqlBuilder(string value) {
@@ -223,38 +235,32 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
     }
 
     public SqlBuilder Param(int index, object value) {
-      _internalString = _internalString.Replace("@" + index, ToSql(value, false));
-      return this;
+      return Put("@" + index, ToSql(value, false), true);
     }
 
     public SqlBuilder Param(string name, object value) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, ToSql(value, false));
-      return this;
+      return Put("@" + name, ToSql(value, false), true);
     }
 
     public SqlBuilder Param(string name, object value, string format) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, ToSql(value, format, false));
-      return this;
+      return Put("@" + name, ToSql(value, format, false), true);
     }
 
     public SqlBuilder Param<T>(string name, ICollection<T> value) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, ToSql(value));
-      return this;
+      return Put("@" + name, ToSql(value), true);
     }
 
     public SqlBuilder Param<T>(string name, List<T> value) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, ToSql(value));
-      return this;
+      return Put("@" + name, ToSql(value), true);
     }
 
     public SqlBuilder Param<T>(string name, T value) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, ToSql(value));
-      return this;
+      return Put("@" + name, ToSql(value), true);
     }
 
     public SqlBuilder Param(string name, string value, int maxLength) {
@@ -265,15 +271,14 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
 
     public SqlBuilder Fragment(string name, string sqlFragment) {
       Prepare();
-      _internalString = _internalString.Replace("@" + name, sqlFragment);
-      return this;
+      return Put("@" + name, sqlFragment, false);
     }
 
     public SqlBuilder ParamList(params object[] args) {
       Prepare();
       ResetParams();
       for (int i = args.Length - 1; i >= 0; i--) {
-        _internalString = _internalString.Replace("@" + i, ToSql(args[i], false));
+        Put("@" + i, ToSql(args[i], false), true);
       }
       return this;
     }
@@ -300,12 +305,44 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Data {
 
     public SqlBuilder ResetParams() {
       _internalString = _parameterizedQuery;
+      _values = new List<int[]>(_parameterizedValues);
+      return this;
+    }
+
+    /// <summary>
+    /// Replaces the placeholder with the sql in the text outside the values already put in, so a
+    /// value is never read again for placeholders. The sql of a value (isValue) is marked as one;
+    /// a fragment is sql and its placeholders are filled by later calls.
+    /// </summary>
+    private SqlBuilder Put(string placeholder, string sql, bool isValue) {
+      var text = new System.Text.StringBuilder();
+      var values = new List<int[]>();
+      int at = 0;
+      for (int v = 0; v <= _values.Count; v++) {
+        int end = v < _values.Count ? _values[v][0] : _internalString.Length;
+        string[] parts = _internalString.Substring(at, end - at).Split(new[] { placeholder }, StringSplitOptions.None);
+        for (int p = 0; p < parts.Length; p++) {
+          if (p > 0) {
+            if (isValue) values.Add(new[] { text.Length, sql.Length });
+            text.Append(sql);
+          }
+          text.Append(parts[p]);
+        }
+        if (v < _values.Count) {
+          values.Add(new[] { text.Length, _values[v][1] });
+          text.Append(_internalString, end, _values[v][1]);
+          at = end + _values[v][1];
+        }
+      }
+      _internalString = text.ToString();
+      _values = values;
       return this;
     }
 
     public void Prepare() {
       if (!_isPrepared) {
         _parameterizedQuery = _internalString;
+        _parameterizedValues = new List<int[]>(_values);
         _isPrepared = true;
       }
     }
