@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -173,11 +174,13 @@ namespace SyveTix.Http
         {
             if (!_producerKeys.ContainsKey(producerId))
             {
-                _producerKeys.Add(producerId, _cryptoProvider.Decrypt(encryptedProducerKey, false));
+                _producerKeys.TryAdd(producerId, _cryptoProvider.Decrypt(encryptedProducerKey, false));
             }
         }
 
-        private Dictionary<string, byte[]> _producerKeys = new Dictionary<string, byte[]>();
+        // Requests are handled on several threads at once (each callback begins the next
+        // receive), so keys are added by one request while another reads them.
+        private ConcurrentDictionary<string, byte[]> _producerKeys = new ConcurrentDictionary<string, byte[]>();
 
         private HttpRequest DecryptRequest(HttpRequest request)
         {
