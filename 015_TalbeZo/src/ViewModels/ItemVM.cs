@@ -36,11 +36,10 @@ namespace TalbeZo.ViewModels {
         TestWindowVM.Debout.Write(DebLevel.Mid, "Loading {0} Modifier Groups", _item.ModifierGroups.Count);
         foreach (var modGroup in _item.ModifierGroups) {
           Children.Add(new ModifierGroupVM(modGroup, this));
-          // The submenu's exception group is added after each modifier group, so an item with
-          // three groups gets it three times.
-          if (Parent.ExceptionGroup != null) {
-            Children.Add(new ModifierGroupVM(Parent.ExceptionGroup, this));
-          }
+        }
+        // The submenu's exception group is added once, after the item's modifier groups.
+        if (Parent.ExceptionGroup != null) {
+          Children.Add(new ModifierGroupVM(Parent.ExceptionGroup, this));
         }
       }
       catch(Exception ex) {
