@@ -1085,11 +1085,13 @@ namespace TalbeZo.ViewModels
         }
 
         /// <summary>
-        /// Reads the first selected entry, so at least one entry must be selected; a selected entry
+        /// Reads the first selected entry; with none selected it does nothing, and a selected entry
         /// that is not a comp leaves the check unchanged apart from the refresh.
         /// </summary>
         void DeleteComp(object param)
         {
+            if (CurrentEntries.Count == 0)
+                return;
             CheckVM checkToConfirm = CurrentCheck;
             TableVM table = CurrentTable;
             var tableCmd = new SetTableCommand(CurrentTable.TableOps.TableDef);
@@ -1128,11 +1130,13 @@ namespace TalbeZo.ViewModels
         }
 
         /// <summary>
-        /// Reads the first selected entry, so at least one entry must be selected; a selected entry
+        /// Reads the first selected entry; with none selected it does nothing, and a selected entry
         /// that is not a promo removes nothing.
         /// </summary>
         void DeletePromo(object param)
         {
+            if (CurrentEntries.Count == 0)
+                return;
             CheckVM checkToConfirm = CurrentCheck;
             TableVM table = CurrentTable;
             var tableCmd = new SetTableCommand(CurrentTable.TableOps.TableDef);
