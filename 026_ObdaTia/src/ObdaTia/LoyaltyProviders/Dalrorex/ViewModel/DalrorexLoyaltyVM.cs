@@ -129,9 +129,8 @@ namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
         /// <summary>Starts the listening service with the appropriate endpoints</summary>
         public override void StartListening()
         {
-            // The flag is set before the Uri is parsed and the host is opened. If either step
-            // throws, IsRunning stays true.
-            _isRunning = true;
+            // The flag is set only once the host is open. If parsing the Uri or opening the host
+            // throws, IsRunning stays false.
             LogHandler.Debout.Write("Starting Dalrorex ServiceHost with URL: {0}", HostURL);
 
             // System.Uri throws UriFormatException for a malformed or relative HostURL.
@@ -153,6 +152,7 @@ namespace ObdaTia.LoyaltyProviders.Dalrorex.ViewModel
             // one endpoint per base address for each service contract implemented
             // by the service.
             this._dalrorexHost.Open();
+            _isRunning = true;
         }
 
         /// <summary>Stops the listening service</summary>
