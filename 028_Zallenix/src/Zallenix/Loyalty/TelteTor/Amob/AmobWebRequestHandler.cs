@@ -114,14 +114,15 @@ namespace Zallenix.Loyalty.TelteTor.Amob
                 }
             }
 
-            m_Debout.Write("Starting new workflow termId:{0}, id:{1}", termId, alohaRequest.Id);
-            sm.PushRequest(alohaRequest, false);
-
-            // The handler subscribes after pushing the request and unsubscribes in finally, so the
-            // state machine keeps no reference to it once this request has been answered.
+            // The handler subscribes before pushing the request, so a workflow that finishes at once
+            // is not missed, and unsubscribes in finally, so the state machine keeps no reference to
+            // it once this request has been answered.
             sm.WorkflowFinishedEvent += WorkflowFinishedEvent;
             try
             {
+                m_Debout.Write("Starting new workflow termId:{0}, id:{1}", termId, alohaRequest.Id);
+                sm.PushRequest(alohaRequest, false);
+
                 // wait for web response
                 return tracker.GetHtmlResponse();
             }
