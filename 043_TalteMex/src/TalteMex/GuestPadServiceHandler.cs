@@ -181,6 +181,7 @@ namespace TalteMex
                                         seatedGuest, 
                                         table.Number);
                             rcount++;
+                            this.RemoveTableEvent(table.Number);
                             // Save the guest within the temp list and remove it after the loop,
                             // so the seated guest collection is not modified while it is enumerated.
                              this.InvalidGuestKey.Add(seatedGuest);
