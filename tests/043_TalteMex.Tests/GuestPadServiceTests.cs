@@ -15,6 +15,8 @@ namespace TalteMex.Tests
 		// The GuestPad server is not in the tree: this one on 127.0.0.1 answers each data request
 		// with the project's own response message (one table, Smith's party of 4 seated at it) and
 		// accepts the update link.
+		static string AuthUser;
+
 		static void Answer(HttpListener http)
 		{
 			while (http.IsListening)
@@ -27,7 +29,10 @@ namespace TalteMex.Tests
 				request.ParseBytes(body.ToArray());
 				GPResponse response = new GPResponse { Request = request.Request, DataVersion = request.DataVersion };
 				if (request.Request == 1)
+				{
 					response.BusinessDate = DateTime.Today;
+					AuthUser = request.UserId + "/" + request.Password;
+				}
 				if (request.Request == 500)
 					response.FloorUsage = 1;
 				if (request.Request == 501)
@@ -71,6 +76,36 @@ namespace TalteMex.Tests
 				Assert.Equal("Smith", opened.GuestName);
 				Assert.Equal(4, opened.PartySize);
 				service.OnStop();
+			}
+			finally
+			{
+				http.Stop();
+				updates.Stop();
+			}
+		}
+
+		// The GuestPad account the service logs in with is taken from its settings.
+		[Fact]
+		public void LogsInWithTheAccountOfItsSettings()
+		{
+			TcpListener updates = new TcpListener(IPAddress.Loopback, 5183);
+			updates.Start();
+			HttpListener http = new HttpListener();
+			http.Prefixes.Add("http://127.0.0.1:5182/");
+			http.Start();
+			new Thread(() => Answer(http)) { IsBackground = true }.Start();
+			try
+			{
+				AtgSetting settings = new AtgSetting(new Dictionary<string, string> { { "SystemId", "site1" }, { "URL", "127.0.0.1" },
+					{ "SendPort", "5182" }, { "SendPortSecure", "0" }, { "ReceivePort", "5183" }, { "ReceivePortSecure", "0" },
+					{ "UserId", "host1" }, { "Password", "pw1" } });
+				GuestPadService service = new GuestPadService(new NullLogWriter(), settings);
+				AuthUser = null;
+				service.OnStart();
+				for (int i = 0; i < 100 && AuthUser == null; i++)
+					Thread.Sleep(100);
+				service.OnStop();
+				Assert.Equal("host1/pw1", AuthUser);
 			}
 			finally
 			{

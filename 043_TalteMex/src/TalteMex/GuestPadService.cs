@@ -46,6 +46,8 @@ namespace TalteMex
         private string url = "";
         private string updateURL = "";
         private string systemId = "";
+        private string userId = "";
+        private string password = "";
         
         #endregion // Event Handling and Delegates
 
@@ -129,6 +131,8 @@ namespace TalteMex
             //--------------- Load properties
             applicationId = GetApplicationID();
             systemId = s.GetStringValue("SystemId", "");
+            userId = s.GetStringValue("UserId", "snafu");
+            password = s.GetStringValue("Password", "foobar");
             sendPort = s.GetIntValue("SendPort", 80);
             sendPortSecure = s.GetIntValue("SendPortSecure", 443);
             recvPort = s.GetIntValue("ReceivePort", 5080);
@@ -341,8 +345,8 @@ namespace TalteMex
 
                     remoteDataAccess.request.Request = (short)Requests.Auth;
                     remoteDataAccess.request.SystemId = SystemId;
-                    remoteDataAccess.request.UserId = "snafu";
-                    remoteDataAccess.request.Password = "foobar";
+                    remoteDataAccess.request.UserId = userId;
+                    remoteDataAccess.request.Password = password;
                     remoteDataAccess.request.TimeZone = TimeZone.CurrentTimeZone.StandardName;
                     remoteDataAccess.request.Function = 3;
                     remoteDataAccess.request.Name = "Guest Pad Mobile Pay Integration";
