@@ -92,7 +92,8 @@ namespace TelmeRix.Consumers
         {
             _debout.WriteFunctionStart(3, "GetImageFilePath", fileName);
             var fileServer = _fileServerLookup();
-            var uncPath = string.Format(@"\\{0}", fileServer);
+            // A drive root (such as "C:\", when this machine is the file server) is used as it is; a host name becomes a share path.
+            var uncPath = fileServer.EndsWith(@":\") ? fileServer : string.Format(@"\\{0}", fileServer);
             _debout.Write(3, "Got UNC path \"{0}\"", uncPath);
             return _debout.WriteFunctionReturning(3, "GetImageFilePath", Path.Combine(Path.Combine(uncPath, _imageDir), fileName));
         }
