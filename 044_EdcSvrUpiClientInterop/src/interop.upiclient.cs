@@ -229,7 +229,7 @@ namespace EdcSvr.UpiClient.Interop
     public enum CVVPRESENCEINDICATORTYPE
     {
         ValueDeliberatelyBypassed = 0,
-        ValueProvided = 0,
+        ValueProvided = 3,
         ValueOnCardButIllegible = 1,
         CardholderStatesValueNotAvailable = 2
     }
