@@ -43,7 +43,7 @@ namespace TelvaFen
 
 		        var localdir = Environment.GetEnvironmentVariable("LOCALDIR");
                 // Path.Combine throws when LOCALDIR is unset. The catch then leaves
-                // m_alohaFohObject null, and every later PrintXML call fails.
+                // m_alohaFohObject null, and PrintXML passes every receipt through unchanged.
                 m_pathToQueuedTransactions = System.IO.Path.Combine(localdir, SmartFuelConstants.FohQueuedTransactionDir);
 
                 m_alohaFohObject = new SmartFuelAlohaFOHObject(new AlohaFOHFactory(), Debout.Log);
@@ -126,6 +126,10 @@ namespace TelvaFen
         //*************************************************************
         public string PrintXML (int FOHDocumentType, string xmlIn)
         {
+            if (m_alohaFohObject == null)
+            {
+                return xmlIn; //FOH objects not created
+            }
             // A receipt without a CHECKID tag gives 0, which is then used as a check id.
             int checkId = XmlUtils.RetrieveCheckIdFromReceipt(xmlIn);
             string smartFuelTxnId = m_alohaFohObject.GetDataFromCheckEx(checkId, SmartFuelConstants.SFTXNID);

@@ -51,6 +51,18 @@ namespace TelvaFen.Tests
         }
 
         [Fact]
+        public void WithoutTheFohObjectsTheReceiptPrintsUnchanged()
+        {
+            UseSamplePos();
+            FohState.EnsureLoaded();
+            // The licensed FOH objects are refused, so the print interceptor has none.
+            var interceptor = new PrintInterceptor();
+            string receipt = "<PRINT><CHECKID>2</CHECKID><COMMANDS><PRINTLEFTRIGHT><LEFT>Total</LEFT><RIGHT>8.50</RIGHT></PRINTLEFTRIGHT></COMMANDS></PRINT>";
+
+            Assert.Equal(receipt, interceptor.PrintXML(2, receipt));
+        }
+
+        [Fact]
         public void OnlySixteenDigitSmartFuelCardsAreTaken()
         {
             var received = new List<string>();
