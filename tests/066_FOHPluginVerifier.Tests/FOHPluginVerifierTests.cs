@@ -103,6 +103,21 @@ namespace FOHPluginVerifier.Tests
         }
 
         [Fact]
+        public void FohListWithoutASourceFolderEndsWithExitCodeOne()
+        {
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = PosBin;
+            try
+            {
+                Assert.Equal(1, RunMain("/CreateFOHFile").Item1);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
+        }
+
+        [Fact]
         public void FohListIsWrittenEncryptedAndDeletedWhenEmpty()
         {
             string list = Path.Combine(PosBin, "ATGFOHPL.ins");

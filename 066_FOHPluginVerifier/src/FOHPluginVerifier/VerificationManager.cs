@@ -123,6 +123,7 @@ namespace FOHPluginVerifier
             catch (Exception ex)
             {
                 _debout.WriteException(MethodInfo.GetCurrentMethod().Name, ex);
+                throw;
             }
             finally
             {
