@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using GalviVik;
@@ -123,6 +124,22 @@ namespace SyveTix.Tests
 			Assert.True(fixture.Echo.LastRequest.EncryptContents);
 			Assert.Equal(4, fixture.Echo.LastRequest.GetValue<JObject>()["count"].Value<int>());
 			Assert.Equal(4, response.GetValue<JObject>()["count"].Value<int>());
+		}
+
+		// Query values reach the server's handler as the client gave them.
+		[Fact]
+		public void QueryParametersArriveAsGiven()
+		{
+			var client = fixture.Discovery.WaitForClient<GalviVikTestClient>(20000);
+			Assert.NotNull(client);
+			var parameters = new NameValueCollection { { "note", "fish & chips = #1" }, { "table", "12" } };
+
+			var response = client.Producer.SendHttpRequest(new HttpRequest("POST", client.GetServerUrl("/Term/3/Input/Guests", parameters), new JObject(), true));
+
+			Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+			NameValueCollection received = fixture.Echo.LastRequest.GetParameters();
+			Assert.Equal("fish & chips = #1", received["note"]);
+			Assert.Equal("12", received["table"]);
 		}
 
 		// A reply with only a status code (no handler for a page: 404) is sent at once.

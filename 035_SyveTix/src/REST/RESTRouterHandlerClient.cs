@@ -68,17 +68,17 @@ namespace SyveTix.REST
         public string GetServerUrl(string methodUrl, NameValueCollection parameters)
         {
             // Appends the query string to the path built by the other overload. Keys and values
-            // are copied as they are, with no escaping. For example, parameters {a=1, b=x} on
-            // "/Get" with ServerUriPrefix "Svc" and no handler id give "/Svc/Get?a=1&b=x". An
-            // empty collection still leaves a trailing "?".
+            // are escaped, and the server's query parsing unescapes them. For example, parameters
+            // {a=1, b=x y} on "/Get" with ServerUriPrefix "Svc" and no handler id give
+            // "/Svc/Get?a=1&b=x+y". An empty collection still leaves a trailing "?".
             StringBuilder sb = new StringBuilder();
             sb.Append(GetServerUrl(methodUrl));
             sb.Append("?");
             for (int i = 0, len = parameters.Count; i < len; i++)
             {
-                sb.Append(parameters.Keys[i]);
+                sb.Append(System.Web.HttpUtility.UrlEncode(parameters.Keys[i]));
                 sb.Append("=");
-                sb.Append(parameters[i]);
+                sb.Append(System.Web.HttpUtility.UrlEncode(parameters[i]));
                 // Adds a separator between pairs only, so there is never a trailing '&'.
                 if (i + 1 < len)
                     sb.Append("&");
