@@ -695,7 +695,7 @@ namespace MelsaLia
         }
         public ITableOps GetOpenTeamTableByName(string name)
         {
-            return GetFromServerOps<ITableOps, TableOpsClient>(string.Format("/GetOpenTeamTableByName?name={0}", name), null);
+            return GetFromServerOps<ITableOps, TableOpsClient>(string.Format("/GetOpenTeamTableByName?name={0}", Uri.EscapeDataString(name)), null);
         }
         public IList<int> GetOpenTableIds()
         {
