@@ -169,6 +169,19 @@ namespace Zallenix.Tests
         }
 
         [Fact]
+        public void ARewardPricedAtTheWholeBalanceIsEligible()
+        {
+            var profile = new MemberProfiles.MemberProfile();
+            profile.SetLoyaltyPoints(100);
+            profile.SetDiscounts(new List<DiscountItem> { new DiscountItem { Description = "Coffee", Price = 100 } });
+
+            var rewards = LoyaltyRewardItems.DiscountRewardItem.CreateRewards(profile);
+
+            Assert.Equal("Coffee - 100 pts", rewards[0].Name);
+            Assert.True(rewards[0].IsEligible);
+        }
+
+        [Fact]
         public void LoyaltyDiscountsAreKeptOnTheCheck()
         {
             var storage = new CheckSessionStorage(new CheckAttributes(), 1, new NullLogWriter());

@@ -39,9 +39,8 @@ namespace LoyaltyRewardItems
 
         private static bool GetIsEligible(DiscountItem wReward, MemberProfile aProfile)
         {
-            // The price must be strictly below the balance, so a price of 100 with 100 points is
-            // not eligible.
-            return wReward.Price < aProfile.GetLoyaltyPoints();
+            // The balance must cover the price, so a price of 100 with 100 points is eligible.
+            return wReward.Price <= aProfile.GetLoyaltyPoints();
         }
     }
 }
