@@ -93,6 +93,20 @@ namespace Zallenix.Tests
             }
         }
 
+        /// <summary>Records which input dialog the presenter asks the POS screens to build.</summary>
+        private class DialogRecorder : App.UserInterface.IUserInterface
+        {
+            public readonly List<string> Built = new List<string>();
+            public RalreTia.AtgConfirmDlg CreateConfirmDlg(string message, string question) { return null; }
+            public void HideWaitScreen() { }
+            public System.Threading.SynchronizationContext GetSyncContext() { return null; }
+            public void ShowWaitScreen() { }
+            public RalreTia.SybeDorInputDialog CreateNumberPad(string header, string message, InputSource intercept) { Built.Add("number pad"); return null; }
+            public void ShowMessage(string message) { }
+            public RalreTia.SybeDorInputDialog CreateKeyboard(string header, string message, InputSource intercept) { Built.Add("keyboard"); return null; }
+            public Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards CreateRewardsDlg() { return null; }
+        }
+
         private static LoyaltyServices.LoyaltyServiceClient CreateService(out LoyaltyProviders.LoyaltyProvider provider, out string offlineDir)
         {
             UseSamplePos();
@@ -179,6 +193,23 @@ namespace Zallenix.Tests
 
             Assert.Equal("Coffee - 100 pts", rewards[0].Name);
             Assert.True(rewards[0].IsEligible);
+        }
+
+        [Fact]
+        public void TheNumericPhoneScreenGetsTheNumberPadAndTheAlphaNumericCouponScreenTheKeyboard()
+        {
+            UseSamplePos();
+            var ui = new DialogRecorder();
+            var presenter = (LoyaltyMemberAssignment.MemberAssignmentPresenter)FormatterServices.GetUninitializedObject(typeof(LoyaltyMemberAssignment.MemberAssignmentPresenter));
+            var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(LoyaltyMemberAssignment.MemberAssignmentPresenter).GetField("posHost", fields).SetValue(presenter, ui);
+            typeof(LoyaltyMemberAssignment.MemberAssignmentPresenter).GetField("configuration", fields).SetValue(presenter, new LoyaltyClient.LoyaltySettings(AtgSettings.Instance));
+
+            // The settings' defaults: the phone number screen is Numeric, the coupon screen AlphaNumeric.
+            typeof(LoyaltyMemberAssignment.MemberAssignmentPresenter).GetMethod("PhoneNumberDialog", fields).Invoke(presenter, null);
+            typeof(LoyaltyMemberAssignment.MemberAssignmentPresenter).GetMethod("CouponDialog", fields).Invoke(presenter, null);
+
+            Assert.Equal(new[] { "number pad", "keyboard" }, ui.Built);
         }
 
         [Fact]

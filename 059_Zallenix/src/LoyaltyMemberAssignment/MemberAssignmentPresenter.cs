@@ -45,17 +45,17 @@ namespace LoyaltyMemberAssignment {
 		}
 		/// <summary>
 		/// Creates the dialog on first use and stores it through the ref field, so later calls
-		/// return the same instance. Text and AlphaNumeric (the screen input type settings) build
-		/// the number pad, Numeric the keyboard.
+		/// return the same instance. Text and AlphaNumeric (the full keyboard of the screen input
+		/// type settings) build the keyboard, Numeric the number pad.
 		/// </summary>
 		private SybeDorInputDialog GetInputDialog(ref SybeDorInputDialog dialog, DialogMode mode, string header, string text, InputSource source) {
 			if (dialog == null) switch (mode) {
 			case DialogMode.Text:
 			case DialogMode.AlphaNumeric:
-				dialog = posHost.CreateNumberPad(header, text, source);
+				dialog = posHost.CreateKeyboard(header, text, source);
 				break;
 			case DialogMode.Numeric:
-				dialog = posHost.CreateKeyboard(header, text, source);
+				dialog = posHost.CreateNumberPad(header, text, source);
 				break;
 			}
 			return dialog;
