@@ -57,6 +57,7 @@ namespace Zallenix.Tests
     {
         public readonly List<object> Messages = new List<object>();
         public string ResultCode = "00";
+        public ResItem03[] Items;
         private readonly Guid m_Ping = Guid.NewGuid();
 
         public Guid Ping() { return m_Ping; }
@@ -65,7 +66,7 @@ namespace Zallenix.Tests
         {
             Messages.Add(requestWrapper.Message);
             var header = new ResponseHeader { ResID = "R1", ActCd = "ACT", ResCd = ResultCode, ApvlCd = "A1", ErrMsgEng = "Declined" };
-            object reply = requestWrapper.Message is ReqMsg03 ? new ResMsg03 { ResHdr = header } : new ResMsg01 { ResHdr = header };
+            object reply = requestWrapper.Message is ReqMsg03 ? new ResMsg03 { ResHdr = header, ResItems = Items } : new ResMsg01 { ResHdr = header };
             return new WebServiceResponse(reply, requestWrapper.WebServiceCallDefinition.IsSuccessCode(ResultCode));
         }
     }
@@ -274,6 +275,37 @@ namespace Zallenix.Tests
             }
             finally
             {
+                m_Pos.Terminal.LogOut();
+            }
+        }
+
+        [Fact]
+        public void WebServiceSelection_AddsAnItemGivenWithNameAndAmount_AsAnOpenItemAtThatPrice()
+        {
+            IEmployeeOps employee;
+            ICheckOps check = OpenCheck(out employee);
+            try
+            {
+                m_Pos.Boh.ResultCode = "00";
+                m_Pos.Boh.Items = new[] { new ResItem03 { ItmID = "1004", ItmName = "Birthday Cake", ItmAmt = 4.50m, MinorID = 3 } };
+                var workflow = new Workflow { Id = "Cake", OperationType = OperationType.AddWebServiceSelection };
+                workflow.SetStandardActionAccordingToOperationType();
+                workflow.WebServiceDefinition = new WebServiceCallDefinition { IsEnabled = true, MessageType = WebServiceMessageType.ReqMsg03, Timeout = 5 };
+                workflow.WebServiceDefinition.SuccessCodes.Add("00");
+                StateMachine machine = m_Pos.CreateMachines(LoyaltyFixture.BohPort, workflow).GetOrCreate(1);
+                var done = new ManualResetEvent(false);
+                machine.WorkflowFinishedEvent += (r, ok, code, error) => done.Set();
+
+                machine.PushRequest(new BasicRequest("Cake") { CheckId = check.Id }, true);
+
+                Assert.True(done.WaitOne(30000));
+                FohEntry added = FohState.Check(check.Id).Entries.Single(e => e.ItemId == 1004);
+                Assert.Equal("Birthday Cake", added.Name);
+                Assert.Equal(4.50, added.Price);
+            }
+            finally
+            {
+                m_Pos.Boh.Items = null;
                 m_Pos.Terminal.LogOut();
             }
         }

@@ -502,10 +502,10 @@ namespace DrasaRix.StateMachine
             AddEntryInfo resItemInfo = new AddEntryInfo();
             int newItemEntId;
 
-            // An entry counts as an open item only when the service gives a zero amount and an
-            // empty name. Any nonzero amount or non-empty name adds the item at its configured
-            // price.
-            bool isOpenItem = resItem != null && resItem.ItmAmt == 0 && string.Empty.Equals(resItem.ItmName);
+            // An entry counts as an open item only when the service gives a nonzero amount and a
+            // name, which it is added with. A zero amount or an empty name adds the item at its
+            // configured price.
+            bool isOpenItem = resItem != null && resItem.ItmAmt != 0 && !string.IsNullOrEmpty(resItem.ItmName);
 
             ZallenixResult result;
             int attempts = 0;
