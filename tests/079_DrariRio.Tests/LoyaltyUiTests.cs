@@ -130,6 +130,7 @@ namespace DrariRio.Tests
         {
             public volatile bool Rights;
             public volatile int Writes;
+            public volatile bool FailNextWrite;
             public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
             public PosConnection() : base(typeof(SybeDorConnectProvider)) { }
@@ -141,6 +142,11 @@ namespace DrariRio.Tests
                 IMethodCallMessage call = (IMethodCallMessage)msg;
                 if (call.MethodName == "HasEmployeeAccessLevel")
                     return new ReturnMessage(Rights, null, 0, call.LogicalCallContext, call);
+                if (call.MethodName == "SetObjectAttribute" && FailNextWrite)
+                {
+                    FailNextWrite = false;
+                    return new ReturnMessage(new InvalidOperationException("The POS refused the attribute"), call);
+                }
                 if (call.MethodName == "SetObjectAttribute")
                     lock (Attributes) { Attributes[(string)call.Args[2]] = (string)call.Args[3]; Writes++; }
                 return base.Invoke(msg);
@@ -461,6 +467,23 @@ namespace DrariRio.Tests
             MemberStorage next = new MemberStorage(pos.Provider, Log);
             lock (pos.Attributes) next.SetContext(new LoyaltyContext { CheckId = 5, CheckData = new CheckData { ObjectAttributes = new Dictionary<string, string>(pos.Attributes) } });
             Assert.Empty(next.Restore(new CardNumberMasker()));
+        }
+
+        [Fact]
+        public void CardWhoseFirstWriteTheHostRefusedIsWrittenWhenStoredAgain()
+        {
+            PosConnection pos = new PosConnection { FailNextWrite = true };
+            MemberStorage storage = new MemberStorage(pos.Provider, Log);
+            storage.SetContext(new LoyaltyContext { CheckId = 5, CheckData = new CheckData { ObjectAttributes = new Dictionary<string, string>() } });
+            MemberListItem card = new MemberListItem(new CardNumberMasker()) { CardNumber = "22222000000333" };
+
+            // The host refuses the first write; the same card stored again reaches the check.
+            storage.Store(card);
+            storage.Store(card);
+
+            MemberStorage next = new MemberStorage(pos.Provider, Log);
+            next.SetContext(new LoyaltyContext { CheckId = 5, CheckData = new CheckData { ObjectAttributes = new Dictionary<string, string>(pos.Attributes) } });
+            Assert.Equal(new[] { "22222000000333" }, next.Restore(new CardNumberMasker()).Select(m => m.CardNumber));
         }
 
         [Fact]

@@ -51,13 +51,13 @@ namespace ConnectCaching
             // name.
             value = value ?? string.Empty;
             string oldValue;
-            // An unchanged value skips the host write; otherwise the cache is updated before the
-            // value is written to the check.
+            // An unchanged value skips the host write; otherwise the cache is updated once the
+            // value is written to the check, so a write that throws is tried again next time.
             if (m_cachedData.TryGetValue(name, out oldValue) && value == oldValue)
                 return true;
 
-            m_cachedData[name] = value;
             m_atgConnect.SetObjectAttribute(StorageObject.Check, m_checkId, name, value);
+            m_cachedData[name] = value;
             // Always returns true, whether or not a write took place.
             return true;
         }
