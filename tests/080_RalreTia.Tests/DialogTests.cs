@@ -296,6 +296,53 @@ namespace RalreTia.Tests
             }
         }
 
+        private class PaintedToggle : FancyButton.AlohaFancyToggleButton
+        {
+            public void PaintOn(Graphics graphics) { OnPaint(new PaintEventArgs(graphics, ClientRectangle)); }
+        }
+
+        private class PaintedButton : FancyButton.AlohaFancyButton
+        {
+            public void PaintOn(Graphics graphics) { OnPaint(new PaintEventArgs(graphics, ClientRectangle)); }
+        }
+
+        [Fact]
+        public void ButtonsAlikeButForTheirCornersAreEachPaintedWithTheirOwnCorners()
+        {
+            // The colour of the pixel next to the top left corner, for a toggle and a button of each corner radius.
+            Func<int, string>[] corners =
+            {
+                radius =>
+                {
+                    using (var toggle = new PaintedToggle { Size = new Size(41, 37), BackColor = Color.FromArgb(12, 34, 56), Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded, CornerRadius = radius })
+                    using (var bitmap = new Bitmap(41, 37))
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.Clear(Color.White);
+                        toggle.PaintOn(graphics);
+                        return bitmap.GetPixel(1, 1).Name;
+                    }
+                },
+                radius =>
+                {
+                    using (var button = new PaintedButton { Size = new Size(41, 37), BackColor = Color.FromArgb(12, 34, 56), Style = FancyButton.AlohaFancyButton.FancyButtonStyle.Rounded, CornerRadius = radius, NumberOfSteps = 1 })
+                    using (var bitmap = new Bitmap(41, 37))
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.Clear(Color.White);
+                        button.PaintOn(graphics);
+                        return bitmap.GetPixel(1, 1).Name;
+                    }
+                },
+            };
+            foreach (var corner in corners)
+            {
+                // A small radius covers the pixel; a large one leaves it outside the rounded corner.
+                Assert.NotEqual("ffffffff", corner(6));
+                Assert.Equal("ffffffff", corner(30));
+            }
+        }
+
         private class TakeEveryCard : IMagCardHelper
         {
             public int InterceptMagcard(string account, string name, string expiry, string track1, string track2, string track3, string raw) { return 1; }

@@ -372,10 +372,9 @@ namespace FancyButton
         {
             BmpKey key = GetKey();
             Bitmap bmp;
-            // The bitmap is cached under the key, so anything that changes the drawn background
-            // but is not in BmpKey (CornerRadius, RoundedEdgePercent, the light and dark factors,
-            // NumberOfSteps, IndicateSelectedButton) reuses whatever bitmap was cached first for
-            // that size, colour, state and style.
+            // The bitmap is cached under the key, which holds everything the drawing reads (size,
+            // colour, state, style, CornerRadius, RoundedEdgePercent, the light and dark factors,
+            // NumberOfSteps, IndicateSelectedButton).
             Bitmaps.TryGetValue(key, out bmp);
             if (bmp != null)
                 return bmp;
@@ -402,7 +401,7 @@ namespace FancyButton
                 state = ButtonState.NotFocused;
             // BackColor here is the hiding property below, not Control.BackColor, which Init sets
             // to Transparent; the key therefore carries the colour the button is painted with.
-            BmpKey key = new BmpKey(Width, Height, BackColor, state, Style);
+            BmpKey key = new BmpKey(Width, Height, BackColor, state, Style) { Settings = Tuple.Create(CornerRadius, NumberOfSteps, RoundedEdgePercent, LightColorFactor, DarkColorFactor, IndicateSelectedButton) };
             return key;
         }
 
@@ -963,8 +962,8 @@ namespace FancyButton
         public bool IndicateSelectedButton { get; set; }
 
         /// <summary>
-        /// Key for the shared background cache; two keys are equal only when size, colour, state
-        /// and style all match.
+        /// Key for the shared background cache; two keys are equal only when size, colour, state,
+        /// style and the other drawing settings all match.
         /// </summary>
         public class BmpKey
         {
@@ -976,6 +975,7 @@ namespace FancyButton
                 Color = copy.Color;
                 State = copy.State;
                 Style = copy.Style;
+                Settings = copy.Settings;
             }
 
             /// <summary>
@@ -1032,13 +1032,16 @@ namespace FancyButton
                        && Color == key.Color
                        && State == key.State
                        &&
-                       Style == key.Style;
+                       Style == key.Style
+                       && Equals(Settings, key.Settings);
             }
             
             public int Width, Height;
             public Color Color;
             public ButtonState State;
             public FancyButtonStyle Style;
+            /// <summary>The other settings the drawing reads, compared by value.</summary>
+            public object Settings;
         }
 
         public enum FancyButtonStyle

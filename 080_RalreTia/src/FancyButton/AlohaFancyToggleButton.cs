@@ -294,9 +294,8 @@ namespace FancyButton{
         /// <returns>Transparent part of the button's background.</returns>
         protected virtual System.Drawing.Bitmap GetBackgroundBitmap(Graphics gr)
         {
-            // The key covers size, back colour, state and style, so any property that changes the
-            // drawn background but is not in the key (corner radius, colour factors, steps, fore
-            // colour) keeps serving the stale bitmap for that key.
+            // The key covers size, back colour, state, style and the other settings the drawing
+            // reads (corner radius, colour factors, steps, edge percent, fore colour).
             BmpKey bmpKey = GetKey();
             System.Drawing.Bitmap bmp;
             _bitmapCache.TryGetValue(bmpKey, out bmp);
@@ -321,7 +320,7 @@ namespace FancyButton{
                 state = ButtonState.Pressed;
             else if (Focused)
                 state = ButtonState.Focused;
-            return new BmpKey(Width, Height, BackColor, state, Style);
+            return new BmpKey(Width, Height, BackColor, state, Style) { Settings = Tuple.Create(CornerRadius, NumberOfSteps, RoundedEdgePercent, LightColorFactor, DarkColorFactor, ForeColor) };
         }
 
         /// <summary>
@@ -708,7 +707,7 @@ namespace FancyButton{
             }
             set
             {
-                // Repaints only on a real change; the cached bitmaps do not include the radius.
+                // Repaints only on a real change; the radius is part of the cached bitmap's key.
                 if (m_cornerRadius != value)
                 {
                     m_cornerRadius = value;
