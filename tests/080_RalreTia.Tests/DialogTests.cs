@@ -148,6 +148,15 @@ namespace RalreTia.Tests
         }
 
         [Fact]
+        public void ConfirmDialogWhoseOptionsCannotBeAppliedIsNotOpenedWithoutItsMessage()
+        {
+            // A half-transparent background cannot be set on a form: the caller hears of it rather than
+            // getting a dialog with the placeholder message texts.
+            var options = new AtgMessageBoxOptions { MessageLine1 = "Void the check?", Background = Color.FromArgb(128, Color.White) };
+            Assert.Throws<ArgumentException>(() => new AtgConfirmDlg(options, Log).Dispose());
+        }
+
+        [Fact]
         public void WaitScreenShowsItsTextUntilHidden()
         {
             using (var wait = new WaitScreen("Loyalty", Log, string.Empty, 35000))

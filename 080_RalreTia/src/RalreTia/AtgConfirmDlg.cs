@@ -33,8 +33,8 @@ namespace RalreTia
         /// <param name="b"></param>
         private void InitializeCustomComponent(AtgMessageBoxOptions b)
         {
-            // Any failure while applying options is only logged, so the dialog still opens with
-            // whatever was set before the exception and designer defaults for the rest.
+            // A failure while applying options is logged and passed on to the caller, so no dialog
+            // opens with the designer's placeholder message texts.
             try
             {
                  // Set the logo
@@ -81,6 +81,7 @@ namespace RalreTia
             catch (Exception ex)
             {
                 LogWriter.WriteException("AtgConfirmDlg.InitializeCustomComponent", ex);
+                throw;
             }
 
 
