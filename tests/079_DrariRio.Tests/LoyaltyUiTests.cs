@@ -394,6 +394,45 @@ namespace DrariRio.Tests
         }
 
         [Fact]
+        public void DynamicCompListsTheReasonsOfASwipedCardAndSendsItsComp()
+        {
+            Settings settings = NewSettings();
+            CompService service = new CompService();
+            service.Answers["GetDynamicCompConfig"] = new LoyaltyResult { data = new[]
+            {
+                new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" }, new CompReason { ActivationId = 8, ActivationReason = "Cold food" } } },
+            } };
+            service.Answers["GetDynamicCompBalance"] = new LoyaltyResult { data = 40.00m };
+            Fake connection = new Fake(typeof(SybeDorConnectProvider));
+            connection.Answers["HasEmployeeAccessLevel"] = new LoyaltyResult { data = true };
+            SybeDorConnectProvider pos = (SybeDorConnectProvider)connection.GetTransparentProxy();
+            SmartThreadPool pool = new SmartThreadPool();
+            Presenter presenter = new Presenter(pos, pool, settings, Log);
+            DynamicCompController controller = new DynamicCompController(Log, presenter, settings, pos);
+            controller.SetLoyalty(new AsyncLoyaltyClient(service.Service, pos, presenter.SynchronizationContext, pool, Log));
+            controller.SetContext(new LoyaltyContext { EmployeeId = 100 });
+
+            presenter.ShowDynamicCompDialog(controller);
+            Pump(() => presenter.IsDynamicCompDialogVisible);
+            using (DynamicCompDlg dialog = Application.OpenForms.OfType<DynamicCompDlg>().Single())
+            {
+                Func<string, Control> find = name => dialog.Controls.Find(name, true)[0];
+                ListBox reasons = ((ListBoxDataList)find("listBoxOfReasons")).List;
+
+                // The POS passes a swipe, once the dialog listens: the card's reasons are listed as for a keyed card.
+                bool swiped = false;
+                Pump(() => swiped || (swiped = ((AtgConnect.IMagcardInterceptor)dialog.MagCardData).Intercept(new AtgConnect.MagcardData { AccountNumber = "2222212345", Track2Info = "2222212345=2812" })));
+                Pump(() => reasons.Items.Count == 2);
+                reasons.SelectedIndex = 0;
+                foreach (char k in "1250K")
+                    ((Button)find(k == 'K' ? "buttonOK" : "button" + k)).PerformClick();
+
+                Assert.Equal("Processing completed: 12.50 added to card 2222212345. The card balance is 52.50.", ShownMessage());
+                Assert.Equal(new object[] { "2222212345", 12.50m, 7 }, Assert.Single(service.Processed).Skip(1));
+            }
+        }
+
+        [Fact]
         public void DynamicCompApprovedByAManagerLoadsTheSeriesItsReasonsComeFrom()
         {
             CompService service = new CompService();

@@ -204,8 +204,9 @@ namespace DrariRio
                 }
                 numberPadControl1.SetValue(MagCardData.CardNumber);
                 // This advances to the amount line as if the card number had been keyed and
-                // confirmed.
+                // confirmed, and lists the card's reasons as OK does.
                 numberPadControl1.Next();
+                HandleNumberPadOkClicked(this, EventArgs.Empty);
             }
             catch (Exception e)
             {
