@@ -159,13 +159,12 @@ namespace GuestManagerCommon
                 gotUpdated = true;
                 m_State = guest.State;
             }
-            // Only the incoming zip is trimmed for the comparison, yet the untrimmed value is
-            // stored. Example: stored "12345" against incoming "12345  " counts as unchanged and
-            // keeps "12345".
+            // The incoming zip is trimmed for the comparison and stored trimmed. Example: stored
+            // "12345" against incoming "12345  " counts as unchanged and keeps "12345".
             if( m_ZipCode != guest.ZipCode.TrimEnd( new char[] { ' ' } ) )
             {
                 gotUpdated = true;
-                m_ZipCode = guest.ZipCode;
+                m_ZipCode = guest.ZipCode.TrimEnd( new char[] { ' ' } );
             }
             if( m_Country != guest.Country )
             {

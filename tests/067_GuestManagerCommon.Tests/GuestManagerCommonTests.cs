@@ -92,5 +92,19 @@ namespace GuestManagerCommon.Tests
 
 			Assert.Equal(new[] { mine, theirs }, args.PerformListModification(new System.Collections.Generic.List<PartyAttribute> { mine }));
 		}
+
+		// A guest sent again with the same zip code, padded with spaces, is not an update.
+		[Fact]
+		public void RepeatedUpdateWithAPaddedZipCodeChangesNothing()
+		{
+			Guest stored = new Guest();
+			Guest incoming = new Guest { LastName = "Moss", ZipCode = "30303  " };
+
+			Assert.True(stored.UpdateGuestInfo(incoming));
+			DateTime updated = stored.LastUpdateTime;
+			Assert.False(stored.UpdateGuestInfo(incoming));
+			Assert.Equal(updated, stored.LastUpdateTime);
+			Assert.Equal("30303", stored.ZipCode);
+		}
 	}
 }
