@@ -316,13 +316,16 @@ namespace Melbevia.Platform.WcfTransport.Server
             {
                 object result = null;
 
-                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
-
-                // Returns null both for an unknown client and for a client whose callback object
-                // is null.
-                if (clientSubscriptions != null && clientSubscriptions.ContainsKey(clientId))
+                lock (_subscriptions)
                 {
-                    result = clientSubscriptions[clientId].CallbackObject;
+                    SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
+
+                    // Returns null both for an unknown client and for a client whose callback object
+                    // is null.
+                    if (clientSubscriptions != null && clientSubscriptions.ContainsKey(clientId))
+                    {
+                        result = clientSubscriptions[clientId].CallbackObject;
+                    }
                 }
 
                 return result;
@@ -338,18 +341,21 @@ namespace Melbevia.Platform.WcfTransport.Server
         {
             CallbackInfo info = null;
 
-            SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
-
-            if (clientSubscriptions != null)
+            lock (_subscriptions)
             {
-                foreach (KeyValuePair<Guid, CallbackInfo> pair in clientSubscriptions)
+                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
+
+                if (clientSubscriptions != null)
                 {
-                    // String equality, first match in dictionary order. A null tag matches the
-                    // first client added without a tag. Duplicate tags return only one client.
-                    if (pair.Value.ClientTag == clientTag)
+                    foreach (KeyValuePair<Guid, CallbackInfo> pair in clientSubscriptions)
                     {
-                        info = pair.Value;
-                        break;
+                        // String equality, first match in dictionary order. A null tag matches the
+                        // first client added without a tag. Duplicate tags return only one client.
+                        if (pair.Value.ClientTag == clientTag)
+                        {
+                            info = pair.Value;
+                            break;
+                        }
                     }
                 }
             }
@@ -364,26 +370,29 @@ namespace Melbevia.Platform.WcfTransport.Server
         {
             get
             {
-                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
-
-                if (clientSubscriptions != null)
+                lock (_subscriptions)
                 {
-                    // Copy the callback objects
-                    List<object> list = new List<object>();
+                    SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-                    foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
+                    if (clientSubscriptions != null)
                     {
-                        list.Add(callbackInfo.CallbackObject);
-                    }
+                        // Copy the callback objects
+                        List<object> list = new List<object>();
 
-                    // The list is a copy, so clients added or removed later do not change what the
-                    // caller holds.
-                    return new ReadOnlyCollection<object>(list);
-                }
-                else
-                {
-                    // Return an empty list
-                    return new ReadOnlyCollection<object>(new List<object>());
+                        foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
+                        {
+                            list.Add(callbackInfo.CallbackObject);
+                        }
+
+                        // The list is a copy, so clients added or removed later do not change what the
+                        // caller holds.
+                        return new ReadOnlyCollection<object>(list);
+                    }
+                    else
+                    {
+                        // Return an empty list
+                        return new ReadOnlyCollection<object>(new List<object>());
+                    }
                 }
             }
         }
@@ -394,24 +403,27 @@ namespace Melbevia.Platform.WcfTransport.Server
         /// </summary>
         public IEnumerable<KeyValuePair<Guid, object>> GetEnumerator(Type callbackType)
         {
-            SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
-
-            if (clientSubscriptions != null)
+            lock (_subscriptions)
             {
-                // Copy the callback objects
-                List<KeyValuePair<Guid, object>> list = new List<KeyValuePair<Guid, object>>();
+                SubscriptionsByClient clientSubscriptions = GetSubscriptionsByInterface(callbackType);
 
-                foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
+                if (clientSubscriptions != null)
                 {
-                    list.Add(new KeyValuePair<Guid, object>(callbackInfo.ClientId, callbackInfo.CallbackObject));
-                }
+                    // Copy the callback objects
+                    List<KeyValuePair<Guid, object>> list = new List<KeyValuePair<Guid, object>>();
 
-                return new ReadOnlyCollection<KeyValuePair<Guid, object>>(list);
-            }
-            else
-            {
-                // Return an empty list
-                return new ReadOnlyCollection<KeyValuePair<Guid, object>>(new List<KeyValuePair<Guid, object>>());
+                    foreach (CallbackInfo callbackInfo in clientSubscriptions.Values)
+                    {
+                        list.Add(new KeyValuePair<Guid, object>(callbackInfo.ClientId, callbackInfo.CallbackObject));
+                    }
+
+                    return new ReadOnlyCollection<KeyValuePair<Guid, object>>(list);
+                }
+                else
+                {
+                    // Return an empty list
+                    return new ReadOnlyCollection<KeyValuePair<Guid, object>>(new List<KeyValuePair<Guid, object>>());
+                }
             }
         }
 
