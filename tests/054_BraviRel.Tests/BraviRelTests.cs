@@ -196,7 +196,8 @@ namespace BraviRel.Tests
                 new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
             ChannelServices.RegisterChannel(channel, false);
             RemotingServices.Marshal(transaction, "DaltaDex.IeFreqTransaction.rem");
-            RemotingServices.Marshal(new LoyaltyTransactionMap(), "DaltaDex.IeFreqTransactionMap.rem");
+            var transactionMap = new LoyaltyTransactionMap();
+            RemotingServices.Marshal(transactionMap, "DaltaDex.IeFreqTransactionMap.rem");
             try
             {
                 // The stand-in's POS objects made directly (the licensed creation is refused), with
@@ -276,9 +277,57 @@ namespace BraviRel.Tests
                 RemotingInterfaceConnStatusSingleton.Instance.Quit();
                 RemotingInterfaceConnStatusSingleton.Instance.ProcessRemotingServerConnDown();
                 typeof(AlohaFOHObject).GetField("instanceOfObject", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                RemotingServices.Disconnect(transaction);
+                RemotingServices.Disconnect(transactionMap);
                 ChannelServices.UnregisterChannel(channel);
             }
         }
+
+        [Fact]
+        public void MemberLookupThatTheServerNeverAnswersEndsAtTheCallbackTimeout()
+        {
+            // The eFreq client settings with a short callback timeout, and the back-office loyalty
+            // server (SERVER) on this machine.
+            UseSamplePos();
+            string pos = Environment.GetEnvironmentVariable("IBERDIR");
+            File.WriteAllText(Path.Combine(pos, "efreq.ini"), "[eFreq]\r\nassignCallbackTimeout=1000\r\n");
+            Environment.SetEnvironmentVariable("SERVER", "127.0.0.1");
+            TelteBex.AtgSettings.Instance.Reload();
+
+            // The loyalty server takes the lookup and then sends neither a complete nor an abort.
+            var transaction = new SilentLoyaltyTransaction();
+            var channel = new TcpChannel(new Dictionary<string, object> { { "port", 8899 } }, null,
+                new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full });
+            ChannelServices.RegisterChannel(channel, false);
+            CashierActivity cashier = null;
+            try
+            {
+                RemotingServices.Marshal(transaction, "DaltaDex.IeFreqTransaction.rem");
+                cashier = new CashierActivity(AlohaFOHObject.CreateObject(new DirectFohFactory(), new TelteBex.NullLogWriter()), new Connection(new TelteBex.NullLogWriter(), 1));
+                ZallenixLoyaltyResult answer = null;
+                var lookup = new Thread(() => { System.Data.DataTable found; answer = cashier.PerformLookUp("<phone>5550100</phone>", out found); }) { IsBackground = true };
+                lookup.Start();
+
+                Assert.True(lookup.Join(20000), "the lookup still waits for the server");
+                Assert.Equal(new[] { "<phone>5550100</phone>" }, transaction.Lookups);
+                Assert.Equal(-1, answer.Code);
+                Assert.Equal("Timed out", answer.Message);
+            }
+            finally
+            {
+                if (cashier != null)
+                    cashier.OfflineProcess.CleanUp();
+                typeof(AlohaFOHObject).GetField("instanceOfObject", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                RemotingServices.Disconnect(transaction);
+                ChannelServices.UnregisterChannel(channel);
+            }
+        }
+    }
+
+    /// <summary>The loyalty server's eFrequency transaction when it takes a lookup and never answers it.</summary>
+    public class SilentLoyaltyTransaction : LoyaltyTransaction, IeFreqTransaction
+    {
+        ZallenixLoyaltyResult IeFreqTransaction.LookUpMember(int lookUpReqId, string lookupValue) { Lookups.Add(lookupValue); return new ZallenixLoyaltyResult(); }
     }
 
     /// <summary>The POS stand-in's COM objects made directly, as 054's AlohaFOHObject asks for them.</summary>

@@ -221,7 +221,7 @@ namespace BraviRel
 
         private ZallenixLoyaltyResult PerformLookUpWithWaiter(int lookupId, string lookupData, out DataTable result)
         {
-            var waiter = new LookUpWaiter(lookupId, DeboutObj);
+            var waiter = new LookUpWaiter(lookupId, DeboutObj, AssignCallbackTimeout);
             IeFreqTransaction transaction = _thirdPartyRemotingInterface.GetNewEFreqTransactionObject();
             return waiter.WaitForResult(this, transaction, lookupData, out result);
         }
