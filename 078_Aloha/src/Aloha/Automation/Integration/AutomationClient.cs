@@ -76,6 +76,14 @@ namespace Aloha.Automation.Integration
 			RegisterActivityPlayer(new PlaybackAction<T>((a, o) => playAction(a)), description, formatParameters);
 		}
 
+		public void RegisterActivityPlayer(IActivityPlayer activityPlayer)
+		{
+			if (m_BatchQueueProcessor.IsProcessingItems)
+			{
+				m_BatchQueueProcessor.ProcessLater(new RegisterActivityPlayerCommand(activityPlayer));
+			}
+		}
+
 		public void PerformActionOnRecorder(Action<IRecorder> action)
 		{
 			if(m_BatchQueueProcessor.IsProcessingItems)

@@ -14,6 +14,11 @@ namespace Aloha.Automation.Integration
         void RegisterActivityPlayer<T>(Action<T> playAction, string description, params object[] formatParameters) where T : class ;
         void RegisterActivityPlayer<T>(PlaybackAction<T> playAction, string description, params object[] formatParameters) where T : class ;
 
+        /// <summary>
+        /// Registers a player made by the caller, the same instance that it later passes to Unregister.
+        /// </summary>
+        void RegisterActivityPlayer(IActivityPlayer activityPlayer);
+
         void PerformActionOnRecorder(Action<IRecorder> action);
 
         void Unregister(IActivityPlayer activityPlayer);

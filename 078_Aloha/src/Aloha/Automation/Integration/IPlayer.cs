@@ -7,6 +7,8 @@ namespace Aloha.Automation.Integration
         /// </summary>
         IActivityPlayer RegisterActivityPlayer<T>(PlaybackAction<T> playActionWithTime, string description, params object[] formatParameters) where T : class;
 
+        void RegisterActivityPlayer(IActivityPlayer activityPlayer);
+
         void Play(object activity);
 
         void Unregister(IActivityPlayer activityPlayer);

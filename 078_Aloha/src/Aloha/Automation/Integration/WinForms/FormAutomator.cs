@@ -70,14 +70,12 @@ namespace Aloha.Automation.Integration.WinForms
 
                                                        Log.DebugFormat("Store recorder is not recording, so this will not be listening for button presses");
                                                    });
-            // This instance is the one StopAutomation passes to Unregister.
+            // This instance is registered, and is the one StopAutomation passes to Unregister.
             m_ActivityPlayer =
                 new ActivityPlayer<ButtonPressActivityDto>(m_Product, 
                     PlayButtonClickOn, "Play button click on form {0}", m_ParentFormTypeName);
 
-            m_AutomationClient.RegisterActivityPlayer<ButtonPressActivityDto>(PlayButtonClickOn,
-                                                                              "Play button click on form {0}",
-                                                                              m_ParentFormTypeName);
+            m_AutomationClient.RegisterActivityPlayer(m_ActivityPlayer);
         }
 
         public void StopAutomation()
