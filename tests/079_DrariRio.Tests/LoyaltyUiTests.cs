@@ -339,16 +339,9 @@ namespace DrariRio.Tests
             Assert.Contains("message: There are no members that match the information entered", presenter.Calls);
         }
 
-        [Fact]
-        public void DynamicCompListsTheSeriesReasonsAndSendsTheKeyedCompWithinItsLimits()
+        // Opens the dynamic comp dialog of an employee allowed to comp, against the given loyalty service (a 40.00 card balance).
+        private static void ShowDynamicCompDialog(Settings settings, CompService service)
         {
-            Settings settings = NewSettings();
-            CompService service = new CompService();
-            service.Answers["GetDynamicCompConfig"] = new LoyaltyResult { data = new[]
-            {
-                new DynamicCompConfig { CardSeries = "11111", MaxBalance = 500.00m, MaxPerTransaction = 50.00m, CompReasons = new[] { new CompReason { ActivationId = 1, ActivationReason = "Birthday" } } },
-                new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" }, new CompReason { ActivationId = 8, ActivationReason = "Cold food" } } },
-            } };
             service.Answers["GetDynamicCompBalance"] = new LoyaltyResult { data = 40.00m };
             Fake connection = new Fake(typeof(SybeDorConnectProvider));
             connection.Answers["HasEmployeeAccessLevel"] = new LoyaltyResult { data = true };
@@ -361,6 +354,19 @@ namespace DrariRio.Tests
 
             presenter.ShowDynamicCompDialog(controller);
             Pump(() => presenter.IsDynamicCompDialogVisible);
+        }
+
+        [Fact]
+        public void DynamicCompListsTheSeriesReasonsAndSendsTheKeyedCompWithinItsLimits()
+        {
+            Settings settings = NewSettings();
+            CompService service = new CompService();
+            service.Answers["GetDynamicCompConfig"] = new LoyaltyResult { data = new[]
+            {
+                new DynamicCompConfig { CardSeries = "11111", MaxBalance = 500.00m, MaxPerTransaction = 50.00m, CompReasons = new[] { new CompReason { ActivationId = 1, ActivationReason = "Birthday" } } },
+                new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" }, new CompReason { ActivationId = 8, ActivationReason = "Cold food" } } },
+            } };
+            ShowDynamicCompDialog(settings, service);
             using (DynamicCompDlg dialog = Application.OpenForms.OfType<DynamicCompDlg>().Single())
             {
                 Func<string, Control> find = name => dialog.Controls.Find(name, true)[0];
@@ -402,18 +408,7 @@ namespace DrariRio.Tests
             {
                 new DynamicCompConfig { CardSeries = "22222", MaxBalance = 100.00m, MaxPerTransaction = 20.00m, CompReasons = new[] { new CompReason { ActivationId = 7, ActivationReason = "Late order" }, new CompReason { ActivationId = 8, ActivationReason = "Cold food" } } },
             } };
-            service.Answers["GetDynamicCompBalance"] = new LoyaltyResult { data = 40.00m };
-            Fake connection = new Fake(typeof(SybeDorConnectProvider));
-            connection.Answers["HasEmployeeAccessLevel"] = new LoyaltyResult { data = true };
-            SybeDorConnectProvider pos = (SybeDorConnectProvider)connection.GetTransparentProxy();
-            SmartThreadPool pool = new SmartThreadPool();
-            Presenter presenter = new Presenter(pos, pool, settings, Log);
-            DynamicCompController controller = new DynamicCompController(Log, presenter, settings, pos);
-            controller.SetLoyalty(new AsyncLoyaltyClient(service.Service, pos, presenter.SynchronizationContext, pool, Log));
-            controller.SetContext(new LoyaltyContext { EmployeeId = 100 });
-
-            presenter.ShowDynamicCompDialog(controller);
-            Pump(() => presenter.IsDynamicCompDialogVisible);
+            ShowDynamicCompDialog(settings, service);
             using (DynamicCompDlg dialog = Application.OpenForms.OfType<DynamicCompDlg>().Single())
             {
                 Func<string, Control> find = name => dialog.Controls.Find(name, true)[0];
