@@ -196,6 +196,25 @@ namespace Zallenix.Tests
         }
 
         [Fact]
+        public void EveryRewardOfAMemberWithTenRewardsCanBeReachedOnTheRewardsScreen()
+        {
+            var rewards = new List<Zallenix.Loyalty.JALLAREL.UI.Forms.Reward>();
+            for (int i = 0; i < 10; i++)
+                rewards.Add(new Zallenix.Loyalty.JALLAREL.UI.Forms.Reward { Name = "Reward " + i, IsEligible = true });
+            using (var form = new Zallenix.Loyalty.JALLAREL.UI.Forms.RedeemRewards(new RalreTia.AtgDialogOptions(), new NullLogWriter()) { AvailableRewards = rewards })
+            {
+                form.Show();
+                System.Windows.Forms.Application.DoEvents();
+                var panel = form.Controls.Find("panelRewardButtons", true)[0] as System.Windows.Forms.Panel;
+                foreach (System.Windows.Forms.Control button in panel.Controls)
+                {
+                    panel.ScrollControlIntoView(button);
+                    Assert.True(panel.ClientRectangle.Contains(button.Bounds), button.Text + " at " + button.Bounds);
+                }
+            }
+        }
+
+        [Fact]
         public void TheNumericPhoneScreenGetsTheNumberPadAndTheAlphaNumericCouponScreenTheKeyboard()
         {
             UseSamplePos();

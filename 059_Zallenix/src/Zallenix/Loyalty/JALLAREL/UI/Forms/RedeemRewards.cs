@@ -139,8 +139,8 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 			// Equal gaps around iButtonsPerRow buttons across the panel. At the designer's 758-wide
 			// panel and 221-wide button, two per row gives (758 - 442) / 3 = 105.
 			int iHorizontalSpacing = (panelRewardButtons_Width - iButtonsPerRow * buttonEarnPointsOnly_Width) / (iButtonsPerRow + 1);
-			// Always leaves room for three rows. At designer sizes this is (309 - 3 * 52) / 4 =
-			// 38.
+			// Always leaves room for three rows; further rows lie below them. At designer sizes this
+			// is (309 - 3 * 52) / 4 = 38.
 			int iVerticalSpacing = (panelRewardButtons_Height - iColumnCount * buttonEarnPointsOnly_Height) / (iColumnCount + 1);
 
 			int iWidth = iHorizontalSpacing + buttonEarnPointsOnly_Width;
@@ -148,6 +148,9 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
 
 			int iOriginX = iHorizontalSpacing;
 			int iOriginY = iVerticalSpacing;
+			// Rows past the third are reached by scrolling the panel; the reused form starts at the top,
+			// so the locations below are not offset by an earlier scroll.
+			panelRewardButtons.AutoScrollPosition = System.Drawing.Point.Empty;
 
 			for (int i = 0; i < rewards.Count; ++i)
 			{
@@ -383,6 +386,7 @@ namespace Zallenix.Loyalty.JALLAREL.UI.Forms
             this.panelRewardButtons.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
             | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
+            this.panelRewardButtons.AutoScroll = true;
             this.panelRewardButtons.BackColor = System.Drawing.Color.Transparent;
             this.panelRewardButtons.Location = new System.Drawing.Point(10, 147);
             this.panelRewardButtons.Name = "panelRewardButtons";
