@@ -55,8 +55,7 @@ namespace DrariRio
                 case SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstThenLastName:
                 case SybeDorEnterpriseLoyaltyClient.MemberLookupType.FirstName:
                 case SybeDorEnterpriseLoyaltyClient.MemberLookupType.LastName:
-                    // All name-and-phone variants show the first and last name labels, not the
-                    // phone label.
+                    // The name lookups show the first and last name labels.
                     return new string[] { _labelFirstNameText, _labelLastNameText };
                 case SybeDorEnterpriseLoyaltyClient.MemberLookupType.Phone:
                     return new string[] { _labelPhoneText, null };
