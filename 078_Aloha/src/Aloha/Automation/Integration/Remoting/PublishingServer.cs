@@ -49,52 +49,65 @@ namespace Aloha.Automation.Integration.Remoting
             LogEntry entry = m_SocketCommunicator.Receive<LogEntry>(handler);
             var product = (Module)entry.Value;
             Log.InfoFormat("Product {0} subscribed to this publisher", entry);
-            if (m_SocketsByAddress.ContainsKey(product))
+            lock (m_PublishingServerLock)
             {
-                Log.DebugFormat("A subscriber for this product already exists, so disconnecting");
-                m_SocketsByAddress[product].Disconnect(true);
-                m_SocketsByAddress.Remove(product);
+                if (m_SocketsByAddress.ContainsKey(product))
+                {
+                    Log.DebugFormat("A subscriber for this product already exists, so disconnecting");
+                    m_SocketsByAddress[product].Disconnect(true);
+                    m_SocketsByAddress.Remove(product);
+                }
+                m_SocketsByAddress.Add(product, handler);
             }
-            m_SocketsByAddress.Add(product, handler);
             StartAcceptingClientConnections(listener);
         }
 
         public bool CanSendMessageTo(Module product)
         {
-            bool result = m_SocketsByAddress.ContainsKey(product);
+            bool result;
+            lock (m_PublishingServerLock)
+            {
+                result = m_SocketsByAddress.ContainsKey(product);
+            }
             Log.DebugFormat("Publishing server {0} send message to {1}", result ? "can" : "cannot", product);
             return result;
         }
 
         public void SendMessage(Module product, object message)
         {
-            if (CanSendMessageTo(product))
+            lock (m_PublishingServerLock)
             {
-                var entry = new LogEntry(message);
-                Socket destination = m_SocketsByAddress[product];
-                Log.DebugFormat("Sending {0} to client at address {1}", entry, product);
-                bool success = m_SocketCommunicator.Send(entry, destination);
-                if (success)
+                if (CanSendMessageTo(product))
                 {
-                    Log.DebugFormat("Finished sending message to {0}", product);
+                    var entry = new LogEntry(message);
+                    Socket destination = m_SocketsByAddress[product];
+                    Log.DebugFormat("Sending {0} to client at address {1}", entry, product);
+                    bool success = m_SocketCommunicator.Send(entry, destination);
+                    if (success)
+                    {
+                        Log.DebugFormat("Finished sending message to {0}", product);
+                    }
+                    else
+                    {
+                        Log.InfoFormat("Sending failed, so we will no longer send");
+                        m_SocketsByAddress.Remove(product);
+                    }
                 }
                 else
                 {
-                    Log.InfoFormat("Sending failed, so we will no longer send");
-                    m_SocketsByAddress.Remove(product);
+                    Log.DebugFormat("There is no client connected at address '{0}', so message '{1}' cannot be sent", product, message);
                 }
-            }
-            else
-            {
-                Log.DebugFormat("There is no client connected at address '{0}', so message '{1}' cannot be sent", product, message);
             }
         }
 
         public void CloseAllConnections()
         {
-            foreach (KeyValuePair<Module, Socket> pair in m_SocketsByAddress)
+            lock (m_PublishingServerLock)
             {
-                pair.Value.Shutdown(SocketShutdown.Both);
+                foreach (KeyValuePair<Module, Socket> pair in m_SocketsByAddress)
+                {
+                    pair.Value.Shutdown(SocketShutdown.Both);
+                }
             }
         }
     }
