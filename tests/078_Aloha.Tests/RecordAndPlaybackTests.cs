@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -53,6 +55,32 @@ namespace Aloha.Tests
             Assert.NotEqual("1001", Assert.Single(played.Parameters).Value);
             played.Decrypt();
             Assert.Equal("1001", Assert.Single(played.Parameters).Value);
+        }
+
+        [Fact]
+        public void APublisherTakesAProductAfterAClientThatLeftWithoutSubscribing()
+        {
+            // The publisher holds port 8196 for good (it has no stop): it runs in a domain of its own, unloaded after.
+            var setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ApplicationBase = Path.GetDirectoryName(typeof(RecordAndPlaybackTests).Assembly.Location);
+            AppDomain domain = AppDomain.CreateDomain("publisher", null, setup);
+            domain.DoCallBack(SubscribeAfterAClientThatLeft);
+            bool subscribed = (bool)domain.GetData("subscribed");
+            AppDomain.Unload(domain);
+            Assert.True(subscribed);
+        }
+
+        private static void SubscribeAfterAClientThatLeft()
+        {
+            var publisher = new PublishingServer(new CompositeSerializer());
+            publisher.Start();
+            using (var leaving = new TcpClient())
+                leaving.Connect(IPAddress.Loopback, SocketCommunicator.PublisherServerPort);
+            Assert.True(new SubscribingClient(Module.Takeout, new CompositeSerializer()).Connect());
+            bool subscribed = false;
+            for (int i = 0; i < 50 && !(subscribed = publisher.CanSendMessageTo(Module.Takeout)); i++)
+                Thread.Sleep(100);
+            AppDomain.CurrentDomain.SetData("subscribed", subscribed);
         }
     }
 }

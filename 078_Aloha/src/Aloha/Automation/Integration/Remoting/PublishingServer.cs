@@ -43,21 +43,33 @@ namespace Aloha.Automation.Integration.Remoting
         private void AcceptCallback(IAsyncResult ar)
         {
             var listener = (Socket)ar.AsyncState;
-            Socket handler = listener.EndAccept(ar);
-
-            Log.DebugFormat("Receiving a log entry from the client");
-            LogEntry entry = m_SocketCommunicator.Receive<LogEntry>(handler);
-            var product = (Module)entry.Value;
-            Log.InfoFormat("Product {0} subscribed to this publisher", entry);
-            lock (m_PublishingServerLock)
+            Socket handler = null;
+            try
             {
-                if (m_SocketsByAddress.ContainsKey(product))
+                handler = listener.EndAccept(ar);
+
+                Log.DebugFormat("Receiving a log entry from the client");
+                LogEntry entry = m_SocketCommunicator.Receive<LogEntry>(handler);
+                var product = (Module)entry.Value;
+                Log.InfoFormat("Product {0} subscribed to this publisher", entry);
+                lock (m_PublishingServerLock)
                 {
-                    Log.DebugFormat("A subscriber for this product already exists, so disconnecting");
-                    m_SocketsByAddress[product].Disconnect(true);
-                    m_SocketsByAddress.Remove(product);
+                    if (m_SocketsByAddress.ContainsKey(product))
+                    {
+                        Log.DebugFormat("A subscriber for this product already exists, so disconnecting");
+                        m_SocketsByAddress[product].Disconnect(true);
+                        m_SocketsByAddress.Remove(product);
+                    }
+                    m_SocketsByAddress.Add(product, handler);
                 }
-                m_SocketsByAddress.Add(product, handler);
+            }
+            catch (Exception ex)
+            {
+                Log.Info("The client did not subscribe a product, so closing its connection", ex);
+                if (handler != null)
+                {
+                    handler.Close();
+                }
             }
             StartAcceptingClientConnections(listener);
         }
