@@ -50,6 +50,23 @@ public class AlviNorTests
     }
 
     [Fact]
+    public void AConnectionLeftPollingDoesNotKeepTheProgramRunning()
+    {
+        var connection = new LorroVel.ProcessorConnection<SybeDorWSHttpService.IBraretecCeProcessor>("ZallenixWSHttpService.BraretecCeProcessor.rem", new NullLogWriter());
+        try
+        {
+            Assert.False(connection.Online); // starts the monitor; no server is named
+            var monitor = (System.Threading.Thread)connection.GetType()
+                .GetField("_connectionThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(connection);
+            Assert.True(monitor.IsBackground);
+        }
+        finally
+        {
+            connection.StopMonitor = true;
+        }
+    }
+
+    [Fact]
     public void CardInputsTakeScansAndSwipesButSerialEntryOnlyScans()
     {
         Assert.True(InputType.IT_ASSIGN.ShouldRegisterBarcode() && InputType.IT_ASSIGN.ShouldRegisterMagCard());

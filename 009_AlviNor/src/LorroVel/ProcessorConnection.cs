@@ -178,7 +178,10 @@ namespace LorroVel
                 try
                 {
                     Debout.Write(2, "StartMonitor : Starting Monitor Thread for \"{0}\"", InterfaceName);
+                    // Background: the running thread keeps this object (and its finalizer) alive, so
+                    // without StopMonitor only the program's end stops it, which it must not hold up.
                     _connectionThread = new Thread(ConnectionMonitor);
+                    _connectionThread.IsBackground = true;
                     _connectionThread.Start();
                     // Gives a freshly started thread a brief head start, so an Online check right
                     // after this call has a chance to see the connection.
