@@ -35,7 +35,7 @@ namespace AlohaTransactionGateway
             stop.WaitOne();
             host.Stop();
             // The plug-ins are stopped: the process ends, also where a plug-in left a foreground thread
-            // that only its finalizer stops (009's connection monitor, 017's batch thread). Under Mono,
+            // that only its finalizer stops (017's batch thread). Under Mono,
             // Environment.Exit first suspends every other thread and deadlocks with the plug-ins' pool
             // threads that wake in Monitor.Wait, so there the C library's exit ends the process. The logs
             // still queued for the writers' threads are written first.
