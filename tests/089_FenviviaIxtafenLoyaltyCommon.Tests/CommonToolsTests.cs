@@ -12,6 +12,7 @@ using Fenvivia.Ixtafen.Loyalty.Common.Data;
 using Fenvivia.Ixtafen.Loyalty.Common.Data.SpParser;
 using Fenvivia.Ixtafen.Loyalty.Common.Entity;
 using Fenvivia.Ixtafen.Loyalty.Common.Threading;
+using Fenvivia.Ixtafen.Loyalty.Common.Xml;
 using Xunit;
 
 namespace FenviviaIxtafenLoyaltyCommon.Tests
@@ -161,6 +162,15 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
             {
                 Environment.SetEnvironmentVariable("ProcessQueueID", null);
             }
+        }
+
+        [Fact]
+        public void ElementAfterAFailedSearchGoesUnderTheCurrentNode()
+        {
+            var writer = new XmlDomWriter("Request");
+            Assert.Null(writer.SearchSingleNode("/Request/Member"));
+            writer.AddElement("Card", "6001");
+            Assert.Equal("<Request><Card>6001</Card></Request>", writer.ToString());
         }
     }
 }

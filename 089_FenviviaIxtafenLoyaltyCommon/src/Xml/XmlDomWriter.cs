@@ -143,10 +143,9 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.Xml
         /// </returns>
         public XmlNode SearchSingleNode(string searchPath)
         {
-            // Returns null when nothing matches. In that case the current node also becomes null
-            // unless an anchor is active.
+            // Returns null when nothing matches. In that case the current node stays where it was.
             XmlNode docNode = this.SelectSingleNode(searchPath);
-            CurrentNode = docNode;
+            if (docNode != null) CurrentNode = docNode;
             return docNode;
         }
 
