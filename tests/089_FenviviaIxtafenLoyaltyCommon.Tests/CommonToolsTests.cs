@@ -72,6 +72,22 @@ namespace FenviviaIxtafenLoyaltyCommon.Tests
             Assert.Equal("Ann", member.Name);
         }
 
+        [Fact]
+        public void AcceptedEditIsNoLongerChanged()
+        {
+            var member = new Member();
+            member.BeginLoading();
+            member.Name = "Ann";
+            member.EndLoading();
+
+            member.BeginEdit();
+            member.Name = "Bob";
+            member.AcceptChanges();
+            Assert.False(member.IsChanged);
+            Assert.Equal(ChangeTrackerState.Loaded, member.ObjectState);
+            Assert.Empty(member.Changes);
+        }
+
         public class Card : DataEntity
         {
             private string _number;

@@ -366,11 +366,14 @@ namespace Fenvivia.Ixtafen.Loyalty.Common.ChangeTracking.ChangeTracker
         }
 
         /// <summary>
-        /// Has an effect only during an editing session. The saved originals remain afterwards.
+        /// Ends an editing session and keeps its values: the state returns to what it was before
+        /// the edit and the saved originals are dropped.
         /// </summary>
         public void AcceptChanges()
         {
             if (_editing) EndEdit();
+            if (_originalValues != null) ObjectState = _stateBeforeEdit;
+            _originalValues = null;
         }
 
         public bool IsChanged
