@@ -1087,6 +1087,14 @@ namespace AtgConnect
                     {
                         argsList.Add(new ConfigurationObjectChangedArgs(TelteBex.ConfigDataTypes.Item, kvp.Key));
                     }
+                    foreach (Item row in m_Items.Values)
+                    {
+                        if (updatedItems.ContainsKey((int)row.Id))
+                        {
+                            CopyLoadedValues(updatedItems[(int)row.Id], row);
+                            updatedItems[(int)row.Id] = row;
+                        }
+                    }
                     m_Items = updatedItems;
                     return;
                 }
@@ -1109,7 +1117,8 @@ namespace AtgConnect
                 {
                     if (updatedItems.ContainsKey((int)row.Id))
                     {
-                        newRows.Add((int)row.Id, updatedItems[(int)row.Id]);
+                        CopyLoadedValues(updatedItems[(int)row.Id], row);
+                        newRows.Add((int)row.Id, row);
                     }
                     else
                     {
@@ -1125,6 +1134,20 @@ namespace AtgConnect
             finally
             {
                 Debout.WriteFunctionEnd("UpdateItems");
+            }
+        }
+
+        /// <summary>
+        /// A changed item is reloaded into the cached item, so the submenus, categories and smart
+        /// panels that hold it see the change, and what was attached after loading (its included
+        /// modifiers, the time of its last availability update, its entry modifiers) stays.
+        /// </summary>
+        private static void CopyLoadedValues(Item loaded, Item cached)
+        {
+            foreach (PropertyInfo property in typeof(Item).GetProperties())
+            {
+                if (property.CanWrite && property.Name != "IncludedModifiers" && property.Name != "LastUpdate" && property.Name != "Modifiers")
+                    property.SetValue(cached, property.GetValue(loaded, null), null);
             }
         }
 

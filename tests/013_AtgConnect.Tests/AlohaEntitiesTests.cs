@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using AlohaFOHLib;
 using AtgConnect;
 using Xunit;
@@ -33,6 +35,21 @@ namespace AtgConnect.Tests
             Assert.NotNull(m_Pos.Entities.FindOrderMode(1));
             Assert.Equal(new[] { 1, 2, 3 }, m_Pos.Entities.Tenders.Select(t => t.Id).OrderBy(id => id));
             Assert.Null(m_Pos.Entities.FindItem(4242));
+        }
+
+        [Fact]
+        public void Item_ChangedAtThePos_KeepsItsIncludedModifiersAndIsTheSubmenusItem()
+        {
+            Item fries = m_Pos.Entities.FindItem(1002);
+            fries.IncludedModifiers = new List<IncludedModifier> { new IncludedModifier { ModifierItemId = 1003 } };
+            FohState.Record(12, 1002).Fields["PRICE"] = "3.75";
+            var changed = new SybeDorAlohaActivityReceiver.SystemEvent(1, TelteBex.SystemEventTypes.ItemChanged, 1002) { FiredTime = DateTime.Now.AddSeconds(-2) };
+            m_Pos.Entities.GetType().GetMethod("SystemEventsThread", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_Pos.Entities, new object[] { new[] { changed } });
+
+            Item reloaded = m_Pos.Entities.FindItem(1002);
+            Assert.Equal(3.75, reloaded.Price);
+            Assert.Equal(1003, Assert.Single(reloaded.IncludedModifiers).ModifierItemId);
+            Assert.Same(reloaded, m_Pos.Entities.FindSubmenu(30).SubmenuItems[0].Item);
         }
 
         [Fact]
