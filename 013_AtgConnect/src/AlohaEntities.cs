@@ -1223,6 +1223,7 @@ namespace AtgConnect
                         argsList.Add(new ConfigurationObjectChangedArgs(TelteBex.ConfigDataTypes.Submenu, kvp.Key));
                     }
                     m_Submenus = updatedSubMenus;
+                    m_Menus = depot.LoadMenus(m_Submenus);
                     return;
                 }
 
@@ -1250,6 +1251,8 @@ namespace AtgConnect
                     }
                 }
                 m_Submenus = newRows;
+                // Menus hold their submenus, so they are built again on the changed ones.
+                m_Menus = depot.LoadMenus(m_Submenus);
             }
             catch (Exception e)
             {

@@ -53,6 +53,17 @@ namespace AtgConnect.Tests
         }
 
         [Fact]
+        public void Submenu_ChangedAtThePos_IsTheMenusSubmenu()
+        {
+            FohState.Record(28, 30).Fields["ITEM02"] = "1001";
+            var changed = new SybeDorAlohaActivityReceiver.SystemEvent(1, TelteBex.SystemEventTypes.SubmenuChanged, 30) { FiredTime = DateTime.Now.AddSeconds(-2) };
+            m_Pos.Entities.GetType().GetMethod("SystemEventsThread", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_Pos.Entities, new object[] { new[] { changed } });
+
+            Assert.Equal(2, m_Pos.Entities.FindSubmenu(30).SubmenuItems.Count);
+            Assert.Same(m_Pos.Entities.FindSubmenu(30), Assert.Single(m_Pos.Entities.FindMenu(5).SubMenus));
+        }
+
+        [Fact]
         public void Terminal_LogsInByPassword_AndRefusesASecondEmployee()
         {
             IEmployeeOps employee = LogIn("1234");

@@ -54,11 +54,11 @@ namespace AtgConnect.Tests
 
             // The stand-in's sample POS data, with an employee who logs in without a password, as
             // the order endpoint does, a clock-in message for employee 100 in job 2, and a submenu 30
-            // as the submenu loader reads it, with the fries in its first slot.
+            // as the submenu loader reads it, with the fries in its first slot, on a menu 5.
             string data = Path.Combine(pos, "foh-data.txt");
             File.WriteAllLines(data, File.ReadAllLines(Path.Combine(Path.GetDirectoryName(typeof(FohState).Assembly.Location), "foh-data.txt"))
                 .Concat(new[] { "500 950 FIRSTNAME=Web LASTNAME=Order NICKNAME=Web JOBCODES=1 ACCESSLEVEL=1",
-                    "901 1 LINE1=Welcome EMPLOYEE=100 JOBCODE=2", "28 30 SHORTNAME=Sides ITEM01=1002" }));
+                    "901 1 LINE1=Welcome EMPLOYEE=100 JOBCODE=2", "28 30 SHORTNAME=Sides ITEM01=1002", "26 5 SHORTNAME=Sides MENU01=30" }));
             FohState.Load(data);
             Environment.SetEnvironmentVariable("localdir", pos);
             Environment.SetEnvironmentVariable("IBERDIR", pos);
