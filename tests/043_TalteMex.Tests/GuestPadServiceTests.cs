@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -111,6 +112,22 @@ namespace TalteMex.Tests
 			{
 				http.Stop();
 				updates.Stop();
+			}
+		}
+
+		// A texting-usage request and a reservation check-in written by the service read back whole.
+		[Fact]
+		public void TextingAndReservationRequestsParseBack()
+		{
+			GPRequest texting = new GPRequest { Request = 400, BusinessDate = DateTime.Today };
+			GPRequest checkIn = new GPRequest { Request = 203, Waitlist = new GPWaitlist { MainId = 55, GuestName = "Smith", GuestPhone = "", Pager = "", ConfirmationNumber = "", Notes = "", PartySize = 4 } };
+			foreach (GPRequest sent in new[] { texting, checkIn })
+			{
+				sent.Serialize();
+				GPRequest read = new GPRequest();
+				read.ParseBytes(sent.Serializer.OutputBuffer.Take(sent.Serializer.OutputLength).ToArray());
+				Assert.True(read.ParsedOK);
+				Assert.Equal(sent.Request, read.Request);
 			}
 		}
 	}

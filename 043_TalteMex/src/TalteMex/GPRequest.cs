@@ -144,6 +144,18 @@ namespace TalteMex
 							break;
 					}
 				}
+				else if (this.Request >= 200 && this.Request <= 249)
+				{
+					switch (this.Request)
+					{
+						case 203:
+						case 204:
+						case 206:
+						case 207:
+							ParsedOK = ParseWaitlist(buffer);
+							break;
+					}
+				}
 				else if (this.Request >= 500 && this.Request <= short.MaxValue)
 				{
 					switch (this.Request)
@@ -172,6 +184,9 @@ namespace TalteMex
 				{
 					switch (this.Request)
 					{
+						case 400:
+							ParsedOK = ParseBusinessDate(buffer);
+							break;
 						case 402:
 							if (this.Serializer.readSerializer.readString(buffer, ref this.Phone))
 								ParsedOK = this.Serializer.readSerializer.readString(buffer, ref this.Text);
@@ -341,8 +356,6 @@ namespace TalteMex
 				case 114:
 				case 115:
 				case 116:
-				// 203, 204, 206, 207 and 400 are written here, but ParseBytes reads no body for
-				// them, so they come back with ParsedOK false.
 				case 203:
 				case 204:
 				case 206:
