@@ -265,19 +265,25 @@ namespace DraroTia
           }
         }
 
-        // The snapshot can be stale. A party removed after the copy was taken, whether seated by
-        // another handler or cancelled, is not yielded.
-        if (WaitList.Contains(item))
+        try
         {
-          debout.WriteCustom("GMDebug", "yielding {0}", item);
-          yield return item;
+          // The snapshot can be stale. A party removed after the copy was taken, whether seated by
+          // another handler or cancelled, is not yielded.
+          if (WaitList.Contains(item))
+          {
+            debout.WriteCustom("GMDebug", "yielding {0}", item);
+            yield return item;
+          }
         }
-
-        // This is an iterator, so this line runs only when the caller asks for the next item. The
-        // claim therefore lasts for the whole body of the caller's loop for that party.
-        lock (CurrentlyProcessing)
+        finally
         {
-          CurrentlyProcessing.Remove(item);
+          // This is an iterator, so this runs only when the caller asks for the next item or
+          // leaves its loop, by a break or an exception. The claim therefore lasts for the whole
+          // body of the caller's loop for that party, and is released however that body ends.
+          lock (CurrentlyProcessing)
+          {
+            CurrentlyProcessing.Remove(item);
+          }
         }
       }
       debout.WriteFunctionEndCustom("GMDebug", "WaitingEvents");
