@@ -206,6 +206,30 @@ namespace ObdaTra.Tests
         }
 
         [Fact]
+        public void Concurrent_requests_that_all_reconnect_each_get_their_failure()
+        {
+            // Sixteen handlers, none connected yet (the JALLAREL entry names no HostIP), send at
+            // once: each reconnects on one of the eight shared workers.
+            ManualResetEvent start = new ManualResetEvent(false);
+            CountdownEvent done = new CountdownEvent(16);
+            List<string> errors = new List<string>();
+            for (int i = 0; i < 16; i++)
+            {
+                new Thread(() =>
+                {
+                    string response = "", error;
+                    start.WaitOne();
+                    bool sent = new global::ObdaTra.TCPCommunicationHandler("JALLAREL").SendReceive("<Request/>", ref response, out error);
+                    lock (errors) errors.Add(sent + " " + error);
+                    done.Signal();
+                }) { IsBackground = true }.Start();
+            }
+            start.Set();
+            Assert.True(done.Wait(20000));
+            Assert.All(errors, e => Assert.Equal("False Loyalty processor is not available at this time", e));
+        }
+
+        [Fact]
         public void Enterprise_rewards_on_one_item_discount_only_what_is_left_of_its_price()
         {
             var request = new Fenvivia.Ixtafen.Loyalty.Server.Api.TxAssignRequest { cardNumber = "12345" };

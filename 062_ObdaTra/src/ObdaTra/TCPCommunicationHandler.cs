@@ -30,6 +30,12 @@ namespace ObdaTra
         /// disconnects run at once across all instances.
         /// </summary>
         static private SmartThreadPool _threadPool;
+        /// <summary>
+        /// True on a worker of _threadPool that runs a SendReceive. A Disconnect there, direct or
+        /// through a failed Connect, tears down on that worker instead of queuing behind it.
+        /// </summary>
+        [ThreadStatic]
+        static private bool _onWorker;
 
         private int  _timeout;
         private string _remoteHostIP;
@@ -246,6 +252,15 @@ namespace ObdaTra
                     }
                 };
 
+                // On a worker already, the teardown runs here: queued, it would wait for a free
+                // worker, and with every worker in a SendReceive that reconnects none comes. The
+                // SendReceive's own wait still limits it by _timeout.
+                if (_onWorker)
+                {
+                    workAction();
+                    return global::ObdaTra.LoyaltyLog.Writer.WriteFunctionReturning<bool>(3, "Disconnect", disconnected );
+                }
+
                 var workItemResult = _threadPool.QueueWorkItem(workAction);
                 
                 // On timeout the worker is aborted if still running, and false is returned even if
@@ -347,6 +362,7 @@ namespace ObdaTra
 
                 Amib.Threading.Func<bool> sendReceiveThreadWork = delegate
                 {
+                    _onWorker = true;
                     try
                     {
 
