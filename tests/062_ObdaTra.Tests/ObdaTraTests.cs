@@ -230,6 +230,18 @@ namespace ObdaTra.Tests
         }
 
         [Fact]
+        public void EFreq_live_assign_that_fails_with_an_error_is_not_reported_as_assigned()
+        {
+            global::eFrequency.eFreqTransaction transaction = global::eFrequency.eFreqTransaction.CreateObject();
+            transaction.SetTransaction(77, new eFreqTransactionData { CheckID = 77, DateOfBusiness = DateTime.Today });
+
+            // The library is not here, so the live assign fails; its message has no card to show.
+            ZallenixLoyaltyResult result = transaction.AssignCard(null, 77);
+
+            Assert.NotEqual(0, result.Code);
+        }
+
+        [Fact]
         public void Enterprise_rewards_on_one_item_discount_only_what_is_left_of_its_price()
         {
             var request = new Fenvivia.Ixtafen.Loyalty.Server.Api.TxAssignRequest { cardNumber = "12345" };

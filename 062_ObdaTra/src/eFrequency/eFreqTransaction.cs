@@ -1227,8 +1227,9 @@ namespace eFrequency
 
                     SetTransaction(checkId, efreqTransactionObj);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    result = new ZallenixLoyaltyResult(ex);
                 }
                 finally
                 {
