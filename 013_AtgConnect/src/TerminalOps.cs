@@ -2473,7 +2473,7 @@ namespace AtgConnect
             }
             catch (COMException cex)
             {
-                AlohaConnectError.HandleExceptionResult("PrintCustomReport", new AtgResult(), cex);
+                AlohaConnectError.HandleExceptionResult("PrintCustomReport", retVal, cex);
             }
             catch (Exception ex)
             {
@@ -2502,7 +2502,7 @@ namespace AtgConnect
             }
             catch (COMException cex)
             {
-                AlohaConnectError.HandleExceptionResult("GetTenderSurcharge", new AtgResult(), cex);
+                AlohaConnectError.HandleExceptionResult("GetTenderSurcharge", retVal, cex);
             }
             catch (Exception ex)
             {

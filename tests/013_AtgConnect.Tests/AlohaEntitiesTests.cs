@@ -81,6 +81,14 @@ namespace AtgConnect.Tests
         }
 
         [Fact]
+        public void Terminal_ReportsAPosErrorForASurchargeOrACustomReport()
+        {
+            double surcharge;
+            Assert.Equal(unchecked((int)0x80004001), m_Pos.Terminal.GetTenderSurcharge(1, 20.0, out surcharge).Code);
+            Assert.Equal(unchecked((int)0x80004001), m_Pos.Terminal.PrintCustomReport("Daily").Code);
+        }
+
+        [Fact]
         public void Employee_ClocksInAndOut_AClockedInEmployeeStaysIn()
         {
             IEmployeeOps employee = LogIn("2345");
