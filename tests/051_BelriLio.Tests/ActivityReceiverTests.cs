@@ -113,12 +113,15 @@ namespace BelriLio.Tests
         {
             Client.SetMasterTerminal(2, 1);
             Assert.Equal("SetMasterTerminal 1", NextExcept("Startup"));
+            // The receiver hands each subscriber the change through its thread pool, so the host may hear it just after the plug-in.
+            System.Threading.SpinWait.SpinUntil(() => Host.MasterTerminalId == 1, 10000);
             Assert.Equal(1, Host.MasterTerminalId);
             Assert.True(Host.IsMaster);
 
             IMasterTracker tracker = Host.GetMasterTracker(new NullLogWriter());
             Client.SetMasterTerminal(1, 2);
             Assert.Equal("SetMasterTerminal 2", NextExcept("Startup"));
+            System.Threading.SpinWait.SpinUntil(() => tracker.MasterTermId == 2 && Host.MasterTerminalId == 2, 10000);
             Assert.Equal(2, tracker.MasterTermId);
             Assert.False(Host.IsMaster);
 
